@@ -1,0 +1,857 @@
+using UnityEngine;
+using System;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public partial class GameRunControler : MonoBehaviour {
+	
+	public  GameGUIControler ࢃࣧ;
+	
+	float moveRepeatDelay;
+	
+	/// <summary>
+	/// Runs only while ࢡࢾ &gt; 0; once the fill completes it sets ࢡࢾ to -2, so the whole intro
+	/// animation plays once per start.
+	/// </summary>
+	private void ShowTimeLogic() {
+		if (ࢡࢾ > 0) {
+			ࡩ += Time.deltaTime;
+			// dvd is the normalised progress of the intro fill and is clamped to 1 so dvc never
+			// exceeds ࣈࡇ.cxi.
+			dvd += Time.deltaTime;
+			if (dvd >= 1f) {
+				dvd = 1f;
+			}
+			// dvc counts up from 0 to ࣈࡇ.cxi; with cxi = 90 and dvd = 0.5, dvc is 45.
+			dvc = dvd * (float)ࣈࡇ.cxi / 1f;
+			// Dividing dvc by cxi again gives back dvd; a cxi of 0 yields NaN here and a zero in
+			// line 22.
+			float 经过的进度 = dvc / (float)ࣈࡇ.cxi;
+			ࡿ.hfu = 经过的进度;
+			// ࡩ is a blink timer: below 0.05 s the counter is shown, between 0.05 and 0.1 s it is
+			// hidden unless the fill has finished, and at 0.1 s it is reset and shown again.
+			if (ࡩ >= 0.05f) {
+				if (dvd >= 1f) {
+					ࡩ = 0f;
+					dvd = 0f;
+					// Setting ࢡࢾ negative stops this block from running again before the task
+					// popup or start sequence is created.
+					ࢡࢾ = -2;
+					// Modes eot 1 and 2 pass eot + 6 as the task kind instead of ࣈࡇ.ࡷ.
+					if (GlobalGameDate.eot == 1 || GlobalGameDate.eot == 2) {
+						// When eof is 0 the popup stays visible and clicks on this object are
+						// blocked; otherwise the popup is created hidden and ShowGameTask() runs
+						// instead.
+						if (GlobalGameDate.eof == 0) {
+							CTools.SetButtonCanOnClick(base.gameObject, false);
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(GlobalGameDate.eot + 6);
+							dva = cmp_zhoucai;
+						}
+						else {
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(GlobalGameDate.eot + 6);
+							obj_zhoucai.SetActive(false);
+							ShowGameTask();
+							dva = cmp_zhoucai;
+						}
+					}
+					else if (GlobalGameDate.eos == 0) {
+						// These specific level pairs (eor, eny) always skip the visible popup and
+						// go straight to ShowGameTask(), whatever eof is.
+						if (GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1) {
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							obj_zhoucai.SetActive(false);
+							ShowGameTask();
+							dva = cmp_zhoucai;
+						}
+						else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6) {
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							obj_zhoucai.SetActive(false);
+							ShowGameTask();
+							dva = cmp_zhoucai;
+						}
+						else if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0) {
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							obj_zhoucai.SetActive(false);
+							ShowGameTask();
+							dva = cmp_zhoucai;
+						}
+						else if (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1) {
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							obj_zhoucai.SetActive(false);
+							ShowGameTask();
+							dva = cmp_zhoucai;
+						}
+						else if (GlobalGameDate.eor == ࡋ && GlobalGameDate.eny == 115) {
+							CTools.SetButtonCanOnClick(base.gameObject, false);
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							dva = cmp_zhoucai;
+						}
+						else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75) {
+							CTools.SetButtonCanOnClick(base.gameObject, false);
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							dva = cmp_zhoucai;
+						}
+						else if (GlobalGameDate.eof == 0) {
+							CTools.SetButtonCanOnClick(base.gameObject, false);
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							dva = cmp_zhoucai;
+						}
+						else {
+							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
+							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
+							cmp_zhoucai.eee = this;
+							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							obj_zhoucai.SetActive(false);
+							ShowGameTask();
+							dva = cmp_zhoucai;
+						}
+					}
+					else {
+						// When eos is not 0, no task popup is created and the game starts
+						// directly.
+						CreatStartGame();
+					}
+					duv.SetVisible(true);
+					
+					if (dvb == 0) {
+						
+						// Shows the full limit once the fill ends; with cxi = 125, minute is 2 and
+						// sec is 5, and the two parts are joined as 1 and 2 digit strings into the
+						// number 205.
+						int second = ࣈࡇ.cxi;
+						int minute = second / 60;
+						
+						
+						int sec = second % 60;
+						duv.ࠋ = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+						duv.Init();
+					
+					}
+					
+					else if (dvb == 1) {
+						
+						duv.ࠋ = ࣈࡇ.cxi;
+						duv.Init();
+					
+					}
+					
+					
+					// Pins the bar at full so float rounding in lines 22 and 23 cannot leave it
+					// just short.
+					ࡿ.hfu = 1f;
+				}
+				else {
+					duv.SetVisible(false);
+				}
+			}
+			
+			
+			if (ࡩ >= 0.1f) {
+				ࡩ = 0f;
+				duv.SetVisible(true);
+			}
+			
+			// dvb picks the counter format: 0 packs minutes and seconds into one number as above,
+			// 1 shows raw seconds.
+			if (dvb == 0) {
+			
+				// Truncation means the counter shows whole seconds only, counting up with the
+				// fill.
+				int totalSeconds = (int)dvc;
+				
+		
+				int minutes = totalSeconds / 60;
+				int sec = totalSeconds % 60;
+		       
+				duv.ࠋ = Int32.Parse(CTools.getNumString(minutes.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+				duv.ezt = 3;
+				duv.Init();
+			
+			}
+			
+			
+			else if (dvb == 1) {
+				
+				duv.ࠋ = (int)dvc;
+				duv.ezt = 3;
+				duv.Init();
+			
+			}
+			
+			
+		}
+	}
+	
+	
+	void chuckPetReleaseSkillAnimation() {
+		
+		// Only pets 2, 4 and 6 have a board-clearing skill; ࡼ is used as a 1-based index into dqv.
+		if (GlobalGameDate.ࡼ == 2 || GlobalGameDate.ࡼ == 4 || GlobalGameDate.ࡼ == 6) {
+			
+			int physicsFrameNum = (int)(float)ࣈࡇ.hnh;
+			// Triggers once every 30 seconds of play time; hnh is float seconds truncated to int.
+			int physicsFrameNumRemainder = physicsFrameNum % 30;
+			// epo latches after a trigger so the skill fires only once during the second whose
+			// value is a multiple of 30, and clears when the second changes.
+			if (physicsFrameNumRemainder != 0) {
+				GlobalGameDate.epo = false;
+			}
+			
+			// Second 0 is excluded so nothing fires at the start of a level.
+			if (physicsFrameNumRemainder == 0 && physicsFrameNum != 0 && !GlobalGameDate.epo) {
+				GlobalGameDate.epo = true;
+				dqv[GlobalGameDate.ࡼ-1].transform.position = ࢎ.transform.position;
+			
+				if (GlobalGameDate.ࡼ == 2 || GlobalGameDate.ࡼ == 4 || GlobalGameDate.ࡼ == 6) {
+					GlobalGameDate.epo = true;
+					// Plays the wish animation only when the pet is in its resting state (fmp
+					// equals ࡂ).
+					if (dqv[GlobalGameDate.ࡼ-1].fmp != dqv[GlobalGameDate.ࡼ-1].ࡂ) {
+						dqv[GlobalGameDate.ࡼ-1].setPressArrayState("xuyuan2");
+					}
+					// dqh marks a skill pending; chuckPetSkillRelease consumes it once the
+					// animation leaves "xuyuan2".
+					dqh = true;
+				}
+			}
+		}
+	}
+	
+	void restoreAnimationPostion() {
+		// Puts the pet back at a neighbour's position: pet 1 uses slot 1, others use the slot
+		// before them. ࡼ must be at least 1.
+		if (GlobalGameDate.ࡼ-1 == 0) {
+			dqv[GlobalGameDate.ࡼ-1].transform.position = dqv[GlobalGameDate.ࡼ].transform.position;
+		}
+		else {
+			dqv[GlobalGameDate.ࡼ-1].transform.position = dqv[GlobalGameDate.ࡼ-2].transform.position;
+		}
+	}
+	
+	void chuckPetSkillRelease() {
+		
+		// Waits until the wish animation has finished and a skill is pending.
+		if (!dqh || dqv[GlobalGameDate.ࡼ-1].fmp == "xuyuan2") {
+			return;
+		}
+		
+		// Each pet branch needs ࢇࡑ == 0 so only one clear effect runs at a time; it sets ࢇࡑ to a
+		// pet-specific value (2, 1 or 3).
+		if (GlobalGameDate.ࡼ == 2 && ࢇࡑ == 0) {
+			
+			GlobalGameDate.epo = true;
+			if (dqv[GlobalGameDate.ࡼ-1].fmp != "xuyuan2") {
+
+				restoreAnimationPostion();
+				dqh = false;
+				
+				// ࢆ makes UpdateGameRun return early after UpdateInitBlockMove while the clear
+				// effect plays.
+				ࢆ = true;
+				ࢇࡑ = 2;
+				GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+				dux = obj_clear;
+				UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
+				cmp_clear.foh = 3;
+				cmp_clear.setPressState();
+				GlobalGameDate.SaveGoods();
+				dqw[1].ࠋ = (int)GlobalGameDate.ࠉ[1];
+				dqw[1].Init();
+				ࢃࣧ.cjn.PlayEffectSound(23);
+				
+				
+				
+				// The falling piece and its preview are hidden so the clear effect does not
+				// overlap them.
+				ࢥ.SetTileVisible(false);
+				ClearYushe();
+				
+				
+				// While ࢪ is 1, the skill and its play time are recorded into dul for replay.
+				if (ࢪ == 1) {
+					VideoSkillControler video = new VideoSkillControler();
+					video.fry = 2;
+					video.ࠒ = (float)ࣈࡇ.hnh; 
+					dul.Add(video);
+					duk++;
+				}
+			  
+			  
+				// Analytics are sent only while either total value is under its threshold, which
+				// scales with eqj; with eqj = 0 the limits are 1000 and 250000.
+				if ((int)GlobalGameDate.ࡩ <= 1000*(GlobalGameDate.eqj+1) || (int)GlobalGameDate.eod <= 250000*(GlobalGameDate.eqj+1)) {
+					GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[7],1);
+					if (GlobalGameDate.eot > 0) {
+						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "宝石周赛");
+					}
+					else if (GlobalGameDate.eos == 1) {
+						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "闪电战");
+					}
+					else {
+						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
+					}
+				}
+			}
+		}
+		
+		if (GlobalGameDate.ࡼ == 4 && ࢇࡑ == 0) {
+			
+			GlobalGameDate.epo = true;
+				if (dqv[GlobalGameDate.ࡼ-1].fmp != "xuyuan2") {
+					restoreAnimationPostion();
+					dqh = false;
+					
+					ࢆ = true;
+					ࢇࡑ = 1;
+					GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+					dux = obj_clear;
+					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
+					cmp_clear.foh = 2;
+					cmp_clear.setPressState();
+					GlobalGameDate.SaveGoods();
+					dqw[0].ࠋ = (int)GlobalGameDate.ࠉ[0];
+					dqw[0].Init();
+					ࢃࣧ.cjn.PlayEffectSound(23);
+				
+				
+				
+					ࢥ.SetTileVisible(false);
+					ClearYushe();
+				
+				
+					if (ࢪ == 1) {
+						VideoSkillControler video = new VideoSkillControler();
+						video.fry = 1;
+					    video.ࠒ = (float)ࣈࡇ.hnh; 
+						dul.Add(video);
+						duk++;
+					}
+				  
+					if ((int)GlobalGameDate.ࡩ <= 1000*(GlobalGameDate.eqj+1) || (int)GlobalGameDate.eod <= 250000*(GlobalGameDate.eqj+1)) {
+						GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[6],1);
+						if (GlobalGameDate.eot > 0) {
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "宝石周赛");
+						}
+						else if (GlobalGameDate.eos == 1) {
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "闪电战");
+						}
+						else {
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
+						}
+					}
+				}
+		}
+		
+		if (GlobalGameDate.ࡼ == 6 && ࢇࡑ == 0) {
+			
+			GlobalGameDate.epo = true;
+			if (dqv[GlobalGameDate.ࡼ-1].fmp != "xuyuan2") {
+					restoreAnimationPostion();
+					dqh = false;
+					
+					ࢆ = true;
+					ࢇࡑ = 3;
+					GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+					dux = obj_clear;
+					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
+					cmp_clear.foh = 4;
+					cmp_clear.setPressState();
+					GlobalGameDate.SaveGoods();
+					dqw[2].ࠋ = (int)GlobalGameDate.ࠉ[2];
+					dqw[2].Init();
+					ࢃࣧ.cjn.PlayEffectSound(23);
+				
+				
+				
+					ࢥ.SetTileVisible(false);
+					ClearYushe();
+				
+				
+					if (ࢪ == 1) {
+						VideoSkillControler video = new VideoSkillControler();
+						video.fry = 3;
+					    video.ࠒ = (float)ࣈࡇ.hnh;
+						dul.Add(video);
+						duk++;
+					}
+				  
+					if ((int)GlobalGameDate.ࡩ <= 1000*(GlobalGameDate.eqj+1) || (int)GlobalGameDate.eod <= 250000*(GlobalGameDate.eqj+1)) {
+						GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[8],1);
+						if (GlobalGameDate.eot > 0) {
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "宝石周赛");
+						}
+						else if (GlobalGameDate.eos == 1) {
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "闪电战");
+						}
+						else {
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
+						}
+					}
+				}
+		}
+	}
+	
+	private void UpdateGameRun() {
+		
+		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home)) {
+			if (GameTeachData.ࡥ == 0 && CTools.GetCanOnClick(ࣆ)) {
+				Button_Pause(null);
+			}
+		}
+		
+		// dxe cycles 0..eob-1; work gated on dxe == 0 (labels, countdown, warnings) runs once
+		// every eob frames.
+		dxe++;
+		if (dxe >= GlobalGameDate.eob) {
+			dxe = 0;
+		}
+		// Eases the screen scale back to 1 by 10% of the gap per frame and snaps once within 0.01.
+		if (dwp) {
+			transform.localScale = Vector3.Lerp(transform.localScale, CTools.getVector3(1f, 1f, 1f), 0.1f);
+			if (Mathf.Abs(transform.localScale.x-1f) <= 0.01f) {
+				dwp = false;
+				transform.localScale = CTools.getVector3(1f, 1f, 1f);
+			}
+		}
+		
+		// Input, scale easing and the frame counter above still run while paused; everything below
+		// does not.
+		if (GlobalGameDate.enw || ! dvq) {
+			return;
+		}
+		
+		UpdateFlyObjList();
+		
+		SetFenliDizhan();
+		
+		if (dxe == 0) {
+			drc.hlc = ࣈࡇ.ࣃ.ToString();
+		}
+		
+		// Any nonzero dsk freezes the rest of the game logic for this frame.
+		if (dsk != 0) {
+			return;
+		}
+		
+		// dsq > 0 means the death animation is running: one row per 0.05 s from dss down to
+		// Court.bno, then the fail screen.
+		if (dsq > 0) {
+			
+			dsr -= Time.deltaTime;
+			if (dsr <= 0) {
+				
+				dsr = 0.05f;
+				dss -= 1;
+				
+				if (dss >= Court.bno) {
+					ࢿ.SetAnimDieOver(dss);
+				}
+				
+				else {
+					dsm = -100;
+					if (duw != null) {
+						duw.gameObject.SetActive(false);
+					}
+					
+					SetCrazyAnimVisiblefalse();
+					
+					CTools.SetButtonCanOnClick(base.gameObject, false);
+					if (GlobalGameDate.eos == 0) {
+						GameObject obj_winGUI = ࢃࣧ.ShowGameFail();
+						// eor is a 1-based level number; 0 or negative levels have no per-level
+						// fail count.
+						if (GlobalGameDate.eor > 0) {
+							GlobalGameDate.eoy[GlobalGameDate.eor-1] ++;
+						}
+						
+						GameCountFailThenWin();
+						
+						if (GlobalGameDate.ࢪ == 1 && GlobalGameDate.eor > 0) {
+							GlobalGameDate.eoz[GlobalGameDate.eor-1] ++;
+						}
+						
+						GameWinControler cmp_winGUI = obj_winGUI.GetComponent<GameWinControler>();
+						if (GlobalGameDate.ࡼ > 0) {
+							dqv[GlobalGameDate.ࡼ-1].setNormalState1();
+						}
+						
+						// Zeroing dsq stops the fail screen from being created a second time.
+						dsq = 0;
+						
+						cmp_winGUI.ࣅ = this;
+						
+						cmp_winGUI.eko.gameObject.SetActive(true);
+						
+						
+						GlobalGameDate.SaveLevel();
+					}
+					
+					if (drp != null) {
+						drp.gameObject.SetActive(false);
+					}
+					
+				}
+			}
+			return;
+		}
+		
+		ShowTimeLogic();
+		
+		if (dsc > 0) {
+			
+			dsc -= Time.deltaTime;
+			if (dsc <= 0) {
+				
+				dsc = 0f;
+				
+				ࢸ = -3;
+				
+				ࢆ = false;
+				ࢥ.SetTileVisible(false);
+				ClearYushe();
+			
+			}
+		}
+		
+		UpdateInitBlockMove();
+		
+		if (ࢆ) {
+			return;
+		}
+		
+		UpdateFuwenList();
+		
+		// Once the game has ended (dsm -100) or a later end stage (> 10) is reached, only touch
+		// input is handled.
+		if (dsm == -100 || dsm > 10) {
+			
+			
+			TouchEvent();
+			return;
+		}
+		
+
+		if (drl.gameObject.activeSelf) {
+			
+			TouchEvent();
+		}
+		
+		if (dsm == 0 || dsm == -1) {
+			
+			if (ࣈࡇ.ࡷ == 2 && dxe == 0) { 
+				
+				
+				// Remaining time is limit minus elapsed, clamped at 0 so the display never goes
+				// negative.
+				int syshijianyusan = (int)(ࣈࡇ.ࢅ - (float)ࣈࡇ.hnh);
+				if (syshijianyusan < 0) {
+					syshijianyusan = 0;
+				}
+				int second = syshijianyusan;
+				int minute = second / 60;
+				int sec = second % 60;
+		       
+				if (dvj != null) {
+					dvj.ࠋ = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+					dvj.Init();
+				}
+			}
+			
+			
+			// dwd pauses play time, for example while a tutorial hint is up.
+			if (!dwd) {
+				ࣈࡇ.hnh += Time.deltaTime;
+			}
+			
+			// When ࢎ is 1 the elapsed time stops at the limit cxi.
+			if (ࣈࡇ.ࢎ == 1 && (float)ࣈࡇ.hnh > ࣈࡇ.cxi) {
+				ࣈࡇ.hnh = (float)ࣈࡇ.cxi;
+			}
+			
+			
+			if (GlobalGameDate.eos != 1 && dtv == false && ࢹ ) {
+				
+				dtx += Time.deltaTime;
+				
+				// The repeat window shrinks by 6 s per level of ࡦ above 10; at ࡦ = 15 it is 10 s,
+				// and from ࡦ ≥ 17 it is zero or negative, so it ends on the next frame.
+				float speedOfMove = 40f;
+				if ((int)ࡦ >= 10) {
+					speedOfMove -= ((int)ࡦ-10)*6f;
+				}
+				
+				
+				if (dtx > speedOfMove) {
+					dtx = 0f;
+					ࢹ = false;
+				}
+			}
+			
+			if (GlobalGameDate.eos == 3 && dxe == 0) {
+				dqt.ࠋ = (int)(float)ࣈࡇ.hnh;
+				dqt.Init();
+			}
+			
+			if (ࢇࡑ == 0 && ࢸ == 0) {
+				
+				dst += Time.deltaTime;
+				// Idle pets play a random flourish every 5 to 10 seconds.
+				if (dst >= dsu) {
+					dst = 0f;
+					dsu = UnityEngine.Random.Range(5f, 10f);
+					for (int j = 0; j < dqx.Length; j++) {
+						if (dqx[j].fmp == dqx[j].ࡂ) {
+							dqx[j].setPressState2();
+						}
+					}
+					
+				}
+				
+				if (GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3 && ! GlobalGameDate.ࢇ) {
+					if (dqs > 0f) {
+						dqs += Time.deltaTime;
+						// After 5 s of idle time, a hint appears near a block of the current
+						// piece, chosen by the piece's shape.
+						if (dqs >= 5f) {
+							ࢴ.gameObject.SetActive(true);
+							if (ࣉ.getShape() >= TileShow.ࢎ &&  ࣉ.getShape() < TileShow.ࢎ+4) {
+								ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[0].transform.localPosition.x + 84f, ࣉ.fkz[0].transform.localPosition.y - 158f, 0f);
+							}
+							else {
+								ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[3].transform.localPosition.x + 84f, ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+							}
+						}
+					}
+				}
+				
+				if (ࣈࡇ.ࡷ == 2) { 
+					if (ࣈࡇ.CheckGamePass(ࢿ) == 1) {
+						dsm = 1;
+						
+						if (ࣈࡇ.ࡷ == 2) {
+							ࢥ.SetTileVisible(false);
+							ClearYushe();
+							
+							ࢄ = true;
+							ࢃࣧ.cjn.PlayEffectSound(23);
+							
+							ࡓ = CTools.CreatObj(dwo.GetObj(ࢄࢸ[13]), 0f, 100f, 1100f, ࢃࣧ.cjl);
+						}
+						return;
+					}
+				}
+				
+				else if (ࣈࡇ.ࡷ == 3) { 
+					// Mode 3 passes only when dub has reached cxe and the court check also passes.
+					if (dub == ࣈࡇ.cxe && ࣈࡇ.CheckGamePass(ࢿ) == 1) {
+						dsm = 1;
+						return;
+					}
+				}
+				
+				else {
+					
+					if (ࣈࡇ.CheckGamePass(ࢿ) == 1) {
+						dsm = 1;
+						// This tutorial step runs once; enx moves from 156 to 157 so it is not
+						// shown again.
+						if (GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1 && GlobalGameDate.enx == 156) {
+							GlobalGameDate.enx = 157;
+							ClearYushe();
+							dwd = true;
+							
+							GlobalGameDate.ࢇ = true;
+							
+							dwe.gameObject.SetActive(true);
+							dwe.eil.gameObject.SetActive(false);
+							dwe.ࡅ.transform.localPosition = CTools.getVector3(330f, 400f, 0f);
+							dwe.ࡅ.gameObject.SetActive(false);
+							dwe.SetAnimShowText(4);
+							(dwe.ࠐ).gameObject.SetActive(false);
+							(dwe.ࠃ).gameObject.SetActive(true);
+							dwe.ࠃ.setPressState();
+							dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f, CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, 450f, 0f), 3000f);
+						}
+						return;
+					}
+					
+				}
+				
+				if (ࣈࡇ.CheckGameOver() == -1) { 
+					dsn += Time.deltaTime;
+					
+					// The game-over state must last more than 2 s before it counts, so it does not
+					// fire during clears.
+					if (dsn > 2f) {
+						dsn = 0f;
+						
+						// With dtv set the player cannot lose: the first time shows the
+						// invincibility hint, and every time adds 25 time or steps.
+						if (dtv) {
+							
+							if (dtw == 0 && ! GlobalGameDate.ࢇ) {
+								dtw = 1;
+								GlobalGameDate.ࢇ = true;
+								dwd = true;
+								GameObject obj_guanqiasfaf = ࢃࣧ.CreateGUIPrefabNoInList(81);
+								dwf = obj_guanqiasfaf.GetComponent<GameTileTeachControler>();
+								dwf.eii.hlc = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
+								dwf.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+								dwf.ࡅ.gameObject.SetActive(false);
+								(dwf.ࠐ).gameObject.SetActive(false);
+								(dwf.eii).gameObject.SetActive(false);
+								
+								dwf.SetMoveUISprite(CTools.getVector3(0f, 595f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f, CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -274f, 0f), 1500f);
+								dwf.SetTeachAppear();
+								
+								AddTimeOrStepNoShow(25);
+							}
+							else {
+								AddTimeOrStepNoShow(25);
+							}
+						}
+						
+						else {
+						  
+							dsm = -1;
+							
+							GameTeachData.ࡺ = 3;
+							
+							// When eey is 1 the game-over call is left out here and dsm stays -1;
+							// the dsm == -1 branch below ends the game once dtz is 0.
+							if (GameTeachData.eey != 1) {
+								GameOver(1);
+							}
+						}
+						return;
+					}
+				}
+				
+				else {
+					dsn = 0;
+				}
+			}
+			
+			
+			if (dxe == 0) {
+				CheckWarnTime(false);
+			}
+	  
+		}
+		
+		if (dsm == -1 && dtz == 0) {
+			dsm = -4;
+			if ( dsp) {
+				GameOver(0);
+			}
+			
+			else {
+				GameOver(1);
+			}
+		}
+		
+		
+		
+		if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
+			
+			ࣈࡇ.ࢴ += Time.deltaTime;
+			// Gravity moves the piece only when nothing else is moving, no effect is active and
+			// the court has settled.
+			if (ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ && ࢸ == 0 && ࢇࡑ == 0 && ! ࠤ && ! dsh && ! ࢿ.CheckBlockIsMove() && ! ࢥ.flj && ! ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck()) {
+				int downStep = ࢥ.CheckMoveDownOnCourt(ࢿ, ࣈࡇ.ࡹ);
+				if (downStep > 0) {
+					ࢥ.setOffsetY(ࢥ.getOffsetY()-downStep);
+				}
+				
+				UpdateGameView();
+				
+				ࣈࡇ.ࢴ = 0f;
+				ࢸ = 0;
+				// A game over after the drop must stop the spawn of a new piece.
+				if (isGameOver()) {
+					return;
+				}
+				if (! ࢥ.CheckTileVisible()) {
+					InitCurrentTile();
+				}
+				CheckYuShe();
+				
+			}
+		}
+		
+		playGame();
+		
+		if (ࢸ == 0) {
+			
+			TouchEvent();
+			
+			if (dwr > 0) {
+				moveRepeatDelay -= Time.deltaTime;
+				if (moveRepeatDelay <= 0) {
+					// While a direction is held, the move repeats every 0.03 s; the first move is
+					// immediate because the delay resets to 0 on release.
+					moveRepeatDelay = 0.03f;
+					switch (dwr) {
+						case 1:
+							moveLeft();
+							break;
+						case 2:
+							moveRight();
+							break;
+						case 3:
+							bool canmoveDown = moveDown();
+							// In mode 2 each successful soft drop adds ࡦ points, and the score
+							// counter plays its add animation only when it is behind.
+							if (GlobalGameDate.eos == 2 && canmoveDown) {
+								ࣈࡇ.ࣃ += ࡦ;
+								GlobalGameDate.eqo += ࡦ;
+								
+								if (dqt.GetNum() < ࣈࡇ.ࣃ) {
+									dqt.SetSlowAdd((int)ࣈࡇ.ࣃ - dqt.GetNum());
+									dqt.SetAnim_Press();
+								}
+							}
+							break;
+					}
+					
+				}
+			}
+			
+			
+			else {
+				moveRepeatDelay = 0f;
+			}
+		}
+		
+		
+		
+		
+		
+	}
+}

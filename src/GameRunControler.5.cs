@@ -1,0 +1,731 @@
+using UnityEngine;
+using System;
+using CodeStage.AntiCheat.ObscuredTypes;
+public partial class GameRunControler : MonoBehaviour {
+	private void Init(bool isInitInner) {
+		mFastDownNum = 0;
+		mCoverEffect = false;
+		mFullBoomCount = 0;
+
+		// Mode 2 is left as it is. Otherwise lightning mode outside the weekly contest (mJiaoBan
+		// 0) selects mode 1, and every other case selects mode 0.
+		if (controlGameMode != 2) {
+			if (GlobalGameDate.mGameMode == 1 && GlobalGameDate.mJiaoBan == 0) {
+				controlGameMode = 1;
+			} else {
+				controlGameMode = 0;
+			}
+		}
+		// Scripted mode (controlGameMode 2) keeps the tile script, special events and scene block
+		// lists it already loaded. Only random and lightning modes start from empty lists.
+		if (controlGameMode <= 1) {
+			mReadTileDataList.Clear ();
+			mBothOnTileList.Clear ();
+			mLeftGameTileList.Clear ();
+			mSpecialEventList.Clear ();
+			mSceneCourtBlockList.Clear ();
+			mOtherTileList.Clear ();
+		}
+		mCurrentReadTileDataIndex = 0;
+		mFloatStarNum = 0;
+		mBeginFloatStar = 0;
+		mDestroyRedBlockNum = 0;
+		mHasNewCutTypes = 0;
+		mAddStartGameNum = 0;
+		GlobalGameDate.mBoomEffectType = 0;
+		mLastRemoveTopLevel = 0;
+		mLastDestroyBlockStatus = false;
+		mLastRemoveLineNum = 0;
+		mLastRemoveLineTime = 0;
+		mContinueRemoveCount = 0;
+		mHasWildlValueIndex = 0;
+		mHasWildlValue = false;
+		
+		GlobalGameDate.mBoomEffectType = 0;
+		mLastRemoveTopLevel = 0;
+
+
+		// The multipliers below change the wild value array owned by _mCutterControlInstance in
+		// place. Calling Init again on the same level data multiplies it again: a stored 2 becomes
+		// 8, then 32.
+		mHasWildlValue = _mCutterControlInstance.cutHasWildlValue;
+		if (mHasWildlValue) {
+			mHasWildlValueList = _mCutterControlInstance.mWildlValueList;
+			for (int i = 0; i < mHasWildlValueList.Length; i++) {
+				mHasWildlValueList[i] = mHasWildlValueList[i] * 4;
+			}
+		}
+
+		if (GlobalGameDate.mGuanIndex == 1 && GlobalGameDate.mTeachIndex == 0) {
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+		} else if (GlobalGameDate.mGuanIndex == 17 && GlobalGameDate.mTeachIndex == 1) {
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+		} else if (GlobalGameDate.mGuanIndex == 2 && GlobalGameDate.mTeachIndex == 5) {
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+		} else if (GlobalGameDate.mGuanIndex == -1 && _mCutterControlInstance.mNewUserOpen && GlobalGameDate.mTeachIndex == -1) {
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+			GlobalGameDate.mFirstTeach = true;
+		} else if (GlobalGameDate.mGuanIndex == 3 && _mCutterControlInstance.mNewUserOpen) {
+			if (GlobalGameDate.mTeachIndex == 6) {
+				GlobalGameDate.mTeachStepIndex = 0;
+				initModleState(GlobalGameDate.mTeachStepIndex);
+				GlobalGameDate.mFirstTeach = true;
+			}
+		} else if (GlobalGameDate.mGuanIndex == 7 && GlobalGameDate.mTeachIndex == 7) {
+			// Saves the tutorial progress before it is reset to 0 for these tutorial levels.
+			mLastTeachStep = GlobalGameDate.mTeachStepIndex;
+
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+		} else if (GlobalGameDate.mGameMode == 1 && GlobalGameDate.mTeachStep == 35) {
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+			GlobalGameDate.mFirstTeach = true;
+		} else if (GlobalGameDate.mGuanIndex == 4 && GlobalGameDate.mTeachIndex == 8) {
+			mLastTeachStep = GlobalGameDate.mTeachStepIndex;
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+		} else if (GlobalGameDate.mGuanIndex == 11 && GlobalGameDate.mTeachIndex == 85 ||
+		    GlobalGameDate.mGuanIndex == mNewAxesGuanIndex && GlobalGameDate.mTeachIndex == 100 ||
+		    GlobalGameDate.mGuanIndex == 18 && GlobalGameDate.mTeachIndex == 110 ||
+		    GlobalGameDate.mGuanIndex == 24 && GlobalGameDate.mTeachIndex == 130 ||
+		    GlobalGameDate.mGuanIndex == 28 && GlobalGameDate.mTeachIndex == 140 ||
+		    GlobalGameDate.mGuanIndex == 33 && GlobalGameDate.mTeachIndex == 150
+		    ) {
+			mLastTeachStep = GlobalGameDate.mTeachStepIndex;
+			GlobalGameDate.mTeachStepIndex = 0;
+			initModleState(GlobalGameDate.mTeachStepIndex);
+		}
+		mTopBlock.gameObject.SetActive(false);
+
+		// Analytics and the stored assist step only run while the stars or the score are under a
+		// limit that grows with mStar_UserSel. For example, with mStar_UserSel 0 the limits are
+		// 1000 stars or 250000 score.
+		if ((int)GlobalGameDate.mStarNum <= 1000 * ((int)GlobalGameDate.mStar_UserSel + 1) || (int)GlobalGameDate.mScore <= 250000 * ((int)GlobalGameDate.mStar_UserSel + 1)) {
+			if (GlobalGameDate.mGameMode == 0 && GlobalGameDate.mGuanIndex <= 30) {
+				int n = 0;
+				if (PlayerPrefsX.HasKey(GameCGControler.save_assist_game_step)) {
+					n = PlayerPrefsX.GetInt(GameCGControler.save_assist_game_step);
+				}
+				
+				// The stored assist step only moves forward. It becomes level + 3 once the saved
+				// value is no more than level + 2.
+				if (n <= GlobalGameDate.mGuanIndex + 2) {
+					n = GlobalGameDate.mGuanIndex + 3;
+					GameTalkingData.getInstance().OnEvent("InitGameStep", "Step", n.ToString()
+					                                      ,n.ToString(),Fps.GetFps().ToString()	);
+					PlayerPrefsX.SetInt(GameCGControler.save_assist_game_step,n);
+				}
+			}
+			
+			if (GlobalGameDate.mGameMode == 0) {
+				GameTalkingData.getInstance().OnBegin(("第" + GlobalGameDate.mGuanIndex + "关"));
+			} else if (GlobalGameDate.mJiaoBan > 0) {
+				GameTalkingData.getInstance().OnBegin("宝石周赛");
+			} else if (GlobalGameDate.mGameMode == 1) {
+				GameTalkingData.getInstance().OnBegin("闪电战");
+			} else if (GlobalGameDate.mGameMode == 2) {
+				GameTalkingData.getInstance().OnBegin("经典俄罗斯");
+			} else if (GlobalGameDate.mGameMode == 3) {
+				GameTalkingData.getInstance().OnBegin("超速俄罗斯");
+			}
+		}
+
+
+
+		if (controlGameMode <= 1) {
+			// Pieces are only built when the slot is null, so a reset that keeps existing pieces
+			// does not take new wild values or scripted entries.
+			if (mTiShenTile == null) {
+				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.mGameMode == 1) {
+					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, 4, _mCutterControlInstance);
+				} else if (GameTeachData._mTestTileType > 0) {
+					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, 1,_mCutterControlInstance,2 + GameTeachData._mTestTileType);
+					// The test tile type applies to one piece only and is cleared as soon as it is
+					// used.
+					GameTeachData._mTestTileType = 0;
+				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
+					if (GlobalGameDate.mGuanIndex == 11 && GlobalGameDate.mTeachIndex == 85) {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,8);
+					} else if (GlobalGameDate.mGuanIndex == mNewAxesGuanIndex && GlobalGameDate.mTeachIndex == 100) {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,7);
+					} else if (GlobalGameDate.mGuanIndex == 18 && GlobalGameDate.mTeachIndex == 110) {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,5);
+					} else if (GlobalGameDate.mGuanIndex == 24 && GlobalGameDate.mTeachIndex == 130) {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,3);
+					} else if (GlobalGameDate.mGuanIndex == 28 && GlobalGameDate.mTeachIndex == 140) {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,6);
+					} else if (GlobalGameDate.mGuanIndex == 33 && GlobalGameDate.mTeachIndex == 150) {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,4);
+					} else {
+						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					}
+					mHasWildlValueIndex++;
+				} else {
+					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, _mCutterControlInstance);
+				}
+				mPlayTileBaseLayer = mTiShenTile;
+				mTiShenTile.SetTileVisible (false);
+				InitBlockType (mTiShenTile);
+			}
+			if (mXiaYiKuai == null) {
+				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.mGameMode == 1) {
+					mXiaYiKuai = new TileShow (mMainUILayerObj, mUIATlas1, 4,_mCutterControlInstance);
+				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
+					mXiaYiKuai = new TileShow (mTileShowLayer[2], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mHasWildlValueIndex++;
+				} else {
+					mXiaYiKuai = new TileShow (mTileShowLayer[2], mUIATlas1, _mCutterControlInstance);
+				}
+				mXiaYiKuai.UpOffsetNextTile ();
+				InitBlockType (mXiaYiKuai);
+			}
+			
+			if (mXiaXiaYiKuai == null) {
+				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.mGameMode == 1) {
+					mXiaXiaYiKuai = new TileShow (mMainUILayerObj, mUIATlas1, (int) 0,_mCutterControlInstance,6);
+				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
+					mXiaXiaYiKuai = new TileShow (mTileShowLayer[1], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mHasWildlValueIndex++;
+				} else {
+					mXiaXiaYiKuai = new TileShow (mTileShowLayer[1], mUIATlas1, _mCutterControlInstance);
+				}
+				mXiaXiaYiKuai.UpOffsetNextTile ();
+				InitBlockType (mXiaXiaYiKuai);
+			}
+			if (mXiaXiaXiaYiKuai == null) {
+				if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
+					mXiaXiaXiaYiKuai = new TileShow (mTileShowLayer[0], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mHasWildlValueIndex++;
+				} else {
+					mXiaXiaXiaYiKuai = new TileShow (mTileShowLayer[0], mUIATlas1, _mCutterControlInstance);
+				}
+				mXiaXiaXiaYiKuai.UpOffsetNextTile ();
+				InitBlockType (mXiaXiaXiaYiKuai);
+			}
+		} else {
+			if (mTiShenTile == null) {
+				mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mPlayTileBaseLayer = mTiShenTile;
+				mTiShenTile.SetTileVisible (false);
+				mTiShenTile.mDataIndex = mCurrentReadTileDataIndex;
+				
+				InitBlockType (mTiShenTile);
+			}
+			
+			if (mXiaYiKuai == null) {
+				// Scripted mode reads the queue by fixed position: the falling piece takes entry 0
+				// and the three preview pieces take entries 1 to 3, so mReadTileDataList must hold
+				// at least four entries here. Each piece keeps its entry in mDataIndex, and
+				// mCurrentReadTileDataIndex ends on the last entry it used.
+				mCurrentReadTileDataIndex = 1;
+				mXiaYiKuai = new TileShow (mTileShowLayer[2], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaYiKuai.UpOffsetNextTile ();
+				mXiaYiKuai.mDataIndex = mCurrentReadTileDataIndex;
+				InitBlockType (mXiaYiKuai);
+			}
+			
+			if (mXiaXiaYiKuai == null) {
+				mCurrentReadTileDataIndex = 2;
+				mXiaXiaYiKuai = new TileShow (mTileShowLayer[1], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaXiaYiKuai.UpOffsetNextTile ();
+				mXiaXiaYiKuai.mDataIndex = mCurrentReadTileDataIndex;
+				InitBlockType (mXiaXiaYiKuai);
+			}
+			
+			if (mXiaXiaXiaYiKuai == null) {
+				mCurrentReadTileDataIndex = 3;
+				mXiaXiaXiaYiKuai = new TileShow (mTileShowLayer[0], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaXiaXiaYiKuai.UpOffsetNextTile ();
+				mXiaXiaXiaYiKuai.mDataIndex = mCurrentReadTileDataIndex;
+				
+				InitBlockType (mXiaXiaXiaYiKuai);
+			}
+		}
+		if (mTileFlyTo == null) {
+			// The fly-to piece and the four split pieces are copied from mTiShenTile, so they must
+			// be built after the falling piece exists.
+			mTileFlyTo = new TileShow (mMainUILayerObj, mMoveLayerDepth, mTiShenTile);
+			mTileFlyTo.SetYuSheIndex (1);
+			mTileFlyTo.SetTileVisible (false);
+			mTileFlyTo.SetAnimationYuSheDaoju (mTiShenTile,false);
+		}
+		
+		
+		if (mTiShenTile2 == null) {
+			mTiShenTile2 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mTiShenTile2.SetYuSheIndex (1);
+			mTiShenTile2.SetTileVisible (false);
+			mTiShenTile2.SetAnimationYuSheDaoju (mTiShenTile,false);
+		}
+		
+		if (mTiShenTile1 == null) {
+			mTiShenTile1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mTiShenTile1.SetYuSheIndex (2);
+			mTiShenTile1.SetTileVisible (false);
+			mTiShenTile1.SetAnimationYuSheDaoju (mTiShenTile,false);
+		}
+		
+		if (mTiShenTile3 == null) {
+			mTiShenTile3 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mTiShenTile3.SetYuSheIndex (3);
+			mTiShenTile3.SetTileVisible (false);
+			mTiShenTile3.SetAnimationYuSheDaoju (mTiShenTile,false);
+		}
+		
+		if (mTiShenTile4 == null) {
+			mTiShenTile4 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mTiShenTile4.SetYuSheIndex (4);
+			mTiShenTile4.SetTileVisible (false);
+			mTiShenTile4.SetAnimationYuSheDaoju (mTiShenTile,false);
+		}
+		if (mPlayCutTypeCourt == null) {
+			mPlayCutTypeCourt = new Court ();
+		}
+		for (int i = 0; i < Court.COURT_WIDE;i++) {
+			if (mSwitchBlock[i] == null) {
+				mSwitchBlock[i] = new IntVector2();
+			}
+			// Every column's switch marker starts at the vertical middle of the board. With
+			// COURT_HIGH 20, iIndex is 10.
+			mSwitchBlock[i].iIndex = Court.COURT_HIGH/2;
+			mSwitchBlock[i].jIndex = i;
+		}
+		for (int i = 0; i < mTouchModleBar.Length;i++) {
+			if (_mCutterControlInstance.mShowTouchModle) {
+				mTouchModleBar[i].gameObject.SetActive(true);
+				mTouchModleBar[i].mCurrentDisplayTeachStep = 0;mTouchModleBar[i].setNormalState();
+				// The touch mode sets the rotate-scale limits on the shared level data. These
+				// limits are not put back when the touch mode is off.
+				_mCutterControlInstance.cutRotationCourtScaleDown = 7;_mCutterControlInstance.cutRotationCourtScaleUp = 7;
+			} else {
+				mTouchModleBar[i].gameObject.SetActive(false);
+				mTouchModleBar[i].mCurrentDisplayTeachStep = 7;	mTouchModleBar[i].setNormalState();
+			}
+		}
+		
+		if ((int)GlobalGameDate.mModleType == 1) {
+			mRandNum1 = _mCutterControlInstance.cutSpecialNum;
+			if (mRandNum1 > 3) {
+				mRandNum1 = 3;
+			}
+			mRandNum2 = _mCutterControlInstance.cutOtherSpecialNum;
+			if (mRandNum2 > 3) {
+				mRandNum2 = 3;
+			}
+			mRandNum1 = 1;
+			mRandNum2 = 1;
+		} else if ((int)GlobalGameDate.mModleType == 2) {
+			mRandNum1 = 1;
+			mRandNum2 = 2;
+		} else if ((int)GlobalGameDate.mModleType == 3) {
+			mRandNum1 = 3;
+			mRandNum2 = 3;
+		} else if ((int)GlobalGameDate.mModleType == 4) {
+			mRandNum1 = 2;
+			mRandNum2 = 3;
+		} else if ((int)GlobalGameDate.mModleType == 5) {
+			mRandNum1 = 2;
+			mRandNum2 = 2;
+			if (_mCutterControlInstance.mGuanKaType == 0) {
+				// Each goal count is reduced by 10% with integer maths, rounded toward zero. For
+				// example, 25 becomes 25 - 250/100 = 23. Values below 10 stay the same.
+				_mCutterControlInstance.cutEightFowLineNum -= (_mCutterControlInstance.cutEightFowLineNum * 10) / 100;
+				_mCutterControlInstance.cutOneFowLineNum -= (_mCutterControlInstance.cutOneFowLineNum * 10) / 100;
+				_mCutterControlInstance.cutZoneNeedValue -= (_mCutterControlInstance.cutZoneNeedValue * 10) / 100;
+			}
+		} else if ((int)GlobalGameDate.mModleType == 6) {
+			mRandNum1 = 3;
+			mRandNum2 = 3;
+		} else {
+			mRandNum1 = _mCutterControlInstance.cutSpecialNum;
+			mRandNum2 = _mCutterControlInstance.cutOtherSpecialNum;
+		}
+		SetShowTileIndex (_mCutterControlInstance.cutCloseTileIndex);
+		_mCutterControlInstance.cutCurReadTileIndex = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurWriteTileIndex = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurPlayTime = (ObscuredFloat)0.0f;
+		_mCutterControlInstance.cutCurCutNum = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurOnceCutNum = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurWriteTileIndex = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurTwiceCutNum = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurThreeCutNum = (ObscuredInt)0;
+		_mCutterControlInstance.cutCurComboNum = 0;
+		_mCutterControlInstance.cutCurComboTime = 0.0f;
+		mCurrentLevel = _mCutterControlInstance.cutGuaiWuNum;
+		mFirstInitAddTile = 0;
+		ResetRotateButton ();
+		mRankStep = (ObscuredInt)0;
+		GameWinControler.mGuaiWuKillCount = (ObscuredInt)0;
+		GameWinControler._mCurrentShangXianNum = (ObscuredInt)0;
+		GameWinControler.mClipKillGuaiWuCount = (ObscuredInt)0;
+		GameWinControler.mOutRemoveLineClipCount = (ObscuredInt)0;
+		mGemStoneMake = false;
+		// A zero white-line total is treated as not configured, and the defaults 1000, 5000 and
+		// 10000 are used.
+		if (_mCutterControlInstance.cutWhiteLineTotalNum == 0) {
+			_mCutterControlInstance.cutWhiteLineTotalNum = 1000;
+			_mCutterControlInstance.cutGoldLineTotalNum = 5000;
+			_mCutterControlInstance.cutDiamondLineTotalNum = 10000;
+		}
+		
+		if (GlobalGameDate.mGameMode == 0) {
+			if (_mCutterControlInstance.mGuanKaType == 1) {
+				// mAllScoreArr is indexed from zero while mGuanIndex counts from 1. This check
+				// therefore reads the current level's stored score. A score of 5 or more gives the
+				// extra reward.
+				if ((int)GlobalGameDate.mAllScoreArr[GlobalGameDate.mGuanIndex - 1] >= 5) {
+					mLineTopNum = (ObscuredInt)2;
+					// Setting up the panel here happens before the panel cleanup further down,
+					// which destroys mGuanZhangPanel.
+					mGuanZhangPanel.mCurrentDisplayTeachStep = mLineTopNum;
+					mGuanZhangPanel.Init ();
+				}
+			} else if (_mCutterControlInstance.mGuanKaType == 6) {
+				if ((int)GlobalGameDate.mAllScoreArr[GlobalGameDate.mGuanIndex - 1] >= 5) {
+					// The time limit is raised on the shared level data, so each call to Init on
+					// an already-loaded level adds another 50.
+					_mCutterControlInstance.cutGameTimeLimited+=50;
+				}
+			}
+		}
+		mLeftLine [0].setNormalState();mLeftLine [1].setNormalState();mLeftLine [2].setNormalState();
+		// Places the white and gold markers on a 140-unit scale that starts at y = -190, in
+		// proportion to the diamond total. With the default 1000/10000, the white marker's y is
+		// -190 + 14 = -176. A diamond total of zero would divide by zero, so it must stay
+		// positive.
+		float yMug = -190.0f + 140.0f * _mCutterControlInstance.cutWhiteLineTotalNum / _mCutterControlInstance.cutDiamondLineTotalNum;
+		float mu1Dub = CTools.getCirclePosX1(yMug,70, -14, -120);
+		mLeftLine[0].gameObject.transform.localPosition = CTools.getVector3(mu1Dub,yMug,mLeftLine[0].gameObject.transform.localPosition.z);
+		
+		yMug = -190.0f + 140.0f * _mCutterControlInstance.cutGoldLineTotalNum / _mCutterControlInstance.cutDiamondLineTotalNum;
+		mu1Dub = CTools.getCirclePosX2(yMug,70, -14, -120);
+		mLeftLine[1].gameObject.transform.localPosition = CTools.getVector3(mu1Dub,yMug,mLeftLine[1].gameObject.transform.localPosition.z);
+
+		for (int i = 0; i < mTouchModleBarNum.Length;i++) {
+			mTouchModleBarNum[i] = false;
+		}
+		// mCloseTingZhi is cleared here and set again only for level type 3 in the switch below.
+		mCloseTingZhi = false;
+		// The task panel is destroyed before Init creates a new one, so only one task object
+		// exists at a time.
+		if (mGameTaskObj != null) {
+			UnityEngine.Object.Destroy (mGameTaskObj.gameObject);
+			mGameTaskObj = null;
+			mGameTaskCourt.CloseGameTask();
+		}
+		
+		
+		
+		if (mGameGuanZhang != null) {
+			UnityEngine.Object.Destroy (mGameGuanZhang.gameObject);
+			mGameGuanZhang = null;
+		}
+		if (mGameGuanZhangTips != null) {
+			UnityEngine.Object.Destroy (mGameGuanZhangTips.gameObject);
+			mGameGuanZhangTips = null;
+		}
+		if (mGuanZhangPanel != null) {
+			UnityEngine.Object.Destroy (mGuanZhangPanel);
+			mGuanZhangPanel = null;
+		}
+		if (mGuanZhangEffect != null) {
+			UnityEngine.Object.Destroy (mGuanZhangEffect);
+			mGuanZhangEffect = null;
+		}
+		for (int i = 0;i < mOtherTips.Length;i++) {
+			if (mOtherTips[i] != null) {
+				UnityEngine.Object.Destroy (mOtherTips[i].gameObject);
+				mOtherTips[i] = null;
+			}
+		}
+		for (int i = 0;i < mWildModleText.Length;i++) {
+			if (mWildModleText[i] != null) {
+				UnityEngine.Object.Destroy (mWildModleText[i].gameObject);
+				mWildModleText[i] = null;
+			}
+		}
+		
+		if (mSceneCourtBlockShowList != null) {
+			for (int i = 0;i < mSceneCourtBlockShowList.Length;i++) {
+				if (mSceneCourtBlockShowList [i] != null) {
+					UnityEngine.Object.Destroy (mSceneCourtBlockShowList [i]);
+					mSceneCourtBlockShowList [i] = null;
+				}
+			}
+			mSceneCourtBlockShowList = null;
+		}
+		// In object-goal levels, each entry of mObjectList gets a marker slot. The array is sized
+		// before the goal switch below fills it.
+		if (_mCutterControlInstance.mGuanKaType == 6) {
+			mSceneCourtBlockShowList = new GameObject[_mCutterControlInstance.mObjectList.Length];
+		}
+		if (mTaskTargetText != null) {
+			UnityEngine.Object.Destroy (mTaskTargetText.gameObject);
+			mTaskTargetText = null;
+		}
+		if (mBackMenuPanelOfFlashGame != null) {
+			UnityEngine.Object.Destroy (mBackMenuPanelOfFlashGame);
+			mBackMenuPanelOfFlashGame = null;
+		}
+		if (mBackMenuPanelOfSpeedUpGame != null) {
+			UnityEngine.Object.Destroy (mBackMenuPanelOfSpeedUpGame);
+			mBackMenuPanelOfSpeedUpGame = null;
+		}
+		if (mTimeProgress != null) {
+			UnityEngine.Object.Destroy (mTimeProgress);
+			mTimeProgress = null;
+		}
+		if (mCurrentLevelText != null) {
+			UnityEngine.Object.Destroy (mCurrentLevelText);
+			mCurrentLevelText = null;
+		}
+		if (GlobalGameDate.mGameMode == 0) {
+			mDiamondStarText.textId = "第 " + GlobalGameDate.mGuanIndex + " 关";
+			if (GlobalGameDate.mGuanIndex <= GlobalGameDate.mGuanZhangNum) {
+				mNewAddStarMach = true;
+				mCoverEffect = true;
+			}
+			
+			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+			mRightTimeProgress.Init ();
+			
+			
+			switch (_mCutterControlInstance.mGuanKaType) {
+			case 0:
+				if (_mCutterControlInstance.cutEightFowLineNum > 0 && _mCutterControlInstance.cutOneFowLineNum > 0 && _mCutterControlInstance.cutZoneNeedValue > 0) {
+					mGuanKaTuBiao[0].gameObject.SetActive(true);
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+					mGuanKaTuBiao[2].gameObject.SetActive(true);
+					
+				} else if (_mCutterControlInstance.cutEightFowLineNum > 0 && _mCutterControlInstance.cutOneFowLineNum > 0) {
+					mGuanKaTuBiao[0].gameObject.SetActive(true);
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+				} else if (_mCutterControlInstance.cutEightFowLineNum > 0 && _mCutterControlInstance.cutZoneNeedValue > 0) {
+					mGuanKaTuBiao[0].gameObject.SetActive(true);
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+				} else if (_mCutterControlInstance.cutOneFowLineNum > 0 && _mCutterControlInstance.cutZoneNeedValue > 0) {
+					mGuanKaTuBiao[0].gameObject.SetActive(true);
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+				} else if (_mCutterControlInstance.cutEightFowLineNum > 0) {
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+				} else if (_mCutterControlInstance.cutOneFowLineNum > 0) {
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+				} else if (_mCutterControlInstance.cutZoneNeedValue > 0) {
+					mGuanKaTuBiao[1].gameObject.SetActive(true);
+				}
+				break;
+			case 1:
+				mGuanKaTuBiao[3].gameObject.SetActive(true);
+				break;
+			case 2:
+				mGuanKaTuBiao[3].gameObject.SetActive(true);
+				break;
+			case 3:
+				mCloseTingZhi = true;
+				mGuanKaTuBiao[3].gameObject.SetActive(true);
+				break;
+			case 4:
+				
+				
+				mGuanKaTuBiao[1].gameObject.SetActive(true);
+				
+				break;
+			case 5:
+				mGuanKaTuBiao[1].gameObject.SetActive(true);
+				break;
+			case 6:
+				for (int i = 0;i < _mCutterControlInstance.mObjectList.Length;i++) {
+					if (_mCutterControlInstance.mObjectList[i].mObjectType == 0) {
+						
+						mGuanKaTuBiao[1].gameObject.SetActive(true);
+						// Each goal marker is placed at x 230 and stacked downward 46 units for
+						// each step of mObjectNum. mObjectNum 0 places it at y -46, and mObjectNum
+						// 2 places it at y -138.
+						mSceneCourtBlockShowList[i] = CreatObj(_mResourceInstance.GetObj("Mubiao/",mResourceName[mPuZhuanShiIndex]),230,
+						                             -((_mCutterControlInstance.mObjectList[i].mObjectNum + 1) * 46),0,mMainUILayerObj);
+					} else if (_mCutterControlInstance.mObjectList[i].mObjectType == 1) {
+						
+						mGuanKaTuBiao[0].gameObject.SetActive(true);
+						mSceneCourtBlockShowList[i] = CreatObj(_mResourceInstance.GetObj("Mubiao/",mResourceName[mZuanShiIndex]),230,
+						                             -((_mCutterControlInstance.mObjectList[i].mObjectNum + 1) * 46),0,mMainUILayerObj);
+					} else if (_mCutterControlInstance.mObjectList[i].mObjectType == 2) {
+						mGuanKaTuBiao[2].gameObject.SetActive(true);
+						mSceneCourtBlockShowList[i] = CreatObj(_mResourceInstance.GetObj("Mubiao/",mResourceName[mJinBiIndex]),230,
+						                             -((_mCutterControlInstance.mObjectList[i].mObjectNum + 1) * 46),0,mMainUILayerObj);
+					}
+				}
+				break;
+			}
+		} else if (GlobalGameDate.mGameMode == 1) {
+			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+			mRightTimeProgress.Init ();
+			mNewAddStarMach = true;
+			if (GlobalGameDate.mJiaoBan == 1) {
+				mRankStep = (ObscuredInt)3;
+				mDiamondStarText.textId = "宝石周赛";
+				mGuanKaTuBiao[1].gameObject.SetActive(true);
+				mPaiMingBar.gameObject.SetActive(true);mPaiMingBar.mCurrentDisplayTeachStep = mRankStep;mPaiMingBar.Init();
+				
+			} else {
+				
+				mDiamondStarText.textId = "闪电战";
+				mRightTimeProgress.gameObject.SetActive(true);mRightTimeProgress.SetAnim1_Normal();
+				mPaiMingProgress.gameObject.SetActive(true);
+				mPaiMingProgress.textId = "最高成绩：" + GameRankControler.mPlayScoreData.flashGameScore;
+			}
+		} else if (GlobalGameDate.mGameMode == 2) {
+			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+			mRightTimeProgress.Init ();
+			mDiamondStarText.textId = "经典俄罗斯";
+			mRightTimeProgress.gameObject.SetActive(true);mRightTimeProgress.SetAnim1_Normal();
+			mPaiMingProgress.gameObject.SetActive(true);
+			mPaiMingProgress.textId = "对手成绩：" + GameRankControler.mPlayScoreData.dianJingE;
+			mDiamondStarPro.gameObject.SetActive(true);mDiamondStarPro.textId = _mCurrentScore.ToString();
+		} else if (GlobalGameDate.mGameMode == 3) {
+			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+			mRightTimeProgress.Init ();
+			if (GlobalGameDate.mJiaoBan == 2) {
+				mRankStep = (ObscuredInt)3;
+				mDiamondStarText.textId = "宝石周赛";
+				mGuanKaTuBiao[1].gameObject.SetActive(true);
+				mPaiMingBar.gameObject.SetActive(true);mPaiMingBar.mCurrentDisplayTeachStep = mRankStep;mPaiMingBar.Init();
+				
+			} else {
+				mDiamondStarText.textId = "超速俄罗斯";
+				mRightTimeProgress.gameObject.SetActive(true);mRightTimeProgress.SetAnim1_Normal();
+				mPaiMingProgress.gameObject.SetActive(true);
+				mPaiMingProgress.textId = "对手成绩：" + GameRankControler.mPlayScoreData.hurry;
+			}
+			
+		}
+		Debug.Log(("1111111111111   " + isInitInner));
+		// The court is cleared after all goal state is set up and before the starting blocks are
+		// placed by InitGameBlock.
+		mPlayCutTypeCourt.clearCourt ();
+		
+		InitGameBlock ();
+		// In tutorial type 1, the start sequence is not run from here.
+		if (isInitInner && GameTeachData.mTeachType != 1) {
+			InitGameStart ();
+		}
+		
+	}
+	
+	/// <summary>
+	/// Starts play. Challenge or magic modes (mModleCount 1 or 2) show a countdown. The weekly
+	/// contest and level mode show the task panel first. All other modes start straight away.
+	/// </summary>
+	private void InitGameStart() {
+		mGameStartGo.gameObject.SetActive (true);
+		if (_mCutterControlInstance.mModleCount == 1) {
+			CreatStartTime (_mResourceInstance.GetObj (mResourceName [(int)StringType.St_TiaoZhan]), 0);
+		} else if (_mCutterControlInstance.mModleCount == 2) {
+			CreatStartTime (_mResourceInstance.GetObj (mResourceName [(int)StringType.St_MoFa]), 1);
+		}else {
+			mShowStarNum = -2;
+			if (GlobalGameDate.mJiaoBan == 1 || GlobalGameDate.mJiaoBan == 2) {
+				if (GlobalGameDate.mIsInitUI == 0) {
+					// Input stays disabled while the task panel plays. It is turned back on in
+					// TaskFlyOver once every goal animation has finished.
+					CTools.SetButtonCanOnClick(this.gameObject, false);
+					GameObject goo = mGameTaskCourt.ShowGameTask();
+					GameTaskControler _y = goo.GetComponent<GameTaskControler>();
+					_y.mGameRunControlerInstance = this;
+					// Contest task panels use ids 7 and 8, made from mJiaoBan 1 or 2 plus 6, so
+					// they are kept apart from the level type ids 0 to 6.
+					_y.Init(GlobalGameDate.mJiaoBan + 6);
+					mGameTaskObj = _y;
+				} else {
+					GameObject goo = mGameTaskCourt.ShowGameTask();
+					GameTaskControler _y = goo.GetComponent<GameTaskControler>();
+					_y.mGameRunControlerInstance = this;
+					_y.Init(GlobalGameDate.mJiaoBan + 6);
+					// When the UI is already set up, the panel object is created but hidden, and
+					// ShowGameTask handles the display.
+					goo.SetActive(false);ShowGameTask();
+					mGameTaskObj = _y;
+				}
+			} else {
+				if (GlobalGameDate.mGameMode == 0) {
+					// This tutorial level always shows the task panel with input disabled, even
+					// when the UI is already set up.
+					if (GlobalGameDate.mGuanIndex == 5 && GlobalGameDate.mTeachIndex == 90) {
+						CTools.SetButtonCanOnClick(this.gameObject, false);
+						GameObject goo = mGameTaskCourt.ShowGameTask();
+						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
+						_y.mGameRunControlerInstance = this;
+						_y.Init(_mCutterControlInstance.mGuanKaType);
+						mGameTaskObj = _y;
+					} else if (GlobalGameDate.mIsInitUI == 0) {
+						CTools.SetButtonCanOnClick(this.gameObject, false);
+						GameObject goo = mGameTaskCourt.ShowGameTask();
+						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
+						_y.mGameRunControlerInstance = this;
+						_y.Init(_mCutterControlInstance.mGuanKaType);
+						mGameTaskObj = _y;
+					} else {
+						GameObject goo = mGameTaskCourt.ShowGameTask();
+						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
+						_y.mGameRunControlerInstance = this;
+						_y.Init(_mCutterControlInstance.mGuanKaType);
+						goo.SetActive(false);ShowGameTask();
+						mGameTaskObj = _y;
+					}
+				} else {
+					CreatStartGame ();
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Called once for each goal icon when its fly animation ends. The press effect used depends on
+	/// the level type.
+	/// </summary>
+	private void TaskFlyOver(GameObject go) {
+		UIAnimationButton mm = go.transform.parent.GetComponent<UIAnimationButton>();
+		mm.setPressState(false);
+		switch (_mCutterControlInstance.mGuanKaType) {
+		case 0:
+			UIAnimationButton uuu = go.GetComponentInChildren<UIAnimationButton>();
+			uuu.setPressState ();
+			NumberShow ggg = go.GetComponent<NumberShow>();
+			ggg.SetAnim_Press();
+			break;
+		case 1:
+			mTaskTargetText.SetAnim_Press();
+			break;
+		case 2:
+			mTaskTargetText.SetAnim_Press();
+			break;
+		case 3:
+			UIAnimationButton qq = go.GetComponentInChildren<UIAnimationButton>();
+			qq.setPressState ();
+			break;
+		case 4:
+			mTaskTargetText.SetAnim_Press();
+			break;
+		case 5:
+			NumberShow sg = go.GetComponent<NumberShow>();
+			sg.SetAnim_Press();
+			break;
+		case 6:
+			NumberShow hg = go.GetComponent<NumberShow>();
+			hg.SetAnim_Press();
+			break;
+		}
+		// Play starts only when the last goal animation finishes and no tutorial is running.
+		// mSceneCourtCount must equal the number of animations started, or the game never starts
+		// or starts too early.
+		mSceneCourtCount--;
+		if (mSceneCourtCount == 0 && mIsTeachRun == 0) {
+			CTools.SetButtonCanOnClick(this.gameObject, true);
+			CreatStartGame ();
+		}
+	}
+}

@@ -1,0 +1,948 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+public partial class GameRunControler : MonoBehaviour
+{
+	/// <summary>
+	/// Links neighbouring cells of multi-cell blocks in both directions. blKind entries 0 to 3 mean
+	/// an attached cell at x-1, x+1, y-1 and y+1; blLink uses the same slots. A missing neighbour
+	/// is logged, but the access that follows still throws, so the board must hold every linked
+	/// cell.
+	/// </summary>
+	private void InitBlockLink()
+	{
+		for (int i = 0; i < staticCourt.WIDTH; i++) {
+			for (int j = 0; j < Court.HEIGHT; j++) {
+				if (mTiles [i, j] != null) {
+					if (mTiles [i, j].mBlock.blKind.Length == 4) {
+						if (mTiles [i, j].mBlock.blKind [0] != 0) {
+							if (mTiles [i - 1, j] == null) {
+								UnityEngine.Debug.LogError ("X = " + i + "Y = " + j + " Top Block is null");
+							}
+							mTiles [i, j].mBlock.blLink [0] = mTiles [i - 1, j].mBlock;
+							mTiles [i - 1, j].mBlock.blLink [1] = mTiles [i, j].mBlock;
+						}
+						if (mTiles [i, j].mBlock.blKind [1] != 0) {
+							if (mTiles [i + 1, j] == null) {
+								UnityEngine.Debug.LogError ("X = " + i + "Y = " + j + " Bottom Block is null");
+							}
+							mTiles [i, j].mBlock.blLink [1] = mTiles [i + 1, j].mBlock;
+							mTiles [i + 1, j].mBlock.blLink [0] = mTiles [i, j].mBlock;
+						}
+						if (mTiles [i, j].mBlock.blKind [2] != 0) {
+							if (mTiles [i, j - 1] == null) {
+								UnityEngine.Debug.LogError ("X = " + i + "Y = " + j + " Left Block is null");
+							}
+							mTiles [i, j].mBlock.blLink [2] = mTiles [i, j - 1].mBlock;
+							mTiles [i, j - 1].mBlock.blLink [3] = mTiles [i, j].mBlock;
+						}
+						if (mTiles [i, j].mBlock.blKind [3] != 0) {
+							if (mTiles [i, j + 1] == null) {
+								UnityEngine.Debug.LogError ("X = " + i + "Y = " + j + " Right Block is null");
+							}
+							mTiles [i, j].mBlock.blLink [3] = mTiles [i, j + 1].mBlock;
+							mTiles [i, j + 1].mBlock.blLink [2] = mTiles [i, j].mBlock;
+						}
+					}
+				}
+			}
+		}
+
+		InitBlockLinkShow ();
+	}
+
+	/// <summary>
+	/// A block with no skeletonAnimation is given anim data before its links are shown. The log
+	/// still reports it.
+	/// </summary>
+	private void InitBlockLinkShow()
+	{
+		for (int i = 0; i < staticCourt.WIDTH; i++) {
+			for (int j = 0; j < Court.HEIGHT; j++) {
+				if (mTiles [i, j] != null) {
+					if (mTiles [i, j].mBlock.skeletonAnimation == null) {
+						mTiles [i, j].mBlock.SetAnimData ();
+						UnityEngine.Debug.LogError ("skeletonAnimation = null, X=" + i + " Y=" + j);
+					}
+					mTiles [i, j].mBlock.SetLinkBlockActive ();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Copies the first i rows of mTiles into the bottom i rows of the court; in the court matrix x
+	/// and y are swapped. For example, with i = 3, j = COURT_HEIGHT - 3, and rows 0 to 2 go to
+	/// COURT_HEIGHT-3 to COURT_HEIGHT-1. Blocks start off screen at y -1500 and then move into
+	/// place.
+	/// </summary>
+	private void InitBlockPos(int i )
+	{
+		int j;
+		int k;
+		j = Court.COURT_HEIGHT - 1 - (i - 1);
+		for (k = j; k < Court.COURT_HEIGHT; k++) {
+			for (int n = 0; n < Court.HEIGHT; n++) {
+				if (mTiles [k - j, n] != null) {
+					mTiles [k - j, n].mBlock.transform.parent = gemParent;
+					mTiles [k - j, n].mBlock.transform.localScale = CTools.getVector3 (1f, 1f, 1f);
+					mTiles [k - j, n].mBlock.transform.localPosition = CTools.getVector3 (0f, -1500f, 0f);
+					TileManager.getMatrix () [n, k].mStatus = mTiles [k - j, n].mStatus;
+					TileManager.getMatrix () [n, k].mBlock = mTiles [k - j, n].mBlock;
+
+					if (GlobalGameDate.GameMode == 1) {
+						// In mode 1 the start offset is moved up by i + j rows, so blocks fall in
+						// from above at a random pace.
+						TileManager.getMatrix () [n, k].mBlock.SetOffset (n, k - i - j);
+						TileManager.getMatrix () [n, k].mBlock.IsMoveRandom = true;
+						TileManager.getMatrix () [n, k].mBlock.SetDisOffsetY (k);
+						TileManager.getMatrix () [n, k].mBlock.SetMoveSpeed (1200f);
+					} else {
+						TileManager.getMatrix () [n, k].mBlock.SetOffset (n, k);
+						TileManager.getMatrix () [n, k].mBlock.IsMoveRandom = false;
+						TileManager.getMatrix () [n, k].mBlock.SetDisOffsetY (k);
+						TileManager.getMatrix () [n, k].mBlock.SetMoveSpeed (1200f);
+					}
+
+					TileManager.getMatrix () [n, k].mBlock.SetSortId (10);
+					TileManager.getMatrix () [n, k].mBlock.SetLinkBlockActive ();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// A tile that starts at offset Y 0 is dropped at most COURT_HEIGHT-20 steps, and it stops at
+	/// the first step that fails.
+	/// </summary>
+	private void InitCurrentTile()
+	{
+		if ( mCurTile.getOffsetY()==0 ) {
+			for (int i=0; i<Court.COURT_HEIGHT-20; i++ ) {
+				bool b=mCurTile.moveDownOnCourtInit(TileManager);
+				if ( b==false ) {
+					return;
+				}
+			}
+		}
+	}
+
+	private void CheckYuShe1()
+	{
+		if (GlobalGameDate.peg == 1 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+			if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
+
+				mCurTile.SetTileVisible (true);
+				SetYuSheTileFlicker (mDaoItemTile1, mCurTile);
+				mDaoItemTile1.SetTileVisible (true);
+			} else {
+				mCurTile.SetTileVisible (true);
+				SetYuSheTile (mDaoItemTile1, mCurTile);
+				mDaoItemTile1.SetTileVisible (true);
+			}
+		} else if (GlobalGameDate.peg == 3) {
+			mCurTile.SetTileVisible (true);
+		}
+	}
+
+	private void CheckYuShe()
+	{
+		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2) {
+			if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
+				
+				mCurTile.SetTileVisible (true);
+				SetYuSheTileFlicker (mDaoItemTile1, mCurTile);
+				mDaoItemTile1.SetTileVisible (true);
+			} else {
+				mCurTile.SetTileVisible (true);
+				SetYuSheTile (mDaoItemTile1, mCurTile);
+				mDaoItemTile1.SetTileVisible (true);
+			}
+
+		} else if (GlobalGameDate.peg == 3) {
+			mCurTile.SetTileVisible (true);
+		} else {
+			// Old suggestions are cleared and the candidate list is rebuilt and sorted by weight
+			// before any search. Slot counters and stored spots are reset so that index 1 starts
+			// clean.
+			ClearYushe ();
+			mCurTile.SetTileVisible (true);
+			TileManager.CheckYuShe (TileManager, mCurTile);
+			mCanMoveCheckItem.Sort (new Comparison<CheckItem> (CheckItem.CompareByWeightDesOrder));
+			mOverCheckItem.Clear ();
+			mCurDaojuIndex = 1;
+			for (int i = 0; i < mPreCheckItemNum.Length; i++) {
+				mPreCheckItemNum [i] = 0;
+			}
+			mPreCheckItemNum [0] = 1;
+			ClearRorateCheckItem ();
+			// Shapes T1 to T1+3 use the Flicker checks and get only one suggestion, so mNeedMore
+			// stays false.
+			if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
+				mNeedMore = false;
+				SetYuSheFlicker ();
+			} else {
+				SetYuShe ();
+				// With a positive mBlastCount, suggestion indices 2 to 4 are also searched, and
+				// slot 1 is shown through mTmpDaoJu.
+				if (mBlastCount > 0) {
+					mNeedMore = true;
+					mCurDaojuIndex = 2;
+					SetYuShe ();
+					mCurDaojuIndex = 3;
+					SetYuShe ();
+					mCurDaojuIndex = 4;
+					SetYuShe ();
+					// mTmpDaoJu is left as it was when mBlastCount is above 3. mBlastCount is
+					// cleared to 0 right after, so the extra spots are worked out only once.
+					switch (mBlastCount) {
+					case 1:
+						mTmpDaoJu = mTmpDaoJuBlast1;
+						break;
+					case 2:
+						mTmpDaoJu = mTmpDaoJuBlast2;
+						break;
+					case 3:
+						mTmpDaoJu = mTmpDaoJuBlast3;
+						break;
+					}
+					SetCurrentYuSheIndex (1);
+				} else {
+					mNeedMore = false;
+				}
+				mBlastCount = 0;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The slot number i is turned into a suggestion index through mTmpDaoJu, and SetYuSheOK shows
+	/// that index. mCurDaojuIndex is then set back to i. mTmpDaoJu must already be set and must
+	/// hold at least i entries.
+	/// </summary>
+	private void SetCurrentYuSheIndex(int i)
+	{
+		mCurDaojuIndex = i;
+		int oldCurIndex = mCurDaojuIndex;
+		mCurDaojuIndex = mTmpDaoJu [i - 1];
+		ClearYushe ();
+		SetYuSheOK ();
+		mCurDaojuIndex = oldCurIndex;
+	}
+	//能不能一直往下移动到底部
+	private void CheckYuSheOnLong()
+	{
+		mCurTile.SetTileVisible (true);
+		TileManager.CheckYuShe (TileManager, mCurTile);
+		mCanMoveCheckItem.Sort (new Comparison<CheckItem> (CheckItem.CompareByWeightDesOrder));
+		mOverCheckItem.Clear ();
+		mCurDaojuIndex = 1;
+		for (int i = 0; i < mPreCheckItemNum.Length; i++) {
+			mPreCheckItemNum [i] = 0;
+		}
+		mPreCheckItemNum [0] = 1;
+		ClearRorateCheckItem ();
+		mPreCheckItemNum [mCurDaojuIndex - 1] = 1;
+		mOverCheckItem.Clear ();
+		ClearCheckItemCheckOK ();
+
+		CheckItem currentCanMove = null;
+		if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
+			currentCanMove = CheckCanMoveOnLongFlicker (0, mPoints1, null,null, null);
+		} else {
+			currentCanMove = CheckCanMoveOnLong (0, mPoints1, null,null, null);
+		}
+		if (currentCanMove != null) {
+			mCurTileFlash.setShape (mCurTile.getShape ());
+			mCurTileFlash.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCurTileFlash.SetMTile (currentCanMove.mIndex, true);
+			mCurTileFlash.SetTileVisible (true);
+			mCurTileFlash.CheckLinkBlock ();
+			mCurTileFlash.setOffset (currentCanMove.offsetX, currentCanMove.offsetY);
+			mOverCheckItem.Add (currentCanMove);
+			currentCanMove.mRotateIndex = mCurDaojuIndex;
+			mRotateCheckItem [mCurDaojuIndex - 1, 0] = currentCanMove;
+			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+		}
+	}
+
+	private void SetYuSheFlicker ()
+	{
+		// In these modes only the single preview tile is shown, through CheckYuShe1, and the
+		// multi-spot search is skipped.
+		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+			CheckYuShe1 ();
+			return;
+		}
+		mPreCheckItemNum [mCurDaojuIndex - 1] = 1;
+		mOverCheckItem.Clear ();
+		ClearCheckItemCheckOK ();
+		CheckItem flag = CheckCanMoveFlicker (0, mPoints1, null,null, null);
+        if (flag != null) {
+			mCurTileFlash.setShape (mCurTile.getShape ());
+			mCurTileFlash.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCurTileFlash.SetMTile (flag.mIndex, true);
+			mCurTileFlash.SetTileVisible (true);
+			mCurTileFlash.CheckLinkBlock ();
+			mCurTileFlash.setOffset (flag.offsetX, flag.offsetY);
+			mOverCheckItem.Add (flag);
+			flag.mRotateIndex = mCurDaojuIndex;
+			mRotateCheckItem [mCurDaojuIndex - 1, 0] = flag;
+			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+		}
+
+		// The checked flags are cleared before each slot, so candidates rejected for one slot are
+		// looked at again for the next.
+		ClearCheckItemCheckOK ();
+		CheckItem flag2 = SetMYuSheTile (mCheckItem1, flag,null,null);
+		if (flag2 != null) {
+			// Candidates are tried until one has a path or SetMYuSheTile runs out. Each one
+			// returned is marked isCheckOK, so the loop ends.
+			while (true) {
+				if (CheckCanMoveFlicker (1, mPoints2, flag2)) {
+					if (flag2 != null) {
+						mCheckItem1.setShape (mCurTile.getShape ());
+						mCheckItem1.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+						mCheckItem1.SetMTile (flag2.mIndex, true);
+						mCheckItem1.SetTileVisible (true);
+						mCheckItem1.CheckLinkBlock ();
+						mCheckItem1.setOffset (flag2.offsetX, flag2.offsetY);
+						mOverCheckItem.Add (flag2);
+						flag2.mRotateIndex = mCurDaojuIndex;
+						mRotateCheckItem [mCurDaojuIndex - 1, 1] = flag2;
+						mEndPath2 = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+						break;
+					
+					}
+				} else {                    
+					flag2 = SetMYuSheTile (mCheckItem1, flag,null,null);
+					if (flag2 == null) {
+						break;
+					}
+				}
+			}	
+		}
+		// Excludes the columns of the first two spots.
+		ClearCheckItemCheckOK ();
+		CheckItem flag1 =SetMYuSheTile (mCheckItem2, flag, flag2,null);
+        if (flag1 != null) {
+			while (true) {
+				if (CheckCanMoveFlicker (2, mPoints3, flag1)) {
+					if (flag1 != null) {
+						mCheckItem2.setShape (mCurTile.getShape ());
+						mCheckItem2.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+						mCheckItem2.SetMTile (flag1.mIndex, true);
+						mCheckItem2.SetTileVisible (true);
+						mCheckItem2.CheckLinkBlock ();
+						mCheckItem2.setOffset (flag1.offsetX, flag1.offsetY);
+						mOverCheckItem.Add (flag1);
+						flag1.mRotateIndex = mCurDaojuIndex;
+						mRotateCheckItem [mCurDaojuIndex - 1, 2] = flag1;
+						mEndPath3 = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+						break;
+					}
+				} else {
+					flag1 = SetMYuSheTile (mCheckItem2, flag, flag2, null);
+					if (flag1 == null) {
+						break;
+					}
+				}
+			}
+		}
+		// Excludes the columns of all three earlier spots.
+		ClearCheckItemCheckOK ();
+		CheckItem flag3 =SetMYuSheTile (mCheckItem3, flag, flag2, flag1);
+        if (flag3 != null) {
+			while (true) {
+				if (CheckCanMoveFlicker (3, mPoints4, flag3)) {
+					if (flag3 != null) {
+						mCheckItem3.setShape (mCurTile.getShape ());
+						mCheckItem3.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+						mCheckItem3.SetMTile (flag3.mIndex, true);
+						mCheckItem3.SetTileVisible (true);
+						mCheckItem3.CheckLinkBlock ();
+						mCheckItem3.setOffset (flag3.offsetX, flag3.offsetY);
+						mOverCheckItem.Add (flag3);
+						flag3.mRotateIndex = mCurDaojuIndex;
+						mRotateCheckItem [mCurDaojuIndex - 1, 3] = flag3;
+						mEndPath4 = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+						break;
+					}
+				} else {
+					flag3 = SetMYuSheTile (mCheckItem3, flag, flag2, flag1);
+					if (flag3 == null) {
+						break;
+					}
+				}
+			}
+		}
+		// cc only grows in the plain mode, peg 0 and GameMode other than 2 or 3, the same
+		// condition under which the full search runs.
+		if (GlobalGameDate.peg == 0 && GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3) {
+			cc += Time.deltaTime;
+		}
+	}
+
+	private void SetYuShe ()
+	{
+		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+			CheckYuShe1 ();
+			return;
+		}
+        mPreCheckItemNum [mCurDaojuIndex - 1] = 1;
+		mOverCheckItem.Clear ();
+		ClearCheckItemCheckOK ();
+		CheckItem flag = CheckCanMove (0, mPoints1, null,null, null);
+        if (flag != null) {
+			mCurTileFlash.setShape (mCurTile.getShape ());
+			mCurTileFlash.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCurTileFlash.SetMTile (flag.mIndex, true);
+			mCurTileFlash.SetTileVisible (true);
+			mCurTileFlash.CheckLinkBlock ();
+			mCurTileFlash.setOffset (flag.offsetX, flag.offsetY);
+			mOverCheckItem.Add (flag);
+            flag.mRotateIndex = mCurDaojuIndex;
+			mRotateCheckItem [mCurDaojuIndex - 1, 0] = flag;
+			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+		}
+		ClearCheckItemCheckOK ();
+		CheckItem flag2 =SetMYuSheTile (mCheckItem1, flag,null,null);
+        if (flag2 != null) {
+			while (true) {
+				if (CheckCanMove (1, mPoints2, flag2)) {
+					if (flag2 != null) {
+						mCheckItem1.setShape (mCurTile.getShape ());
+						mCheckItem1.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+						mCheckItem1.SetMTile (flag2.mIndex, true);
+						mCheckItem1.SetTileVisible (true);
+						mCheckItem1.CheckLinkBlock ();
+						mCheckItem1.setOffset (flag2.offsetX, flag2.offsetY);
+						mOverCheckItem.Add (flag2);
+						flag2.mRotateIndex = mCurDaojuIndex;
+						mRotateCheckItem [mCurDaojuIndex - 1, 1] = flag2;
+						mEndPath2 = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+						break;
+					
+					}
+				} else {
+					flag2 = SetMYuSheTile (mCheckItem1, flag,null,null);
+					if (flag2 == null) {
+						break;
+					}
+				}
+			}	
+		}
+		ClearCheckItemCheckOK ();
+		CheckItem flag1 = SetMYuSheTile (mCheckItem2, flag, flag2,null);
+		if (flag1 != null) {
+			while (true) {
+				if (CheckCanMove (2, mPoints3, flag1)) {
+					if (flag1 != null) {
+						mCheckItem2.setShape (mCurTile.getShape ());
+						mCheckItem2.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+						mCheckItem2.SetMTile (flag1.mIndex, true);
+						mCheckItem2.SetTileVisible (true);
+						mCheckItem2.CheckLinkBlock ();
+						mCheckItem2.setOffset (flag1.offsetX, flag1.offsetY);
+						mOverCheckItem.Add (flag1);
+						flag1.mRotateIndex = mCurDaojuIndex;
+						mRotateCheckItem [mCurDaojuIndex - 1, 2] = flag1;
+						mEndPath3 = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+						break;
+					}
+				} else {
+					flag1 = SetMYuSheTile (mCheckItem2, flag, flag2, null);
+					if (flag1 == null) {
+						break;
+					}
+				}
+			}
+		}
+		ClearCheckItemCheckOK ();
+		CheckItem flag3 =SetMYuSheTile (mCheckItem3, flag, flag2, flag1);
+		if (flag3 != null) {
+			
+			while (true) {
+				if (CheckCanMove (3, mPoints4, flag3)) {
+					if (flag3 != null) {
+						mCheckItem3.setShape (mCurTile.getShape ());
+						mCheckItem3.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+						mCheckItem3.SetMTile (flag3.mIndex, true);
+						mCheckItem3.SetTileVisible (true);
+						mCheckItem3.CheckLinkBlock ();
+						mCheckItem3.setOffset (flag3.offsetX, flag3.offsetY);
+						mOverCheckItem.Add (flag3);
+						flag3.mRotateIndex = mCurDaojuIndex;
+						mRotateCheckItem [mCurDaojuIndex - 1, 3] = flag3;
+						mEndPath4 = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+						break;
+					}
+				} else {
+					flag3 = SetMYuSheTile (mCheckItem3, flag, flag2, flag1);
+					if (flag3 == null) {
+						break;
+					}
+				}
+			}
+		}
+		if (GlobalGameDate.peg == 0 && GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3) {
+			cc += Time.deltaTime;
+		}
+		bool NoFlag = false;
+		for (int i = 0; i < 4; i++) {
+			if (mRotateCheckItem [mCurDaojuIndex - 1, i] != null) {
+				NoFlag = true;
+				break;
+			}
+		}
+
+		// The search moves on to the next suggestion index only when this one found no spot and is
+		// not index 1. Past 4 it wraps to 1 and shows the stored result through SetYuSheOK instead
+		// of searching again.
+		if (!NoFlag && mCurDaojuIndex != 1 ) {
+			mCurDaojuIndex ++;
+			if(mCurDaojuIndex>4){
+				mCurDaojuIndex = 1;
+				SetYuSheOK ();
+			}
+			else
+				SetYuShe ();
+		}
+	}
+
+	private void SetYuSheOK ()
+	{
+		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+			CheckYuShe1 ();
+			return;
+		}
+		mOverCheckItem.Clear ();
+		CheckItem checkItem0 = mRotateCheckItem [mCurDaojuIndex - 1, 0];
+        if (checkItem0 != null) {
+			mCurTileFlash.setShape (mCurTile.getShape ());
+			mCurTileFlash.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCurTileFlash.SetMTile (checkItem0.mIndex, true);
+			mCurTileFlash.SetTileVisible (true);
+			mCurTileFlash.CheckLinkBlock ();
+			mCurTileFlash.setOffset (checkItem0.offsetX, checkItem0.offsetY);
+			mOverCheckItem.Add (checkItem0);
+			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+		}
+		CheckItem checkItem1 = mRotateCheckItem [mCurDaojuIndex - 1, 1];
+        if (checkItem1 != null) {
+			mCheckItem1.setShape (mCurTile.getShape ());
+			mCheckItem1.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCheckItem1.SetMTile (checkItem1.mIndex, true);
+			mCheckItem1.SetTileVisible (true);
+			mCheckItem1.CheckLinkBlock ();
+			mCheckItem1.setOffset (checkItem1.offsetX, checkItem1.offsetY);
+			mOverCheckItem.Add (checkItem1);
+			mEndPath2 = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+		}
+		CheckItem checkItem2 = mRotateCheckItem [mCurDaojuIndex - 1, 2];
+        if (checkItem2 != null) {
+			mCheckItem2.setShape (mCurTile.getShape ());
+			mCheckItem2.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCheckItem2.SetMTile (checkItem2.mIndex, true);
+			mCheckItem2.SetTileVisible (true);
+			mCheckItem2.CheckLinkBlock ();
+			mCheckItem2.setOffset (checkItem2.offsetX, checkItem2.offsetY);
+			mOverCheckItem.Add (checkItem2);
+			mEndPath3 = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+		}
+		CheckItem checkItem3 = mRotateCheckItem [mCurDaojuIndex - 1, 3];
+        if (checkItem3 != null) {  
+			mCheckItem3.setShape (mCurTile.getShape ());
+			mCheckItem3.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
+			mCheckItem3.SetMTile (checkItem3.mIndex, true);
+			mCheckItem3.SetTileVisible (true);
+			mCheckItem3.CheckLinkBlock ();
+			mCheckItem3.setOffset (checkItem3.offsetX, checkItem3.offsetY);
+			mOverCheckItem.Add (checkItem3);
+			mEndPath4 = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+		}
+		if (GlobalGameDate.peg == 0 && GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3) {
+			cc += Time.deltaTime;
+		}
+		bool NoFlag = false;
+		for (int i = 0; i < 4; i++) {
+			if (mRotateCheckItem [mCurDaojuIndex - 1, i] != null) {
+				NoFlag = true;
+				break;
+			}
+		}
+
+		// SetYuSheOK calls itself again with the next index whenever the current index has no
+		// stored spot. If all four rows of mRotateCheckItem are empty, this cycles through the
+		// indices without end, so callers must have filled at least one row.
+		if (!NoFlag) {
+			mCurDaojuIndex ++;
+			if (mCurDaojuIndex > 4) {
+				mCurDaojuIndex = 1;
+			}
+			SetYuSheOK ();
+		}
+
+	}
+
+	/// <summary>
+	/// Walks the nextPoint chain from the end point and returns it reversed, so row 0 is the first
+	/// step of the path. Each row holds PosX, PosY and Local. A null end point gives null rather
+	/// than an empty array.
+	/// </summary>
+	private int[,] SetPath (IntVector2 endIndex)
+	{
+		mPathRoadList.Clear ();
+		IntVector2 flag = endIndex;
+		while (true) {
+			if (flag == null) {
+				break;
+			} else {
+				mPathRoadList.Add (flag);
+				flag = flag.nextPoint;
+			}
+		}
+		if (mPathRoadList.Count > 0) {
+			int[,] pathArray = new int[mPathRoadList.Count, 3];
+			// Reversal example: a chain end→mid→start (Count 3) fills row 0 from index 2 (start),
+			// row 1 from mid and row 2 from end.
+			for (int i = mPathRoadList.Count - 1; i >= 0; i--) {
+				pathArray [mPathRoadList.Count - 1 - i, 0] = mPathRoadList [i].PosX;
+				pathArray [mPathRoadList.Count - 1 - i, 1] = mPathRoadList [i].PosY;
+				pathArray [mPathRoadList.Count - 1 - i, 2] = mPathRoadList [i].Local;
+			}
+			return pathArray;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Reports whether itemA matches a spot already stored in any row or column of
+	/// mRotateCheckItem. In the single-run state with type 25 or 35 and SingleRunFrom -1, the match
+	/// is by offset and mIndex only, and any item with weight 50 or more counts as found.
+	/// </summary>
+	private bool IsHaveCheckItem (CheckItem itemA)
+	{
+		for (int i = 0; i < 4; i++) {
+			for (int j = 0; j < 4; j++) {
+				if (GlobalGameDate.SingleRunStatus == -1) {
+					if (GlobalGameDate.SingleRunType == 25 || GlobalGameDate.SingleRunType == 35) {
+						if (GlobalGameDate.SingleRunFrom == -1) {
+							if ((mRotateCheckItem [i, j] != null && itemA.offsetX == mRotateCheckItem [i, j].offsetX && itemA.offsetY == mRotateCheckItem [i, j].offsetY && itemA.mIndex == mRotateCheckItem [i, j].mIndex) || itemA.weight >= 50) {
+								return true;
+							}
+							// In that single-run case the isEqualItem test below is skipped for
+							// this cell.
+							continue;
+						}
+					}
+				}
+				if (mRotateCheckItem [i, j] != null && itemA.isEqualItem (mRotateCheckItem [i, j])) {
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Returns the first candidate, in mCanMoveCheckItem order (weight, descending), that is not
+	/// excluded and that the tile has a path to. The path end is stored in mEndPoint for this index
+	/// and column. Candidates with no path get isCanMove cleared, so they stay out of later
+	/// searches until that flag is set again.
+	/// </summary>
+	private CheckItem CheckCanMoveFlicker (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
+	{
+		mPoints.Clear ();
+		mIntVector2.PosX = mCurTile.getOffsetX ();
+		mIntVector2.PosY = mCurTile.getOffsetY ();
+		mIntVector2.Local = mCurTile.getShape ();
+		mIntVector2.nextPoint = null;
+		// The path list always starts at the tile's current offset and shape. mIntVector2 is one
+		// shared object that is reset on each call.
+		mPoints.Add (mIntVector2);
+		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
+			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
+				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false) {
+					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (TileManager, mCanMoveCheckItem [i], mPoints);
+					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+
+					mCanMoveCheckItem [i].isCanMove = false;
+				} 
+				mCanMoveCheckItem [i].isCheckOK = true;
+			} else {
+				mCanMoveCheckItem [i].isCanMove = false;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Same as CheckCanMoveFlicker, but it also skips spots already held in mRotateCheckItem, so
+	/// suggestions do not repeat across indices.
+	/// </summary>
+	private CheckItem CheckCanMove (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
+	{
+		mPoints.Clear ();
+		mIntVector2.PosX = mCurTile.getOffsetX ();
+		mIntVector2.PosY = mCurTile.getOffsetY ();
+		mIntVector2.Local = mCurTile.getShape ();
+		mIntVector2.nextPoint = null;
+		mPoints.Add (mIntVector2);
+		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
+			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
+				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false && IsHaveCheckItem(mCanMoveCheckItem [i]) == false) {
+					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (TileManager, mCanMoveCheckItem [i], mPoints);
+					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+
+					mCanMoveCheckItem [i].isCanMove = false;
+				} 
+				mCanMoveCheckItem [i].isCheckOK = true;
+			} else {
+				mCanMoveCheckItem [i].isCanMove = false;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Only candidates in the tile's current column are accepted, so the spot can be reached by
+	/// dropping straight down.
+	/// </summary>
+	private CheckItem CheckCanMoveOnLongFlicker (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
+	{
+		mPoints.Clear ();
+		mIntVector2.PosX = mCurTile.getOffsetX ();
+		mIntVector2.PosY = mCurTile.getOffsetY ();
+		mIntVector2.Local = mCurTile.getShape ();
+		mIntVector2.nextPoint = null;
+		mPoints.Add (mIntVector2);
+		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
+			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
+				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false && mCanMoveCheckItem [i].offsetX == mCurTile.getOffsetX ()) {
+					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (TileManager, mCanMoveCheckItem [i], mPoints);
+					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+					mCanMoveCheckItem [i].isCanMove = false;
+				} 
+				mCanMoveCheckItem [i].isCheckOK = true;
+			} else {
+				mCanMoveCheckItem [i].isCanMove = false;
+			}
+		}
+		return null;
+	}
+
+	private CheckItem CheckCanMoveOnLong (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
+	{
+		mPoints.Clear ();
+		mIntVector2.PosX = mCurTile.getOffsetX ();
+		mIntVector2.PosY = mCurTile.getOffsetY ();
+		mIntVector2.Local = mCurTile.getShape ();
+		mIntVector2.nextPoint = null;
+		mPoints.Add (mIntVector2);
+		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
+			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
+				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false && mCanMoveCheckItem [i].offsetX == mCurTile.getOffsetX () && IsHaveCheckItem(mCanMoveCheckItem [i]) == false) {
+					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (TileManager, mCanMoveCheckItem [i], mPoints);
+					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+					mCanMoveCheckItem [i].isCanMove = false;
+				} 
+				mCanMoveCheckItem [i].isCheckOK = true;
+			} else {
+				mCanMoveCheckItem [i].isCanMove = false;
+			}
+		}
+		return null;
+	}
+
+	private void ClearCheckItemCheckOK ()
+	{
+		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
+			mCanMoveCheckItem [i].isCheckOK = false;
+		}
+	}
+
+	private void ClearRorateCheckItem ()
+	{
+		for (int i = 0; i < 4; i++) {
+			for (int j = 0; j < 4; j++) {
+				mRotateCheckItem [i, j] = null;
+			}
+		}
+	}
+
+	private void ClearEndPath ()
+	{
+		for (int i = 0; i < 4; i++) {
+			for (int j = 0; j < 4; j++) {
+				mEndPoint [i, j] = null;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Checks a single preselected candidate. On success mEndPoint for this column holds the path
+	/// end.
+	/// </summary>
+	private bool CheckCanMoveFlicker (int pathIndex, List<IntVector2> mPoints, CheckItem itemA)
+	{
+		mPoints.Clear ();
+		mIntVector2.PosX = mCurTile.getOffsetX ();
+		mIntVector2.PosY = mCurTile.getOffsetY ();
+		mIntVector2.Local = mCurTile.getShape ();
+		mIntVector2.nextPoint = null;
+		mPoints.Add (mIntVector2);
+		if (itemA.isCanMove == true) {
+			if (itemA.mRotateIndex == 0) {
+				mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (TileManager, itemA, mPoints);
+				if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+					return true;
+				}
+				itemA.isCanMove = false;
+			} 
+		} else {
+			itemA.isCanMove = false;
+		}
+		return false;
+	}
+
+	private bool CheckCanMove (int pathIndex, List<IntVector2> mPoints, CheckItem itemA)
+	{
+		mPoints.Clear ();
+		mIntVector2.PosX = mCurTile.getOffsetX ();
+		mIntVector2.PosY = mCurTile.getOffsetY ();
+		mIntVector2.Local = mCurTile.getShape ();
+		mIntVector2.nextPoint = null;
+		mPoints.Add (mIntVector2);
+		if (itemA.isCanMove == true) {
+			if (itemA.mRotateIndex == 0) {
+				mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (TileManager, itemA, mPoints);
+				if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+					return true;
+				}
+				itemA.isCanMove = false;
+			} 
+		} else {
+			itemA.isCanMove = false;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Picks the next unchecked candidate whose column range [GetMinX, GetMaxX] does not overlap
+	/// any of the given spots. The spots fill in order (itemyj, then itemyj2, then itemyj3). When
+	/// all three are null, nothing is returned, so the second to fourth suggestions need a first
+	/// one.
+	/// </summary>
+	private CheckItem SetMYuSheTile (TileShow tileY, CheckItem itemyj, CheckItem itemyj2, CheckItem itemyj3)
+	{
+		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
+			int minX1 = mCanMoveCheckItem [i].GetMinX ();
+			int maxX1 = mCanMoveCheckItem [i].GetMaxX ();
+			int maxX3 = 0;
+			int minX3 = 0;
+			if (itemyj != null) {
+				minX3 = itemyj.GetMinX ();
+				maxX3 = itemyj.GetMaxX ();
+			}
+			//不判断是否能移动到顶部
+		    if ( mCanMoveCheckItem [i].isCanMove &&mCanMoveCheckItem [i].mRotateIndex == 0  &&
+				mCanMoveCheckItem [i].isCheckOK == false && IsHaveCheckItem(mCanMoveCheckItem [i]) == false)
+            {
+				// The ranges are disjoint when one ends before the other starts, for example [2,3]
+				// against [4,6]. A candidate that overlaps is skipped but not marked checked.
+				if (itemyj2 != null && itemyj3 != null) {
+					int minX = itemyj2.GetMinX ();
+					int maxX = itemyj2.GetMaxX ();
+					int minX4 = itemyj3.GetMinX ();
+					int maxX4 = itemyj3.GetMaxX ();
+					if ((maxX1 < minX3 || minX1 > maxX3) && (maxX1 < minX || minX1 > maxX) && (maxX1 < minX4 || minX1 > maxX4)) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+					continue;
+				} else if (itemyj2 != null) {
+					int minX = itemyj2.GetMinX ();
+					int maxX = itemyj2.GetMaxX ();
+					if ((maxX1 < minX3 || minX1 > maxX3) && (maxX1 < minX || minX1 > maxX)) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+					continue;
+				} else if (itemyj != null) {
+					if (maxX1 < minX3 || minX1 > maxX3) {
+						mCanMoveCheckItem [i].isCheckOK = true;
+						return mCanMoveCheckItem [i];
+					}
+					continue;
+				}
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// ViewMoveType 1 to 3 moves the view up, left or right with the same sound. Any other value
+	/// does nothing. The sideways moves are passed the free rows above the highest filled row.
+	/// </summary>
+	public void UpdateGameView ()
+	{
+		switch (staticCourt.ViewMoveType) {
+		case 1:
+			SoundManager.Instance.PlayEffectSound (49);
+			TileManager.SetGameViewMoveUp (mGameViewRoot, gemParent, staticCourt.ViewMoveStep, staticCourt.ViewMoveTime, this);
+			break;
+		case 2:
+			SoundManager.Instance.PlayEffectSound (49);
+			TileManager.SetGameViewMoveLeft (mGameViewRoot, gemParent, staticCourt.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), staticCourt.ViewMoveTime, this);
+			break;
+		case 3:
+			SoundManager.Instance.PlayEffectSound (49);
+			TileManager.SetGameViewMoveRight (mGameViewRoot, gemParent, staticCourt.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), staticCourt.ViewMoveTime, this);
+			break;
+		}
+	}
+
+	private void InitRomoveParticle ()
+	{
+		for (int i = 0; i < mRemoveParticles.Length; i++) {
+			mRemoveParticles [i] = null;
+		}
+		mRemoveParticleCount = 0;
+		mCurTile.InitRomoveParticle (this);
+	}
+
+	/// <summary>
+	/// The particles are hidden by turning off their renderers, not destroyed, and inactive ones
+	/// are left as they are.
+	/// </summary>
+	private void DestroyRomoveParticle ()
+	{
+		for (int i = 0; i < mRemoveParticles.Length; i++) {
+			if (mRemoveParticles [i] != null && mRemoveParticles [i].activeSelf) {
+				Renderer[] renderers = mRemoveParticles [i].GetComponentsInChildren<Renderer> ();
+				for (int j = 0; j < renderers.Length; j++) {
+					renderers [j].enabled = false;
+				}
+			}
+		}
+		mRemoveParticleCount = 0;
+	}
+
+	public void InitBlockType (TileShow tile)
+	{
+	}
+}

@@ -1,0 +1,2697 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using LitJson;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public partial class GameRunControler : MonoBehaviour {
+
+    /// <summary>
+    /// Per-frame driver of the game loop, called from outside. A frame may stop early: at the guard
+    /// flag, in a tutorial step, while a dialog is in front, while the current piece follows a
+    /// path, or in one phase of the finishing sequence. Later stages only run when every earlier
+    /// stage lets the frame fall through.
+    /// </summary>
+    public void playGame()
+    {
+
+        // When this flag is set the whole frame is skipped, so no timers, tutorial steps or piece
+        // movement advance.
+        if (ࢆ)
+        {
+            return;
+        }
+
+        // Tutorial script for one level. GlobalGameDate.enx is the step counter, shared by every
+        // scripted level below, and each branch sets the next value. Steps that only return are
+        // waiting for gameplay code elsewhere to move enx on. Steps that fall through let normal
+        // play run in the same frame.
+        if(GlobalGameDate.eor == -1 && ࣈࡇ.ࡵ && GlobalGameDate.eny == -1)
+        {
+            // The opening step only fires while ࢸ is 0, which keeps the dialog from being created
+            // in the middle of a placement or clear cycle.
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {  
+                SetYuSheTeach(1);
+                dwd = true;
+                GlobalGameDate.enx = 1;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(80);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -270f, 0f), 1500f); 
+                // Returns straight away so the new dialog gets a frame to start its slide-in
+                // before anything else runs.
+                return;
+            }
+            else if(GlobalGameDate.enx == 1 && !dwe.GetMove())
+            {
+                // Waits for the dialog's move animation to finish before showing the next element,
+                // so the two do not overlap.
+                GlobalGameDate.enx = 2;
+                dwe.ࠐ.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 2 &&  dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 3;
+                dwe.eil.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 5)
+            {
+                
+                // Holds play while the dialog waits for the player; input handlers outside this
+                // method move enx on.
+                return;
+            }
+            else if(GlobalGameDate.enx == ࡋ)
+            {
+                // ࡋ is a step value held in a field rather than a literal, and the after-lock
+                // section below sets it. It has to stay different from the literal step values in
+                // this chain, or a different branch would catch it.
+                SetYuSheTeach(1);
+                GlobalGameDate.enx = 20;
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(240f, -300f, 0f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 20)
+            {
+            
+                // Idle step; play is held until outside code moves enx past 20.
+                return;
+            }
+            else if(GlobalGameDate.enx == 30)
+            {
+                // Clears the preset hint and blocks input while the dialog closes and reopens with
+                // new content.
+                SetYuSheTeach(0);
+                dwd = true;
+                GlobalGameDate.enx = 31;
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetAnimBgCloseOpen(2);
+                dwe.SetMoveUISprite(1500f, CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -500f, 0f), 1500f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 31 && dwe.ࠐ.isNormal())
+            {
+                // The arrow is mirrored with a 180 degree Y rotation so it points the other way,
+                // then it is animated toward its target.
+                dwd = true;
+                GlobalGameDate.enx = 35;
+                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                dwe.setAnimMove(CTools.getVector3(222f, -530f, 0f), 350f);
+            }
+            else if(GlobalGameDate.enx == 35 || GlobalGameDate.enx == 40)
+            {
+                // Steps 35 and 40 keep the preset hint turned off while the player makes the move
+                // being taught.
+                SetYuSheTeach(0);
+                return;
+            }
+            else if(GlobalGameDate.enx == 45)
+            {
+                SetYuSheTeach(1);
+                // This step releases the block flag, so normal play can go on while the arrow
+                // stays on screen.
+                dwd = false;
+                GlobalGameDate.enx = 50;
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(-87f, -270f, 0f);
+                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 0f, 0f));
+                return;
+            }
+            else if(GlobalGameDate.enx == 50)
+            {
+
+                return;
+            }
+            else if(GlobalGameDate.enx == 60)
+            {
+                GlobalGameDate.enx = 65;
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eil.gameObject.SetActive(true);
+                dwe.SetAnimShowText(3);
+                dwe.SetTeachAppear();
+                // Puts the arrow back into its first array state before moving it, so a later
+                // animation starts from a known frame.
+                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.ࢿ[0]);
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠃ.setPressState();
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -500f, 0f), 1500f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 75)
+            {
+                // The hint text is set here, while the background runs its close/open animation,
+                // so the new text shows up as the dialog reopens.
+                SetYuSheTeach(1);
+                GlobalGameDate.enx = 80;
+                // NGUI-style colour markup: [rrggbb] starts a colour and [-] goes back to the
+                // previous one. The literal "\n" breaks the line.
+                dwe.eii.hlc = "[ff0000]优化排列！！！！[-][520f0f]\n可以一次造成多次消除哦。[-]";
+                dwe.SetAnimBgCloseOpen();
+                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.ࢿ[0]);
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 80)
+            {
+                // Steps 80, 85, 95 and 105 only refresh the preset hint each frame and wait. The
+                // argument picks which preset is shown.
+                SetYuSheTeach(1);
+                return;
+            }
+            else if(GlobalGameDate.enx == 85)
+            {
+                SetYuSheTeach(1);
+                return;
+            }
+            else if(GlobalGameDate.enx == 95)
+            {
+                SetYuSheTeach(2);
+                return;
+            }
+            else if(GlobalGameDate.enx == 105)
+            {
+                SetYuSheTeach(1);
+                return;
+            }
+            else if(GlobalGameDate.enx == 115)
+            {
+                // Blocks play while the pause-menu hint slides into the upper part of the screen.
+                dwd = true;
+                GlobalGameDate.enx = 120;
+                dwe.eii.hlc = "[520f0f]进入[-][ff0000]暂停界面[-][520f0f]，可以切换[-][ff0000]操作方式。[-]";
+                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.SetAnimBgCloseOpen();
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(260f, 380f, 0f);
+                dwe.ࡅ.transform.localScale = CTools.getVector3(1f, 1f, 1f);
+                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                dwe.SetMoveUISprite(1500f,CTools.getVector3(0f, 800f, 0f), CTools.getVector3(0f, 485f, 0f), 1500f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 121 && dwe.ࠐ.isNormal())
+            {
+                // Step 121 waits until the button is back in its normal state, then swaps its
+                // press style and slides the dialog away.
+                GlobalGameDate.enx = 122;
+                dwe.ࠃ.setPressState1();
+                dwe.SetMoveUISprite(1500f,CTools.getVector3(0f, 800f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 130)
+            {
+                // Hides the dialog and clears both global and local block flags, so step 150
+                // starts with free play.
+                GlobalGameDate.enx = 150;
+                dwe.gameObject.SetActive(false);
+                dwd = false;
+                GlobalGameDate.ࢇ = false;
+                return;
+            }
+            else if(GlobalGameDate.enx == 150)
+            {
+                // Step 150 falls through with blocking turned back on, so gameplay below stops
+                // this same frame because of the check after the tutorial.
+                ClearYushe();
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                dwe.gameObject.SetActive(true);
+                GlobalGameDate.enx = 151;
+                dwe.eii.hlc = "[520f0f]干的好，您真是太棒了！[-]";
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.ࠃ.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 151 && !dwe.GetMove())
+            {
+                GlobalGameDate.enx = 152;
+                dwe.ࠐ.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 152 && dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 153;
+                // dwq is reset to 0 at this point; its meaning is not shown here.
+                dwq = 0;
+                dwe.eii.gameObject.SetActive(true);
+                dwe.eil.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 157 && !dwe.GetMove())
+            {
+                GlobalGameDate.enx = 158;
+                dwe.ࠐ.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 158 && dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 159;
+                dwq = 0;
+                dwe.ࡅ.gameObject.SetActive(true);
+            }
+        }
+        else if(GlobalGameDate.eor == 2 && ࣈࡇ.ࡵ && GlobalGameDate.eny == 5)
+        {
+            // Level-specific tutorial. The first step needs ࢸ == 0 so the dialog only appears
+            // between placements.
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {     
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(99);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -270f, 0f), 1500f);
+                // Reports the tutorial step to analytics; the third argument names the step.
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","12");
+                return;
+            }
+            else if(GlobalGameDate.enx == 30)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 35;
+                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
+                dwe.eil.gameObject.SetActive(false);
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠃ.setPressState();
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 240f, 0f), CTools.getVector3(0f, -900f, 0f), 1500f,CTools.getVector3(0f, -220f, 0f), CTools.getVector3(0f, -440f, 0f), 1500f);
+                return;
+            }
+
+        }
+        else if(GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0)
+        {
+             // Tutorial for this level. Unlike the level above, there is no ࣈࡇ.ࡵ condition.
+             if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                // Log output that marks the first guide step.
+                Debug.Log("第一条引导");
+                SetYuSheTeach(1);
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(96);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.eil.gameObject.SetActive(true);
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","7"); 
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠨ.SetActive(true);
+                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
+                dwe.eil.gameObject.SetActive(false);
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠃ.setPressState();
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 240f, 0f), CTools.getVector3(0f, -900f, 0f), 1500f,CTools.getVector3(0f, -220f, 0f), CTools.getVector3(0f, -440f, 0f), 1500f);
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","10"); 
+                return;
+            }
+            else if(GlobalGameDate.enx == 42)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                // ࢋ is a step value held in a field. The branches shown never match it, so play
+                // stays held until code elsewhere moves enx on.
+                GlobalGameDate.enx = ࢋ;
+                dwe.ࠨ.gameObject.SetActive(true);
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠃ.setPressState();
+                dwe.SetAnimShowText(4);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.ࠐ.setPressState();
+                dwe.eil.gameObject.SetActive(true);
+                return;
+            }
+        }
+         else if(GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1)
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                SetYuSheTeach(1);
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(97);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.eil.gameObject.SetActive(true);
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","11");
+                return;
+            }
+        }
+        else if(GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && ࣈࡇ.ࡵ)
+        {
+            // This level starts its tutorial at step 5, not 0. The after-lock section moves 0 to 5
+            // after the first piece settles, so the dialog only appears once play is in progress.
+            if(GlobalGameDate.enx == 5 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 1;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]遗迹中的每一关，都有冒险者[-][ff0000]必须达到的目标[-][520f0f]。[-]";
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 595f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, -140f, 0f), CTools.getVector3(0f, -370f, 0f), 1500f); 
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","14");               
+                return;
+            }
+            else if(GlobalGameDate.enx == 1 && dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 10;
+                dwe.eil.gameObject.SetActive(true);
+                dwe.eii.gameObject.SetActive(true);
+                return;
+            }
+             else if(GlobalGameDate.enx == 10 || GlobalGameDate.enx == ࡋ)
+            {
+                
+                return;
+            }
+            else if(GlobalGameDate.enx == 25)
+            {
+                // Any earlier dialog is destroyed before a new one is made, so two dialogs never
+                // stack and the reference never points at a destroyed object.
+                if (dwe != null)
+                {
+                    UnityEngine.Object.Destroy(dwe.gameObject);
+                    dwe = null;
+                }
+
+                // ࡾ is a field-held step value, and the next branch waits on it.
+                GlobalGameDate.enx = ࡾ;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]试试看~[-]\n[ff0000]用I快消除四行[-][520f0f]，获得[-][ff0000]更多能量[-][520f0f]![-]";
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(3);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 600f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 100f, 0f), CTools.getVector3(0f, -200f, 0f), 1500f);  
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","18");
+                return;
+            }
+            else if(GlobalGameDate.enx == ࡾ && dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 30;
+                dwe.eil.gameObject.SetActive(true);
+                dwe.eii.gameObject.SetActive(true);
+                return;
+            }
+            else if(GlobalGameDate.enx == 30)
+            {
+               
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                // Moves on to 40 without returning, so normal play continues in this frame.
+                GlobalGameDate.enx = 40;
+                
+            }
+            else if(GlobalGameDate.enx == 50)
+            {
+                // Step 50 makes a new dialog but does not destroy the old dwe first. Here the old
+                // object is only replaced in the reference.
+                GlobalGameDate.enx = 56;
+                dwd = true;
+                dwq = 0;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]干的漂亮！！！！。[-]";
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(4);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 600f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 100f, 0f), CTools.getVector3(0f, -200f, 0f), 1500f);  
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","19");  
+                return;
+            }
+            else if(GlobalGameDate.enx == 56 && dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 60;
+                dwe.eil.gameObject.SetActive(true);
+                dwe.eii.gameObject.SetActive(true);
+                return;
+            }
+        }
+         else if(GlobalGameDate.eor == 7 && GlobalGameDate.eny == 7)
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {         
+                SetYuSheTeach(1);             
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 1;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(83);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]又是我，您最可爱的小助手~~提示：[-][ff0000]冰冻的方块会黏住[-][520f0f]哦！[-]";
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 1500f);  
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","20");
+                return;
+            }
+            else if(GlobalGameDate.enx == 1 && !dwe.GetMove())
+            {
+                GlobalGameDate.enx = 2;
+                dwe.ࠐ.gameObject.SetActive(true);
+            }
+            else if(GlobalGameDate.enx == 2 &&  dwe.ࠐ.isNormal())
+            {
+                GlobalGameDate.enx = 3;
+                dwe.eii.gameObject.SetActive(true);
+                dwe.eil.gameObject.SetActive(true);
+            }
+        }
+         else if(GlobalGameDate.eos == 1 && GlobalGameDate.ࡔ == 35)
+        {
+            // Mode-based hint, keyed on game mode eos and stage ࡔ rather than on level ids. It
+            // starts at step 5.
+            if(GlobalGameDate.enx == 5 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 6;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]这里蕴含充沛能量，[-]\n[ff0000]每消除一行[-][520f0f]即可获得一定能量[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(3);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
+                // The slide durations here are 3000, twice the 1500 used by the earlier tutorials.
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f); 
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","33");                
+                return;
+            }
+            else if(GlobalGameDate.enx == 10)
+            {
+                
+                return;
+            }
+            else if(GlobalGameDate.enx == ࡗ)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 45;
+                // Moves the marker ࢴ to a spot offset from grid cell 3 (+84, -158 in local units),
+                // so it tracks that cell wherever the grid sits.
+                ࢴ.gameObject.SetActive(true);
+                ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[3].transform.localPosition.x + 84f,ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+                return;
+            }
+             else if(GlobalGameDate.enx == ࠊ)
+            {
+                dwd = true;
+                GlobalGameDate.enx = ࡎ;
+                ࢴ.gameObject.SetActive(true);
+                ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[3].transform.localPosition.x + 84f,ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+                return;
+            }
+            else if(GlobalGameDate.enx == 61)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 65;
+                dwe.SetAnimShowText(6);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠃ.setPressState();
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","36");
+                return;
+            }
+        }
+        else if(GlobalGameDate.eos == 1 && GlobalGameDate.ࢴ == 1)
+        {
+            // Step 200 is set by the after-lock section once dts == 2, so this hint only appears
+            // once that mode is active.
+            if(GlobalGameDate.enx == 200 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 205;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.SetAnimShowText(8);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);  
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","38");            
+                return;
+            }
+        }
+        else if(GlobalGameDate.eor == 13 && GlobalGameDate.eny == 95)    
+        {
+            // Four levels share one three-step script (0, 25, 50). They differ only in prefab id
+            // and in the arrow and panel positions that line up with each level's skill button.
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ =true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(89);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);  
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","49");           
+                return;
+            }
+            else if(GlobalGameDate.enx == 25)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 30;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.ࠃ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(2);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                // The arrow target changes per level, -80, -226, -355 and -495 in Y, to point at
+                // the skill button of that level.
+                dwe.setAnimMove(CTools.getVector3(-236f,-80f, 0f), 350f);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 110f, 0f), CTools.getVector3(0f, -40f, 0f), 3000f); 
+                // There is no return here, so play goes on underneath while the dialog points at
+                // the button.
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","51");
+            }
+            else if(GlobalGameDate.enx == 50)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                // ࡎ is a field-held step value. The after-lock section for the 4/8 level also
+                // reads it and moves it to 60.
+                GlobalGameDate.enx = ࡎ;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(3);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 12f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","52"); 
+            }
+        }
+        else if(GlobalGameDate.eor == 12 && GlobalGameDate.eny == 105)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(105);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);             
+                return;
+            }
+            else if(GlobalGameDate.enx == 25)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 30;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.ࠃ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(2);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.setAnimMove(CTools.getVector3(-236f,-226f, 0f), 350f);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, -26f, 0f), CTools.getVector3(0f, -165f, 0f), 3000f); 
+            }
+            else if(GlobalGameDate.enx == 50)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = ࡎ;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(3);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 200f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);
+            }
+        }
+        else if(GlobalGameDate.eor == 8 && GlobalGameDate.eny == 120)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(106);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);             
+                return;
+            }
+            else if(GlobalGameDate.enx == 25)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 30;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.ࠃ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(2);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.setAnimMove(CTools.getVector3(-236f,-355f, 0f), 350f);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, -152f, 0f), CTools.getVector3(0f, -288f, 0f), 3000f); 
+            }
+            else if(GlobalGameDate.enx == 50)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = ࡎ;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(3);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 200f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);
+            }
+        }
+        else if(GlobalGameDate.eor == 6 && GlobalGameDate.eny == 135)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(107);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);             
+                return;
+            }
+            else if(GlobalGameDate.enx == 25)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 30;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.ࠃ.gameObject.SetActive(false);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(2);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.setAnimMove(CTools.getVector3(-236f,-495f, 0f), 350f);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, -288f, 0f), CTools.getVector3(0f, -424f, 0f), 3000f); 
+            }
+            else if(GlobalGameDate.enx == 50)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = ࡎ;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(3);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 200f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);            
+            }
+        }
+        else if(GlobalGameDate.eor == 4 && GlobalGameDate.eny == 8)
+        {
+            // Four-step HOLD tutorial; the after-lock section supplies the 35→40 and ࡎ→60 moves.
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;       
+                GlobalGameDate.ࢇ = true;   
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(84);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]辛苦啦勇士！随着深入遗迹，会有越来越多[-][ff0000]新的挑战[-][520f0f]。[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 437f, 0f), CTools.getVector3(0f, 44f, 0f), 3000f); 
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","22");               
+                return;
+            }
+            else if(GlobalGameDate.enx == 40)
+            {
+                GlobalGameDate.enx = 45;
+                dwd =  true;
+                dwe.eii.hlc = "[520f0f]下面的[-][ff0000]缺口[-][520f0f]和[-][ff0000]L[-][520f0f]好像哦！\n让我们把[-][ff0000]HOLD[-][520f0f]中[-][ff0000]L[-][520f0f]再[-][ff0000]取出来。[-]";
+                dwe.SetAnimBgCloseOpen(3);
+                // The pet is closed while the arrow is mirrored and aimed at the HOLD slot.
+                dwe.SetAnimPetClose();
+                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.ࡅ.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
+                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                dwe.setAnimMove(CTools.getVector3(250f, 160f, 0f), 350f);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 437f, 0f), CTools.getVector3(0f, 44f, 0f), 3000f); 
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","25");
+                return;
+            }
+            else if(GlobalGameDate.enx == 60)
+            {
+                GlobalGameDate.enx = 65;
+                dwd = true;
+                dwe.eii.hlc = "[520f0f]干得好，我们再次利用[-][ff0000]HOLD[-][520f0f]达成了[-][ff0000]“三行消”[-][520f0f]。[-]";
+                dwe.SetAnimShowText(4);
+                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.ࠐ.setPressState();
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.ࠃ.setPressState();
+                dwe.SetMoveUISprite(1500f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 1500f);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.eil.gameObject.SetActive(true);
+                return;
+            }
+            else if(GlobalGameDate.enx == 85)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 90;
+                dwe.gameObject.SetActive(true);
+                dwe.eii.hlc = "[520f0f]试试看:~~~\n[-][ff0000]先将I方块从HOLD中取出[-]。";
+                dwe.SetAnimShowText(5);
+                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.eii.gameObject.SetActive(false);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, -450f, 0f), 3000f); 
+                return;
+            }
+        }
+        else if(GlobalGameDate.eor == 11 && GlobalGameDate.eny == 85)    
+        {
+            // Six levels share this two-step hint (0 and 35). The after-lock section moves 30 to
+            // 35 for all of them.
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(95);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f); 
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","46");              
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
+                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","47");
+                return;
+            }
+        }
+            else if(GlobalGameDate.eor == ࡇ && GlobalGameDate.eny == 100)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(100);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
+                return;
+            }
+        }
+        else if(GlobalGameDate.eor == 18 && GlobalGameDate.eny == 110)   
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(101);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
+                return;
+            }
+        }
+         else if(GlobalGameDate.eor == 24 && GlobalGameDate.eny == 130)   
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(102);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
+                return;
+            }
+        }
+         else if(GlobalGameDate.eor == 28 && GlobalGameDate.eny == 140)   
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(103);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
+                return;
+            }
+        }
+          else if(GlobalGameDate.eor == 33 && GlobalGameDate.eny == 150)   
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(104);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
+                return;
+            }
+            else if(GlobalGameDate.enx == 35)
+            {
+                dwd = true;
+                GlobalGameDate.enx = 40;
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
+                return;
+            }
+        }
+        else if(GlobalGameDate.eor == 23 && GlobalGameDate.eny == 125)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(91);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]这是什么？难道这就是传说中的[-][ff0000]……特……殊……方……块[-][520f0f]？[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 1550f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 550f, 0f), CTools.getVector3(0f, 300f, 0f), 3000f);               
+                return;
+            }
+        }
+         else if(GlobalGameDate.eor == 31 && GlobalGameDate.eny == 145)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(92);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]勇士，我特地来提醒你！\n你已经到了非常特殊的天空成区域。[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.SetAnimShowText(0);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 60f, 0f), 3000f);               
+                return;
+            }
+        }
+         else if(GlobalGameDate.eor == 38 && GlobalGameDate.eny == 155)    
+        {
+            if(GlobalGameDate.enx == 0 && ࢸ == 0)
+            {
+                dwd = true;
+                GlobalGameDate.ࢇ = true;
+                GlobalGameDate.enx = 5;
+                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(93);
+                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                dwe.eii.hlc = "[520f0f]这一关是[-][ff0000]超快速度[-][520f0f]的关卡。[-]";
+                dwe.eii.gameObject.SetActive(false);
+                dwe.ࠐ.gameObject.SetActive(false);
+                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 60f, 0f), 3000f);               
+                return;
+            }
+        }
+
+        // Gate for the whole game. When both the global and local block flags are set, nothing
+        // below runs: no timers, no drops, no clears.
+        if(((GlobalGameDate.ࢇ && dwd)))
+                return;
+
+        // dsm values 2 through 7 cover the finishing phase. After 2 seconds there, a touch prompt
+        // appears and the timer restarts.
+        if(dsm >= 2 && dsm < 8)
+        {
+            drm = drm + Time.deltaTime;
+            if(drm >= 2f && !drl.gameObject.activeSelf)
+            {
+                Debug.Log("ShowTouchPressTime:" + drm);
+                drm = 0f;
+                drl.gameObject.SetActive(true);
+                drl.setPressState();
+            }
+        }
+        // Count-up of the finishing timer. dvd is capped at 2 seconds, and over that time the
+        // remaining time or steps shrink from full to 0.
+        if (dtl >0)
+        {
+            dtl = dtl + Time.deltaTime;
+            ࡩ = ࡩ + Time.deltaTime;
+            dvd = dvd + Time.deltaTime;
+            // At the 2-second cap the timer stops (dtl = 0) and dsm goes to 2, which starts the
+            // line drop of the finishing phase.
+            if (dvd >= 2f)
+            {
+                dvd = 2f;
+                dtl = 0f;
+                dsm = 2;
+
+
+                // dvb 0 is time mode: remaining time scaled by (2 - dvd) / 2. For example, 90
+                // seconds left at dvd = 1 gives 45, which shows as minutes 0, seconds 45 and is
+                // packed as "0"+"45" = 45. With dvd clamped to 2 this is always 0.
+                if (dvb == 0)
+                {
+                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (float)ࣈࡇ.hnh) / 2;
+                    
+                    int num = (int)dvc;
+
+                    // Splits seconds into minutes and seconds. For example, 125 gives 2 and 5, and
+                    // with the padding widths 1 and 2 it becomes "2"+"05", which parses to 205.
+                    int num2 = num / 60;
+                    int num3 = num % 60;
+                    ࢼ.ࠋ = int.Parse(CTools.getNumString(num2.ToString(),1) + CTools.getNumString(num3.ToString(),2));
+                    ࢼ.ezt = 3;
+                    ࢼ.Init();
+                    duv.ࠋ = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
+                    duv.ezt = 3;
+                    duv.Init();
+
+                    // Fill fraction of the bar: remaining divided by total, so 1 is full and 0 is
+                    // empty.
+                    float num4 = dvc / ࣈࡇ.cxi;
+                    ࡿ.hfu = num4;
+                }
+                else if (dvb == 1)
+                {
+                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (int)ࣈࡇ.hng) / 2;
+                    ࢼ.ࠋ = (int)dvc;
+                    ࢼ.ezt = 3;
+                    ࢼ.Init();
+                    duv.ࠋ = (int)dvc;
+                    duv.ezt = 3;
+                    duv.Init();
+                    float num4 = dvc / ࣈࡇ.cxi;
+                    ࡿ.hfu = num4;
+                }
+                // The temporary counter is destroyed when the count-up ends, so from then on only
+                // duv shows the value.
+                if (ࢼ != null)
+                {
+                    Destroy(ࢼ.gameObject);
+                }
+                return;
+            }
+            else
+            {
+                // Before the cap the same displays refresh every frame so the count goes down
+                // smoothly.
+                if (dvb == 0)
+                {
+                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (float)ࣈࡇ.hnh) / 2;
+
+                    int num = (int)dvc;
+
+                    int num2 = num / 60;
+                    int num3 = num % 60;
+                    ࢼ.ࠋ = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
+                    ࢼ.ezt = 3;
+                    ࢼ.Init();
+                    duv.ࠋ = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
+                    duv.ezt = 3;
+                    duv.Init();
+                    float num4 = dvc / ࣈࡇ.cxi;
+                    ࡿ.hfu = num4;
+                }
+                else if (dvb == 1)
+                {
+                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (int)ࣈࡇ.hng) / 2;
+                    ࢼ.ࠋ = (int)dvc;
+                    ࢼ.ezt = 3;
+                    ࢼ.Init();
+                    duv.ࠋ = (int)dvc;
+                    duv.ezt = 3;
+                    duv.Init();
+                    float num4 = dvc / ࣈࡇ.cxi;
+                    ࡿ.hfu = num4;
+                }
+            }
+        }
+
+
+
+        // Total elapsed time. It runs on every frame that gets past the block gate, including
+        // during the finishing phase.
+        ࢱ += Time.deltaTime;
+
+        ࢥ.UpDatePath();
+        // While the piece is following a path, the rest of the frame is skipped, so clears and
+        // placements never run in the middle of the path.
+        if (ࢥ.flj)
+        {
+            
+            return;
+        }
+        UpdateVidioSkill();
+
+        // dsm 1 starts the finishing sequence. It disables the item buttons, hides the piece,
+        // hint, effects and overlays, then waits until dialog ࡀ is gone before starting the show.
+        if(dsm == 1 && !ࢄ)
+        {
+            // Modes 2 and 3 have no item buttons, so they skip the reset.
+            if(GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+            {
+                for (int i = 0; i < dqw.Length; i++)
+                {
+                    dqw[i].ࠋ = (int)GlobalGameDate.ࠉ[i];
+                    dqw[i].Init();
+                    dqw[i].gameObject.SetActive(false);
+                    dqx[i].setPressState();
+                    CTools.SetButtonCanOnClick(ࡁ[i], false);
+                }
+            }
+
+            ࢥ.SetTileVisible(false);
+            ClearYushe();    
+            if(duw != null)
+            {
+                Destroy(duw.gameObject);
+            }
+
+            SetCrazyAnimVisiblefalse();
+            if(dvk != null)
+            {
+                for(int i = 0; i < dvk.Length; i++)
+                {
+                    if(dvk[i] != null)
+                    {
+                        dvk[i].SetActive(false);
+                    }
+                }
+            }
+            if (drp != null)
+            {
+                drp.gameObject.SetActive(false);
+            }
+            // Go straight to -2 if there is no dialog or it is inactive; otherwise wait in -5
+            // until it closes.
+            if (ࡀ == null || (ࡀ!= null && !ࡀ.gameObject.activeSelf))
+            {
+                dsm = -2;
+                CreatShowTime();
+            }
+            else
+            {
+                dsm = -5;
+            }
+        }
+        else if(dsm == -5)
+        {
+            // The -5 wait returns every frame, so nothing else runs until the dialog closes.
+            if (ࡀ != null && !ࡀ.gameObject.activeSelf)
+            {
+                dsm = -2;
+                CreatShowTime();
+            }
+            return;
+        }
+        else if(dsm == -2)
+        {
+            ࢥ.SetTileVisible(false);
+            ClearYushe();
+           
+            // ࠇࢾ 1 turns the leftover time or steps into flying objects, one every 0.05 seconds.
+            // Each one takes a random entry from dwz and removes it, so the spend ends when dwz is
+            // empty.
+            if(ࠇࢾ == 1)
+            {
+                if(dwz.Count > 0)
+                {
+                    dxa = dxa - Time.deltaTime;
+                    if(dxa <= 0f)
+                    {
+                        dxa = 0.05f;
+                        int random = UnityEngine.Random.Range(0, dwz.Count);
+                        
+                        if(ࣈࡇ.ࢎ == 1)
+                        {
+                            // Each object spends 2 seconds of time or 1 placement step, and the
+                            // remainder is clamped at 0.
+                            ࣈࡇ.hnh = ࣈࡇ.hnh + 2;
+                            dvc = ࣈࡇ.cxi - (float)ࣈࡇ.hnh;
+                            if (dvc <= 0)
+                            {
+                                dvc = 0;
+                            }
+                        }
+                        else if(ࣈࡇ.ࢎ == 2)
+                        {
+                            ࣈࡇ.hng = ࣈࡇ.hng + 1U;
+                            dvc = ࣈࡇ.cxi - (int)ࣈࡇ.hng;
+                            if (dvc <= 0)
+                            {
+                                dvc = 0;
+                            }
+                        }
+                        duv.ࠋ = (int)dvc;
+                        duv.ezt = 3;
+                        duv.Init();
+                        float num = dvc / ࣈࡇ.cxi;
+                        ࡿ.hfu = num;
+
+                        // The object starts at the bar's current fill level: 450 units at full, 0
+                        // at empty.
+                        float num2 = ࡿ.hfu * 450;
+
+                        GameObject obj2 = CTools.CreatObj(drf, num2, -1300f, 0f, ࠉ);
+                        MoveObject component2 = obj2.GetComponent<MoveObject>();
+                        component2.exg = true;
+                        component2.exl = UnityEngine.Random.Range(100f, 500f);
+                        component2.ࡺ = dwz[random].GetOffsetX();
+                        component2.exf = dwz[random].GetOffsetY();
+                        // The target is the picked cell plus (+23, -23), which offsets it into
+                        // that cell.
+                        component2.SetVector(CTools.getVector3(dwz[random].ࡷ + 23, dwz[random].bld - 23, 0f));
+                        dwz.Remove(dwz[random]);
+                        dxb++;
+                    }
+                }
+                else
+                {
+
+                    // Once dwz is empty the display is forced to 0, in case rounding left a small
+                    // rest.
+                    duv.ࠋ = 0;
+                    duv.ezt = 3;
+                    duv.Init();
+                    ࡿ.hfu = 0;
+                }
+            }
+             else if(ࠇࢾ == 2)
+            {
+                // ࠇࢾ 2 marks the spend as done. The trigger goes back to 0 and the row clear (-3)
+                // starts with no delay.
+                ࠇࢾ = 0;
+                dxa = 0f;
+                dsm = -3;
+            }
+            return;
+        }
+        else if(dsm == -3)
+        {
+            // Finishing clear: every 0.3 seconds one row is taken away at the current top of the
+            // stack and scored as a single-line clear, until the court is empty.
+            dxa = dxa - Time.deltaTime;
+            if(dxa <= 0f)
+            {
+                dxa = 0.3f;
+
+                int num6 = ࢿ.CheckCourtMaxHeight();
+                int num7 = 0;
+                int num8 = 0;
+                if(num6 > 0)
+                {
+                    // Court.ࡓ minus the stack height gives the index of the top row. The call
+                    // returns an array, and element [2] minus 46 places the removal effect.
+                    num7 = Court.ࡓ - num6;
+                    int[] array5 = ࢿ.eliminateRows(Court.ࡓ - num6, 1, this, true);
+                    CreatRomoveAnim(array5[2] - 46);
+                    // A pending dru bonus multiplies the score by dru * 2 once, and then it is
+                    // used up.
+                    if (dru > 0)
+                    {
+                        int num9 = countScore(1, 1,  dru * 2);
+                        dru = 0;
+                        num8 = num8 + num9;
+                    }
+                    else
+                    {
+                        int num9 = countScore(1, 1, 1);
+                        num8 = num8 + num9;
+                    }
+
+                    // After 7 clears in a row the sound changes to a random pick from the group
+                    // for the last sound played. Cases 0 and 7 share one group. A dwn value not
+                    // listed keeps its value.
+                    if (dtr >= 7)
+                    {
+                        switch(dwn)
+                        {
+                            case 0:
+                            case 7:
+                                dwn = dwj[UnityEngine.Random.Range(0,dwj.Length)];
+                                break;
+                            case 5:
+                                dwn = dwk[UnityEngine.Random.Range(0, dwk.Length)];
+                                break;
+                            case 4:
+                                dwn = dwl[UnityEngine.Random.Range(0, dwl.Length)];
+                                break;
+                            case 1:
+                                dwn = dwm[UnityEngine.Random.Range(0, dwm.Length)];
+                                break;
+                            case 3:
+                                dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
+                                break;
+                        }
+                        // Sound indices start at 3, so combos 0 to 6 play sounds 3 to 9.
+                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dwn);
+                    }
+                    else
+                    {
+                        dwn = 0;
+                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dtr);
+                    }
+                    dtr++;
+                    if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+                    {
+                        dve++;
+                        // A combo starts counting from the second clear. Every 4th combo step
+                        // flashes the indicator of the selected item, unless it is already in its
+                        // target state.
+                        if (dve >= 2)
+                        {
+                            CreatComboScore(dve - 1);
+
+                            // ࡼ is 1-based; 0 means no item is selected, and this guard keeps dqv
+                            // from being read at -1.
+                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].fmp != dqv[(int)GlobalGameDate.ࡼ - 1].ࡂ)
+                            {
+                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].ࢺ[0]);
+                            }
+                        }
+                    }
+                    dsg = dsg + 1;
+
+                    GlobalGameDate.ࡱ = GlobalGameDate.ࡱ + 1;
+
+
+
+                    CreatNormalScore(dqz.gameObject.transform, 230f, (float)(-num7 * Court.bnn), num8);
+
+                    if (GlobalGameDate.ࢪ == 1)
+                    {
+                        GlobalGameDate.TaskCount(6, 1);
+                    }
+                }
+                else
+                {
+                    // An empty court ends the clear. It goes on to dsm 8 and ࢸ 2, so the settle
+                    // pass runs before the final step.
+                    dsm = 8;
+                    ࢸ = 2;
+                    dxa = 0f;
+                }
+            }
+        }
+        else if (dsm == 2)
+        {
+            // dsm 2 queues up to 9 drop tiles at a time from the ࡍ pool. A remainder of 9 or less
+            // marks the last batch (dsm 4).
+            dsm = 3;
+            
+
+            if (ࡍ > 9)
+            {
+                dsv = 9;
+                ࡍ = ࡍ - 9;
+            }
+            else
+            {
+                dsm = 4;
+                dsv = ࡍ;
+                ࡍ = 0;
+            }
+        }
+         else if(dsm == 3 || dsm == 4)
+        {
+            // Each frame releases dsx + 1 batches of 9 tiles at speed 1000. The index l + dsw * 9
+            // means ࠎ has to hold at least 9 × the number of batches.
+            int num10 = dsx + 1;
+
+            for(int k = 0; k < num10; k++)
+            {
+                for (int l = 0; l < dsv; l++)
+                {
+                    ࠎ[l + dsw * 9].blg = true;
+                    ࠎ[l + dsw * 9].SetMoveSpeed(1000f);
+                }
+                dsw++;
+                // The next batch is only refilled if another one goes out in this frame; otherwise
+                // dsm 2 refills it next time.
+                if (k < num10 - 1)
+                {
+                    if (ࡍ > 9)
+                    {
+                        dsv = 9;
+                        ࡍ = ࡍ - 9;
+                    }
+                    else
+                    {
+                        dsm = 4;
+                        dsv = ࡍ;
+                        ࡍ = 0;
+                    }
+                }
+            }
+            // 6 means the last batch has gone out; 5 means more are waiting and dsm goes back to 2
+            // after the next settle.
+            if(dsm == 4)
+            {
+                dsm = 6;
+            }
+            else
+            {
+                dsm = 5;
+            }
+        }
+        // ࢸ is the placement state: -3/-2 settle the piece, 2 waits for motion to stop, 1 resolves
+        // clears and then spawns, 0 means a live piece. Any other value ends up in the final else,
+        // which is the live-piece update.
+        if (ࢸ == -3)
+        {
+            ࢸ = 2;
+            if (ࢇࡑ == 0)
+            {
+                int num11 = ࢥ.getOffsetX();
+                int num12 = ࢥ.getOffsetY();
+                // Moves the piece upward, one row per try (Y goes down), until it fits. This
+                // relies on a fitting row existing above; without one the loop would not end.
+                while (!ࢥ.CheckPushOnCourt(ࢿ, ࢥ.getMatrix(), num11, num12))
+                {
+                    num12--;
+                }
+                ࢥ.setOffset(num11, num12);
+                ࢇࡑ = 0;
+                dxc = true;
+            }
+        }
+        else if (ࢸ == -2)
+        {
+            ࢸ = 2;
+        }
+        else if (ࢸ == 2)
+        {
+            // The board is only judged settled when no tile or piece is moving, no path is
+            // playing, and the check flag is set. Only then are the pending lists dropped and
+            // clear resolution entered.
+            if (dxe == 0 && !ࢿ.CheckBlockIsMove() && !ࢥ.flj && !ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck())
+            {
+                ࢿ.DestroyList();
+                ࢸ = 1;
+                if(dsm >= 2)
+                {
+                    if(dts == 2 && dsm < 8)
+                    {
+                        int num13 = ࢿ.CheckCrazyModeMaxHeight();
+                        int num14 = ࢿ.CheckCourtMaxHeight();
+                        // Top-up for crazy mode: refill up to 6 rows. This is skipped when the
+                        // stack is 18 or higher, so the court cannot overflow.
+                        if(num13 < 6 && num14 < 18)
+                        {
+                            ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num13, 800f, ࡲ, this);
+                        }
+                    }
+                }
+                else if(ࣈࡇ.cxb && ࣈࡇ.ࢠ)
+                {
+                    int num15 = ࢿ.CheckCourtMaxHeight();
+                    if(num15 < 6)
+                    {
+                        int num16 = dub;
+                        // For example, with dub = 10, height 2 and cxe = 12: dub goes up by 4 to
+                        // 14, is clamped to 12, and only 2 rows are added.
+                        dub = dub + 6 - num15;
+                        if (dub >= ࣈࡇ.cxe)
+                        {
+                            dub = ࣈࡇ.cxe;
+                            ࣈࡇ.ࢠ = false;
+                        }
+                        ࢿ.SetInitCanMove(ࠉ, dub - num16, ࢀ, dub, 800f, this);
+                    }
+                }
+                else if(dts == 2)
+                {
+                    int num17 = ࢿ.CheckCrazyModeMaxHeight();
+                    int num18 = ࢿ.CheckCourtMaxHeight();
+                    if(num17 < 6 && num18 < 12)
+                    {
+                        ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num17, 800f, -1, this);
+                    }
+                }
+            }
+        }
+        else if (ࢸ == 1)
+        {
+            ࡊ = ࡊ + Time.deltaTime;
+            // Waits while a tile animation is running and dxe is not zero, so the clear check
+            // never sees tiles half way through a move.
+            if (BlockTile.bll && dxe != 0)
+            {
+                    return;
+            }
+            // An item effect that is still running uses up the frame. ࡊ stays as it is until the
+            // effect is done.
+            if (UpdateDaoju())
+            {        
+
+                return;
+            }
+            ࡊ = 0;
+            // A gravity pass runs after clears in crazy modes or when dtt forces it; ࢁ stays true
+            // while tiles are still falling.
+            if (dts >= 1 || dtt)
+            {
+                    ࢁ = moveDownAllTile();
+            }
+            
+            if (!ࢁ && !ࢿ.CheckBlockIsMove() && !ࢥ.flj && !ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck())
+            {
+                dtt = false;
+                // removeLines returns an array. [0] is the lines cleared; [4] indexes dup for the
+                // effect position; [2], [3] and [5] are extra counts added to separate totals.
+                int[] array6 = ࢿ.removeLines(ࣈࡇ, this);
+                if (array6[0] > 0)
+                {
+                    if (ࠀࣻ != null)
+                    {
+                        // Optional listener, called for each clear that removes lines.
+                        ࠀࣻ(base.gameObject);
+                    }
+                    ࡹ.setPressState();
+                    if (GlobalGameDate.ࢪ == 1)
+                    {
+                        GlobalGameDate.TaskCount(6, array6[0]);
+                    }
+                    if(GlobalGameDate.eor == -1 && GlobalGameDate.enx == 156 && GlobalGameDate.eny == -1)
+                    {
+                        dwh = dwh + array6[0];
+                    }
+                    if(dsm >= 2)
+                        SetShake();
+                    // Keeps the cell of the clear so a later effect can start there.
+                    dtp = dup[array6[4]].bnk;
+                    dtq = dup[array6[4]].ࡡ;
+                    ࡂ = true;
+                    ࢬ = 0;
+                    ࡖ = ࡖ + array6[0];
+                    if(GlobalGameDate.eos == 0)
+                    {
+                        // ObscuredInt is read out as int, added to, and stored again as
+                        // ObscuredInt, so the value stays obscured in memory.
+                        GameWinControler.ࢣ = (ObscuredInt)((int)GameWinControler.ࢣ + array6[0]);
+                    }
+                    if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+                    {
+                        dve++;
+                        if (dve >= 2)
+                        {
+                            GameWinControler.ࡠ = (ObscuredInt)((int)GameWinControler.ࡠ + (dve - 1));
+
+                            CreatComboScore(dve - 1);
+
+                            // Chain clears here give a fuwen effect on every third combo step when
+                            // eot is 1.
+                            if (GlobalGameDate.eot == 1 && (dve - 1) % 3 == 0)
+                            {
+                                CreatFuwenScore(dwo.GetObj(ࢄࢸ[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array6[4] * Court.bnn), 1);
+                            }
+
+                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].fmp != dqv[(int)GlobalGameDate.ࡼ - 1].ࡂ)
+                            {
+                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].ࢺ[0]);
+                            }
+
+                        }
+                    }
+
+                    if (dtr >= 7)
+                    {
+                        switch (dwn)
+                        {
+                            case 0:
+                            case 7:
+                                dwn = dwj[UnityEngine.Random.Range(0, dwj.Length)];
+                                break;
+                            case 5:
+                                dwn = dwk[UnityEngine.Random.Range(0, dwk.Length)];
+                                break;
+                            case 4:
+                                dwn = dwl[UnityEngine.Random.Range(0, dwl.Length)];
+                                break;
+                            case 1:
+                                dwn = dwm[UnityEngine.Random.Range(0, dwm.Length)];
+                                break;
+                            case 3:
+                                dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
+                                break;
+                        }
+                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dwn);
+                    }
+                    else
+                    {
+                        dwn = 0;
+                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dtr);
+                    }
+                    dtr++;
+
+                    // A clear inside a crazy or rising mode sends the loop back to ࢸ 2, so refills
+                    // run before the next piece. The height limits differ between branches (18, 6,
+                    // 10).
+                    if (dsm >= 2)
+                    {
+                        if (dts == 2 && dsm < 8)
+                        {
+                            int num20 = ࢿ.CheckCrazyModeMaxHeight();
+                            int num21 = ࢿ.CheckCourtMaxHeight();
+                            if (num20 < 6 && num21 < 18)
+                            {
+                                ࢸ = 2;
+                            }
+                        }
+                    }
+                    else if (ࣈࡇ.cxb && ࣈࡇ.ࢠ)
+                    {
+                        int num22 = ࢿ.CheckCourtMaxHeight();
+                        if (num22 < 6)
+                        {
+                            ࢸ = 2;
+                        }
+                    }
+                    else if (dts == 2)
+                    {
+                        int num23 = ࢿ.CheckCrazyModeMaxHeight();
+                        int num24 = ࢿ.CheckCourtMaxHeight();
+                        if (num23 < 6 && num24 < 10)
+                        {
+                            ࢸ = 2;
+                        }
+                    }
+
+                    // Clears of 4 or more lines set up a bonus of (lines - 3), plus any stored
+                    // drs. For example, 4 lines with drs 2 gives 3.
+                    if (array6[0] >= 4)
+                    {
+                        if (drs > 0)
+                        {
+                            CreatBeiji(array6[0] - 3 + drs);
+                            drs = 0;
+                        }
+                        else
+                        {
+                            CreatBeiji(array6[0] - 3);
+                        }
+
+                    }
+                    else
+                    {
+                        if (drs > 0)
+                        {
+                            CreatBeiji(drs);
+                            drs = 0;
+                        }
+                    }
+                    if (array6[2] >= 1)
+                        ࡢ = ࡢ + array6[2];
+                    if (array6[3] >= 1)
+                        ࣄ += array6[3];
+                    if (array6[5] >= 1)
+                        ࢇ += array6[5];
+                    dsg = dsg + array6[0];
+
+                    GlobalGameDate.ࡱ = GlobalGameDate.ࡱ + array6[0];
+
+                    if (dru > 0)
+                    {
+                        int num26 = countScore(array6[0], 1, dru * 2);
+                        dru = 0;
+                    CreatNormalScore(dqz.gameObject.transform, dup[array6[4]].bnk * Court.ࣉ + 23, -dup[array6[4]].ࡡ * Court.bnn, num26);
+                    }
+                    else
+                    {
+                        int num26 = countScore(array6[0], 1, 1);
+                        // Modes 2 and 3 add half the score for each combo step after the first.
+                        // For example, a base of 100 at dve 3 gives 100 + 100*2/2 = 200. The
+                        // division is integer, so it rounds down.
+                        if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
+                        {
+                            num26 += (num26 * (dve - 1) / 2);
+                        }
+
+                    CreatNormalScore(dqz.gameObject.transform, dup[array6[4]].bnk * Court.ࣉ + 23, -dup[array6[4]].ࡡ * Court.bnn, num26);
+                    }
+                    
+                    // Returns if an item started, so its animation runs before the next spawn.
+                    if (InitDaoju())
+                    {
+
+                        return;
+                    }
+                    
+                }
+                else
+                {
+                    // No lines were cleared: this is the end of a chain. Items get a chance to
+                    // start first.
+                    if (InitDaoju())
+                    {
+
+                        return;
+                    }
+                    // Finishing phase: each dsm value moves on one step per settled frame. 5 goes
+                    // back to drop more, 6 plays the end sound, 10 waits for that sound, 8 rewards
+                    // the combo and clears the court, and 9 ends the sequence.
+                    if (dsm >= 2)
+                    {
+                        if(dts == 2 && dsm < 8)
+                        {
+                            int num30 = ࢿ.CheckCrazyModeMaxHeight();
+                            int num31 = ࢿ.CheckCourtMaxHeight();
+                            if (num30 < 6 && num31 < 12)
+                            {
+                                ࢸ = 2;
+                                ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num30, 800f, ࡲ, this);
+                                return;
+                            }
+                        }
+                        if (dsm == 5)
+                        {
+                            dsm = 2;
+                        }
+                        else if (dsm == 6)
+                        {
+                            drl.gameObject.SetActive(false);
+
+                            dsm = 10;
+                            ࢃࣧ.cjn.PlaySpecialSound(0, 0);
+                        }
+                        else if (dsm == 10)
+                        {
+                            if (!ࢃࣧ.cjn.GetSpecialSoundPlay(0))
+                            {
+                                ࢃࣧ.cjn.PlayEffectSound(13);
+                                ࢿ.ClearAllLink();
+                                dsm = 8;
+                            }
+                        }
+                        else if (dsm == 8)
+                        {
+                            if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+                            {
+                                // The combo sound is chosen by the highest threshold reached: 3,
+                                // 6, 11, 21 or 31.
+                                if (dve >= 31)
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(31);
+                                }
+                                else if (dve >= 21)
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(30);
+                                }
+                                else if (dve >= 11)
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(29);
+                                }
+                                else if (dve >= 6)
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(28);
+                                }
+                                else if (dve >= 3)
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(27);
+                                }
+                                if ((int)dvf < dve)
+                                {
+                                    dvf = dve;
+                                }
+                                dve = 0;
+                            }
+
+                            // Only closes the court when no reward objects (dtz) are still flying.
+                            if(dtz == 0)
+                            {
+                                SetGameLevelLock();
+                                ࢿ.MoveClearCourt();
+
+                                CreatAssistEffect(dwo.GetObj(ࢄࢸ[37]));
+                                if (drp != null)
+                                {
+                                    drp.gameObject.SetActive(false);
+                                }
+                                dsm = 9;
+                            }                           
+
+                        }
+                        return;
+                    }
+
+                    // All clear: a board emptied by a real clear (ࡂ) gives a bonus. Mode 2 adds it
+                    // to the coin counter and its animated display; other modes except 3 show a
+                    // score popup.
+                    if (ࡂ && ࢿ.CheckAllClear())
+                    {
+                        GameObject obj4 = CreatObj(dwo.GetObj(ࢄࢸ[40]), 0, -300f, (float)1100, ࢃࣧ.cjl);
+                        if(GlobalGameDate.eos == 2)
+                        {
+                            ࣈࡇ.ࣃ = (ObscuredInt)((int)ࣈࡇ.ࣃ + 1000 * (int)ࡦ);
+                            GlobalGameDate.eqo = GlobalGameDate.eqo + 1000 * (int)ࡦ;
+                            if (dqt.GetNum() < (int)ࣈࡇ.ࣃ)
+                            {
+                                dqt.SetSlowAdd((int)ࣈࡇ.ࣃ - dqt.GetNum());
+                                dqt.SetAnim_Press();
+                            }
+                        }
+                        else if (GlobalGameDate.eos != 3)
+                        {
+                            CreatNormalScore(dqz.gameObject.transform, 230f, -1100f, 2000 * (int)ࢯ);
+                        }
+                    }
+
+                    // ࡂ is reset here so the all-clear check only looks at the clear that just
+                    // finished.
+                    ࡂ = false;
+                    ࢸ = 0;
+
+                    // ࢸ goes to 2 when any power, stage or rise handler wants a settle pass. Only
+                    // when all of them leave ࢸ at 0 does a new piece spawn.
+                    if (GamePowerControl())
+                    {
+                        ࢸ = 2;
+                    }
+                    else if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 0 && ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ)
+                    {
+                        // Stage progress: the stage view updates once ࢴ (or ࢳ) reaches ࢷ, and that
+                        // counter is reset.
+                        UpdateGameView();
+                        ࣈࡇ.ࢴ = 0;
+                        ࢸ = 2;
+                    }
+                    else if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 1 && ࣈࡇ.ࢳ >= ࣈࡇ.ࢷ)
+                    {
+                        UpdateGameView();
+                        ࣈࡇ.ࢳ = 0;
+                        ࢸ = 2;
+                    }
+                    else if (ࣈࡇ.cxb && ࣈࡇ.ࢠ)
+                    {
+                        int num32 = ࢿ.CheckCourtMaxHeight();
+                        if (num32 < 6)
+                        {
+                            int num33 = dub;
+                            dub = dub + 6 - num32;
+                            if (dub >= ࣈࡇ.cxe)
+                            {
+                                dub = ࣈࡇ.cxe;
+                                ࣈࡇ.ࢠ = false;
+                            }
+                            ࢸ = 2;
+                            ࢿ.SetInitCanMove(ࠉ, dub - num33, ࢀ, dub, 800f, this);
+                        }
+                    }
+                    else if (dts == 2)
+                    {
+                        int num34 = ࢿ.CheckCrazyModeMaxHeight();
+                        int num35 = ࢿ.CheckCourtMaxHeight();
+                        if (num34 < 6 && num35 < 12)
+                        {
+                            ࢸ = 2;
+                            ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num34, 800f, -1, this);
+                        }
+                    }
+
+                    if (ࢸ == 0)
+                    {
+
+                        // Target reward for ࡷ 4: once enough lines are cleared, a hidden flyer
+                        // spawns at the cell of the last clear and is counted in dtz, so the
+                        // finishing step waits for it.
+                        if (dsm == 0 && ࣈࡇ.ࡷ == 4 && ࡖ >= ࣈࡇ.ࢹ)
+                        {
+                            GameObject gameObject = CreatObj(dwo.GetObj(ࢄࢸ[22]), (float)dtp * Court.ࣉ, (float)(-(float)dtq * Court.bnn), 0f, ࠉ);
+                            UIAnimationButton component = gameObject.GetComponentInChildren<UIAnimationButton>();
+                            component.SetSkin(ࣈࡇ.ࢹ.ToString());
+                            MoveObject component2 = gameObject.GetComponent<MoveObject>();
+                            component2.ࡏ = dvj.transform;
+                            gameObject.SetActive(false);
+                            ࠨ.Add(gameObject);
+                            dtz++;
+                        }
+                       
+                        // -1 from CheckGameOver means the stack has overflowed. Revive paths clear
+                        // rows from the top in this order: ࢇࡑ 3, dxc, the epn revive, then
+                        // invincibility (dtv). If none applies, the game ends.
+                        if (ࣈࡇ.CheckGameOver() == -1 && dsm == 0)
+                        {
+                            if (ࢇࡑ == 3)
+                            {
+                                // For example, with Court.ࡓ = 24, this clears rows 0 through 2.
+                                for (int row = 0; row < Court.ࡓ - 20 - 1; row++)
+                                {
+                                    ࢿ.eliminateRowsOver(row, 1, this);
+                                }
+                            }
+                            else if (dxc)
+                            {
+                                dxc = false;
+                                for (int row = 0; row < Court.ࡓ - 20 + 4; row++)
+                                {
+                                    ࢿ.eliminateRowsOver(row, 1, this);
+                                }
+                            }
+                            else if (GlobalGameDate.epn)
+                            {
+                                GlobalGameDate.epn = false;
+                                for (int row = 0; row < Court.ࡓ - 20 + 4; row++)
+                                {
+                                    ࢿ.eliminateRowsOver(row, 1, this);
+                                }
+                            }
+                            else if (dtv)
+                            {
+                                // Invincibility shows its dialog only the first time (dtw), and
+                                // every overflow adds 25 more time or steps without showing it.
+                                if (dtw == 0 && !GlobalGameDate.ࢇ)
+                                {
+                                    dtw = 1;
+                                    GlobalGameDate.ࢇ = true;
+                                    dwd = true;
+                                    GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(81);
+                                    dwf = pDlgObj.GetComponent<GameTileTeachControler>();
+                                    dwf.eii.hlc = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
+                                    dwf.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+                                    dwf.ࡅ.gameObject.SetActive(false);
+                                    dwf.ࠐ.gameObject.SetActive(false);
+                                    dwf.eii.gameObject.SetActive(false);
+                                    dwf.SetMoveUISprite(CTools.getVector3(0f, 595f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -274f, 0f), 1500f);
+                                    dwf.SetTeachAppear();
+                                    AddTimeOrStepNoShow(25);
+                                }
+                                else
+                                {
+                                    AddTimeOrStepNoShow(25);
+                                }
+                            }
+                            else
+                            {
+                                dsm = -1;
+                                GameTeachData.ࡺ = 3;
+                                return;
+                            }
+                        }
+
+                        if (isGameOver())
+                        {
+                            return;
+                        }
+                        dxc = false;
+                        dtr = 0;
+
+                        // Combos of 3 or more give dve - 2 time or steps. For example, dve 5 gives
+                        // 3.
+                        if (dve >= 3)
+                        {
+                            AddTimeOrStep(dve - 2);
+                        }
+
+                        if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+                        {
+                            if (dve >= 31)
+                            {
+                                ࢃࣧ.cjn.PlayEffectSound(31);
+                            }
+                            else if (dve >= 21)
+                            {
+                                ࢃࣧ.cjn.PlayEffectSound(30);
+                            }
+                            else if (dve >= 11)
+                            {
+                                ࢃࣧ.cjn.PlayEffectSound(29);
+                            }
+                            else if (dve >= 6)
+                            {
+                                ࢃࣧ.cjn.PlayEffectSound(28);
+                            }
+                            else if (dve >= 3)
+                            {
+                                ࢃࣧ.cjn.PlayEffectSound(27);
+                            }
+                            if ((int)dvf < dve)
+                            {
+                                dvf = dve;
+                            }
+                            // The chain is over: the best combo is recorded and the counter is
+                            // reset. The per-piece totals below are cleared too, so they only
+                            // cover one chain.
+                            GlobalGameDate.TaskCount(1, dve);
+                            dve = 0;
+                        }
+                        ࡖ = 0;
+                        ࡢ = 0;
+                        ࣄ = 0;
+                        ࢇ = 0;
+
+                        ࢿ.InitStarPower();
+                        // An avalanche effect is still active: it either plays again with drx or
+                        // ends, then goes to ࢸ -3 so the piece is pushed up to a row where it
+                        // fits.
+                        if(ࢇࡑ != 0)
+                        {
+                            if(drx > 0)
+                            {
+                                XuebengShowOK(null);
+                                drx--;
+                            }
+                            else
+                            {
+                            ࢇࡑ = 0;
+                            }
+                        
+                            ࢸ = -3;
+                            return;
+                        }
+
+                        // Tutorial holds after settling. Returning here stops the new piece from
+                        // spawning while the scripted step waits.
+                        if (GlobalGameDate.eor == -1 && ࣈࡇ.ࡵ && GlobalGameDate.eny == -1)
+                        {
+                            if (GlobalGameDate.enx == 0)
+                            {
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 65)
+                            {
+                                dwd = true;
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 70)
+                            {
+
+                                GlobalGameDate.enx = 75;
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 110)
+                            {
+                                return;
+                            }
+                        }
+                        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && ࣈࡇ.ࡵ)
+                        {
+                            if (GlobalGameDate.enx == 0)
+                            {
+                                GlobalGameDate.enx = 5;
+                                return;
+                            }
+                        }
+                        else if (GlobalGameDate.eor == 7 && GlobalGameDate.eny == 7)
+                        {
+                            if (GlobalGameDate.enx == 0)
+                            {
+                                return;
+                            }
+                        }
+                        else if (GlobalGameDate.eos == 1 && GlobalGameDate.ࡔ == 35)
+                        {
+                            if (GlobalGameDate.enx == 0)
+                            {
+                                GlobalGameDate.enx = 80;
+                                dwd = true;
+                                GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
+                                dwe = pDlgObj.GetComponent<GameTileTeachControler>();
+                                dwe.eii.gameObject.SetActive(false);
+                                dwe.SetAnimShowText(3);
+                                dwe.ࠐ.gameObject.SetActive(false);
+                                dwe.ࡅ.gameObject.SetActive(false);
+                                dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
+                                dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);
+                                dwe.SetAnimBgCloseOpen(7);
+                                GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","37"); 
+                                return;
+                            }
+                        }
+
+                        // Spawns the next piece only if none is visible, so a piece that is
+                        // already spawned is not replaced.
+                        if (!ࢥ.CheckTileVisible())
+                            InitCurrentTile();
+
+                        if (GameTeachData.ࡥ != 2)
+                        {
+                            CheckYuShe();
+                        }
+
+                        if (GameTeachData.ࡺ < 2)
+                        {
+                            GameTeachData.ࡺ = 2;
+                        }
+                        // The threat level goes up as the limit gets close: 10 seconds or less in
+                        // time mode, or 5 steps or less in step mode.
+                        if (ࣈࡇ.ࢎ == 1)
+                        {
+                            if (ࣈࡇ.cxi - (float)ࣈࡇ.hnh <= 10)
+                            {
+                                GameTeachData.ࡺ = 6;
+                            }
+                        }
+                        else if (ࣈࡇ.ࢎ == 2)
+                        {
+                            if (ࣈࡇ.cxi - (int)ࣈࡇ.hng <= 5)
+                            {
+                                GameTeachData.ࡺ = 5;
+                            }
+                        }
+
+                        if (ࠀࡰ != null)
+                        {
+                            ࠀࡰ(base.gameObject, 0);
+                        }
+                        dwr = 0;
+                        if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0)
+                        {
+                            if (GlobalGameDate.enx == 20)
+                            {
+                                // Three right rotations have the same effect as one left rotation,
+                                // and set the spawned piece's orientation for the tutorial.
+                                rotate_right();
+                                rotate_right();
+                                rotate_right();
+                                GlobalGameDate.enx = 35;
+                            }
+                        }
+                        else if (GlobalGameDate.eor == 2 && GlobalGameDate.eny == 5)
+                        {
+                            if (GlobalGameDate.enx == 25)
+                            {
+                                GlobalGameDate.enx = 50;
+                            }
+                        }
+                        else if (GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1)
+                        {
+                            if (GlobalGameDate.enx == 10)
+                            {
+                                GlobalGameDate.enx = ࡋ;
+
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 25)
+                            {
+                                GlobalGameDate.enx = 30;
+
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 90)
+                            {
+                                SetYuSheTeach(0);
+                                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                                dwe.setAnimMove(CTools.getVector3(222f, -530f, 0f), 200f);
+                                GlobalGameDate.enx = 91;
+                                dwd = true;
+                                dwe.SetMoveUISprite(CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -150f, 0f), 1500f,CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -300f, 0f), 1500f);
+
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 100)
+                            {
+                                dwe.ClearAnimMove();
+                                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 0f, 0f));
+                                dwe.ࡅ.transform.localPosition = CTools.getVector3(176f, -330f, 0f);
+                                GlobalGameDate.enx = 105;
+                                return;
+                            }
+
+                        }
+                        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6)
+                        {
+                            if (GlobalGameDate.enx == 45)
+                            {
+                                GlobalGameDate.enx = 50;
+                            }
+                        }
+                        else if ((GlobalGameDate.eor == 11 && GlobalGameDate.eny == 85) ||
+                                (GlobalGameDate.eor == ࡇ && GlobalGameDate.eny == 100) ||
+                                (GlobalGameDate.eor == 18 && GlobalGameDate.eny == 110) ||
+                                (GlobalGameDate.eor == 24 && GlobalGameDate.eny == 130) ||
+                                (GlobalGameDate.eor == 28 && GlobalGameDate.eny == 140) ||
+                                (GlobalGameDate.eor == 33 && GlobalGameDate.eny == 150))
+                        {
+                            if (GlobalGameDate.enx == 30)
+                            {
+                                GlobalGameDate.enx = 35;
+                                return;
+                            }
+                        }
+                        else if ((GlobalGameDate.eor == 13 && GlobalGameDate.eny == 95) ||
+                                (GlobalGameDate.eor == 12 && GlobalGameDate.eny == 105) ||
+                                (GlobalGameDate.eor == 8 && GlobalGameDate.eny == 120) ||
+                                (GlobalGameDate.eor == 6 && GlobalGameDate.eny == 135))
+                        {
+                            if (GlobalGameDate.enx == 45)
+                            {
+                                GlobalGameDate.enx = 50;
+                                return;
+                            }
+                        }
+                        else if (GlobalGameDate.eor == 4 && GlobalGameDate.eny == 8)
+                        {
+                            if (GlobalGameDate.enx == 35)
+                            {
+                                GlobalGameDate.enx = 40;
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == ࡎ)
+                            {
+                                GlobalGameDate.enx = 60;
+                                return;
+                            }
+                        }
+                        else if (GlobalGameDate.eos == 1 && GlobalGameDate.ࡔ == 35)
+                        {
+                            if (GlobalGameDate.enx == 40)
+                            {
+                                GlobalGameDate.enx = ࡗ;
+
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 50)
+                            {
+                                GlobalGameDate.enx = ࠊ;
+
+                                return;
+                            }
+                            else if (GlobalGameDate.enx == 60)
+                            {
+                                GlobalGameDate.enx = 61;
+                                return;
+                            }
+                        }
+                        else if (GlobalGameDate.eos == 1 && GlobalGameDate.ࢴ == 1 && dts == 2)
+                        {
+                            GlobalGameDate.enx = 200;
+
+                            return;
+                        }
+                    }
+                }
+            }
+            return;
+        }
+        else
+        {
+            // Locking: runs once the piece has settled (dsh), with no pending motion and ࢸ at 0.
+            if (dxe == 0 && dsh && ࢸ == 0 && !ࢿ.CheckBlockIsMove() && !ࢥ.flj && !ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck())
+            {
+                // This tutorial step stops the lock and puts the piece back at spawn row 8,
+                // centred for a width of 5.
+                if (GlobalGameDate.eor == 4 && GlobalGameDate.eny == 8 && GlobalGameDate.enx == 80)
+                {
+                    dsh = false;
+                    GlobalGameDate.enx = 85;
+
+                    ClearYushe();
+                    ࢥ.setOffset((Court.bnm - 5) / 2 + 1, 8);
+                    return;
+                }
+                ࢿ.placeTile(ࢥ);
+                // Recording mode: the locked piece and when it dropped are saved for replay.
+                if (ࢪ == 1)
+                {
+                    AddVideo_mTile(ࢥ);
+                    AddVideo_mDownTime(due - 1, ࢥ.getShape(), ࢥ.getOffsetX(), ࢥ.getOffsetY(), (float)ࣈࡇ.hnh);
+                }
+                dsj = false;
+                dsi = false;
+
+                if(GlobalGameDate.eor == -1 && GlobalGameDate.enx == 156 && GlobalGameDate.eny == -1)
+                {
+
+                }
+                else
+                {
+                    // Each lock counts as one step, except during tutorial step 156.
+                    ࣈࡇ.hng = ࣈࡇ.hng + 1U;
+                }
+
+
+                if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 1)
+                {
+                    ࣈࡇ.ࢳ = ࣈࡇ.ࢳ + 1;
+                }
+                // ࢻ > 1 counts as a spin lock. Each spin in a row raises the effect level, and it
+                // stops at Spin4. Outside mode 3 it is worth 200 points.
+                if (ࢻ > 1)
+                {
+                    dty++;
+                    GameObject gameObject2 = CreatObj(dwo.GetObj(ࢄࢸ[ࡗ]), ࢥ.getOffsetX() * Court.ࣉ + 23, -(ࢥ.getOffsetY()) * Court.bnn, 0f, ࠉ);
+                    UIAnimationButton component2 = gameObject2.GetComponent<UIAnimationButton>();
+                    if (dty > 4)
+                    {
+                        component2.setPressArrayState("Spin4");
+                    }
+                    else
+                    {
+                        component2.setPressArrayState("Spin" + dty);
+                    }
+
+                    if(GlobalGameDate.eos != 3)
+                    {
+                        CreatNormalScore(dqz.gameObject.transform, ࢥ.getOffsetX() * Court.ࣉ + 23, -(ࢥ.getOffsetY()) * Court.bnn, 200);
+                    }
+                }
+                else
+                {
+                    dty = 0;
+                }
+                int[] array7 = ࢿ.removeLines(ࣈࡇ, this);
+                if (array7[0] > 0)
+                {
+                    if (ࠀࣻ != null)
+                    {
+                        ࠀࣻ(base.gameObject);
+                    }
+                    ࡹ.setPressState();
+                    if (GlobalGameDate.ࢪ == 1)
+                    {
+                        GlobalGameDate.TaskCount(6, array7[0]);
+                    }
+
+                    if(GlobalGameDate.eor == -1 && GlobalGameDate.enx == 156 && GlobalGameDate.eny == -1)
+                    {
+                        dwh = dwh + array7[0];
+                    }
+                    ࡂ = true;
+                    ࢬ = 0;
+                    dtp = dup[array7[4]].bnk;
+                    dtq = dup[array7[4]].ࡡ;
+                    dve++;
+                    if(GlobalGameDate.eos == 0)
+                    {
+                        GameWinControler.ࢣ = (ObscuredInt)((int)GameWinControler.ࢣ + array7[0]);
+                    }
+                    if (GlobalGameDate.eot == 2)
+                    {
+                        CreatFuwenScore(dwo.GetObj(ࢄࢸ[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array7[4] * Court.bnn), array7[0]);
+                    }
+                    // Modes 2 and 3 count combos per lock here and play milestone sounds at exact
+                    // combo values (2, 5, 10, 20, 30). Other modes do this in the clear
+                    // resolution.
+                    if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
+                    {
+                        if (dve >= 2)
+                        {
+                            CreatComboScore(dve - 1);
+
+                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].fmp != dqv[(int)GlobalGameDate.ࡼ - 1].ࡂ)
+                            {
+                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].ࢺ[0]);
+                            }
+
+
+                            switch (dve - 1)
+                            {
+                                case 2:
+                                    ࢃࣧ.cjn.PlayEffectSound(27);
+                                    break;
+                                case 5:
+                                    ࢃࣧ.cjn.PlayEffectSound(28);
+                                    break;
+                                case 10:
+                                    ࢃࣧ.cjn.PlayEffectSound(29);
+                                    break;
+                                case 20:
+                                    ࢃࣧ.cjn.PlayEffectSound(30);
+                                    break;
+                                case 30:
+                                    ࢃࣧ.cjn.PlayEffectSound(31);
+                                    break;
+                            }
+                        }
+                    }
+                    ࡖ = ࡖ + array7[0];
+
+                    if (dtr >= 7)
+                    {
+                        switch (dwn)
+                        {
+                            case 0:
+                            case 7:
+                                dwn = dwj[UnityEngine.Random.Range(0, dwj.Length)];
+                                break;
+                            case 5:
+                                dwn = dwk[UnityEngine.Random.Range(0, dwk.Length)];
+                                break;
+                            case 4:
+                                dwn = dwl[UnityEngine.Random.Range(0, dwl.Length)];
+                                break;
+                            case 1:
+                                dwn = dwm[UnityEngine.Random.Range(0, dwm.Length)];
+                                break;
+                            case 3:
+                                dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
+                                break;
+                        }
+                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dwn);
+                    }
+                    else
+                    {
+                        dwn = 0;
+                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dtr);
+                    }
+                    dtr++;
+
+                    // Target-shape reward: shape / 4 gives the piece type (4 rotations each), and
+                    // it is checked against the target ࢹ.
+                    if (ࣈࡇ.ࡷ == 5 && ࢥ.getShape() / 4 == ࣈࡇ.ࢹ)
+                    {
+                        GameObject gameObject2 = CreatObj(dwo.GetObj(ࢄࢸ[21]), (float)dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 0f, ࠉ);
+                        UIAnimationButton component = gameObject2.GetComponentInChildren<UIAnimationButton>();
+                        component.SetSkin(ࣈࡇ.ࢹ.ToString());
+                        MoveObject component2 = gameObject2.GetComponent<MoveObject>();
+                        component2.ࡏ = dvj.transform;
+                        gameObject2.SetActive(false);
+                        ࠨ.Add(gameObject2);
+                        dtz++;
+                    }
+                    GlobalGameDate.TaskCount(4, ࢥ.getShape() / 4);
+                    if (array7[0] >= 4)
+                    {
+                        if (drs > 0)
+                        {
+                            CreatBeiji(array7[0] - 3 + drs);
+                            drs = 0;
+                        }
+                        else
+                        {
+                            CreatBeiji(array7[0] - 3);
+                        }
+
+                    }
+                    else
+                    {
+                        if (drs > 0)
+                        {
+                            CreatBeiji(drs);
+                            drs = 0;
+                        }
+                    }
+                    if (array7[2] >= 1)
+                        ࡢ = ࡢ + array7[2];
+                    if (array7[3] >= 1)
+                        ࣄ += array7[3];
+                    if (array7[5] >= 1)
+                        ࢇ += array7[5];
+                    dsg = dsg + array7[0];
+                    GlobalGameDate.ࡱ = GlobalGameDate.ࡱ + array7[0];
+
+                    // Mode 3 gives no line score.
+                    if(GlobalGameDate.eos != 3)
+                    {
+                        if (dru > 0)
+                        {
+                            int num38 = countScore(array7[0], 0, dru * 2);
+                            dru = 0;
+                            CreatNormalScore(dqz.gameObject.transform, dup[array7[4]].bnk * Court.ࣉ + 23, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), num38);
+                        }
+                        else
+                        {
+                            int num38 = countScore(array7[0], 0, 1);
+                            if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
+                            {
+                                num38 += (num38 * (dve - 1) / 2);
+                            }
+                            CreatNormalScore(dqz.gameObject.transform, dup[array7[4]].bnk * Court.ࣉ + 23, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), num38);
+                        }
+                    }
+                    // A spin that clears lines gets a fixed extra 500 points and a badge with the
+                    // shape skin.
+                    if (ࢻ > 1)
+                    {
+                        GameObject gameObject2 = CreatObj(dwo.GetObj(ࢄࢸ[42]), (float)dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 0f, ࠉ);
+                        UIAnimationButton component2 = gameObject2.GetComponentInChildren<UIAnimationButton>();
+                        int num38 = ࢥ.getShape() / 4;
+                        component2.SetSkin(num38.ToString());
+
+                        if(GlobalGameDate.eos != 3)
+                        {
+                            CreatNormalScore(dqz.gameObject.transform, dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 500);
+                        }
+                    }
+                    ࢨ = 0;
+                }
+                else
+                {
+                    // No lines cleared: a buffered sound plays depending on ࢨ. Modes 2 and 3 end
+                    // their combo here.
+                    if (ࢨ > 0)
+                    {
+                        switch (ࢨ)
+                        {
+                            case 1:
+                                ࢃࣧ.cjn.PlayEffectSound(21);
+                                break;
+                            case 2:
+                                if (GlobalGameDate.ࢪ == 1)
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(56);
+                                }
+                                else
+                                {
+                                    ࢃࣧ.cjn.PlayEffectSound(22);
+                                }
+                                break;
+                        }
+                    }
+                    ࢨ = 0;
+
+                    if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
+                    {
+                        if ((int)dvf < dve)
+                        {
+                            dvf = dve;
+                        }
+                        GlobalGameDate.TaskCount(1, dve);
+                        dve = 0;
+                    }
+
+                    // Energy is drained when nothing is cleared: 1 for each empty lock with dts 2,
+                    // or 1 for every second empty lock with dts 1.
+                    if (dts == 2 && ࣈࡇ.ࡸ)
+                    {
+                        if (dto > 0)
+                        {
+                            dto--;
+                            ShowEnergyAnim(true, dto);
+                        }
+                    }
+                    else if (dts == 1 && ࣈࡇ.ࡸ)
+                    {
+                        ࢬ++;
+                        if (ࢬ >= 2)
+                        {
+                            ࢬ = 0;
+                            if (dto > 0)
+                            {
+                                dto--;
+                                ShowEnergyAnim(true, dto);
+                            }
+                        }
+                    }
+                }
+                // The next piece is prepared but kept hidden until the resolution pass (ࢸ 1)
+                // finishes.
+                SetCurrentTile();
+                ࢥ.SetTileVisible(false);
+                dsh = false;
+
+                ࢸ = 1;
+                ࢻ = 0;
+            }
+            else
+            {
+                ࡊ = ࡊ + Time.deltaTime;
+                // ࠤ: fast drop is active. The step interval depends on the mode: 0.5s in mode 3,
+                // every frame with a shake in normal play, 0.2s in record or mode 2.
+                if (ࠤ)
+                {
+                    if (GlobalGameDate.eos == 3)
+                    {
+                        if (ࡊ > 0.5)
+                        {
+                            ࡱ = 0;
+                            ࡊ = 0f;
+
+                            moveDown();
+                        }
+                    }
+                    else if(GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+                    {
+                        ࡱ = 0;
+                        ࡊ = 0f;
+                        // dsj is set and then checked straight away, so the shake runs on every
+                        // frame of this branch.
+                        dsj = true;
+                        if (dsj)
+                        {
+                            dsj = false;
+                            SetShake();
+                        }
+
+                        moveDown();
+
+                    }
+                    else if(GlobalGameDate.ࢪ == 1 || GlobalGameDate.eos == 2)
+                    {
+                        if (ࡊ > 0.2)
+                        {
+                            ࡱ = 0;
+                            ࡊ = 0f;
+                            moveDown();
+                        }
+                    }
+                    else if(GlobalGameDate.ࢪ == 2 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+                    {
+                        if(ࡊ > 0.2)
+                        {
+                            ࡱ = 0;
+                            ࡊ = 0f;
+                            moveDown();
+                        }
+                    }
+                    else if (ࡊ > 0.0)
+                    {
+                        ࡱ = 0;
+                        ࡊ = 0f;
+                        moveDown();
+                    }
+
+                    if(GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1 && GlobalGameDate.enx == ࡎ)
+                    {
+                        GlobalGameDate.enx = 60;
+                        return;
+                    }
+                }
+                else if(ࢪ == 2 && dug.Count > due && dug[ࢥ.ࢾ].fru > 0f && dug[ࢥ.ࢾ].fru <= (float)ࣈࡇ.hnh)
+                {
+           
+                    ࢥ.SetMTile(dug[ࢥ.ࢾ].frs, true);
+                    ࢥ.setOffset(dug[ࢥ.ࢾ].ࢍ, dug[ࢥ.ࢾ].frt);
+                    ࢥ.CheckLinkBlock();
+                    ࠤ = false;
+                    dsh = true;
+                    ࡊ = 0;
+
+                    ClearYushe();
+                }
+                else if (ࡊ > ࡧ)
+                {
+                    ࡊ = 0f;
+                    if(GlobalGameDate.eos != 0)
+                    {
+                        moveDown();
+                    }
+                    
+                }
+                
+
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class InitLoadGame : MonoBehaviour {
+
+    void Start () {
+        
+	}
+	
+	void Update () {
+	
+	}
+
+}
