@@ -25,7 +25,7 @@ public class GameTeachAlpha:MonoBehaviour {
         } else {
             widget = label;
         }
-        widget.hif = new Color(widget.hif.r, widget.hif.g, widget.hif.b, from / 255.0f);
+        widget.color = new Color(widget.color.r, widget.color.g, widget.color.b, from / 255.0f);
     }
 
     void Update() {
@@ -39,12 +39,12 @@ public class GameTeachAlpha:MonoBehaviour {
             // This is a linear step. For example, fading from 0 to 255 over 2 s gives 63.75 at 0.5
             // s, applied as 0.25.
             float alpha = fromAlpha + ((toAlpha - fromAlpha) * elapsed / duration);
-            widget.hif = new Color(widget.hif.r, widget.hif.g, widget.hif.b, alpha / 255.0f);
+            widget.color = new Color(widget.color.r, widget.color.g, widget.color.b, alpha / 255.0f);
             // The exact target is written, then the component removes itself, so each fade needs a
             // new SetAlpha call on a freshly added component.
             if(finished) {
                 alpha = toAlpha;
-                widget.hif = new Color(widget.hif.r, widget.hif.g, widget.hif.b, alpha / 255.0f);
+                widget.color = new Color(widget.color.r, widget.color.g, widget.color.b, alpha / 255.0f);
                 isFading = false;
                 Destroy(this);
             }

@@ -9,6 +9,8 @@ public partial class UISetGridVisible : MonoBehaviour
 
     private UIScrollView mScroll;
 
+    private UIPanel mPanel;
+
     private bool mHorizontal;
 
     private bool mRefresh;

@@ -1,0 +1,111 @@
+// Stand-in for the Spine skeletal-animation runtime: a SkeletonAnimation keeps its animation and
+// skin; its AnimationState raises Complete and End when the host's frames pass the animation's
+// length (one second: the skeleton data is art, which is not here).
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Spine
+{
+    public class Animation
+    {
+        public string name;
+        public float duration = 1f;
+        public string Name { get { return name; } }
+        public float Duration { get { return duration; } }
+    }
+
+    public class TrackEntry
+    {
+        public Animation animation;
+        public Animation Animation { get { return animation; } }
+        public bool loop;
+        public float time;
+        public float Time { get { return time; } }
+        public bool IsComplete() { return time >= animation.duration; }
+    }
+
+    public class Event { public string name; }
+
+    public class AnimationState
+    {
+        public delegate void StartEndDelegate(AnimationState state, int trackIndex);
+        public delegate void EventDelegate(AnimationState state, int trackIndex, Event e);
+        public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
+        public event StartEndDelegate Start, End;
+        public event EventDelegate Event;
+        public event CompleteDelegate Complete;
+
+        readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
+
+        public TrackEntry SetAnimation(int track, string name, bool loop)
+        {
+            if (tracks.ContainsKey(track) && End != null) End(this, track);
+            TrackEntry e = new TrackEntry { animation = new Animation { name = name }, loop = loop };
+            tracks[track] = e;
+            if (Start != null) Start(this, track);
+            return e;
+        }
+        public TrackEntry GetCurrent(int track) { TrackEntry e; return tracks.TryGetValue(track, out e) ? e : null; }
+
+        internal void Update(float dt)
+        {
+            foreach (var p in new List<KeyValuePair<int, TrackEntry>>(tracks))
+            {
+                TrackEntry e = p.Value;
+                float before = e.time;
+                e.time += dt;
+                int loopsBefore = (int)(before / e.animation.duration), loopsNow = (int)(e.time / e.animation.duration);
+                if (loopsNow > loopsBefore && (e.loop || loopsBefore == 0))
+                {
+                    if (Complete != null) Complete(this, p.Key, loopsNow);
+                    if (!e.loop && End != null && tracks.ContainsKey(p.Key) && tracks[p.Key] == e) End(this, p.Key);
+                }
+            }
+        }
+    }
+
+    /// <summary>A bone at rest: no rotation, unit scale, at the skeleton's origin.</summary>
+    public class Bone
+    {
+        public string name;
+        public float worldX, worldY, m00 = 1f, m01, m10, m11 = 1f, _worldScaleX = 1f;
+    }
+    public class RegionAttachment { public float[] offset = new float[8]; }
+    public class Slot { public object Attachment; }
+    public class Skin { public string name; }
+    /// <summary>The skeleton's data is art, which is not here: it knows the skins it has been set to.</summary>
+    public class SkeletonData
+    {
+        internal readonly List<string> skins = new List<string> { "default" };
+        public Skin FindSkin(string name) { return skins.Contains(name) ? new Skin { name = name } : null; }
+    }
+    public class Skeleton
+    {
+        public string skinName;
+        public float r = 1f, g = 1f, b = 1f, a = 1f;
+        readonly SkeletonData skeletonData = new SkeletonData();
+        readonly Dictionary<string, Bone> bones = new Dictionary<string, Bone>();
+        readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
+        public SkeletonData Data { get { return skeletonData; } }
+        public SkeletonData data { get { return skeletonData; } }
+        public void SetSkin(string name)
+        {
+            skinName = name;
+            if (!skeletonData.skins.Contains(name)) skeletonData.skins.Add(name);
+        }
+        public Bone FindBone(string name) { Bone b; if (!bones.TryGetValue(name, out b)) bones[name] = b = new Bone { name = name }; return b; }
+        public Slot FindSlot(string name) { Slot s; if (!slots.TryGetValue(name, out s)) slots[name] = s = new Slot(); return s; }
+        public void SetToSetupPose() { }
+        public void SetSlotsToSetupPose() { }
+    }
+}
+
+public class SkeletonAnimation : MonoBehaviour
+{
+    public Spine.AnimationState state = new Spine.AnimationState();
+    public Spine.Skeleton skeleton = new Spine.Skeleton();
+    /// <summary>The animation advances unless update (the game's hold flag: set, the clip stays
+    /// where it is) or freeze is set.</summary>
+    public bool update, freeze, loop, autoReset;
+    void Update() { if (!update && !freeze) state.Update(Time.deltaTime); }
+}
