@@ -47,6 +47,17 @@ public class MoveObject : MonoBehaviour {
 
     public float CurveHeight = 400;
 
+    /// <summary>
+    /// Side of the arc: 1 bends the curve CurveHeight above the destination, -1 bends it below.
+    /// </summary>
+    public int Direct = 1;
+
+    /// <summary>
+    /// Court column and row that a flyer aims at, kept for whoever receives it on arrival.
+    /// </summary>
+    public int ࡺ;
+    public int exf;
+
     IEnumerator Start () {
         NowSpeed = MoveSpeed;
         for (int i = 0; i < 3; i++) {
@@ -67,7 +78,7 @@ public class MoveObject : MonoBehaviour {
                 }
 
                 if(LocMoveTo_Line == null) {
-                    LocMoveTo_Line = new Bezier(this.transform.localPosition, CTools.getVector3(this.transform.localPosition.x + (MoveDestination.x - this.transform.localPosition.x) / 3.0f, MoveDestination.y + CurveHeight, this.transform.localPosition.z), CTools.getVector3(this.transform.localPosition.x + 2.0f * (MoveDestination.x - this.transform.localPosition.x) / 3.0f, MoveDestination.y + CurveHeight, this.transform.localPosition.z), MoveDestination);
+                    LocMoveTo_Line = new Bezier(this.transform.localPosition, CTools.getVector3(this.transform.localPosition.x + (MoveDestination.x - this.transform.localPosition.x) / 3.0f, MoveDestination.y + CurveHeight * Direct, this.transform.localPosition.z), CTools.getVector3(this.transform.localPosition.x + 2.0f * (MoveDestination.x - this.transform.localPosition.x) / 3.0f, MoveDestination.y + CurveHeight * Direct, this.transform.localPosition.z), MoveDestination);
                 }
                 timecurve += Time.deltaTime;
                 if (timecurve >= NotUseBezier) {
@@ -118,7 +129,7 @@ public class MoveObject : MonoBehaviour {
                 }
 
                 if (LocMoveTo_Line == null) {
-                    LocMoveTo_Line = new Bezier(this.transform.position, CTools.getVector3(this.transform.position.x + (MoveDestination.x - this.transform.position.x) / 3.0f   , MoveDestination.y + CurveHeight, this.transform.position.z), CTools.getVector3(this.transform.position.x + 2.0f * ( MoveDestination.x - this.transform.position.x) / 3.0f  , MoveDestination.y + CurveHeight, this.transform.position.z), MoveDestination);
+                    LocMoveTo_Line = new Bezier(this.transform.position, CTools.getVector3(this.transform.position.x + (MoveDestination.x - this.transform.position.x) / 3.0f   , MoveDestination.y + CurveHeight * Direct, this.transform.position.z), CTools.getVector3(this.transform.position.x + 2.0f * ( MoveDestination.x - this.transform.position.x) / 3.0f  , MoveDestination.y + CurveHeight * Direct, this.transform.position.z), MoveDestination);
                 }
                 timecurve += Time.deltaTime;
                 if(timecurve>= NotUseBezier) {
