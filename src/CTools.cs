@@ -22,6 +22,14 @@ public class CTools {
         return tempVector3;
     }
 
+    /// <summary>
+    /// The same with z = 0, for positions on the UI plane.
+    /// </summary>
+    public static Vector3 getVector3(float x, float y)
+    {
+        return getVector3(x, y, 0.0f);
+    }
+
     public static Vector2 getVector2(float x, float y)
     {
         tempVector2.x = x;

@@ -66,7 +66,7 @@ public class DialogText : MonoBehaviour
 			return;		
 		
 		// Cleared before the callback so the owner's handler may open another dialog.
-		GameGUIControler.dialogAppearFlag = false;
+		GameGUIControler.isShowSureBuy = false;
 		
 		if (!string.IsNullOrEmpty (onClickYesStr))
 		{
@@ -83,7 +83,7 @@ public class DialogText : MonoBehaviour
 		if(status == -2)
 			return;		
 		
-		GameGUIControler.dialogAppearFlag = false;
+		GameGUIControler.isShowSureBuy = false;
 		
 		if (!string.IsNullOrEmpty (onClickNoStr))
 		{
@@ -127,7 +127,7 @@ public class DialogText : MonoBehaviour
 		// Saving and destroying wait until the end of the frame so the callback sent above runs on
 		// a live dialog.
 		yield return new WaitForEndOfFrame();
-		GlobalGameDate.SaveOnlineValue (GlobalGameDate.totalGameValue);
+		GlobalGameDate.SaveOnlineValue (GlobalGameDate.OnlineTime);
 		Destroy (this.gameObject);
 	}	
 	

@@ -64,8 +64,8 @@ public class DialogTextCloseGame : MonoBehaviour
 	public void onclick_yes(GameObject obj)
 	{
 		// Saves before exiting so progress is written even if the exit stops the app immediately.
-		GlobalGameDate.SaveOnlineValue (GlobalGameDate.totalGameValue);
-		gameGUIControler.m_gameMuneControler.JDExit ();
+		GlobalGameDate.SaveOnlineValue (GlobalGameDate.OnlineTime);
+		gameGUIControler.mMiPayControler.JDExit ();
 	}
 	
 	void onclick_no(GameObject obj)
@@ -107,7 +107,7 @@ public class DialogTextCloseGame : MonoBehaviour
 	{		
 		// Unlike DialogText, the save happens before the wait, on the frame the dialog is
 		// dismissed.
-		GlobalGameDate.SaveOnlineValue (GlobalGameDate.totalGameValue);
+		GlobalGameDate.SaveOnlineValue (GlobalGameDate.OnlineTime);
 		yield return new WaitForEndOfFrame();
 		Destroy (this.gameObject);
 	}

@@ -100,32 +100,32 @@ public class EffectScreen : MonoBehaviour
 		{
 			cameraScale = true;
 			ScriptGlobleDate.cameraToScale = true;
-			ScriptObject.emFov = fov;
-			ScriptObject.emCameraSize = cameraSize;
+			ScriptObject.moveSpeed = fov;
+			ScriptObject.movePos = cameraSize;
 			// A field of view within 399 to 401 selects the doubled scale; any other value selects
 			// 1.
-			if(ScriptObject.emFov >= 399 && ScriptObject.emFov <= 401)
+			if(ScriptObject.moveSpeed >= 399 && ScriptObject.moveSpeed <= 401)
 			{
-				ScriptObject.emScale = 2;
+				ScriptObject.CamearMoveKind = 2;
 			}
 			else
 			{
-				ScriptObject.emScale = 1;
+				ScriptObject.CamearMoveKind = 1;
 			}
 		}
 		else if(cameraScale == true)
 		{
 			cameraScale = false;
 			ScriptGlobleDate.cameraToScale = false;
-			ScriptObject.emFov = fov;
-			ScriptObject.emCameraSize = cameraSize;
-			if(ScriptObject.emFov >= 399 && ScriptObject.emFov <= 401)
+			ScriptObject.moveSpeed = fov;
+			ScriptObject.movePos = cameraSize;
+			if(ScriptObject.moveSpeed >= 399 && ScriptObject.moveSpeed <= 401)
 			{
-				ScriptObject.emScale = 2;
+				ScriptObject.CamearMoveKind = 2;
 			}
 			else
 			{
-				ScriptObject.emScale = 1;
+				ScriptObject.CamearMoveKind = 1;
 			}
 		}
 	}

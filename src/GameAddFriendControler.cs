@@ -33,6 +33,8 @@ public class GameAddFriendControler : MonoBehaviour
 	private int ShowFriendNum;
 	
 	public static bool CanRequest = true;
+	/// <summary>Set by GameGUIControler when it destroys every panel.</summary>
+	public static bool bAwakeInit = true;
 	private static bool isShowNetTip;
 
 	private int SendAllInt = 0;
@@ -118,8 +120,8 @@ public class GameAddFriendControler : MonoBehaviour
 			// The last argument is shown as the distance label, so the first item reads 1.5km, the
 			// second 2.5km, and so on.
 			itemcom.Init(i,this,
-			             Server_Player.friendlist[i].ID,Server_Player.friendlist[i].PhotoNum,Server_Player.friendlist[i].Name,
-			             Server_Player.friendlist[i].Metal,Server_Player.friendlist[i].Level,1.5f+i*1);
+			             Server_Player.friendlist[i].userid,Server_Player.friendlist[i].UserHead,Server_Player.friendlist[i].playername,
+			             Server_Player.friendlist[i].Metal,Server_Player.friendlist[i].level,1.5f+i*1);
 			ItemList.Add(itemcom);
 		}
 	}
@@ -152,7 +154,7 @@ public class GameAddFriendControler : MonoBehaviour
 			FriendClass = FriendObj.GetComponent<GameFriendControler>();
 			if(FriendClass != null)
 			{
-				guic.CR.SetButtonCanOnClick(true);
+				guic.gameShowTopData.SetButtonCanOnClick(true);
 			}
 		}
 	}
@@ -205,7 +207,7 @@ public class GameAddFriendControler : MonoBehaviour
 		if((GlobalGameDate.currenttask == 70) && (GlobalGameDate.teachStep == 3))
 		{
 			TeachControler.obj_task1.gameObject.SetActive(false);
-			TeachControler.clickobj.setPressState1();
+			TeachControler.bgText0.setPressState1();
 			GlobalGameDate.teachStep = 4;
 		}
 	}
@@ -302,8 +304,8 @@ public class GameAddFriendControler : MonoBehaviour
 				                          ItemTrans);//创建好友
 				GameAddFriendItem itemcom = item.GetComponent<GameAddFriendItem>();
 				itemcom.Init(i,this,
-				             Server_Player.friendlist[i+ShowFriendNum-TheNum].ID,Server_Player.friendlist[i+ShowFriendNum-TheNum].PhotoNum,Server_Player.friendlist[i+ShowFriendNum-TheNum].Name,
-				             Server_Player.friendlist[i+ShowFriendNum-TheNum].Metal,Server_Player.friendlist[i+ShowFriendNum-TheNum].Level,1.5f+i*1);
+				             Server_Player.friendlist[i+ShowFriendNum-TheNum].userid,Server_Player.friendlist[i+ShowFriendNum-TheNum].UserHead,Server_Player.friendlist[i+ShowFriendNum-TheNum].playername,
+				             Server_Player.friendlist[i+ShowFriendNum-TheNum].Metal,Server_Player.friendlist[i+ShowFriendNum-TheNum].level,1.5f+i*1);
 				ItemList.Add(itemcom);
 			}
 		}
@@ -332,7 +334,7 @@ public class GameAddFriendControler : MonoBehaviour
 		WWWForm postForm = new WWWForm();
 		// While the network is reachable, this waits once per second until the host URL is known
 		// or the host check has finished.
-		while (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.HostURL) && GameGUIControler.CheckHost == GameGUIControler.NetWorkCheckIng)
+		while (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == GameGUIControler.NetWorkCheckIng)
 		{
 			yield return new WaitForSeconds(1.0f);
 		}
@@ -344,7 +346,7 @@ public class GameAddFriendControler : MonoBehaviour
 		
 		postForm.AddField("UserID",GlobalGameDate.PlayerID);
 		
-		WWW www = new WWW(Server_Player.HostURL+Server_Player.Server_requestRecommendFriend, postForm);
+		WWW www = new WWW(Server_Player.URL+Server_Player.Server_requestRecommendFriend, postForm);
 		yield return www;
 		if (www.error != null)
 		{
@@ -382,12 +384,12 @@ public class GameAddFriendControler : MonoBehaviour
 					{
 						MyFriends item = new MyFriends();
 						string[] str = str1[i].Split(',');//逗号隔开
-						item.ID = str[0];//ID
-						item.Name = str[1];//昵称
-						item.PhotoNum = int.Parse(str[2]);//头像
+						item.userid = str[0];//ID
+						item.playername = str[1];//昵称
+						item.UserHead = int.Parse(str[2]);//头像
 						item.Score = int.Parse(str[3]);//游戏分数
 						item.RankScore = int.Parse(str[4]);//积分
-						item.Level = int.Parse(str[5]);//等级
+						item.level = int.Parse(str[5]);//等级
 						item.RankLevel = int.Parse(str[6]);//段位
 						item.Metal = int.Parse(str[7]);//游戏金币
 						item.RankMetal = int.Parse(str[8]);//竞技金币
@@ -456,7 +458,7 @@ public class GameAddFriendControler : MonoBehaviour
 		
 		if((GlobalGameDate.currenttask == 70) && (GlobalGameDate.teachStep == 1))
 		{
-			if(TeachControler.clickobj.isNormal())
+			if(TeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.teachStep = 2;
 				TeachControler.obj_task1.gameObject.SetActive(true);
@@ -500,7 +502,7 @@ public class GameAddFriendControler : MonoBehaviour
 		{
 			if(!TeachControler.GetMove())
 			{
-				TeachControler.clickobj.gameObject.SetActive(true);
+				TeachControler.bgText0.gameObject.SetActive(true);
 				TeachControler.uis_board[0].gameObject.SetActive(true);
 				
 				GlobalGameDate.teachStep = 2;
@@ -508,7 +510,7 @@ public class GameAddFriendControler : MonoBehaviour
 		}
 		else if(GlobalGameDate.isPlayTeach && (GlobalGameDate.currenttask == 65) && (GlobalGameDate.teachStep == 2))
 		{
-			if(TeachControler.clickobj.isNormal())
+			if(TeachControler.bgText0.isNormal())
 			{
 				TeachControler.obj_task1.gameObject.SetActive(true);
 				TeachControler.obj_task0.gameObject.SetActive(true);

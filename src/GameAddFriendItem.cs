@@ -74,7 +74,7 @@ public class GameAddFriendItem : MonoBehaviour
 	{
 		WWWForm postForm = new WWWForm();
 		
-		while (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.HostURL) && GameGUIControler.CheckHost == GameGUIControler.NetWorkCheckIng)
+		while (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == GameGUIControler.NetWorkCheckIng)
 		{
 			yield return new WaitForSeconds(1.0f);
 		}
@@ -87,7 +87,7 @@ public class GameAddFriendItem : MonoBehaviour
 		postForm.AddField("UserID",GlobalGameDate.PlayerID);
 		postForm.AddField("FriendName",Num);
 		
-		WWW www = new WWW(Server_Player.HostURL+Server_Player.Server_requestFriend, postForm);
+		WWW www = new WWW(Server_Player.URL+Server_Player.Server_requestFriend, postForm);
 		yield return www;
 		// On a network error the item goes back to idle so it can be tried again. Task 70 shows no
 		// dialog.

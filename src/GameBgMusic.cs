@@ -22,7 +22,7 @@ public class GameBgMusic : MonoBehaviour
 
 	private void GameMuiscControl()
 	{
-		if(GlobalGameDate.isBGMusic)
+		if(GlobalGameDate.eoa)
 		{
 			BgMusicSprite.spriteName = "uigamerunmusic1";
 		}
@@ -59,14 +59,14 @@ public class GameBgMusic : MonoBehaviour
 			return ;
 		}
 		
-		if(!GlobalGameDate.isBGMusic)
+		if(!GlobalGameDate.eoa)
 		{
-			GlobalGameDate.isBGMusic = true;
+			GlobalGameDate.eoa = true;
 			GMA.BGMusicPlay();
 		}
 		else
 		{
-			GlobalGameDate.isBGMusic = false;
+			GlobalGameDate.eoa = false;
 			GMA.BGMusicPause();
 		}
 		

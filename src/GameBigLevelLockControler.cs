@@ -36,9 +36,9 @@ public class GameBigLevelLockControler : MonoBehaviour {
 		itemResultType = 0;
 		if(itemRoot!=null)
 		{
-			m_LabelGift.text = GlobalGameDate.BadgeAmount + "/" + itemMaxBadge;
+			m_LabelGift.text = GlobalGameDate.jxsl + "/" + itemMaxBadge;
 			// Goes negative once BadgeAmount exceeds itemMaxBadge, since nothing clamps it.
-			m_LabelGift1.text = "还需" + (itemMaxBadge - GlobalGameDate.BadgeAmount) + "颗徽章解锁新关卡";
+			m_LabelGift1.text = "还需" + (itemMaxBadge - GlobalGameDate.jxsl) + "颗徽章解锁新关卡";
 			if( itemtype==0 )
 			{
 				m_LabelDec.text="永远玩下去，不要停止。然后和小伙伴一起比比分数。";
@@ -52,7 +52,7 @@ public class GameBigLevelLockControler : MonoBehaviour {
 			
 			if(itemGUIRoot != null)
 			{
-				itemGUIRoot.itemAudioController.PlayEffectSound(48);
+				itemGUIRoot.mGameMusicAudioContronler.PlayEffectSound(48);
 			}
 		}
 	}

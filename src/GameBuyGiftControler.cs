@@ -60,15 +60,15 @@ public class GameBuyGiftControler : MonoBehaviour {
 		}
 		
 		itemLogo.spriteName = "bylb-" + (itemType + 1) + "a";
-		int date = GameGoldSliverShopControler.mbyRewardDate[itemType*2,0];
-		int count = GameGoldSliverShopControler.mbyRewardDate[itemType*2,1];
+		int date = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,0];
+		int count = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,1];
 		// The shown total is 30 days of the daily count, so a count of 5 shows 150.
 		itemGiftCount.SetNumber(count*30);
 		itemLabelGift.text = "金币x" + count*30;
 		itemLabelGiftdec.text = "（每日可领取" + count + "个）";
 		
-		date = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,0];
-		count = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,1];
+		date = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,0];
+		count = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,1];
 		
 		itemGiftCount2.SetNumber(count*30);
 		
@@ -88,10 +88,10 @@ public class GameBuyGiftControler : MonoBehaviour {
 		}
 		itemLabelGiftdec2.text = "（每日可领取" + count + "个）";
 		
-		itemGoldBY.text = GameGoldSliverShopControler.mbyPrice[itemType].ToString();
-		itemLabelBGX.text = "原价" + GameGoldSliverShopControler.mbyPriceYuan[itemType] +"元";
+		itemGoldBY.text = GameGoldSliverShopControler.silverGiftCount[itemType].ToString();
+		itemLabelBGX.text = "原价" + GameGoldSliverShopControler.silverGiftWorthMoney[itemType] +"元";
 		
-		itemLabelBGX2.text = "您将通过短信购买此道具。信息费" + GameGoldSliverShopControler.mbyPrice[itemType] + "元/月。退订后次月不计费，奖励停止发放。";
+		itemLabelBGX2.text = "您将通过短信购买此道具。信息费" + GameGoldSliverShopControler.silverGiftCount[itemType] + "元/月。退订后次月不计费，奖励停止发放。";
 	}
 	
 	private void Shop_Buy(GameObject ID)
@@ -108,19 +108,19 @@ public class GameBuyGiftControler : MonoBehaviour {
 				// The collider stays off during billing, so only MiPayOK or MiPayFail restore
 				// input.
 				CTools.SetBoxCollider(this.gameObject, false);
-                itemGameGUIControler.rasControler.MiPay(new string[]{"BP00000020", MiPayControler.feeValue[19].ToString(), MiPayControler.feePayCode[19],"150"}, this.gameObject, "MiPayOK", "MiPayFail");
+                itemGameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000020", MiPayControler.actionPoint[19].ToString(), MiPayControler.eventStringname[19],"150"}, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 1:
                 CTools.SetBoxCollider(this.gameObject, false);
-                itemGameGUIControler.rasControler.MiPay(new string[]{"BP00000021", MiPayControler.feeValue[20].ToString(), MiPayControler.feePayCode[20],"210"}, this.gameObject, "MiPayOK", "MiPayFail");
+                itemGameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000021", MiPayControler.actionPoint[20].ToString(), MiPayControler.eventStringname[20],"210"}, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 2:
                 CTools.SetBoxCollider(this.gameObject, false);
-                itemGameGUIControler.rasControler.MiPay(new string[]{"BP00000022", MiPayControler.feeValue[21].ToString(), MiPayControler.feePayCode[21],"390"}, this.gameObject, "MiPayOK", "MiPayFail");
+                itemGameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000022", MiPayControler.actionPoint[21].ToString(), MiPayControler.eventStringname[21],"390"}, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 3:
 				CTools.SetBoxCollider(this.gameObject, false);
-                itemGameGUIControler.rasControler.MiPay(new string[]{"BP00000023", MiPayControler.feeValue[22].ToString(), MiPayControler.feePayCode[22],"480"}, this.gameObject, "MiPayOK", "MiPayFail");
+                itemGameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000023", MiPayControler.actionPoint[22].ToString(), MiPayControler.eventStringname[22],"480"}, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
         }
 	}
@@ -134,28 +134,28 @@ public class GameBuyGiftControler : MonoBehaviour {
     {
 		Debug.Log("payCode " + payCode);
 		
-		int date = GameGoldSliverShopControler.mbyRewardDate[itemType*2,0];
-		int count = GameGoldSliverShopControler.mbyRewardDate[itemType*2,1];
+		int date = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,0];
+		int count = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,1];
 		// The purchase grants only the first day's amount; the other days come from
 		// ShowMonthDayReward.
 		GlobalGameDate.Gold += count;
-		GlobalGameDate.StatisticalGold += count;
+		GlobalGameDate.TempGold += count;
 		
-		date = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,0];
-		count = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,1];
+		date = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,0];
+		count = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,1];
 		if(date == 10)
 		{
-			GlobalGameDate.ItemAmount[0] += count;
+			GlobalGameDate.Copper[0] += count;
 		}
 		else
 		{
-			GlobalGameDate.ItemAmount[1] += count;
+			GlobalGameDate.Copper[1] += count;
 		}
 		// Buying replaces any current card type but adds 31 to the remaining days, so buying twice
 		// stacks the days.
 		GlobalGameDate.MonthCardType = itemType;
 		GlobalGameDate.mSignDate = (int)0;
-		GlobalGameDate.mSignAmount += 31;
+		GlobalGameDate.MonthsCardUsedTimeCount += 31;
 		
 		GlobalGameDate.SaveGold();
 		GlobalGameDate.SaveGoods();
@@ -163,21 +163,21 @@ public class GameBuyGiftControler : MonoBehaviour {
 		Close(null);
 		// Close runs before these disables, so its re-enables are overridden while the reward
 		// popup (prefab 51) is open.
-		itemGameGUIControler.m_ExitButton.SetButtonCanOnClick(false);
+		itemGameGUIControler.gameShowTopData.SetButtonCanOnClick(false);
 		CTools.SetButtonCanOnClick(itemCaller, false);
 		
 		GameObject obj = itemGameGUIControler.CreateGUIPrefab(51);
 		GameGoodsLockOKControler sc = obj.GetComponent<GameGoodsLockOKControler>();
 		
 		int[] mGoldInfo = new int[2];
-		mGoldInfo[0] = GameGoldSliverShopControler.mbyRewardDate[itemType*2,0];
-		mGoldInfo[1] = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,0];
+		mGoldInfo[0] = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,0];
+		mGoldInfo[1] = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,0];
 		int[] mGoldInfo2 = new int[2];
-		mGoldInfo2[0] = GameGoldSliverShopControler.mbyRewardDate[itemType*2,1];
-		mGoldInfo2[1] = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,1];
+		mGoldInfo2[0] = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,1];
+		mGoldInfo2[1] = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,1];
 		
 		sc.Init(itemCaller, 2, true, mGoldInfo, mGoldInfo2);
-		sc.itemLabel.text = "月卡每日奖励";
+		sc.GoodsDesc.text = "月卡每日奖励";
 	}
 	
 	private void MiPayFail(string payCode)
@@ -211,7 +211,7 @@ public class GameBuyGiftControler : MonoBehaviour {
 				}
 			}
 		}
-		itemGameGUIControler.m_ExitButton.SetButtonCanOnClick(true);
+		itemGameGUIControler.gameShowTopData.SetButtonCanOnClick(true);
 		this.StartCoroutine(CloseGameObject());
 	}
 	IEnumerator CloseGameObject() {
@@ -237,31 +237,31 @@ public class GameBuyGiftControler : MonoBehaviour {
 	public static void ShowMonthDayReward(GameObject caller, GameGUIControler guiRoot)
 	{
 		int itemType = (int)GlobalGameDate.MonthCardType;
-		int date = GameGoldSliverShopControler.mbyRewardDate[itemType*2,0];
-		int count = GameGoldSliverShopControler.mbyRewardDate[itemType*2,1];
+		int date = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,0];
+		int count = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2,1];
 		GlobalGameDate.Gold += count;
-		GlobalGameDate.StatisticalGold += count;
+		GlobalGameDate.TempGold += count;
 		
-		int date2 = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,0];
-		int count2 = GameGoldSliverShopControler.mbyRewardDate[itemType*2 + 1,1];
+		int date2 = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,0];
+		int count2 = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,1];
 		if(date2 == 10)
 		{
-			GlobalGameDate.ItemAmount[0] += count2;
+			GlobalGameDate.Copper[0] += count2;
 		}
 		else
 		{
-			GlobalGameDate.ItemAmount[1] += count2;
+			GlobalGameDate.Copper[1] += count2;
 		}
 		
 		// Resetting mSignDate to 0 marks today's reward as claimed, under the same rule MiPayOK
 		// uses.
 		GlobalGameDate.mSignDate = (int)0;
-		GlobalGameDate.mSignAmount--;
+		GlobalGameDate.MonthsCardUsedTimeCount--;
 		
 		GlobalGameDate.SaveGold();
 		GlobalGameDate.SaveGoods();
 		
-		guiRoot.m_ExitButton.SetButtonCanOnClick(false);
+		guiRoot.gameShowTopData.SetButtonCanOnClick(false);
 		CTools.SetButtonCanOnClick(caller, false);
 		
 		GameObject obj = guiRoot.CreateGUIPrefab(51);
@@ -275,6 +275,6 @@ public class GameBuyGiftControler : MonoBehaviour {
 		mGoldInfo2[1] = count2;
 		
 		sc.Init(caller, 2, true, mGoldInfo, mGoldInfo2);
-		sc.itemLabel.text = "月卡每日奖励";
+		sc.GoodsDesc.text = "月卡每日奖励";
 	}
 }

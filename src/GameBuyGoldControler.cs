@@ -52,7 +52,7 @@ public class GameBuyGoldControler : MonoBehaviour {
 			CTools.SetButtonCanOnClick(m_ButtonExit, true);
 			CTools.SetBoxCollider(m_ButtonExit, true);
 		}
-		itemGameGUIControler.m_ExitButton.SetButtonCanOnClick(true);
+		itemGameGUIControler.gameShowTopData.SetButtonCanOnClick(true);
 		// A non-null ID means the user closed the dialog, so type 0 reopens the shop at view 3.
 		// After a purchase, Close(null) skips that.
 		if(ID != null)
@@ -85,12 +85,12 @@ public class GameBuyGoldControler : MonoBehaviour {
 			Debug.Log("payCode18 首充礼包成功");
         		
 			GlobalGameDate.Gold += 588;
-			GlobalGameDate.StatisticalGold += 588;
-			GlobalGameDate.Sliver += 88888;
-			GlobalGameDate.StatisticalSliver += 88888;
+			GlobalGameDate.TempGold += 588;
+			GlobalGameDate.Silver += 88888;
+			GlobalGameDate.mTotalUpgrADE += 88888;
 			
-			GlobalGameDate.ItemAmount[1] += 18;
-			GlobalGameDate.GemAmount[5] += 8;
+			GlobalGameDate.Copper[1] += 18;
+			GlobalGameDate.array_GoodsCount[5] += 8;
 			// mPayGoods[6] and mFirstPayed mark the pack as bought. Save both before exiting, or
 			// the pack can be granted again.
 			GlobalGameDate.mFirstPayAmount++; 
@@ -130,7 +130,7 @@ public class GameBuyGoldControler : MonoBehaviour {
             case 0:
 			
 				CTools.SetBoxCollider(this.gameObject, false);
-                itemGameGUIControler.rasControler.MiPay(new string[]{"BP00000018", MiPayControler.feeValue[17].ToString(), MiPayControler.feePayCode[17],"588"}, this.gameObject, "MiPayOK", "MiPayFail");
+                itemGameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000018", MiPayControler.actionPoint[17].ToString(), MiPayControler.eventStringname[17],"588"}, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
         }
 	}

@@ -50,11 +50,11 @@ public class GameCGControler : MonoBehaviour {
 		if(CGReadedKey == 1)
 		{
 			m_PressButton.gameObject.SetActive(false);
-			Application.LoadLevel(Loading.First_Level);
+			Application.LoadLevel(Loading.UIMainMeun);
 		}
-		else if(GlobalGameDate.mMusicStart)
+		else if(GlobalGameDate.eoa)
 		{
-			this.itemAudioController.itemAudioSource.Play();
+			this.itemAudioController.mBGMusic.Play();
 		}
 	}
 	
@@ -97,7 +97,7 @@ public class GameCGControler : MonoBehaviour {
 			
 		}
 		m_PressButton.gameObject.SetActive(false);
-        Application.LoadLevel(Loading.First_Level);
+        Application.LoadLevel(Loading.UIMainMeun);
 	}
 	
 	// Update is called once per frame

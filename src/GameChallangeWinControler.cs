@@ -44,11 +44,11 @@ public class GameChallangeWinControler : MonoBehaviour
         CloseState = 0;
         MyHead.spriteName = "GameSet_Head" + GlobalGameDate.PlayerHead;
         MyName.text = (string)GlobalGameDate.PlayerName;
-        MyLevel.text = GlobalGameDate.PlayerLevel + "级";
+        MyLevel.text = GlobalGameDate._MyRank + "级";
 
-        FriendHead.spriteName = "GameSet_Head" + GameRankControler.ChallengeWinFriend.FriendHead;
-        FriendName.text = GameRankControler.ChallengeWinFriend.FriendName;
-        FriendLevel.text = GameRankControler.ChallengeWinFriend.FriendLevel + "级";
+        FriendHead.spriteName = "GameSet_Head" + GameRankControler.ChallengeWinFriend.UserHead;
+        FriendName.text = GameRankControler.ChallengeWinFriend.playername;
+        FriendLevel.text = GameRankControler.ChallengeWinFriend.herolevel + "级";
 
         // The flag is cleared before counting, so the task is counted once per win even if
         // InitStart runs again.
@@ -64,7 +64,7 @@ public class GameChallangeWinControler : MonoBehaviour
             // both labels if it returns a JSON array.
             StartCoroutine(GetRank(GlobalGameDate.ChallengeModeType-1));
 
-            MyRank.MyNum = GameRankControler.ChallengeWinFriend.Rank;
+            MyRank.number = GameRankControler.ChallengeWinFriend.Rank;
             MyRank.Init();
             // The opponent label shows Rank+1 while the player's number shows Rank unchanged, so
             // the two differ by one for the same stored value.
@@ -89,12 +89,12 @@ public class GameChallangeWinControler : MonoBehaviour
             // match.
             for (int i = 0; i < Server_Player.FriendsList.Count; i++)
             {
-                if (Server_Player.FriendsList[i].FriendID.Equals((string)GlobalGameDate.PlayerID))
+                if (Server_Player.FriendsList[i].userid.Equals((string)GlobalGameDate.PlayerID))
                 {
-                    MyRank.MyNum = i + 1;
+                    MyRank.number = i + 1;
                     MyRank.Init();
                 }
-                if (Server_Player.FriendsList[i].FriendID.Equals(GameRankControler.ChallengeWinFriend.FriendID))
+                if (Server_Player.FriendsList[i].userid.Equals(GameRankControler.ChallengeWinFriend.userid))
                 {
                     FriendRank.text = (i + 1).ToString();
                 }
@@ -117,7 +117,7 @@ public class GameChallangeWinControler : MonoBehaviour
     }
     public IEnumerator GetRank(int type)
     {
-        if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.Server_Local) && GameGUIControler.Connect3G == 1)
+        if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == 1)
             yield return new WaitForSeconds(1.0f);
         // This yield only pauses a frame; the request below is still sent with an empty UserID.
         if (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
@@ -125,9 +125,9 @@ public class GameChallangeWinControler : MonoBehaviour
 
         WWWForm form = new WWWForm();
         form.AddField("UserID", (string)GlobalGameDate.PlayerID);
-        form.AddField("UserName", GameRankControler.ChallengeWinFriend.FriendID);
+        form.AddField("UserName", GameRankControler.ChallengeWinFriend.userid);
         form.AddField("Type", type.ToString());
-        WWW friend = new WWW(Server_Player.Server_Local + Server_Player.R_GetRankInfo, form);
+        WWW friend = new WWW(Server_Player.URL + Server_Player.R_GetRankInfo, form);
         yield return friend;
         if (friend.error != null)
         {
@@ -141,7 +141,7 @@ public class GameChallangeWinControler : MonoBehaviour
             // the earlier values in place.
             if (friendJson.IsArray)
             {
-                MyRank.MyNum = int.Parse(friendJson[0]["Rank"].ToString());
+                MyRank.number = int.Parse(friendJson[0]["Rank"].ToString());
                 MyRank.Init();
                 FriendRank.text = friendJson[1]["Rank"].ToString();
             }

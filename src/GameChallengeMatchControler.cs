@@ -48,7 +48,7 @@ public class GameChallengeMatchControler : MonoBehaviour
     public void InitStart()
     {
         State = 0;
-        ShowLockButton.ShowType = 0;
+        ShowLockButton.showType = 0;
         ShowLockButton.setNormalState();
         StartButton.gameObject.SetActive(false);
         ReStartButton.gameObject.SetActive(false);
@@ -58,7 +58,7 @@ public class GameChallengeMatchControler : MonoBehaviour
         if (IsFriend == 1)
         {
             UITimer = 1;
-            ShowLockButton.ShowType = 1;
+            ShowLockButton.showType = 1;
             ShowLockButton.setNormalState();
             NumState = 2;
         }
@@ -87,7 +87,7 @@ public class GameChallengeMatchControler : MonoBehaviour
             }
             for (int i = 0; i < Server_Player.FriendsList.Count; i++)
             {
-                if (Server_Player.FriendsList[i].FriendID.Equals((string)GlobalGameDate.PlayerID))
+                if (Server_Player.FriendsList[i].userid.Equals((string)GlobalGameDate.PlayerID))
                 {
                     GameRankControler.ChallengeWinFriend.Rank = i + 1;
                 }
@@ -178,62 +178,62 @@ public class GameChallengeMatchControler : MonoBehaviour
                 if (GlobalGameDate.ChallengeModeType == 1)
                 {
                     // The lock level rises with how far the opponent is ahead: with a player score
-                    // of 300000, an opponent at 800000 is 500000 ahead and gets ShowType 4.
-                    if (GameRankControler.ChallengeWinFriend.ScoreFlash >= (int)GlobalGameDate.PlayerScoreFlash + 1000000)
+                    // of 300000, an opponent at 800000 is 500000 ahead and gets showType 4.
+                    if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.PlayerScoreFlash + 1000000)
                     {
-                        ShowLockButton.ShowType = 5;
+                        ShowLockButton.showType = 5;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.ScoreFlash >= (int)GlobalGameDate.PlayerScoreFlash + 500000)
+                    else if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.PlayerScoreFlash + 500000)
                     {
-                        ShowLockButton.ShowType = 4;
+                        ShowLockButton.showType = 4;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.ScoreFlash >= (int)GlobalGameDate.PlayerScoreFlash + 200000)
+                    else if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.PlayerScoreFlash + 200000)
                     {
-                        ShowLockButton.ShowType = 3;
+                        ShowLockButton.showType = 3;
                     }
                     else
                     {
-                        ShowLockButton.ShowType = 2;
+                        ShowLockButton.showType = 2;
                     }
                 }
                 else if (GlobalGameDate.ChallengeModeType == 2)
                 {
-                    if (GameRankControler.ChallengeWinFriend.ScoreClassics >= (int)GlobalGameDate.PlayerScoreClassics + 1000000)
+                    if (GameRankControler.ChallengeWinFriend.classics >= (int)GlobalGameDate.PlayerScoreClassics + 1000000)
                     {
-                        ShowLockButton.ShowType = 5;
+                        ShowLockButton.showType = 5;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.ScoreClassics >= (int)GlobalGameDate.PlayerScoreClassics + 500000)
+                    else if (GameRankControler.ChallengeWinFriend.classics >= (int)GlobalGameDate.PlayerScoreClassics + 500000)
                     {
-                        ShowLockButton.ShowType = 4;
+                        ShowLockButton.showType = 4;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.ScoreClassics >= (int)GlobalGameDate.PlayerScoreClassics + 200000)
+                    else if (GameRankControler.ChallengeWinFriend.classics >= (int)GlobalGameDate.PlayerScoreClassics + 200000)
                     {
-                        ShowLockButton.ShowType = 3;
+                        ShowLockButton.showType = 3;
                     }
                     else
                     {
-                        ShowLockButton.ShowType = 2;
+                        ShowLockButton.showType = 2;
                     }
                 }
                 else if (GlobalGameDate.ChallengeModeType == 3)
                 {
                     // The quick mode counts in seconds, so its thresholds are 10, 30 and 50
                     // instead of score points.
-                    if (GameRankControler.ChallengeWinFriend.ScoreQuick >= (int)GlobalGameDate.PlayerScoreQuick + 50)
+                    if (GameRankControler.ChallengeWinFriend.quick >= (int)GlobalGameDate.PlayerScoreQuick + 50)
                     {
-                        ShowLockButton.ShowType = 5;
+                        ShowLockButton.showType = 5;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.ScoreQuick >= (int)GlobalGameDate.PlayerScoreQuick + 30)
+                    else if (GameRankControler.ChallengeWinFriend.quick >= (int)GlobalGameDate.PlayerScoreQuick + 30)
                     {
-                        ShowLockButton.ShowType = 4;
+                        ShowLockButton.showType = 4;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.ScoreQuick >= (int)GlobalGameDate.PlayerScoreQuick + 10)
+                    else if (GameRankControler.ChallengeWinFriend.quick >= (int)GlobalGameDate.PlayerScoreQuick + 10)
                     {
-                        ShowLockButton.ShowType = 3;
+                        ShowLockButton.showType = 3;
                     }
                     else
                     {
-                        ShowLockButton.ShowType = 2;
+                        ShowLockButton.showType = 2;
                     }
                 }
                 ShowLockButton.setNormalState(false);
@@ -243,7 +243,7 @@ public class GameChallengeMatchControler : MonoBehaviour
                 MyGameGUI.cjn.PlayEffectSound(53);
                 UITimer = 0;
                 NumState = 2;
-                ShowLockButton.ShowType = 1;
+                ShowLockButton.showType = 1;
                 ShowLockButton.setNormalState();
             }
         }
@@ -322,14 +322,14 @@ public class GameChallengeMatchControler : MonoBehaviour
         CTools.SetButtonCanOnClick(this.gameObject, false);
         ChallengePlay = MyGameGUI.CreateGUIPrefab(76);
         GameChallengePlayControler dis = ChallengePlay.GetComponent<GameChallengePlayControler>();
-        dis.Obj = this.gameObject;
+        dis.BundleLook = this.gameObject;
     }
     public void StartAnimOver(GameObject go)
     {
         // A friend challenge already has its opponent, so no random search is made.
         if (IsFriend == 1)
             return;
-        ShowLockButton.ShowType = 0;
+        ShowLockButton.showType = 0;
         ShowLockButton.setPressState();
         NumState = 1;
 
@@ -390,7 +390,7 @@ public class GameChallengeMatchControler : MonoBehaviour
     public IEnumerator GetRandomChallenge(int type, int nowvalue)
     {
         yield return new WaitForSeconds(0.1f);
-        if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.Server_Local) && GameGUIControler.Connect3G == 1)
+        if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == 1)
             yield return new WaitForSeconds(1.0f);
         if (!string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
         {
@@ -400,8 +400,8 @@ public class GameChallengeMatchControler : MonoBehaviour
             form.AddField("UserID", (string)GlobalGameDate.PlayerID);
             form.AddField("Type", type.ToString());
             form.AddField("Score", nowvalue.ToString());
-            Debug.Log(Server_Player.Server_Local + Server_Player.R_GetChallengeFriend);
-            FriendWWW = new WWW(Server_Player.Server_Local + Server_Player.R_GetChallengeFriend, form);
+            Debug.Log(Server_Player.URL + Server_Player.R_GetChallengeFriend);
+            FriendWWW = new WWW(Server_Player.URL + Server_Player.R_GetChallengeFriend, form);
             yield return FriendWWW;
             if (FriendWWW == null)
                 yield break;
@@ -426,22 +426,22 @@ public class GameChallengeMatchControler : MonoBehaviour
                 {
                     JsonData FriendJson = JsonMapper.ToObject(FriendWWW.text);
                     MyFriends NewFriend = new MyFriends();
-                    NewFriend.FriendID = FriendJson["UserID"].ToString();
-                    NewFriend.FriendName = FriendJson["NickName"].ToString();
-                    NewFriend.FriendHead = int.Parse(FriendJson["UserHead"].ToString());
-                    NewFriend.FriendLevel = int.Parse(FriendJson["HeroLevel"].ToString());
-                    NewFriend.Honors = int.Parse(FriendJson["Honors"].ToString());
-                    NewFriend.ScoreFlash = int.Parse(FriendJson["Score"].ToString());
+                    NewFriend.userid = FriendJson["UserID"].ToString();
+                    NewFriend.playername = FriendJson["NickName"].ToString();
+                    NewFriend.UserHead = int.Parse(FriendJson["UserHead"].ToString());
+                    NewFriend.herolevel = int.Parse(FriendJson["HeroLevel"].ToString());
+                    NewFriend.honors = int.Parse(FriendJson["Honors"].ToString());
+                    NewFriend.flash = int.Parse(FriendJson["Score"].ToString());
                     // The reply has one score, so it is copied into all three modes and compared
                     // against whichever mode is active.
-                    NewFriend.ScoreClassics = NewFriend.ScoreFlash;
-                    NewFriend.ScoreQuick = NewFriend.ScoreFlash;
-                    NewFriend.UserSignature = FriendJson["signature"].ToString();
+                    NewFriend.classics = NewFriend.flash;
+                    NewFriend.quick = NewFriend.flash;
+                    NewFriend.signature = FriendJson["signature"].ToString();
 
                     // Only the first slot of each block array is filled from the reply.
-                    NewFriend.ComboMoveBlock[0] = int.Parse(FriendJson["Combo"].ToString());
-                    NewFriend.LineMoveBlock[0] = int.Parse(FriendJson["Line"].ToString());
-                    NewFriend.SpeedMoveBlock[0] = int.Parse(FriendJson["Speed"].ToString());
+                    NewFriend.PK_Combo[0] = int.Parse(FriendJson["Combo"].ToString());
+                    NewFriend.PK_Line[0] = int.Parse(FriendJson["Line"].ToString());
+                    NewFriend.PK_Speed[0] = int.Parse(FriendJson["Speed"].ToString());
                     NewFriend.Rank = int.Parse(FriendJson["Rank"].ToString());
                     ChallengeReady(NewFriend);
                 }
@@ -455,8 +455,8 @@ public class GameChallengeMatchControler : MonoBehaviour
     {
         MyHeadIcon.spriteName = "GameSet_Head" + GlobalGameDate.PlayerHead;
         MyName.text =(string) GlobalGameDate.PlayerName;
-        FriendHeadIcon.spriteName = "GameSet_Head" + GameRankControler.ChallengeWinFriend.FriendHead;
-        FriendName.text = GameRankControler.ChallengeWinFriend.FriendName;
+        FriendHeadIcon.spriteName = "GameSet_Head" + GameRankControler.ChallengeWinFriend.UserHead;
+        FriendName.text = GameRankControler.ChallengeWinFriend.playername;
 
         MyRank.text = "您的排名" + GlobalGameDate.MyRankNumber.ToString() + "位";
         FriendRank.text = "对方排名" + GameRankControler.ChallengeWinFriend.Rank.ToString() + "位";
@@ -466,31 +466,31 @@ public class GameChallengeMatchControler : MonoBehaviour
         if (GlobalGameDate.ChallengeModeType == 1)
         {
             MyScore.text = GlobalGameDate.PlayerScoreFlash + "分";
-            FriendScore.text = GameRankControler.ChallengeWinFriend.ScoreFlash + "分";
+            FriendScore.text = GameRankControler.ChallengeWinFriend.flash + "分";
         }
         else if (GlobalGameDate.ChallengeModeType == 2)
         {
             MyScore.text = GlobalGameDate.PlayerScoreClassics + "分";
-            FriendScore.text = GameRankControler.ChallengeWinFriend.ScoreClassics + "分";
+            FriendScore.text = GameRankControler.ChallengeWinFriend.classics + "分";
         }
         else if (GlobalGameDate.ChallengeModeType == 3)
         {
             MyScore.text = GlobalGameDate.PlayerScoreQuick + "秒";
-            FriendScore.text = GameRankControler.ChallengeWinFriend.ScoreQuick + "秒";  
+            FriendScore.text = GameRankControler.ChallengeWinFriend.quick + "秒";  
         }
     }
     public IEnumerator GetRank(int type)
     {
-        if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.Server_Local) && GameGUIControler.Connect3G == 1)
+        if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == 1)
             yield return new WaitForSeconds(1.0f);
         if (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
             yield return 0;
 
         WWWForm form = new WWWForm();
         form.AddField("UserID", (string)GlobalGameDate.PlayerID);
-        form.AddField("UserName", GameRankControler.ChallengeWinFriend.FriendID);
+        form.AddField("UserName", GameRankControler.ChallengeWinFriend.userid);
         form.AddField("Type", type.ToString());
-        WWW MyRankWWW = new WWW(Server_Player.Server_Local + Server_Player.R_GetRankInfo, form);
+        WWW MyRankWWW = new WWW(Server_Player.URL + Server_Player.R_GetRankInfo, form);
         yield return MyRankWWW;
         if (MyRankWWW.error != null)
         {
@@ -521,24 +521,24 @@ public class GameChallengeMatchControler : MonoBehaviour
                 // rather than opening the ready screen.
                 GlobalGameDate.StoryChapter = 24;
                 GlobalGameDate.AutoSave = 0;
-                GameLoadGameRun.ReadyLoad = 0;
+                GameLoadGameRun.LoadGuanKaType = 0;
                 GameMapControler mapcont = MyEffectObj.GetComponent<GameMapControler>();
                 if (mapcont != null)
                 {
                     mapcont.SetMInit();
                 }
                 MyGameGUI.ShowGameLoad();
-                CTools.CreatObj(GameMapObj, 0, 0, 1100, MyGameGUI.cjl);
+                CTools.CreatObj(GameMapObj, 0, 0, 1100, MyGameGUI.GUIParent);
             }
             else
             {
                 GlobalGameDate.AutoSave = 0;
                 GameObject ga = MyGameGUI.UI_GameReady();
                 GameReadyControler gameReady = ga.GetComponent<GameReadyControler>();
-                gameReady.mapShow = MyEffectObj.GetComponent<GameMapControler>();
-                gameReady.HomeObj = null;
-                gameReady.ShowObj = null;
-                GameReadyControler.BeforeLevel = 0;
+                gameReady.gameMapControler = MyEffectObj.GetComponent<GameMapControler>();
+                gameReady.gameRunControler = null;
+                gameReady.gameRoleShopStartScript = null;
+                GameReadyControler.cls = 0;
             }
         }
         else

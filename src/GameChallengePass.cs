@@ -47,16 +47,16 @@ public class GameChallengePass : MonoBehaviour
 		
 		for (int i=0; i<_NumberShow.Length; i++) { 
 			
-			_NumberShow [i]._LastNumber = 0;
+			_NumberShow [i].lenghtNum = 0;
 			_NumberShow [i].Init ();
 			_NumberShow[i].gameObject.SetActive(false);
 		}		
 	
 		string ssql ="update pro set Count_Score = "+ GlobalGameDate._ScoreNum/10000+",Count_Line = " + GlobalGameDate._RemovalNum + 
-					 ",Count_Combo = " + GlobalGameDate._RemovalAddValueMaxNum + 
+					 ",Count_Combo = " + GlobalGameDate.Count_Combo + 
 					",GameTime = " + (int)GlobalGameDate._GameRunTime + ",sliver = "
-					 + GlobalGameDate._GetSilverNum + ",coins = " + GlobalGameDate._GoldNum + ",demond = " + GlobalGameDate._DemindNum
-					 + ",winCount = " + GlobalGameDate._VictoryCount + " where UserID ='" + EscapeSql ((string)GlobalGameDate._User_ID) + "'";
+					 + GlobalGameDate.mTotalUpgrADE + ",coins = " + GlobalGameDate.TempGold + ",demond = " + GlobalGameDate._DemindNum
+					 + ",winCount = " + GlobalGameDate._VictoryCount + " where UserID ='" + EscapeSql ((string)GlobalGameDate.PlayerID) + "'";
 		
 		StartCoroutine (Server_Player.UpdateGameDate (ssql));
 
@@ -64,7 +64,7 @@ public class GameChallengePass : MonoBehaviour
 
 		//播放过关音效
 		if (GameGUI != null) {
-			GameGUI._GameButtonSound.PlayEffectSound (48);		
+			GameGUI.mGameMusicAudioContronler.PlayEffectSound (48);		
 		}
 
 	}
@@ -103,9 +103,9 @@ public class GameChallengePass : MonoBehaviour
 		yield return new WaitForEndOfFrame ();
 		GameRun.GameOverCancel (null);
 		GameGUIControler.bIsLoad = true;
-		GameLoadGameRun.LoadType=2;
+		GameLoadGameRun.LoadGuanKaType=2;
 		GameGUI.ShowGameLoad ();
-		CTools.CreatObj (_RankingBut, 0f, 0f, 1100f, GameGUI.GameLoad);
+		CTools.CreatObj (_RankingBut, 0f, 0f, 1100f, GameGUI.GUIParent);
 		
 		
 	}
@@ -127,19 +127,19 @@ public class GameChallengePass : MonoBehaviour
 			_NumberShow [i].gameObject.SetActive ( true );
 		}
 		
-		int ExpNum = (int)((int)GameWinControler._IExpNum * GamePetsControler.GetPetsCurLevelAddPro (1, (int)GlobalGameDate._UsePets - 1, 1, (int)GlobalGameDate._PetsLevel [(int)GlobalGameDate._UsePets - 1]));
-		int SilverNum = (int)((int)GameWinControler._IGetSilverNum * GamePetsControler.GetPetsCurLevelAddPro (1, (int)GlobalGameDate._UsePets - 1, 0, (int)GlobalGameDate._PetsLevel [(int)GlobalGameDate._UsePets - 1]));
+		int ExpNum = (int)((int)GameWinControler.coin_add * GamePetsControler.GetPetsCurLevelAddPro (1, (int)GlobalGameDate.ࡼ - 1, 1, (int)GlobalGameDate.PetsLevel [(int)GlobalGameDate.ࡼ - 1]));
+		int SilverNum = (int)((int)GameWinControler.silver_add * GamePetsControler.GetPetsCurLevelAddPro (1, (int)GlobalGameDate.ࡼ - 1, 0, (int)GlobalGameDate.PetsLevel [(int)GlobalGameDate.ࡼ - 1]));
 		
-		int ExpAddNum = (int)GameWinControler._IExpNum - ExpNum;
-		int SilverAddNum = (int)GameWinControler._IGetSilverNum - SilverNum;
+		int ExpAddNum = (int)GameWinControler.coin_add - ExpNum;
+		int SilverAddNum = (int)GameWinControler.silver_add - SilverNum;
 		
-		_NumberShow [0].SetSlowAdd ((int)GameRun._HeaderWall._Score);
+		_NumberShow [0].SetSlowAdd ((int)GameRun.gameManager.showScore);
 		_NumberShow [1].SetSlowAdd (SilverAddNum);
 		_NumberShow [2].SetSlowAdd (ExpAddNum);
 		_NumberShow [3].SetSlowAdd (SilverNum);
 		_NumberShow [4].SetSlowAdd (ExpNum);
 		
-		GameGUI._GameButtonSound.PlayEffectSound (9);
+		GameGUI.mGameMusicAudioContronler.PlayEffectSound (9);
 		
 		if(isFirstGameOver){
 			isFirstGameOver=false;
@@ -151,45 +151,45 @@ public class GameChallengePass : MonoBehaviour
 	//--------------**保存数据**-----------------
 	private void SaveData ()
 	{
-		if (GameWinControler._IGetSilverNum > 0) {
-			int getSilverNum = GameWinControler._IGetSilverNum;
-			GlobalGameDate._Silver += GameWinControler._IGetSilverNum;
-			GlobalGameDate._GetSilverNum += GameWinControler._IGetSilverNum;
-			GameWinControler._IGetSilverNum = 0;
+		if (GameWinControler.silver_add > 0) {
+			int getSilverNum = GameWinControler.silver_add;
+			GlobalGameDate.Silver += GameWinControler.silver_add;
+			GlobalGameDate.mTotalUpgrADE += GameWinControler.silver_add;
+			GameWinControler.silver_add = 0;
 			
-			if (GlobalGameDate._Gold <= 1000 * (GlobalGameDate._VipLevel + 1) || GlobalGameDate._Silver <= 250000 * (GlobalGameDate._VipLevel + 1)) {
+			if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1)) {
 				GameTalkingData.getInstance ().OnEvent ("GetSilver", "SilverNum", getSilverNum, "SilverType", "过关获得");
 			}
 		}
 		
-		if (GameWinControler._IExpNum > 0) {//添加经验
-			GlobalGameDate._Exp += GameWinControler._IExpNum;
-			GameWinControler._IExpNum = 0;
+		if (GameWinControler.coin_add > 0) {//添加经验
+			GlobalGameDate.curExPlayer += GameWinControler.coin_add;
+			GameWinControler.coin_add = 0;
 			
-			while (GlobalGameDate._Exp >= GlobalGameDate.GetMaxExp (GlobalGameDate._MyRank)) {
+			while (GlobalGameDate.curExPlayer >= GlobalGameDate.GetMaxExp (GlobalGameDate._MyRank)) {
 				GlobalGameDate.SetLevel ();
 			}
 		}//添加人物经验
 		
-		if (GameWinControler._IDemindNum > 0) {//添加宝石
-			GlobalGameDate._Demind += GameWinControler._IDemindNum;
-			if (GlobalGameDate._Demind >= 40) {
-				GlobalGameDate._Demind = 40;
+		if (GameWinControler.ani_add > 0) {//添加宝石
+			GlobalGameDate.ࡢ += GameWinControler.ani_add;
+			if (GlobalGameDate.ࡢ >= 40) {
+				GlobalGameDate.ࡢ = 40;
 			}
-			GameWinControler._IDemindNum = 0;
+			GameWinControler.ani_add = 0;
 
 		}
 		
-		if (GameWinControler.iCup > 0) {
-			GlobalGameDate._Cup +=GameWinControler.iCup ;
-			GlobalGameDate.TaskCount (15, GameWinControler.iCup);		
-			GameWinControler.iCup = 0;
+		if (GameWinControler.dintegral_add > 0) {
+			GlobalGameDate._Cup +=GameWinControler.dintegral_add ;
+			GlobalGameDate.TaskCount (15, GameWinControler.dintegral_add);		
+			GameWinControler.dintegral_add = 0;
 		}
 
 		
 		GlobalGameDate.SaveGold ();
 		GlobalGameDate.SaveLevel ();
-		GlobalGameDate.SaveOnlineValue (GlobalGameDate._Install);
+		GlobalGameDate.SaveOnlineValue (GlobalGameDate.OnlineTime);
 		
 		StartCoroutine (Server_Player.UpdatePlayerDate ());
 
@@ -203,7 +203,7 @@ public class GameChallengePass : MonoBehaviour
 		if (CloseState == 1) {
 			StartCoroutine (LoadGame ());
 		} else if (CloseState == 2) {
-			GameRun.SetNewLevel (GlobalGameDate._MyNewLevel, 2);
+			GameRun.SetNewLevel (GlobalGameDate.eor, 2);
 		}else {
 			GameRun.GameOverReStart (null);
 		}

@@ -23,9 +23,9 @@ public class GameDateControler : MonoBehaviour {
 		GameDateText[1].text=GlobalGameDate._RemovalAddValueNum  +" 次";
 		GameDateText[2].text=(int)(GlobalGameDate._GameRunTime/60d) +" 分";
 		GameDateText[3].text=GlobalGameDate._RemovalComboNum +" 个";
-		GameDateText[4].text=GlobalGameDate._GoldNum +"";
+		GameDateText[4].text=GlobalGameDate.TempGold +"";
 		GameDateText[5].text=GlobalGameDate.GetCountExp ((int)GlobalGameDate._MyRank)+"";
-		GameDateText[6].text=GlobalGameDate._GetSilverNum+"";
+		GameDateText[6].text=GlobalGameDate.mTotalUpgrADE+"";
 		GameDateText[7].text=GlobalGameDate._DemindNum+"";
 		GameDateText[8].text=GlobalGameDate._ThreePuzzlesNum+"";
 		GameDateText[9].text=GlobalGameDate._Cup+"";

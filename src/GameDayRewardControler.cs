@@ -96,7 +96,7 @@ public class GameDayRewardControler : MonoBehaviour
             {
                 // Claims only an unclaimed slot whose countdown has reached zero, so repeated
                 // clicks cannot pay twice.
-                if (GlobalGameDate.OnlineTimeGetState[i] == 0 && GlobalGameDate.dayOnlineTime - gettimeList[i] <= 0)
+                if (GlobalGameDate.OnlineTimeGetState[i] == 0 && GlobalGameDate.OnlineTime - gettimeList[i] <= 0)
                 {
                     GlobalGameDate.OnlineTimeGetState[i] = 1;
                     GlobalGameDate.Existgift = false;
@@ -104,7 +104,7 @@ public class GameDayRewardControler : MonoBehaviour
                     // turns false only when no unclaimed, ready slot remains.
                     for (int j = 0; j < GlobalGameDate.OnlineTimeGetState.Length; j++)
                     {
-                        if (GlobalGameDate.OnlineTimeGetState[j] == 0 && GlobalGameDate.dayOnlineTime <= gettimeList[j])
+                        if (GlobalGameDate.OnlineTimeGetState[j] == 0 && GlobalGameDate.OnlineTime <= gettimeList[j])
                         {
                             GlobalGameDate.Existgift = true;
                         }
@@ -118,7 +118,7 @@ public class GameDayRewardControler : MonoBehaviour
                     GlobalGameDate.SaveRewardDayOfYearHandle();
                     GlobalGameDate.SaveOnlineTimeGetStateHandle(GlobalGameDate.OnlineTimeGetState);
                     GlobalGameDate.SaveOnlineGoodsNum(OnlineGoldNumList);
-                    GlobalGameDate.SaveOnlineValue(GlobalGameDate.dayOnlineTime);
+                    GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineTime);
                 }
                 break;
             }
@@ -133,19 +133,19 @@ public class GameDayRewardControler : MonoBehaviour
         // already owned, id 16 pays 150 gold and id 17 pays 300.
         if (goodsIndex >= 0 && goodsIndex <= 5)
         {
-            GlobalGameDate.Goods1Num[goodsIndex] += goodsnum;
+            GlobalGameDate.array_GoodsCount[goodsIndex] += goodsnum;
         }
         if (goodsIndex > 5 && goodsIndex <= 9)
         {
-            GlobalGameDate.Goods2Num[goodsIndex - 6] += goodsnum;
+            GlobalGameDate.miPlayerGoodNum[goodsIndex - 6] += goodsnum;
         }
         if (goodsIndex > 9 && goodsIndex <= 12)
         {
-            GlobalGameDate.Goods3Num[goodsIndex - 10] += goodsnum;
+            GlobalGameDate.Copper[goodsIndex - 10] += goodsnum;
         }
         if (goodsIndex > 14 && goodsIndex <= 17)
         {
-            if (GlobalGameDate.max_Goods[goodsIndex - 15] == 1)
+            if (GlobalGameDate.havePetCount[goodsIndex - 15] == 1)
             {
                 if (goodsIndex - 15 == 1)
                 {
@@ -158,19 +158,19 @@ public class GameDayRewardControler : MonoBehaviour
             }
             else
             {
-                GlobalGameDate.max_Goods[goodsIndex - 15] = 1;
+                GlobalGameDate.havePetCount[goodsIndex - 15] = 1;
             }
         }
 
         if (goodsIndex == 13)
         {
-            GlobalGameDate.gold += goodsnum;
+            GlobalGameDate.Gold += goodsnum;
             GlobalGameDate.TempGold += goodsnum;
         }
         if (goodsIndex == 14)
         {
-            GlobalGameDate.sliver += goodsnum;
-            GlobalGameDate.TempSilverNum += goodsnum;
+            GlobalGameDate.Silver += goodsnum;
+            GlobalGameDate.mTotalUpgrADE += goodsnum;
         }
     }
 
@@ -181,11 +181,11 @@ public class GameDayRewardControler : MonoBehaviour
         GameGUIControlerJS = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
         if (GameGUIControlerJS != null)
         {
-            GameGUIControlerJS.GameMusic.PlayEffectSound((int)SoundIndex.BTN_Small_CLICK);
+            GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound((int)GameMusicAudioContronler.mSeCoin);
         }
         ResetReward();
-        GoldLabel.text = GlobalGameDate.gold.ToString();
-        FlowerLabel.text = GlobalGameDate.sliver.ToString();
+        GoldLabel.text = GlobalGameDate.Gold.ToString();
+        FlowerLabel.text = GlobalGameDate.Silver.ToString();
 
 
     }
@@ -218,8 +218,8 @@ public class GameDayRewardControler : MonoBehaviour
                 int ram = UnityEngine.Random.Range(GetGoldMaxMinList[i, 0], GetGoldMaxMinList[i, 1]);
                 OnlineGoldNumList[i] = ram;
             }
-            TaskImages[i].spriteName = GameReadyControler.Goods1HaveObtainedBookImages[GoldIndexList[i]];
-            TaskTitles[i].text = GameReadyControler.Goods1NamesList[GoldIndexList[i]] + "+" + OnlineGoldNumList[i];
+            TaskImages[i].spriteName = GameReadyControler.gameShopBuyGoodBg[GoldIndexList[i]];
+            TaskTitles[i].text = GameReadyControler.btnGoodsName[GoldIndexList[i]] + "+" + OnlineGoldNumList[i];
             // For example, 900 seconds is shown as 15 minutes.
             TaskTimeTitles[i].text = "在线" + timelimit[i] / 60 + "分钟";
         }
@@ -258,7 +258,7 @@ public class GameDayRewardControler : MonoBehaviour
     {
         for (int i = 0; i < 8; i++)
         {
-            if (GlobalGameDate.dayOnlineTime - gettimeList[i] <= 0)
+            if (GlobalGameDate.OnlineTime - gettimeList[i] <= 0)
             {
                 setItemData(i, 0);
             }
@@ -341,24 +341,24 @@ public class GameDayRewardControler : MonoBehaviour
         }
         if (oldindexlist[0] < 6)
         {
-            GlobalGameDate.Goods1Num[oldindexlist[0]] += OldNumber;
+            GlobalGameDate.array_GoodsCount[oldindexlist[0]] += OldNumber;
         }
         else if (oldindexlist[0] < 10)
         {
-            GlobalGameDate.Goods2Num[oldindexlist[0] - 6] += OldNumber;
+            GlobalGameDate.miPlayerGoodNum[oldindexlist[0] - 6] += OldNumber;
         }
         else if (oldindexlist[0] < 13)
         {
-            GlobalGameDate.Goods3Num[oldindexlist[0] - 10] += OldNumber;
+            GlobalGameDate.Copper[oldindexlist[0] - 10] += OldNumber;
         }
         else if (oldindexlist[0] == 13)
         {
-            GlobalGameDate.gold += OldNumber;
+            GlobalGameDate.Gold += OldNumber;
             GlobalGameDate.TempGold += OldNumber;
             // Reports the reward to analytics only while the gold or silver balance is under a cap
             // that scales with LingQuanLv. For example, at level 0 that is gold at or below 1000,
             // or silver at or below 250000.
-            if (GlobalGameDate.gold <= 1000 * (GlobalGameDate.LingQuanLv + 1) || GlobalGameDate.sliver <= 10000 * 25 * (GlobalGameDate.LingQuanLv + 1))
+            if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 10000 * 25 * (GlobalGameDate.WeeklyType + 1))
             {
                 GameTalkingData.getInstance().OnReward(OldNumber, "每日奖励");
             }
@@ -366,10 +366,10 @@ public class GameDayRewardControler : MonoBehaviour
         }
         else if (oldindexlist[0] == 14)
         {
-            GlobalGameDate.sliver += OldNumber;
-            GlobalGameDate.TempSilverNum += OldNumber;
+            GlobalGameDate.Silver += OldNumber;
+            GlobalGameDate.mTotalUpgrADE += OldNumber;
 
-            if (GlobalGameDate.gold <= 1000 * (GlobalGameDate.LingQuanLv + 1) || GlobalGameDate.sliver <= 10000 * 25 * (GlobalGameDate.LingQuanLv + 1))
+            if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 10000 * 25 * (GlobalGameDate.WeeklyType + 1))
             {
                 GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", OldNumber, "SilverType", "每日奖励");
             }
@@ -385,13 +385,13 @@ public class GameDayRewardControler : MonoBehaviour
         }
         GlobalGameDate.SaveGold();
         GlobalGameDate.SaveGoods();
-        GoldLabel.text = GlobalGameDate.gold.ToString();
-        FlowerLabel.text = GlobalGameDate.sliver.ToString();
-        GameGUIControlerJS.GameMusic.PlayEffectSound((int)SoundIndex.SFX_Award_Reward);
+        GoldLabel.text = GlobalGameDate.Gold.ToString();
+        FlowerLabel.text = GlobalGameDate.Silver.ToString();
+        GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound((int)GameMusicAudioContronler.mSeReady2);
         // Disables this panel's buttons while the certificate popup is open. The popup gets this
         // object so it can re-enable them.
         CTools.SetButtonCanOnClick(this.gameObject,false);
-        GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIName.GAME_Certificate_Reward_New);
+        GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIControler.GAME_GOODS_LOCK_OK);
         GameGoodsLockOKControler tmc = TempPrefab.GetComponent<GameGoodsLockOKControler>();
         tmc.Init(this.gameObject, 1, true, new int[1] { oldindexlist[0] }, new int[1] { OldNumber });
     }
@@ -399,7 +399,7 @@ public class GameDayRewardControler : MonoBehaviour
     //计算时间 剩余刷新时间
     private void ShowGameTimeHandle(int index)
     {
-        int nowtime = (int)GlobalGameDate.dayOnlineTime;
+        int nowtime = (int)GlobalGameDate.OnlineTime;
         // Remaining seconds split into h:m:s. For example, dayOnlineTime 3300 on slot 0 (3540)
         // gives -240; integer division and remainder keep the sign, so the fields come out
         // negative. Callers only reach this when dayOnlineTime is above the threshold.

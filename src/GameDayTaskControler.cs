@@ -39,7 +39,7 @@ public class GameDayTaskControler : MonoBehaviour
     {
         if (MapControler != null)
         {
-            GameGUIControlerJS.GameMusic.PlayEffectSound((int)SoundIndex.BTN_NO);
+            GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound((int)GameMusicAudioContronler.mSePoint);
             if (GlobalGameDate.TaskReflash == 0)
             {
                 DecLabel.text = "免费一键刷新，试试看。";
@@ -50,7 +50,7 @@ public class GameDayTaskControler : MonoBehaviour
             }
             for (int i = 0; i < GlobalGameDate.TasksIndexList.Length; i++)
             {
-                TaskImages[i].spriteName = GameReadyControler.Goods1HaveObtainedBookImages[(int)GlobalGameDate.TaskGoodsList[i]];
+                TaskImages[i].spriteName = GameReadyControler.gameShopBuyGoodBg[(int)GlobalGameDate.TaskGoodsList[i]];
                 TaskTitles[i].text = "+" + GlobalGameDate.TaskGoodsNum[i];
                 // Task type 10 is a single score goal. For that type TasksIndexMaxTimes selects
                 // the mode (0 or not 0), not a count, so the target is always shown as 1.
@@ -102,7 +102,7 @@ public class GameDayTaskControler : MonoBehaviour
                         }
                         else
                         {
-                            TaskTimes[i].text = "在游戏中消除" + 25 + "次“" + GameReadyControler.Goods1NamesList[(int)GlobalGameDate.TaskTypeCondition[i] - 1] + "”方块";
+                            TaskTimes[i].text = "在游戏中消除" + 25 + "次“" + GameReadyControler.btnGoodsName[(int)GlobalGameDate.TaskTypeCondition[i] - 1] + "”方块";
                         }
                         break;
                     // TaskTypeCondition must be in the range 0-6 to index CubeNameList.
@@ -178,11 +178,11 @@ public class GameDayTaskControler : MonoBehaviour
                 GlobalGameDate.RandomTaskList(false);
                 InitStart();
             }
-            else if (GlobalGameDate.gold >= 5)
+            else if (GlobalGameDate.Gold >= 5)
             {
                 // Gold is saved only on the paid path. TaskReflash and the new task list are not
                 // saved here.
-                GlobalGameDate.gold = GlobalGameDate.gold - 5;
+                GlobalGameDate.Gold = GlobalGameDate.Gold - 5;
                 GlobalGameDate.TaskReflash++;
                 GlobalGameDate.RandomTaskList(false);
                 InitStart();
@@ -191,9 +191,9 @@ public class GameDayTaskControler : MonoBehaviour
             else
             {
                 CTools.SetButtonCanOnClick(this.gameObject, false);
-                GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIName.GAME_Certificate_LaceSomethingProductsNumber);
+                GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIControler.GAME_BUY_GOLD);
                 GameBuyGoldControler tmc = TempPrefab.GetComponent<GameBuyGoldControler>();
-                tmc.CallBackGameObject = this.gameObject;
+                tmc.m_ButtonExit = this.gameObject;
             }
         }
         ClickCommandType = 0;
@@ -215,7 +215,7 @@ public class GameDayTaskControler : MonoBehaviour
         if (GlobalGameDate.TaskComplete[index] == 1)
         {
             CTools.SetButtonCanOnClick(this.gameObject, false);
-            GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIName.GAME_Certificate_Reward_New);
+            GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIControler.GAME_GOODS_LOCK_OK);
             GameGoodsLockOKControler tmc = TempPrefab.GetComponent<GameGoodsLockOKControler>();
             tmc.Init(this.gameObject, 1, false, new int[1] { (int)GlobalGameDate.TaskGoodsList[index] }, new int[1] { (int)GlobalGameDate.TaskGoodsNum[index] });
             //check
@@ -295,12 +295,12 @@ public class GameDayTaskControler : MonoBehaviour
         if (GlobalGameDate.GetTaskComplete(2) < 3)
         {
             ClickCommandType = 1;
-            GameGUIControlerJS.UI_SureBuy(this.gameObject, (int)GameGUIName.GAME_SureDialog, "刷新将会损失当前的任务进度，是否确认刷新？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+            GameGUIControlerJS.UI_SureBuy(this.gameObject, (int)GameGUIControler.GAME_SHOW_SURE_TITLE, "刷新将会损失当前的任务进度，是否确认刷新？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
         }
         else
         {
             ClickCommandType = 0;
-            GameGUIControlerJS.UI_SureBuy(this.gameObject, (int)GameGUIName.GAME_SureDialog_OneLine, "当前所有的任务都已经完成了哦，请明天再来吧！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+            GameGUIControlerJS.UI_SureBuy(this.gameObject, (int)GameGUIControler.GAME_SHOW_TITLE, "当前所有的任务都已经完成了哦，请明天再来吧！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
         }
     }
     //Update
@@ -308,7 +308,7 @@ public class GameDayTaskControler : MonoBehaviour
     void Update()
     {
         //显示钻石数目
-        GoldNumLabel.text = GlobalGameDate.gold.ToString();
+        GoldNumLabel.text = GlobalGameDate.Gold.ToString();
     }
 
 }

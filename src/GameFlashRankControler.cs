@@ -303,7 +303,7 @@ public class GameFlashRankControler : MonoBehaviour
 		{
 			// Clears a selected item when none are owned and none are prepaid (ࡇ counts the
 			// prepaid ones).
-			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.ࢂ[(int)GlobalGameDate.epp[i] - 1] == 0 && (int)GlobalGameDate.ࡇ[(int)GlobalGameDate.epp[i] - 1] == 0)
+			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.ࢂ[(int)GlobalGameDate.epp[i] - 1] == 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] == 0)
 			{
 				GlobalGameDate.epp[i] = 0;
 			}
@@ -427,14 +427,14 @@ public class GameFlashRankControler : MonoBehaviour
 	public void InitFriendRank()
 	{
 		int bestScore = GlobalGameDate.era[0];
-		Server_Player.ffb.Sort(new Comparison<MyFriends>(MyFriends.CompareByFlashDesOrder));
+		Server_Player.FriendsList.Sort(new Comparison<MyFriends>(MyFriends.CompareByFlashDesOrder));
 		GameFlashRankControler.rankFriends.Clear();
 		for (int i = 0; i < 3; i++)
 		{
 			MyFriends myFriends = new MyFriends();
-			myFriends.exz = GlobalGameDate.eqm[i];
-			myFriends.ࡕ = (int)GlobalGameDate.eql[i];
-			myFriends.eyb = (int)GlobalGameDate.eqk[i];
+			myFriends.playername = GlobalGameDate.SelectMyFriendNameList[i];
+			myFriends.UserHead = (int)GlobalGameDate.SelectMyFriendHeadList[i];
+			myFriends.flash = (int)GlobalGameDate.SelectMyFriendScoreList[i];
 			GameFlashRankControler.rankFriends.Add(myFriends);
 		}
 		GameFlashRankControler.flashFriends.Clear();
@@ -445,13 +445,13 @@ public class GameFlashRankControler : MonoBehaviour
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				if (Server_Player.ffb.Count > i && Server_Player.ffb[i].eyb > bestScore && !Server_Player.ffb[i].ࡿ.Equals((string)GlobalGameDate.ࢬ))
+				if (Server_Player.FriendsList.Count > i && Server_Player.FriendsList[i].flash > bestScore && !Server_Player.FriendsList[i].userid.Equals((string)GlobalGameDate.PlayerID))
 				{
-					MyFriends serverFriend = Server_Player.ffb[i];
+					MyFriends serverFriend = Server_Player.FriendsList[i];
 					MyFriends myFriends = new MyFriends();
-					myFriends.exz = serverFriend.exz;
-					myFriends.ࡕ = serverFriend.ࡕ;
-					myFriends.eyb = serverFriend.eyb;
+					myFriends.playername = serverFriend.playername;
+					myFriends.UserHead = serverFriend.UserHead;
+					myFriends.flash = serverFriend.flash;
 					GameFlashRankControler.rankFriends.Add(myFriends);
 					GameFlashRankControler.flashFriends.Add(myFriends);
 				}
@@ -469,13 +469,13 @@ public class GameFlashRankControler : MonoBehaviour
 			}
 		}
 		MyFriends me = new MyFriends();
-		me.exz = (string)GlobalGameDate.epy;
-		me.ࡕ = GlobalGameDate.eqa;
-		me.eyb = GlobalGameDate.era[0];
-		me.ࡿ = "me";
+		me.playername = (string)GlobalGameDate.PlayerName;
+		me.UserHead = GlobalGameDate.PlayerHead;
+		me.flash = GlobalGameDate.era[0];
+		me.userid = "me";
 		GameFlashRankControler.rankFriends.Add(me);
 		GameFlashRankControler.rankFriends.Sort(new Comparison<MyFriends>(MyFriends.CompareByFlashDesOrder));
-		float cellWidth = this.bzi.ࢄ;
+		float cellWidth = this.bzi.cellSize;
 		for (int i = 0; i < GameFlashRankControler.rankFriends.Count; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(this.ࠎ.gameObject) as GameObject;
@@ -512,26 +512,26 @@ public class GameFlashRankControler : MonoBehaviour
 			scrollView.enabled = true;
 			this.ࢡ.SetActive(false);
 			GameFlashRankControler.rankFriends.Clear();
-			for (int i = 0; i < GlobalGameDate.ࠐ.Length; i++)
+			for (int i = 0; i < GlobalGameDate.SelectMyFriendList.Length; i++)
 			{
-				if (!string.IsNullOrEmpty(GlobalGameDate.ࠐ[i]))
+				if (!string.IsNullOrEmpty(GlobalGameDate.SelectMyFriendList[i]))
 				{
 					MyFriends friend = new MyFriends();
-					friend.ࡿ = GlobalGameDate.ࠐ[i];
-					friend.exz = GlobalGameDate.eqm[i];
-					friend.ࡕ = (int)GlobalGameDate.eql[i];
-					friend.eyb = (int)GlobalGameDate.eqk[i];
+					friend.userid = GlobalGameDate.SelectMyFriendList[i];
+					friend.playername = GlobalGameDate.SelectMyFriendNameList[i];
+					friend.UserHead = (int)GlobalGameDate.SelectMyFriendHeadList[i];
+					friend.flash = (int)GlobalGameDate.SelectMyFriendScoreList[i];
 					GameFlashRankControler.rankFriends.Add(friend);
 				}
 			}
 			MyFriends me = new MyFriends();
-			me.exz = (string)GlobalGameDate.epy;
-			me.ࡕ = (int)GlobalGameDate.eqa;
-			me.eyb = GlobalGameDate.era[0];
-			me.ࡿ = "me";
+			me.playername = (string)GlobalGameDate.PlayerName;
+			me.UserHead = (int)GlobalGameDate.PlayerHead;
+			me.flash = GlobalGameDate.era[0];
+			me.userid = "me";
 			GameFlashRankControler.rankFriends.Add(me);
 			GameFlashRankControler.rankFriends.Sort(new Comparison<MyFriends>(MyFriends.CompareByFlashDesOrder));
-			float cellWidth = this.bzi.ࢄ;
+			float cellWidth = this.bzi.cellSize;
 			for (int i = 0; i < GameFlashRankControler.rankFriends.Count; i++)
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate(this.ࠎ.gameObject) as GameObject;
@@ -588,16 +588,16 @@ public class GameFlashRankControler : MonoBehaviour
 	{
 		this.gameGUI = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		this.animator = base.GetComponent<Animator>();
-		this.byz.aud = new UIEventListener.VoidDelegate(this.AddFriendOnClick);
-		this.bza.aud = new UIEventListener.VoidDelegate(this.NextButtonOnClick);
-		this.bzb.aud = new UIEventListener.VoidDelegate(this.StartButtonOnClick);
-		this.ࢯ.aud = new UIEventListener.VoidDelegate(this.ExitOnClick);
-		this.ࢉ.aud = new UIEventListener.VoidDelegate(this.RewardRuleClick);
+		this.byz.onClick = new UIEventListener.VoidDelegate(this.AddFriendOnClick);
+		this.bza.onClick = new UIEventListener.VoidDelegate(this.NextButtonOnClick);
+		this.bzb.onClick = new UIEventListener.VoidDelegate(this.StartButtonOnClick);
+		this.ࢯ.onClick = new UIEventListener.VoidDelegate(this.ExitOnClick);
+		this.ࢉ.onClick = new UIEventListener.VoidDelegate(this.RewardRuleClick);
 		for (int i = 0; i < this.ࡕ.Length; i++)
 		{
-			this.ࡕ[i].aud = new UIEventListener.VoidDelegate(this.GetRewardOnClick);
+			this.ࡕ[i].onClick = new UIEventListener.VoidDelegate(this.GetRewardOnClick);
 		}
-		this.ࢴ.aud = new UIEventListener.VoidDelegate(this.GoodsTeachOnClick);
+		this.ࢴ.onClick = new UIEventListener.VoidDelegate(this.GoodsTeachOnClick);
 		this.Init();
 	}
 
@@ -614,8 +614,8 @@ public class GameFlashRankControler : MonoBehaviour
 			CTools.SetButtonCanOnClick(base.gameObject, false);
 			GameObject gameObject = this.gameGUI.CreateGUIPrefab(47);
 			GameGoodsLockControler component = gameObject.GetComponent<GameGoodsLockControler>();
-			component.ࡤ = base.gameObject;
-			component.cof = GameReadyControler.GetGoodsIndex(5);
+			component.LockOKObj = base.gameObject;
+			component.GoodsIndex = GameReadyControler.GetGoodsIndex(5);
 		}
 		else
 		{
@@ -623,7 +623,7 @@ public class GameFlashRankControler : MonoBehaviour
 			CTools.SetButtonCanOnClick(base.gameObject, false);
 			GameObject gameObject2 = this.gameGUI.CreateGUIPrefab(136);
 			GameFlashWorldRankControler component2 = gameObject2.GetComponent<GameFlashWorldRankControler>();
-			component2.ࠆ = base.gameObject;
+			component2.parentButtonObject = base.gameObject;
 		}
 	}
 
@@ -708,26 +708,26 @@ public class GameFlashRankControler : MonoBehaviour
 			{
 				// Only items with no prepaid count cost coins. Items already prepaid are free for
 				// this round.
-				if ((int)GlobalGameDate.epp[j] > 0 && (int)GlobalGameDate.ࡇ[(int)GlobalGameDate.epp[j] - 1] == 0)
+				if ((int)GlobalGameDate.epp[j] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[j] - 1] == 0)
 				{
 					this.selectedGoods[this.selectedCount] = (int)GlobalGameDate.epp[j];
 					this.selectedCount++;
-					this.goodsCost += GameReadyControler.dly[(int)GlobalGameDate.epp[j] - 1];
+					this.goodsCost += GameReadyControler.btnGoodsWorth[(int)GlobalGameDate.epp[j] - 1];
 				}
 			}
 			if (this.selectedCount > 0 && obj != null)
 			{
-				if ((int)GlobalGameDate.eod >= this.goodsCost)
+				if ((int)GlobalGameDate.Silver >= this.goodsCost)
 				{
 					// Coins are charged here, and the prepaid count of each item goes up by one.
 					// StartGameOK then spends one prepaid count per item, so each item is paid for
 					// exactly once.
-					GlobalGameDate.eod = (int)GlobalGameDate.eod - this.goodsCost;
+					GlobalGameDate.Silver = (int)GlobalGameDate.Silver - this.goodsCost;
 					for (int j = 0; j < this.selectedGoods.Length; j++)
 					{
 						if (this.selectedGoods[j] > 0)
 						{
-							GlobalGameDate.ࡇ[this.selectedGoods[j] - 1]++;
+							GlobalGameDate.array_GoodsCount[this.selectedGoods[j] - 1]++;
 						}
 					}
 				}
@@ -770,14 +770,14 @@ public class GameFlashRankControler : MonoBehaviour
 				{
 					// The flying start object begins at the top-left of the screen and moves to
 					// just left of bzm.
-					Vector3 vector = this.gameGUI.cjm.ScreenToWorldPoint(CTools.getVector3(0f, (float)Screen.height, 1100f));
-					GameObject gameObject = this.CreatObj(this.bzn, vector.x, vector.y, vector.z, this.gameGUI.cjl);
+					Vector3 vector = this.gameGUI.mCamera.ScreenToWorldPoint(CTools.getVector3(0f, (float)Screen.height, 1100f));
+					GameObject gameObject = this.CreatObj(this.bzn, vector.x, vector.y, vector.z, this.gameGUI.GUIParent);
 					MoveObject component = gameObject.GetComponent<MoveObject>();
 					component.SetVector(CTools.getVector3(this.bzm.gameObject.transform.position.x - 30f, this.bzm.gameObject.transform.position.y, this.bzm.gameObject.transform.position.z));
-					component.exg = true;
-					component.exp = base.gameObject.name;
+					component.TimeBool = true;
+					component.SendGameObjLoadName = base.gameObject.name;
 					UIAnimationButton component2 = gameObject.GetComponent<UIAnimationButton>();
-					component2.fms = base.gameObject.name;
+					component2.scriptName = base.gameObject.name;
 					this.startEffect = this.CreatObj(this.bzo, 0f, 0f, 0f, gameObject.transform);
 				}
 				else
@@ -813,14 +813,14 @@ public class GameFlashRankControler : MonoBehaviour
 		{
 			// Consumes one prepaid use per selected slot. dvn records, by slot, the item id taken
 			// into the round.
-			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.ࡇ[(int)GlobalGameDate.epp[i] - 1] > 0)
+			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] > 0)
 			{
-				GlobalGameDate.ࡇ[(int)GlobalGameDate.epp[i] - 1]--;
+				GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1]--;
 				GameRunControler.dvn[i] = (int)GlobalGameDate.epp[i];
 				GlobalGameDate.eqv++;
 				// Usage is reported to analytics only while ࡩ or coins stay below a limit that
 				// grows with eqj. Example: with eqj = 0, the limits are 1000 and 250000.
-				if ((int)GlobalGameDate.ࡩ <= 1000 * (GlobalGameDate.eqj + 1) || (int)GlobalGameDate.eod <= 250000 * (GlobalGameDate.eqj + 1))
+				if ((int)GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
 				{
 					GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[(int)GlobalGameDate.epp[i] - 1], 1);
 					GameTalkingData.getInstance().AddDic("GoodName", GameReadyControler.ࡇ[(int)GlobalGameDate.epp[i] - 1]);
@@ -857,31 +857,31 @@ public class GameFlashRankControler : MonoBehaviour
 			GlobalGameDate.SaveGold();
 			GlobalGameDate.SaveGoods();
 		}
-		GameRankControler.diu = true;
-		GameRankControler.dit = Server_Player.GetFriendsExist(Server_Player.ffb, (string)GlobalGameDate.ࢬ);
-		Server_Player.ffb.Sort(new Comparison<MyFriends>(MyFriends.CompareByFlashDesOrder));
-		for (int i = 0; i < Server_Player.ffb.Count; i++)
+		GameRankControler.IsChallengeWinFriend = true;
+		GameRankControler.ChallengeWinFriend = Server_Player.GetFriendsExist(Server_Player.FriendsList, (string)GlobalGameDate.PlayerID);
+		Server_Player.FriendsList.Sort(new Comparison<MyFriends>(MyFriends.CompareByFlashDesOrder));
+		for (int i = 0; i < Server_Player.FriendsList.Count; i++)
 		{
-			if (Server_Player.ffb[i].ࡿ.Equals((string)GlobalGameDate.ࢬ))
+			if (Server_Player.FriendsList[i].userid.Equals((string)GlobalGameDate.PlayerID))
 			{
 				// eyf stores the player's 1-based place among server friends, after sorting by
 				// flash score.
-				GameRankControler.dit.eyf = i + 1;
+				GameRankControler.ChallengeWinFriend.Rank = i + 1;
 			}
 		}
 		this.gameGUI.ࡰ.SetTopDataVisible(0, false);
-		GameLoadGameRun.csg = 0;
+		GameLoadGameRun.LoadGuanKaType = 0;
 		this.gameGUI.ShowGameLoad();
-		GameObject gameObject = CTools.CreatObj(this.ࢬ, 0f, 0f, 1100f, this.gameGUI.cjl);
+		GameObject gameObject = CTools.CreatObj(this.ࢬ, 0f, 0f, 1100f, this.gameGUI.GUIParent);
 		UIAnimationButton[] components = gameObject.GetComponents<UIAnimationButton>();
 		for (int i = 0; i < components.Length; i++)
 		{
-			components[i].fms = base.gameObject.name;
+			components[i].scriptName = base.gameObject.name;
 		}
 		ParticleOver[] components2 = gameObject.GetComponents<ParticleOver>();
 		for (int i = 0; i < components2.Length; i++)
 		{
-			components2[i].ࣅ = base.gameObject.name;
+			components2[i].objname = base.gameObject.name;
 		}
 	}
 
@@ -910,7 +910,7 @@ public class GameFlashRankControler : MonoBehaviour
 		CTools.SetButtonCanOnClick(base.gameObject, false);
 		GameObject gameObject = this.gameGUI.CreateGUIPrefab(135);
 		GameFlashWorldRankSelectControler component = gameObject.GetComponent<GameFlashWorldRankSelectControler>();
-		component.ࡰ = base.gameObject;
+		component.FlashRank = base.gameObject;
 	}
 
 	private void SelectView(int SelectIndex)
@@ -988,8 +988,8 @@ public class GameFlashRankControler : MonoBehaviour
 				CTools.SetBoxCollider(base.gameObject, false);
 				GameObject gameObject = this.gameGUI.CreateGUIPrefab(119);
 				GameFlashRankRewardControler component = gameObject.GetComponent<GameFlashRankRewardControler>();
-				component.cbs = this.rewardIndex - 1;
-				component.ࢷ = base.gameObject;
+				component.rewardType = this.rewardIndex - 1;
+				component.parentObject = base.gameObject;
 				component.InitStart(this.rewardTexts);
 				GlobalGameDate.erh = level;
 				GlobalGameDate.ࢽ = this.rewardIndex;
@@ -1147,7 +1147,7 @@ public class GameFlashRankControler : MonoBehaviour
 				if ((int)GlobalGameDate.epp[i] > 0)
 				{
 					this.ࠃ[i].gameObject.SetActive(true);
-					this.ࠃ[i].spriteName = GameReadyControler.dlz[(int)GlobalGameDate.epp[i] - 1];
+					this.ࠃ[i].spriteName = GameReadyControler.gameShopBuyGoodBg[(int)GlobalGameDate.epp[i] - 1];
 				}
 				else
 				{
@@ -1160,9 +1160,9 @@ public class GameFlashRankControler : MonoBehaviour
 		int cost = 0;
 		for (int i = 0; i < GlobalGameDate.epp.Length; i++)
 		{
-			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.ࡇ[(int)GlobalGameDate.epp[i] - 1] == 0)
+			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] == 0)
 			{
-				cost += GameReadyControler.dly[(int)GlobalGameDate.epp[i] - 1];
+				cost += GameReadyControler.btnGoodsWorth[(int)GlobalGameDate.epp[i] - 1];
 			}
 		}
 		this.bzl.text = cost.ToString();
@@ -1178,7 +1178,7 @@ public class GameFlashRankControler : MonoBehaviour
 			for (int i = 0; i < 6; i++)
 			{
 				GameFlashRankGoodsItem gameFlashRankGoodsItem = GameFlashRankControler.goodsItems[i];
-				gameFlashRankGoodsItem.Init(GameReadyControler.ࡅ[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.ࡅ[i] - 1], this);
+				gameFlashRankGoodsItem.Init(GameReadyControler.array_GoodsIndex[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.array_GoodsIndex[i] - 1], this);
 				gameFlashRankGoodsItem.transform.localPosition = CTools.getVector3((float)GameFlashRankControler.cad[i, 0], (float)GameFlashRankControler.cad[i, 1], 0f);
 			}
 		}
@@ -1198,7 +1198,7 @@ public class GameFlashRankControler : MonoBehaviour
 					gameObject.transform.parent = this.ࢺ.transform.parent;
 					gameObject.transform.localScale = CTools.getVector3(1f, 1f, 1f);
 				}
-				gameFlashRankGoodsItem2.Init(GameReadyControler.ࡅ[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.ࡅ[i] - 1], this);
+				gameFlashRankGoodsItem2.Init(GameReadyControler.array_GoodsIndex[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.array_GoodsIndex[i] - 1], this);
 				gameFlashRankGoodsItem2.name = "GoodsItem" + i;
 				gameFlashRankGoodsItem2.transform.localPosition = CTools.getVector3((float)GameFlashRankControler.cad[i, 0], (float)GameFlashRankControler.cad[i, 1], 0f);
 				GameFlashRankControler.goodsItems.Add(gameFlashRankGoodsItem2);
@@ -1211,7 +1211,7 @@ public class GameFlashRankControler : MonoBehaviour
 		for (int i = 0; i < GameFlashRankControler.goodsItems.Count; i++)
 		{
 			GameFlashRankGoodsItem gameFlashRankGoodsItem = GameFlashRankControler.goodsItems[i];
-			gameFlashRankGoodsItem.Init(GameReadyControler.ࡅ[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.ࡅ[i] - 1], this);
+			gameFlashRankGoodsItem.Init(GameReadyControler.array_GoodsIndex[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.array_GoodsIndex[i] - 1], this);
 		}
 	}
 }

@@ -39,8 +39,8 @@ public class GameFlashRankGoodsItem : MonoBehaviour
 		guiControler = GameObject.Find ("GameGUI").GetComponent<GameGUIControler> ();
 		
 		//按键事件
-		itemButton.aud = new UIEventListener.VoidDelegate (OnClickItemButton);
-		helpButton.aud = new UIEventListener.VoidDelegate (OnClickHelpButton);
+		itemButton.onClick = new UIEventListener.VoidDelegate (OnClickItemButton);
+		helpButton.onClick = new UIEventListener.VoidDelegate (OnClickHelpButton);
 	}
 	
 	void OnSureOK ()
@@ -104,7 +104,7 @@ public class GameFlashRankGoodsItem : MonoBehaviour
 	{
 		// Selection is allowed when the count is above zero, or when the other table is above
 		// zero, or in dance mode; otherwise the click does nothing.
-		if (GlobalGameDate.ࡇ [goodsIndex] > 0) {
+		if (GlobalGameDate.array_GoodsCount [goodsIndex] > 0) {
 			OnSelectItem ();
 		} else if (GlobalGameDate.ࢂ [goodsIndex] > 0 || isDance) {
 			OnSelectItem ();
@@ -122,10 +122,10 @@ public class GameFlashRankGoodsItem : MonoBehaviour
 		
 		GameGoodsLockControler tmpSrcipt = tmpGO.GetComponent<GameGoodsLockControler> ();
 		
-		tmpSrcipt.ࡤ = rankControler.gameObject;
+		tmpSrcipt.LockOKObj = rankControler.gameObject;
 		// The help popup gets the ranking screen as its return target so it can restore clicks on
 		// close.
-		tmpSrcipt.cof = GameReadyControler.GetGoodsIndex (goodsIndex);
+		tmpSrcipt.GoodsIndex = GameReadyControler.GetGoodsIndex (goodsIndex);
 	}
 	
 	/// <summary>
@@ -138,9 +138,9 @@ public class GameFlashRankGoodsItem : MonoBehaviour
 		isDance = dance;
 		rankControler = act;
 		
-		goodsIcon.hmq = goodsIconNames [goodsIndex];
-		goodsNameSprite.hmq = GameReadyControler.dlz [goodsIndex];
-		goodsCountNumber.SetNumber (GlobalGameDate.ࡇ [goodsIndex]);
+		goodsIcon.spriteName = goodsIconNames [goodsIndex];
+		goodsNameSprite.spriteName = GameReadyControler.gameShopBuyGoodBg [goodsIndex];
+		goodsCountNumber.SetNumber (GlobalGameDate.array_GoodsCount [goodsIndex]);
 
 		
 		SetButtonState ();
@@ -155,27 +155,27 @@ public class GameFlashRankGoodsItem : MonoBehaviour
 		selectedSprite.gameObject.SetActive (false);
 		lockSprite.gameObject.SetActive (false);
 		
-		backgroundSprite.hmq = "cw-36a";
+		backgroundSprite.spriteName = "cw-36a";
 		
 		// Priority order: carried, then owned count, then the unlock/dance case, else locked with
 		// the unlock text.
 		if (GlobalGameDate.CheckGoodsUse (goodsIndex) >= 0) {
 			selectedSprite.gameObject.SetActive (true);
-			buttonSprite.hmq = "zbdj-16a";
-			backgroundSprite.hmq = "cw-35a";
-		} else if (GlobalGameDate.ࡇ [goodsIndex] > 0) {
+			buttonSprite.spriteName = "zbdj-16a";
+			backgroundSprite.spriteName = "cw-35a";
+		} else if (GlobalGameDate.array_GoodsCount [goodsIndex] > 0) {
 			priceLabel.gameObject.SetActive (true);
-			buttonSprite.hmq = "zbdj-10a";
-			priceLabel.hlc = GameReadyControler.dly [goodsIndex].ToString ();
+			buttonSprite.spriteName = "zbdj-10a";
+			priceLabel.text = GameReadyControler.btnGoodsWorth [goodsIndex].ToString ();
 		} else if (GlobalGameDate.ࢂ [goodsIndex] > 0 || isDance) {
 			priceLabel.gameObject.SetActive (true);
-			buttonSprite.hmq = "zbdj-10a";
-			priceLabel.hlc = GameReadyControler.dly [goodsIndex].ToString ();
+			buttonSprite.spriteName = "zbdj-10a";
+			priceLabel.text = GameReadyControler.btnGoodsWorth [goodsIndex].ToString ();
 		} else {
 			lockSprite.gameObject.SetActive (true);
-			buttonSprite.hmq = "zbdj-19a";
+			buttonSprite.spriteName = "zbdj-19a";
 			unlockLabel.gameObject.SetActive (true);
-			unlockLabel.hlc = GameReadyControler.ࢹ [goodsIndex].ToString ();
+			unlockLabel.text = GameReadyControler.btnGoodsPirce [goodsIndex].ToString ();
 		}
 	}
 	

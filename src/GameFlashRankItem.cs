@@ -24,27 +24,27 @@ public class GameFlashRankItem : MonoBehaviour
 	void InitButton ()
 	{
 		guiControler = GameObject.Find ("GameGUI").GetComponent<GameGUIControler> ();
-		getButton.aud = new UIEventListener.VoidDelegate (getButtonOnClick);
+		getButton.onClick = new UIEventListener.VoidDelegate (getButtonOnClick);
 	}
 	
 	void getButtonOnClick (GameObject obj)
 	{
 		
 		// The player's own row has no reward to claim.
-		if (friend.ࡿ == "me") {
+		if (friend.userid == "me") {
 			return;
 		}
 
-		int checkfriendindex = GameFlashWorldRankSelectControler.CheckSelectMyFriend (friend.ࡿ);
+		int checkfriendindex = GameFlashWorldRankSelectControler.CheckSelectMyFriend (friend.userid);
 
 		// eqn state per friend: 1 means claimable, 2 means already claimed; other values show the
 		// not-yet-available button.
-		if (GlobalGameDate.eqn [checkfriendindex] == 1) {
+		if (GlobalGameDate.FlashSelectMyFriendState [checkfriendindex] == 1) {
 			//判断之前是否领取
-			GlobalGameDate.eqn [checkfriendindex] = 2;
+			GlobalGameDate.FlashSelectMyFriendState [checkfriendindex] = 2;
 			
 			// Integer division: a score of 25000 gives cae * 2; scores below 10000 give no gold.
-			GlobalGameDate.eod = GlobalGameDate.eod + GameFlashRankControler.cae * (friend.eyb / 10000);
+			GlobalGameDate.Silver = GlobalGameDate.Silver + GameFlashRankControler.cae * (friend.flash / 10000);
 			GlobalGameDate.SaveGold ();
 			GlobalGameDate.SaveFlashRank ();
 			
@@ -55,7 +55,7 @@ public class GameFlashRankItem : MonoBehaviour
 			GameGoodsLockOKControler tmpScript = tmpGO.GetComponent<GameGoodsLockOKControler> ();
 			
 			// The popup shows the same amount that was just added to eod.
-			tmpScript.Init (rankControler.gameObject, 1, true, new int[]{ 14 }, new int[]{ GameFlashRankControler.cae * (friend.eyb / 10000) });
+			tmpScript.Init (rankControler.gameObject, 1, true, new int[]{ 14 }, new int[]{ GameFlashRankControler.cae * (friend.flash / 10000) });
 		
 			RefrashButton ();
 		}
@@ -65,24 +65,24 @@ public class GameFlashRankItem : MonoBehaviour
 	void RefrashButton ()
 	{
 		
-		int checkfriendindex = GameFlashWorldRankSelectControler.CheckSelectMyFriend (friend.ࡿ);
+		int checkfriendindex = GameFlashWorldRankSelectControler.CheckSelectMyFriend (friend.userid);
 		
-		if (friend.ࡿ == "me") {
-			buttonSprite.hmq = "zb-71a";
+		if (friend.userid == "me") {
+			buttonSprite.spriteName = "zb-71a";
 			stateSprite.gameObject.SetActive (true);
-			stateSprite.hmq = "zb-73a";
+			stateSprite.spriteName = "zb-73a";
 			rewardLabel.gameObject.SetActive (false);
-		} else if (GlobalGameDate.eqn [checkfriendindex] == 2) {
-			buttonSprite.hmq = "zb-71a";
+		} else if (GlobalGameDate.FlashSelectMyFriendState [checkfriendindex] == 2) {
+			buttonSprite.spriteName = "zb-71a";
 			stateSprite.gameObject.SetActive (true);
-			stateSprite.hmq = "zb-72a";
+			stateSprite.spriteName = "zb-72a";
 			rewardLabel.gameObject.SetActive (false);
-		} else if (GlobalGameDate.eqn [checkfriendindex] == 1) {
-			buttonSprite.hmq = "zb-50a";
+		} else if (GlobalGameDate.FlashSelectMyFriendState [checkfriendindex] == 1) {
+			buttonSprite.spriteName = "zb-50a";
 			stateSprite.gameObject.SetActive (false);
 			rewardLabel.gameObject.SetActive (true);
 		} else {
-			buttonSprite.hmq = "zb-70a";
+			buttonSprite.spriteName = "zb-70a";
 			stateSprite.gameObject.SetActive (false);
 			rewardLabel.gameObject.SetActive (true);
 		}
@@ -94,29 +94,29 @@ public class GameFlashRankItem : MonoBehaviour
 		rankIndex = index;
 		rankControler = act;
 		
-		nameLabel.hlc = myfriend.exz;
-		headSprite.hmq = "GameSet_Head" + myfriend.ࡕ;
-		scoreLabel.hlc = myfriend.eyb.ToString ();
-		rewardLabel.hlc = (GameFlashRankControler.cae * (myfriend.eyb / 10000)).ToString ();
+		nameLabel.text = myfriend.playername;
+		headSprite.spriteName = "GameSet_Head" + myfriend.UserHead;
+		scoreLabel.text = myfriend.flash.ToString ();
+		rewardLabel.text = (GameFlashRankControler.cae * (myfriend.flash / 10000)).ToString ();
 		
 		// The top three rows get medal sprites zb-52a to zb-54a and a tint; the second uses
 		// 256/256, which is full white.
 		if (rankIndex < 3) {
 			rankSprite.gameObject.SetActive (true);
-			rankSprite.hmq = "zb-" + (52 + rankIndex) + "a";
+			rankSprite.spriteName = "zb-" + (52 + rankIndex) + "a";
 			rankColorSprite.gameObject.SetActive (true);
 			switch (rankIndex) {
 			
 			case 0:
-				rankColorSprite.hif = new Color (254f / 255f, 241f / 255f, 25f / 255f);
+				rankColorSprite.color = new Color (254f / 255f, 241f / 255f, 25f / 255f);
 				break;
 			
 			case 1:
-				rankColorSprite.hif = new Color ((256f) / 256f, (256f) / 256f, (256f) / 256f);
+				rankColorSprite.color = new Color ((256f) / 256f, (256f) / 256f, (256f) / 256f);
 				break;
 			
 			case 2:
-				rankColorSprite.hif = new Color (237f / 255f, 166f / 255f, 28f / 255f);
+				rankColorSprite.color = new Color (237f / 255f, 166f / 255f, 28f / 255f);
 				break;
 			}
 		} else {

@@ -20,7 +20,7 @@ public class GameFlashRankRewardControler : MonoBehaviour
 
 	void InitControl ()
 	{
-		exitButton.aud = new UIEventListener.VoidDelegate (ExitOnClick);
+		exitButton.onClick = new UIEventListener.VoidDelegate (ExitOnClick);
 
 		animator = GetComponent<Animator> ();
 		timer = 0;
@@ -30,7 +30,7 @@ public class GameFlashRankRewardControler : MonoBehaviour
 		
 		// showStr must have at least as many entries as showLabels.
 		for (int i = 0; i < showLabels.Length; i++) {
-			showLabels [i].hlc = showStr [i];
+			showLabels [i].text = showStr [i];
 		}
 		
 		// rewardType swaps which of labels 1 and 3 is shown in red; InitStart needs at least four

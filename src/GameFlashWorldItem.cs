@@ -26,7 +26,7 @@ public class GameFlashWorldItem : MonoBehaviour
 	{
 		
 		if (addButton != null) {
-			addButton.aud = new UIEventListener.VoidDelegate (ButtonOnClick);
+			addButton.onClick = new UIEventListener.VoidDelegate (ButtonOnClick);
 		}
 		
 		guiControler = GameObject.Find ("GameGUI").GetComponent<GameGUIControler> ();
@@ -49,39 +49,39 @@ public class GameFlashWorldItem : MonoBehaviour
 		if (rankIndex < 3) {
 			rankSprite.gameObject.SetActive (true);
 			rankNumber.gameObject.SetActive (false);
-			rankSprite.hmq = "zb-" + (52 + rankIndex) + "a";
+			rankSprite.spriteName = "zb-" + (52 + rankIndex) + "a";
 		} else {
 			rankSprite.gameObject.SetActive (false);
 			rankNumber.gameObject.SetActive (true);
 			rankNumber.SetNumber (rankIndex + 1);
 		}
 		
-		headSprite.hmq = "GameSet_Head" + friend.ࡕ;
+		headSprite.spriteName = "GameSet_Head" + friend.UserHead;
 		
-		nameLabel.hlc = friend.exz;
+		nameLabel.text = friend.playername;
 		
-		scoreNumber.SetNumber (friend.eyb);
-		int checkIndex = GameFlashWorldRankSelectControler.CheckSelectMyFriend (friend.ࡿ);
+		scoreNumber.SetNumber (friend.flash);
+		int checkIndex = GameFlashWorldRankSelectControler.CheckSelectMyFriend (friend.userid);
 		
 		selfSprite.gameObject.SetActive (false);
-		// The row matching GlobalGameDate.ࢬ is marked as the player's own with a different
+		// The row matching GlobalGameDate.PlayerID is marked as the player's own with a different
 		// background.
-		if (friend.ࡿ.Equals ((string)GlobalGameDate.ࢬ)) {
+		if (friend.userid.Equals ((string)GlobalGameDate.PlayerID)) {
 			selfSprite.gameObject.SetActive (true);
-			backgroundSprite.hmq = "phb-1a";
+			backgroundSprite.spriteName = "phb-1a";
 		} else {
-			backgroundSprite.hmq = "phb-2a";
+			backgroundSprite.spriteName = "phb-2a";
 		}
 		
 		// The grade index selects the grade sprite from bzz; grade 0 shows no name sprite.
-		int levelcunt = GameFlashRankControler.CheckFriendLevelNum (friend.eyb);
-		levelSprite.hmq = GameFlashRankControler.bzz [levelcunt];
+		int levelcunt = GameFlashRankControler.CheckFriendLevelNum (friend.flash);
+		levelSprite.spriteName = GameFlashRankControler.bzz [levelcunt];
 		
 		if (levelcunt > 0) {
 			// Grade names count down from dw-47a: grade 1 is dw-47a, grade 3 is dw-45a.
-			levelNameSprite.hmq = "dw-" + (47 - levelcunt + 1) + "a";
+			levelNameSprite.spriteName = "dw-" + (47 - levelcunt + 1) + "a";
 		} else {
-			levelNameSprite.hmq = string.Empty;
+			levelNameSprite.spriteName = string.Empty;
 		}
 	}
 	
@@ -93,16 +93,16 @@ public class GameFlashWorldItem : MonoBehaviour
 		
 		GameObject tmpObj = guiControler.ShowGameAddFriend ();
 
-		// The ranking screen stops taking clicks while the add-friend dialog is open; ࡢ points the
+		// The ranking screen stops taking clicks while the add-friend dialog is open; FriendObj points the
 		// dialog back to it.
 		CTools.SetButtonCanOnClick (rankControler.gameObject, false);
 
 		GameAddFriendControler tmpCanvas = tmpObj.GetComponent<GameAddFriendControler> ();
 		
-		tmpCanvas.ࡥ = null;
-		tmpCanvas.ࡰ = null;
-		tmpCanvas.ࢯ = null;
-		tmpCanvas.ࡢ = rankControler.gameObject;
+		tmpCanvas.RankClass = null;
+		tmpCanvas.SettingClass = null;
+		tmpCanvas.FriendClass = null;
+		tmpCanvas.FriendObj = rankControler.gameObject;
 	}
 	
 	void Update ()

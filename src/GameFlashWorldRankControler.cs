@@ -47,7 +47,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
 
     private void Init()
     {
-        gameGUI.Init.PlayEffectSound(54);
+        gameGUI.mGameMusicAudioContronler.PlayEffectSound(54);
 
         friendItems.Clear();
         worldItems.Clear();
@@ -159,7 +159,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
 
     private void InitFriendView()
     {
-        Server_Player.myFriendList.Sort(MyFriends.CompareByFlashDesOrder);
+        Server_Player.FriendsList.Sort(MyFriends.CompareByFlashDesOrder);
 
         float gridCellSize = gridRoots[VIEW_FRIEND].GetComponent<UIBetterGrid>().cellSize;
         int int_i = 0;
@@ -167,7 +167,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
         // re-sorts the data and leaves the rows unchanged.
         if (friendItems.Count == 0)
         {
-            for (int i = 0; i < Server_Player.myFriendList.Count; i++)
+            for (int i = 0; i < Server_Player.FriendsList.Count; i++)
             {
                 GameFlashWorldItem item = null;
 
@@ -177,7 +177,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
                 item.gameObject.transform.parent = gridRoots[VIEW_FRIEND].transform;
                 item.gameObject.transform.localScale = CTools.getVector3(1, 1, 1);
 
-                item.Init(i, Server_Player.myFriendList[i], this);
+                item.Init(i, Server_Player.FriendsList[i], this);
 
                 // Each row sits one cell lower, e.g. with cellSize 100 the third row (index 2) is
                 // at y = -200.
@@ -195,7 +195,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
 
     private void InitWorldFriendView()
     {
-        if (GameFlashWorldRankSelectControler.myFriendList.Count == 0)
+        if (GameFlashWorldRankSelectControler.WorldFriendRank.Count == 0)
         {
             // An empty cached list triggers a fetch of page 0 of type VIEW_FRIEND; the view is
             // filled from the reply callback instead of here.
@@ -209,12 +209,12 @@ public class GameFlashWorldRankControler : MonoBehaviour
 
     private void UpdataWorldFriendView()
     {
-        GameFlashWorldRankSelectControler.myFriendList.Sort(MyFriends.CompareByFlashDesOrder);
+        GameFlashWorldRankSelectControler.WorldFriendRank.Sort(MyFriends.CompareByFlashDesOrder);
 
         float gridCellSize = gridRoots[VIEW_WORLD].GetComponent<UIBetterGrid>().cellSize;
         if (worldItems.Count == 0)
         {
-            for (int i = 0; i < GameFlashWorldRankSelectControler.myFriendList.Count; i++)
+            for (int i = 0; i < GameFlashWorldRankSelectControler.WorldFriendRank.Count; i++)
             {
                 GameFlashWorldItem item = null;
 
@@ -224,7 +224,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
                 item.gameObject.transform.parent = gridRoots[VIEW_WORLD].transform;
                 item.gameObject.transform.localScale = CTools.getVector3(1, 1, 1);
 
-                item.Init(i, GameFlashWorldRankSelectControler.myFriendList[i], this);
+                item.Init(i, GameFlashWorldRankSelectControler.WorldFriendRank[i], this);
 
                 item.transform.localPosition = CTools.getVector3(0, -gridCellSize * i, 0);
 
@@ -247,14 +247,14 @@ public class GameFlashWorldRankControler : MonoBehaviour
     {
         // While the network is reachable but the server address is not known yet, waits in
         // one-second steps when graphicsDree is 1.
-        while (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.serverIP) && GameGUIControler.graphicsDree == 1)
+        while (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == 1)
         {
             yield return new WaitForSeconds(1f);
         }
 
         // A request cannot be built without the player id, so this waits frame by frame until it
         // is set.
-        while (string.IsNullOrEmpty((string)GlobalGameDate.PLAYER_PID))
+        while (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
         {
             yield return (0);
         }
@@ -264,16 +264,16 @@ public class GameFlashWorldRankControler : MonoBehaviour
         GameObject WaitBoxTem = gameGUI.UI_SureBuy(this.gameObject, 120, "网络连接中，请稍后。。。", -2, string.Empty, string.Empty);
 
         WWWForm form = new WWWForm();
-        form.AddField("UserID", (string)GlobalGameDate.PLAYER_PID);
+        form.AddField("UserID", (string)GlobalGameDate.PlayerID);
         form.AddField("Type", int_Flag.ToString());
         form.AddField("Index", int_t.ToString());
         MyHttpsHelper helper = new MyHttpsHelper();
         bool isbool = true;
 
-        helper.WWW(Server_Player.serverIP + Server_Player.PhpName11, form,
+        helper.WWW(Server_Player.URL + Server_Player.B_RankGetworldRank, form,
         delegate (string string_msg, MonoBehaviour script)
         {
-            GameGUIControler.isNet = false;
+            GameGUIControler.isShowSureBuy = false;
             CTools.SetButtonCanOnClick(this.gameObject, true);
             CTools.SetBoxCollider(this.gameObject, true);
             if (WaitBoxTem != null)
@@ -286,7 +286,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
 
             // The shared list is cleared before parsing, so even an empty reply leaves no stale
             // entries from an earlier request.
-            GameFlashWorldRankSelectControler.myFriendList.Clear();
+            GameFlashWorldRankSelectControler.WorldFriendRank.Clear();
             if (!string.IsNullOrEmpty(string_msg))
             {
                 JsonData jd = JsonMapper.ToObject(string_msg);
@@ -299,14 +299,14 @@ public class GameFlashWorldRankControler : MonoBehaviour
                     {
                         MyFriends myf = new MyFriends();
 
-                        myf.userPID = jd[i]["UserID"].ToString();
-                        myf.nickName = jd[i]["NickName"].ToString();
-                        myf.PhotoID = int.Parse(jd[i]["UserHead"].ToString());
-                        myf.heroLevel = int.Parse(jd[i]["HeroLevel"].ToString());
+                        myf.userid = jd[i]["UserID"].ToString();
+                        myf.playername = jd[i]["NickName"].ToString();
+                        myf.UserHead = int.Parse(jd[i]["UserHead"].ToString());
+                        myf.herolevel = int.Parse(jd[i]["HeroLevel"].ToString());
                         myf.honors = int.Parse(jd[i]["Honors"].ToString());
-                        myf.friendScore = int.Parse(jd[i]["Score"].ToString());
-                        myf.lastGoldScore = myf.friendScore;
-                        myf.Score = myf.friendScore;
+                        myf.flash = int.Parse(jd[i]["Score"].ToString());
+                        myf.lastGoldScore = myf.flash;
+                        myf.Score = myf.flash;
                         myf.signature = jd[i]["signature"].ToString();
                         myf.PK_Combo[0] = int.Parse(jd[i]["Combo"].ToString());
                         myf.PK_Line[0] = int.Parse(jd[i]["Line"].ToString());
@@ -318,7 +318,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
                         myf.PK_Line[2] = myf.PK_Line[0];
                         myf.PK_Speed[2] = myf.PK_Speed[0];
 
-                        GameFlashWorldRankSelectControler.myFriendList.Add(myf);
+                        GameFlashWorldRankSelectControler.WorldFriendRank.Add(myf);
                     }
 
                     // Reads the trailing own-rank element; an empty array would index -1 here and
@@ -336,7 +336,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
         },
         delegate (string string_err, MonoBehaviour script)
         {
-            GameGUIControler.isNet = false;
+            GameGUIControler.isShowSureBuy = false;
             CTools.SetButtonCanOnClick(this.gameObject, true);
             if (WaitBoxTem != null)
             {
@@ -381,7 +381,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
             // clicked once more.
             CTools.SetButtonCanOnClick(parentButtonObject, true);
         }
-        gameGUI.useItem.SetButtonCanOnClick(true);
+        gameGUI.gameShowTopData.SetButtonCanOnClick(true);
         // Closing waits until the end of the frame before destroying, so the click that closed the
         // window finishes first.
         StartCoroutine("CloseGameObject");

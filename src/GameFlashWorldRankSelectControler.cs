@@ -89,7 +89,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
 
     void Init()
     {
-        myGameGUIControler.TapMusicControl.PlayEffectSound(54);
+        myGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(54);
         MyFriendList.Clear();
         WorldFriendList.Clear();
         SetViewID(ViewStateFriend);
@@ -177,29 +177,29 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
     void InitFriendView()
     {
         // Sorting first makes the row index passed to Init match the displayed rank.
-        Server_Player.MyFlashFriendRank.Sort(MyFriends.CompareByFlashDesOrder);
+        Server_Player.FriendsList.Sort(MyFriends.CompareByFlashDesOrder);
 
         // The grid's cellHeight is used as the row spacing, so each row sits one cell below the
         // previous one.
-        float cardWidthX = UIParents[ViewStateFriend].GetComponent<UIBetterGrid>().cellHeight;
+        float cardWidthX = UIParents[ViewStateFriend].GetComponent<UIBetterGrid>().cellSize;
         int drapNum = 0;
 
         // Rows are built only once per open; returning to this tab reuses them.
         if (MyFriendList.Count == 0)
         {
-            for (int i = 0; i < Server_Player.MyFlashFriendRank.Count; i++)
+            for (int i = 0; i < Server_Player.FriendsList.Count; i++)
             {
                 GameFlashWorldRankSelectItem nGameFlashWorldRankSelectItem = null;
                 // Friends with no best score are skipped; drapNum counts only placed rows, so the
                 // layout has no gaps, while the rank index i still counts skipped entries.
-                if (Server_Player.MyFlashFriendRank[i].MyFlashBestRank > 0)
+                if (Server_Player.FriendsList[i].flash > 0)
                 {
                     GameObject go = Instantiate(SelectItemPrefabs[ViewStateFriend].gameObject) as GameObject;
                     nGameFlashWorldRankSelectItem = go.GetComponent<GameFlashWorldRankSelectItem>();
 
                     nGameFlashWorldRankSelectItem.gameObject.transform.parent = UIParents[ViewStateFriend].transform;
                     nGameFlashWorldRankSelectItem.gameObject.transform.localScale = CTools.getVector3(1,1,1);
-                    nGameFlashWorldRankSelectItem.Init(i,Server_Player.MyFlashFriendRank[i],this);
+                    nGameFlashWorldRankSelectItem.Init(i,Server_Player.FriendsList[i],this);
                     nGameFlashWorldRankSelectItem.transform.localPosition = CTools.getVector3(0, -cardWidthX * drapNum, 0);
                     MyFriendList.Add(nGameFlashWorldRankSelectItem);
 
@@ -231,8 +231,8 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
 
         MyFriendList.Clear();
 
-        int nMyBestHistoryRecord = GlobalGameDate.BestHistoryRecord[0];
-        Server_Player.MyFlashFriendRank.Sort(MyFriends.CompareByFlashDesOrder);
+        int nMyBestHistoryRecord = GlobalGameDate.era[0];
+        Server_Player.FriendsList.Sort(MyFriends.CompareByFlashDesOrder);
 
         ////////////开始数据处理///////////////
         //首先TUTU生成3个竞争对手
@@ -243,28 +243,28 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
             MyFriends mMyFriend = new MyFriends();
 
 
-            mMyFriend.NickName = GlobalGameDate.getRandomName();
+            mMyFriend.playername = GlobalGameDate.getRandomName();
             mMyFriend.UserHead = Random.Range(1, 11);
             // Random.Range with ints excludes the upper bound, so each rival gets one of 10000
             // values starting at best + offset.
-            mMyFriend.MyFlashBestRank = Random.Range(nMyBestHistoryRecord + TipMyFriendScoreFloat[i] , nMyBestHistoryRecord + TipMyFriendScoreFloat[i] + 10000);
-            mMyFriend.UserID = Random.Range(1000000,9999999).ToString();
+            mMyFriend.flash = Random.Range(nMyBestHistoryRecord + TipMyFriendScoreFloat[i] , nMyBestHistoryRecord + TipMyFriendScoreFloat[i] + 10000);
+            mMyFriend.userid = Random.Range(1000000,9999999).ToString();
 
             TeachMyFriendRank.Add(mMyFriend);
         }
-        for (int i = 0; i < Server_Player.MyFlashFriendRank.Count; i++)
+        for (int i = 0; i < Server_Player.FriendsList.Count; i++)
         {
 
-            if (Server_Player.MyFlashFriendRank[i].MyFlashBestRank > 0)
+            if (Server_Player.FriendsList[i].flash > 0)
             {
-                TeachMyFriendRank.Add(Server_Player.MyFlashFriendRank[i]);
+                TeachMyFriendRank.Add(Server_Player.FriendsList[i]);
             }
         }
 
         TeachMyFriendRank.Sort(MyFriends.CompareByFlashDesOrder);
-        Server_Player.MyFlashFriendRank.Sort(MyFriends.CompareByFlashDesOrder);
+        Server_Player.FriendsList.Sort(MyFriends.CompareByFlashDesOrder);
 
-        float cardWidthX = UIParents[ViewStateFriend].GetComponent<UIBetterGrid>().cellHeight;
+        float cardWidthX = UIParents[ViewStateFriend].GetComponent<UIBetterGrid>().cellSize;
         int drapNum = 0;
 
         if (MyFriendList.Count == 0)
@@ -309,7 +309,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
     {
         WorldFriendRank.Sort(MyFriends.CompareByFlashDesOrder);
 
-        float cardWidthX = UIParents[ViewStateWorld].GetComponent<UIBetterGrid>().cellHeight;
+        float cardWidthX = UIParents[ViewStateWorld].GetComponent<UIBetterGrid>().cellSize;
 
         if (WorldFriendList.Count == 0)
         {
@@ -361,11 +361,11 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
         {
             // Waits while the server address is still unknown and ThisDate is 1; if ThisDate is
             // anything else an empty address does not block.
-            while (string.IsNullOrEmpty(Server_Player.S_Addr) && GameGUIControler.ThisDate == 1)
+            while (string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == 1)
             {
                 yield return new WaitForSeconds(1);
             }
-            if (string.IsNullOrEmpty((string)GlobalGameDate.UserID))
+            if (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
             {
                 // This only yields once and then carries on with the request.
                 yield return 0;
@@ -374,15 +374,15 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
             // Blocking "connecting" dialog with no callbacks; both response handlers close it.
             GameObject go = myGameGUIControler.UI_SureBuy(this.gameObject, 120, "网络连接中，请稍后。。。",-2, string.Empty, string.Empty);
             WWWForm nWWWForm = new WWWForm();
-            nWWWForm.AddField("UserID", (string)GlobalGameDate.UserID);
+            nWWWForm.AddField("UserID", (string)GlobalGameDate.PlayerID);
             nWWWForm.AddField("Type", Type.ToString());
             nWWWForm.AddField("Index", Index.ToString());
             MyHttpsHelper nMyWWWHelper = new MyHttpsHelper();
 
-            nMyWWWHelper.WWW(Server_Player.S_Addr + Server_Player.B_RankGetworldRank, nWWWForm, delegate (string v, MonoBehaviour monoBehaviourWWW)
+            nMyWWWHelper.WWW(Server_Player.URL + Server_Player.B_RankGetworldRank, nWWWForm, delegate (string v, MonoBehaviour monoBehaviourWWW)
             {
 
-                GameGUIControler.ThisHonorOK = false;
+                GameGUIControler.isShowSureBuy = false;
                 CTools.SetButtonCanOnClick(this.gameObject , true);
                 CTools.SetBoxCollider(this.gameObject, true);
                 if (go != null)
@@ -408,29 +408,29 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
                         {
                             MyFriends nMyFriends = new MyFriends();
 
-                            nMyFriends.UserID = jsonData[j]["UserID"].ToString();
-                            nMyFriends.NickName = jsonData[j]["NickName"].ToString();
+                            nMyFriends.userid = jsonData[j]["UserID"].ToString();
+                            nMyFriends.playername = jsonData[j]["NickName"].ToString();
                             // int.Parse throws on a missing or non-numeric field, which stops the
                             // rest of this callback, including the view update.
                             nMyFriends.UserHead = int.Parse(jsonData[j]["UserHead"].ToString());
-                            nMyFriends.UserLevel = int.Parse(jsonData[j]["HeroLevel"].ToString());
-                            nMyFriends.Honors = int.Parse(jsonData[j]["Honors"].ToString());
-                            nMyFriends.MyFlashBestRank = int.Parse(jsonData[j]["Score"].ToString());
-                            nMyFriends.CurrentBestHistoryRecord = nMyFriends.MyFlashBestRank;
-                            nMyFriends.OriginBestHistoryRecord = nMyFriends.MyFlashBestRank;
-                            nMyFriends.MyFlashBestSign = jsonData[j]["signature"].ToString();
-                            nMyFriends.MyFlashComboList[0] = int.Parse(jsonData[j]["Combo"].ToString());
-                            nMyFriends.MyFlashLineList[0] = int.Parse(jsonData[j]["Line"].ToString());
-                            nMyFriends.MyFlashSpeedList[0] = int.Parse(jsonData[j]["Speed"].ToString());
+                            nMyFriends.herolevel = int.Parse(jsonData[j]["HeroLevel"].ToString());
+                            nMyFriends.honors = int.Parse(jsonData[j]["Honors"].ToString());
+                            nMyFriends.flash = int.Parse(jsonData[j]["Score"].ToString());
+                            nMyFriends.CurrentBestHistoryRecord = nMyFriends.flash;
+                            nMyFriends.OriginBestHistoryRecord = nMyFriends.flash;
+                            nMyFriends.signature = jsonData[j]["signature"].ToString();
+                            nMyFriends.PK_Combo[0] = int.Parse(jsonData[j]["Combo"].ToString());
+                            nMyFriends.PK_Line[0] = int.Parse(jsonData[j]["Line"].ToString());
+                            nMyFriends.PK_Speed[0] = int.Parse(jsonData[j]["Speed"].ToString());
                             // The server sends one combo, line and speed value; slots 1 and 2 are
                             // filled with copies of slot 0.
-                            nMyFriends.MyFlashComboList[1] = nMyFriends.MyFlashComboList[0];
-                            nMyFriends.MyFlashLineList[1] = nMyFriends.MyFlashLineList[0];
-                            nMyFriends.MyFlashSpeedList[1] = nMyFriends.MyFlashSpeedList[0];
+                            nMyFriends.PK_Combo[1] = nMyFriends.PK_Combo[0];
+                            nMyFriends.PK_Line[1] = nMyFriends.PK_Line[0];
+                            nMyFriends.PK_Speed[1] = nMyFriends.PK_Speed[0];
 
-                            nMyFriends.MyFlashComboList[2] = nMyFriends.MyFlashComboList[0];
-                            nMyFriends.MyFlashLineList[2] = nMyFriends.MyFlashLineList[0];
-                            nMyFriends.MyFlashSpeedList[2] = nMyFriends.MyFlashSpeedList[0];
+                            nMyFriends.PK_Combo[2] = nMyFriends.PK_Combo[0];
+                            nMyFriends.PK_Line[2] = nMyFriends.PK_Line[0];
+                            nMyFriends.PK_Speed[2] = nMyFriends.PK_Speed[0];
 
                             WorldFriendRank.Add(nMyFriends);
                         }
@@ -447,7 +447,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
             delegate (string v, MonoBehaviour monoBehaviourWWW)
             {
 
-                GameGUIControler.ThisHonorOK = false;
+                GameGUIControler.isShowSureBuy = false;
                 CTools.SetButtonCanOnClick(this.gameObject, true);
 
                 if (go != null)
@@ -465,7 +465,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
             });
 
             // The helper is polled by hand every 0.1 s until it reports it is done.
-            while (nMyWWWHelper.Status)
+            while (nMyWWWHelper.isRun)
             {
                 yield return new WaitForSeconds(0.1f);
                 nMyWWWHelper.onUpdate(0.1f);
@@ -534,7 +534,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
     {
         for (int i = 0; i < WorldFriendRank.Count; i++)
         {
-            if (WorldFriendRank[i].UserID.Equals(UserID))
+            if (WorldFriendRank[i].userid.Equals(UserID))
             {
                 return WorldFriendRank[i];
             }
@@ -567,10 +567,10 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
                 else
                 {
                     nMyFriends = new MyFriends();
-                    nMyFriends.UserID = GlobalGameDate.SelectMyFriendList[i];
-                    nMyFriends.NickName = GlobalGameDate.SelectMyFriendNameList[i];
+                    nMyFriends.userid = GlobalGameDate.SelectMyFriendList[i];
+                    nMyFriends.playername = GlobalGameDate.SelectMyFriendNameList[i];
                     nMyFriends.UserHead = GlobalGameDate.SelectMyFriendHeadList[i];
-                    nMyFriends.MyFlashBestRank = GlobalGameDate.SelectMyFriendScoreList[i];
+                    nMyFriends.flash = GlobalGameDate.SelectMyFriendScoreList[i];
                     nMyFriends.MyFlashGetState = (int)GlobalGameDate.FlashSelectMyFriendState[i];
                     SelectMyFriend.Add(nMyFriends);
                 }
@@ -590,10 +590,10 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
 
         for (int i = 0; i < SelectMyFriend.Count; i++)
         {
-            GlobalGameDate.SelectMyFriendList[i] = SelectMyFriend[i].UserID;
-            GlobalGameDate.SelectMyFriendNameList[i] = SelectMyFriend[i].NickName;
+            GlobalGameDate.SelectMyFriendList[i] = SelectMyFriend[i].userid;
+            GlobalGameDate.SelectMyFriendNameList[i] = SelectMyFriend[i].playername;
             GlobalGameDate.SelectMyFriendHeadList[i] = SelectMyFriend[i].UserHead;
-            GlobalGameDate.SelectMyFriendScoreList[i] = SelectMyFriend[i].MyFlashBestRank;
+            GlobalGameDate.SelectMyFriendScoreList[i] = SelectMyFriend[i].flash;
             GlobalGameDate.FlashSelectMyFriendState[i] = SelectMyFriend[i].MyFlashGetState;
         }
         GlobalGameDate.SaveFlashRank();
@@ -641,7 +641,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
             }
             CTools.SetButtonCanOnClick(FlashRank, true);
         }
-        myGameGUIControler.ButtomRootBGGameObject.SetButtonCanOnClick(true);
+        myGameGUIControler.gameShowTopData.SetButtonCanOnClick(true);
         // Destruction is deferred to end of frame so the click handler that called Close finishes
         // on a live object.
         StartCoroutine("CloseGameObject");

@@ -79,13 +79,13 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
         }
         
         PaiHangBang.spriteName = "GameSet_Head" + nMyFriends.UserHead;
-        UserName.text = nMyFriends.NickName;
-        ScoreNum.SetNumber(nMyFriends.MyFlashBestRank);
-        // Reward is FlashGetCash per full 10000 points by integer division; a score of 25000 pays
-        // 2 × FlashGetCash, and anything under 10000 pays nothing.
-        CashNum.SetNumber(GameFlashRankControler.FlashGetCash * (nMyFriends.MyFlashBestRank / 10000));
+        UserName.text = nMyFriends.playername;
+        ScoreNum.SetNumber(nMyFriends.flash);
+        // Reward is cae per full 10000 points by integer division; a score of 25000 pays
+        // 2 × cae, and anything under 10000 pays nothing.
+        CashNum.SetNumber(GameFlashRankControler.cae * (nMyFriends.flash / 10000));
 
-        int MyFriendID = GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.UserID);
+        int MyFriendID = GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.userid);
 
         IsSelect.gameObject.SetActive(false);
         CashNum.transform.parent.gameObject.SetActive(false);
@@ -93,7 +93,7 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
         IsGet.gameObject.SetActive(false);
 
         // The player's own row shows a tag instead of the select button and reward.
-        if (nMyFriends.UserID.Equals((string)GlobalGameDate.UserID))
+        if (nMyFriends.userid.Equals((string)GlobalGameDate.PlayerID))
         {
             IsTaped.gameObject.SetActive(true);
         }
@@ -115,7 +115,7 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
 
     void SetSelectItem()
     {
-                if (GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.UserID) >= 0)
+                if (GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.userid) >= 0)
                 {
                     
                     // ButtonState 1 means the friend occupies a slot; the sprites below mirror
@@ -140,7 +140,7 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
         // dialog instead.
         if (nMyFriends != null && IsSelect.gameObject.activeSelf)
         {
-            int MyFriendCurrentID = GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.UserID);
+            int MyFriendCurrentID = GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.userid);
             if (ButtonState == 1)//从已经选定变成推荐
             {
                 // A rival whose reward is earned stays selected.
@@ -165,10 +165,10 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
                 MyFriendCurrentID = GameFlashWorldRankSelectControler.CheckCanAddSelectMyFriend();
                 if (MyFriendCurrentID >= 0)
                 {
-                    GlobalGameDate.SelectMyFriendList[MyFriendCurrentID] = nMyFriends.UserID;
-                    GlobalGameDate.SelectMyFriendNameList[MyFriendCurrentID] = nMyFriends.NickName;
+                    GlobalGameDate.SelectMyFriendList[MyFriendCurrentID] = nMyFriends.userid;
+                    GlobalGameDate.SelectMyFriendNameList[MyFriendCurrentID] = nMyFriends.playername;
                     GlobalGameDate.SelectMyFriendHeadList[MyFriendCurrentID] = nMyFriends.UserHead;
-                    GlobalGameDate.SelectMyFriendScoreList[MyFriendCurrentID] = nMyFriends.MyFlashBestRank;
+                    GlobalGameDate.SelectMyFriendScoreList[MyFriendCurrentID] = nMyFriends.flash;
                     SetSelectItem();
 
                 }
@@ -180,13 +180,13 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
         else {
             GameObject go1 = myGameGUIControler.ShowGameAddFriend();
             // The picker is made unclickable while the add-friend dialog is open; setting
-            // ButtomRootBGGameObject hands it back to that dialog.
+            // FriendObj hands it back to that dialog.
             CTools.SetButtonCanOnClick(myGameFlashWorldRankSelectControler.gameObject, false);
             GameAddFriendControler myGameAddFriendControler = go1.GetComponent<GameAddFriendControler>();
-            myGameAddFriendControler.myMessageBoxWait = null;
-            myGameAddFriendControler.ADialog = null;
-            myGameAddFriendControler.ButtonOnClickListener = null;
-            myGameAddFriendControler.ButtomRootBGGameObject = myGameFlashWorldRankSelectControler.gameObject;
+            myGameAddFriendControler.RankClass = null;
+            myGameAddFriendControler.SettingClass = null;
+            myGameAddFriendControler.FriendClass = null;
+            myGameAddFriendControler.FriendObj = myGameFlashWorldRankSelectControler.gameObject;
         }
     }
 

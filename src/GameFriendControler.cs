@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Friends screen listing every entry of Server_Player.ffb except the player's own, sorted by hero
+/// Friends screen listing every entry of Server_Player.FriendsList except the player's own, sorted by hero
 /// level, descending.
 /// </summary>
 public class GameFriendControler : MonoBehaviour {
@@ -22,6 +22,8 @@ public class GameFriendControler : MonoBehaviour {
     private List<GameFriendItemControler> friendItems = new List<GameFriendItemControler>();
 
     public static bool isActive = true;
+    /// <summary>Set by GameGUIControler when it destroys every panel.</summary>
+    public static bool bOnEnableInit = true;
     /// <summary>
     /// Static, so the return target survives this panel being destroyed and recreated; -1 falls
     /// through to the main menu on exit.
@@ -41,9 +43,9 @@ public class GameFriendControler : MonoBehaviour {
     public void InitStart() {
         // Only panel ids 1, 2, 115 and 116 are remembered as the return target; opening from any
         // other panel keeps the previous value.
-        switch ((int)gameGUI.ࠀ) {
+        switch ((int)gameGUI.gameCurGUIUser) {
             case 1: case 2: case 115: case 116:
-                lastPanelId = (int)gameGUI.ࠀ;
+                lastPanelId = (int)gameGUI.gameCurGUIUser;
                 break;
         }
         Init();
@@ -53,11 +55,11 @@ public class GameFriendControler : MonoBehaviour {
 
         // Sorting in place reorders the shared list, so the rank id from GetMyFriendsRankId and
         // item ids refer to this sorted order.
-        Server_Player.ffb.Sort(MyFriends.CompareByHeroLevelDesOrder);
+        Server_Player.FriendsList.Sort(MyFriends.CompareByHeroLevelDesOrder);
 
-        int m = Server_Player.GetMyFriendsRankId((string)GlobalGameDate.ࢬ);
+        int m = Server_Player.GetMyFriendsRankId((string)GlobalGameDate.PlayerID);
 
-        for (int i = 0; i < Server_Player.ffb.Count; i++) {
+        for (int i = 0; i < Server_Player.FriendsList.Count; i++) {
             // Rows after the player's own entry are shifted up one slot (y = -130 * (i - 1)) so no
             // gap is left; with m = 2, index 3 sits at -260, where index 2 would have been.
             if (i == m) { continue; } //自己
@@ -66,12 +68,12 @@ public class GameFriendControler : MonoBehaviour {
                 GameFriendItemControler pGameFriendItemControler = pobj.GetComponent<GameFriendItemControler>();
                 // The item id keeps the index in the sorted list, including the player's skipped
                 // slot, not the on-screen row.
-                pGameFriendItemControler.Init(i, Server_Player.ffb[i]);
+                pGameFriendItemControler.Init(i, Server_Player.FriendsList[i]);
                 friendItems.Add(pGameFriendItemControler);
             } else {
                 GameObject pobj = CTools.CreatObj(friendItemPrefab, 0, -130 * (i - 1), 0, friendGrid);
                 GameFriendItemControler pGameFriendItemControler = pobj.GetComponent<GameFriendItemControler>();
-                pGameFriendItemControler.Init(i, Server_Player.ffb[i]);
+                pGameFriendItemControler.Init(i, Server_Player.FriendsList[i]);
                 friendItems.Add(pGameFriendItemControler);
             }
         }
@@ -123,11 +125,11 @@ public class GameFriendControler : MonoBehaviour {
         CTools.SetButtonCanOnClick(gameObject,false);
 
         GameAddFriendControler pGameAddFriendControler = pobj.GetComponent<GameAddFriendControler>();
-        pGameAddFriendControler.ࡥ = null;
-        pGameAddFriendControler.ࡰ = null;
-        pGameAddFriendControler.ࢯ = null;
+        pGameAddFriendControler.RankClass = null;
+        pGameAddFriendControler.SettingClass = null;
+        pGameAddFriendControler.FriendClass = null;
         // The add-friend panel gets this panel as its parent object so it can restore its buttons.
-        pGameAddFriendControler.ࡢ = gameObject;
+        pGameAddFriendControler.FriendObj = gameObject;
     }
     private void DelFriendOnClick(GameObject go) {
         gameGUI.ࡰ.SetButtonCanOnClick(false);
@@ -143,7 +145,7 @@ public class GameFriendControler : MonoBehaviour {
 
         GameObject pobj = gameGUI.CreateGUIPrefab(136);
         GameFlashWorldRankControler fc = pobj.GetComponent<GameFlashWorldRankControler>();
-        fc.ࠆ = gameObject;
+        fc.parentButtonObject = gameObject;
     }
 
 

@@ -34,21 +34,21 @@ public class GameFriendDeleteControler : MonoBehaviour {
         friendItems.Clear();
 
         // Uses the same sort and self-skip as the friends screen so rows match its layout.
-        Server_Player.ffb.Sort(MyFriends.CompareByHeroLevelDesOrder);
+        Server_Player.FriendsList.Sort(MyFriends.CompareByHeroLevelDesOrder);
 
-        int m = Server_Player.GetMyFriendsRankId((string)GlobalGameDate.ࢬ);
+        int m = Server_Player.GetMyFriendsRankId((string)GlobalGameDate.PlayerID);
 
-        for (int i = 0; i < Server_Player.ffb.Count; i++) {
+        for (int i = 0; i < Server_Player.FriendsList.Count; i++) {
             if (i == m) { continue; } //自己
             if (i < m) {
                 GameObject pobj = CTools.CreatObj(friendItemPrefab, 0, -130 * i, 0, friendGrid);
                 GameFriendItemControler pGameFriendItemControler = pobj.GetComponent<GameFriendItemControler>();
-                pGameFriendItemControler.Init(i, Server_Player.ffb[i]);
+                pGameFriendItemControler.Init(i, Server_Player.FriendsList[i]);
                 friendItems.Add(pGameFriendItemControler);
             } else {
                 GameObject pobj = CTools.CreatObj(friendItemPrefab, 0, -130 * (i - 1), 0, friendGrid);
                 GameFriendItemControler pGameFriendItemControler = pobj.GetComponent<GameFriendItemControler>();
-                pGameFriendItemControler.Init(i, Server_Player.ffb[i]);
+                pGameFriendItemControler.Init(i, Server_Player.FriendsList[i]);
                 friendItems.Add(pGameFriendItemControler);
             }
         }
@@ -61,7 +61,7 @@ public class GameFriendDeleteControler : MonoBehaviour {
     }
     private void SureOnClick(GameObject go) {
         bool B_IsTrueDel = false;
-        // Walks backwards, though entries are removed from Server_Player.ffb, not from
+        // Walks backwards, though entries are removed from Server_Player.FriendsList, not from
         // friendItems.
         for (int i = friendItems.Count - 1; i >= 0; i--) {
             GameFriendItemControler mGameFriendItemControler = friendItems[i];
@@ -70,8 +70,8 @@ public class GameFriendDeleteControler : MonoBehaviour {
 
                 // Removed locally at once; the server delete runs as a coroutine and its result is
                 // not awaited here.
-                Server_Player.ffb.Remove(mGameFriendItemControler.GetMyFriend());
-                StartCoroutine(Server_Player.deleteFriend(mGameFriendItemControler.GetMyFriend().ࡿ));
+                Server_Player.FriendsList.Remove(mGameFriendItemControler.GetMyFriend());
+                StartCoroutine(Server_Player.deleteFriend(mGameFriendItemControler.GetMyFriend().userid));
             }
         }
 
@@ -127,7 +127,7 @@ public class GameFriendDeleteControler : MonoBehaviour {
 
             if (hasDeleted == true) {
                 GameFriendControler gameFriendControler = parentPanel.GetComponent<GameFriendControler>();
-                // The parent rebuilds from the already-updated Server_Player.ffb.
+                // The parent rebuilds from the already-updated Server_Player.FriendsList.
                 gameFriendControler.RefreshFriend();
             }
         }

@@ -37,13 +37,13 @@ public class GameFriendItemControler : MonoBehaviour {
 
         itemId = id;
         // The portrait sprite name is built from a prefix plus the friend's field value.
-        headSprite.spriteName = ("GameSet_Head" + friend.ࡕ);
-        nameLabel.text = (friend.exz);
-        levelLabel.text = ("第" + friend.ࢶ + "关");
-        starLabel.text = (friend.ࡀ.ToString() + "星");
-        powerNumber.SetNumber(friend.eyb);
+        headSprite.spriteName = ("GameSet_Head" + friend.UserHead);
+        nameLabel.text = (friend.playername);
+        levelLabel.text = ("第" + friend.herolevel + "关");
+        starLabel.text = (friend.star.ToString() + "星");
+        powerNumber.SetNumber(friend.flash);
 
-        int powerId = GameFlashRankControler.CheckFriendLevelNum(friend.eyb);
+        int powerId = GameFlashRankControler.CheckFriendLevelNum(friend.flash);
         // Power value is mapped to an index into the rank sprite names in
         // GameFlashRankControler.caa.
         powerSprite.spriteName = (GameFlashRankControler.caa[powerId]);

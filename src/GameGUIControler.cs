@@ -163,6 +163,13 @@ public class GameGUIControler : MonoBehaviour
     public GameMusicAudioContronler mGameMusicAudioContronler;
     public MiPayControler mMiPayControler;
     public GameShowTopData gameShowTopData;
+    /// <summary> The music controller, as the play screen and the rank screens name it </summary>
+    public GameMusicAudioContronler cjn { get { return mGameMusicAudioContronler; } }
+    public GameMusicAudioContronler mGameGUIMusic { get { return mGameMusicAudioContronler; } }
+    /// <summary> The phone's vibrator is reached through the pay controller's Java side </summary>
+    public MiPayControler mVibrateControler { get { return mMiPayControler; } }
+    /// <summary> The top bar, as the flash rank and friend screens name it </summary>
+    public GameShowTopData ࡰ { get { return gameShowTopData; } }
 
     public static bool logUpdateNetWork = false;
 
@@ -181,7 +188,7 @@ public class GameGUIControler : MonoBehaviour
     private List<GameObject> listGUIs = new List<GameObject>();
     private List<GameObject> listCreateGUIs = new List<GameObject>();
     private List<GameObject> listSingleCreateGUIs = new List<GameObject>();
-    string[] GUINames = { "GameReadyStart", "GameShopBuy", "GameBuyEnergy", "GameBuyGold", "GameTitle", "GameShowTitle", "GameReadyBuy", "GameTeach1", "GameTeach2", "GameTeach3", "GameTeach4", "GameTeach5", "GameTeach6", "GameTeach7", "GameTeach8", "GameTeach9", "GameTeach10", "GameTeach11", "GameTeach12", "GameTeach13", "GameGoodsLock", "GameShowSureTitle", "GameGoodsLockOK", "GamePetsLock" ,"GameTeach14","GameShopGiftBuy","GameCurGoodBarLock","GameReadyGoodNotEnough"};
+    public static string[] GUINames = { "GameReadyStart", "GameShopBuy", "GameBuyEnergy", "GameBuyGold", "GameTitle", "GameShowTitle", "GameReadyBuy", "GameTeach1", "GameTeach2", "GameTeach3", "GameTeach4", "GameTeach5", "GameTeach6", "GameTeach7", "GameTeach8", "GameTeach9", "GameTeach10", "GameTeach11", "GameTeach12", "GameTeach13", "GameGoodsLock", "GameShowSureTitle", "GameGoodsLockOK", "GamePetsLock" ,"GameTeach14","GameShopGiftBuy","GameCurGoodBarLock","GameReadyGoodNotEnough"};
 
     public static bool IsNeedShowTime = false;
     /// <summary> 控制界面名字 </summary>
@@ -208,9 +215,15 @@ public class GameGUIControler : MonoBehaviour
     public UIFont[] m_fonts;
 
     public static bool ExitComfirm = false;
+    /// <summary> Set by the title before it loads the UI scene </summary>
+    public static bool isShowUI;
+    /// <summary> Set by a screen that ends the run and goes through the load screen (GameLoadGameRun) </summary>
+    public static bool bIsLoad;
     private int time = 0;
 
     public static int cntCheaterError = 0;
+    /// <summary> cntCheaterError while Server_Player.Get_MyIP is still looking for the server address </summary>
+    public const int NetWorkCheckIng = 1;
     static string m_allCharactors = null;
 
     void Awake()
@@ -220,7 +233,7 @@ public class GameGUIControler : MonoBehaviour
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            if (string.IsNullOrEmpty(Server_Player.ConnectIP) && (cntCheaterError == 0))
+            if (string.IsNullOrEmpty(Server_Player.URL) && (cntCheaterError == 0))
             {
                 cntCheaterError = 1;
                 StartCoroutine(Server_Player.Get_MyIP());
@@ -251,7 +264,7 @@ public class GameGUIControler : MonoBehaviour
             //初始化本地系统变量
             ScriptGlobleDate.InitLocalSystemVariates();
 
-            Debug.Log("签到Awake" + Server_Player.session + "  " + (string)GlobalGameDate.UserID);
+            Debug.Log("签到Awake" + Server_Player.session + "  " + (string)GlobalGameDate.PlayerID);
             UpdateNetWork();
 
             GlobalGameDate.JingliHuifu = 125;
@@ -265,13 +278,13 @@ public class GameGUIControler : MonoBehaviour
 
     void UpdateNetWork()
     {
-        if (string.IsNullOrEmpty((string)GlobalGameDate.UserID))
+        if (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
         {
             StartCoroutine(Server_Player.Player_Regist(this));
         }
         else
         {
-            Debug.Log("签到UpdateNetWork" + GlobalGameDate.MonthRankTime + "  " + (string)GlobalGameDate.UserID);
+            Debug.Log("签到UpdateNetWork" + GlobalGameDate.MonthRankTime + "  " + (string)GlobalGameDate.PlayerID);
             StartCoroutine(Server_Player.Player_Login());
 
             List<string> mStrList = new List<string>();
@@ -288,7 +301,7 @@ public class GameGUIControler : MonoBehaviour
         }
         StartCoroutine(Server_Player.GetFriends());
 
-        if (MiPayControler.IsInit)
+        if (MiPayControler.isSucessInit)
             StartCoroutine(Server_Player.CheckGameGift());
     }
 
@@ -307,7 +320,7 @@ public class GameGUIControler : MonoBehaviour
 
     IEnumerator LoadGameMap()
     {
-        GameObject gomap = (GameObject)GameObject.Instantiate(ResourcesManager.CreatGUIRes.GetObj(GameGUIControler.GUICreateNames[GameGUIControler.GAME_MAP]));
+        GameObject gomap = (GameObject)GameObject.Instantiate(ResourcesManager.instance.GetObj(GameGUIControler.GUICreateNames[GameGUIControler.GAME_MAP]));
 
         UIAnchor[] la = gomap.GetComponentsInChildren<UIAnchor>();
 
@@ -388,7 +401,7 @@ public class GameGUIControler : MonoBehaviour
 
             if (Server_Player.session < 0)
             {
-                Debug.Log("签到UpdateNetWorkServer_Player.Player_LoginOK" + Server_Player.session + "  " + (string)GlobalGameDate.UserID);
+                Debug.Log("签到UpdateNetWorkServer_Player.Player_LoginOK" + Server_Player.session + "  " + (string)GlobalGameDate.PlayerID);
                 UpdateNetWork();
             }
             
@@ -404,11 +417,11 @@ public class GameGUIControler : MonoBehaviour
     {
         GameObject temp = UI_GameSureDialog();
         DialogText tempDate = temp.GetComponent<DialogText>();
-        tempDate.title.text = content;
-        tempDate.type = str;
-        tempDate.strResult = str1;
-        tempDate.GO = value;
-        tempDate.kind = kind;
+        tempDate.content.text = content;
+        tempDate.onClickYesStr = str;
+        tempDate.onClickNoStr = str1;
+        tempDate.m_parentGameObject = value;
+        tempDate.status = kind;
 
         return true;
     }
@@ -417,11 +430,11 @@ public class GameGUIControler : MonoBehaviour
     {
         GameObject temp = UI_GameSureDialog();
         DialogText tempDate = temp.GetComponent<DialogText>();
-        tempDate.title.text = content;
-        tempDate.type = type;
-        tempDate.strResult = type1;
-        tempDate.GO = value;
-        tempDate.kind = grade;
+        tempDate.content.text = content;
+        tempDate.onClickYesStr = type;
+        tempDate.onClickNoStr = type1;
+        tempDate.m_parentGameObject = value;
+        tempDate.status = grade;
 
         return true;
     }
@@ -438,14 +451,14 @@ public class GameGUIControler : MonoBehaviour
 
         GameObject go = CreateGUIPrefab(ItemIndex);
         DialogText tempDate = go.GetComponent<DialogText>();
-        if (tempDate.title != null)
+        if (tempDate.content != null)
         {
-            tempDate.title.text = content;
+            tempDate.content.text = content;
         }
-        tempDate.type = type;
-        tempDate.strResult = type1;
-        tempDate.GO = value;
-        tempDate.kind = grade;
+        tempDate.onClickYesStr = type;
+        tempDate.onClickNoStr = type1;
+        tempDate.m_parentGameObject = value;
+        tempDate.status = grade;
 
         return go;
     }
@@ -457,11 +470,11 @@ public class GameGUIControler : MonoBehaviour
 
         GameObject temp = CreateGUIPrefab(ItemIndex);
         DialogText tempDate = temp.GetComponent<DialogText>();
-        tempDate.title.text = content;
-        tempDate.type = type;
-        tempDate.strResult = type1;
-        tempDate.GO = value;
-        tempDate.kind = grade;
+        tempDate.content.text = content;
+        tempDate.onClickYesStr = type;
+        tempDate.onClickNoStr = type1;
+        tempDate.m_parentGameObject = value;
+        tempDate.status = grade;
 
         return temp;
     }
@@ -500,7 +513,7 @@ public class GameGUIControler : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            if (string.IsNullOrEmpty(Server_Player.ConnectIP) && (cntCheaterError == 0))
+            if (string.IsNullOrEmpty(Server_Player.URL) && (cntCheaterError == 0))
             {
                 cntCheaterError = 1;
                 StartCoroutine(Server_Player.Get_MyIP());
@@ -521,7 +534,7 @@ public class GameGUIControler : MonoBehaviour
         }
 
         //游戏的累计时间 
-        GlobalGameDate.GameTime += Time.deltaTime;
+        GlobalGameDate._GameRunTime += Time.deltaTime;
 
         time++;
 
@@ -529,15 +542,15 @@ public class GameGUIControler : MonoBehaviour
         if (GlobalGameDate.OnlineTime > 0)
         {
             GlobalGameDate.OnlineTime -= Time.deltaTime;
-            if (!GlobalGameDate.NewDayReward)
+            if (!GlobalGameDate.Existgift)
             {
-                for (int i = 0; i < GlobalGameDate.GetDayRewardInfo.Length; i++)
+                for (int i = 0; i < GlobalGameDate.OnlineTimeGetState.Length; i++)
                 {
-                    if ((int)GlobalGameDate.GetDayRewardInfo[i] == 0)
+                    if ((int)GlobalGameDate.OnlineTimeGetState[i] == 0)
                     {
-                        if (GlobalGameDate.OnlineTime <= GameDayRewardControler.hourDayRead[i])
+                        if (GlobalGameDate.OnlineTime <= GameDayRewardControler.gettimeList[i])
                         {
-                            GlobalGameDate.NewDayReward = true;
+                            GlobalGameDate.Existgift = true;
                         }
                     }
                 }
@@ -605,7 +618,7 @@ public class GameGUIControler : MonoBehaviour
                 GlobalGameDate.RefrashFlashRank();
                 #endregion
 
-                string sql = "update pro set DayRefresh = " + newRefresh + " where UserID ='" + EscapeSql((string)GlobalGameDate.UserID) + "'";
+                string sql = "update pro set DayRefresh = " + newRefresh + " where UserID ='" + EscapeSql((string)GlobalGameDate.PlayerID) + "'";
                 StartCoroutine(Server_Player.UpdateGameDate(sql));
             }
             if (newMatchRefresh == 1)
@@ -621,7 +634,7 @@ public class GameGUIControler : MonoBehaviour
                 GlobalGameDate.GuanggaoCishu = 0;
                 GlobalGameDate.IsGift = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)0;
                 GlobalGameDate.isMatchTimesOpen = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)0;
-                string sql = "update pro set MatchRefresh = " + newMatchRefresh + " where UserID ='" + EscapeSql((string)GlobalGameDate.UserID) + "'";
+                string sql = "update pro set MatchRefresh = " + newMatchRefresh + " where UserID ='" + EscapeSql((string)GlobalGameDate.PlayerID) + "'";
                 StartCoroutine(Server_Player.UpdateGameDate(sql));
                 GlobalGameDate.SaveDiamond();
                 GlobalGameDate.SaveLevel();
@@ -640,14 +653,14 @@ public class GameGUIControler : MonoBehaviour
             }
         }
 
-        if ((int)GlobalGameDate.CurJingli < 40)
+        if ((int)GlobalGameDate.ࡢ < 40)
         {
             GlobalGameDate.TimeEnegyHuifu = (CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat)((float)GlobalGameDate.TimeEnegyHuifu - Time.deltaTime);
             timeCurForSaveGame += Time.deltaTime;
             if ((float)GlobalGameDate.TimeEnegyHuifu <= 0)
             {
                 GlobalGameDate.TimeEnegyHuifu = 240;
-                GlobalGameDate.CurJingli++;
+                GlobalGameDate.ࡢ++;
                 //刷新界面精力显示
                 GameObject go = GameObject.Find("GameMap");
                 if (go != null)
@@ -655,7 +668,7 @@ public class GameGUIControler : MonoBehaviour
                     GameMapControler gmc = go.GetComponent<GameMapControler>();
                     if (gmc != null)
                     {
-                        gmc.UpdateJingli((int)GlobalGameDate.CurJingli - 1, (int)GlobalGameDate.CurJingli);
+                        gmc.UpdateJingli((int)GlobalGameDate.ࡢ - 1, (int)GlobalGameDate.ࡢ);
                     }
                 }
 
@@ -806,8 +819,8 @@ public class GameGUIControler : MonoBehaviour
     {
         GameObject go = CreateGUIPrefab(GAME_TITLE);
         GameTileControler tile = go.GetComponent<GameTileControler>();
-        tile.title.text = v;
-        tile.money.transform.localPosition = pos;
+        tile.fotLabel.text = v;
+        tile.floatObj.transform.localPosition = pos;
 
         return go;
     }
@@ -880,7 +893,7 @@ public class GameGUIControler : MonoBehaviour
 
     public GameObject ShowGameGlodSliverShop(int payKind)
     {
-        GameGoldSliverShopControler.mShopKind = payKind;
+        GameGoldSliverShopControler.curShowPage = payKind;
         gameShowTopData.SetTopDataVisible(2, true);
         return SetGUIEnable(GAME_GLOD_SLIVER_SHOP);
     }
@@ -889,7 +902,7 @@ public class GameGUIControler : MonoBehaviour
     {
         if (logUpdateNetWork && Server_Player.session < 0)
         {
-            Debug.Log("签到ShowGameMap" + Server_Player.session + "  " + (string)GlobalGameDate.UserID);
+            Debug.Log("签到ShowGameMap" + Server_Player.session + "  " + (string)GlobalGameDate.PlayerID);
             UpdateNetWork();
         }
 
@@ -910,14 +923,14 @@ public class GameGUIControler : MonoBehaviour
 
     public void ShowGameFlashRank(int addGoldOrThroish)
     {
-        GameFlashRankControler.mShowKind = addGoldOrThroish;
+        GameFlashRankControler.ࡁ = addGoldOrThroish;
         gameShowTopData.SetTopDataVisible(0, true);
         this.SetGUIEnable(GAME_FLASH_RANK);
     }
 
     public void ShowGameFlashRank(string addGoldOrThroishStr)
     {
-        GameFlashRankControler.mShowKind = int.Parse(addGoldOrThroishStr);
+        GameFlashRankControler.ࡁ = int.Parse(addGoldOrThroishStr);
         gameShowTopData.SetTopDataVisible(0, true);
         this.SetGUIEnable(GAME_FLASH_RANK);
     }
@@ -931,7 +944,7 @@ public class GameGUIControler : MonoBehaviour
             CTools.SetBoxCollider(go, false);
             GameObject goGold = CreateGUIPrefab(GAME_BUY_GOLD);
             GameBuyGoldControler helpSc = goGold.GetComponent<GameBuyGoldControler>();
-            helpSc.setGo = go;
+            helpSc.m_ButtonExit = go;
         }
         else
         {
@@ -993,7 +1006,7 @@ public class GameGUIControler : MonoBehaviour
             }
         }
 
-        GameObject tempGo = (GameObject)GameObject.Instantiate(ResourcesManager.CreatGUIRes.GetObj(GUICreateNames[guiType]));
+        GameObject tempGo = (GameObject)GameObject.Instantiate(ResourcesManager.instance.GetObj(GUICreateNames[guiType]));
 
         callStackStr = tempGo.name = GUICreateNames[guiType];
         gameCurGUI = guiType;
@@ -1045,7 +1058,7 @@ public class GameGUIControler : MonoBehaviour
             }
         }
 
-        GameObject tempGo = (GameObject)GameObject.Instantiate(ResourcesManager.CreatGUIRes.GetObj(GUICreateNames[guiType]));
+        GameObject tempGo = (GameObject)GameObject.Instantiate(ResourcesManager.instance.GetObj(GUICreateNames[guiType]));
 
         callStackStr = tempGo.name = GUICreateNames[guiType];
 
@@ -1114,7 +1127,7 @@ public class GameGUIControler : MonoBehaviour
             }
         }
 
-        GameObject go = (GameObject)GameObject.Instantiate(ResourcesManager.CreatGUIRes.GetObj(GUICreateNames[type]));
+        GameObject go = (GameObject)GameObject.Instantiate(ResourcesManager.instance.GetObj(GUICreateNames[type]));
         go.name = GUICreateNames[type];
         go.transform.parent = GUIParent;
         go.transform.localPosition = CTools.getVector3(0, 0, 1100);
@@ -1139,7 +1152,7 @@ public class GameGUIControler : MonoBehaviour
     public GameObject CreateGUIPrefabNoInList(int type)
     {
         GlobalGameDate.ResetObscuredCrypKey();
-        GameObject go = (GameObject)GameObject.Instantiate(ResourcesManager.CreatGUIRes.GetObj(GUICreateNames[type]));
+        GameObject go = (GameObject)GameObject.Instantiate(ResourcesManager.instance.GetObj(GUICreateNames[type]));
         go.name = GUICreateNames[type];
         go.transform.parent = GUIParent;
         go.transform.localPosition = CTools.getVector3(0, 0, 1100);

@@ -52,7 +52,7 @@ public class GameGetFriendHelpControler : MonoBehaviour {
 
         if (m_GGC != null)
         {
-            m_GGC.m_GameSound.PlayEffectSound(46);
+            m_GGC.mGameMusicAudioContronler.PlayEffectSound(46);
         }
         if ((ForceToCreatLocalMail == true && gfhind == 0) || (ForceToCreatLocalMail1 == true && gfhind == 1))
         {
@@ -63,7 +63,7 @@ public class GameGetFriendHelpControler : MonoBehaviour {
             }
             ALL_Grid.Clear();
             ALL_GFHI.Clear();
-            int needwidth = Server_Player.SetSelctFriendMailList.Count-1;
+            int needwidth = Server_Player.FriendsList.Count-1;
             int offy;
             if (needwidth % 4 == 0)
             {
@@ -111,14 +111,14 @@ public class GameGetFriendHelpControler : MonoBehaviour {
                 {
                     GameObject go = CTools.CreatObj(MiniItem, -240+(i%4)*160, 0, 0, ALL_Grid[i/4].transform);
                     GameGetFriendHelpItem mif = go.GetComponent<GameGetFriendHelpItem>();
-                    mif.Init(i, this, Server_Player.SetSelctFriendMailList[i], Server_Player.SetSelctFriendMailList[i].HeadIndexNum, Server_Player.SetSelctFriendMailList[i].PlayerName);
+                    mif.Init(i, this, Server_Player.FriendsList[i], Server_Player.FriendsList[i].UserHead, Server_Player.FriendsList[i].playername);
                     ALL_GFHI.Add(mif);
                 }
                 else
                 {
                     GameObject go = CTools.CreatObj(MiniItem, -240 + ((i-1) % 4) * 160, 0, 0, ALL_Grid[(i-1) / 4].transform);
                     GameGetFriendHelpItem mif = go.GetComponent<GameGetFriendHelpItem>();
-                    mif.Init(i-1, this, Server_Player.SetSelctFriendMailList[i], Server_Player.SetSelctFriendMailList[i].HeadIndexNum, Server_Player.SetSelctFriendMailList[i].PlayerName);
+                    mif.Init(i-1, this, Server_Player.FriendsList[i], Server_Player.FriendsList[i].UserHead, Server_Player.FriendsList[i].playername);
                     ALL_GFHI.Add(mif);
                 }
             }
@@ -137,9 +137,9 @@ public class GameGetFriendHelpControler : MonoBehaviour {
             int can_finish_mo_num = 0;
 
             //计算可以领取星星的关卡
-            for (int i = 0; i < GlobalGameDate.LevelUnlockStarsFlag.Length; i++)
+            for (int i = 0; i < GlobalGameDate.array_LevelStarCount.Length; i++)
             {
-                if ((int)GlobalGameDate.LevelUnlockStarsFlag[i] < 7 && (int)GlobalGameDate.LevelUnlockStarsFlag[i] >= 3)
+                if ((int)GlobalGameDate.array_LevelStarCount[i] < 7 && (int)GlobalGameDate.array_LevelStarCount[i] >= 3)
                 {
                     can_finish_mo_num++;
                     FinishLevel.Add(i);
@@ -186,11 +186,11 @@ public class GameGetFriendHelpControler : MonoBehaviour {
             {
                 GameObject go = CTools.CreatObj(MiniItem, -240 + (i % 4) * 160, 0, 0, ALL_Grid[i/4].transform);
                 GameGetFriendHelpItem mif = go.GetComponent<GameGetFriendHelpItem>();
-                if (((int)GlobalGameDate.LevelUnlockStarsFlag[FinishLevel[i]]) >= 5)
+                if (((int)GlobalGameDate.array_LevelStarCount[FinishLevel[i]]) >= 5)
                 {
                     mif.InitGetStars(i, this, (FinishLevel[i] + 1).ToString(), true,true);
                 }
-                else if (((int)GlobalGameDate.LevelUnlockStarsFlag[FinishLevel[i]]) >= 3)
+                else if (((int)GlobalGameDate.array_LevelStarCount[FinishLevel[i]]) >= 3)
                 {
                     mif.InitGetStars(i, this, (FinishLevel[i]+1).ToString(), true,false);
                 }
@@ -246,12 +246,12 @@ public class GameGetFriendHelpControler : MonoBehaviour {
                     GlobalGameDate.WantToNextLevel = 0;
                     GameObject gologo = m_GGC.UI_GameReady();
                     GameReadyControler gd = gologo.GetComponent<GameReadyControler>();
-                    gd.SureOperation = null;
-                    gd.ReadyOK = LevelLock;
-                    gd.ReadyCancel = null;
+                    gd.gameMapControler = null;
+                    gd.gameRoleShopStartScript = LevelLock;
+                    gd.gameRunControler = null;
 
 
-                    GameReadyControler.UI_ReadyState = 0;
+                    GameReadyControler.cls = 0;
                     CTools.SetButtonCanOnClick(LevelLock, false);
 
                 }

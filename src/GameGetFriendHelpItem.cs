@@ -128,10 +128,10 @@ public class GameGetFriendHelpItem : MonoBehaviour {
             switch (gfh.gfhind)
             {
                 case 0:
-                    StartCoroutine(SendMail("", "", mf.PlayerID, " ", "-1","0","3"));
+                    StartCoroutine(SendMail("", "", mf.userid, " ", "-1","0","3"));
                     break;
                 case 1:
-                    StartCoroutine(SendMail("", "", mf.PlayerID, " ", "-1", "0","5"));
+                    StartCoroutine(SendMail("", "", mf.userid, " ", "-1", "0","5"));
                     break;
                 default:
                     break;
@@ -169,7 +169,7 @@ public class GameGetFriendHelpItem : MonoBehaviour {
     /// </summary>
     public IEnumerator SendMail(string title, string content, string SendId, string otherdate, string goodid, string gratfood, string type)
     {
-        if(Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.IPAddress)&&GameGUIControler.FromWebMail==1)
+        if(Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL)&&GameGUIControler.cntCheaterError==1)
         {
             yield return new WaitForSeconds(1f);
         }
@@ -191,7 +191,7 @@ public class GameGetFriendHelpItem : MonoBehaviour {
         wForm.AddField("ItemCount", gratfood);
         wForm.AddField("Type", type);
 
-        WWW w = new WWW(Server_Player.IPAddress + Server_Player.SendMail, wForm);
+        WWW w = new WWW(Server_Player.URL + Server_Player.SendMail, wForm);
 
         yield return w;
 

@@ -106,7 +106,7 @@ public class GameGlodSliverShopItem : MonoBehaviour {
 
             if(ItemIndex==0)
             {
-                buygoldextranum = GameGoldSliverShopControler.gold_extra_num[BuyIndex];
+                buygoldextranum = GameGoldSliverShopControler.LifeBuyPriceCount2[BuyIndex];
                 switch (ItemIndex)
                 {
                     case 0:
@@ -153,7 +153,7 @@ public class GameGlodSliverShopItem : MonoBehaviour {
             GlobalGameDate.GetGoldFirstFalg[BuyIndex] = 1;
         }
         BuyTotle = BuyTotle + buygoldextranum;
-        GlobalGameDate.GoldMsg = GlobalGameDate.GoldMsg + BuyTotle;
+        GlobalGameDate.Gold = GlobalGameDate.Gold + BuyTotle;
         GlobalGameDate.SaveGold();
 
         //修改金币界面一下显示
@@ -175,19 +175,19 @@ public class GameGlodSliverShopItem : MonoBehaviour {
         switch (BuyIndex)
         {
             case 0:
-                m_GGC.m_MiPayControler.MiPay(new string[] { "BP00000011", MiPayControler.mipaycost[10].ToString(), MiPayControler.mipayname[10], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
+                m_GGC.mMiPayControler.MiPay(new string[] { "BP00000011", MiPayControler.actionPoint[10].ToString(), MiPayControler.eventStringname[10], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 1:              
-                m_GGC.m_MiPayControler.MiPay(new string[] { "BP00000014", MiPayControler.mipaycost[13].ToString(), MiPayControler.mipayname[13], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
+                m_GGC.mMiPayControler.MiPay(new string[] { "BP00000014", MiPayControler.actionPoint[13].ToString(), MiPayControler.eventStringname[13], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 2:
-                m_GGC.m_MiPayControler.MiPay(new string[] { "BP00000012", MiPayControler.mipaycost[11].ToString(), MiPayControler.mipayname[11], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
+                m_GGC.mMiPayControler.MiPay(new string[] { "BP00000012", MiPayControler.actionPoint[11].ToString(), MiPayControler.eventStringname[11], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 3:
-                m_GGC.m_MiPayControler.MiPay(new string[] { "BP00000015", MiPayControler.mipaycost[14].ToString(), MiPayControler.mipayname[14], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
+                m_GGC.mMiPayControler.MiPay(new string[] { "BP00000015", MiPayControler.actionPoint[14].ToString(), MiPayControler.eventStringname[14], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
                 break;
             case 4:
-                m_GGC.m_MiPayControler.MiPay(new string[] { "BP00000017", MiPayControler.mipaycost[16].ToString(), MiPayControler.mipayname[16], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
+                m_GGC.mMiPayControler.MiPay(new string[] { "BP00000017", MiPayControler.actionPoint[16].ToString(), MiPayControler.eventStringname[16], (buygoldnum + buygoldextranum).ToString() }, gameObject, "MiPayOK", "MiPayFail");
                 break;
 
         }
@@ -215,7 +215,7 @@ public class GameGlodSliverShopItem : MonoBehaviour {
         CTools.SetBoxCollider(ggsc.gameObject, true);
         CTools.SetButtonCanOnClick(ggsc.gameObject, true);
         CTools.SetBoxCollider(gameObject, true);
-        m_GGC.UI_BackGame.SetButtonCanOnClick(true);
+        m_GGC.gameShowTopData.SetButtonCanOnClick(true);
  
     }
 
@@ -227,17 +227,17 @@ public class GameGlodSliverShopItem : MonoBehaviour {
     void BuySliver()
     {
         //直接购买
-        if (GlobalGameDate.GoldMsg >= buyneetnum) //采用现金购买银币
+        if (GlobalGameDate.Gold >= buyneetnum) //采用现金购买银币
         {
-            GlobalGameDate.GoldMsg -= buyneetnum;       //扣除金币
-            GlobalGameDate.SilverMsg += (buygoldnum + buygoldextranum); //增加银币
+            GlobalGameDate.Gold -= buyneetnum;       //扣除金币
+            GlobalGameDate.Silver += (buygoldnum + buygoldextranum); //增加银币
             GlobalGameDate.SaveGold();
         }
         else//提示现金购买
         {
             CTools.SetBoxCollider(ggsc.gameObject, false);
             CTools.SetButtonCanOnClick(ggsc.gameObject, false);
-            m_GGC.UI_BackGame.SetButtonCanOnClick(false);
+            m_GGC.gameShowTopData.SetButtonCanOnClick(false);
             m_GGC.UI_SureBuy(gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
         }
     }
@@ -247,9 +247,9 @@ public class GameGlodSliverShopItem : MonoBehaviour {
     /// </summary>
     void BuyEnergy()
     {
-        if (GlobalGameDate.GoldMsg >= buyneetnum) //采用现金购买体力
+        if (GlobalGameDate.Gold >= buyneetnum) //采用现金购买体力
         {
-            GlobalGameDate.GoldMsg -= buyneetnum;       //扣除金币
+            GlobalGameDate.Gold -= buyneetnum;       //扣除金币
             GlobalGameDate.GoodsOwnerNum[buygoldextranum] += buygoldnum; //增加体力
             GlobalGameDate.SaveGold();
             GlobalGameDate.SaveGoods();
@@ -259,7 +259,7 @@ public class GameGlodSliverShopItem : MonoBehaviour {
         {
             CTools.SetBoxCollider(ggsc.gameObject, false);
             CTools.SetButtonCanOnClick(ggsc.gameObject, false);
-            m_GGC.UI_BackGame.SetButtonCanOnClick(false);
+            m_GGC.gameShowTopData.SetButtonCanOnClick(false);
             m_GGC.UI_SureBuy(gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
         }
     }

@@ -51,6 +51,12 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
         public static int SelectGold             = 0;
 
+        /// <summary>
+        /// Buy-button look of the pack dialogs (GameBuyGoldControler, GameBuyGiftControler): 0 plays
+        /// their press animation, any other value the second one.
+        /// </summary>
+        public static int mIsLock                = 0;
+
         private int CurViewPage                 = 0;
 
         private GameGUIControler gameGUI;
@@ -170,19 +176,19 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
         private void Init()
         {
-         switch (gameGUI.iscommefrom)
+         switch (gameGUI.gameCurGUIUser)
          {
              case 1:
              case 2:
              case 115:
              case 116:
-                 ResetClickCount         = gameGUI.iscommefrom;
+                 ResetClickCount         = gameGUI.gameCurGUIUser;
                  break;
                      
          }
 
 
-         gameGUI.audioGameControls.PlayEffectSound(54);
+         gameGUI.mGameMusicAudioContronler.PlayEffectSound(54);
 
          CurViewPage             = curShowPage;
 
@@ -237,26 +243,26 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
             if ((int)GlobalGameDate.CrudeOilPacks[i] > 0)
             {
-                if (i == 0 && (int)GlobalGameDate.PowerValue <= 39)
+                if (i == 0 && (int)GlobalGameDate.ࡢ <= 39)
                 {
-                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].stateArray[0]);
+                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].arrAnimPress[0]);
                 }
-                else if (i == 1 && (int)GlobalGameDate.PowerValue <= 35)
+                else if (i == 1 && (int)GlobalGameDate.ࡢ <= 35)
                 {
-                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].stateArray[0]);
+                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].arrAnimPress[0]);
                 }
-                else if (i == 2 && (int)GlobalGameDate.PowerValue <= 20)
+                else if (i == 2 && (int)GlobalGameDate.ࡢ <= 20)
                 {
-                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].stateArray[0]);
+                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].arrAnimPress[0]);
                 }
                 else
                 {
-                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].stateArray[1]);
+                    EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].arrAnimPress[1]);
                 }
             }
             else
             {
-                EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].stateArray[2]);
+                EnergyUseBtns[i].setPressArrayState(EnergyUseBtns[i].arrAnimPress[2]);
             }       
         }
     }
@@ -310,7 +316,7 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
     private void InitGoldView()
 	{
-        float h = ShopItems[0].transform.parent.GetComponent<UIBetterGrid>().ItemHeight;
+        float h = ShopItems[0].transform.parent.GetComponent<UIBetterGrid>().cellSize;
 
         if (listGlodItem.Count == 0)
         {
@@ -357,7 +363,7 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
     private void InitSliverView()
     {
-        float h = ShopItems[ShowViewGold].transform.parent.GetComponent<UIBetterGrid>().ItemHeight;
+        float h = ShopItems[ShowViewGold].transform.parent.GetComponent<UIBetterGrid>().cellSize;
 
         if (listSliverItem.Count == 0)
         {
@@ -391,7 +397,7 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
     private void InitEnergyView()
     {
-        float h = ShopItems[ShowViewEnergy].transform.parent.GetComponent<UIBetterGrid>().ItemHeight;
+        float h = ShopItems[ShowViewEnergy].transform.parent.GetComponent<UIBetterGrid>().cellSize;
 
         if (listEnergyItem.Count == 0)
         {
@@ -447,12 +453,12 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
         for (int i = 0; i < GHead.Length; i++)
         {
-            GHead[i].spriteName = GameReadyControler.loadScNameArray[siliverPngX];
+            GHead[i].spriteName = GameReadyControler.gameShopBuyGoodBg[siliverPngX];
         }
 
         GCount.SetNumber(siliverPngY);
 
-        if (GlobalGameDate.PlayerOpenGift) //购买首充礼包
+        if (GlobalGameDate.mFirstPayed) //购买首充礼包
         {
             GiftButtons[0].gameObject.SetActive(false);
 
@@ -488,15 +494,15 @@ public class GameGoldSliverShopControler : MonoBehaviour {
     //触摸返回按钮执行该事件
     private void ExitOnClick(GameObject Object)
     {
-        switch (gameGUI.iscommefrom)
+        switch (gameGUI.gameCurGUIUser)
         {
             case 115:
                 gameGUI.ShowGameMainMeun();
                 break;
 
             case 116:
-                GameFlashRankControler.backShow = 0.5f;      //回到运营活动,并且不隐藏运营活动界面
-                gameGUI.ShowGameFlashRank(GameFlashRankControler.my_jhd);
+                GameFlashRankControler.ࢢ = 0.5f;      //回到运营活动,并且不隐藏运营活动界面
+                gameGUI.ShowGameFlashRank(GameFlashRankControler.ࡁ);
                 break;
 
             case 1:
@@ -547,23 +553,23 @@ public class GameGoldSliverShopControler : MonoBehaviour {
         {
             Debug.Log("payCode18 首充礼包成功");
 
-            GlobalGameDate.RoomMoney    += 588;
+            GlobalGameDate.Gold    += 588;
 
-            GlobalGameDate.BuyTotal     += 588;
+            GlobalGameDate.TempGold     += 588;
 
-            GlobalGameDate.SliverTotal  += 88888;
+            GlobalGameDate.Silver  += 88888;
 
-            GlobalGameDate.UseGlodTotal += 88888;
+            GlobalGameDate.mTotalUpgrADE += 88888;
 
-            GlobalGameDate.PowerValue   += 18;
+            GlobalGameDate.ࡢ   += 18;
 
             GlobalGameDate.CrudeOilPacks[1] += 8;
 
-            GlobalGameDate.SetOrder += 1;
+            GlobalGameDate.mFirstPayAmount += 1;
 
-            GlobalGameDate.PlayerOpenGift = true;
+            GlobalGameDate.mFirstPayed = true;
 
-            GlobalGameDate.DayEnergyCount[6] = 1;
+            GlobalGameDate.mPayGoods[6] = 1;
 
             GlobalGameDate.SaveGoods();
 
@@ -575,13 +581,13 @@ public class GameGoldSliverShopControler : MonoBehaviour {
         {
             Debug.Log("payCode19 超值礼包成功");
 
-            GlobalGameDate.RoomMoney += 288;
+            GlobalGameDate.Gold += 288;
 
-            GlobalGameDate.BuyTotal += 288;
+            GlobalGameDate.TempGold += 288;
 
-            GlobalGameDate.SliverTotal += 8888;
+            GlobalGameDate.Silver += 8888;
 
-            GlobalGameDate.UseGlodTotal += 8888;
+            GlobalGameDate.mTotalUpgrADE += 8888;
 
             GlobalGameDate.CrudeOilPacks[4] += 20;
 
@@ -609,7 +615,7 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
     private void GiftOnClick(GameObject Object)
     {
-        if (MiPayControler.isMiPayExperience)
+        if (MiPayControler.isFree)
         {
             gameGUI.UI_SureBuy(this.gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
             return;
@@ -620,22 +626,22 @@ public class GameGoldSliverShopControler : MonoBehaviour {
             case "Gift1":
                 CTools.SetBoxCollider(this.gameObject, false);
                 //发起购买
-                gameGUI.gamePay.MiPay(new string[] { "BP00000018", MiPayControler.payCount[17].ToString(), MiPayControler.paydescribe[17], "588" }, this.gameObject, "MiPayOK", "MiPayFail");
+                gameGUI.mMiPayControler.MiPay(new string[] { "BP00000018", MiPayControler.actionPoint[17].ToString(), MiPayControler.eventStringname[17], "588" }, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
 
             case "Gift2":
                 CTools.SetBoxCollider(this.gameObject, false);
                 //发起购买
-                gameGUI.gamePay.MiPay(new string[] { "BP00000019", MiPayControler.payCount[18].ToString(), MiPayControler.paydescribe[18], "288" }, this.gameObject, "MiPayOK", "MiPayFail");
+                gameGUI.mMiPayControler.MiPay(new string[] { "BP00000019", MiPayControler.actionPoint[18].ToString(), MiPayControler.eventStringname[18], "288" }, this.gameObject, "MiPayOK", "MiPayFail");
                 break;
 
             case "Gift3":
-                gameGUI.bg.SetButtonCanOnClick(false);
+                gameGUI.gameShowTopData.SetButtonCanOnClick(false);
                 CTools.SetButtonCanOnClick(this.gameObject, false);
                 GameObject geme = gameGUI.CreateGUIPrefab(138);
                 GameBuyGiftControler mGitf = geme.GetComponent<GameBuyGiftControler>();
-                mGitf.firObject = this.gameObject;
-                mGitf.haveOkIndex = SelectGold;   
+                mGitf.itemCaller = this.gameObject;
+                mGitf.itemType = SelectGold;   
                 break;
         }
     }
@@ -643,7 +649,7 @@ public class GameGoldSliverShopControler : MonoBehaviour {
 
     private void EnergyUse(int index)
     {
-        if ((int)GlobalGameDate.PowerValue >= 40)
+        if ((int)GlobalGameDate.ࡢ >= 40)
         {
             gameGUI.UI_SureBuy(this.gameObject, 28, "精力已满，尽情玩耍吧！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
             return;
@@ -653,11 +659,11 @@ public class GameGoldSliverShopControler : MonoBehaviour {
         {
             GlobalGameDate.CrudeOilPacks[index] -= 1;
 
-            GlobalGameDate.PowerValue += GameReadyControler.RecoverPower[index];
+            GlobalGameDate.ࡢ += GameReadyControler.PetsPrice[index];
 
-            if ((int)GlobalGameDate.PowerValue >= 40)
+            if ((int)GlobalGameDate.ࡢ >= 40)
             {
-                GlobalGameDate.PowerValue = 40;
+                GlobalGameDate.ࡢ = 40;
             }
 
             GlobalGameDate.SaveGold();

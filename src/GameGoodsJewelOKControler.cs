@@ -59,7 +59,7 @@ public class GameGoodsJewelOKControler : MonoBehaviour {
 					
 					if(gameGUI != null)
 					{
-						gameGUI.audioGameControls.PlayEffectSound(53);
+						gameGUI.mGameMusicAudioContronler.PlayEffectSound(53);
 					}
 					
 					if(type[haveClick] == 1)

@@ -41,7 +41,7 @@ public class GameGoodsLockControler : MonoBehaviour {
 		gameGUIControler=GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		isopenGoodsOK=0;
 
-		if(gameGUIControler!=null) gameGUIControler.gameAudioControler.PlayEffectSound(48);
+		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(48);
 		RefreshGood(GoodsIndex);
 	}
 
@@ -104,7 +104,7 @@ public class GameGoodsLockControler : MonoBehaviour {
 			GameTeachLogic.CheckGameTeachOver(LockOKObj,0);
 		}
 		// Re-enables the update button that was blocked while this screen was open.
-		gameGUIControler.ButtonUpdate.SetButtonCanOnClick(true);
+		gameGUIControler.gameShowTopData.SetButtonCanOnClick(true);
 	}
 	IEnumerator CloseGameObject() {
 		yield return new WaitForEndOfFrame();

@@ -36,7 +36,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 	private void InitStart(){
 		isopenGoodsOK=0;
 
-		if(gameGUIControler!=null) gameGUIControler.gameAudioControler.PlayEffectSound(53);
+		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(53);
 		for(int i=0;i<CommonGoodsItem.Length;i++){
 			CommonGoodsItem[i].SetActive(false);
 		}
@@ -51,7 +51,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 		for(i2=0;i2<GoodsNum;i2++){
 			CommonGoodsItem[i2].SetActive(true);
 			CommonGoodsItem[i2].transform.localPosition=CTools.getVector3(startX+200*i2,-69,0);
-			GoodsPic[i2].spriteName=GameReadyControler.AllGoodsSpriteName[allShowGoodsIndex[i2]];
+			GoodsPic[i2].spriteName=GameReadyControler.gameShopBuyGoodBg[allShowGoodsIndex[i2]];
 			GoodsNumShow[i2].SetNumber(allShowGoodsNum[i2]);
 		}
 	}
@@ -87,22 +87,22 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 				// Reward index ranges: 0-5 items, 6-9 money goods (offset 6), 10-12 energy (offset
 				// 10), 13 gold, 14 silver, 15-17 boosts (offset 15).
 				if(allShowGoodsIndex[i]<=5) {
-					GlobalGameDate.AllGoodsNum[allShowGoodsIndex[i]]+= allShowGoodsNum[i];
+					GlobalGameDate.array_GoodsCount[allShowGoodsIndex[i]]+= allShowGoodsNum[i];
 					GlobalGameDate.SaveGoods();
 				}
-				else if(allShowGoodsIndex[i]<=9) GlobalGameDate.AllMoneyGoodsNum[allShowGoodsIndex[i]-6]+= allShowGoodsNum[i];
+				else if(allShowGoodsIndex[i]<=9) GlobalGameDate.miPlayerGoodNum[allShowGoodsIndex[i]-6]+= allShowGoodsNum[i];
 				else if(allShowGoodsIndex[i]<=12){
-					GlobalGameDate.AllEnergyGoodsNum[allShowGoodsIndex[i]-10]+= allShowGoodsNum[i];
+					GlobalGameDate.Copper[allShowGoodsIndex[i]-10]+= allShowGoodsNum[i];
 					GlobalGameDate.SaveGoods();
 				}
 				else if(allShowGoodsIndex[i]==13){
-					GlobalGameDate.GoldNum+= allShowGoodsNum[i];
-					GlobalGameDate.TotalGoldGet+= allShowGoodsNum[i];
+					GlobalGameDate.Gold+= allShowGoodsNum[i];
+					GlobalGameDate.TempGold+= allShowGoodsNum[i];
 					GlobalGameDate.SaveGoods();
 					// Analytics are reported only while gold is at most 1000 per level step or
 					// silver is at most 250000 per level step; at UserLevel 2 those limits are
 					// 3000 and 750000.
-					if(GlobalGameDate.GoldNum<=1000*(GlobalGameDate.UserLevel+1)||GlobalGameDate.SilverNum <=250000*(GlobalGameDate.UserLevel+1)){
+					if(GlobalGameDate.Gold<=1000*(GlobalGameDate.WeeklyType+1)||GlobalGameDate.Silver <=250000*(GlobalGameDate.WeeklyType+1)){
 						if(LockOKObj!=null){
 							GameLotteryControler lotteryControler = LockOKObj.GetComponent<GameLotteryControler>();
 							if(lotteryControler!=null)GameTalkingData.getInstance().OnReward(allShowGoodsNum[i],"抽奖获得");
@@ -112,11 +112,11 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 					}
 				}				
 				else if(allShowGoodsIndex[i]==14){
-					GlobalGameDate.SilverNum+= allShowGoodsNum[i];
-					GlobalGameDate.TotalSilverGet+= allShowGoodsNum[i];
+					GlobalGameDate.Silver+= allShowGoodsNum[i];
+					GlobalGameDate.mTotalUpgrADE+= allShowGoodsNum[i];
 					GlobalGameDate.SaveGoods();
 
-					if(GlobalGameDate.GoldNum<=1000*(GlobalGameDate.UserLevel+1)||GlobalGameDate.SilverNum <=250000*(GlobalGameDate.UserLevel+1)){
+					if(GlobalGameDate.Gold<=1000*(GlobalGameDate.WeeklyType+1)||GlobalGameDate.Silver <=250000*(GlobalGameDate.WeeklyType+1)){
 						if(LockOKObj!=null){
 							GameLotteryControler lotteryControler = LockOKObj.GetComponent<GameLotteryControler>();
 							if(lotteryControler!=null)GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", allShowGoodsNum[i], "SilverType","抽奖获得");
@@ -127,7 +127,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 				}else if(allShowGoodsIndex[i]<=17){
 					// A boost is unlocked by setting its flag to 1, so granting the same boost
 					// twice adds nothing.
-					GlobalGameDate.AllBoostOpen[allShowGoodsIndex[i]-15]=1;
+					GlobalGameDate.havePetCount[allShowGoodsIndex[i]-15]=1;
 					GlobalGameDate.SaveGoods();
 				}
 				// Gold is saved on every loop pass, whatever the reward type.
@@ -139,7 +139,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 		if(LockOKObj!=null){
 			GameLotteryControler lotteryControler = LockOKObj.GetComponent<GameLotteryControler>();
 			// Only the first reward slot is passed on to the lottery and run screens.
-			if(lotteryControler!=null)lotteryControler.startAutoLottery1(allShowGoodsIndex[0],allShowGoodsNum[0]);
+			if(lotteryControler!=null)lotteryControler.GetOver(allShowGoodsIndex[0],allShowGoodsNum[0]);
 
 			GameRunControler runControler = LockOKObj.GetComponent<GameRunControler>();
 			// The offset of 6 assumes the first reward is a money good in the 6-9 range.
@@ -148,7 +148,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 			CTools.SetButtonCanOnClick(LockOKObj,true);
 		}
 		GameTeachLogic.CheckGameTeachConditionID(2);
-		gameGUIControler.ButtonUpdate.SetButtonCanOnClick(true);
+		gameGUIControler.gameShowTopData.SetButtonCanOnClick(true);
 		StartCoroutine(CloseGameObject());
 	}
 	

@@ -102,25 +102,25 @@ public class GameGoodsShopControler : MonoBehaviour {
 		// 14.
 		if(point==1)
 		{
-			gameGUIControler.miPayControler.MiPay(new string[]{"BP00000011",MiPayControler.AllPayMoney[10].ToString(),MiPayControler.AllPayName[10],"0"},base.gameObject,"MiPayOK","MiPayFail");
+			gameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000011",MiPayControler.actionPoint[10].ToString(),MiPayControler.eventStringname[10],"0"},base.gameObject,"MiPayOK","MiPayFail");
 		}
 		if(point==2)
 		{
-			gameGUIControler.miPayControler.MiPay(new string[]{"BP00000014",MiPayControler.AllPayMoney[13].ToString(),MiPayControler.AllPayName[13],"0"},base.gameObject,"MiPayOK","MiPayFail");
+			gameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000014",MiPayControler.actionPoint[13].ToString(),MiPayControler.eventStringname[13],"0"},base.gameObject,"MiPayOK","MiPayFail");
 		}
 		if(point==3)
 		{
-			gameGUIControler.miPayControler.MiPay(new string[]{"BP00000012",MiPayControler.AllPayMoney[11].ToString(),MiPayControler.AllPayName[11],"0"},base.gameObject,"MiPayOK","MiPayFail");
+			gameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000012",MiPayControler.actionPoint[11].ToString(),MiPayControler.eventStringname[11],"0"},base.gameObject,"MiPayOK","MiPayFail");
 		}
 		if(point==4)
 		{
-			gameGUIControler.miPayControler.MiPay(new string[]{"BP00000015",MiPayControler.AllPayMoney[14].ToString(),MiPayControler.AllPayName[14],"0"},base.gameObject,"MiPayOK","MiPayFail");
+			gameGUIControler.mMiPayControler.MiPay(new string[]{"BP00000015",MiPayControler.actionPoint[14].ToString(),MiPayControler.eventStringname[14],"0"},base.gameObject,"MiPayOK","MiPayFail");
 		}
 	}
 
 	private void buyGood(int num1,int num2){
-		GlobalGameDate.GoldNum+= num1;
-		GlobalGameDate.SilverNum+= num2;
+		GlobalGameDate.Gold+= num1;
+		GlobalGameDate.Silver+= num2;
 		GlobalGameDate.SaveGold();
 	}
 	

@@ -35,10 +35,10 @@ public class GameGoodsShowLockControler : MonoBehaviour {
 	private void InitStart(){
 		isopenGoodsOK=0;
 
-		if(gameGUIControler!=null) gameGUIControler.gameAudioControler.PlayEffectSound(53);
+		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(53);
 		// With GoodsIndex -1 the sprites and text are left as they are in the prefab.
 		if(GoodsIndex>=0){
-			GoodsPic.spriteName=GameReadyControler.AllGoodsSpriteName[GoodsIndex];
+			GoodsPic.spriteName=GameReadyControler.gameShopBuyGoodBg[GoodsIndex];
 			GoodsPic2.spriteName="GoodsTeach"+(GameReadyControler.GetGoodsIndex(GoodsIndex)+1);
 			GoodsDesc.text=allGoodDesc[GoodsIndex];
 		}		

@@ -57,10 +57,10 @@ public class GameInitNameControler : MonoBehaviour
 		
         // Avatar sprite name is "GameSet_Head" plus nameKey, so nameKey 3 shows "GameSet_Head3";
         // ResetSetting rebuilds it the same way after the avatar picker returns.
-        sprite_Head.spriteName = "GameSet_Head" + GlobalGameDate.nameKey;
+        sprite_Head.spriteName = "GameSet_Head" + GlobalGameDate.PlayerHead;
         if(mGameGUIControler != null)
 		{
-            mGameGUIControler.mGameSoundControler.PlayEffectSound(46);
+            mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(46);
 		}
 		//TD教学步骤
 		GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","1");
@@ -93,7 +93,7 @@ public class GameInitNameControler : MonoBehaviour
 	//=================================================
     public void ResetSetting()
     {
-        sprite_Head.spriteName = "GameSet_Head" + GlobalGameDate.nameKey;
+        sprite_Head.spriteName = "GameSet_Head" + GlobalGameDate.PlayerHead;
     }
 	
 	//=================================================
@@ -136,7 +136,7 @@ public class GameInitNameControler : MonoBehaviour
 		}
 		
         m_InputNameStr = input_Name.value;
-        GlobalGameDate.userNickname = m_InputNameStr;
+        GlobalGameDate.PlayerName = m_InputNameStr;
         Debug.Log("InputOK");
     }
 	
@@ -156,7 +156,7 @@ public class GameInitNameControler : MonoBehaviour
 		// Profile values must be written before SavePlayer and the server update, which read from
 		// GlobalGameDate.
 		GlobalGameDate.SexNumberStr = GenderType;
-        GlobalGameDate.userNickname = input_Name.value;
+        GlobalGameDate.PlayerName = input_Name.value;
         GlobalGameDate.SavePlayer();
         StartCoroutine(Server_Player.UpdatePlayerDate());
 		//TD教学步骤
@@ -166,10 +166,10 @@ public class GameInitNameControler : MonoBehaviour
 		GameGoodsLockOKControler mGameGoodsLockOKControler = newObj.GetComponent<GameGoodsLockOKControler>() as GameGoodsLockOKControler;
         // Opens the starter reward window with two entries: items 10 and 14 in amounts 10 and 600.
         mGameGoodsLockOKControler.Init(obj_Foward,2,false,new int[] { 10, 14 }, new int[] { 10, 600 });
-		mGameGoodsLockOKControler.mTitle.text = "新手奖励"; 
+		mGameGoodsLockOKControler.GoodsDesc.text = "新手奖励"; 
 		
 		// The TalkingData account is only set up when an open id is known.
-		if(!string.IsNullOrEmpty((string)GlobalGameDate.TDOpenid))
+		if(!string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
 		{
 			Server_Player.SetPlayerTDGAAccount();
         	Server_Player.SetGenderTDGAAccount();

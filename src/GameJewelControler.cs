@@ -77,7 +77,7 @@ public class GameJewelControler : MonoBehaviour
 		{
 			if(mGameGUIControler != null)
             {
-                mGameGUIControler.mGameSoundControler.PlayEffectSound(54);
+                mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(54);
             }
 
 			if(mGameMapControler.GetBoxOpen()==true)
@@ -87,7 +87,7 @@ public class GameJewelControler : MonoBehaviour
 				btn_Get.gameObject.SetActive(false);
 			}
 			
-			number_Jewel.Number=GlobalGameDate.JewelNumber;
+			number_Jewel.number=GlobalGameDate.JewelNumber;
 			number_Jewel.Init();
 			
 			int LayerState=0;
@@ -156,16 +156,16 @@ public class GameJewelControler : MonoBehaviour
 					{
 						if (GlobalGameDate.JewelNumber >= GameMapControler.GoodsJewelBox[i])
 						{
-							aThisUIAnimationLockButton.PressState=2;
+							aThisUIAnimationLockButton.showType=2;
 							aThisUIAnimationLockButton.setNormalState();
 						}else
 						{
-							aThisUIAnimationLockButton.PressState=0;
+							aThisUIAnimationLockButton.showType=0;
 							aThisUIAnimationLockButton.setNormalState();
 						}
 					}else
 					{
-						aThisUIAnimationLockButton.PressState=1;
+						aThisUIAnimationLockButton.showType=1;
 						aThisUIAnimationLockButton.setNormalState();
 					}
 				}
@@ -242,15 +242,15 @@ public class GameJewelControler : MonoBehaviour
                 CTools.SetButtonCanOnClick(this.gameObject, false);
                 GameObject newObj = mGameGUIControler.CreateGUIPrefab(69);
                 GameGoodsJewelOKControler mGameGoodsJewelOKControler = newObj.GetComponent<GameGoodsJewelOKControler>() as GameGoodsJewelOKControler;
-                mGameGoodsJewelOKControler.m_Box = gameObject;
-                mGameGoodsJewelOKControler.index = num;
+                mGameGoodsJewelOKControler.haveObject = gameObject;
+                mGameGoodsJewelOKControler.haveClick = num;
                 mGameGoodsJewelOKControler.InitStart();
                 m_FlyBox.Remove(num);
             }else
             {
                 btn_Get.gameObject.SetActive(false);
                 mStartButton.gameObject.SetActive(true);
-                mGameGUIControler.mGameSoundControler.PlayEffectSound(41);
+                mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(41);
                 mStartButton.setPressArrayState(1.ToString());
                 mStartButton.transform.localPosition = CTools.getVector3(-207, -244, 0);
                 m_GetGoodFly = false;
@@ -291,7 +291,7 @@ public class GameJewelControler : MonoBehaviour
             CTools.SetButtonCanOnClick(this.gameObject, false);
             GameObject newObj = mGameGUIControler.CreateGUIPrefab(10);
             GameBuyGoldControler mGameBuyGoldControler = newObj.GetComponent<GameBuyGoldControler>() as GameBuyGoldControler;
-            mGameBuyGoldControler.backform = this.gameObject;
+            mGameBuyGoldControler.m_ButtonExit = this.gameObject;
         }
     }
     void UI_SureDialog_ResultCancel()
@@ -317,7 +317,7 @@ public class GameJewelControler : MonoBehaviour
             CTools.SetButtonCanOnClick(this.gameObject, false);
             GameObject newObj = mGameGUIControler.CreateGUIPrefab(10);
             GameBuyGoldControler mGameBuyGoldControler = newObj.GetComponent<GameBuyGoldControler>() as GameBuyGoldControler;
-            mGameBuyGoldControler.backform = this.gameObject;
+            mGameBuyGoldControler.m_ButtonExit = this.gameObject;
             return;
 		}
         // Destroy takes effect at the end of the frame, so the setup below still runs.
@@ -331,10 +331,10 @@ public class GameJewelControler : MonoBehaviour
             GlobalGameDate.GameMapID = 1;
             GameObject newObj = mGameGUIControler.UI_GameReady();
             GameReadyControler mGameReadyControler = newObj.GetComponent<GameReadyControler>() as GameReadyControler;
-            mGameReadyControler.JewelMap = mGameMapControler;
-            mGameReadyControler.MapData = null;
-            mGameReadyControler.m_MapGameControler = null;
-            GameReadyControler.JewelIndex = 0;
+            mGameReadyControler.gameMapControler = mGameMapControler;
+            mGameReadyControler.gameRunControler = null;
+            mGameReadyControler.gameRoleShopStartScript = null;
+            GameReadyControler.cls = 0;
         }
         else
         {
@@ -343,10 +343,10 @@ public class GameJewelControler : MonoBehaviour
             GlobalGameDate.GameMapID = 2;
             GameObject newObj = mGameGUIControler.UI_GameReady();
             GameReadyControler mGameReadyControler = newObj.GetComponent<GameReadyControler>() as GameReadyControler;
-            mGameReadyControler.JewelMap = mGameMapControler;
-            mGameReadyControler.MapData = null;
-            mGameReadyControler.m_MapGameControler = null;
-            GameReadyControler.JewelIndex = 0;
+            mGameReadyControler.gameMapControler = mGameMapControler;
+            mGameReadyControler.gameRunControler = null;
+            mGameReadyControler.gameRoleShopStartScript = null;
+            GameReadyControler.cls = 0;
         }
     }
     public void GetGoods(int Number)
@@ -354,22 +354,22 @@ public class GameJewelControler : MonoBehaviour
 		// Marks the chest claimed before adding rewards, so the panel and GetOnClick treat it as
 		// taken.
 		GlobalGameDate.GoodsJewelBuyGet[Number] = 1;
-        GlobalGameDate.CoinGet += GameGoodsJewelOKControler.GoodsJewelScoreNum[Number];
-		GlobalGameDate.CoinNumber+=GameGoodsJewelOKControler.GoodsJewelScoreNum[Number];
+        GlobalGameDate.CoinGet += GameGoodsJewelOKControler.dianshu[Number];
+		GlobalGameDate.CoinNumber+=GameGoodsJewelOKControler.dianshu[Number];
 	
-		GlobalGameDate.AddMoney += GameGoodsJewelOKControler.GoodsJewelBoxNum[Number];
-		GlobalGameDate.GetAddMoney += GameGoodsJewelOKControler.GoodsJewelBoxNum[Number];
+		GlobalGameDate.AddMoney += GameGoodsJewelOKControler.glodCount[Number];
+		GlobalGameDate.GetAddMoney += GameGoodsJewelOKControler.glodCount[Number];
 
 		// Item index comes from GoodsJewelBoxGoods; a value outside GoodsNumber would throw.
-		GlobalGameDate.GoodsNumber[GameGoodsJewelOKControler.GoodsJewelBoxGoods[Number]] += GameGoodsJewelOKControler.GoodsJewelBoxGoodsNum[Number];
+		GlobalGameDate.GoodsNumber[GameGoodsJewelOKControler.type[Number]] += GameGoodsJewelOKControler.power_count[Number];
 		
         // The reward is reported only while either total is within the zone-scaled limit, for
         // example 2000 coins or 500000 in zone 1.
         if(GlobalGameDate.CoinGet <= 1000 * (GlobalGameDate.ZoneNumber + 1) || GlobalGameDate.CoinNumber <= 250000 * (GlobalGameDate.ZoneNumber + 1))
         {
 		    //TD获得
-		    GameTalkingData.getInstance().OnReward(GameGoodsJewelOKControler.GoodsJewelScoreNum[Number],"宝石周赛");
-		    GameTalkingData.getInstance().OnEvent("GetSilver","SilverNum",GameGoodsJewelOKControler.GoodsJewelScoreNum[Number], "SilverType", "宝石周赛");
+		    GameTalkingData.getInstance().OnReward(GameGoodsJewelOKControler.dianshu[Number],"宝石周赛");
+		    GameTalkingData.getInstance().OnEvent("GetSilver","SilverNum",GameGoodsJewelOKControler.dianshu[Number], "SilverType", "宝石周赛");
         }
 		
         
@@ -402,9 +402,9 @@ public class GameJewelControler : MonoBehaviour
                     ny = -237;
                 }
                 // Position comes from AnimationBoxPosition, which has nine entries, one per chest.
-                GameObject newObj = CTools.CreatObj(obj_FlyGoods, AnimationBoxPosition[i], ny, 1100, mGameGUIControler.UIWindows);
+                GameObject newObj = CTools.CreatObj(obj_FlyGoods, AnimationBoxPosition[i], ny, 1100, mGameGUIControler.GUIParent);
                 MoveObject mMoveObject = newObj.GetComponent<MoveObject>() as MoveObject;
-                mMoveObject.isFly = true;
+                mMoveObject.TimeBool = true;
                 mMoveObject.SetVector(CTools.getVector3(btn_Get.transform.position.x, btn_Get.transform.position.y, 1100));
                 m_FlyNum++;
                 m_GetGoodFly = true;
@@ -418,7 +418,7 @@ public class GameJewelControler : MonoBehaviour
         UIAnimationLockButton aThisUIAnimationLockButton = btns_Box[nums].GetComponent<UIAnimationLockButton>() as UIAnimationLockButton;
         if (aThisUIAnimationLockButton != null)
         {
-            aThisUIAnimationLockButton.PressState = 1;
+            aThisUIAnimationLockButton.showType = 1;
             aThisUIAnimationLockButton.setPressState();
         }
         UISprite aThisUISprite = btns_Box[nums].GetComponentInChildren<UISprite>() as UISprite;
@@ -500,21 +500,21 @@ public class GameJewelControler : MonoBehaviour
         m_BoxObj = mGameGUIControler.CreateGUIPrefab(59);
         m_BoxObj.transform.localPosition = CTools.getVector3(AnimationBoxPosition[i], AnimationBoxDesktopY[i], 1100);
         GameTileControler temp = m_BoxObj.GetComponent<GameTileControler>() as GameTileControler;
-        temp.mWindow = gameObject;
-        temp.mTitle.text = "宝箱奖励";
+        temp.runObj = gameObject;
+        temp.fotLabel.text = "宝箱奖励";
 		
 		
 		// Item type 2 uses its own icon; every other type shares one.
-		if(GameGoodsJewelOKControler.GoodsJewelBoxGoods[i] == 2)
+		if(GameGoodsJewelOKControler.type[i] == 2)
 		{
-			temp.m_Sprite[0].spriteName="GameShop_Buy2";
+			temp.moveT[0].spriteName="GameShop_Buy2";
 		}else
         {
-            temp.m_Sprite[0].spriteName = "GameEnergy_bg4";
+            temp.moveT[0].spriteName = "GameEnergy_bg4";
         }
-		temp.m_Label[0].text="X"+GameGoodsJewelOKControler.GoodsJewelBoxGoodsNum[i];
-		temp.m_Label[1].text="X"+GameGoodsJewelOKControler.GoodsJewelScoreNum[i];
-		temp.m_Label[2].text="X"+GameGoodsJewelOKControler.GoodsJewelBoxNum[i];
+		temp.moveTL[0].text="X"+GameGoodsJewelOKControler.power_count[i];
+		temp.moveTL[1].text="X"+GameGoodsJewelOKControler.dianshu[i];
+		temp.moveTL[2].text="X"+GameGoodsJewelOKControler.glodCount[i];
       }
 	
 	//=================================================
@@ -527,13 +527,13 @@ public class GameJewelControler : MonoBehaviour
 public IEnumerator GetFriendBeforeWeekRank(int number){
 	
 	// Waits a second when online, but the server address is not known yet.
-	if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.updateURL) && GameGUIControler.NetState == 1)
+	if (Application.internetReachability != NetworkReachability.NotReachable && string.IsNullOrEmpty(Server_Player.URL) && GameGUIControler.cntCheaterError == 1)
 	{
 		yield return new WaitForSeconds(1f);
 	}
 	// Yielding 0 only skips one frame and does not stop the request; it is still sent without an
 	// id.
-	if (string.IsNullOrEmpty((string)GlobalGameDate.TDOpenid))
+	if (string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
 	{
 		yield return 0;
 	}
@@ -541,11 +541,11 @@ public IEnumerator GetFriendBeforeWeekRank(int number){
 	WWWForm form = new WWWForm ();
 
 
-	form.AddField ("UserID", (string)GlobalGameDate.TDOpenid);
+	form.AddField ("UserID", (string)GlobalGameDate.PlayerID);
 	form.AddField("Type",number.ToString());
 
 	
-	WWW w = new WWW (Server_Player.updateURL+Server_Player.getFriendBeforeWeekRank,form);
+	WWW w = new WWW (Server_Player.URL+Server_Player.getFriendBeforeWeekRank,form);
 	yield return w;
 	
 	

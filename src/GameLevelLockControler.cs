@@ -87,8 +87,8 @@ public class GameLevelLockControler : MonoBehaviour
 					{
 						HaveCount++;
 						Headlog[i].gameObject.SetActive(true);
-						Headlog[i].spriteName = "GameSet_Head" + mMyFriends.iconUrl;
-						Name_Text[i].text = mMyFriends.name;
+						Headlog[i].spriteName = "GameSet_Head" + mMyFriends.UserHead;
+						Name_Text[i].text = mMyFriends.playername;
 					}
 				}
 
@@ -134,10 +134,10 @@ public class GameLevelLockControler : MonoBehaviour
 		
 		GameObject mGameObject = mGameGUIControler.UI_GameReady();
 		GameReadyControler mGameReadyControler = mGameObject.GetComponent<GameReadyControler>();
-		mGameReadyControler.mGameMapControler = mGameMapControler;
-		mGameReadyControler.mCreatObjArray = null;
-		mGameReadyControler.mGameObject = null;
-		GameReadyControler.GameReadyFromType = 0;
+		mGameReadyControler.gameMapControler = mGameMapControler;
+		mGameReadyControler.gameRunControler = null;
+		mGameReadyControler.gameRoleShopStartScript = null;
+		GameReadyControler.cls = 0;
 		
 		CTools.SetButtonCanOnClick(mGameMapControler.gameObject,false);
 	}
@@ -145,12 +145,12 @@ public class GameLevelLockControler : MonoBehaviour
 	void GetStarsOnClick(GameObject mGameObject)
 	{
 		// Input is blocked until the opened dialog restores the collider on this object, which it
-		// receives as StarBonus.
+		// receives as LevelLock.
 		CTools.SetBoxCollider (this.gameObject, false);
 		GameObject mUI = mGameGUIControler.CreateGUIPrefab(48);
 		GameGetFriendHelpControler mGameGetFriendHelpControler = mUI.GetComponent<GameGetFriendHelpControler>();
-		mGameGetFriendHelpControler.GameGet_Type = 2;
-		mGameGetFriendHelpControler.StarBonus = this.gameObject;
+		mGameGetFriendHelpControler.gfhind = 2;
+		mGameGetFriendHelpControler.LevelLock = this.gameObject;
 	}
 
 	//get help
@@ -165,8 +165,8 @@ public class GameLevelLockControler : MonoBehaviour
 			CTools.SetBoxCollider(this.gameObject,false);
 			GameObject mUI = mGameGUIControler.CreateGUIPrefab(46);
 			GameGetFriendHelpControler mGameGetFriendHelpControler = mUI.GetComponent<GameGetFriendHelpControler>();
-			mGameGetFriendHelpControler.GameGet_Type = 1;
-			mGameGetFriendHelpControler.StarBonus = this.gameObject;
+			mGameGetFriendHelpControler.gfhind = 1;
+			mGameGetFriendHelpControler.LevelLock = this.gameObject;
 		}
 	}
 
@@ -207,8 +207,8 @@ public class GameLevelLockControler : MonoBehaviour
 			return;
 		}
 		// Unlocking costs 40 gold; gold is deducted before the unlock runs, then saved.
-		if (GlobalGameDate.store_Gold >= 40) {
-			GlobalGameDate.store_Gold -= 40;
+		if (GlobalGameDate.Gold >= 40) {
+			GlobalGameDate.Gold -= 40;
 			
 			MiPayOK (string.Empty);
 			GlobalGameDate.SaveGold ();
@@ -219,7 +219,7 @@ public class GameLevelLockControler : MonoBehaviour
 
 			GameObject mUI = mGameGUIControler.CreateGUIPrefab (10);
 			GameBuyGoldControler mGameBuyGoldControler = mUI.GetComponent<GameBuyGoldControler> ();
-			mGameBuyGoldControler.mGameObject = this.gameObject;
+			mGameBuyGoldControler.m_ButtonExit = this.gameObject;
 		}
 	}
 

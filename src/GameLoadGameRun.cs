@@ -79,7 +79,7 @@ public class GameLoadGameRun : MonoBehaviour
 				CurrentTime = 0.0f;
 				CreatGameRun = 1;
 				
-				mGameGUIControler.mDialogHide.SetTopDataVisible(0,false);
+				mGameGUIControler.gameShowTopData.SetTopDataVisible(0,false);
 				mGameGUIControler.DestroyAllGUIs();
 
 				if(LoadGuanKaType == 0)
@@ -92,7 +92,7 @@ public class GameLoadGameRun : MonoBehaviour
 					mSkeletonAnimation.transform.position = new Vector3(-10100,-10100,0);
 				}else if(LoadGuanKaType == 2)
 				{
-					GameFlashRankControler.LeftTime = 1.5f;
+					GameFlashRankControler.ࢢ = 1.5f;
 					mGameGUIControler.ShowGameFlashRank(0);
 				}else
 				{

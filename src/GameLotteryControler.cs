@@ -117,11 +117,11 @@ public class GameLotteryControler : MonoBehaviour
 		
 		ShowText.transform.localPosition = CTools.getVector3 (0, 200, 0);
 		// Only reports an analytics event; game state is unchanged.
-		if(GlobalGameDate.store_Gold <= 1000*(GlobalGameDate.Store_CurrentDiamond + 1) || GlobalGameDate.store_JinBi <= 250000 * (GlobalGameDate.Store_CurrentDiamond + 1))
+		if(GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
 		{	
 			GameTalkingData.getInstance().OnEvent("ShowLotteryTimes",
 			                                      "ShowLevel",
-			                                      GlobalGameDate.Store_GuanKa.ToString());
+			                                      GlobalGameDate.eor.ToString());
 			
 		}
 
@@ -173,11 +173,11 @@ public class GameLotteryControler : MonoBehaviour
 
 		// Reward effect picked by item id ranges: up to 9, 10 to 12, and above 12.
 		if (mItemIDS <= 9)
-			CTools.CreatObj (Item0_6 [0], 0, 0, 1100, mGameGUIControler.UI_RootPanel);
+			CTools.CreatObj (Item0_6 [0], 0, 0, 1100, mGameGUIControler.GUIParent);
 		else if (mItemIDS <= 12)
-			CTools.CreatObj (Item0_6 [1], 0, 0, 1100, mGameGUIControler.UI_RootPanel);
+			CTools.CreatObj (Item0_6 [1], 0, 0, 1100, mGameGUIControler.GUIParent);
 		else
-			CTools.CreatObj (Item0_6 [2], 0, 0, 1100, mGameGUIControler.UI_RootPanel);
+			CTools.CreatObj (Item0_6 [2], 0, 0, 1100, mGameGUIControler.GUIParent);
 		
 		CTools.SetButtonCanOnClick(this.gameObject,true);
 	}
@@ -194,7 +194,7 @@ public class GameLotteryControler : MonoBehaviour
 	{
 		if (Anim_State == 0) {
 
-			if(GlobalGameDate.daijinquan > 0 || GlobalGameDate.store_Gold >= GetGlod(GlobalGameDate.store_OpenLotteryCount))
+			if(GlobalGameDate.daijinquan > 0 || GlobalGameDate.Gold >= GetGlod(GlobalGameDate.store_OpenLotteryCount))
 			{
 				GetLotterOK = false;
 
@@ -229,9 +229,9 @@ public class GameLotteryControler : MonoBehaviour
 					// count rises only after the price is charged.
 					Anim_State = -1;
 
-					GlobalGameDate.store_Gold = GlobalGameDate.store_Gold - GetGlod(GlobalGameDate.store_OpenLotteryCount);
+					GlobalGameDate.Gold = GlobalGameDate.Gold - GetGlod(GlobalGameDate.store_OpenLotteryCount);
 
-					if(GlobalGameDate.store_Gold <= 1000*(GlobalGameDate.Store_CurrentDiamond + 1) || GlobalGameDate.store_JinBi <= 250000 * (GlobalGameDate.Store_CurrentDiamond + 1))
+					if(GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
 					{	
 						
 						GameTalkingData.getInstance().OnPurchase("抽奖",1,GetGlod(GlobalGameDate.store_OpenLotteryCount));
@@ -252,7 +252,7 @@ public class GameLotteryControler : MonoBehaviour
 
 				GameObject mUI = mGameGUIControler.CreateGUIPrefab(10);
 				GameBuyGoldControler mGameBuyGoldControler = mUI.GetComponent<GameBuyGoldControler>();
-				mGameBuyGoldControler.mGameObject = this.gameObject;
+				mGameBuyGoldControler.m_ButtonExit = this.gameObject;
 			}
 		}
 
@@ -320,7 +320,7 @@ public class GameLotteryControler : MonoBehaviour
 
 		GameObject mUI = mGameGUIControler.CreateGUIPrefab(10);
 		GameBuyGoldControler mGameBuyGoldControler = mUI.GetComponent<GameBuyGoldControler>();
-		mGameBuyGoldControler.mGameObject = this.gameObject;
+		mGameBuyGoldControler.m_ButtonExit = this.gameObject;
 	}
 
 	void UI_SureDialog_ResultCancel()
@@ -336,7 +336,7 @@ public class GameLotteryControler : MonoBehaviour
 				ExitOnClick(null);
 		}
 
-		Num_Gold.text = GlobalGameDate.store_Gold + "";
+		Num_Gold.text = GlobalGameDate.Gold + "";
 		Num_DaiJinQuan.text = GlobalGameDate.daijinquan + "";
 		
 		if(LotterWaitTime > 0)
@@ -453,13 +453,13 @@ public class GameLotteryControler : MonoBehaviour
 		
 		mGameRunControler.GameOverCancel (null);
 
-		GameGUIControler.loadVoidGame = true;
+		GameGUIControler.bIsLoad = true;
 		
 		GameLoadGameRun.LoadGuanKaType = mType;
 		
 		mGameGUIControler.ShowGameLoad ();
 		
-		CTools.CreatObj (mLoadGameRun, 0, 0, 1100, mGameGUIControler.UI_RootPanel);
+		CTools.CreatObj (mLoadGameRun, 0, 0, 1100, mGameGUIControler.GUIParent);
 	}
 
 	public void Close(GameObject mGameObject)
@@ -469,13 +469,13 @@ public class GameLotteryControler : MonoBehaviour
 			StartCoroutine(LoadGame(1));
 		}else if(ShowLevelType == 2)
 		{
-			mGameRunControler.SetNewLevel(GlobalGameDate.Store_GuanKa,2);
+			mGameRunControler.SetNewLevel(GlobalGameDate.eor,2);
 		}else if(ShowLevelType == 4)
 		{
 			StartCoroutine(LoadGame(2));
 		}else if(ShowLevelType == 3)
 		{
-			int level = GlobalGameDate.Store_GuanKa;
+			int level = GlobalGameDate.eor;
 
 			// These levels, or five or more triple-star bags, go back to the map instead of the
 			// next level.
@@ -486,12 +486,12 @@ public class GameLotteryControler : MonoBehaviour
 			{
 				// Advances directly to the next level only below 90 and when no stored run is
 				// active.
-				if(GlobalGameDate.Store_GuanKa < 90 && GlobalGameDate.Store_RunGuanKa == 0)
+				if(GlobalGameDate.eor < 90 && GlobalGameDate.Store_RunGuanKa == 0)
 				{
 					GlobalGameDate.Store_RunDataIndex = 0;
 					GlobalGameDate.guankaFriend = true;
-					GlobalGameDate.Store_GuanKa++;
-					mGameRunControler.SetNewLevel(GlobalGameDate.Store_GuanKa,2);
+					GlobalGameDate.eor++;
+					mGameRunControler.SetNewLevel(GlobalGameDate.eor,2);
 					
 				}else
 				{

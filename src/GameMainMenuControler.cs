@@ -100,7 +100,7 @@ public class GameMainMenuControler : MonoBehaviour
 
 		StartButton.gameObject.SetActive(false);
 
-		if (MiPayControler.CurrentPay == 4)
+		if (MiPayControler.ChoosePayType == 4)
 		{
 			if (moreButton != null)
 			{
@@ -129,9 +129,9 @@ public class GameMainMenuControler : MonoBehaviour
 	{
 		isStartInit = false;
 		
-		if (GlobalGameDate.isPlayBackMusic)
+		if (GlobalGameDate.eoa)
 		{
-			myGameMusicAudioContronler.SoundBack.Play();
+			myGameMusicAudioContronler.mBGMusic.Play();
 		}
 	}
 	void InitGameOnClick(GameObject obj)
@@ -147,7 +147,7 @@ public class GameMainMenuControler : MonoBehaviour
 	}
 	void MoreGameOnClick(GameObject obj)
 	{
-		MiPayControler.Instance.MoreGame();
+		MiPayControler.instence.MoreGame();
 	}
 
 	void AboutGameOnClick(GameObject obj)
@@ -157,7 +157,7 @@ public class GameMainMenuControler : MonoBehaviour
 			CTools.SetButtonCanOnClick(this.gameObject, false);
 			GameObject emptyGo = CreateGUIPrefab("GameAbout");
 			GameAboutControler myGameAboutControler = emptyGo.GetComponent<GameAboutControler>();
-			myGameAboutControler.parentObj = this.gameObject;
+			myGameAboutControler.parentObject = this.gameObject;
 
 			
 		}
@@ -195,7 +195,7 @@ public class GameMainMenuControler : MonoBehaviour
 	{
 		isLoadOver = false;
 		StartButton.gameObject.SetActive(false);
-		myGameMusicAudioContronler.SoundBack.Pause();
+		myGameMusicAudioContronler.mBGMusic.Pause();
 		
 		myLoadingAnimationControler.gameObject.SetActive(true);
 		myLoadingAnimationControler.SetLengthFengmian(0);
@@ -225,7 +225,7 @@ public class GameMainMenuControler : MonoBehaviour
 	/// <param name="name">预制体名</param>
 	public  GameObject CreateGUIPrefab(string name)
 	{
-		GameObject myGameObject = Instantiate(ResourcesManager.Instance.GetObj(name)) as GameObject;  
+		GameObject myGameObject = Instantiate(ResourcesManager.instance.GetObj(name)) as GameObject;  
 		myGameObject.name = name;
 		myGameObject.transform.parent = this.transform.parent;
 		// z = 1100 puts the popup in front of the menu widgets under the same parent.
@@ -241,7 +241,7 @@ public class GameMainMenuControler : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
 		{
-			MiPayControler.Instance.GameSureExit();
+			MiPayControler.instence.GameSureExit();
 		}
 
 
@@ -253,7 +253,7 @@ public class GameMainMenuControler : MonoBehaviour
 			CTools.SetButtonCanOnClick(this.gameObject, false);
 			GameObject emptyGo = CreateGUIPrefab("GameUpdate");
 			GameUpdateControler myGameUpdateControler = emptyGo.GetComponent<GameUpdateControler>();
-			myGameUpdateControler.MyParentGameObject = this.gameObject;
+			myGameUpdateControler.popBtn = this.gameObject;
 		
 			
 		}
@@ -274,7 +274,7 @@ public class GameMainMenuControler : MonoBehaviour
 					CTools.SetButtonCanOnClick(this.gameObject, false);
 					GameObject emptyGo = CreateGUIPrefab("GameNotice");
 					GameNoticeControler myGameNoticeControler = emptyGo.GetComponent<GameNoticeControler>();
-					myGameNoticeControler.parenGameObject = this.gameObject;
+					myGameNoticeControler.obj = this.gameObject;
 
 
 
@@ -317,7 +317,7 @@ public class GameMainMenuControler : MonoBehaviour
 		if (isZuoBi == 2)
 		{
 			myLoadingLabel.gameObject.SetActive(true);
-			myLoadingAnimationControler.SetAnimPress (myLoadingAnimationControler.HUAJIN);
+			myLoadingAnimationControler.SetAnimPress (myLoadingAnimationControler.presAnim);
 			
 			isZuoBi = 3;
 

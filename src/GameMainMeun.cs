@@ -39,10 +39,10 @@ public class GameMainMeun : MonoBehaviour
 
 		if (myGameGUIControler != null)
 		{
-			myGameGUIControler.myGameMusicAudioContronler.BGMusicPlay(0);
+			myGameGUIControler.mGameMusicAudioContronler.BGMusicPlay(0);
 		}
 		// Slot 0 of the top bar is hidden again when a level or mail is opened.
-		myGameGUIControler.myTopControler.SetTopDataVisible(0, true);
+		myGameGUIControler.gameShowTopData.SetTopDataVisible(0, true);
 		StartCoroutine(Server_Player.GetMails());
 	}
 
@@ -59,11 +59,11 @@ public class GameMainMeun : MonoBehaviour
 				CTools.SetButtonCanOnClick(this.gameObject, false);
 				GameObject emptyGo = myGameGUIControler.ShowGameSignIn();
 				GameSignInControler myGameSignInControler = emptyGo.GetComponent<GameSignInControler>();
-				myGameSignInControler.callBackTarget = null;
-				myGameSignInControler.parentObj = this.gameObject;
+				myGameSignInControler.mMapControler = null;
+				myGameSignInControler.FreeRefreshBtn = this.gameObject;
 				break;
 			case "LettersButton":
-				myGameGUIControler.myTopControler.SetTopDataVisible(0, false);
+				myGameGUIControler.gameShowTopData.SetTopDataVisible(0, false);
 				myGameGUIControler.ShowGameMail();
 				break;
 		}
@@ -84,23 +84,23 @@ public class GameMainMeun : MonoBehaviour
 			GlobalGameDate.selectLevel = 125;
 			GlobalGameDate.levelStar = 3;
 			GlobalGameDate.levelCount = 160;
-			myGameGUIControler.myTopControler.SetTopDataVisible(0, false);
-			myGameGUIControler.myGameMusicAudioContronler.BGMusicPause();
-			GameLoadGameRun.loadType = 0;
+			myGameGUIControler.gameShowTopData.SetTopDataVisible(0, false);
+			myGameGUIControler.mGameMusicAudioContronler.BGMusicPause();
+			GameLoadGameRun.LoadGuanKaType = 0;
 			myGameGUIControler.ShowGameLoad();
 
-			GameObject teachGo = CTools.CreatObj(myTeachPrefab, 0, 0, 1100, myGameGUIControler.myUIRoot);
+			GameObject teachGo = CTools.CreatObj(myTeachPrefab, 0, 0, 1100, myGameGUIControler.GUIParent);
 			UIAnimationButton[] animationButtons = teachGo.GetComponents<UIAnimationButton>();
 			// Points the tutorial's animation and particle callbacks at this menu by name, so they
 			// find it.
 			for (int i = 0; i < animationButtons.Length; i++)
 			{
-				animationButtons[i].targetName = this.gameObject.name;
+				animationButtons[i].scriptName = this.gameObject.name;
 			}
 			ParticleOver[] particleOvers = teachGo.GetComponents<ParticleOver>();
 			for (int i = 0; i < particleOvers.Length; i++)
 			{
-				particleOvers[i].targetName = this.gameObject.name;
+				particleOvers[i].objname = this.gameObject.name;
 			}
 			// Saved right away so the tutorial path is not taken again.
 			GlobalGameDate.SaveTeach();
@@ -141,7 +141,7 @@ public class GameMainMeun : MonoBehaviour
 		}
 		else
 		{
-			GameFlashRankControler.showDelayTime = 0.5f;
+			GameFlashRankControler.ࢢ = 0.5f;
 			myGameGUIControler.ShowGameFlashRank(0);
 		}
 	}
@@ -170,22 +170,22 @@ public class GameMainMeun : MonoBehaviour
 			showTimeCount += Time.deltaTime;
 			// After the menu has been shown for 1 s, a player with no name who has not taken the
 			// starter reward gets a random name and the reward popup.
-			if (showTimeCount >= 1f && CTools.GetCanOnClick(LevelButton) && !GlobalGameDate.isGetNewPlayerReward && string.IsNullOrEmpty(GlobalGameDate.playerName))
+			if (showTimeCount >= 1f && CTools.GetCanOnClick(LevelButton) && !GlobalGameDate.isGetNewPlayerReward && string.IsNullOrEmpty(GlobalGameDate.PlayerName))
 			{
-				myGameGUIControler.myTopControler.SetButtonCanOnClick(false);
+				myGameGUIControler.gameShowTopData.SetButtonCanOnClick(false);
 				CTools.SetButtonCanOnClick(this.gameObject, false);
-				GlobalGameDate.playerName = GlobalGameDate.getRandomName();
+				GlobalGameDate.PlayerName = GlobalGameDate.getRandomName();
 				GlobalGameDate.SavePlayer();
 				GameObject emptyGo = myGameGUIControler.CreateGUIPrefab(51);
 				GameGoodsLockOKControler myGameGoodsLockOKControler = emptyGo.GetComponent<GameGoodsLockOKControler>();
 				// The two arrays are passed as item ids and their amounts, in matching order.
 				myGameGoodsLockOKControler.Init(this.gameObject, 2, false, new int[]{10, 14}, new int[]{10, 600});
-				myGameGoodsLockOKControler.titleLabel.text = "新手奖励";
+				myGameGoodsLockOKControler.GoodsDesc.text = "新手奖励";
 			}
 			return;
 		}
 
-		if (GlobalGameDate.canSignIn)
+		if (GlobalGameDate.bIsSignInToday)
 		{
 			myTipsObjects[0].SetActive(true);
 			// isShowSignIn is static, so sign-in opens by itself at most once per app run, even if
@@ -193,12 +193,12 @@ public class GameMainMeun : MonoBehaviour
 			if (!isShowSignIn && CTools.GetCanOnClick(LevelButton))
 			{
 				isShowSignIn = true;
-				myGameGUIControler.myTopControler.SetButtonCanOnClick(false);
+				myGameGUIControler.gameShowTopData.SetButtonCanOnClick(false);
 				CTools.SetButtonCanOnClick(this.gameObject, false);
 				GameObject emptyGo = myGameGUIControler.ShowGameSignIn();
 				GameSignInControler myGameSignInControler = emptyGo.GetComponent<GameSignInControler>();
-				myGameSignInControler.callBackTarget = null;
-				myGameSignInControler.parentObj = this.gameObject;
+				myGameSignInControler.mMapControler = null;
+				myGameSignInControler.FreeRefreshBtn = this.gameObject;
 			}
 		}
 		else
@@ -208,7 +208,7 @@ public class GameMainMeun : MonoBehaviour
 
 		// Checked every unlocked frame; the reward popup keeps the menu locked until it is
 		// handled.
-		if (GlobalGameDate.monthCardDays > 0 && CTools.GetCanOnClick(LevelButton))
+		if (GlobalGameDate.mSignDate > 0 && CTools.GetCanOnClick(LevelButton))
 		{
 			CTools.SetButtonCanOnClick(this.gameObject, false);
 			GameBuyGiftControler.ShowMonthDayReward(this.gameObject, myGameGUIControler);
@@ -226,7 +226,7 @@ public class GameMainMeun : MonoBehaviour
 
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
 		{
-			MiPayControler.Instance.GameSureExit();
+			MiPayControler.instence.GameSureExit();
 		}
 	}
 }

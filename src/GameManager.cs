@@ -133,6 +133,130 @@ public class GameManager : MonoBehaviour {
     public int comboScore = 100;
     public int bonusScore = 100;
 
+    /// <summary>
+    /// Goal type, the same value as initType (the case CheckGamePass goes by).
+    /// </summary>
+    public int ࡷ
+    {
+        get { return initType; }
+        set { initType = value; }
+    }
+    /// <summary>
+    /// Score so far, the same value as showScore.
+    /// </summary>
+    public ObscuredInt ࣃ
+    {
+        get { return _showScore; }
+        set { _showScore = value; }
+    }
+    /// <summary>
+    /// Seconds played, the same value as showSpeed (what failType 1 measures against cxi).
+    /// </summary>
+    public ObscuredFloat hnh
+    {
+        get { return _showSpeed; }
+        set { _showSpeed = value; }
+    }
+    /// <summary>
+    /// Limit of time (failType 1) or of pieces (failType 2), the same value as failBelow.
+    /// </summary>
+    public int cxi
+    {
+        get { return failBelow; }
+        set { failBelow = value; }
+    }
+    /// <summary>
+    /// The level has a scripted tutorial (its teach dialogs run only when this is set).
+    /// </summary>
+    public bool ࡵ;
+    /// <summary>
+    /// Pieces locked so far, the step counter that failType 2 measures against failBelow. It
+    /// shares its value with failStep.
+    /// </summary>
+    public uint hng
+    {
+        get { return (uint)(int)_failStep; }
+        set { _failStep = (int)value; }
+    }
+    /// <summary>
+    /// Stage view moves: with cxt 0 ࢴ counts seconds, with cxt 1 ࢳ counts locked pieces; when
+    /// the counter reaches ࢷ the view moves by ViewMoveStep rows (moveType picks up, left or
+    /// right) over ViewMoveTime seconds.
+    /// </summary>
+    public int cxt;
+    public float ࢴ;
+    public int ࢳ;
+    public float ࢷ = 10f;
+    public int ViewMoveStep = 1;
+    public float ViewMoveTime = 0.5f;
+    /// <summary>
+    /// Chest levels: ChestTypeCount rows of crates are laid out under this object. With cxb the
+    /// court is refilled from those rows whenever the stack is low, until cxe rows are in (ࢠ
+    /// stays true while rows are left to bring in).
+    /// </summary>
+    public bool IsChestBlockState;
+    public int ChestTypeCount;
+    public bool IsSlideBlock;
+    public bool IsSlideTeach;
+    public bool cxb;
+    public bool ࢠ = true;
+    public int cxe;
+    /// <summary>
+    /// Steel crates come from the separate "InitSteel" view of the same level number.
+    /// </summary>
+    public bool IsSteelCrate;
+    /// <summary>
+    /// Crazy mode: rows of rubble rise from the bottom while ࡸ drains energy on empty locks.
+    /// </summary>
+    public bool isCrazyModel;
+    public bool ࡸ;
+    /// <summary>
+    /// Goal value of the line goal (initType 4: lines per reward) or the piece goal (initType 5:
+    /// the piece type whose clears count).
+    /// </summary>
+    public int ࢹ;
+    /// <summary>
+    /// Energy is granted for cleared rows, and a row is added to eliminate after too many
+    /// pieces without a clear.
+    /// </summary>
+    public bool bEveryThreeGift;
+    public bool bIsAddWhenNoEliminate;
+    /// <summary>
+    /// Score lines of one, two and three stars on the score bar.
+    /// </summary>
+    public int cutWhiteLineTotalNum = 1000;
+    public int cutGoldLineTotalNum = 5000;
+    public int cutDiamondLineTotalNum = 10000;
+    /// <summary>
+    /// Preset pieces dealt before random ones (shape numbers, type * 4 + rotation).
+    /// </summary>
+    public bool cutHasWildlValue;
+    public int[] mWildlValueList;
+    public bool mShowTouchModle;
+    public int cutRotationCourtScaleDown;
+    public int cutRotationCourtScaleUp;
+    public int cutSpecialNum;
+    public int cutOtherSpecialNum;
+    public int cutCloseTileIndex;
+    public int cutGuaiWuNum;
+    /// <summary>
+    /// 1 starts the level with the challenge countdown, 2 with the magic one.
+    /// </summary>
+    public int mModleCount;
+    /// <summary>
+    /// Play counters, reset when a level starts: pieces dealt and locked, lines cleared in all,
+    /// clears of one, two and three lines, blocks destroyed, and the current combo.
+    /// </summary>
+    public ObscuredInt cutCurReadTileIndex;
+    public ObscuredInt cutCurWriteTileIndex;
+    public ObscuredInt cutCurCutNum;
+    public ObscuredInt cutCurOnceCutNum;
+    public ObscuredInt cutCurTwiceCutNum;
+    public ObscuredInt cutCurThreeCutNum;
+    public ObscuredInt gameAI_DestroyBlock;
+    public int cutCurComboNum;
+    public float cutCurComboTime;
+
     // 判定更改过关条件和方式
     public int CheckGamePass(Court myCourt)
     {

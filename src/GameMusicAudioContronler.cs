@@ -201,7 +201,7 @@ public class GameMusicAudioContronler : MonoBehaviour {
     {
         // Uses the first idle source in the pool. If every source is busy, the effect is silently
         // dropped rather than cutting one off.
-        if (GlobalGameDate.ࡺ)
+        if (GlobalGameDate.isEffectMusic)
         {
             for (int i = 0; i < mEffectAudioSource.Length; i = i + 1)
             {
@@ -219,7 +219,7 @@ public class GameMusicAudioContronler : MonoBehaviour {
     // 播放特殊音效
     public void PlaySpecialSound(int source, int clip)
     {
-        if (GlobalGameDate.ࡺ)
+        if (GlobalGameDate.isEffectMusic)
         {
             // An effect is skipped while this source is still busy. PlaySpecialSoundNow is the
             // variant that interrupts it.
@@ -235,7 +235,7 @@ public class GameMusicAudioContronler : MonoBehaviour {
     // 特殊音效直接播放
     public void PlaySpecialSoundNow(int source, int clip)
     {
-        if (GlobalGameDate.ࡺ)
+        if (GlobalGameDate.isEffectMusic)
         {
             mSpecialAudioSource[source].audio.clip = mSpecialAudioClip[clip];
             mSpecialAudioSource[source].loop = false;

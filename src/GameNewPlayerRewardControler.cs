@@ -51,10 +51,10 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
     void Init()
     {
         //注册按钮事件
-        uiButtonExit.aud = new UIEventListener.VoidDelegate(Shop_Exit);
-        uiButtonOK.aud = new UIEventListener.VoidDelegate(Shop_Get);
-        uiButtonMoveRight.aud = new UIEventListener.VoidDelegate(MoveRight);
-        uiButtonMoveLeft.aud = new UIEventListener.VoidDelegate(MoveLeft);
+        uiButtonExit.onClick = new UIEventListener.VoidDelegate(Shop_Exit);
+        uiButtonOK.onClick = new UIEventListener.VoidDelegate(Shop_Get);
+        uiButtonMoveRight.onClick = new UIEventListener.VoidDelegate(MoveRight);
+        uiButtonMoveLeft.onClick = new UIEventListener.VoidDelegate(MoveLeft);
 
         mGameGUIScript = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 
@@ -98,14 +98,14 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         if( mRewardCutTime <= 0 && mCutTime.Length > GlobalGameDate.ࣀ )
         {
             uiButtonExit.gameObject.SetActive(false);
-            uiSpriteButtonOK_Color.hmq = "CommonButton2";
-            uiSpriteButtonOK_Ash.hmq = "GameReward11";
+            uiSpriteButtonOK_Color.spriteName = "CommonButton2";
+            uiSpriteButtonOK_Ash.spriteName = "GameReward11";
         }
         else
         {
             uiButtonExit.gameObject.SetActive(true);
-            uiSpriteButtonOK_Color.hmq = "GameReward10";
-            uiSpriteButtonOK_Ash.hmq = "GameReward12";
+            uiSpriteButtonOK_Color.spriteName = "GameReward10";
+            uiSpriteButtonOK_Ash.spriteName = "GameReward12";
         }
         ResetReward();
     }
@@ -160,21 +160,21 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         {
             uiObjectReward[0].SetActive(true);
             uiObjectReward[1].SetActive(false);
-            uiLabelInfo.hlc = "这些是新手礼包,请您收下哦！";
+            uiLabelInfo.text = "这些是新手礼包,请您收下哦！";
         }
         else
         {
-            uiLabelInfo.hlc = "这些是第" + (nInitType + 1) + "阶段礼包,请您收下哦！";
+            uiLabelInfo.text = "这些是第" + (nInitType + 1) + "阶段礼包,请您收下哦！";
             uiObjectReward[0].SetActive(false);
             uiObjectReward[1].SetActive(true);
             for (int i = 0; i < 3; i++)
             {
                 int type = mRewardName[nInitType, i]; // 0 木版    1 雪球
                 int num = mRewardNumer[nInitType, i];  //10个 20个
-                uiLabelRewardName[i].hlc = GameReadyControler.ࡇ[type];
-                uiSpriteRewardName[i].hmq = GameReadyControler.dlz[type];
-                uiLabelRewardCount[i].hlc = num + "个" + GameReadyControler.ࡇ[type];
-                uiLabelRewardCount2[i].hlc = "+" + num;
+                uiLabelRewardName[i].text = GameReadyControler.ࡇ[type];
+                uiSpriteRewardName[i].spriteName = GameReadyControler.gameShopBuyGoodBg[type];
+                uiLabelRewardCount[i].text = num + "个" + GameReadyControler.ࡇ[type];
+                uiLabelRewardCount2[i].text = "+" + num;
             }
         }
         // Stage 6 is the last row, so only the left arrow is shown. Stage 0 only offers the right
@@ -200,28 +200,28 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
             if (mRewardCutTime <= 0)
             {
                 uiLabelCutTime.gameObject.SetActive(false);
-                uiSpriteButtonOK_Color.hmq = "CommonButton2";
-                uiSpriteButtonOK_Ash.hmq = "GameReward11";
+                uiSpriteButtonOK_Color.spriteName = "CommonButton2";
+                uiSpriteButtonOK_Ash.spriteName = "GameReward11";
             }
             else
             {
                 uiLabelCutTime.gameObject.SetActive(true);
-                uiSpriteButtonOK_Color.hmq = "GameReward10";
-                uiSpriteButtonOK_Ash.hmq = "GameReward12";
+                uiSpriteButtonOK_Color.spriteName = "GameReward10";
+                uiSpriteButtonOK_Ash.spriteName = "GameReward12";
                 uiSpriteButtonOK_Ash.gameObject.SetActive(false);
             }
         }
         else if (nInitType < GlobalGameDate.ࣀ)
         {
             uiLabelCutTime.gameObject.SetActive(false);
-            uiSpriteButtonOK_Color.hmq = "GameReward10";
-            uiSpriteButtonOK_Ash.hmq = "GameReward12";
+            uiSpriteButtonOK_Color.spriteName = "GameReward10";
+            uiSpriteButtonOK_Ash.spriteName = "GameReward12";
         }
         else
         {
             uiLabelCutTime.gameObject.SetActive(false);
-            uiSpriteButtonOK_Color.hmq = "GameReward10";
-            uiSpriteButtonOK_Ash.hmq = "GameReward16";
+            uiSpriteButtonOK_Color.spriteName = "GameReward10";
+            uiSpriteButtonOK_Ash.spriteName = "GameReward16";
         }
     }
 
@@ -260,13 +260,13 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         {
             // Stage 0 is hard-coded here instead of read from the tables. It has to stay in step
             // with row 0 of mRewardNumer and mRewardName by hand.
-            GlobalGameDate.ࠂ[0] += 10;
-            GlobalGameDate.eod += 600;
-            GlobalGameDate.eqq += 600;
+            GlobalGameDate.Copper[0] += 10;
+            GlobalGameDate.Silver += 600;
+            GlobalGameDate.mTotalUpgrADE += 600;
             // The analytics event is only sent while coupons are at most 1000 per eqj+1 or silver
             // is at most 250000 per eqj+1.
-            if (GlobalGameDate.ࡩ <= 1000 * (GlobalGameDate.eqj + 1) ||
-                GlobalGameDate.eod <= 250000 * (GlobalGameDate.eqj + 1))
+            if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) ||
+                GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
             {
                 GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", 600, "SilverType", "新手奖励");
             }
@@ -284,32 +284,32 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
 
                 if (type < 6)
                 {
-                    GlobalGameDate.ࡇ[type] += num;
+                    GlobalGameDate.array_GoodsCount[type] += num;
                 }
                 else if (type < 10)
                 {
-                    GlobalGameDate.ࠉ[type - 6] += num;
+                    GlobalGameDate.miPlayerGoodNum[type - 6] += num;
                 }
                 else if (type < 13)
                 {
-                    GlobalGameDate.ࠂ[type - 10] += num;
+                    GlobalGameDate.Copper[type - 10] += num;
                 }
                 else if (type == 13)  //点券
                 {
-                    GlobalGameDate.ࡩ += num;
-                    GlobalGameDate.ࣁ += num;
-                    if (GlobalGameDate.ࡩ <= 1000 * (GlobalGameDate.eqj + 1) ||
-                        GlobalGameDate.eod <= 250000 * (GlobalGameDate.eqj + 1))
+                    GlobalGameDate.Gold += num;
+                    GlobalGameDate.TempGold += num;
+                    if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) ||
+                        GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
                     {
                         GameTalkingData.getInstance().OnReward(num, "新手奖励");
                     }
                 }
                 else if (type == 14)  //银币
                 {
-                    GlobalGameDate.eod += num;
-                    GlobalGameDate.eqq += num;
-                    if (GlobalGameDate.ࡩ <= 1000 * (GlobalGameDate.eqj + 1) ||
-                        GlobalGameDate.eod <= 250000 * (GlobalGameDate.eqj + 1))
+                    GlobalGameDate.Silver += num;
+                    GlobalGameDate.mTotalUpgrADE += num;
+                    if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) ||
+                        GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
                     {
                         GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", num, "SilverType", "新手奖励");
                     }
@@ -326,8 +326,8 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         GlobalGameDate.SaveGold();
         GlobalGameDate.SaveGoods();
         uiButtonExit.gameObject.SetActive(true);
-        uiSpriteButtonOK_Color.hmq = "GameReward10";
-        uiSpriteButtonOK_Ash.hmq = "GameReward12";
+        uiSpriteButtonOK_Color.spriteName = "GameReward10";
+        uiSpriteButtonOK_Ash.spriteName = "GameReward12";
         mGameGUIScript.cjn.PlayEffectSound(GameMusicAudioContronler.mSeLightning);
         // Moves the view to the next stage just before the dialog closes, so the labels update for
         // one frame before Shop_Exit destroys it.
@@ -359,6 +359,6 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         int h = m / 3600;
         int minute = (m % 3600) / 60;
         int second = (m % 3600) % 60;
-        uiLabelCutTime.hlc = CTools.getNumString(h.ToString(), 2) + ":" + CTools.getNumString(minute.ToString(), 2) + ":" + CTools.getNumString(second.ToString(), 2) + "后领取";
+        uiLabelCutTime.text = CTools.getNumString(h.ToString(), 2) + ":" + CTools.getNumString(minute.ToString(), 2) + ":" + CTools.getNumString(second.ToString(), 2) + "后领取";
     }
 }

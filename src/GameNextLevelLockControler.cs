@@ -16,8 +16,8 @@ public class GameNextLevelLockControler : MonoBehaviour {
         mGameGUIScript = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
         mGameNextLevelLockAnimator = GetComponent<Animator>();
         //注册按钮事件
-        mButtonExit.aud = new UIEventListener.VoidDelegate(ExitOnClick);
-        mButtonOpenNow.aud = new UIEventListener.VoidDelegate(OpenNowOnClick);
+        mButtonExit.onClick = new UIEventListener.VoidDelegate(ExitOnClick);
+        mButtonOpenNow.onClick = new UIEventListener.VoidDelegate(OpenNowOnClick);
         InitStart();
     }
     public void InitStart()
@@ -29,12 +29,12 @@ public class GameNextLevelLockControler : MonoBehaviour {
             GameMapControler mGameMapScript = mMap.GetComponent<GameMapControler>();
             if (mGameMapScript != null)
             {
-                mLabelInfo.hlc = "想立即体验" + GlobalGameDate.eor + "关，您还可以：";
+                mLabelInfo.text = "想立即体验" + GlobalGameDate.eor + "关，您还可以：";
             }
             GameReadyControler mGameReadyioScript = mMap.GetComponent<GameReadyControler>();
             if (mGameReadyioScript != null)
             {
-                mLabelInfo.hlc = "立即解锁第" + mGoodBarIndex + "道具框，您可以：";
+                mLabelInfo.text = "立即解锁第" + mGoodBarIndex + "道具框，您可以：";
             }
             if (mGameGUIScript != null)
             {
@@ -112,7 +112,7 @@ public class GameNextLevelLockControler : MonoBehaviour {
     {
         // When the MiPayControler.ewx flag is set, no currency is spent and only a notice dialog
         // is shown.
-        if (MiPayControler.ewx)
+        if (MiPayControler.isFree)
         {
             mGameGUIScript.UI_SureBuy(gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
             return;
@@ -121,9 +121,9 @@ public class GameNextLevelLockControler : MonoBehaviour {
         // level and slot unlocks.
         if (mGoodBarIndex == 0)    //提前解锁应急资金解锁
         {
-            if (GlobalGameDate.ࡩ >= 20)
+            if (GlobalGameDate.Gold >= 20)
             {
-                GlobalGameDate.ࡩ -= 20;
+                GlobalGameDate.Gold -= 20;
                 // MiPayOK runs before SaveGold, so the unlock is applied and saved first, then the
                 // deducted balance is saved.
                 MiPayOK(string.Empty);
@@ -136,14 +136,14 @@ public class GameNextLevelLockControler : MonoBehaviour {
                 CTools.SetButtonCanOnClick(gameObject, false);
                 GameObject buyGoldObject = mGameGUIScript.CreateGUIPrefab(10);
                 GameBuyGoldControler buyGoldScript = buyGoldObject.GetComponent<GameBuyGoldControler>();
-                buyGoldScript.ࣁ = gameObject;
+                buyGoldScript.m_ButtonExit = gameObject;
             }
         }
         else    //提前解锁货斗
         {
-            if (GlobalGameDate.ࡩ >= 20)
+            if (GlobalGameDate.Gold >= 20)
             {
-                GlobalGameDate.ࡩ -= 20;
+                GlobalGameDate.Gold -= 20;
                 MiPayOK(string.Empty);
                 GlobalGameDate.SaveGold();
             }
@@ -152,7 +152,7 @@ public class GameNextLevelLockControler : MonoBehaviour {
                 CTools.SetButtonCanOnClick(gameObject, false);
                 GameObject buyGoldObject = mGameGUIScript.CreateGUIPrefab(10);
                 GameBuyGoldControler buyGoldScript = buyGoldObject.GetComponent<GameBuyGoldControler>();
-                buyGoldScript.ࣁ = gameObject;
+                buyGoldScript.m_ButtonExit = gameObject;
             }
         }
     }

@@ -37,15 +37,15 @@ public class GameNoticeControler : MonoBehaviour {
 		{
 			if(Server_Player.cesuiper[i].level==0)
 			{
-				FristNameLabel.text =Server_Player.cesuiper[i].TruenickName;
+				FristNameLabel.text =Server_Player.cesuiper[i].playername;
 				FristIndex++;
 			}
 			else
 			{
 				if(SecondIndex==0)
 				{
-					SecondNameLabel.text =Server_Player.cesuiper[i].TruenickName;
-					if(Server_Player.cesuiper[i].headerPortrait==0)
+					SecondNameLabel.text =Server_Player.cesuiper[i].playername;
+					if(Server_Player.cesuiper[i].UserHead==0)
 					{
 						// Portrait 0 and any other value give the same sprite name pattern, e.g. 3
 						// gives "GameSet_Head3".
@@ -53,18 +53,18 @@ public class GameNoticeControler : MonoBehaviour {
 					}
 					else
 					{
-						FristHeadImage.spriteName = "GameSet_Head"+Server_Player.cesuiper[i].headerPortrait;
+						FristHeadImage.spriteName = "GameSet_Head"+Server_Player.cesuiper[i].UserHead;
 					}
 				}else if(SecondIndex==1)
 				{
-					ThirdNameLabel.text =Server_Player.cesuiper[i].TruenickName;
-					if(Server_Player.cesuiper[i].headerPortrait==0)
+					ThirdNameLabel.text =Server_Player.cesuiper[i].playername;
+					if(Server_Player.cesuiper[i].UserHead==0)
 					{
 						SecondHeadImage.spriteName = "GameSet_Head0";
 					}
 					else
 					{
-						SecondHeadImage.spriteName = "GameSet_Head"+Server_Player.cesuiper[i].headerPortrait;
+						SecondHeadImage.spriteName = "GameSet_Head"+Server_Player.cesuiper[i].UserHead;
 					}
 				}
 				SecondIndex++;

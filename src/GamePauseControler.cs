@@ -47,20 +47,20 @@ public class GamePauseControler : MonoBehaviour {
 		{
 			// Runs only when GameGUI was found; a direct call to InitStart before InitAwake skips
 			// the sound.
-			GameGUI.BGMusic.PlayEffectSound(48);
+			GameGUI.mGameMusicAudioContronler.PlayEffectSound(48);
 		}
 	}
 	private void MusicControl()
 	{
 		// The "on" sprites are shown when the setting is off, so each one marks the muted state.
-		if (GlobalGameDate.IsMusic == true) {
+		if (GlobalGameDate.eoa == true) {
 			MusicOnSprite.gameObject.SetActive(false);
 		}
 		else
 		{
 			MusicOnSprite.gameObject.SetActive(true);			
 		}
-		if (GlobalGameDate.IsEffect == true) {
+		if (GlobalGameDate.isEffectMusic == true) {
 			EffectOnSprite.gameObject.SetActive(false);
 		}
 		else
@@ -72,12 +72,12 @@ public class GamePauseControler : MonoBehaviour {
 	{
 		// Tutorial step 165 to 170 waits until the teach object stops moving; step 175 to 180
 		// removes the teach object and closes the panel.
-		if (GlobalGameDate.GuanNumber == -1 && GlobalGameDate.NewState == 165 && !JixuTeachClose.GetMove() && GlobalGameDate.iSPopViewStat == -1) {
-			GlobalGameDate.NewState = 170;
-					JixuTeachClose.m_PressUISprite.gameObject.SetActive(true);
-					JixuTeachClose.m_PressLineUISprite.gameObject.SetActive(true);
-		} else if (GlobalGameDate.GuanNumber == -1 && GlobalGameDate.NewState == 175 && JixuTeachClose.GetTeachType() == 0 && GlobalGameDate.iSPopViewStat == -1) {
-			GlobalGameDate.NewState = 180;
+		if (GlobalGameDate.eor == -1 && GlobalGameDate.enx == 165 && !JixuTeachClose.GetMove() && GlobalGameDate.eny == -1) {
+			GlobalGameDate.enx = 170;
+					JixuTeachClose.bgText0.gameObject.SetActive(true);
+					JixuTeachClose.mp.gameObject.SetActive(true);
+		} else if (GlobalGameDate.eor == -1 && GlobalGameDate.enx == 175 && JixuTeachClose.GetTeachType() == 0 && GlobalGameDate.eny == -1) {
+			GlobalGameDate.enx = 180;
 			GlobalGameDate.OpenAction = false;
 			Destroy(JixuTeachClose.gameObject);
 			ExitOnClick(null);
@@ -119,11 +119,11 @@ public class GamePauseControler : MonoBehaviour {
 	}
 	private void PressMove()
 	{
-		if (GlobalGameDate.GuanNumber == -1 && GlobalGameDate.NewState == 170 && GlobalGameDate.iSPopViewStat == -1) {
-			GlobalGameDate.NewState = 175;
-			JixuTeachClose.m_PressUISprite.setPressState1();
+		if (GlobalGameDate.eor == -1 && GlobalGameDate.enx == 170 && GlobalGameDate.eny == -1) {
+			GlobalGameDate.enx = 175;
+			JixuTeachClose.bgText0.setPressState1();
 			JixuTeachClose.SetTeachDisAppear ();
-			JixuTeachClose.m_PressLineUISprite.gameObject.SetActive(false);		
+			JixuTeachClose.mp.gameObject.SetActive(false);		
 		}
 	}
 	private void ExitOnClick (GameObject obj)
@@ -131,9 +131,9 @@ public class GamePauseControler : MonoBehaviour {
 		// While a tutorial action is open, buttons only reset the line sprite and do nothing else;
 		// the same guard repeats in the quit and restart handlers.
 		if (GlobalGameDate.OpenAction) {
-			if(JixuTeachClose != null && JixuTeachClose.m_PressLineUISprite.ShowType == JixuTeachClose.m_PressLineUISprite.sprite1Count)
+			if(JixuTeachClose != null && JixuTeachClose.mp.mCurState == JixuTeachClose.mp.mPressState)
 			{
-				JixuTeachClose.m_PressLineUISprite.setNormalState1();
+				JixuTeachClose.mp.setNormalState1();
 			}
 			return;
 		}
@@ -144,9 +144,9 @@ public class GamePauseControler : MonoBehaviour {
 	private void BackOnClick (GameObject obj)
 	{
 		if (GlobalGameDate.OpenAction) {
-			if(JixuTeachClose != null && JixuTeachClose.m_PressLineUISprite.ShowType == JixuTeachClose.m_PressLineUISprite.sprite1Count)
+			if(JixuTeachClose != null && JixuTeachClose.mp.mCurState == JixuTeachClose.mp.mPressState)
 			{
-				JixuTeachClose.m_PressLineUISprite.setNormalState1();
+				JixuTeachClose.mp.setNormalState1();
 			}
 			return;
 		}
@@ -157,9 +157,9 @@ public class GamePauseControler : MonoBehaviour {
 	private void ReStartOnClick (GameObject obj)
 	{
 		if (GlobalGameDate.OpenAction) {
-			if(JixuTeachClose != null && JixuTeachClose.m_PressLineUISprite.ShowType == JixuTeachClose.m_PressLineUISprite.sprite1Count)
+			if(JixuTeachClose != null && JixuTeachClose.mp.mCurState == JixuTeachClose.mp.mPressState)
 			{
-				JixuTeachClose.m_PressLineUISprite.setNormalState1();
+				JixuTeachClose.mp.setNormalState1();
 			}
 			return;
 		}
@@ -171,47 +171,47 @@ public class GamePauseControler : MonoBehaviour {
 	
 	private void MusicOnClick (GameObject obj)
 	{
-		if(GlobalGameDate.IsMusic)
+		if(GlobalGameDate.eoa)
 		{
-			GlobalGameDate.IsMusic = false;
-			GameGUI.BGMusic.BGMusicPause();
+			GlobalGameDate.eoa = false;
+			GameGUI.mGameMusicAudioContronler.BGMusicPause();
 		}
 		else
 		{
-			GlobalGameDate.IsMusic = true;
+			GlobalGameDate.eoa = true;
 			// Turning music back on picks the track by mode, checking role state first, then test
 			// game, then rank 0.
 			if(GameRunControler.mRoleStatic == 2)
 			{
-				GameGUI.BGMusic.BGMusicPlay(2);
+				GameGUI.mGameMusicAudioContronler.BGMusicPlay(2);
 			}
 			else if(GlobalGameDate.TestGame == 1)
 			{
-				GameGUI.BGMusic.BGMusicPlay(4);
+				GameGUI.mGameMusicAudioContronler.BGMusicPlay(4);
 			}
-			else if(GlobalGameDate.SelectRank == 0)
+			else if(GlobalGameDate.eos == 0)
 			{
-				GameGUI.BGMusic.SetArrayBGMusicPlay(5,6,11);
+				GameGUI.mGameMusicAudioContronler.SetArrayBGMusicPlay(5,6,11);
 			}
 			else
 			{
-				GameGUI.BGMusic.BGMusicPlay(1);
+				GameGUI.mGameMusicAudioContronler.BGMusicPlay(1);
 			}
 		}
 		MusicControl ();
 	}
 	private void EffectOnClick (GameObject obj)
 	{
-		if(GlobalGameDate.IsEffect)
+		if(GlobalGameDate.isEffectMusic)
 		{
-			GlobalGameDate.IsEffect = false;
+			GlobalGameDate.isEffectMusic = false;
 		}
 		else
 		{
-			GlobalGameDate.IsEffect = true;			
+			GlobalGameDate.isEffectMusic = true;			
 		}
 		// Passes the new effect setting on to NGUI so its sounds follow the toggle.
-		NGUITools.SetSoundOpen(GlobalGameDate.IsEffect);
+		NGUITools.SetSoundOpen(GlobalGameDate.isEffectMusic);
 
 		MusicControl ();
 	}
@@ -223,10 +223,10 @@ public class GamePauseControler : MonoBehaviour {
 	/// </summary>
 	public  void StartAnimOver(GameObject obj)
 	{
-		if (GlobalGameDate.GuanNumber == -1 && GlobalGameDate.NewState == 162 && GlobalGameDate.iSPopViewStat == -1) {
+		if (GlobalGameDate.eor == -1 && GlobalGameDate.enx == 162 && GlobalGameDate.eny == -1) {
 			GameObject tempObj = GameGUI.CreateGUIPrefabNoInList (98);			
 			JixuTeachClose = tempObj.GetComponent<GameTileTeachControler>();
-			GlobalGameDate.NewState = 165;
+			GlobalGameDate.enx = 165;
 			JixuTeachClose.SetMoveUISprite(CTools.getVector3(0,700,0),CTools.getVector3(0,-700,0),1500,CTools.getVector3(0,-116,0),CTools.getVector3(0,-233,0),1500);
 		}
 	}
@@ -250,7 +250,7 @@ public class GamePauseControler : MonoBehaviour {
 		if(Index==1)
 		{
 			mGameRunControler.CheckGameExit();
-			if(GlobalGameDate.SelectRank==1)
+			if(GlobalGameDate.eos==1)
 			{
 				StartCoroutine( LoadGame(2));
 			}
@@ -260,55 +260,55 @@ public class GamePauseControler : MonoBehaviour {
 			}
 			// Failure analytics are sent only under the score limit; with BeiShu 1 that is 2000
 			// score or 500000 store.
-			if (GlobalGameDate.mMaxLocalScore <= 1000 *(GlobalGameDate.BeiShu+1) || GlobalGameDate.mMaxLocalStore <= 250000 *(GlobalGameDate.BeiShu+1)) {
-						if (GlobalGameDate.SelectRank == 0) {
-								GameTalkingData.getInstance ().OnFailed ("第" + GlobalGameDate.GuanNumber + "关", "中途退出");
-						} else if (GlobalGameDate.WeekRaceIndex > 0) {
+			if (GlobalGameDate.Gold <= 1000 *(GlobalGameDate.WeeklyType+1) || GlobalGameDate.Silver <= 250000 *(GlobalGameDate.WeeklyType+1)) {
+						if (GlobalGameDate.eos == 0) {
+								GameTalkingData.getInstance ().OnFailed ("第" + GlobalGameDate.eor + "关", "中途退出");
+						} else if (GlobalGameDate.eot > 0) {
 								GameTalkingData.getInstance ().OnFailed ("宝石周赛", "中途退出");
-						} else if (GlobalGameDate.SelectRank == 1) {
+						} else if (GlobalGameDate.eos == 1) {
 								GameTalkingData.getInstance ().OnFailed ("闪电战", "中途退出");
-						} else if (GlobalGameDate.SelectRank == 2) {
+						} else if (GlobalGameDate.eos == 2) {
 								GameTalkingData.getInstance ().OnFailed ("经典俄罗斯", "中途退出");
-						} else if (GlobalGameDate.SelectRank == 3) {
+						} else if (GlobalGameDate.eos == 3) {
 								GameTalkingData.getInstance ().OnFailed ("超速俄罗斯", "中途退出");
 						}
 				}
 		}
 		else if(Index==2)
 		{
-			if(GlobalGameDate.mMaxLocalScore <= 1000 *(GlobalGameDate.BeiShu+1) || GlobalGameDate.mMaxLocalStore <= 250000 *(GlobalGameDate.BeiShu+1))
+			if(GlobalGameDate.Gold <= 1000 *(GlobalGameDate.WeeklyType+1) || GlobalGameDate.Silver <= 250000 *(GlobalGameDate.WeeklyType+1))
 			{
-				if(GlobalGameDate.SelectRank==0)
+				if(GlobalGameDate.eos==0)
 				{
-					GameTalkingData.getInstance().OnFailed("第"+GlobalGameDate.GuanNumber+"关", "暂停重新开始");
+					GameTalkingData.getInstance().OnFailed("第"+GlobalGameDate.eor+"关", "暂停重新开始");
 				}
-				else if(GlobalGameDate.WeekRaceIndex > 0)
+				else if(GlobalGameDate.eot > 0)
 				{
 					GameTalkingData.getInstance().OnFailed("宝石周赛", "暂停重新开始");
 				}
-				else if(GlobalGameDate.SelectRank==1)
+				else if(GlobalGameDate.eos==1)
 				{
 					GameTalkingData.getInstance().OnFailed("闪电战", "暂停重新开始");
 				}
-				else if(GlobalGameDate.SelectRank==2)
+				else if(GlobalGameDate.eos==2)
 				{
 					GameTalkingData.getInstance().OnFailed("经典俄罗斯", "暂停重新开始");
 				}
-				else if(GlobalGameDate.SelectRank==3)
+				else if(GlobalGameDate.eos==3)
 				{
 					GameTalkingData.getInstance().OnFailed("超速俄罗斯", "暂停重新开始");
 				}
 			}
 			mGameRunControler.CheckGameExit();
-			if(GlobalGameDate.SelectRank==1)
+			if(GlobalGameDate.eos==1)
 			{
 				StartCoroutine( LoadGame(2));
 			}
 			else
 			{
 				// Restarting outside rank 1 rebuilds the same level in place instead of loading.
-				mGameRunControler.DestroyLevel(GlobalGameDate.GuanNumber);
-				mGameRunControler.SetNewLevel(GlobalGameDate.GuanNumber,1);
+				mGameRunControler.DestroyLevel(GlobalGameDate.eor);
+				mGameRunControler.SetNewLevel(GlobalGameDate.eor,1);
 			}
 		}
 		else
@@ -323,10 +323,10 @@ public class GamePauseControler : MonoBehaviour {
 		yield return new WaitForEndOfFrame ();
 		
 		mGameRunControler.GameOverCancel(null);
-		GameGUIControler.UI_BuyView=true;
-		GameLoadGameRun.GameRunIndex = Index;
+		GameGUIControler.bIsLoad=true;
+		GameLoadGameRun.LoadGuanKaType = Index;
 		GameGUI.ShowGameLoad ();
-		CTools.CreatObj (ResultPrefab, 0, 0, 1100f, GameGUI.mTimerUI_Pause);
+		CTools.CreatObj (ResultPrefab, 0, 0, 1100f, GameGUI.GUIParent);
 	}
 	IEnumerator CloseGameObject()
 	{

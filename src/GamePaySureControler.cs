@@ -46,15 +46,15 @@ public class GamePaySureControler : MonoBehaviour {
 	{
 		// The close button closes the dialog and reports code "2" for this paycode.
 		Close (null);
-		GameGUI.ZhiFuJavaPython.finishPayProcessCode (paycode);
-		GameGUI.ZhiFuJavaPython.finishPayProcess("2");
+		GameGUI.mMiPayControler.finishPayProcessCode (paycode);
+		GameGUI.mMiPayControler.finishPayProcess("2");
 	}
 	
 	private void BackOnClick (GameObject obj)
 	{
 		Close (null);
 		// The back button closes the dialog and passes the same four values on to DisplayInnerMsg.
-		GameGUI.ZhiFuJavaPython.DisplayInnerMsg(new string[]{paycode,IconString,Nametitle,money});
+		GameGUI.mMiPayControler.pay(new string[]{paycode,IconString,Nametitle,money});
 	}
 	public  void StartAnimOver(GameObject obj)
 	{

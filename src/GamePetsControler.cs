@@ -65,13 +65,13 @@ public class GamePetsControler : MonoBehaviour
 	
 	void Init()
 	{
-		switch(gameGUIControler.id)
+		switch(gameGUIControler.gameCurGUIUser)
 		{
 		case 1:
 		case 2:
 		case 115:
 		case 116:
-				inType = gameGUIControler.id;
+				inType = gameGUIControler.gameCurGUIUser;
 				break;
 		default:
 				break;
@@ -79,7 +79,7 @@ public class GamePetsControler : MonoBehaviour
 		
 		// equipPetId is 1-based with 0 meaning none is not shown; the pet index used everywhere
 		// here is equipPetId minus one, so equipping pet index 2 stores 3.
-		SelectPet(((int)GlobalGameDate.equipPetId-1),true);
+		SelectPet(((int)GlobalGameDate.ࡼ-1),true);
 		
 		petsNum.text = GetPetsNum ().ToString ();
 		
@@ -92,7 +92,7 @@ public class GamePetsControler : MonoBehaviour
 		int lastNum = GlobalGameDate.havePetCount.Length % 3;
 		if (lastNum > 0)
 			num += 1;
-		float dis = petsObj.transform.parent.GetComponent<UIBetterGrid> ().xOrTHeight;
+		float dis = petsObj.transform.parent.GetComponent<UIBetterGrid> ().cellSize;
 		for (int i = 0; i < num; i++)
 		{
 			GameObject obj = null;
@@ -173,8 +173,8 @@ public class GamePetsControler : MonoBehaviour
 				gameGUIControler.ShowGameMainMeun ();
 				break;
 		case 116:
-				GameFlashRankControler.delayTime = 0.5f;
-				gameGUIControler.ShowGameFlashRank (GameFlashRankControler.rankType);
+				GameFlashRankControler.ࢢ = 0.5f;
+				gameGUIControler.ShowGameFlashRank (GameFlashRankControler.ࡁ);
 				break;
 		case 1:
 				gameGUIControler.ShowGameMap (true, true);
@@ -200,9 +200,9 @@ public class GamePetsControler : MonoBehaviour
 	void EquipOnClick(GameObject obj)
 	{  
 		// Equipping does nothing if the pet is already equipped or not owned.
-		if ((int)GlobalGameDate.equipPetId != (selectPets+1) && (int)GlobalGameDate.havePetCount [selectPets] > 0)
+		if ((int)GlobalGameDate.ࡼ != (selectPets+1) && (int)GlobalGameDate.havePetCount [selectPets] > 0)
 		{
-			GlobalGameDate.equipPetId = selectPets+1;
+			GlobalGameDate.ࡼ = selectPets+1;
 			
 			RefreshAllPets ();
 		}
@@ -214,13 +214,13 @@ public class GamePetsControler : MonoBehaviour
 		{
 			// Main buttons and this screen stay disabled while the upgrade panel is open; that
 			// panel is handed this object so it can re-enable it.
-			gameGUIControler.mainButtonState.SetButtonCanOnClick (false);
+			gameGUIControler.gameShowTopData.SetButtonCanOnClick (false);
 			
 			GameObject obj1 = gameGUIControler.CreateGUIPrefab (123);
 			CTools.SetButtonCanOnClick (this.gameObject, false);
 			GamePetsUpLevelControler control = obj1.GetComponent<GamePetsUpLevelControler>();
-			control.parentButton = this.gameObject;
-			control.updataPetType = selectPets;
+			control.ctrl_pets = this.gameObject;
+			control.CurIndex = selectPets;
 		}
 	}
 	
@@ -233,7 +233,7 @@ public class GamePetsControler : MonoBehaviour
 	void UI_SureDialog_ResultCancel ()
 	{
 		CTools.SetBoxCollider (this.gameObject, true);
-		gameGUIControler.mainButtonState.SetButtonCanOnClick (true);
+		gameGUIControler.gameShowTopData.SetButtonCanOnClick (true);
 	}
 	
 	
@@ -245,9 +245,9 @@ public class GamePetsControler : MonoBehaviour
 	{
 		if ((int)GlobalGameDate.havePetCount [selectPets] == 0)
 		{
-			if ((int)GlobalGameDate.gold >= GameReadyControler.needGold [selectPets])
+			if ((int)GlobalGameDate.Gold >= GameReadyControler.array_PetPrice [selectPets])
 			{
-				GlobalGameDate.gold = (int)GlobalGameDate.gold - GameReadyControler.needGold [selectPets];
+				GlobalGameDate.Gold = (int)GlobalGameDate.Gold - GameReadyControler.array_PetPrice [selectPets];
 				GlobalGameDate.havePetCount [selectPets] = 1;
 				
 				// Owned pets and gold are saved right after the deduction so the purchase survives
@@ -259,7 +259,7 @@ public class GamePetsControler : MonoBehaviour
 			}
 			else
 			{
-				gameGUIControler.mainButtonState.SetButtonCanOnClick (false);
+				gameGUIControler.gameShowTopData.SetButtonCanOnClick (false);
 				// The dialog calls back by method name, so UI_SureDialog_ResultOK and
 				// UI_SureDialog_ResultCancel must keep these exact names.
 				gameGUIControler.UI_SureBuy (this.gameObject, 50, "金币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
@@ -311,9 +311,9 @@ public class GamePetsControler : MonoBehaviour
 		if (selectPets != index  || isRefresh)
 		{
 			selectPets = index;
-			petsName.text = GameReadyControler.petsName [index];
-			petsLv.text = GlobalGameDate.petsLv [index].ToString ();
-			petsSprite.spriteName = "cw-" + GameReadyControler.petsPic [index] + "a";
+			petsName.text = GameReadyControler.GameRole [index];
+			petsLv.text = GlobalGameDate.PetsLevel [index].ToString ();
+			petsSprite.spriteName = "cw-" + GameReadyControler.array_PetLev [index] + "a";
 			
 			// arrowLeft is indexed by pet, so only the arrow at the selected pet's index is shown.
 			for (int i=0; i<arrowLeft.Length; i++)
@@ -326,14 +326,14 @@ public class GamePetsControler : MonoBehaviour
 			
 			// The bonus is stored as a fraction and shown as a percent with one decimal, e.g. 0.05
 			// becomes +5.0%.
-			float addPro = GetPetsCurLevelAddPro (index, 0, GlobalGameDate.petsLv [index]) * 100;
+			float addPro = GetPetsCurLevelAddPro (index, 0, GlobalGameDate.PetsLevel [index]) * 100;
 			
 			petsAdd1.text = "+" + CTools.GetFloatNum (addPro ,1) + "%";
 			
-			addPro = GetPetsCurLevelAddPro (index, 1, GlobalGameDate.petsLv [index]) * 100;
+			addPro = GetPetsCurLevelAddPro (index, 1, GlobalGameDate.PetsLevel [index]) * 100;
 			petsAdd2.text = "+" + CTools.GetFloatNum (addPro ,1) + "%";
 			
-			petsDesLabel.text = GameReadyControler.petsDes [index];
+			petsDesLabel.text = GameReadyControler.array_PetItems [index];
 			int addType = GetPetsProType (index, 0);
 			SetPetAddSprite1 (addType, petsAddSprite [0]);
 			SetPetAddSprite2 (addType, petsAddSprite [1], petsAddSprite [2]);
@@ -343,7 +343,7 @@ public class GamePetsControler : MonoBehaviour
 			SetPetAddSprite2 (addType, petsAddSprite [4], petsAddSprite [5]);
 			
 			// Level 10 is treated as the cap: the upgrade panel is hidden from there on.
-			if ((int)GlobalGameDate.petsLv [index] >= 10)
+			if ((int)GlobalGameDate.PetsLevel [index] >= 10)
 			{
 				petsUpBoj.SetActive (false);
 			}
@@ -352,7 +352,7 @@ public class GamePetsControler : MonoBehaviour
 				petsUpBoj.SetActive (true);
 			}
 			
-			ani.setPressArrayState(ani.aniStates[Random.Range(0,ani.aniStates.Length)]);
+			ani.setPressArrayState(ani.arrAnimPress[Random.Range(0,ani.arrAnimPress.Length)]);
 		
 			if ((int)GlobalGameDate.havePetCount [index] == 0)
 			{
@@ -371,7 +371,7 @@ public class GamePetsControler : MonoBehaviour
 				lockButton.gameObject.SetActive (false);
 			}
 			
-			petsNeedGoldLabel.text = GameReadyControler.needGold [index].ToString ();
+			petsNeedGoldLabel.text = GameReadyControler.array_PetPrice [index].ToString ();
 		}
 	}
 	
@@ -386,14 +386,14 @@ public class GamePetsControler : MonoBehaviour
 		switch (proIndex)
 		{
 		case 0://第一列属性
-				pro = GameReadyControler.petsAddPro [2 * index];
-				pro += GameReadyControler.petsAddProPerLevel [2 * index] * curLv;
+				pro = GameReadyControler.btnGoodsWorthNum [2 * index];
+				pro += GameReadyControler.btnGoodsWorthPrice [2 * index] * curLv;
 				
 				
 				break;
 		case 1://第2列属性
-				pro = GameReadyControler.petsAddPro [2 * index + 1];
-				pro += GameReadyControler.petsAddProPerLevel [2 * index + 1] * curLv;
+				pro = GameReadyControler.btnGoodsWorthNum [2 * index + 1];
+				pro += GameReadyControler.btnGoodsWorthPrice [2 * index + 1] * curLv;
 				
 				
 				break;
@@ -406,7 +406,7 @@ public class GamePetsControler : MonoBehaviour
 	
 	public static int GetPetsProType (int index,int proIndex)
 	{
-		return GameReadyControler.petsAddProType [2 * index + proIndex];
+		return GameReadyControler.btnGoodsConstWorth [2 * index + proIndex];
 	}
 	
 	/// <summary>
@@ -417,13 +417,13 @@ public class GamePetsControler : MonoBehaviour
 	{
 		float pro = 0;
 		
-		float pro1 = GameReadyControler.petsAddPro [2 * index];
-		pro1 += GameReadyControler.petsAddProPerLevel [2 * index] * lv;
-		int proSType1 = GameReadyControler.petsAddProType [2 * index];
+		float pro1 = GameReadyControler.btnGoodsWorthNum [2 * index];
+		pro1 += GameReadyControler.btnGoodsWorthPrice [2 * index] * lv;
+		int proSType1 = GameReadyControler.btnGoodsConstWorth [2 * index];
 		
-		float pro2 = GameReadyControler.petsAddPro [2 * index + 1];
-		pro2 += GameReadyControler.petsAddProPerLevel [2 * index + 1] * lv;
-		int proSType2 = GameReadyControler.petsAddProType [2 * index + 1];
+		float pro2 = GameReadyControler.btnGoodsWorthNum [2 * index + 1];
+		pro2 += GameReadyControler.btnGoodsWorthPrice [2 * index + 1] * lv;
+		int proSType2 = GameReadyControler.btnGoodsConstWorth [2 * index + 1];
 		
 		switch (proTypeCellect)
 		{

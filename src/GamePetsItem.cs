@@ -60,9 +60,9 @@ public class GamePetsItem : MonoBehaviour
 		this.petType = petType;
 		control = con;
 		
-		petName.text = GameReadyControler.petsName [this.petType];
-		pet.spriteName = "cw-" + GameReadyControler.petsPic [this.petType] + "a";
-		newDes.spriteName = GameReadyControler.petsDesPic [this.petType];
+		petName.text = GameReadyControler.GameRole [this.petType];
+		pet.spriteName = "cw-" + GameReadyControler.array_PetLev [this.petType] + "a";
+		newDes.spriteName = GameReadyControler.GameRoleDress [this.petType];
 		
 		SetPetSelect ();
 		
@@ -72,7 +72,7 @@ public class GamePetsItem : MonoBehaviour
 	{
 		// Redraws level, highlight, lock and equipped marks from the saved data, so it can be
 		// called after any change.
-		numSprite.SetNumber ((int)GlobalGameDate.petsLv [petType]); 
+		numSprite.SetNumber ((int)GlobalGameDate.PetsLevel [petType]); 
 		if (GamePetsControler.selectPets == petType)
 		{
 			selectSprite.spriteName = "cw-35a";
@@ -94,7 +94,7 @@ public class GamePetsItem : MonoBehaviour
 		}
 		
 		// equipPetId is one higher than petType.
-		if ((int)GlobalGameDate.equipPetId == (petType+1))
+		if ((int)GlobalGameDate.ࡼ == (petType+1))
 		{
 			equipedSprite.gameObject.SetActive (true);
 		}

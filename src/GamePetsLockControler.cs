@@ -72,7 +72,7 @@ public class GamePetsLockControler : MonoBehaviour
 		if (control != null || gui != null)
 		{
 			if (gameGUIControler != null)
-				gameGUIControler.soundManager.PlayEffectSound (48);
+				gameGUIControler.mGameMusicAudioContronler.PlayEffectSound (48);
 			
 		    ResetPets ();
 		}
@@ -137,8 +137,8 @@ public class GamePetsLockControler : MonoBehaviour
 			noUnLockDes.text = "只需" + petsGold [showPets] + "金币解锁。";
 		}
 		
-		lockPetsName.text = GameReadyControler.petsName [showPets];
-		lockPetsCommon.text = GameReadyControler.petsDes [showPets];
+		lockPetsName.text = GameReadyControler.GameRole [showPets];
+		lockPetsCommon.text = GameReadyControler.array_PetItems [showPets];
 		
 		noUnLockShowNeedLabel.text = petsGold [showPets].ToString ();
 	}
@@ -259,7 +259,7 @@ public class GamePetsLockControler : MonoBehaviour
 				GameObject obj = gameGUIControler.CreateGUIPrefab (10);
 				GameBuyGoldControler buy = obj.GetComponent<GameBuyGoldControler>();
 
-                buy.parentButton = this.gameObject;
+                buy.m_ButtonExit = this.gameObject;
 			}
 		}
 	}
@@ -275,14 +275,14 @@ public class GamePetsLockControler : MonoBehaviour
 
 		if (showPets == 1)
 		{
-			if ((int)GlobalGameDate.gold >= petsGold [showPets])
+			if ((int)GlobalGameDate.Gold >= petsGold [showPets])
 			{
-				GlobalGameDate.gold = (int)GlobalGameDate.gold - petsGold [showPets];
+				GlobalGameDate.Gold = (int)GlobalGameDate.Gold - petsGold [showPets];
 
 				// The purchase is only reported to TalkingData while remaining gold or total gold
 				// is under a limit that rises with the recharge count, e.g. 1000 gold for no
 				// recharges.
-				if ((int)GlobalGameDate.gold <= 1000 * ((int)GlobalGameDate.rechargeCount + 1) || (int)GlobalGameDate.totalGold <= 250000 * ((int)GlobalGameDate.rechargeCount + 1))
+				if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1))
 				{
 					GameTalkingData.getInstance().OnPurchase("购买宠物1", 1, petsGold [showPets]);
 				}
@@ -305,16 +305,16 @@ public class GamePetsLockControler : MonoBehaviour
 				GameObject obj1 = gameGUIControler.CreateGUIPrefab (10);
                 GameBuyGoldControler control = obj1.GetComponent<GameBuyGoldControler>();
 				
-				control.parentButton = this.gameObject;
+				control.m_ButtonExit = this.gameObject;
 			}
 		} 
 		else
 		{
-			if ((int)GlobalGameDate.gold >= petsGold [showPets])
+			if ((int)GlobalGameDate.Gold >= petsGold [showPets])
 			{
-				GlobalGameDate.gold = (int)GlobalGameDate.gold - petsGold [showPets];
+				GlobalGameDate.Gold = (int)GlobalGameDate.Gold - petsGold [showPets];
 
-				if ((int)GlobalGameDate.gold <= 1000 * ((int)GlobalGameDate.rechargeCount + 1) || (int)GlobalGameDate.totalGold <= 250000 * ((int)GlobalGameDate.rechargeCount + 1))
+				if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1))
 				{
 					GameTalkingData.getInstance().OnPurchase("购买宠物2", 1, petsGold [showPets]);
 				}
@@ -334,7 +334,7 @@ public class GamePetsLockControler : MonoBehaviour
 
 				GameBuyGoldControler control = obj1.GetComponent<GameBuyGoldControler>();
 				
-				control.parentButton = this.gameObject;
+				control.m_ButtonExit = this.gameObject;
 			}
 		}
 	}

@@ -35,11 +35,11 @@ public class GamePetsUpLevelControler : MonoBehaviour
 	}
 	void Init()
 	{
-		int num = Random.Range(0, UpLevelSliverAnim.buttonSprites.Length);
-		UpLevelSliverAnim.setPressArrayState(UpLevelSliverAnim.buttonSprites[num]);
+		int num = Random.Range(0, UpLevelSliverAnim.arrAnimPress.Length);
+		UpLevelSliverAnim.setPressArrayState(UpLevelSliverAnim.arrAnimPress[num]);
 		// Sprite names follow the pattern "cw-" + pet name + "a", so the atlas must hold a sprite
 		// for every entry in GameReadyControler.PetsName.
-		IconSprite.spriteName = "cw-" + GameReadyControler.PetsName[CurIndex] + "a";
+		IconSprite.spriteName = "cw-" + GameReadyControler.array_PetLev[CurIndex] + "a";
 		for(int i = 0; i < KindAnim.Length; i ++)
 		{
 			if(i == CurIndex)
@@ -53,7 +53,7 @@ public class GamePetsUpLevelControler : MonoBehaviour
 		}
 		// CurPupID counts from 1 while CurIndex counts from 0, so the pet in use matches CurIndex
 		// + 1.
-		if((int)GlobalGameDate.CurPupID == CurIndex + 1)
+		if((int)GlobalGameDate.ࡼ == CurIndex + 1)
 		{
 			MeiSprite.gameObject.SetActive(true);
 		}
@@ -109,7 +109,7 @@ public class GamePetsUpLevelControler : MonoBehaviour
 		StartCoroutine(CloseGameObject());
 		if(ctrl_pets != null)
 		{
-			m_GameGUIControler.BtnCool.SetButtonCanOnClick(true);
+			m_GameGUIControler.gameShowTopData.SetButtonCanOnClick(true);
 			CTools.SetButtonCanOnClick(ctrl_pets.gameObject, true);
 			GamePetsControler temPetsControler = ctrl_pets.GetComponent<GamePetsControler>();
 			if(temPetsControler != null)
@@ -119,11 +119,11 @@ public class GamePetsUpLevelControler : MonoBehaviour
 	void GoldsOnClick(GameObject g)		//升级按钮
 	{
 		// RMB is paid out against 2000 per level, and BluePoint against 20 per level.
-		if((int)GlobalGameDate.PetsLevel[CurIndex] < 10 && (int)GlobalGameDate.BluePoint >= 20 * (int)GlobalGameDate.PetsLevel[CurIndex])
+		if((int)GlobalGameDate.PetsLevel[CurIndex] < 10 && (int)GlobalGameDate.Gold >= 20 * (int)GlobalGameDate.PetsLevel[CurIndex])
 		{
 			// The currency is spent before the level goes up, so the cost is taken at the old
 			// level. SetPetLevelUp then shows the next price.
-			GlobalGameDate.BluePoint = (int)GlobalGameDate.BluePoint - 20 * (int)GlobalGameDate.PetsLevel[CurIndex];
+			GlobalGameDate.Gold = (int)GlobalGameDate.Gold - 20 * (int)GlobalGameDate.PetsLevel[CurIndex];
 			GlobalGameDate.PetsLevel[CurIndex] = (int)GlobalGameDate.PetsLevel[CurIndex] + 1;
 			UpLevelGoldAnim.gameObject.SetActive(true);
 			UpLevelGoldAnim.setPressState();
@@ -135,7 +135,7 @@ public class GamePetsUpLevelControler : MonoBehaviour
 		{
 			m_GameGUIControler.UI_SureBuy(gameObject, 28 , "等级已达上限，无法升级！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
 		}
-		else if((int)GlobalGameDate.BluePoint < 20 * (int)GlobalGameDate.PetsLevel[CurIndex])
+		else if((int)GlobalGameDate.Gold < 20 * (int)GlobalGameDate.PetsLevel[CurIndex])
 		{
 			// m_GoldType records which currency ran short, so the dialog's OK handler knows which
 			// shop to open.
@@ -145,9 +145,9 @@ public class GamePetsUpLevelControler : MonoBehaviour
 	}
 		void SliverOnClick(GameObject g)	//升级按钮
 	{
-		if((int)GlobalGameDate.PetsLevel[CurIndex] < 10 && (int)GlobalGameDate.RMB >= 2000 * (int)GlobalGameDate.PetsLevel[CurIndex])
+		if((int)GlobalGameDate.PetsLevel[CurIndex] < 10 && (int)GlobalGameDate.Silver >= 2000 * (int)GlobalGameDate.PetsLevel[CurIndex])
 		{
-			GlobalGameDate.RMB = (int)GlobalGameDate.RMB - 2000 * (int)GlobalGameDate.PetsLevel[CurIndex];
+			GlobalGameDate.Silver = (int)GlobalGameDate.Silver - 2000 * (int)GlobalGameDate.PetsLevel[CurIndex];
 			GlobalGameDate.PetsLevel[CurIndex] = (int)GlobalGameDate.PetsLevel[CurIndex] + 1;
 			UpLevelGoldAnim.gameObject.SetActive(true);
 			UpLevelGoldAnim.setPressState();
@@ -159,7 +159,7 @@ public class GamePetsUpLevelControler : MonoBehaviour
 		{
 			m_GameGUIControler.UI_SureBuy(gameObject, 28 , "等级已达上限，无法升级！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
 		}
-		else if((int)GlobalGameDate.RMB < 2000 * (int)GlobalGameDate.PetsLevel[CurIndex])
+		else if((int)GlobalGameDate.Silver < 2000 * (int)GlobalGameDate.PetsLevel[CurIndex])
 		{
 			m_GoldType = 1;
 			m_GameGUIControler.UI_SureBuy(gameObject, 50 , "银币不足，是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");

@@ -29,7 +29,7 @@ public class GamePlayEffect : MonoBehaviour {
 			// must be in rising order. At most one sound plays per frame.
 			if(m_CurTime >= Time[m_CurIndex])
 			{
-				m_GameGUIControler.JniPlay.PlayEffectSound(Num[m_CurIndex]);
+				m_GameGUIControler.mGameMusicAudioContronler.PlayEffectSound(Num[m_CurIndex]);
 				m_CurIndex ++;
 			}
 		}

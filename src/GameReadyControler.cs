@@ -118,33 +118,33 @@ public class GameReadyControler : MonoBehaviour
             return;
         }
 
-        mGGUIControler.mGameAudio.PlayEffectSound(48);
+        mGGUIControler.mGameMusicAudioContronler.PlayEffectSound(48);
         // Works on a copy of the saved selection, so a player can edit it and back out.
         // SaveGoodsSelect copies it back.
-        CTools.ArrayCopy(GlobalGameDate.array_UseGoodsIndexSelect, GlobalGameDate.array_UseGoodsIndex);
+        CTools.ArrayCopy(GlobalGameDate.epp, GlobalGameDate.epc);
 
-        for (int i = 0; i < GlobalGameDate.array_UseGoodsIndexSelect.Length; i++)
+        for (int i = 0; i < GlobalGameDate.epp.Length; i++)
         {
             // Goods ids are 1-based, and 0 means an empty slot, so every lookup subtracts 1.
-            if ((int)GlobalGameDate.array_UseGoodsIndexSelect[i] > 0)
+            if ((int)GlobalGameDate.epp[i] > 0)
             {
                 // Drops a selection when the item is still locked and none are owned. Selected
                 // items that are unlocked but have a count of 0 stay selected, and they are bought
                 // with silver on start.
-                if ((int)GlobalGameDate.array_GoodsIsLock[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1] == 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1] == 0)
+                if ((int)GlobalGameDate.ࢂ[(int)GlobalGameDate.epp[i] - 1] == 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] == 0)
                 {
-                    GlobalGameDate.array_UseGoodsIndexSelect[i] = 0;
+                    GlobalGameDate.epp[i] = 0;
                 }
             }
         }
 
         //初始化
-        if (GlobalGameDate.curLevelData == 0)
+        if (GlobalGameDate.eos == 0)
         {
             // Only normal levels (curLevelData 0) get a goal title. curLevAttacking is 1-based.
             // Mission types 7 and 8 map to entries 1 and 2 by subtracting 6 (for example 8 - 6 =
             // 2, "steps" goal). Types outside 0–29 leave the title unchanged.
-            switch (mGameMissionInput.array_mapinput[GlobalGameDate.curLevAttacking - 1])
+            switch (mGameMissionInput.stars[GlobalGameDate.eor - 1])
             {
                 case 0: mLabel_Title.text = mStrGoodsTips[0]; break;
                 case 1: mLabel_Title.text = mStrGoodsTips[0]; break;
@@ -153,8 +153,8 @@ public class GameReadyControler : MonoBehaviour
                 case 4: mLabel_Title.text = mStrGoodsTips[0]; break;
                 case 5: mLabel_Title.text = mStrGoodsTips[0]; break;
                 case 6: mLabel_Title.text = mStrGoodsTips[0]; break;
-                case 7: mLabel_Title.text = mStrGoodsTips[mGameMissionInput.array_mapinput[GlobalGameDate.curLevAttacking - 1] - 6]; break;
-                case 8: mLabel_Title.text = mStrGoodsTips[mGameMissionInput.array_mapinput[GlobalGameDate.curLevAttacking - 1] - 6]; break;
+                case 7: mLabel_Title.text = mStrGoodsTips[mGameMissionInput.stars[GlobalGameDate.eor - 1] - 6]; break;
+                case 8: mLabel_Title.text = mStrGoodsTips[mGameMissionInput.stars[GlobalGameDate.eor - 1] - 6]; break;
                 case 9: mLabel_Title.text = mStrGoodsTips[3]; break;
                 case 10: mLabel_Title.text = mStrGoodsTips[4]; break;
                 case 11: mLabel_Title.text = mStrGoodsTips[5]; break;
@@ -179,23 +179,23 @@ public class GameReadyControler : MonoBehaviour
             }
         }
         //测试用
-        if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mTouchIndex == 80)
+        if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 80)
         {
             // The level-11 slide tutorial (mTouchIndex 80) starts with no goods selected, so the
             // tutorial controls what gets equipped.
-            for (int i = 0; i < GlobalGameDate.array_UseGoodsIndexSelect.Length; i++)
+            for (int i = 0; i < GlobalGameDate.epp.Length; i++)
             {
-                if ((int)GlobalGameDate.array_UseGoodsIndexSelect[i] > 0)
+                if ((int)GlobalGameDate.epp[i] > 0)
                 {
-                    GlobalGameDate.array_UseGoodsIndexSelect[i] = 0;
+                    GlobalGameDate.epp[i] = 0;
                 }
             }
         }
 
-        mNumberUISprite_LevelCount.SetNumber(GlobalGameDate.curLevAttacking);
+        mNumberUISprite_LevelCount.SetNumber(GlobalGameDate.eor);
 
         //教学
-        if (GlobalGameDate.mIsTeach && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.mTeachIndex1 == 7)
+        if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 7)
         {
             btn_Back.gameObject.SetActive(false);
         }
@@ -205,14 +205,14 @@ public class GameReadyControler : MonoBehaviour
         }
 
         // mPetIndex is 1-based, and SelectPets takes a 0-based index.
-        SelectPets((int)GlobalGameDate.mPetIndex - 1);
+        SelectPets((int)GlobalGameDate.ࡼ - 1);
 
         InitGoods();
 
         // CheckTeach must run after the goods rows exist, because the tutorials it starts point at
         // those items.
         CheckTeach();
-        mGGUIControler.gameReadyGUIControler.SetTopDataVisible(2, true);
+        mGGUIControler.gameShowTopData.SetTopDataVisible(2, true);
     }
 
     /// <summary>
@@ -235,9 +235,9 @@ public class GameReadyControler : MonoBehaviour
         CTools.SetButtonCanOnClick(gameObject, false);
         GameObject shopgoods = mGGUIControler.CreateGUIPrefab(47);
         GameGoodsLockControler mGameShowLockControler = shopgoods.GetComponent<GameGoodsLockControler>();
-        mGameShowLockControler.mBtnGameReady = gameObject;
+        mGameShowLockControler.LockOKObj = gameObject;
         // Goods id 6 (0-based 5) is shown through its slot position in array_GoodsIndex.
-        mGameShowLockControler.mNGoodsIndex = GetGoodsIndex(5);
+        mGameShowLockControler.GoodsIndex = GetGoodsIndex(5);
     }
 
     /// <summary>
@@ -265,6 +265,15 @@ public class GameReadyControler : MonoBehaviour
     public static string[] btnGoodsName = new string[] { "积分倍增", "地动碎裂", "方块流星"
         , "激光三行", "三竖连连", "积分炸弹", " 全屏分离", "许愿术", "大雪崩", "加25", "小精力瓶"
         ,"中精力瓶","大精力瓶","金币","银币","肖恩","兔八哥", "比泽尔","大头鸟", "淘气哈奇", "蘑菇小子" };
+
+    /// <summary>
+    /// The goods names under the name the run, the flash rank and the new-player reward read them by;
+    /// it is btnGoodsName itself, not a copy.
+    /// </summary>
+    public static string[] ࡇ
+    {
+        get { return btnGoodsName; }
+    }
 
     public static int[] btnGoodsPirce = new int[] { 35, 55, 25, 45, 15, 6 };
     public static int[] btnGoodsPrice1 = new int[] { 3, 10, 15 };
@@ -340,7 +349,7 @@ public class GameReadyControler : MonoBehaviour
 
         float mHeight;
 
-        mHeight = mObjGoodsRow.transform.parent.GetComponent<UIBetterGrid>().cellHeight;
+        mHeight = mObjGoodsRow.transform.parent.GetComponent<UIBetterGrid>().cellSize;
 
         for (int i = 0; i < m; i++)
         {
@@ -409,7 +418,7 @@ public class GameReadyControler : MonoBehaviour
         mFInitTime = 0;
         for (int i = 0; i < mListGoodsItem.Count; i++)
         {
-            if (mListGoodsItem[i].mIndex == goodsIndex)
+            if (mListGoodsItem[i].InitId == goodsIndex)
             {
                 mListGoodsItem[i].Init(goodsIndex, false, this);
             }
@@ -417,8 +426,8 @@ public class GameReadyControler : MonoBehaviour
         CTools.SetButtonCanOnClick(gameObject, false);
         GameObject shopgoods = mGGUIControler.CreateGUIPrefab(47);
         GameGoodsLockControler mGameShowLockControler = shopgoods.GetComponent<GameGoodsLockControler>();
-        mGameShowLockControler.mBtnGameReady = gameObject;
-        mGameShowLockControler.mNGoodsIndex = GetGoodsIndex(goodsIndex);
+        mGameShowLockControler.LockOKObj = gameObject;
+        mGameShowLockControler.GoodsIndex = GetGoodsIndex(goodsIndex);
     }
 
 
@@ -439,11 +448,11 @@ public class GameReadyControler : MonoBehaviour
             {
                 mGoodsBarOK[i].gameObject.SetActive(false);
 
-                if ((int)GlobalGameDate.array_UseGoodsIndexSelect[i] > 0)
+                if ((int)GlobalGameDate.epp[i] > 0)
                 {
                     mGoodsBar[i].gameObject.SetActive(true);
                     // Note that this indexes gameShopBuyGoodBg with the 1-based id minus 1.
-                    mGoodsBar[i].spriteName = gameShopBuyGoodBg[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1];
+                    mGoodsBar[i].spriteName = gameShopBuyGoodBg[(int)GlobalGameDate.epp[i] - 1];
                 }
                 else
                 {
@@ -455,11 +464,11 @@ public class GameReadyControler : MonoBehaviour
         // The total counts only selected items with none owned, since only those get bought at
         // start. For example, picking ids 1 and 5 with none of either gives 1200 + 700 = 1900.
         int nPrices = 0;
-        for (int i = 0; i < GlobalGameDate.array_UseGoodsIndexSelect.Length; i++)
+        for (int i = 0; i < GlobalGameDate.epp.Length; i++)
         {
-            if ((int)GlobalGameDate.array_UseGoodsIndexSelect[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1] == 0)
+            if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] == 0)
             {
-                nPrices += btnGoodsWorth[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1];
+                nPrices += btnGoodsWorth[(int)GlobalGameDate.epp[i] - 1];
             }
         }
         mLabel_UseNeedGold.text = nPrices.ToString();
@@ -467,7 +476,7 @@ public class GameReadyControler : MonoBehaviour
 
     public void SaveGoodsSelect()
     {
-        CTools.ArrayCopy(GlobalGameDate.array_UseGoodsIndex, GlobalGameDate.array_UseGoodsIndexSelect);
+        CTools.ArrayCopy(GlobalGameDate.epc, GlobalGameDate.epp);
     }
 
     //选择武将
@@ -475,10 +484,10 @@ public class GameReadyControler : MonoBehaviour
     {
         mLabel_PetNames.text = GameRole[nn];
         mSpr_PetIcons.spriteName = "cw-" + array_PetLev[nn] + "a";
-        mNumUISprite_PetV.SetNumber((int)GlobalGameDate.array_PetV[nn]);
+        mNumUISprite_PetV.SetNumber((int)GlobalGameDate.PetsLevel[nn]);
         for (int i = 0; i < mObjPetNames.Length; i++)
         {
-            if ((int)GlobalGameDate.mPetIndex == i + 1)
+            if ((int)GlobalGameDate.ࡼ == i + 1)
             {
                 mObjPetNames[i].SetActive(true);
             }
@@ -489,9 +498,9 @@ public class GameReadyControler : MonoBehaviour
         }
 
         // Picks a random button text animation each time a pet is shown.
-        int nIndex = Random.Range(0, mUIAniBtn_PlayBtn.TextPathes.Length);
-        mUIAniBtn_PlayBtn.setPressArrayState(mUIAniBtn_PlayBtn.TextPathes[nIndex]);
-        if ((int)GlobalGameDate.array_PetV[nn] >= 10)
+        int nIndex = Random.Range(0, mUIAniBtn_PlayBtn.arrAnimPress.Length);
+        mUIAniBtn_PlayBtn.setPressArrayState(mUIAniBtn_PlayBtn.arrAnimPress[nIndex]);
+        if ((int)GlobalGameDate.PetsLevel[nn] >= 10)
         {
             mTweetCost0.SetActive(false);
         }
@@ -503,14 +512,14 @@ public class GameReadyControler : MonoBehaviour
         // Finds the highest unlocked pet slot. The play button is swapped for an alternate
         // background while a higher pet than the current one exists.
         int nPetIndexMax = 0;
-        for (int i = 0; i < GlobalGameDate.array_PetUnlockLevel.Length; i++)
+        for (int i = 0; i < GlobalGameDate.havePetCount.Length; i++)
         {
-            if ((int)GlobalGameDate.array_PetUnlockLevel[i] > 0)
+            if ((int)GlobalGameDate.havePetCount[i] > 0)
             {
                 nPetIndexMax = i;
             }
         }
-        if (nPetIndexMax > (int)GlobalGameDate.mPetIndex - 1)
+        if (nPetIndexMax > (int)GlobalGameDate.ࡼ - 1)
         {
             mUIAniBtn_PlayBtn.gameObject.SetActive(false);
             mTweetCostOKBg1.SetActive(true);
@@ -531,16 +540,16 @@ public class GameReadyControler : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        if (GlobalGameDate.mIsTeach && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.mTeachIndex1 == 8 && mGameTileTeachControler.isMoveObj.isNormal())
+        if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 8 && mGameTileTeachControler.isMoveObj.isNormal())
         {
-            GlobalGameDate.mTeachIndex1 = 9;
+            GlobalGameDate.enx = 9;
             mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(true);
             mGameTileTeachControler.mTweenScaleIncludeChildren.transform.localPosition = CTools.getVector3(51f, -616f, 0);
-            mGameTileTeachControler.mLableTeachPerson.gameObject.SetActive(false);
+            mGameTileTeachControler.showLabel.gameObject.SetActive(false);
         }
-        else if (GlobalGameDate.mIsTeach && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.mTeachIndex1 == 10 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 10 && mGameTileTeachControler.isMoveObj.isNormal())
         {
-            GlobalGameDate.mTeachIndex1 = 11;
+            GlobalGameDate.enx = 11;
             mGameTileTeachControler.gameObject.SetActive(false);
             mStartState = 0;
 
@@ -548,23 +557,23 @@ public class GameReadyControler : MonoBehaviour
             // StartOnClick lets it through.
             StartOnClick(null);
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 5 && !mGameTileTeachControler.GetMove())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
         {
-            GlobalGameDate.mTeachIndex1 = 6;
+            GlobalGameDate.enx = 6;
             mGameTileTeachControler.isMoveObj.gameObject.SetActive(true);
-            mGameTileTeachControler.mgoEndAction.gameObject.SetActive(true);
+            mGameTileTeachControler.btnClose.gameObject.SetActive(true);
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 6 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 6 && mGameTileTeachControler.isMoveObj.isNormal())
         {
-            GlobalGameDate.mTeachIndex1 = 10;
+            GlobalGameDate.enx = 10;
             mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(true);
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 15 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 15 && mGameTileTeachControler.isMoveObj.isNormal())
         {
-            GlobalGameDate.mTeachIndex1 = 20;
+            GlobalGameDate.enx = 20;
             mGameTileTeachControler.SetTeachDisAppear();
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 20 && mGameTileTeachControler.GetTeachType() == 0)
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 20 && mGameTileTeachControler.GetTeachType() == 0)
         {
             // Runs the normal item click on goods id 6 (index 5). If none are owned, the tutorial
             // ends here and the save is written.
@@ -572,43 +581,43 @@ public class GameReadyControler : MonoBehaviour
 
             if ((int)GlobalGameDate.array_GoodsCount[5] <= 0)
             {
-                GlobalGameDate.mTeachIndex1 = 60;
-                GlobalGameDate.mIsTeach = false;
+                GlobalGameDate.enx = 60;
+                GlobalGameDate.ࢇ = false;
                 Destroy(mGameTileTeachControler.gameObject);
                 mGameTileTeachControler = null;
-                GlobalGameDate.mTouchIndex = 105;
+                GlobalGameDate.eny = 105;
                 GlobalGameDate.SaveTeach();
             }
             else
             {
-                GlobalGameDate.mTeachIndex1 = 25;
+                GlobalGameDate.enx = 25;
                 Destroy(mGameTileTeachControler.gameObject);
                 mGameTileTeachControler = null;
             }
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 30 && !mGameTileTeachControler.GetMove())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 30 && !mGameTileTeachControler.GetMove())
         {
             mGameTileTeachControler.isMoveObj.gameObject.SetActive(true);
             mGameTileTeachControler.isMoveObj.setPressState();
-            GlobalGameDate.mTeachIndex1 = 35;
+            GlobalGameDate.enx = 35;
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 35 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 35 && mGameTileTeachControler.isMoveObj.isNormal())
         {
             mGameTileTeachControler.mTweenScaleIncludeChildren.transform.localPosition = CTools.getVector3(60f, -620f, 0);
             mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(true);
-            GlobalGameDate.mTeachIndex1 = 40;
+            GlobalGameDate.enx = 40;
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 45 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 45 && mGameTileTeachControler.isMoveObj.isNormal())
         {
             mGameTileTeachControler.SetTeachDisAppear();
-            GlobalGameDate.mTeachIndex1 = 50;
+            GlobalGameDate.enx = 50;
         }
-        else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 50 && !mGameTileTeachControler.GetMove())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 50 && !mGameTileTeachControler.GetMove())
         {
-            GlobalGameDate.mTeachIndex1 = 55;
+            GlobalGameDate.enx = 55;
             Destroy(mGameTileTeachControler.gameObject);
-            GlobalGameDate.mIsTeach = false;
-            GlobalGameDate.mTouchIndex = 85;
+            GlobalGameDate.ࢇ = false;
+            GlobalGameDate.eny = 85;
             GlobalGameDate.SaveTeach();
             // This is the end of the level-11 tutorial. mIsTeach is false before StartOnClick is
             // called, so the tutorial branch there is skipped.
@@ -642,8 +651,8 @@ public class GameReadyControler : MonoBehaviour
 
                     GameObject shopgoods = mGGUIControler.CreateGUIPrefab(133);
                     GameGoodsShowLockControler mGameShowLockControler = shopgoods.GetComponent<GameGoodsShowLockControler>();
-                    mGameShowLockControler.array_UnLockLevel = -1;
-                    mGameShowLockControler.mBtnGameReady = gameObject;
+                    mGameShowLockControler.GoodsIndex = -1;
+                    mGameShowLockControler.LockOKObj = gameObject;
                     GlobalGameDate.SaveLevel();
                 }
                 else
@@ -660,7 +669,7 @@ public class GameReadyControler : MonoBehaviour
     /// <param name="ttt"></param>
     void StartGameInit(GameObject ttt)
     {
-        mGGUIControler.mGameAudio.PlayEffectSound(12);
+        mGGUIControler.mGameMusicAudioContronler.PlayEffectSound(12);
         UIAnimationButton mScript = ttt.GetComponent<UIAnimationButton>();
         mScript.setPressState();
         if (mChildGo != null)
@@ -682,17 +691,17 @@ public class GameReadyControler : MonoBehaviour
             Destroy(mGameTileTeachControler.gameObject);
             mGameTileTeachControler = null;
             GlobalGameDate.mIsTeach1 = 125;
-            GlobalGameDate.mTouchIndex = 160;
-            GlobalGameDate.mIsTeach = false;
-            GlobalGameDate.mTeachIndex1 = 0;
+            GlobalGameDate.eny = 160;
+            GlobalGameDate.ࢇ = false;
+            GlobalGameDate.enx = 0;
 
             GlobalGameDate.SaveTeach();
         }
 
-        mGGUIControler.mGameAudio.BGMusicPause();
-        for (int i = 0; i < GameRunControler.mExpAdd.Length; i++)
+        mGGUIControler.mGameMusicAudioContronler.BGMusicPause();
+        for (int i = 0; i < GameRunControler.dvn.Length; i++)
         {
-            GameRunControler.mExpAdd[i] = 0;
+            GameRunControler.dvn[i] = 0;
         }
 
         // Coming back from a result screen, the pending rewards from the previous run are credited
@@ -702,31 +711,31 @@ public class GameReadyControler : MonoBehaviour
             GlobalGameDate.isCanGoNext = false;
 
             //结算金币
-            if ((int)GameWinControler.mGetLoadSilver > 0)
+            if ((int)GameWinControler.silver_add > 0)
             {
-                GlobalGameDate.mSilverCount += (int)GameWinControler.mGetLoadSilver;
-                GlobalGameDate.mSilverForLevelCount += (int)GameWinControler.mGetLoadSilver;
+                GlobalGameDate.Silver += (int)GameWinControler.silver_add;
+                GlobalGameDate.mTotalUpgrADE += (int)GameWinControler.silver_add;
                 GlobalGameDate.SaveGold();
-                GameWinControler.mGetLoadSilver = 0;
+                GameWinControler.silver_add = 0;
                 // This analytics guard is used all through this file. Events are sent only when
                 // mGameSureBuy or silver are below limits that scale with difficulty, for example
                 // with difficulty 0 the limits are 1000 and 250000.
-                if ((int)GlobalGameDate.mGameSureBuy <= 1000 * ((int)GlobalGameDate.mDifficulDegree + 1) || (int)GlobalGameDate.mSilverCount <= 250000 * ((int)GlobalGameDate.mDifficulDegree + 1))
+                if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1))
                 {
                     // mGetLoadSilver was zeroed on the line before, so this event logs 0.
-                    GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", (object)GameWinControler.mGetLoadSilver, "SilverType", (object)"过关获得");
+                    GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", (object)GameWinControler.silver_add, "SilverType", (object)"过关获得");
                 }
             }
 
 
             //结算经验
-            if ((int)GameWinControler.mGetLoadExp > 0)
+            if ((int)GameWinControler.coin_add > 0)
             {
-                GlobalGameDate.curExPlayer += (int)GameWinControler.mGetLoadExp;
-                GameWinControler.mGetLoadExp = 0;
+                GlobalGameDate.curExPlayer += (int)GameWinControler.coin_add;
+                GameWinControler.coin_add = 0;
 
                 // This loop handles several level-ups from one large experience gain.
-                while ((int)GlobalGameDate.curExPlayer >= GlobalGameDate.GetMaxExp((int)GlobalGameDate.curLevPlayer))
+                while ((int)GlobalGameDate.curExPlayer >= GlobalGameDate.GetMaxExp((int)GlobalGameDate._MyRank))
                 {
                     GlobalGameDate.SetLevel();
                 }
@@ -735,100 +744,100 @@ public class GameReadyControler : MonoBehaviour
             }
 
             //结算精力
-            if ((int)GameWinControler.mGetLoadPower > 0)
+            if ((int)GameWinControler.ani_add > 0)
             {
-                int ntt = (int)GlobalGameDate.curPower;
-                GlobalGameDate.curPower += (int)GameWinControler.mGetLoadPower;
+                int ntt = (int)GlobalGameDate.ࡢ;
+                GlobalGameDate.ࡢ += (int)GameWinControler.ani_add;
 
                 // Stamina from rewards is capped at 40.
-                if ((int)GlobalGameDate.curPower >= 40)
+                if ((int)GlobalGameDate.ࡢ >= 40)
                 {
-                    GlobalGameDate.curPower = 40;
+                    GlobalGameDate.ࡢ = 40;
                 }
-                GameWinControler.mGetLoadPower = 0;
+                GameWinControler.ani_add = 0;
                 GlobalGameDate.SaveGold();
             }
 
             //结算飞机水晶
-            if ((int)GameWinControler.mAPowerCount > 0)
+            if ((int)GameWinControler.dintegral_add > 0)
             {
-                GlobalGameDate.mPowerCount += (int)GameWinControler.mAPowerCount;
-                GlobalGameDate.TaskCount(15, (int)GameWinControler.mAPowerCount);
-                GameWinControler.mAPowerCount = 0;
+                GlobalGameDate._Cup += (int)GameWinControler.dintegral_add;
+                GlobalGameDate.TaskCount(15, (int)GameWinControler.dintegral_add);
+                GameWinControler.dintegral_add = 0;
                 GlobalGameDate.SaveLevel();
             }
 
             // Upgrades the previous level's star state (3→4, 5→6, 7→8). The total star count
             // changes only by the difference from its old value, so a repeat does not count twice.
-            if (GlobalGameDate.curLevAttacking - 2 >= 0)
+            if (GlobalGameDate.eor - 2 >= 0)
             {
-                int ttv = (int)GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2];
-                if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 2] == 3)
+                int ttv = (int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2];
+                if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] == 3)
                 {
-                    GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 2] = 4;
-                    GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2] = 1;
-                    GlobalGameDate.mAllStarCount += (int)GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2] - ttv;
+                    GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] = 4;
+                    GlobalGameDate.levelDates[GlobalGameDate.eor - 2] = 1;
+                    GlobalGameDate.jxsl += (int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2] - ttv;
                 }
-                else if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 2] == 5)
+                else if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] == 5)
                 {
-                    GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 2] = 6;
-                    GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2] = 2;
-                    GlobalGameDate.mAllStarCount += (int)GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2] - ttv;
+                    GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] = 6;
+                    GlobalGameDate.levelDates[GlobalGameDate.eor - 2] = 2;
+                    GlobalGameDate.jxsl += (int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2] - ttv;
                 }
-                else if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 2] == 7)
+                else if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] == 7)
                 {
-                    GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 2] = 8;
-                    GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2] = 3;
-                    GlobalGameDate.mAllStarCount += (int)GlobalGameDate.mDailySignCount[GlobalGameDate.curLevAttacking - 2] - ttv;
+                    GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] = 8;
+                    GlobalGameDate.levelDates[GlobalGameDate.eor - 2] = 3;
+                    GlobalGameDate.jxsl += (int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2] - ttv;
                 }
             }
 
             // Marks the current level as reached. Levels 10, 25, 40, 55 and 70 also open a lock.
-            if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 1] < 2)
+            if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 2)
             {
 
-                int curL = GlobalGameDate.curLevAttacking;   //当前关卡索引
+                int curL = GlobalGameDate.eor;   //当前关卡索引
 
                 if (curL == 10 || curL == 25 || curL == 40 || curL == 55 || curL == 70)
                 {
                     UpdateLevelLockObj(curL);
                 }
 
-                GlobalGameDate.array_LevelStarCount[GlobalGameDate.curLevAttacking - 1] = 2;
+                GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] = 2;
                 GlobalGameDate.SaveLevel();
             }
         }
 
         // Goods are not used in modes 2 and 3, or before level 4. The same rule is applied in
         // StartOnClick and GoodsLogic.
-        if (GlobalGameDate.curLevelData != 2 && GlobalGameDate.curLevelData != 3 && GlobalGameDate.curLevAttacking >= 4)
+        if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3 && GlobalGameDate.eor >= 4)
         {
-            for (int i = 0; i < GlobalGameDate.array_UseGoodsIndexSelect.Length; i++)
+            for (int i = 0; i < GlobalGameDate.epp.Length; i++)
             {
-                if ((int)GlobalGameDate.array_UseGoodsIndexSelect[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1] > 0)
+                if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] > 0)
                 {
-                    GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1] -= 1;
+                    GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] -= 1;
                     // Passes the equipped goods id for each slot to the run through the static
                     // mExpAdd, which was cleared above.
-                    GameRunControler.mExpAdd[i] = (int)GlobalGameDate.array_UseGoodsIndexSelect[i];
+                    GameRunControler.dvn[i] = (int)GlobalGameDate.epp[i];
                     GlobalGameDate.mUseGoodsCount += 1;
 
-                    if ((int)GlobalGameDate.mGameSureBuy <= 1000 * ((int)GlobalGameDate.mDifficulDegree + 1) || (int)GlobalGameDate.mSilverCount <= 250000 * ((int)GlobalGameDate.mDifficulDegree + 1))
+                    if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1))
                     {
-                        GameTalkingData.getInstance().OnUse(btnGoodsName[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1], 1);
-                        GameTalkingData.getInstance().AddDic("GoodName", btnGoodsName[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1]);
+                        GameTalkingData.getInstance().OnUse(btnGoodsName[(int)GlobalGameDate.epp[i] - 1], 1);
+                        GameTalkingData.getInstance().AddDic("GoodName", btnGoodsName[(int)GlobalGameDate.epp[i] - 1]);
                         GameTalkingData.getInstance().AddDic("GoodNum", 1);
-                        if (GlobalGameDate.mPvpIndex > 0)
+                        if (GlobalGameDate.eot > 0)
                         {
                             GameTalkingData.getInstance().AddDic("UseLevel", "宝石周赛");
                         }
-                        else if (GlobalGameDate.curLevelData == 1)
+                        else if (GlobalGameDate.eos == 1)
                         {
                             GameTalkingData.getInstance().AddDic("UseLevel", "闪电战");
                         }
                         else
                         {
-                            GameTalkingData.getInstance().AddDic("UseLevel", "第" + GlobalGameDate.curLevAttacking + "关");
+                            GameTalkingData.getInstance().AddDic("UseLevel", "第" + GlobalGameDate.eor + "关");
                         }
 
                         GameTalkingData.getInstance().OnEvent("UseGood");
@@ -837,11 +846,11 @@ public class GameReadyControler : MonoBehaviour
             }
         }
 
-        if ((int)GlobalGameDate.mGameSureBuy <= 1000 * ((int)GlobalGameDate.mDifficulDegree + 1) || (int)GlobalGameDate.mSilverCount <= 250000 * ((int)GlobalGameDate.mDifficulDegree + 1))
+        if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1))
         {
-            for (int i = 0; i < GlobalGameDate.array_PetUnlockLevel.Length; i++)
+            for (int i = 0; i < GlobalGameDate.havePetCount.Length; i++)
             {
-                if ((int)GlobalGameDate.mPetIndex == i + 1)
+                if ((int)GlobalGameDate.ࡼ == i + 1)
                 {
                     GameTalkingData.getInstance().OnUse(GameRole[i], 1);
                 }
@@ -850,19 +859,19 @@ public class GameReadyControler : MonoBehaviour
 
         // PvP does not cost stamina. The tutorial tag skips the 5-point cost, but the task counter
         // still counts 5. Stamina never goes below 0.
-        if (GlobalGameDate.mPvpIndex == 0)
+        if (GlobalGameDate.eot == 0)
         {
             //扣精力
             //教学时不扣精力
             if ((int)GlobalGameDate.mTeachTag == 0)
             {
-                GlobalGameDate.curPower -= 5;
+                GlobalGameDate.ࡢ -= 5;
             }
 
             GlobalGameDate.TaskCount(12, 5);
-            if ((int)GlobalGameDate.curPower <= 0)
+            if ((int)GlobalGameDate.ࡢ <= 0)
             {
-                GlobalGameDate.curPower = 0;
+                GlobalGameDate.ࡢ = 0;
             }
         }
 
@@ -878,8 +887,8 @@ public class GameReadyControler : MonoBehaviour
         {
             mGGUIControler.ShowGameLoad();
             //取消Load界面延迟
-            GameLoadGameRun.timeinitCount = 0;
-            CTools.CreatObj(mObj_GetReward, 0, 0, 1100f, mGGUIControler.gameGUIPanel);
+            GameLoadGameRun.LoadGuanKaType = 0;
+            CTools.CreatObj(mObj_GetReward, 0, 0, 1100f, mGGUIControler.GUIParent);
         }
         else
         {
@@ -887,7 +896,7 @@ public class GameReadyControler : MonoBehaviour
             mGGUIControler.CloseGameReady();
 
             //取消Load界面延迟
-            GameLoadGameRun.timeinitCount = 0;
+            GameLoadGameRun.LoadGuanKaType = 0;
 
             if (gameMapControler != null)
             {
@@ -895,7 +904,7 @@ public class GameReadyControler : MonoBehaviour
             }
 
             mGGUIControler.ShowGameLoad();
-            CTools.CreatObj(mObj_GetReward, 0, 0, 1100f, mGGUIControler.gameGUIPanel);
+            CTools.CreatObj(mObj_GetReward, 0, 0, 1100f, mGGUIControler.GUIParent);
         }
 
     }
@@ -943,13 +952,13 @@ public class GameReadyControler : MonoBehaviour
     /// <param name="ttt"></param>
     void ExitOnClick(GameObject ttt)
     {
-        if (GlobalGameDate.mIsTeach)
+        if (GlobalGameDate.ࢇ)
         {
             if (gameMapControler != null)
             {
                 if (mGameTileTeachControler != null)
                 {
-                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.clickIndex == mGameTileTeachControler.mTweenScaleIncludeChildren.nmaxcount)
+                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.mCurState == mGameTileTeachControler.mTweenScaleIncludeChildren.mPressState)
                     {
                         mGameTileTeachControler.mTweenScaleIncludeChildren.setNormalState1();
                     }
@@ -978,25 +987,25 @@ public class GameReadyControler : MonoBehaviour
         //教学
         CTools.SetBoxCollider(gameObject, true);
         CTools.SetButtonCanOnClick(gameObject, true);
-        if (GlobalGameDate.mIsTeach && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.mTeachIndex1 == 7)
+        if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 7)
         {
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", (object)"6");
-            GlobalGameDate.mTeachIndex1 = 8;
+            GlobalGameDate.enx = 8;
             GameObject goTeach = mGGUIControler.CreateGUIPrefabNoInList(33);
             mGameTileTeachControler = goTeach.GetComponent<GameTileTeachControler>();
-            mGameTileTeachControler.mLableTeachPerson.text = "[520f0f]点击[-][ff0000]“开始”[-][520f0f]进入游戏，\n让我们一起冒险吧！[-]";
+            mGameTileTeachControler.showLabel.text = "[520f0f]点击[-][ff0000]“开始”[-][520f0f]进入游戏，\n让我们一起冒险吧！[-]";
             mGameTileTeachControler.mObjPerson.transform.localPosition = CTools.getVector3(0f, -473f, 0f);
-            mGameTileTeachControler.mgoEndAction.gameObject.SetActive(false);
+            mGameTileTeachControler.btnClose.gameObject.SetActive(false);
             mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
-            mGameTileTeachControler.mLableTeachPerson.gameObject.SetActive(false);
+            mGameTileTeachControler.showLabel.gameObject.SetActive(false);
             mGameTileTeachControler.isMoveObj.setPressState();
         }
 
         //滑动教学
-        if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mTouchIndex == 80)
+        if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 80)
         {
-            GlobalGameDate.mIsTeach = true;
-            GlobalGameDate.mTeachIndex1 = 5;
+            GlobalGameDate.ࢇ = true;
+            GlobalGameDate.enx = 5;
             GameObject goTeach = mGGUIControler.CreateGUIPrefabNoInList(94);
             mGameTileTeachControler = goTeach.GetComponent<GameTileTeachControler>();
 
@@ -1010,27 +1019,27 @@ public class GameReadyControler : MonoBehaviour
     public void StartOnClick(GameObject ttt)
     {
         //教学
-        if (GlobalGameDate.mIsTeach)
+        if (GlobalGameDate.ࢇ)
         {
-            if (GlobalGameDate.mIsTeach && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.mTeachIndex1 == 9)
+            if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 9)
             {
-                GlobalGameDate.mTeachIndex1 = 10;
+                GlobalGameDate.enx = 10;
                 mStartState = -1;
                 mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
-                mGameTileTeachControler.mLableTeachPerson.gameObject.SetActive(false);
+                mGameTileTeachControler.showLabel.gameObject.SetActive(false);
                 mGameTileTeachControler.isMoveObj.setPressState1();
                 return;
             }
-            else if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80
-                 && GlobalGameDate.mTeachIndex1 == 40)
+            else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80
+                 && GlobalGameDate.enx == 40)
             {
-                GlobalGameDate.mTeachIndex1 = 45;
+                GlobalGameDate.enx = 45;
                 mStartState = -1;
                 mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
                 mGameTileTeachControler.isMoveObj.setPressState1();
                 return;
             }
-            else if (GlobalGameDate.mTeachIndex1 != 11)
+            else if (GlobalGameDate.enx != 11)
             {
                 return;
             }
@@ -1042,7 +1051,7 @@ public class GameReadyControler : MonoBehaviour
         }
 
         // Starting needs at least 5 stamina, which matches the cost taken in StartGameOK.
-        if ((int)GlobalGameDate.curPower < 5)
+        if ((int)GlobalGameDate.ࡢ < 5)
         {
             mDialogType = 2;
             mGGUIControler.UI_SureBuy(gameObject, 50, "精力不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
@@ -1056,17 +1065,17 @@ public class GameReadyControler : MonoBehaviour
             mArrayGoodsIndex[i] = 0;
         }
 
-        if (GlobalGameDate.curLevelData != 2 && GlobalGameDate.curLevelData != 3 && GlobalGameDate.curLevAttacking >= 4)
+        if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3 && GlobalGameDate.eor >= 4)
         {
-            for (int i = 0; i < GlobalGameDate.array_UseGoodsIndexSelect.Length; i++)
+            for (int i = 0; i < GlobalGameDate.epp.Length; i++)
             {
                 // Collects the selected items with none owned, so one of each can be bought from
                 // silver. For example, ids 2 and 4 missing gives 1400 + 1400 = 2800.
-                if ((int)GlobalGameDate.array_UseGoodsIndexSelect[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1] == 0)
+                if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] == 0)
                 {
-                    mArrayGoodsIndex[mEquipUserIndex] = (int)GlobalGameDate.array_UseGoodsIndexSelect[i];
+                    mArrayGoodsIndex[mEquipUserIndex] = (int)GlobalGameDate.epp[i];
                     mEquipUserIndex++;
-                    mNeedUseGold += btnGoodsWorth[(int)GlobalGameDate.array_UseGoodsIndexSelect[i] - 1];
+                    mNeedUseGold += btnGoodsWorth[(int)GlobalGameDate.epp[i] - 1];
                 }
             }
         }
@@ -1075,9 +1084,9 @@ public class GameReadyControler : MonoBehaviour
         {
             // This is all or nothing. If silver cannot cover every missing item, none are bought
             // and the shop prompt is shown.
-            if ((int)GlobalGameDate.mSilverCount >= mNeedUseGold)
+            if ((int)GlobalGameDate.Silver >= mNeedUseGold)
             {
-                GlobalGameDate.mSilverCount -= mNeedUseGold;
+                GlobalGameDate.Silver -= mNeedUseGold;
                 for (int i = 0; i < mArrayGoodsIndex.Length; i++)
                 {
                     if (mArrayGoodsIndex[i] > 0)
@@ -1089,7 +1098,7 @@ public class GameReadyControler : MonoBehaviour
             else
             {
                 mDialogType = 1;
-                mGGUIControler.gameReadyGUIControler.SetButtonCanOnClick(false);
+                mGGUIControler.gameShowTopData.SetButtonCanOnClick(false);
                 mGGUIControler.UI_SureBuy(gameObject, 50, "银币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                 return;
             }
@@ -1098,7 +1107,7 @@ public class GameReadyControler : MonoBehaviour
         mIsIndexUse = false;
 
         mStartState = -1;
-        if (GlobalGameDate.mPvpIndex > 0)
+        if (GlobalGameDate.eot > 0)
         {
             StartGameOK(null);
         }
@@ -1106,11 +1115,11 @@ public class GameReadyControler : MonoBehaviour
         {
             // Outside PvP, a teleport effect flies from the top-left of the screen to the reward
             // sprite. StartGameOK is not called here.
-            Vector3 vv = mGGUIControler.gameGUICamera.ScreenToWorldPoint(CTools.getVector3(0, Screen.height, 1100));
-            GameObject mTemp = CreatObj(mObjPointTeleport, vv.x, vv.y, vv.z, mGGUIControler.gameGUIPanel);
+            Vector3 vv = mGGUIControler.mCamera.ScreenToWorldPoint(CTools.getVector3(0, Screen.height, 1100));
+            GameObject mTemp = CreatObj(mObjPointTeleport, vv.x, vv.y, vv.z, mGGUIControler.GUIParent);
             MoveObject mScript1 = mTemp.GetComponent<MoveObject>();
             mScript1.SetVector(CTools.getVector3(mSpr_GetRewards.gameObject.transform.position.x - 30, mSpr_GetRewards.gameObject.transform.position.y, mSpr_GetRewards.gameObject.transform.position.z));
-            mScript1.isContent = true;
+            mScript1.TimeBool = true;
             mChildGo = CreatObj(mObjPointParticle, 0, 0, 0, mTemp.transform);
         }
 
@@ -1138,7 +1147,7 @@ public class GameReadyControler : MonoBehaviour
 
     void UI_SureDialog_ResultCancel()
     {
-        mGGUIControler.gameReadyGUIControler.SetButtonCanOnClick(true);
+        mGGUIControler.gameShowTopData.SetButtonCanOnClick(true);
         CTools.SetBoxCollider(gameObject, true);
         mDialogType = 0;
     }
@@ -1146,16 +1155,16 @@ public class GameReadyControler : MonoBehaviour
     void UseGoodOverOK(GameObject ttt)
     {
         //教学
-        if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mIsTeach && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mTeachIndex1 == 25)
+        if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 25)
         {
-            GlobalGameDate.mTeachIndex1 = 30;
+            GlobalGameDate.enx = 30;
             GameObject goTeach = mGGUIControler.CreateGUIPrefabNoInList(33);
             mGameTileTeachControler = goTeach.GetComponent<GameTileTeachControler>();
 
             mGameTileTeachControler.mObjPerson.transform.localPosition = CTools.getVector3(0f, -500f, 0f);
-            mGameTileTeachControler.mgoEndAction.gameObject.SetActive(false);
+            mGameTileTeachControler.btnClose.gameObject.SetActive(false);
             mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
-            mGameTileTeachControler.mLableTeachPerson.gameObject.SetActive(false);
+            mGameTileTeachControler.showLabel.gameObject.SetActive(false);
             mGameTileTeachControler.isMoveObj.gameObject.SetActive(false);
 
             mGameTileTeachControler.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f
@@ -1170,36 +1179,36 @@ public class GameReadyControler : MonoBehaviour
     /// </summary>
     void GoodsLogic(int nn)
     {
-        if ((int)GlobalGameDate.array_GoodsIsLock[nn] == 0)
+        if ((int)GlobalGameDate.ࢂ[nn] == 0)
         {
             return;
         }
 
-        if (GlobalGameDate.curLevelData == 2 || GlobalGameDate.curLevelData == 3 || (GlobalGameDate.curLevelData == 0 && GlobalGameDate.curLevAttacking < 4))
+        if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3 || (GlobalGameDate.eos == 0 && GlobalGameDate.eor < 4))
         {
             mDialogType = 0;
             mGGUIControler.UI_SureBuy(gameObject, 28, "亲！本关无法携带该道具哦！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
             return;
         }
-        else if ((int)GlobalGameDate.array_GoodsIsLock[nn] > 0 && (int)GlobalGameDate.array_GoodsCount[nn] > 0 && GlobalGameDate.CheckIsEquip(nn + 1) == false)
+        else if ((int)GlobalGameDate.ࢂ[nn] > 0 && (int)GlobalGameDate.array_GoodsCount[nn] > 0 && GlobalGameDate.CheckIsEquip(nn + 1) == false)
         {
             ;
         }
-        else if ((int)GlobalGameDate.array_GoodsIsLock[nn] > 0)
+        else if ((int)GlobalGameDate.ࢂ[nn] > 0)
         {
             CTools.SetButtonCanOnClick(gameObject, false);
             GameObject shopgoods = mGGUIControler.CreateGUIPrefab(29);
             GameShopBuyControler mGameShopBuyControler = shopgoods.GetComponent<GameShopBuyControler>();
-            mGameShopBuyControler.mObj_GameGetReward = null;
-            mGameShopBuyControler.mBtnGameReady = this;
-            mGameShopBuyControler.mLable_GoodsDesc.text = btnGoodsName[nn];
-            mGameShopBuyControler.mNBtnGoodsWorth = btnGoodsWorth[nn];
+            mGameShopBuyControler.mShopControl = null;
+            mGameShopBuyControler.readyControl = this;
+            mGameShopBuyControler.mName.text = btnGoodsName[nn];
+            mGameShopBuyControler.cost = btnGoodsWorth[nn];
             // This popup's sprite names are offset by 5, for example id 0 uses "GameShop_Buy5".
-            mGameShopBuyControler.mSpriteGoodsBg.spriteName = "GameShop_Buy" + (nn + 5);
-            mGameShopBuyControler.nGoodsLev = nn;
-            mGameShopBuyControler.mLabelHaveSilver.text = "我的" + (btnGoodsName[nn] + GlobalGameDate.array_GoodsCount[nn] + "个");
-            mGameShopBuyControler.mLabelHave.text = "我的银币：" + GlobalGameDate.mSilverCount;
-            mGameShopBuyControler.mSpr_Silver.spriteName = "GameReady16";
+            mGameShopBuyControler.mIcon.spriteName = "GameShop_Buy" + (nn + 5);
+            mGameShopBuyControler.mID = nn;
+            mGameShopBuyControler.mHave.text = "我的" + (btnGoodsName[nn] + GlobalGameDate.array_GoodsCount[nn] + "个");
+            mGameShopBuyControler.mHaveSilver.text = "我的银币：" + GlobalGameDate.Silver;
+            mGameShopBuyControler.mCostIcon.spriteName = "GameReady16";
             mGameShopBuyControler.InitStart();
         }
     }
@@ -1214,21 +1223,21 @@ public class GameReadyControler : MonoBehaviour
     void ShopGoodsOnClick(GameObject gogo)
     {
         // The level-11 tutorial only accepts a tap on Item1 at step 10.
-        if (GlobalGameDate.curLevAttacking == 11 && GlobalGameDate.mTouchIndex == 80 && GlobalGameDate.mIsTeach && GlobalGameDate.mTeachIndex1 == 10 && gogo.name == "Item1")
+        if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 80 && GlobalGameDate.ࢇ && GlobalGameDate.enx == 10 && gogo.name == "Item1")
         {
-            GlobalGameDate.mTeachIndex1 = 15;
+            GlobalGameDate.enx = 15;
             mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
             mGameTileTeachControler.isMoveObj.setPressState1();
             return;
         }
 
-        if (GlobalGameDate.mIsTeach)
+        if (GlobalGameDate.ࢇ)
         {
             if (gameMapControler != null)
             {
                 if (mGameTileTeachControler != null)
                 {
-                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.clickIndex == mGameTileTeachControler.mTweenScaleIncludeChildren.nmaxcount)
+                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.mCurState == mGameTileTeachControler.mTweenScaleIncludeChildren.mPressState)
                     {
                         mGameTileTeachControler.mTweenScaleIncludeChildren.setNormalState1();
                     }
@@ -1268,13 +1277,13 @@ public class GameReadyControler : MonoBehaviour
 
     void ShopGoodsDesOnClick(GameObject gogo)
     {
-        if (GlobalGameDate.mIsTeach)
+        if (GlobalGameDate.ࢇ)
         {
             if (gameMapControler != null)
             {
                 if (mGameTileTeachControler != null)
                 {
-                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.clickIndex == mGameTileTeachControler.mTweenScaleIncludeChildren.nmaxcount)
+                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.mCurState == mGameTileTeachControler.mTweenScaleIncludeChildren.mPressState)
                     {
                         mGameTileTeachControler.mTweenScaleIncludeChildren.setNormalState1();
                     }
@@ -1322,19 +1331,19 @@ public class GameReadyControler : MonoBehaviour
             //if test goto back
             if (GlobalGameDate.isCanGoNext)
             {
-                GlobalGameDate.curLevAttacking--;
+                GlobalGameDate.eor--;
                 GlobalGameDate.isCanGoNext = false;
             }
 
             cls = 0;
-            GameGUIControler.isBackGameReady = true;
+            GameGUIControler.bIsLoad = true;
             if (gameRunControler != null)
             {
                 gameRunControler.GameOverCancel(null);
             }
-            GameLoadGameRun.timeinitCount = 1;
+            GameLoadGameRun.LoadGuanKaType = 1;
             mGGUIControler.ShowGameLoad();
-            CTools.CreatObj(mObj_GetReward, 0, 0, 1100f, mGGUIControler.gameGUIPanel);
+            CTools.CreatObj(mObj_GetReward, 0, 0, 1100f, mGGUIControler.GUIParent);
         }
         else
         {

@@ -57,7 +57,7 @@ public class GameReadyGoodNotEnoughControler : MonoBehaviour {
 			//未解锁的道具播放音效
 			if(gamegui!=null)
 			{
-				gamegui.myGameSoundControler.PlayEffectSound(48);
+				gamegui.mGameMusicAudioContronler.PlayEffectSound(48);
 			}
 			// Reset before summing so that a repeated InitStart does not add the prices twice.
 			// Example: prices 300 and 500 give a total of 800.
@@ -67,24 +67,24 @@ public class GameReadyGoodNotEnoughControler : MonoBehaviour {
 			{
 				// The label names look swapped: the name label gets the owned count and the number
 				// label gets the name.
-				UnLockPropNameLabel[0].text=GlobalGameDate.mypropnum[First - 1].ToString();
-				UnLockPropNumLabel[0].text=GameReadyControler.propname[First - 1];
-				UnLockPropIcon[0].spriteName=GameReadyControler.proppath[First - 1];
-				OpenNowTemp+=GameReadyControler.propsliverprice[First - 1];
+				UnLockPropNameLabel[0].text=GlobalGameDate.array_GoodsCount[First - 1].ToString();
+				UnLockPropNumLabel[0].text=GameReadyControler.btnGoodsName[First - 1];
+				UnLockPropIcon[0].spriteName=GameReadyControler.gameShopBuyGoodBg[First - 1];
+				OpenNowTemp+=GameReadyControler.btnGoodsWorth[First - 1];
 			}
 			if(Second>0)
 			{
-				UnLockPropNameLabel[1].text=GlobalGameDate.mypropnum[Second - 1].ToString();
-				UnLockPropNumLabel[1].text=GameReadyControler.propname[Second - 1];
-				UnLockPropIcon[1].spriteName=GameReadyControler.proppath[Second - 1];
-				OpenNowTemp+=GameReadyControler.propsliverprice[Second - 1];
+				UnLockPropNameLabel[1].text=GlobalGameDate.array_GoodsCount[Second - 1].ToString();
+				UnLockPropNumLabel[1].text=GameReadyControler.btnGoodsName[Second - 1];
+				UnLockPropIcon[1].spriteName=GameReadyControler.gameShopBuyGoodBg[Second - 1];
+				OpenNowTemp+=GameReadyControler.btnGoodsWorth[Second - 1];
 			}
 			if(Third>0)
 			{
-				UnLockPropNameLabel[2].text=GlobalGameDate.mypropnum[Third - 1].ToString();
-				UnLockPropNumLabel[2].text=GameReadyControler.propname[Third - 1];
-				UnLockPropIcon[2].spriteName=GameReadyControler.proppath[Third - 1];
-				OpenNowTemp+=GameReadyControler.propsliverprice[Third - 1];
+				UnLockPropNameLabel[2].text=GlobalGameDate.array_GoodsCount[Third - 1].ToString();
+				UnLockPropNumLabel[2].text=GameReadyControler.btnGoodsName[Third - 1];
+				UnLockPropIcon[2].spriteName=GameReadyControler.gameShopBuyGoodBg[Third - 1];
+				OpenNowTemp+=GameReadyControler.btnGoodsWorth[Third - 1];
 			}
 			
 			//获取当前的开启总金额
@@ -157,7 +157,7 @@ public class GameReadyGoodNotEnoughControler : MonoBehaviour {
 			}
 		}
 		//刷新银币数量显示
-		GoodNotEnough_Money.text="我的银币："+GlobalGameDate.SliverNum.ToString();
+		GoodNotEnough_Money.text="我的银币："+GlobalGameDate.Silver.ToString();
 	}
 	
 	void ExitOnClick(GameObject go) {
@@ -185,31 +185,31 @@ public class GameReadyGoodNotEnoughControler : MonoBehaviour {
 	void OpenNowOnClick(GameObject go){
 		// Silver is only deducted when the whole total can be paid; otherwise a buy-silver dialog
 		// opens and its result comes back through the two callbacks above by name.
-		if ((int)GlobalGameDate.SliverNum>= OpenNowTemp)
+		if ((int)GlobalGameDate.Silver>= OpenNowTemp)
 		{
-			GlobalGameDate.SliverNum=GlobalGameDate.SliverNum-OpenNowTemp;
+			GlobalGameDate.Silver=GlobalGameDate.Silver-OpenNowTemp;
 			if(First>0)
 			{
-				GlobalGameDate.mypropnum[First - 1]++;
+				GlobalGameDate.array_GoodsCount[First - 1]++;
 				// The analytics event is only sent while gold or silver stays within a cap that
 				// grows with total payments; each event reports the full total, not that item's
 				// price.
-				if((int)GlobalGameDate.GoldNum<=1000*((int)GlobalGameDate.totalPayMoneyAmount+1)||(int)GlobalGameDate.SliverNum<=250000*((int)GlobalGameDate.totalPayMoneyAmount+1)) {
-					GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", OpenNowTemp, "SilverType",GameReadyControler.propname[First - 1]);
+				if((int)GlobalGameDate.Gold<=1000*((int)GlobalGameDate.WeeklyType+1)||(int)GlobalGameDate.Silver<=250000*((int)GlobalGameDate.WeeklyType+1)) {
+					GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", OpenNowTemp, "SilverType",GameReadyControler.btnGoodsName[First - 1]);
 				}
 			}
 			if(Second>0)
 			{
-				GlobalGameDate.mypropnum[Second - 1]++;
-				if((int)GlobalGameDate.GoldNum<=1000*((int)GlobalGameDate.totalPayMoneyAmount+1)||(int)GlobalGameDate.SliverNum<=250000*((int)GlobalGameDate.totalPayMoneyAmount+1)) {
-					GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", OpenNowTemp, "SilverType",GameReadyControler.propname[Second - 1]);
+				GlobalGameDate.array_GoodsCount[Second - 1]++;
+				if((int)GlobalGameDate.Gold<=1000*((int)GlobalGameDate.WeeklyType+1)||(int)GlobalGameDate.Silver<=250000*((int)GlobalGameDate.WeeklyType+1)) {
+					GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", OpenNowTemp, "SilverType",GameReadyControler.btnGoodsName[Second - 1]);
 				}
 			}
 			if(Third > 0)
 			{
-				GlobalGameDate.mypropnum[Third - 1]++;
-				if((int)GlobalGameDate.GoldNum<=1000*((int)GlobalGameDate.totalPayMoneyAmount+1)||(int)GlobalGameDate.SliverNum<=250000*((int)GlobalGameDate.totalPayMoneyAmount+1)) {
-					GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", OpenNowTemp, "SilverType",GameReadyControler.propname[Third - 1]);
+				GlobalGameDate.array_GoodsCount[Third - 1]++;
+				if((int)GlobalGameDate.Gold<=1000*((int)GlobalGameDate.WeeklyType+1)||(int)GlobalGameDate.Silver<=250000*((int)GlobalGameDate.WeeklyType+1)) {
+					GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", OpenNowTemp, "SilverType",GameReadyControler.btnGoodsName[Third - 1]);
 				}
 			}
 			// Code 2 makes CloseExitOnClick go on to start the level, just like Start (code 3).
@@ -242,12 +242,12 @@ public class GameReadyGoodNotEnoughControler : MonoBehaviour {
 		if(father != null)
 		{
 			CTools.SetButtonCanOnClick(father.gameObject,true);
-			gamegui.mymainmenucontrol.SetButtonCanOnClick(true);
+			gamegui.gameShowTopData.SetButtonCanOnClick(true);
 			// A re-enabled parent start button is pressed on the player's behalf; Exit (code 1)
 			// only unlocks the parent's buttons.
 			if(isCloseClick==3||isCloseClick==2)
 			{
-				father.IsStart = true;
+				father.mIsIndexUse = true;
 				//模拟点击开始按钮
 				father.StartOnClick(null);
 			}

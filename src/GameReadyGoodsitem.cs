@@ -56,7 +56,7 @@ public class GameReadyGoodsItem : MonoBehaviour {
 			GlobalGameDate.AddGoodsUse(InitId);
 			SetButtonState();
 		} else {
-			GlobalGameDate.mypropuse[SelectId]=0;
+			GlobalGameDate.epp[SelectId]=0;
 			SetButtonState();
 		}
 		// The parent bar is rebuilt and the selection saved on every toggle, whichever way it
@@ -82,11 +82,11 @@ public class GameReadyGoodsItem : MonoBehaviour {
 	
 	void OnClickItemButton(GameObject go){
 		//先检查此道具是否已经拥有，如果有，那么直接选择使用或不使用
-		if(GlobalGameDate.mypropnum[InitId]>0){
+		if(GlobalGameDate.array_GoodsCount[InitId]>0){
 			OnSelectItem();
 		}else{
 			//如果不能免费获得，并且这个道具被锁住了，直接返回
-			if(GlobalGameDate.mypropbuy[InitId]<=0 && !bIsOpen) {
+			if(GlobalGameDate.ࢂ[InitId]<=0 && !bIsOpen) {
 				
 			} else {
 				//如果不被锁住，直接使用
@@ -100,9 +100,9 @@ public class GameReadyGoodsItem : MonoBehaviour {
 		CTools.SetButtonCanOnClick(father.gameObject,false);
 		GameObject child = gameGUI.CreateGUIPrefab(47);
 		GameGoodsLockControler inst = child.GetComponent<GameGoodsLockControler>();
-		inst.father = father.gameObject;
+		inst.LockOKObj = father.gameObject;
 		// The lock screen takes an id mapped through GetGoodsIndex rather than the raw InitId.
-		inst.needPropId = GameReadyControler.GetGoodsIndex(InitId);
+		inst.GoodsIndex = GameReadyControler.GetGoodsIndex(InitId);
 	}
 	
 	//声明这是第几个道具
@@ -113,8 +113,8 @@ public class GameReadyGoodsItem : MonoBehaviour {
 		bIsOpen = open;
 		father = inFather;
 		GoodsItemIcon.spriteName = allGoodsIconName[InitId];
-		GoodsNameIcon.spriteName = GameReadyControler.proppath[InitId];
-		GoodsNumber.SetNumber((int)GlobalGameDate.mypropnum[InitId]);
+		GoodsNameIcon.spriteName = GameReadyControler.gameShopBuyGoodBg[InitId];
+		GoodsNumber.SetNumber((int)GlobalGameDate.array_GoodsCount[InitId]);
 		SetButtonState();
 	}
 	
@@ -131,21 +131,21 @@ public class GameReadyGoodsItem : MonoBehaviour {
 			GoodsButtonSprite.gameObject.SetActive(true);
 			GoodsButtonTitle.spriteName = "zbdj-16a";
 			GoodsButtonGet.spriteName = "cw-35a";
-		} else if((int)GlobalGameDate.mypropnum[InitId] > 0) {
+		} else if((int)GlobalGameDate.array_GoodsCount[InitId] > 0) {
 			//当前为未装备，但是个数已经拥有状态
 			GoodsPriceGet.gameObject.SetActive(true);
 			GoodsButtonTitle.spriteName = "zbdj-10a";
-			GoodsPriceGet.text=GameReadyControler.propsliverprice[InitId].ToString();
-		} else if((int)GlobalGameDate.mypropbuy[InitId] <= 0 && !bIsOpen) {
+			GoodsPriceGet.text=GameReadyControler.btnGoodsWorth[InitId].ToString();
+		} else if((int)GlobalGameDate.ࢂ[InitId] <= 0 && !bIsOpen) {
 			//当前状态 ： 没拥有，但是可以购买状态
 			GoodsBar.gameObject.SetActive(true);
 			GoodsButtonTitle.spriteName = "zbdj-19a";
 			GoodsPrice.gameObject.SetActive(true);
-			GoodsPrice.text=GameReadyControler.buyPrice[InitId].ToString();
+			GoodsPrice.text=GameReadyControler.btnGoodsPirce[InitId].ToString();
 		} else {
 			GoodsPriceGet.gameObject.SetActive(true);
 			GoodsButtonTitle.spriteName = "zbdj-10a";
-			GoodsPriceGet.text=GameReadyControler.propsliverprice[InitId].ToString();
+			GoodsPriceGet.text=GameReadyControler.btnGoodsWorth[InitId].ToString();
 		}
 	}
 	

@@ -62,7 +62,7 @@ public class GameRewardControler : MonoBehaviour {
 		gamegui = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		if(gamegui!=null)
 		{
-			gamegui.myGameSoundControler.PlayEffectSound(53);
+			gamegui.mGameMusicAudioContronler.PlayEffectSound(53);
 		}  
 		RewardGetClose.gameObject.SetActive(false);
 		RewardButtonBk.spriteName="CommonButton2";
@@ -82,7 +82,7 @@ public class GameRewardControler : MonoBehaviour {
 			GameRunControler myrun=allobjandrun.GetComponent<GameRunControler>();
 			GameObject gamewingui=gamegui.ShowGameWin();
 			GameWinControler winctrl=gamewingui.GetComponent<GameWinControler>();
-			winctrl.myrun=myrun;
+			winctrl.GameRunCont=myrun;
 			//直接播放游戏胜利GUI动画
 			winctrl.myAnimator.gameObject.SetActive(true);
 			myrun.SetWinStars(winctrl);
@@ -119,9 +119,9 @@ public class GameRewardControler : MonoBehaviour {
 		int tempprop=StageGetProp[myrewardindex];
 		int tempget=StageGetNumber[myrewardindex];
 		//奖励道具图片
-		RewardIcon.spriteName=GameReadyControler.proppath[tempprop];
+		RewardIcon.spriteName=GameReadyControler.gameShopBuyGoodBg[tempprop];
 		//奖励数量
-		RewardNum.text=tempget+GameReadyControler.propname[tempprop];
+		RewardNum.text=tempget+GameReadyControler.btnGoodsName[tempprop];
 		RewardExtend.text="+"+tempget;
 		//是否切换为下一档奖励
 		if (sprchange) {
@@ -145,25 +145,25 @@ public class GameRewardControler : MonoBehaviour {
 		int tempget=StageGetNumber[myrewardindex];
 		//判定金币还是道具
 		if (tempprop < 6) {
-			GlobalGameDate.mypropnum[tempprop]=GlobalGameDate.mypropnum[tempprop]+tempget;
+			GlobalGameDate.array_GoodsCount[tempprop]=GlobalGameDate.array_GoodsCount[tempprop]+tempget;
 		} else if (tempprop < 10) {
-			GlobalGameDate.myPiecenum[tempprop-6]=GlobalGameDate.myPiecenum[tempprop-6]+tempget;
+			GlobalGameDate.miPlayerGoodNum[tempprop-6]=GlobalGameDate.miPlayerGoodNum[tempprop-6]+tempget;
 		} else if (tempprop < 13) {
-			GlobalGameDate.myRewardnum[tempprop-10]=GlobalGameDate.myRewardnum[tempprop-10]+tempget;
+			GlobalGameDate.Copper[tempprop-10]=GlobalGameDate.Copper[tempprop-10]+tempget;
 		} else if (tempprop == 13) {
-			GlobalGameDate.GoldNum=GlobalGameDate.GoldNum+tempget;
+			GlobalGameDate.Gold=GlobalGameDate.Gold+tempget;
 			
 			//为新手奖励的话记录到talkingdata里
-			GlobalGameDate.newPlayerReward = GlobalGameDate.newPlayerReward + tempget;
-			if((int)GlobalGameDate.GoldNum<=1000*((int)GlobalGameDate.totalPayMoneyAmount+1)||(int)GlobalGameDate.SliverNum<=250000*((int)GlobalGameDate.totalPayMoneyAmount+1)) {
+			GlobalGameDate.TempGold = GlobalGameDate.TempGold + tempget;
+			if((int)GlobalGameDate.Gold<=1000*((int)GlobalGameDate.WeeklyType+1)||(int)GlobalGameDate.Silver<=250000*((int)GlobalGameDate.WeeklyType+1)) {
 				GameTalkingData.getInstance().OnReward(tempget, "新手奖励");
 			}
 		} else if (tempprop == 14) {
-			GlobalGameDate.SliverNum=GlobalGameDate.SliverNum+tempget;
+			GlobalGameDate.Silver=GlobalGameDate.Silver+tempget;
 			
 			//为新手奖励的话记录到talkingdata里
-			GlobalGameDate.newPlayerGold = GlobalGameDate.newPlayerGold + tempget;
-			if((int)GlobalGameDate.GoldNum<=1000*((int)GlobalGameDate.totalPayMoneyAmount+1)||(int)GlobalGameDate.SliverNum<=250000*((int)GlobalGameDate.totalPayMoneyAmount+1)) {
+			GlobalGameDate.mTotalUpgrADE = GlobalGameDate.mTotalUpgrADE + tempget;
+			if((int)GlobalGameDate.Gold<=1000*((int)GlobalGameDate.WeeklyType+1)||(int)GlobalGameDate.Silver<=250000*((int)GlobalGameDate.WeeklyType+1)) {
 				GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", tempget, "SilverType", "新手奖励");
 			}
 		}
@@ -174,7 +174,7 @@ public class GameRewardControler : MonoBehaviour {
 		RewardGetClose.gameObject.SetActive(true);
 		RewardButtonBk.spriteName="GameReward10";
 		RewardButtonTitle.spriteName="GameReward16";
-		gamegui.myGameSoundControler.PlayEffectSound(41);
+		gamegui.mGameMusicAudioContronler.PlayEffectSound(41);
 		//检测是不是最后一关
 		if (myrewardindex < NextStageNum.Length - 1) {
 			myrewardindex+=1;

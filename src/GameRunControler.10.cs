@@ -1,5 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
+using System.Collections.Generic;
 using UnityEngine;
 
 public partial class GameRunControler : MonoBehaviour
@@ -90,7 +91,7 @@ public partial class GameRunControler : MonoBehaviour
 					this.dwe.SetAnimPressClose();
 					this.dqs = 6f;
 					this.ࢴ.gameObject.SetActive(true);
-					this.ࢴ.transform.localPosition = CTools.getVector3(this.ࣉ.fkz[3].transform.localPosition.x + 84f, this.ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+					this.ࢴ.transform.localPosition = CTools.getVector3(this.mCurTileFlash.fkz[3].transform.localPosition.x + 84f, this.mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
 					return;
 				}
 			}
@@ -225,7 +226,7 @@ public partial class GameRunControler : MonoBehaviour
 										bool flag31 = this.dwq == 0;
 										if (flag31)
 										{
-											this.dwe.eii.hlc = "[520f0f]时间紧急，我们只有两分钟，让我们尽快获得[-][ff0000]更多积分[-][520f0f]吧！[-]";
+											this.dwe.eii.text = "[520f0f]时间紧急，我们只有两分钟，让我们尽快获得[-][ff0000]更多积分[-][520f0f]吧！[-]";
 											this.dwe.SetAnimBgCloseOpen(4, null);
 											this.dwe.SetAnimPressClose();
 											this.dwe.SetAnimPetClose();
@@ -240,14 +241,14 @@ public partial class GameRunControler : MonoBehaviour
 											{
 												GlobalGameDate.ࢪ = 0;
 												this.initModleState(GlobalGameDate.ࢪ);
-												this.ࢭ.foh = 2;
+												this.ࢭ.showType = 2;
 												this.ࢭ.setPressState();
 											}
 											else
 											{
 												GlobalGameDate.ࢪ = 0;
 												this.initModleState(GlobalGameDate.ࢪ);
-												this.ࢭ.foh = 3;
+												this.ࢭ.showType = 3;
 												this.ࢭ.setPressState();
 											}
 											this.ResetButton();
@@ -346,7 +347,7 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag44)
 													{
 														this.dwq++;
-														this.dwe.eii.hlc = "[520f0f]让我送你两个[-][ff0000] 全屏分离[-][520f0f]宝物。\n我们来试试宝物的威力吧！[-]";
+														this.dwe.eii.text = "[520f0f]让我送你两个[-][ff0000] 全屏分离[-][520f0f]宝物。\n我们来试试宝物的威力吧！[-]";
 														this.dwe.SetAnimBgCloseOpen(1, null);
 														this.dwe.ࠃ.gameObject.SetActive(true);
 														GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "50");
@@ -394,7 +395,7 @@ public partial class GameRunControler : MonoBehaviour
 														if (flag50)
 														{
 															this.dwq++;
-															this.dwe.eii.hlc = "[520f0f]注意：一个[-][ff0000]非常重要[-][520f0f]的技巧！\n“利用[-][ff0000]HOLD[-][520f0f]，[-][ff0000]储存[-][520f0f]方块”。[-]";
+															this.dwe.eii.text = "[520f0f]注意：一个[-][ff0000]非常重要[-][520f0f]的技巧！\n“利用[-][ff0000]HOLD[-][520f0f]，[-][ff0000]储存[-][520f0f]方块”。[-]";
 															this.dwe.SetAnimBgCloseOpen();
 														}
 														else
@@ -403,7 +404,7 @@ public partial class GameRunControler : MonoBehaviour
 															if (flag51)
 															{
 																this.dwq++;
-																this.dwe.eii.hlc = "[520f0f]点击[-][ff0000]HOLD区域[-][520f0f]或[-][ff0000]向右划屏[-][520f0f]，\n存储方块备用。[-]";
+																this.dwe.eii.text = "[520f0f]点击[-][ff0000]HOLD区域[-][520f0f]或[-][ff0000]向右划屏[-][520f0f]，\n存储方块备用。[-]";
 																this.dwe.SetAnimBgCloseOpen();
 																this.dwe.ࡅ.gameObject.SetActive(true);
 																this.dwe.ࡅ.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
@@ -426,12 +427,12 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag53)
 													{
 														this.SetYuSheTeach(1);
-														this.dwe.eii.hlc = "[520f0f]点击[-][ff0000]白色线框区域[-][520f0f]，\n以实现[-][ff0000]“三行消”[-][520f0f]。[-]";
+														this.dwe.eii.text = "[520f0f]点击[-][ff0000]白色线框区域[-][520f0f]，\n以实现[-][ff0000]“三行消”[-][520f0f]。[-]";
 														this.dwe.SetAnimBgCloseOpen(2, null);
 														this.dwe.SetAnimPressClose();
 														this.dqs = 6f;
 														this.ࢴ.gameObject.SetActive(true);
-														this.ࢴ.transform.localPosition = CTools.getVector3(this.ࣉ.fkz[3].transform.localPosition.x + 84f, this.ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+														this.ࢴ.transform.localPosition = CTools.getVector3(this.mCurTileFlash.fkz[3].transform.localPosition.x + 84f, this.mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
 														GlobalGameDate.enx = 30;
 														GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "24");
 														return;
@@ -492,7 +493,7 @@ public partial class GameRunControler : MonoBehaviour
 															if (flag61)
 															{
 																GlobalGameDate.enx = 16;
-																this.dwe.eii.hlc = "[520f0f]这里的方块非常不稳固，会[-][ff0000]自动移动[-][520f0f]！[-]";
+																this.dwe.eii.text = "[520f0f]这里的方块非常不稳固，会[-][ff0000]自动移动[-][520f0f]！[-]";
 																this.dwe.SetAnimBgCloseOpen(1, null);
 																return;
 															}
@@ -542,7 +543,7 @@ public partial class GameRunControler : MonoBehaviour
 			// field, then scaled by two percentage-style boosts. Example: sn = 3 and multiplier 2
 			// give 1200; with eon = 10 and epm = 0 the result is 1200 * 1.1 * 1 = 1320. The float
 			// product is truncated back to int.
-			int num = 200 * sn * (int)this.ࢯ;
+			int num = 200 * sn * (int)this.scoreRate;
 			num = (int)((float)num * (1f + (float)GlobalGameDate.eon / 100f) * (1f + (float)GlobalGameDate.epm));
 			this.CreatNormalScore(this.dqz.gameObject.transform, 230f, -1100f, num);
 			// The raw count is halved (integer division, so 3 becomes 1) before it feeds the
@@ -570,7 +571,7 @@ public partial class GameRunControler : MonoBehaviour
 		bool flag68 = this.dsm == -100 || this.dsm > 10 || this.ࢆ;
 		if (!flag68)
 		{
-			Ray ray = this.ࢃࣧ.cjm.ScreenPointToRay(vClickPosition);
+			Ray ray = this.ࢃࣧ.mCamera.ScreenPointToRay(vClickPosition);
 			LayerMask mask = 1 << LayerMask.NameToLayer("GUI");
 			RaycastHit raycastHit;
 			// A press that hits a GUI collider is left to that widget and goes no further. Only
@@ -582,7 +583,7 @@ public partial class GameRunControler : MonoBehaviour
 			}
 			else
 			{
-				Ray ray2 = this.ࢃࣧ.cjm.ScreenPointToRay(vClickPosition);
+				Ray ray2 = this.ࢃࣧ.mCamera.ScreenPointToRay(vClickPosition);
 				LayerMask mask2 = 1 << LayerMask.NameToLayer("YuShe");
 				RaycastHit raycastHit2;
 				// A press on the YuShe layer is a tap on a preview placement. Its blh value (1 to
@@ -632,7 +633,7 @@ public partial class GameRunControler : MonoBehaviour
 						// tapped preview, and resets dwr so the hold is usable again.
 						this.fastDrop();
 						this.dwr = 0;
-						this.ࢃࣧ.ࡑ.SetVibrate(50L);
+						this.ࢃࣧ.mMiPayControler.SetVibrate(50L);
 						this.dwe.ࡅ.gameObject.SetActive(false);
 						this.dwd = false;
 						GlobalGameDate.enx = 35;
@@ -646,15 +647,15 @@ public partial class GameRunControler : MonoBehaviour
 						{
 							this.fastDrop();
 							this.dwr = 0;
-							this.ࢃࣧ.ࡑ.SetVibrate(50L);
+							this.ࢃࣧ.mMiPayControler.SetVibrate(50L);
 							this.dwd = false;
 							this.dwe.ࡅ.gameObject.SetActive(false);
 							GlobalGameDate.enx = 30;
 							return;
 						}
-						// When ࡅ's fmp equals fml, the pointer is put back to its normal state
+						// When ࡅ's lastAnimName equals presAnim, the pointer is put back to its normal state
 						// instead of dropping.
-						bool flag78 = this.dwe != null && this.dwe.ࡅ.fmp == this.dwe.ࡅ.fml;
+						bool flag78 = this.dwe != null && this.dwe.ࡅ.lastAnimName == this.dwe.ࡅ.presAnim;
 						if (flag78)
 						{
 							this.dwe.ࡅ.setNormalState1();
@@ -1000,7 +1001,7 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					// During teaching, a hold gesture only resets the pointer hint; it never
 					// stores a piece.
-					bool flag4 = (this.ࢸ != 0 || this.ࢇࡑ != 0 || GlobalGameDate.ࢇ) && GlobalGameDate.ࢇ && this.dwe != null && this.dwe.ࡅ.fmp == this.dwe.ࡅ.fml;
+					bool flag4 = (this.ࢸ != 0 || this.ࢇࡑ != 0 || GlobalGameDate.ࢇ) && GlobalGameDate.ࢇ && this.dwe != null && this.dwe.ࡅ.lastAnimName == this.dwe.ࡅ.presAnim;
 					if (flag4)
 					{
 						this.dwe.ࡅ.setNormalState1();
@@ -1198,7 +1199,373 @@ public partial class GameRunControler : MonoBehaviour
 		}
 	}
 
-	public GameGUIControler ࢃࣧ;
-
 	public GameRunControler.RemoveOverDelegate ࠀࣻ;
+
+	public UIAnimationControler dqz;
+
+	public UIAnimationButton drl;
+
+	public GameObject drp;
+
+	public UIAnimationButton ࡹ;
+
+	public GameObject drd;
+
+	public UILabel drc;
+
+	public NumberShow dvj;
+
+	public NumberShow dqt;
+
+	public NumberShow duv;
+
+	public NumberShow ࢼ;
+
+	public UIAnimationButton[] dqv;
+
+	public GameObject[] ࢡ;
+
+	public UIAnimationLockButton ࢭ;
+
+	public GameObject ࢴ;
+
+	public GameObject ࢎ;
+
+	public UIEventListener ࣆ;
+
+	public Transform ࠔ;
+
+	public GameObject drf;
+
+	public GameObject ࡌ;
+
+	public GameObject[] dvk;
+
+	public CourtTile[] dup = new CourtTile[Court.COURT_HEIGHT];
+
+	public static TileShow[] dud = new TileShow[4];
+
+	public static int[] dvn = new int[4];
+
+	public static int ࢪ;
+
+	private GameTileTeachControler dwe;
+
+	private GameTileTeachControler dwf;
+
+	private GameTaskControler dva;
+
+	private GameObject ࠒ;
+
+	private GameObject dux;
+
+	private GameObject duw;
+
+	private GameObject ࡀ;
+
+	private GameObject ࡓ;
+
+	private GameObject dvp;
+
+	private List<GameObject> ࠨ = new List<GameObject>();
+
+	private List<MoveObject> dws = new List<MoveObject>();
+
+	private List<BlockTile> dwz = new List<BlockTile>();
+
+	private List<BlockTile> ࠎ = new List<BlockTile>();
+
+	private CourtTile[,] dua;
+
+	private TileShow dtc;
+
+	private TileShow dtd;
+
+	private TileShow dte;
+
+	private TileShow ࢣ;
+
+	private int[,] duq;
+
+	private int[,] dur;
+
+	private int[,] dus;
+
+	private int[,] dut;
+
+	private bool dtv;
+
+	private bool dwd;
+
+	private bool ࢆ;
+
+	private bool dvq;
+
+	private bool dxo;
+
+	private bool dqh;
+
+	private bool dwp;
+
+	private bool ࢹ;
+
+	private bool ࢄ;
+
+	private bool dsp;
+
+	private bool ࠤ;
+
+	private bool dsh;
+
+	private bool dxc;
+
+	private bool dtt;
+
+	private bool ࢁ;
+
+	private bool ࡂ;
+
+	private bool dsj;
+
+	private bool dsi;
+
+	private bool ࡆ;
+
+	private int dtw;
+
+	private int dwq;
+
+	private int dsm;
+
+	private int dwr;
+
+	private int ࢸ;
+
+	private int ࢇࡑ;
+
+	private int dwb = 1;
+
+	private int dub;
+
+	private int dsk;
+
+	private int dxm;
+
+	private int ࢡࢾ;
+
+	private int ࣉࢄ;
+
+	private int duk;
+
+	private int dxe;
+
+	private int dsq;
+
+	private int dss;
+
+	private int dtz;
+
+	private int dxb;
+
+	private int dru;
+
+	private int dtr;
+
+	private int dwn;
+
+	private int dve;
+
+	private int dsg;
+
+	private int ࡍ;
+
+	private int dsv;
+
+	private int dsx;
+
+	private int dsw;
+
+	private int dts;
+
+	private int dwh;
+
+	private int dtp;
+
+	private int dtq;
+
+	private int ࢬ;
+
+	private int ࡖ;
+
+	private int drs;
+
+	private int ࡢ;
+
+	private int ࣄ;
+
+	private int ࢇ;
+
+	private int drx;
+
+	private int due;
+
+	private int ࢻ;
+
+	private int dty;
+
+	private int ࢨ;
+
+	private int dto;
+
+	private int ࡱ;
+
+	private int ࠇࢾ;
+
+	private int dvb;
+
+	private int ࡲ = -1;
+
+	private int ࡋ = 15;
+
+	private int ࡗ = 41;
+
+	private int ࡇ = 14;
+
+	private int ࡾ = 26;
+
+	private int ࢋ = 43;
+
+	private int ࠊ = 52;
+
+	private int ࡎ = 55;
+
+	private float dqs;
+
+	private float ࡩ;
+
+	private float dvd;
+
+	private float dvc;
+
+	private float dsr;
+
+	private float dsc;
+
+	private float dtx;
+
+	private float dst;
+
+	private float dsu = 5f;
+
+	private float dsn;
+
+	private float drm;
+
+	private float dtl;
+
+	private float ࢱ;
+
+	private float dxa;
+
+	private float ࡊ;
+
+	private float ࡧ = 1f;
+
+	private float ࢅࡍ;
+
+	private float dxg;
+
+	private float dxh;
+
+	private ObscuredInt ࡦ = 1;
+
+	private ObscuredInt dvf = 0;
+
+	private string dwt;
+
+	private int[] dwj = new int[] { 1, 3, 4, 5 };
+
+	private int[] dwk = new int[] { 1, 3, 4 };
+
+	private int[] dwl = new int[] { 1, 3, 5 };
+
+	private int[] dwm = new int[] { 3, 4, 5 };
+
+	private int[] ࢱࠧ = new int[] { 1, 4, 5 };
+
+	private GameManager ࣈࡇ
+	{
+		get
+		{
+			return this.gameManager;
+		}
+		set
+		{
+			this.gameManager = value;
+		}
+	}
+
+	private Court ࢿ
+	{
+		get
+		{
+			return this.court;
+		}
+		set
+		{
+			this.court = value;
+		}
+	}
+
+	private TileShow ࢥ
+	{
+		get
+		{
+			return this.mCurTile;
+		}
+		set
+		{
+			this.mCurTile = value;
+		}
+	}
+
+	private Transform ࠉ
+	{
+		get
+		{
+			return this.mMainUILayerObj;
+		}
+	}
+
+	private MyResourcesManager dwo
+	{
+		get
+		{
+			return this.resourcesManager;
+		}
+	}
+
+	private static string[] ࢄࢸ
+	{
+		get
+		{
+			return GameRunControler.effectNames;
+		}
+	}
+
+	private NumberShow[] dqw
+	{
+		get
+		{
+			return this.NumberValues;
+		}
+	}
+
+	private UISprite[] dql
+	{
+		get
+		{
+			return this.SideButtonSprites;
+		}
+	}
 }

@@ -14,11 +14,11 @@ public partial class GameRunControler : MonoBehaviour
 		// that array needs at least 4 entries.
 		dqz.Is_Have_gp = ࣈࡇ.isCrazyModel;	
 		dqz.SetReset();
-		if(GlobalGameDate.mCurGameLevel==0){
+		if(GlobalGameDate.eos==0){
 			for(int i=0;i<ࢡ.Length;i++){
 				ࢡ[i].SetActive(true);
 			}
-		}else if(GlobalGameDate.mCurGameLevel==1){
+		}else if(GlobalGameDate.eos==1){
 			for(int i=ࢡ.Length-2;i<ࢡ.Length;i++){
 				ࢡ[i].SetActive(true);
 			}
@@ -29,7 +29,7 @@ public partial class GameRunControler : MonoBehaviour
 		for(int i=0;i<dqv.Length;i++){
 			// The task-type value is 1-based and the array is 0-based, so task type n shows
 			// element n-1. A type of 0 or one past the array shows nothing.
-			if((int)GlobalGameDate.mTaskType==i+1){
+			if((int)GlobalGameDate.ࡼ==i+1){
 				dqv[i].gameObject.SetActive(true);
 			}
 		}
@@ -47,21 +47,21 @@ public partial class GameRunControler : MonoBehaviour
 		// the flash-teach prefab is used, otherwise a name is taken from the table starting at
 		// index 34. Every other level loads "InitLevel" plus the game number under a different
 		// parent.
-		if(GlobalGameDate.mCurGameLevel==1 || GlobalGameDate.mCurGameLevel==2 || GlobalGameDate.mCurGameLevel==3){
+		if(GlobalGameDate.eos==1 || GlobalGameDate.eos==2 || GlobalGameDate.eos==3){
 			if(GameTeachData.bSectionTeach==1){
 				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", "InitLevelFlashTeach")));
-				obj.transform.parent = mGameGUIControler.WindowRoot;
+				obj.transform.parent = mGameGUIControler.GUIParent;
 				obj.transform.localPosition = CTools.getVector3(5000, 0, 1100);
 				ࣈࡇ = obj.GetComponent<GameManager>();
 			}else{
 				// Level 1 maps to index 34, level 2 to 35 and level 3 to 36.
-				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", ࢄࢸ[34+GlobalGameDate.mCurGameLevel-1])));
-				obj.transform.parent = mGameGUIControler.WindowRoot;
+				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", ࢄࢸ[34+GlobalGameDate.eos-1])));
+				obj.transform.parent = mGameGUIControler.GUIParent;
 				obj.transform.localPosition = CTools.getVector3(5000, 0, 1100);
 				ࣈࡇ = obj.GetComponent<GameManager>();
 			}
 		}else{
-			GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", "InitLevel"+GlobalGameDate.mCurGame)));
+			GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", "InitLevel"+GlobalGameDate.eor)));
 			obj.transform.parent = ࠔ.gameObject.transform;
 			obj.transform.localPosition = CTools.getVector3(5000, 0, 0);
 			ࣈࡇ = obj.GetComponent<GameManager>();
@@ -69,7 +69,7 @@ public partial class GameRunControler : MonoBehaviour
 			// The steel layer is a separate prefab. It must exist before InitGameBlock, which
 			// reads its BlockTile children.
 			if(ࣈࡇ.IsSteelCrate){
-				dvp=(GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/","InitSteel"+GlobalGameDate.mCurGame)));
+				dvp=(GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/","InitSteel"+GlobalGameDate.eor)));
 				dvp.transform.parent = ࠔ.gameObject.transform;
 				dvp.transform.localPosition = CTools.getVector3(5000,0,0);
 			}
@@ -82,7 +82,7 @@ public partial class GameRunControler : MonoBehaviour
 		{
 			// Rows span ChestTypeCount and columns span Court.mMaxX. Any crate whose computed row
 			// or column falls outside that range throws on the assignment below.
-			ࢀ = new CourtTile[ࣈࡇ.ChestTypeCount,Court.mMaxX];
+			mTiles = new CourtTile[ࣈࡇ.ChestTypeCount,Court.mMaxX];
 			
 			BlockTile[] mBlockList =  ࣈࡇ.gameObject.GetComponentsInChildren<BlockTile>();
 			foreach(BlockTile obj in mBlockList)
@@ -98,15 +98,15 @@ public partial class GameRunControler : MonoBehaviour
 				int tilex = (posX) / 100;
 				int tileY = -posY / 100;
 				
-				ࢀ[tileY, tilex] = new CourtTile(obj);
-				ࢀ[tileY, tilex].mTileState= 1;
+				mTiles[tileY, tilex] = new CourtTile(obj);
+				mTiles[tileY, tilex].mTileState= 1;
 				
-				ࢀ[tileY, tilex].mTileBlock.mIsChessRowBlock = true;
-				if(tileY==13 && tilex==1)ࢀ[tileY, tilex].mTileBlock.name="Test";
+				mTiles[tileY, tilex].mBlock.mIsChessRowBlock = true;
+				if(tileY==13 && tilex==1)mTiles[tileY, tilex].mBlock.name="Test";
 				
 				// Snaps each crate back onto the court's tile spacing, so a slightly misplaced
 				// child in the prefab still lines up exactly with its cell.
-				ࢀ[tileY, tilex].mTileBlock.transform.localPosition=CTools.getVector3(tilex*Court.mCourtTileWidth,-tileY*Court.mCourtTileHeight,0);
+				mTiles[tileY, tilex].mBlock.transform.localPosition=CTools.getVector3(tilex*Court.ࣉ,-tileY*Court.bnn,0);
 			}
 			
 			// Runs only after every crate is in the grid, because linking checks neighbouring
@@ -118,7 +118,7 @@ public partial class GameRunControler : MonoBehaviour
 				// Lifts the crate stack by one tile height per crate row. With a grid 20 rows
 				// tall, ChestTypeCount rows show above the base position, and the rest stay
 				// off-screen to slide in.
-				ࣈࡇ.gameObject.transform.localPosition=CTools.getVector3(-232,462-Court.mCourtTileHeight*20+Court.mCourtTileHeight*ࣈࡇ.ChestTypeCount,0);
+				ࣈࡇ.gameObject.transform.localPosition=CTools.getVector3(-232,462-Court.bnn*20+Court.bnn*ࣈࡇ.ChestTypeCount,0);
 				
 				SetInitBlockVisible();
 				dxg=0f;
@@ -131,10 +131,10 @@ public partial class GameRunControler : MonoBehaviour
 		
 		if(ࣈࡇ.IsSteelCrate)
 		{
-			// Steel crates use a Court.MaxYShow by mMaxX grid indexed [row, column]. The court
+			// Steel crates use a Court.COURT_HEIGHT by mMaxX grid indexed [row, column]. The court
 			// matrix from getMatrix() is indexed [column, row], so the indices are swapped when
 			// copying below.
-			dua = new CourtTile[Court.MaxYShow,Court.mMaxX];
+			dua = new CourtTile[Court.COURT_HEIGHT,Court.mMaxX];
 			
 			BlockTile[] mBlockList =  dvp.GetComponentsInChildren<BlockTile>();
 			foreach(BlockTile obj in mBlockList)
@@ -149,7 +149,7 @@ public partial class GameRunControler : MonoBehaviour
 				dua[tileY, tilex].mTileState= 1;
 			}
 			
-			for (int i = 0; i < Court.MaxYShow; i++)
+			for (int i = 0; i < Court.COURT_HEIGHT; i++)
 			{
 				for (int j = 0; j < Court.mMaxX; j++)
 				{
@@ -158,16 +158,16 @@ public partial class GameRunControler : MonoBehaviour
 						// Moves each steel block under the court's parent and resets its scale.
 						// The -1500 position leaves it out of view until SetOffset places it at
 						// its court cell.
-						dua[i, j].mTileBlock.transform.parent = ࠉ;
-						dua[i, j].mTileBlock.transform.localScale=CTools.getVector3(1,1,1);
-						dua[i, j].mTileBlock.transform.localPosition=CTools.getVector3(0,-1500,0);
+						dua[i, j].mBlock.transform.parent = ࠉ;
+						dua[i, j].mBlock.transform.localScale=CTools.getVector3(1,1,1);
+						dua[i, j].mBlock.transform.localPosition=CTools.getVector3(0,-1500,0);
 						
 						
 						// Copies state and block into the court cell at column j, row i. This
 						// overwrites whatever that cell held before.
 						ࢿ.getMatrix()[j,i].mTileState=dua[i, j].mTileState;
-						ࢿ.getMatrix()[j,i].mTileBlock =dua[i, j].mTileBlock;
-						ࢿ.getMatrix()[j,i].mTileBlock.SetOffset(j,i);
+						ࢿ.getMatrix()[j,i].mBlock =dua[i, j].mBlock;
+						ࢿ.getMatrix()[j,i].mBlock.SetOffset(j,i);
 					}
 				}
 			}
@@ -179,25 +179,25 @@ public partial class GameRunControler : MonoBehaviour
 		// While the tutorial runs, a press only advances the specific teaching steps listed below
 		// and always returns before the task window opens. Any other press just resets the
 		// highlighted hint button.
-		if(GlobalGameDate.bCanTeach){
-		if(GlobalGameDate.mCurGame==3 && GlobalGameDate.mTeachSection==6 && GlobalGameDate.mTeachStep==40){
-			GlobalGameDate.mTeachStep=25;
+		if(GlobalGameDate.ࢇ){
+		if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && GlobalGameDate.enx==40){
+			GlobalGameDate.enx=25;
 			ClearYushe();
 			// Recentres the current piece horizontally at row 8. Assuming a 5-wide piece frame,
 			// (mMaxX-5)/2+1 gives column 3 when mMaxX is 10.
 			ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
-		}else if(GlobalGameDate.mCurGame==4 && GlobalGameDate.mTeachSection==8 && GlobalGameDate.mTeachStep==80){
-			GlobalGameDate.mTeachStep=85;
+		}else if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8 && GlobalGameDate.enx==80){
+			GlobalGameDate.enx=85;
 			ClearYushe();
 			ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
-		}else if(GlobalGameDate.mCurGame==3 && GlobalGameDate.mTeachSection==6 && ࣈࡇ.IsSlideTeach && GlobalGameDate.mTeachStep==ࡋ){
-			GlobalGameDate.mTeachStep=16;
-			dwe.mTipsLabel.gameObject.SetActive(false);
-			dwe.RotateUISprite.setPressState1();
+		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && ࣈࡇ.IsSlideTeach && GlobalGameDate.enx==ࡋ){
+			GlobalGameDate.enx=16;
+			dwe.showLabel.gameObject.SetActive(false);
+			dwe.bgText0.setPressState1();
 			return;
-		}else if(GlobalGameDate.mCurGame==3 && GlobalGameDate.mTeachSection==6 && ࣈࡇ.IsSlideTeach && GlobalGameDate.mTeachStep==17){
+		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && ࣈࡇ.IsSlideTeach && GlobalGameDate.enx==17){
 		}else{
 			if(dwe!=null)
 			if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
@@ -216,31 +216,31 @@ public partial class GameRunControler : MonoBehaviour
 		GameObject goTask = mGameGUIControler.ShowGameTask();
 		GameTaskControler mGameTaskControler = goTask.GetComponent<GameTaskControler>();
 		mGameTaskControler.InitReset(0);
-		mGameTaskControler.mGameRunControler=this;
+		mGameTaskControler.mGameRun=this;
 		dva = mGameTaskControler;
 	}
 	
 	void Button_NewChangeMode(GameObject go)
 	{
-		GlobalGameDate.mSysModState=chuckModleState(go.name);
+		GlobalGameDate.ࢪ=chuckModleState(go.name);
 		// During teaching, the mode button only acts on level 1 mode 35 at the expected step. That
 		// path forces mode 0 and lays out the next teaching prompts.
-		if(GlobalGameDate.bCanTeach){
-			if(GlobalGameDate.mCurGameLevel==1 && GlobalGameDate.mCurGameMode==35){
-				if(GlobalGameDate.mTeachStep==ࡋ){
-					GlobalGameDate.mTeachStep=20;
-					GlobalGameDate.mSysModState=0;
-					initModleState(GlobalGameDate.mSysModState);
+		if(GlobalGameDate.ࢇ){
+			if(GlobalGameDate.eos==1 && GlobalGameDate.ࡔ==35){
+				if(GlobalGameDate.enx==ࡋ){
+					GlobalGameDate.enx=20;
+					GlobalGameDate.ࢪ=0;
+					initModleState(GlobalGameDate.ࢪ);
 					ResetButton();
 					if(!ࢥ.CheckTileVisible()){
 						InitCurrentTile();
 					}
 					CheckYuShe();
 					dwe.SetAnimBgCloseOpen(5);
-					dwe.mSpriteRollBack.gameObject.SetActive(true);
-					dwe.mSpriteRollBack.setPressState();
-					dwe.mSpritePause.gameObject.SetActive(true);
-					dwe.mSpritePause.setPressState();
+					dwe.btnClose.gameObject.SetActive(true);
+					dwe.btnClose.setPressState();
+					dwe.bgText1.gameObject.SetActive(true);
+					dwe.bgText1.setPressState();
 					dwe.LeftRotateUISprite.gameObject.SetActive(false);
 					dwe.SetMoveUISprite(1500,CTools.getVector3(0,500,0),CTools.getVector3(0,-500,0),1500);
 					GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","35");
@@ -255,11 +255,11 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		
 		if(!CheckUICanPress(go))return;
-		initModleState(GlobalGameDate.mSysModState);
+		initModleState(GlobalGameDate.ࢪ);
 		ResetButton();
 		// Settings are saved only outside the tutorial, so the tutorial's forced mode is never
 		// persisted.
-		if(!GlobalGameDate.bCanTeach)GlobalGameDate.SaveGameSetting();
+		if(!GlobalGameDate.ࢇ)GlobalGameDate.SaveGameSetting();
 		ClearYushe();
 		// When the state value is nonzero, the old preview is cleared but no new piece is spawned.
 		if(ࢸ!=0)return;
@@ -278,49 +278,49 @@ public partial class GameRunControler : MonoBehaviour
 	
 	private void SetChangeModeAnim()
 	{
-		if(GlobalGameDate.mSysModState == 0)
+		if(GlobalGameDate.ࢪ == 0)
 		{
-			ࢭ.mStateIndex = 0; 
+			ࢭ.showType = 0; 
 			ࢭ.setPressState();
 		}
-		if(GlobalGameDate.mSysModState == 1)
+		if(GlobalGameDate.ࢪ == 1)
 		{
-			ࢭ.mStateIndex = 1; 
+			ࢭ.showType = 1; 
 			ࢭ.setPressState();
 		}
 		// Mode 2 reuses the animation frame of mode 0.
-		if(GlobalGameDate.mSysModState==2){
+		if(GlobalGameDate.ࢪ==2){
 			Debug.Log(" void SetChangeModeAnim()");
-			ࢭ.mStateIndex = 0; 
+			ࢭ.showType = 0; 
 			ࢭ.setPressState();
 		}
 	}
 	
 	void Button_Pause(GameObject gs)
 	{
-		if(GlobalGameDate.bCanTeach){
-			if(GlobalGameDate.mCurGame==3 && GlobalGameDate.mTeachSection==6 && GlobalGameDate.mTeachStep==40){
-			GlobalGameDate.mTeachStep=25;
+		if(GlobalGameDate.ࢇ){
+			if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && GlobalGameDate.enx==40){
+			GlobalGameDate.enx=25;
 			ClearYushe();
 			ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
-			}else if(GlobalGameDate.mCurGame==4 && GlobalGameDate.mTeachSection==8 && GlobalGameDate.mTeachStep==80){
-				GlobalGameDate.mTeachStep=85;
+			}else if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8 && GlobalGameDate.enx==80){
+				GlobalGameDate.enx=85;
 				ClearYushe();
 				ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
 				return;
-			}else if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.mTeachStep==120 && GlobalGameDate.mTeachSection==-1){
+			}else if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==120 && GlobalGameDate.eny==-1){
 				dwd=true;
-				GlobalGameDate.mTeachStep=121;
+				GlobalGameDate.enx=121;
 				dwe.LeftRotateUISprite.gameObject.SetActive(false);
-				dwe.RotateUISprite.setPressState1();
-				dwe.mTipsLabel.gameObject.SetActive(false);
+				dwe.bgText0.setPressState1();
+				dwe.showLabel.gameObject.SetActive(false);
 				return;
-			}else if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.mTeachStep==123 && GlobalGameDate.mTeachSection==-1){
-			}else if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.bCanTeach && GlobalGameDate.mTeachSection==-1 && GlobalGameDate.mTeachStep==159){
-				GlobalGameDate.mTeachStep=160;
+			}else if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==123 && GlobalGameDate.eny==-1){
+			}else if(GlobalGameDate.eor==-1 && GlobalGameDate.ࢇ && GlobalGameDate.eny==-1 && GlobalGameDate.enx==159){
+				GlobalGameDate.enx=160;
 				dwe.LeftRotateUISprite.gameObject.SetActive(false);
-				dwe.RotateUISprite.setPressState1();
+				dwe.bgText0.setPressState1();
 				dwe.SetTeachDisAppear();
 				return;
 			}else{
@@ -341,7 +341,7 @@ public partial class GameRunControler : MonoBehaviour
 		// pauses only hide the board and reopen the window.
 		if(dsk == 0)
 		{
-			mGameGUIControler.mMusicControler.BGMusicPause();
+			mGameGUIControler.mGameMusicAudioContronler.BGMusicPause();
 			CTools.SetButtonCanOnClick(this.gameObject,false);
 			if(ࢥ!=null)ࢥ.SetTileVisible(false);
 			
@@ -371,9 +371,9 @@ public partial class GameRunControler : MonoBehaviour
 			
 			GameObject go = mGameGUIControler.ShowGamePause();
 			GamePauseControler mGamePauseControl = go.GetComponent<GamePauseControler>();
-			mGamePauseControl.mGameRunControl = this;
+			mGamePauseControl.mGameRunControler = this;
 		}else{
-			mGameGUIControler.mMusicControler.BGMusicPause();
+			mGameGUIControler.mGameMusicAudioContronler.BGMusicPause();
 			CTools.SetButtonCanOnClick(this.gameObject,false);
 			if(ࢥ!=null)ࢥ.SetTileVisible(false);
 			
@@ -385,7 +385,7 @@ public partial class GameRunControler : MonoBehaviour
 			
 			GameObject go = mGameGUIControler.ShowGamePause();
 			GamePauseControler mGamePauseControl = go.GetComponent<GamePauseControler>();
-			mGamePauseControl.mGameRunControl = this;
+			mGamePauseControl.mGameRunControler = this;
 		}
 	}
 	
@@ -395,45 +395,45 @@ public partial class GameRunControler : MonoBehaviour
 	/// press is swallowed.
 	/// </summary>
 	void Button_Rotate(GameObject go){
-		if(GlobalGameDate.bCanTeach){
-			if(GlobalGameDate.mCurGame==1 && GlobalGameDate.mTeachSection==0){
+		if(GlobalGameDate.ࢇ){
+			if(GlobalGameDate.eor==1 && GlobalGameDate.eny==0){
 				// Steps 20 to 22 each accept one Left press, so three presses reach step 23. At
 				// that point the hint moves to the rotate button.
-				if(GlobalGameDate.mTeachStep>=20 && GlobalGameDate.mTeachStep<=22 && go.name=="Left"){
-					GlobalGameDate.mTeachStep+=1;
+				if(GlobalGameDate.enx>=20 && GlobalGameDate.enx<=22 && go.name=="Left"){
+					GlobalGameDate.enx+=1;
 					moveLeft();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					dwe.ClearAnimMove();
 					dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(-187,-654,0);
 					
-					if(GlobalGameDate.mTeachStep==23){
+					if(GlobalGameDate.enx==23){
 						dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(180,-654,0);
 					}
-				}else if(GlobalGameDate.mTeachStep==23 && (go.name=="RightRotate" || go.name=="TouchRightRotate")){
-					GlobalGameDate.mTeachStep=24;
+				}else if(GlobalGameDate.enx==23 && (go.name=="RightRotate" || go.name=="TouchRightRotate")){
+					GlobalGameDate.enx=24;
 					rotate_right();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(-187,-654,0);
-				}else if(GlobalGameDate.mTeachStep==24 && go.name=="Left"){
-					GlobalGameDate.mTeachStep=25;
+				}else if(GlobalGameDate.enx==24 && go.name=="Left"){
+					GlobalGameDate.enx=25;
 					moveLeft();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(355,-475,0);
-				}else if(GlobalGameDate.mTeachStep==25 && go.name=="FastDown"){
-					GlobalGameDate.mTeachStep=30;
+				}else if(GlobalGameDate.enx==25 && go.name=="FastDown"){
+					GlobalGameDate.enx=30;
 					fastDrop();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					dwe.LeftRotateUISprite.gameObject.SetActive(false);
 					dwd=false;
-				}else if(GlobalGameDate.mTeachStep==ࡗ){
+				}else if(GlobalGameDate.enx==ࡗ){
 					rotate_right();
-					GlobalGameDate.mTeachStep=42;
+					GlobalGameDate.enx=42;
 					dwe.LeftRotateUISprite.gameObject.SetActive(false);
-					dwe.RotateUISprite.setPressState1();
+					dwe.bgText0.setPressState1();
 					dwe.SetAnimPressClose();
 				}else{
 					if(dwe!=null)
@@ -442,36 +442,36 @@ public partial class GameRunControler : MonoBehaviour
 					}
 				}
 				return;
-			}else if(GlobalGameDate.mCurGame==2 && GlobalGameDate.mTeachSection==5){
-				if(GlobalGameDate.mTeachStep==40)
+			}else if(GlobalGameDate.eor==2 && GlobalGameDate.eny==5){
+				if(GlobalGameDate.enx==40)
 				{
 					rotate_right();
-					GlobalGameDate.mTeachStep=45;
+					GlobalGameDate.enx=45;
 					dwe.LeftRotateUISprite.gameObject.SetActive(false);
-					dwe.RotateUISprite.setPressState1();
+					dwe.bgText0.setPressState1();
 					dwe.SetAnimPressClose();
 					return;
-				}else if(!(GlobalGameDate.mTeachStep==20 && go.name=="FastDown")){
+				}else if(!(GlobalGameDate.enx==20 && go.name=="FastDown")){
 					if(dwe!=null)
 					if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
 						dwe.LeftRotateUISprite.setNormalState1();
 					}
 				}
 				return;
-			}else if(GlobalGameDate.mCurGame==3 && GlobalGameDate.mTeachSection==6){
+			}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6){
 			
-				if(GlobalGameDate.mTeachStep>=40 && GlobalGameDate.mTeachStep<=ࡗ && go.name=="Left"){
-					GlobalGameDate.mTeachStep+=1;
+				if(GlobalGameDate.enx>=40 && GlobalGameDate.enx<=ࡗ && go.name=="Left"){
+					GlobalGameDate.enx+=1;
 					moveLeft();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
-					if(GlobalGameDate.mTeachStep==42){
+					if(GlobalGameDate.enx==42){
 						dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(350,-470,0);
 					}
 				}
 				
-				if(GlobalGameDate.mTeachStep==42 && go.name=="FastDown"){
-					GlobalGameDate.mTeachStep=45;
+				if(GlobalGameDate.enx==42 && go.name=="FastDown"){
+					GlobalGameDate.enx=45;
 					fastDrop();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
@@ -485,18 +485,18 @@ public partial class GameRunControler : MonoBehaviour
 					}
 				}
 				return;
-			}else if(GlobalGameDate.mCurGame==4 && GlobalGameDate.mTeachSection==8){
-				if(GlobalGameDate.mTeachStep==30 && go.name=="FastDown")
+			}else if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8){
+				if(GlobalGameDate.enx==30 && go.name=="FastDown")
 				{
 					fastDrop();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					dwe.LeftRotateUISprite.gameObject.SetActive(false);
 					dwd=false;
-					GlobalGameDate.mTeachStep=35;
+					GlobalGameDate.enx=35;
 					return;
-				}else if(GlobalGameDate.mTeachStep==80){
-					GlobalGameDate.mTeachStep=85;
+				}else if(GlobalGameDate.enx==80){
+					GlobalGameDate.enx=85;
 					ClearYushe();
 					ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
 					return;
@@ -507,22 +507,22 @@ public partial class GameRunControler : MonoBehaviour
 					}
 				}
 			}else if(
-				(GlobalGameDate.mCurGame==11 && GlobalGameDate.mTeachSection==85)
-				|| (GlobalGameDate.mCurGame==ࡇ && GlobalGameDate.mTeachSection==100)
-				|| (GlobalGameDate.mCurGame==18 && GlobalGameDate.mTeachSection==110)
-				|| (GlobalGameDate.mCurGame==24 && GlobalGameDate.mTeachSection==130)
-				|| (GlobalGameDate.mCurGame==28 && GlobalGameDate.mTeachSection==140)
-				|| (GlobalGameDate.mCurGame==33 && GlobalGameDate.mTeachSection==150)
+				(GlobalGameDate.eor==11 && GlobalGameDate.eny==85)
+				|| (GlobalGameDate.eor==ࡇ && GlobalGameDate.eny==100)
+				|| (GlobalGameDate.eor==18 && GlobalGameDate.eny==110)
+				|| (GlobalGameDate.eor==24 && GlobalGameDate.eny==130)
+				|| (GlobalGameDate.eor==28 && GlobalGameDate.eny==140)
+				|| (GlobalGameDate.eor==33 && GlobalGameDate.eny==150)
 				)
 			{
-				if(GlobalGameDate.mTeachStep==25 && go.name=="FastDown")
+				if(GlobalGameDate.enx==25 && go.name=="FastDown")
 				{
 					fastDrop();
 					dwr=0;
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					dwd=false;
 					dwe.LeftRotateUISprite.gameObject.SetActive(false);
-					GlobalGameDate.mTeachStep=30;
+					GlobalGameDate.enx=30;
 					return;
 				}else{
 					if(dwe!=null)
@@ -532,12 +532,12 @@ public partial class GameRunControler : MonoBehaviour
 				}
 			}
 			
-			if(!(GlobalGameDate.mCurGame==-1 && (GlobalGameDate.mTeachStep==35 
-				|| GlobalGameDate.mTeachStep==40 
-				|| GlobalGameDate.mTeachStep==91 
-				|| GlobalGameDate.mTeachStep==92
-				|| GlobalGameDate.mTeachStep==135
-				|| GlobalGameDate.mTeachStep==140) && GlobalGameDate.mTeachSection==-1)){
+			if(!(GlobalGameDate.eor==-1 && (GlobalGameDate.enx==35 
+				|| GlobalGameDate.enx==40 
+				|| GlobalGameDate.enx==91 
+				|| GlobalGameDate.enx==92
+				|| GlobalGameDate.enx==135
+				|| GlobalGameDate.enx==140) && GlobalGameDate.eny==-1)){
 				if(dwe!=null)
 				if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
 					dwe.LeftRotateUISprite.setNormalState1();
@@ -547,7 +547,7 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		
 		// Normal input is ignored while any of these blocking flags or states is set.
-		if(ࢸ != 0 || ࢇࡑ != 0 || GlobalGameDate.bCanTeach ||  ࢆ  || ࢡࢾ>0 || dxo)return;
+		if(ࢸ != 0 || ࢇࡑ != 0 || GlobalGameDate.ࢇ ||  ࢆ  || ࢡࢾ>0 || dxo)return;
 		
 		if(!ࢆ)
 		{
@@ -558,7 +558,7 @@ public partial class GameRunControler : MonoBehaviour
 				case "RightRotate":
 					// In the scripted steps 135 and 140 of the free tutorial, only the inputs the
 					// script asks for are allowed through.
-					if(GlobalGameDate.mCurGame==-1 && (GlobalGameDate.mTeachStep==135 || GlobalGameDate.mTeachStep==140) && GlobalGameDate.mTeachSection==-1){
+					if(GlobalGameDate.eor==-1 && (GlobalGameDate.enx==135 || GlobalGameDate.enx==140) && GlobalGameDate.eny==-1){
 						return;
 					}
 					rotate_right();
@@ -566,7 +566,7 @@ public partial class GameRunControler : MonoBehaviour
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					break;
 				case "LeftRotate":
-					if(GlobalGameDate.mCurGame==-1 && (GlobalGameDate.mTeachStep==135 || GlobalGameDate.mTeachStep==140) && GlobalGameDate.mTeachSection==-1){
+					if(GlobalGameDate.eor==-1 && (GlobalGameDate.enx==135 || GlobalGameDate.enx==140) && GlobalGameDate.eny==-1){
 						return;
 					}
 					rotate_left();
@@ -574,16 +574,16 @@ public partial class GameRunControler : MonoBehaviour
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					break;
 				case "Left":
-					if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.mTeachStep==140 && GlobalGameDate.mTeachSection==-1){
+					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==140 && GlobalGameDate.eny==-1){
 						return;
 					}
-					if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.mTeachStep==135 && GlobalGameDate.mTeachSection==-1){
+					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==135 && GlobalGameDate.eny==-1){
 						dwq++;
 						// The second Left press at step 135 moves the script to 140 and points the
 						// hint at the fast-drop button.
 						if(dwq==2){
-							GlobalGameDate.mTeachStep=140;
-							dwe.mTipsLabel.text="点击快速下落按钮，将方块放入目标位置";
+							GlobalGameDate.enx=140;
+							dwe.showLabel.text="点击快速下落按钮，将方块放入目标位置";
 							dwe.LeftRotateUISprite.gameObject.SetActive(true);
 							dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(359,-657,0);
 						}
@@ -593,7 +593,7 @@ public partial class GameRunControler : MonoBehaviour
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					break;
 				case "Right":
-					if(GlobalGameDate.mCurGame==-1 && (GlobalGameDate.mTeachStep==135 || GlobalGameDate.mTeachStep==140) && GlobalGameDate.mTeachSection==-1){
+					if(GlobalGameDate.eor==-1 && (GlobalGameDate.enx==135 || GlobalGameDate.enx==140) && GlobalGameDate.eny==-1){
 						return;
 					}
 					moveRight();
@@ -606,17 +606,17 @@ public partial class GameRunControler : MonoBehaviour
 					mGameGUIControler.mVibrateControler.SetVibrate(50);
 					break;
 				case "FastDown":
-					if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.mTeachStep==135 && GlobalGameDate.mTeachSection==-1){
+					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==135 && GlobalGameDate.eny==-1){
 						return;
 					}
-					if(GlobalGameDate.mCurGame==-1 && GlobalGameDate.mTeachStep==140 && GlobalGameDate.mTeachSection==-1){
-						GlobalGameDate.mTeachStep=145;
+					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==140 && GlobalGameDate.eny==-1){
+						GlobalGameDate.enx=145;
 						dwe.mSpriteHand.gameObject.SetActive(true);
 						dwe.LeftRotateUISprite.gameObject.SetActive(true);
 						dwe.gameObject.SetActive(false);
 						// Turning off teaching here ends the scripted tutorial, and later presses
 						// follow the normal path.
-						GlobalGameDate.bCanTeach=false;
+						GlobalGameDate.ࢇ=false;
 					}
 					dwr=0;
 					fastDrop();
@@ -634,9 +634,9 @@ public partial class GameRunControler : MonoBehaviour
 			Button_Rotate(go);
 		}
 		
-		if(GlobalGameDate.bCanTeach){
-			if(GlobalGameDate.mCurGame==4 && GlobalGameDate.mTeachSection==8 && GlobalGameDate.mTeachStep==80){
-				GlobalGameDate.mTeachStep=85;
+		if(GlobalGameDate.ࢇ){
+			if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8 && GlobalGameDate.enx==80){
+				GlobalGameDate.enx=85;
 				ClearYushe();
 				ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
 				return;
@@ -713,7 +713,7 @@ public partial class GameRunControler : MonoBehaviour
 		for(int i=0;i<dql.Length;i++){
 			// Restores every button to its "1" (released) sprite. mButtonSpriteNames must be
 			// index-aligned with the button array.
-			dql[i].spriteName=mButtonSpriteNames[i]+"1";
+			dql[i].spriteName=buttonSpriteNames[i]+"1";
 		}
 	}
 	
@@ -722,13 +722,13 @@ public partial class GameRunControler : MonoBehaviour
 		// Counts down one landed coin. The tutorial step advances only when the last one arrives.
 		ࣉࢄ--;
 		if(ࣉࢄ==0){
-			if((GlobalGameDate.mCurGame==13 && GlobalGameDate.mTeachSection==95)
-				|| (GlobalGameDate.mCurGame==12 && GlobalGameDate.mTeachSection==105)
-				|| (GlobalGameDate.mCurGame==8 && GlobalGameDate.mTeachSection==120)
-				|| (GlobalGameDate.mCurGame==6 && GlobalGameDate.mTeachSection==135)
+			if((GlobalGameDate.eor==13 && GlobalGameDate.eny==95)
+				|| (GlobalGameDate.eor==12 && GlobalGameDate.eny==105)
+				|| (GlobalGameDate.eor==8 && GlobalGameDate.eny==120)
+				|| (GlobalGameDate.eor==6 && GlobalGameDate.eny==135)
 				)
-				if(GlobalGameDate.mTeachStep==20){
-					GlobalGameDate.mTeachStep=25;
+				if(GlobalGameDate.enx==20){
+					GlobalGameDate.enx=25;
 				}
 		}
 	}
@@ -736,22 +736,22 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		ࢆ=false;
 		
-		dqw[index].mNumber=(int)GlobalGameDate.mSpriteUser[index];
+		dqw[index].lenghtNum=(int)GlobalGameDate.miPlayerGoodNum[index];
 		dqw[index].Init();
 		// Sets the counter of coins still in flight. GetMoneyGoodsOK lowers it once per arrival.
 		ࣉࢄ= timessteel;
 		for(int i=0;i<timessteel;i++){
-			GameObject go = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]),0,0,1100,mGameGUIControler.WindowRoot);
+			GameObject go = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]),0,0,1100,mGameGUIControler.GUIParent);
 			go.transform.localScale=CTools.getVector3(0.5f,0.5f,1);
 			UIAnimationLockButton aua =go.GetComponent<UIAnimationLockButton>();
-			aua.mStateIndex=index+2;
+			aua.showType=index+2;
 			aua.setNormalState();
 			MoveObject mo=go.GetComponent<MoveObject>();
-			mo.mTransPos=dqx[index].gameObject.transform;
+			mo.MoveDestinationGo=ImageOrder[index].gameObject.transform;
 			// Each coin flies to 40 units above its counter, at the UI depth 1100.
-			mo.SetVector(CTools.getVector3(dqx[index].gameObject.transform.position.x,dqx[index].gameObject.transform.position.y+40,1100));
+			mo.SetVector(CTools.getVector3(ImageOrder[index].gameObject.transform.position.x,ImageOrder[index].gameObject.transform.position.y+40,1100));
 			mo.Direct=-1;
-			mo.More=false;
+			mo.ObjectMovebool=false;
 			dws.Add(mo);			
 		}
 	}
@@ -763,7 +763,7 @@ public partial class GameRunControler : MonoBehaviour
 		if(dws.Count>0){
 			if(ࢅࡍ<=0){
 				ࢅࡍ=0.2f;
-				dws[0].More=true;
+				dws[0].ObjectMovebool=true;
 				dws.Remove(dws[0]);
 			}
 			ࢅࡍ-=Time.deltaTime;
@@ -787,5 +787,130 @@ public partial class GameRunControler : MonoBehaviour
 	void ClickSpriteFullScren(){
 		dwt="BP00000010";
 		OpenBuyGoods(dwt);
+	}
+	
+	/// <summary>
+	/// Lays the buttons out again for the control mode now in GlobalGameDate.ࢪ, as InitStart does
+	/// at the start of a round: the side keys and their panel only in mode 1, the menu only in mode
+	/// 0. Modes 2 and 3 of eos always keep the keys.
+	/// </summary>
+	void ResetButton()
+	{
+		bool keys = GlobalGameDate.ࢪ == 1 || GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3;
+		for(int i=0;i<SideButtons.Length;i++){
+			SideButtons[i].gameObject.SetActive(keys);
+		}
+		Object_KeyPanel.SetActive(keys);
+		Button_Menu.gameObject.SetActive(GlobalGameDate.ࢪ==0 && !keys);
+		dwr=0;
+		mDelayCount=0f;
+		ResetRotateButton();
+		SetChangeModeAnim();
+	}
+	
+	/// <summary>
+	/// A press on a board button counts only while a round is running: started, not paused, no
+	/// intro or finish running, and, for a button, its collider enabled.
+	/// </summary>
+	bool CheckUICanPress(GameObject go)
+	{
+		if(!dvq || dsk!=0 || ࢡࢾ>0 || dsm!=0)return false;
+		if(go!=null){
+			UIEventListener listener=go.GetComponent<UIEventListener>();
+			if(listener!=null && !CTools.GetCanOnClick(listener))return false;
+		}
+		return true;
+	}
+	
+	/// <summary>
+	/// The held keys only act in the modes that show them: key mode 1, or the classic modes 2 and 3
+	/// of eos, and like every board button only while the round runs.
+	/// </summary>
+	bool CheckUICanPressOnMode(GameObject go)
+	{
+		if(GlobalGameDate.ࢪ!=1 && GlobalGameDate.eos!=2 && GlobalGameDate.eos!=3)return false;
+		return CheckUICanPress(go);
+	}
+	
+	/// <summary>
+	/// Buys a board item (the id goes to the pay controller). The board is frozen while the payment
+	/// runs; MiPayOK or MiPayFail lets it go on. The free version cannot buy.
+	/// </summary>
+	void OpenBuyGoods(string goodsId)
+	{
+		if(!CheckUICanPress(null))return;
+		if(MiPayControler.isFree)return;
+		// "BP00000007" is pay point 7, the 0-based index 6 of the pay tables.
+		int index=int.Parse(goodsId.Substring(2))-1;
+		dsk=1;
+		ࢆ=true;
+		CTools.SetButtonCanOnClick(this.gameObject,false);
+		mGameGUIControler.mMiPayControler.MiPay(new string[]{goodsId,MiPayControler.actionPoint[index].ToString(),MiPayControler.eventStringname[index],"0"},this.gameObject,"MiPayOK","MiPayFail");
+	}
+	
+	/// <summary>
+	/// The payment of dwt went through: items 7 to 10 fill the money goods slots 0 to 3, and the
+	/// slot's counter is refilled by the coin flight of GetMoneyGoods.
+	/// </summary>
+	void MiPayOK(string paystr)
+	{
+		int slot=int.Parse(dwt.Substring(2))-7;
+		if(slot>=0 && slot<GlobalGameDate.miPlayerGoodNum.Length){
+			GlobalGameDate.miPlayerGoodNum[slot]+=1;
+			GlobalGameDate.SaveGoods();
+			GetMoneyGoods(slot,1);
+		}
+		dsk=0;
+		ࢆ=false;
+		CTools.SetButtonCanOnClick(this.gameObject,true);
+	}
+	
+	void MiPayFail(string paystr)
+	{
+		dsk=0;
+		ࢆ=false;
+		CTools.SetButtonCanOnClick(this.gameObject,true);
+	}
+	
+	/// <summary>
+	/// Shows only the crates of a sliding stack that are inside the court's 20 visible rows; the
+	/// others wait hidden below until the stack has moved them up.
+	/// </summary>
+	void SetInitBlockVisible()
+	{
+		if(mTiles==null)return;
+		float stackY=ࣈࡇ.gameObject.transform.localPosition.y;
+		float bottom=462-Court.bnn*20;
+		for(int i=0;i<mTiles.GetLength(0);i++){
+			for(int j=0;j<mTiles.GetLength(1);j++){
+				if(mTiles[i,j]!=null && mTiles[i,j].mBlock!=null){
+					float y=stackY-i*Court.bnn;
+					mTiles[i,j].mBlock.gameObject.SetActive(y>bottom);
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Slides a sliding crate stack up at dxh units a second. dxg keeps the distance moved; once the
+	/// stack has risen by all its rows it stops and its rows are handed to the court.
+	/// </summary>
+	void UpdateInitBlockMove()
+	{
+		if(ࣈࡇ==null || !ࣈࡇ.IsSlideBlock || dxh<=0 || mTiles==null)return;
+		float step=dxh*Time.deltaTime;
+		float target=Court.bnn*ࣈࡇ.ChestTypeCount;
+		if(dxg+step>=target){
+			step=target-dxg;
+			dxh=0f;
+		}
+		dxg+=step;
+		Vector3 pos=ࣈࡇ.gameObject.transform.localPosition;
+		ࣈࡇ.gameObject.transform.localPosition=CTools.getVector3(pos.x,pos.y+step,pos.z);
+		SetInitBlockVisible();
+		if(dxh<=0f){
+			dub=ࣈࡇ.ChestTypeCount;
+			InitBlockPos(dub);
+		}
 	}
 }

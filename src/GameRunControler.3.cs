@@ -26,7 +26,7 @@ public partial class GameRunControler : MonoBehaviour {
 			// Dividing dvc by cxi again gives back dvd; a cxi of 0 yields NaN here and a zero in
 			// line 22.
 			float 经过的进度 = dvc / (float)ࣈࡇ.cxi;
-			ࡿ.hfu = 经过的进度;
+			processboard.value = 经过的进度;
 			// ࡩ is a blink timer: below 0.05 s the counter is shown, between 0.05 and 0.1 s it is
 			// hidden unless the fill has finished, and at 0.1 s it is reset and shown again.
 			if (ࡩ >= 0.05f) {
@@ -45,14 +45,14 @@ public partial class GameRunControler : MonoBehaviour {
 							CTools.SetButtonCanOnClick(base.gameObject, false);
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(GlobalGameDate.eot + 6);
 							dva = cmp_zhoucai;
 						}
 						else {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(GlobalGameDate.eot + 6);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
@@ -65,7 +65,7 @@ public partial class GameRunControler : MonoBehaviour {
 						if (GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1) {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
@@ -74,7 +74,7 @@ public partial class GameRunControler : MonoBehaviour {
 						else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6) {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
@@ -83,7 +83,7 @@ public partial class GameRunControler : MonoBehaviour {
 						else if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0) {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
@@ -92,7 +92,7 @@ public partial class GameRunControler : MonoBehaviour {
 						else if (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1) {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
@@ -102,7 +102,7 @@ public partial class GameRunControler : MonoBehaviour {
 							CTools.SetButtonCanOnClick(base.gameObject, false);
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							dva = cmp_zhoucai;
 						}
@@ -110,7 +110,7 @@ public partial class GameRunControler : MonoBehaviour {
 							CTools.SetButtonCanOnClick(base.gameObject, false);
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							dva = cmp_zhoucai;
 						}
@@ -118,14 +118,14 @@ public partial class GameRunControler : MonoBehaviour {
 							CTools.SetButtonCanOnClick(base.gameObject, false);
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							dva = cmp_zhoucai;
 						}
 						else {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
-							cmp_zhoucai.eee = this;
+							cmp_zhoucai.mGameRun = this;
 							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
@@ -149,14 +149,14 @@ public partial class GameRunControler : MonoBehaviour {
 						
 						
 						int sec = second % 60;
-						duv.ࠋ = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+						duv.lenghtNum = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
 						duv.Init();
 					
 					}
 					
 					else if (dvb == 1) {
 						
-						duv.ࠋ = ࣈࡇ.cxi;
+						duv.lenghtNum = ࣈࡇ.cxi;
 						duv.Init();
 					
 					}
@@ -164,7 +164,7 @@ public partial class GameRunControler : MonoBehaviour {
 					
 					// Pins the bar at full so float rounding in lines 22 and 23 cannot leave it
 					// just short.
-					ࡿ.hfu = 1f;
+					processboard.value = 1f;
 				}
 				else {
 					duv.SetVisible(false);
@@ -189,8 +189,8 @@ public partial class GameRunControler : MonoBehaviour {
 				int minutes = totalSeconds / 60;
 				int sec = totalSeconds % 60;
 		       
-				duv.ࠋ = Int32.Parse(CTools.getNumString(minutes.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
-				duv.ezt = 3;
+				duv.lenghtNum = Int32.Parse(CTools.getNumString(minutes.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+				duv.hasDot = 3;
 				duv.Init();
 			
 			}
@@ -198,8 +198,8 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			else if (dvb == 1) {
 				
-				duv.ࠋ = (int)dvc;
-				duv.ezt = 3;
+				duv.lenghtNum = (int)dvc;
+				duv.hasDot = 3;
 				duv.Init();
 			
 			}
@@ -230,9 +230,9 @@ public partial class GameRunControler : MonoBehaviour {
 			
 				if (GlobalGameDate.ࡼ == 2 || GlobalGameDate.ࡼ == 4 || GlobalGameDate.ࡼ == 6) {
 					GlobalGameDate.epo = true;
-					// Plays the wish animation only when the pet is in its resting state (fmp
-					// equals ࡂ).
-					if (dqv[GlobalGameDate.ࡼ-1].fmp != dqv[GlobalGameDate.ࡼ-1].ࡂ) {
+					// Plays the wish animation only when the pet is in its resting state (lastAnimName
+					// equals presAnim).
+					if (dqv[GlobalGameDate.ࡼ-1].lastAnimName != dqv[GlobalGameDate.ࡼ-1].presAnim) {
 						dqv[GlobalGameDate.ࡼ-1].setPressArrayState("xuyuan2");
 					}
 					// dqh marks a skill pending; chuckPetSkillRelease consumes it once the
@@ -257,7 +257,7 @@ public partial class GameRunControler : MonoBehaviour {
 	void chuckPetSkillRelease() {
 		
 		// Waits until the wish animation has finished and a skill is pending.
-		if (!dqh || dqv[GlobalGameDate.ࡼ-1].fmp == "xuyuan2") {
+		if (!dqh || dqv[GlobalGameDate.ࡼ-1].lastAnimName == "xuyuan2") {
 			return;
 		}
 		
@@ -266,7 +266,7 @@ public partial class GameRunControler : MonoBehaviour {
 		if (GlobalGameDate.ࡼ == 2 && ࢇࡑ == 0) {
 			
 			GlobalGameDate.epo = true;
-			if (dqv[GlobalGameDate.ࡼ-1].fmp != "xuyuan2") {
+			if (dqv[GlobalGameDate.ࡼ-1].lastAnimName != "xuyuan2") {
 
 				restoreAnimationPostion();
 				dqh = false;
@@ -278,10 +278,10 @@ public partial class GameRunControler : MonoBehaviour {
 				GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
 				dux = obj_clear;
 				UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
-				cmp_clear.foh = 3;
+				cmp_clear.showType = 3;
 				cmp_clear.setPressState();
 				GlobalGameDate.SaveGoods();
-				dqw[1].ࠋ = (int)GlobalGameDate.ࠉ[1];
+				dqw[1].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[1];
 				dqw[1].Init();
 				ࢃࣧ.cjn.PlayEffectSound(23);
 				
@@ -298,14 +298,14 @@ public partial class GameRunControler : MonoBehaviour {
 					VideoSkillControler video = new VideoSkillControler();
 					video.fry = 2;
 					video.ࠒ = (float)ࣈࡇ.hnh; 
-					dul.Add(video);
+					skillVideos.Add(video);
 					duk++;
 				}
 			  
 			  
 				// Analytics are sent only while either total value is under its threshold, which
 				// scales with eqj; with eqj = 0 the limits are 1000 and 250000.
-				if ((int)GlobalGameDate.ࡩ <= 1000*(GlobalGameDate.eqj+1) || (int)GlobalGameDate.eod <= 250000*(GlobalGameDate.eqj+1)) {
+				if ((int)GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType+1) || (int)GlobalGameDate.Silver <= 250000*(GlobalGameDate.WeeklyType+1)) {
 					GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[7],1);
 					if (GlobalGameDate.eot > 0) {
 						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "宝石周赛");
@@ -323,7 +323,7 @@ public partial class GameRunControler : MonoBehaviour {
 		if (GlobalGameDate.ࡼ == 4 && ࢇࡑ == 0) {
 			
 			GlobalGameDate.epo = true;
-				if (dqv[GlobalGameDate.ࡼ-1].fmp != "xuyuan2") {
+				if (dqv[GlobalGameDate.ࡼ-1].lastAnimName != "xuyuan2") {
 					restoreAnimationPostion();
 					dqh = false;
 					
@@ -332,10 +332,10 @@ public partial class GameRunControler : MonoBehaviour {
 					GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
 					dux = obj_clear;
 					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
-					cmp_clear.foh = 2;
+					cmp_clear.showType = 2;
 					cmp_clear.setPressState();
 					GlobalGameDate.SaveGoods();
-					dqw[0].ࠋ = (int)GlobalGameDate.ࠉ[0];
+					dqw[0].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[0];
 					dqw[0].Init();
 					ࢃࣧ.cjn.PlayEffectSound(23);
 				
@@ -349,11 +349,11 @@ public partial class GameRunControler : MonoBehaviour {
 						VideoSkillControler video = new VideoSkillControler();
 						video.fry = 1;
 					    video.ࠒ = (float)ࣈࡇ.hnh; 
-						dul.Add(video);
+						skillVideos.Add(video);
 						duk++;
 					}
 				  
-					if ((int)GlobalGameDate.ࡩ <= 1000*(GlobalGameDate.eqj+1) || (int)GlobalGameDate.eod <= 250000*(GlobalGameDate.eqj+1)) {
+					if ((int)GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType+1) || (int)GlobalGameDate.Silver <= 250000*(GlobalGameDate.WeeklyType+1)) {
 						GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[6],1);
 						if (GlobalGameDate.eot > 0) {
 							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "宝石周赛");
@@ -371,7 +371,7 @@ public partial class GameRunControler : MonoBehaviour {
 		if (GlobalGameDate.ࡼ == 6 && ࢇࡑ == 0) {
 			
 			GlobalGameDate.epo = true;
-			if (dqv[GlobalGameDate.ࡼ-1].fmp != "xuyuan2") {
+			if (dqv[GlobalGameDate.ࡼ-1].lastAnimName != "xuyuan2") {
 					restoreAnimationPostion();
 					dqh = false;
 					
@@ -380,10 +380,10 @@ public partial class GameRunControler : MonoBehaviour {
 					GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
 					dux = obj_clear;
 					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
-					cmp_clear.foh = 4;
+					cmp_clear.showType = 4;
 					cmp_clear.setPressState();
 					GlobalGameDate.SaveGoods();
-					dqw[2].ࠋ = (int)GlobalGameDate.ࠉ[2];
+					dqw[2].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[2];
 					dqw[2].Init();
 					ࢃࣧ.cjn.PlayEffectSound(23);
 				
@@ -397,11 +397,11 @@ public partial class GameRunControler : MonoBehaviour {
 						VideoSkillControler video = new VideoSkillControler();
 						video.fry = 3;
 					    video.ࠒ = (float)ࣈࡇ.hnh;
-						dul.Add(video);
+						skillVideos.Add(video);
 						duk++;
 					}
 				  
-					if ((int)GlobalGameDate.ࡩ <= 1000*(GlobalGameDate.eqj+1) || (int)GlobalGameDate.eod <= 250000*(GlobalGameDate.eqj+1)) {
+					if ((int)GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType+1) || (int)GlobalGameDate.Silver <= 250000*(GlobalGameDate.WeeklyType+1)) {
 						GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[8],1);
 						if (GlobalGameDate.eot > 0) {
 							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "宝石周赛");
@@ -451,7 +451,7 @@ public partial class GameRunControler : MonoBehaviour {
 		SetFenliDizhan();
 		
 		if (dxe == 0) {
-			drc.hlc = ࣈࡇ.ࣃ.ToString();
+			drc.text = ࣈࡇ.ࣃ.ToString();
 		}
 		
 		// Any nonzero dsk freezes the rest of the game logic for this frame.
@@ -504,9 +504,9 @@ public partial class GameRunControler : MonoBehaviour {
 						// Zeroing dsq stops the fail screen from being created a second time.
 						dsq = 0;
 						
-						cmp_winGUI.ࣅ = this;
+						cmp_winGUI.GameRunCont = this;
 						
-						cmp_winGUI.eko.gameObject.SetActive(true);
+						cmp_winGUI.myAnimator.gameObject.SetActive(true);
 						
 						
 						GlobalGameDate.SaveLevel();
@@ -569,7 +569,7 @@ public partial class GameRunControler : MonoBehaviour {
 				
 				// Remaining time is limit minus elapsed, clamped at 0 so the display never goes
 				// negative.
-				int syshijianyusan = (int)(ࣈࡇ.ࢅ - (float)ࣈࡇ.hnh);
+				int syshijianyusan = (int)(ࣈࡇ.showType - (float)ࣈࡇ.hnh);
 				if (syshijianyusan < 0) {
 					syshijianyusan = 0;
 				}
@@ -578,7 +578,7 @@ public partial class GameRunControler : MonoBehaviour {
 				int sec = second % 60;
 		       
 				if (dvj != null) {
-					dvj.ࠋ = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+					dvj.lenghtNum = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
 					dvj.Init();
 				}
 			}
@@ -590,7 +590,7 @@ public partial class GameRunControler : MonoBehaviour {
 			}
 			
 			// When ࢎ is 1 the elapsed time stops at the limit cxi.
-			if (ࣈࡇ.ࢎ == 1 && (float)ࣈࡇ.hnh > ࣈࡇ.cxi) {
+			if (ࣈࡇ.failType == 1 && (float)ࣈࡇ.hnh > ࣈࡇ.cxi) {
 				ࣈࡇ.hnh = (float)ࣈࡇ.cxi;
 			}
 			
@@ -614,7 +614,7 @@ public partial class GameRunControler : MonoBehaviour {
 			}
 			
 			if (GlobalGameDate.eos == 3 && dxe == 0) {
-				dqt.ࠋ = (int)(float)ࣈࡇ.hnh;
+				dqt.lenghtNum = (int)(float)ࣈࡇ.hnh;
 				dqt.Init();
 			}
 			
@@ -625,9 +625,9 @@ public partial class GameRunControler : MonoBehaviour {
 				if (dst >= dsu) {
 					dst = 0f;
 					dsu = UnityEngine.Random.Range(5f, 10f);
-					for (int j = 0; j < dqx.Length; j++) {
-						if (dqx[j].fmp == dqx[j].ࡂ) {
-							dqx[j].setPressState2();
+					for (int j = 0; j < ImageOrder.Length; j++) {
+						if (ImageOrder[j].lastAnimName == ImageOrder[j].presAnim) {
+							ImageOrder[j].setPressState2();
 						}
 					}
 					
@@ -640,11 +640,11 @@ public partial class GameRunControler : MonoBehaviour {
 						// piece, chosen by the piece's shape.
 						if (dqs >= 5f) {
 							ࢴ.gameObject.SetActive(true);
-							if (ࣉ.getShape() >= TileShow.ࢎ &&  ࣉ.getShape() < TileShow.ࢎ+4) {
-								ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[0].transform.localPosition.x + 84f, ࣉ.fkz[0].transform.localPosition.y - 158f, 0f);
+							if (mCurTileFlash.getShape() >= TileShow.T1 &&  mCurTileFlash.getShape() < TileShow.T1+4) {
+								ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[0].transform.localPosition.x + 84f, mCurTileFlash.fkz[0].transform.localPosition.y - 158f, 0f);
 							}
 							else {
-								ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[3].transform.localPosition.x + 84f, ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+								ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84f, mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
 							}
 						}
 					}
@@ -661,7 +661,7 @@ public partial class GameRunControler : MonoBehaviour {
 							ࢄ = true;
 							ࢃࣧ.cjn.PlayEffectSound(23);
 							
-							ࡓ = CTools.CreatObj(dwo.GetObj(ࢄࢸ[13]), 0f, 100f, 1100f, ࢃࣧ.cjl);
+							ࡓ = CTools.CreatObj(dwo.GetObj(ࢄࢸ[13]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
 						}
 						return;
 					}
@@ -721,7 +721,7 @@ public partial class GameRunControler : MonoBehaviour {
 								dwd = true;
 								GameObject obj_guanqiasfaf = ࢃࣧ.CreateGUIPrefabNoInList(81);
 								dwf = obj_guanqiasfaf.GetComponent<GameTileTeachControler>();
-								dwf.eii.hlc = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
+								dwf.eii.text = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
 								dwf.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
 								dwf.ࡅ.gameObject.SetActive(false);
 								(dwf.ࠐ).gameObject.SetActive(false);
@@ -778,13 +778,13 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		
 		
-		if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
+		if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
 			
 			ࣈࡇ.ࢴ += Time.deltaTime;
 			// Gravity moves the piece only when nothing else is moving, no effect is active and
 			// the court has settled.
 			if (ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ && ࢸ == 0 && ࢇࡑ == 0 && ! ࠤ && ! dsh && ! ࢿ.CheckBlockIsMove() && ! ࢥ.flj && ! ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck()) {
-				int downStep = ࢥ.CheckMoveDownOnCourt(ࢿ, ࣈࡇ.ࡹ);
+				int downStep = ࢥ.CheckMoveDownOnCourt(ࢿ, ࣈࡇ.ViewMoveStep);
 				if (downStep > 0) {
 					ࢥ.setOffsetY(ࢥ.getOffsetY()-downStep);
 				}
@@ -853,5 +853,194 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		
 		
+	}
+	
+	/// <summary>
+	/// Drives the board item that a pet or a bought good released (ࢇࡑ 1 split, 2 wish, 3
+	/// avalanche). Once its effect dux has played, the board changes and dsc hands play back after
+	/// a short pause; the clear loop then lets the loose blocks fall and counts the lines.
+	/// </summary>
+	private void SetFenliDizhan() {
+		if (ࢇࡑ == 0 || dux == null) {
+			return;
+		}
+		UIAnimationLockButton anim = dux.GetComponent<UIAnimationLockButton>();
+		if (anim != null && !anim.IsNormal()) {
+			return;
+		}
+		Destroy(dux);
+		dux = null;
+		
+		if (ࢇࡑ == 1) {
+			// Split: every block loses its links and falls on its own.
+			ࢿ.ClearAllLink();
+		}
+		else if (ࢇࡑ == 2) {
+			// Wish: the top four rows of the stack go away.
+			for (int i = 0; i < 4; i++) {
+				int height = ࢿ.CheckCourtMaxHeight();
+				if (height <= 0) {
+					break;
+				}
+				int[] removed = ࢿ.eliminateRows(Court.COURT_HEIGHT - height, 1, this, true);
+				CreatRomoveAnim(removed[2] - 46);
+			}
+		}
+		else if (ࢇࡑ == 3) {
+			// Avalanche: three waves, each taking the bottom row; two more follow at the end of
+			// the chain through drx.
+			drx = 2;
+			XuebengShowOK(null);
+		}
+		dtt = true;
+		dsc = 0.3f;
+		if (onRemoveAnimOver != null) {
+			onRemoveAnimOver(base.gameObject);
+		}
+	}
+	
+	/// <summary>
+	/// In the weekly gem contest (eot) the counter dqt shows the runes won, rising toward the total
+	/// once every eob frames.
+	/// </summary>
+	private void UpdateFuwenList() {
+		if (GlobalGameDate.eot <= 0 || dqt == null || dxe != 0) {
+			return;
+		}
+		if (dqt.GetNum() < FuWenClass1Score) {
+			dqt.SetSlowAdd(FuWenClass1Score - dqt.GetNum());
+		}
+	}
+	
+	/// <summary>
+	/// Shows the warning duw while 10 seconds or less (time levels) or 5 steps or less (step levels)
+	/// are left; hide takes it away whatever is left.
+	/// </summary>
+	private void CheckWarnTime(bool hide) {
+		bool low = false;
+		if (ࣈࡇ.failType == 1) {
+			low = ࣈࡇ.cxi - (float)ࣈࡇ.hnh <= 10;
+		}
+		else if (ࣈࡇ.failType == 2) {
+			low = ࣈࡇ.cxi - (int)ࣈࡇ.hng <= 5;
+		}
+		if (hide || !low) {
+			if (duw != null) {
+				duw.gameObject.SetActive(false);
+			}
+			isWarning = false;
+			isTimeWarning = false;
+			return;
+		}
+		if (!isWarning) {
+			isWarning = true;
+			isTimeWarning = true;
+			if (duw == null) {
+				duw = CreatObj(dwo.GetObj(ࢄࢸ[56]), 0f, 0f, 0f, ࠉ);
+			}
+			if (duw != null) {
+				duw.gameObject.SetActive(true);
+			}
+			ࢃࣧ.cjn.PlayEffectSound(12);
+		}
+	}
+	
+	/// <summary>
+	/// Shows or hides the crazy-mode show; it is made the first time it is shown.
+	/// </summary>
+	private void SetCrazyAnimVisible(bool visible) {
+		if (visible && crazyModeObject == null && dwo != null) {
+			crazyModeObject = CreatObj(dwo.GetObj(ࢄࢸ[39]), 0f, 0f, 0f, ࠉ);
+		}
+		if (crazyModeObject != null) {
+			crazyModeObject.SetActive(visible);
+		}
+		if (crazyModeAnims != null) {
+			for (int i = 0; i < crazyModeAnims.Length; i++) {
+				if (crazyModeAnims[i] != null) {
+					crazyModeAnims[i].SetActive(visible);
+				}
+			}
+		}
+		crazyAnimShown = visible;
+	}
+	
+	private void SetCrazyAnimVisiblefalse() {
+		SetCrazyAnimVisible(false);
+	}
+	
+	/// <summary>
+	/// The goals of the level are shown on the board (their icons play once) and the round starts.
+	/// </summary>
+	private void ShowGameTask() {
+		CTools.SetButtonCanOnClick(base.gameObject, true);
+		if (mGuanKaTuBiao != null) {
+			for (int i = 0; i < mGuanKaTuBiao.Length; i++) {
+				if (mGuanKaTuBiao[i] != null && mGuanKaTuBiao[i].gameObject.activeSelf) {
+					mGuanKaTuBiao[i].setPressState();
+				}
+			}
+		}
+		CreatStartGame();
+	}
+	
+	/// <summary>
+	/// Starts play once: the board takes input, the level's speed and mode are set, and the first
+	/// piece is shown with its placements.
+	/// </summary>
+	private void CreatStartGame() {
+		if (dvq) {
+			return;
+		}
+		dvq = true;
+		mbStartGame = true;
+		ࢆ = false;
+		dsk = 0;
+		dsm = 0;
+		ࢸ = 0;
+		ࡊ = 0f;
+		mRoleStatic = GlobalGameDate.eos;
+		if (mGameStartGo != null) {
+			mGameStartGo.SetActive(false);
+		}
+		// The gravity step shortens by 0.05 s for each speed level above 1, down to 0.05 s.
+		ࡧ = Mathf.Max(0.05f, 1f - 0.05f * ((int)ࡦ - 1));
+		if (ࣈࡇ.isCrazyModel) {
+			dts = 2;
+			dto = 7;
+			SetCrazyAnimVisible(true);
+			ShowEnergyAnim(false, dto);
+		}
+		else {
+			dts = 0;
+		}
+		if (mRoleStatic == 2) {
+			ࢃࣧ.cjn.BGMusicPlay(2);
+		}
+		else {
+			ࢃࣧ.cjn.BGMusicPlay(1);
+		}
+		CreatObj(dwo.GetObj(ࢄࢸ[23]), 0f, 0f, 1100f, ࢃࣧ.GUIParent);
+		CTools.SetButtonCanOnClick(base.gameObject, true);
+		if (mCurTile != null) {
+			InitCurrentTile();
+			CheckYuShe();
+			mCurTile.SetTileVisible(true);
+		}
+	}
+	
+	/// <summary>
+	/// Counted modes open with their counter: the effect plays and ShowTimeLogic fills the bar up to
+	/// the limit. type is the counter format dvb, 0 minutes and seconds, 1 a plain count.
+	/// </summary>
+	private void CreatStartTime(GameObject prefab, int type) {
+		CreatObj(prefab, 0f, 100f, 1100f, ࢃࣧ.GUIParent);
+		dvb = type;
+		ࢡࢾ = 1;
+		ࡩ = 0f;
+		dvd = 0f;
+		dvc = 0f;
+		processboard.value = 0f;
+		duv.SetVisible(true);
 	}
 }

@@ -1,7 +1,116 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 public partial class GameRunControler : MonoBehaviour {
+	public class ReadTileData {
+		public int mTileIndex;
+		public int mRoationNum;
+		public int mSourceWidth;
+		public int mIndexType;
+		public int mAddRotationNum;
+	}
+	
+	public Transform mMainUILayerObj;
+	public Transform[] mNextTileTransforms;
+	public GameObject mTopBlock;
+	public UIAnimationLockButton[] mTouchModleBar;
+	public UIAnimationButton[] mLeftLine;
+	public UILabel mDiamondStarText;
+	public NumberShow mRightTimeProgress;
+	public UIAnimationButton[] mGuanKaTuBiao;
+	public NumberShow mPaiMingBar;
+	public UILabel mPaiMingProgress;
+	public UILabel mDiamondStarPro;
+	public GameObject mGameStartGo;
+	
+	private int mFastDownNum;
+	private bool mCoverEffect;
+	private int mFullBoomCount;
+	private int controlGameMode;
+	private List<ReadTileData> mReadTileDataList = new List<ReadTileData>();
+	private List<TileShow> mBothOnTileList = new List<TileShow>();
+	private List<TileShow> mLeftGameTileList = new List<TileShow>();
+	private List<int> mSpecialEventList = new List<int>();
+	private List<GameObject> mSceneCourtBlockList = new List<GameObject>();
+	private List<TileShow> mOtherTileList = new List<TileShow>();
+	private int mCurrentReadTileDataIndex;
+	private int mFloatStarNum;
+	private int mBeginFloatStar;
+	private int mDestroyRedBlockNum;
+	private int mHasNewCutTypes;
+	private int mAddStartGameNum;
+	private int mLastRemoveTopLevel;
+	private bool mLastDestroyBlockStatus;
+	private int mLastRemoveLineNum;
+	private float mLastRemoveLineTime;
+	private int mContinueRemoveCount;
+	private int mHasWildlValueIndex;
+	private bool mHasWildlValue;
+	private int[] mHasWildlValueList;
+	private int mLastTeachStep;
+	private TileShow mCurTile;
+	private TileShow mPlayTileBaseLayer;
+	private TileShow mXiaYiKuai;
+	private TileShow mXiaXiaYiKuai;
+	private TileShow mTileFlyTo;
+	private int mMoveLayerDepth = 20;
+	private int mSinglePieceDepth = 15;
+	private IntVector2[] mSwitchBlock = new IntVector2[Court.mMaxX];
+	private int mRandNum1;
+	private int mRandNum2;
+	private int mCurrentLevel;
+	private int mFirstInitAddTile;
+	private ObscuredInt mRankStep;
+	private bool mGemStoneMake;
+	private ObscuredInt mLineTopNum;
+	private NumberShow mGuanZhangPanel;
+	private bool[] mTouchModleBarNum = new bool[4];
+	private bool mCloseTingZhi;
+	private GameObject mGameGuanZhang;
+	private GameObject mGameGuanZhangTips;
+	private GameObject mGuanZhangEffect;
+	private GameObject[] mOtherTips = new GameObject[4];
+	private UILabel[] mWildModleText = new UILabel[4];
+	private GameObject[] mSceneCourtBlockShowList;
+	private NumberShow mTaskTargetText;
+	private GameObject mBackMenuPanelOfFlashGame;
+	private GameObject mBackMenuPanelOfSpeedUpGame;
+	private GameObject mTimeProgress;
+	private GameObject mCurrentLevelText;
+	private bool mNewAddStarMach;
+	private int mPuZhuanShiIndex = 44;
+	private int mZuanShiIndex = 45;
+	private int mJinBiIndex = 46;
+	private int _mCurrentScore;
+	private int mShowStarNum;
+	private int mSceneCourtCount;
+	private int mIsTeachRun;
+	
+	private GameManager _mCutterControlInstance {
+		get {
+			return gameManager;
+		}
+		set {
+			gameManager = value;
+		}
+	}
+	
+	private TileShow mTiShenTile {
+		get {
+			return mCurTile;
+		}
+		set {
+			mCurTile = value;
+		}
+	}
+	
+	private BlockTile[] mUIATlas1 {
+		get {
+			return BuildBlockList;
+		}
+	}
+	
 	private void Init(bool isInitInner) {
 		mFastDownNum = 0;
 		mCoverEffect = false;
@@ -10,7 +119,7 @@ public partial class GameRunControler : MonoBehaviour {
 		// Mode 2 is left as it is. Otherwise lightning mode outside the weekly contest (mJiaoBan
 		// 0) selects mode 1, and every other case selects mode 0.
 		if (controlGameMode != 2) {
-			if (GlobalGameDate.mGameMode == 1 && GlobalGameDate.mJiaoBan == 0) {
+			if (GlobalGameDate.eos == 1 && GlobalGameDate.eot == 0) {
 				controlGameMode = 1;
 			} else {
 				controlGameMode = 0;
@@ -56,81 +165,81 @@ public partial class GameRunControler : MonoBehaviour {
 			}
 		}
 
-		if (GlobalGameDate.mGuanIndex == 1 && GlobalGameDate.mTeachIndex == 0) {
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
-		} else if (GlobalGameDate.mGuanIndex == 17 && GlobalGameDate.mTeachIndex == 1) {
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
-		} else if (GlobalGameDate.mGuanIndex == 2 && GlobalGameDate.mTeachIndex == 5) {
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
-		} else if (GlobalGameDate.mGuanIndex == -1 && _mCutterControlInstance.mNewUserOpen && GlobalGameDate.mTeachIndex == -1) {
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
+		if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0) {
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
+		} else if (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1) {
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
+		} else if (GlobalGameDate.eor == 2 && GlobalGameDate.eny == 5) {
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
+		} else if (GlobalGameDate.eor == -1 && _mCutterControlInstance.ࡵ && GlobalGameDate.eny == -1) {
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
 			GlobalGameDate.mFirstTeach = true;
-		} else if (GlobalGameDate.mGuanIndex == 3 && _mCutterControlInstance.mNewUserOpen) {
-			if (GlobalGameDate.mTeachIndex == 6) {
-				GlobalGameDate.mTeachStepIndex = 0;
-				initModleState(GlobalGameDate.mTeachStepIndex);
+		} else if (GlobalGameDate.eor == 3 && _mCutterControlInstance.ࡵ) {
+			if (GlobalGameDate.eny == 6) {
+				GlobalGameDate.ࢪ = 0;
+				initModleState(GlobalGameDate.ࢪ);
 				GlobalGameDate.mFirstTeach = true;
 			}
-		} else if (GlobalGameDate.mGuanIndex == 7 && GlobalGameDate.mTeachIndex == 7) {
+		} else if (GlobalGameDate.eor == 7 && GlobalGameDate.eny == 7) {
 			// Saves the tutorial progress before it is reset to 0 for these tutorial levels.
-			mLastTeachStep = GlobalGameDate.mTeachStepIndex;
+			mLastTeachStep = GlobalGameDate.ࢪ;
 
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
-		} else if (GlobalGameDate.mGameMode == 1 && GlobalGameDate.mTeachStep == 35) {
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
+		} else if (GlobalGameDate.eos == 1 && GlobalGameDate.ࡔ == 35) {
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
 			GlobalGameDate.mFirstTeach = true;
-		} else if (GlobalGameDate.mGuanIndex == 4 && GlobalGameDate.mTeachIndex == 8) {
-			mLastTeachStep = GlobalGameDate.mTeachStepIndex;
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
-		} else if (GlobalGameDate.mGuanIndex == 11 && GlobalGameDate.mTeachIndex == 85 ||
-		    GlobalGameDate.mGuanIndex == mNewAxesGuanIndex && GlobalGameDate.mTeachIndex == 100 ||
-		    GlobalGameDate.mGuanIndex == 18 && GlobalGameDate.mTeachIndex == 110 ||
-		    GlobalGameDate.mGuanIndex == 24 && GlobalGameDate.mTeachIndex == 130 ||
-		    GlobalGameDate.mGuanIndex == 28 && GlobalGameDate.mTeachIndex == 140 ||
-		    GlobalGameDate.mGuanIndex == 33 && GlobalGameDate.mTeachIndex == 150
+		} else if (GlobalGameDate.eor == 4 && GlobalGameDate.eny == 8) {
+			mLastTeachStep = GlobalGameDate.ࢪ;
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
+		} else if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 85 ||
+		    GlobalGameDate.eor == ࡇ && GlobalGameDate.eny == 100 ||
+		    GlobalGameDate.eor == 18 && GlobalGameDate.eny == 110 ||
+		    GlobalGameDate.eor == 24 && GlobalGameDate.eny == 130 ||
+		    GlobalGameDate.eor == 28 && GlobalGameDate.eny == 140 ||
+		    GlobalGameDate.eor == 33 && GlobalGameDate.eny == 150
 		    ) {
-			mLastTeachStep = GlobalGameDate.mTeachStepIndex;
-			GlobalGameDate.mTeachStepIndex = 0;
-			initModleState(GlobalGameDate.mTeachStepIndex);
+			mLastTeachStep = GlobalGameDate.ࢪ;
+			GlobalGameDate.ࢪ = 0;
+			initModleState(GlobalGameDate.ࢪ);
 		}
 		mTopBlock.gameObject.SetActive(false);
 
 		// Analytics and the stored assist step only run while the stars or the score are under a
 		// limit that grows with mStar_UserSel. For example, with mStar_UserSel 0 the limits are
 		// 1000 stars or 250000 score.
-		if ((int)GlobalGameDate.mStarNum <= 1000 * ((int)GlobalGameDate.mStar_UserSel + 1) || (int)GlobalGameDate.mScore <= 250000 * ((int)GlobalGameDate.mStar_UserSel + 1)) {
-			if (GlobalGameDate.mGameMode == 0 && GlobalGameDate.mGuanIndex <= 30) {
+		if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1)) {
+			if (GlobalGameDate.eos == 0 && GlobalGameDate.eor <= 30) {
 				int n = 0;
-				if (PlayerPrefsX.HasKey(GameCGControler.save_assist_game_step)) {
-					n = PlayerPrefsX.GetInt(GameCGControler.save_assist_game_step);
+				if (PlayerPrefsX.HasKey(GameCGControler.CGDateSaveKey2)) {
+					n = PlayerPrefsX.GetInt(GameCGControler.CGDateSaveKey2);
 				}
 				
 				// The stored assist step only moves forward. It becomes level + 3 once the saved
 				// value is no more than level + 2.
-				if (n <= GlobalGameDate.mGuanIndex + 2) {
-					n = GlobalGameDate.mGuanIndex + 3;
+				if (n <= GlobalGameDate.eor + 2) {
+					n = GlobalGameDate.eor + 3;
 					GameTalkingData.getInstance().OnEvent("InitGameStep", "Step", n.ToString()
 					                                      ,n.ToString(),Fps.GetFps().ToString()	);
-					PlayerPrefsX.SetInt(GameCGControler.save_assist_game_step,n);
+					PlayerPrefsX.SetInt(GameCGControler.CGDateSaveKey2,n);
 				}
 			}
 			
-			if (GlobalGameDate.mGameMode == 0) {
-				GameTalkingData.getInstance().OnBegin(("第" + GlobalGameDate.mGuanIndex + "关"));
-			} else if (GlobalGameDate.mJiaoBan > 0) {
+			if (GlobalGameDate.eos == 0) {
+				GameTalkingData.getInstance().OnBegin(("第" + GlobalGameDate.eor + "关"));
+			} else if (GlobalGameDate.eot > 0) {
 				GameTalkingData.getInstance().OnBegin("宝石周赛");
-			} else if (GlobalGameDate.mGameMode == 1) {
+			} else if (GlobalGameDate.eos == 1) {
 				GameTalkingData.getInstance().OnBegin("闪电战");
-			} else if (GlobalGameDate.mGameMode == 2) {
+			} else if (GlobalGameDate.eos == 2) {
 				GameTalkingData.getInstance().OnBegin("经典俄罗斯");
-			} else if (GlobalGameDate.mGameMode == 3) {
+			} else if (GlobalGameDate.eos == 3) {
 				GameTalkingData.getInstance().OnBegin("超速俄罗斯");
 			}
 		}
@@ -141,7 +250,7 @@ public partial class GameRunControler : MonoBehaviour {
 			// Pieces are only built when the slot is null, so a reset that keeps existing pieces
 			// does not take new wild values or scripted entries.
 			if (mTiShenTile == null) {
-				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.mGameMode == 1) {
+				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
 					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, 4, _mCutterControlInstance);
 				} else if (GameTeachData._mTestTileType > 0) {
 					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, 1,_mCutterControlInstance,2 + GameTeachData._mTestTileType);
@@ -149,17 +258,17 @@ public partial class GameRunControler : MonoBehaviour {
 					// used.
 					GameTeachData._mTestTileType = 0;
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					if (GlobalGameDate.mGuanIndex == 11 && GlobalGameDate.mTeachIndex == 85) {
+					if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 85) {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,8);
-					} else if (GlobalGameDate.mGuanIndex == mNewAxesGuanIndex && GlobalGameDate.mTeachIndex == 100) {
+					} else if (GlobalGameDate.eor == ࡇ && GlobalGameDate.eny == 100) {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,7);
-					} else if (GlobalGameDate.mGuanIndex == 18 && GlobalGameDate.mTeachIndex == 110) {
+					} else if (GlobalGameDate.eor == 18 && GlobalGameDate.eny == 110) {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,5);
-					} else if (GlobalGameDate.mGuanIndex == 24 && GlobalGameDate.mTeachIndex == 130) {
+					} else if (GlobalGameDate.eor == 24 && GlobalGameDate.eny == 130) {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,3);
-					} else if (GlobalGameDate.mGuanIndex == 28 && GlobalGameDate.mTeachIndex == 140) {
+					} else if (GlobalGameDate.eor == 28 && GlobalGameDate.eny == 140) {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,6);
-					} else if (GlobalGameDate.mGuanIndex == 33 && GlobalGameDate.mTeachIndex == 150) {
+					} else if (GlobalGameDate.eor == 33 && GlobalGameDate.eny == 150) {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,4);
 					} else {
 						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
@@ -173,46 +282,46 @@ public partial class GameRunControler : MonoBehaviour {
 				InitBlockType (mTiShenTile);
 			}
 			if (mXiaYiKuai == null) {
-				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.mGameMode == 1) {
+				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
 					mXiaYiKuai = new TileShow (mMainUILayerObj, mUIATlas1, 4,_mCutterControlInstance);
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					mXiaYiKuai = new TileShow (mTileShowLayer[2], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mXiaYiKuai = new TileShow (mNextTileTransforms[2], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
 					mHasWildlValueIndex++;
 				} else {
-					mXiaYiKuai = new TileShow (mTileShowLayer[2], mUIATlas1, _mCutterControlInstance);
+					mXiaYiKuai = new TileShow (mNextTileTransforms[2], mUIATlas1, _mCutterControlInstance);
 				}
 				mXiaYiKuai.UpOffsetNextTile ();
 				InitBlockType (mXiaYiKuai);
 			}
 			
 			if (mXiaXiaYiKuai == null) {
-				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.mGameMode == 1) {
+				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
 					mXiaXiaYiKuai = new TileShow (mMainUILayerObj, mUIATlas1, (int) 0,_mCutterControlInstance,6);
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					mXiaXiaYiKuai = new TileShow (mTileShowLayer[1], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
 					mHasWildlValueIndex++;
 				} else {
-					mXiaXiaYiKuai = new TileShow (mTileShowLayer[1], mUIATlas1, _mCutterControlInstance);
+					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], mUIATlas1, _mCutterControlInstance);
 				}
 				mXiaXiaYiKuai.UpOffsetNextTile ();
 				InitBlockType (mXiaXiaYiKuai);
 			}
-			if (mXiaXiaXiaYiKuai == null) {
+			if (mNext1ForNextTile == null) {
 				if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					mXiaXiaXiaYiKuai = new TileShow (mTileShowLayer[0], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mNext1ForNextTile = new TileShow (mNextTileTransforms[0], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
 					mHasWildlValueIndex++;
 				} else {
-					mXiaXiaXiaYiKuai = new TileShow (mTileShowLayer[0], mUIATlas1, _mCutterControlInstance);
+					mNext1ForNextTile = new TileShow (mNextTileTransforms[0], mUIATlas1, _mCutterControlInstance);
 				}
-				mXiaXiaXiaYiKuai.UpOffsetNextTile ();
-				InitBlockType (mXiaXiaXiaYiKuai);
+				mNext1ForNextTile.UpOffsetNextTile ();
+				InitBlockType (mNext1ForNextTile);
 			}
 		} else {
 			if (mTiShenTile == null) {
 				mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
 				mPlayTileBaseLayer = mTiShenTile;
 				mTiShenTile.SetTileVisible (false);
-				mTiShenTile.mDataIndex = mCurrentReadTileDataIndex;
+				mTiShenTile.m_Tileindex = mCurrentReadTileDataIndex;
 				
 				InitBlockType (mTiShenTile);
 			}
@@ -223,27 +332,27 @@ public partial class GameRunControler : MonoBehaviour {
 				// at least four entries here. Each piece keeps its entry in mDataIndex, and
 				// mCurrentReadTileDataIndex ends on the last entry it used.
 				mCurrentReadTileDataIndex = 1;
-				mXiaYiKuai = new TileShow (mTileShowLayer[2], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaYiKuai = new TileShow (mNextTileTransforms[2], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
 				mXiaYiKuai.UpOffsetNextTile ();
-				mXiaYiKuai.mDataIndex = mCurrentReadTileDataIndex;
+				mXiaYiKuai.m_Tileindex = mCurrentReadTileDataIndex;
 				InitBlockType (mXiaYiKuai);
 			}
 			
 			if (mXiaXiaYiKuai == null) {
 				mCurrentReadTileDataIndex = 2;
-				mXiaXiaYiKuai = new TileShow (mTileShowLayer[1], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
 				mXiaXiaYiKuai.UpOffsetNextTile ();
-				mXiaXiaYiKuai.mDataIndex = mCurrentReadTileDataIndex;
+				mXiaXiaYiKuai.m_Tileindex = mCurrentReadTileDataIndex;
 				InitBlockType (mXiaXiaYiKuai);
 			}
 			
-			if (mXiaXiaXiaYiKuai == null) {
+			if (mNext1ForNextTile == null) {
 				mCurrentReadTileDataIndex = 3;
-				mXiaXiaXiaYiKuai = new TileShow (mTileShowLayer[0], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
-				mXiaXiaXiaYiKuai.UpOffsetNextTile ();
-				mXiaXiaXiaYiKuai.mDataIndex = mCurrentReadTileDataIndex;
+				mNext1ForNextTile = new TileShow (mNextTileTransforms[0], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mNext1ForNextTile.UpOffsetNextTile ();
+				mNext1ForNextTile.m_Tileindex = mCurrentReadTileDataIndex;
 				
-				InitBlockType (mXiaXiaXiaYiKuai);
+				InitBlockType (mNext1ForNextTile);
 			}
 		}
 		if (mTileFlyTo == null) {
@@ -256,59 +365,68 @@ public partial class GameRunControler : MonoBehaviour {
 		}
 		
 		
-		if (mTiShenTile2 == null) {
-			mTiShenTile2 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
-			mTiShenTile2.SetYuSheIndex (1);
-			mTiShenTile2.SetTileVisible (false);
-			mTiShenTile2.SetAnimationYuSheDaoju (mTiShenTile,false);
+		if (mCurTileFlash == null) {
+			mCurTileFlash = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCurTileFlash.SetYuSheIndex (1);
+			mCurTileFlash.SetTileVisible (false);
+			mCurTileFlash.SetAnimationYuSheDaoju (mTiShenTile,false);
 		}
 		
-		if (mTiShenTile1 == null) {
-			mTiShenTile1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
-			mTiShenTile1.SetYuSheIndex (2);
-			mTiShenTile1.SetTileVisible (false);
-			mTiShenTile1.SetAnimationYuSheDaoju (mTiShenTile,false);
+		if (mCheckItem1 == null) {
+			mCheckItem1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCheckItem1.SetYuSheIndex (2);
+			mCheckItem1.SetTileVisible (false);
+			mCheckItem1.SetAnimationYuSheDaoju (mTiShenTile,false);
 		}
 		
-		if (mTiShenTile3 == null) {
-			mTiShenTile3 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
-			mTiShenTile3.SetYuSheIndex (3);
-			mTiShenTile3.SetTileVisible (false);
-			mTiShenTile3.SetAnimationYuSheDaoju (mTiShenTile,false);
+		if (mCheckItem2 == null) {
+			mCheckItem2 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCheckItem2.SetYuSheIndex (3);
+			mCheckItem2.SetTileVisible (false);
+			mCheckItem2.SetAnimationYuSheDaoju (mTiShenTile,false);
 		}
 		
-		if (mTiShenTile4 == null) {
-			mTiShenTile4 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
-			mTiShenTile4.SetYuSheIndex (4);
-			mTiShenTile4.SetTileVisible (false);
-			mTiShenTile4.SetAnimationYuSheDaoju (mTiShenTile,false);
+		if (mCheckItem3 == null) {
+			mCheckItem3 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCheckItem3.SetYuSheIndex (4);
+			mCheckItem3.SetTileVisible (false);
+			mCheckItem3.SetAnimationYuSheDaoju (mTiShenTile,false);
 		}
-		if (mPlayCutTypeCourt == null) {
-			mPlayCutTypeCourt = new Court ();
+		if (mDaoItemTile1 == null) {
+			mDaoItemTile1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mDaoItemTile1.SetTileVisible (false);
 		}
-		for (int i = 0; i < Court.COURT_WIDE;i++) {
+		// A tap on the preview of YuShe index k + 1 drops the piece onto dud[k].
+		dud [0] = mCurTileFlash;
+		dud [1] = mCheckItem1;
+		dud [2] = mCheckItem2;
+		dud [3] = mCheckItem3;
+		if (court == null) {
+			court = new Court ();
+		}
+		for (int i = 0; i < Court.mMaxX;i++) {
 			if (mSwitchBlock[i] == null) {
 				mSwitchBlock[i] = new IntVector2();
 			}
 			// Every column's switch marker starts at the vertical middle of the board. With
 			// COURT_HIGH 20, iIndex is 10.
-			mSwitchBlock[i].iIndex = Court.COURT_HIGH/2;
-			mSwitchBlock[i].jIndex = i;
+			mSwitchBlock[i].y = Court.COURT_HIGH/2;
+			mSwitchBlock[i].x = i;
 		}
 		for (int i = 0; i < mTouchModleBar.Length;i++) {
 			if (_mCutterControlInstance.mShowTouchModle) {
 				mTouchModleBar[i].gameObject.SetActive(true);
-				mTouchModleBar[i].mCurrentDisplayTeachStep = 0;mTouchModleBar[i].setNormalState();
+				mTouchModleBar[i].showType = 0;mTouchModleBar[i].setNormalState();
 				// The touch mode sets the rotate-scale limits on the shared level data. These
 				// limits are not put back when the touch mode is off.
 				_mCutterControlInstance.cutRotationCourtScaleDown = 7;_mCutterControlInstance.cutRotationCourtScaleUp = 7;
 			} else {
 				mTouchModleBar[i].gameObject.SetActive(false);
-				mTouchModleBar[i].mCurrentDisplayTeachStep = 7;	mTouchModleBar[i].setNormalState();
+				mTouchModleBar[i].showType = 7;	mTouchModleBar[i].setNormalState();
 			}
 		}
 		
-		if ((int)GlobalGameDate.mModleType == 1) {
+		if ((int)GlobalGameDate.ࡼ == 1) {
 			mRandNum1 = _mCutterControlInstance.cutSpecialNum;
 			if (mRandNum1 > 3) {
 				mRandNum1 = 3;
@@ -319,26 +437,26 @@ public partial class GameRunControler : MonoBehaviour {
 			}
 			mRandNum1 = 1;
 			mRandNum2 = 1;
-		} else if ((int)GlobalGameDate.mModleType == 2) {
+		} else if ((int)GlobalGameDate.ࡼ == 2) {
 			mRandNum1 = 1;
 			mRandNum2 = 2;
-		} else if ((int)GlobalGameDate.mModleType == 3) {
+		} else if ((int)GlobalGameDate.ࡼ == 3) {
 			mRandNum1 = 3;
 			mRandNum2 = 3;
-		} else if ((int)GlobalGameDate.mModleType == 4) {
+		} else if ((int)GlobalGameDate.ࡼ == 4) {
 			mRandNum1 = 2;
 			mRandNum2 = 3;
-		} else if ((int)GlobalGameDate.mModleType == 5) {
+		} else if ((int)GlobalGameDate.ࡼ == 5) {
 			mRandNum1 = 2;
 			mRandNum2 = 2;
-			if (_mCutterControlInstance.mGuanKaType == 0) {
+			if (_mCutterControlInstance.initType == 0) {
 				// Each goal count is reduced by 10% with integer maths, rounded toward zero. For
 				// example, 25 becomes 25 - 250/100 = 23. Values below 10 stay the same.
-				_mCutterControlInstance.cutEightFowLineNum -= (_mCutterControlInstance.cutEightFowLineNum * 10) / 100;
-				_mCutterControlInstance.cutOneFowLineNum -= (_mCutterControlInstance.cutOneFowLineNum * 10) / 100;
-				_mCutterControlInstance.cutZoneNeedValue -= (_mCutterControlInstance.cutZoneNeedValue * 10) / 100;
+				_mCutterControlInstance.targetIce -= (_mCutterControlInstance.targetIce * 10) / 100;
+				_mCutterControlInstance.targetLock -= (_mCutterControlInstance.targetLock * 10) / 100;
+				_mCutterControlInstance.targetDi -= (_mCutterControlInstance.targetDi * 10) / 100;
 			}
-		} else if ((int)GlobalGameDate.mModleType == 6) {
+		} else if ((int)GlobalGameDate.ࡼ == 6) {
 			mRandNum1 = 3;
 			mRandNum2 = 3;
 		} else {
@@ -348,7 +466,7 @@ public partial class GameRunControler : MonoBehaviour {
 		SetShowTileIndex (_mCutterControlInstance.cutCloseTileIndex);
 		_mCutterControlInstance.cutCurReadTileIndex = (ObscuredInt)0;
 		_mCutterControlInstance.cutCurWriteTileIndex = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurPlayTime = (ObscuredFloat)0.0f;
+		_mCutterControlInstance.showSpeed = (ObscuredFloat)0.0f;
 		_mCutterControlInstance.cutCurCutNum = (ObscuredInt)0;
 		_mCutterControlInstance.cutCurOnceCutNum = (ObscuredInt)0;
 		_mCutterControlInstance.cutCurWriteTileIndex = (ObscuredInt)0;
@@ -373,23 +491,23 @@ public partial class GameRunControler : MonoBehaviour {
 			_mCutterControlInstance.cutDiamondLineTotalNum = 10000;
 		}
 		
-		if (GlobalGameDate.mGameMode == 0) {
-			if (_mCutterControlInstance.mGuanKaType == 1) {
+		if (GlobalGameDate.eos == 0) {
+			if (_mCutterControlInstance.initType == 1) {
 				// mAllScoreArr is indexed from zero while mGuanIndex counts from 1. This check
 				// therefore reads the current level's stored score. A score of 5 or more gives the
 				// extra reward.
-				if ((int)GlobalGameDate.mAllScoreArr[GlobalGameDate.mGuanIndex - 1] >= 5) {
+				if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] >= 5) {
 					mLineTopNum = (ObscuredInt)2;
 					// Setting up the panel here happens before the panel cleanup further down,
 					// which destroys mGuanZhangPanel.
-					mGuanZhangPanel.mCurrentDisplayTeachStep = mLineTopNum;
+					mGuanZhangPanel.lenghtNum = mLineTopNum;
 					mGuanZhangPanel.Init ();
 				}
-			} else if (_mCutterControlInstance.mGuanKaType == 6) {
-				if ((int)GlobalGameDate.mAllScoreArr[GlobalGameDate.mGuanIndex - 1] >= 5) {
+			} else if (_mCutterControlInstance.initType == 6) {
+				if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] >= 5) {
 					// The time limit is raised on the shared level data, so each call to Init on
 					// an already-loaded level adds another 50.
-					_mCutterControlInstance.cutGameTimeLimited+=50;
+					_mCutterControlInstance.failBelow+=50;
 				}
 			}
 		}
@@ -413,10 +531,10 @@ public partial class GameRunControler : MonoBehaviour {
 		mCloseTingZhi = false;
 		// The task panel is destroyed before Init creates a new one, so only one task object
 		// exists at a time.
-		if (mGameTaskObj != null) {
-			UnityEngine.Object.Destroy (mGameTaskObj.gameObject);
-			mGameTaskObj = null;
-			mGameTaskCourt.CloseGameTask();
+		if (dva != null) {
+			UnityEngine.Object.Destroy (dva.gameObject);
+			dva = null;
+			guiControler.CloseGameTask();
 		}
 		
 		
@@ -461,8 +579,8 @@ public partial class GameRunControler : MonoBehaviour {
 		}
 		// In object-goal levels, each entry of mObjectList gets a marker slot. The array is sized
 		// before the goal switch below fills it.
-		if (_mCutterControlInstance.mGuanKaType == 6) {
-			mSceneCourtBlockShowList = new GameObject[_mCutterControlInstance.mObjectList.Length];
+		if (_mCutterControlInstance.initType == 6) {
+			mSceneCourtBlockShowList = new GameObject[_mCutterControlInstance.rowHang.Length];
 		}
 		if (mTaskTargetText != null) {
 			UnityEngine.Object.Destroy (mTaskTargetText.gameObject);
@@ -484,38 +602,38 @@ public partial class GameRunControler : MonoBehaviour {
 			UnityEngine.Object.Destroy (mCurrentLevelText);
 			mCurrentLevelText = null;
 		}
-		if (GlobalGameDate.mGameMode == 0) {
-			mDiamondStarText.textId = "第 " + GlobalGameDate.mGuanIndex + " 关";
-			if (GlobalGameDate.mGuanIndex <= GlobalGameDate.mGuanZhangNum) {
+		if (GlobalGameDate.eos == 0) {
+			mDiamondStarText.text = "第 " + GlobalGameDate.eor + " 关";
+			if (GlobalGameDate.eor <= GlobalGameDate.mGuanZhangNum) {
 				mNewAddStarMach = true;
 				mCoverEffect = true;
 			}
 			
-			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+			mRightTimeProgress.lenghtNum = 0;
 			mRightTimeProgress.Init ();
 			
 			
-			switch (_mCutterControlInstance.mGuanKaType) {
+			switch (_mCutterControlInstance.initType) {
 			case 0:
-				if (_mCutterControlInstance.cutEightFowLineNum > 0 && _mCutterControlInstance.cutOneFowLineNum > 0 && _mCutterControlInstance.cutZoneNeedValue > 0) {
+				if (_mCutterControlInstance.targetIce > 0 && _mCutterControlInstance.targetLock > 0 && _mCutterControlInstance.targetDi > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
 					mGuanKaTuBiao[2].gameObject.SetActive(true);
 					
-				} else if (_mCutterControlInstance.cutEightFowLineNum > 0 && _mCutterControlInstance.cutOneFowLineNum > 0) {
+				} else if (_mCutterControlInstance.targetIce > 0 && _mCutterControlInstance.targetLock > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.cutEightFowLineNum > 0 && _mCutterControlInstance.cutZoneNeedValue > 0) {
+				} else if (_mCutterControlInstance.targetIce > 0 && _mCutterControlInstance.targetDi > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.cutOneFowLineNum > 0 && _mCutterControlInstance.cutZoneNeedValue > 0) {
+				} else if (_mCutterControlInstance.targetLock > 0 && _mCutterControlInstance.targetDi > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.cutEightFowLineNum > 0) {
+				} else if (_mCutterControlInstance.targetIce > 0) {
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.cutOneFowLineNum > 0) {
+				} else if (_mCutterControlInstance.targetLock > 0) {
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.cutZoneNeedValue > 0) {
+				} else if (_mCutterControlInstance.targetDi > 0) {
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
 				}
 				break;
@@ -539,74 +657,74 @@ public partial class GameRunControler : MonoBehaviour {
 				mGuanKaTuBiao[1].gameObject.SetActive(true);
 				break;
 			case 6:
-				for (int i = 0;i < _mCutterControlInstance.mObjectList.Length;i++) {
-					if (_mCutterControlInstance.mObjectList[i].mObjectType == 0) {
+				for (int i = 0;i < _mCutterControlInstance.rowHang.Length;i++) {
+					if (_mCutterControlInstance.rowHang[i].num == 0) {
 						
 						mGuanKaTuBiao[1].gameObject.SetActive(true);
 						// Each goal marker is placed at x 230 and stacked downward 46 units for
 						// each step of mObjectNum. mObjectNum 0 places it at y -46, and mObjectNum
 						// 2 places it at y -138.
-						mSceneCourtBlockShowList[i] = CreatObj(_mResourceInstance.GetObj("Mubiao/",mResourceName[mPuZhuanShiIndex]),230,
-						                             -((_mCutterControlInstance.mObjectList[i].mObjectNum + 1) * 46),0,mMainUILayerObj);
-					} else if (_mCutterControlInstance.mObjectList[i].mObjectType == 1) {
+						mSceneCourtBlockShowList[i] = CreatObj(resourcesManager.GetObj("Mubiao/",effectNames[mPuZhuanShiIndex]),230,
+						                             -((_mCutterControlInstance.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
+					} else if (_mCutterControlInstance.rowHang[i].num == 1) {
 						
 						mGuanKaTuBiao[0].gameObject.SetActive(true);
-						mSceneCourtBlockShowList[i] = CreatObj(_mResourceInstance.GetObj("Mubiao/",mResourceName[mZuanShiIndex]),230,
-						                             -((_mCutterControlInstance.mObjectList[i].mObjectNum + 1) * 46),0,mMainUILayerObj);
-					} else if (_mCutterControlInstance.mObjectList[i].mObjectType == 2) {
+						mSceneCourtBlockShowList[i] = CreatObj(resourcesManager.GetObj("Mubiao/",effectNames[mZuanShiIndex]),230,
+						                             -((_mCutterControlInstance.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
+					} else if (_mCutterControlInstance.rowHang[i].num == 2) {
 						mGuanKaTuBiao[2].gameObject.SetActive(true);
-						mSceneCourtBlockShowList[i] = CreatObj(_mResourceInstance.GetObj("Mubiao/",mResourceName[mJinBiIndex]),230,
-						                             -((_mCutterControlInstance.mObjectList[i].mObjectNum + 1) * 46),0,mMainUILayerObj);
+						mSceneCourtBlockShowList[i] = CreatObj(resourcesManager.GetObj("Mubiao/",effectNames[mJinBiIndex]),230,
+						                             -((_mCutterControlInstance.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
 					}
 				}
 				break;
 			}
-		} else if (GlobalGameDate.mGameMode == 1) {
-			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+		} else if (GlobalGameDate.eos == 1) {
+			mRightTimeProgress.lenghtNum = 0;
 			mRightTimeProgress.Init ();
 			mNewAddStarMach = true;
-			if (GlobalGameDate.mJiaoBan == 1) {
+			if (GlobalGameDate.eot == 1) {
 				mRankStep = (ObscuredInt)3;
-				mDiamondStarText.textId = "宝石周赛";
+				mDiamondStarText.text = "宝石周赛";
 				mGuanKaTuBiao[1].gameObject.SetActive(true);
-				mPaiMingBar.gameObject.SetActive(true);mPaiMingBar.mCurrentDisplayTeachStep = mRankStep;mPaiMingBar.Init();
+				mPaiMingBar.gameObject.SetActive(true);mPaiMingBar.lenghtNum = mRankStep;mPaiMingBar.Init();
 				
 			} else {
 				
-				mDiamondStarText.textId = "闪电战";
+				mDiamondStarText.text = "闪电战";
 				mRightTimeProgress.gameObject.SetActive(true);mRightTimeProgress.SetAnim1_Normal();
 				mPaiMingProgress.gameObject.SetActive(true);
-				mPaiMingProgress.textId = "最高成绩：" + GameRankControler.mPlayScoreData.flashGameScore;
+				mPaiMingProgress.text = "最高成绩：" + GameRankControler.ChallengeWinFriend.flash;
 			}
-		} else if (GlobalGameDate.mGameMode == 2) {
-			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+		} else if (GlobalGameDate.eos == 2) {
+			mRightTimeProgress.lenghtNum = 0;
 			mRightTimeProgress.Init ();
-			mDiamondStarText.textId = "经典俄罗斯";
+			mDiamondStarText.text = "经典俄罗斯";
 			mRightTimeProgress.gameObject.SetActive(true);mRightTimeProgress.SetAnim1_Normal();
 			mPaiMingProgress.gameObject.SetActive(true);
-			mPaiMingProgress.textId = "对手成绩：" + GameRankControler.mPlayScoreData.dianJingE;
-			mDiamondStarPro.gameObject.SetActive(true);mDiamondStarPro.textId = _mCurrentScore.ToString();
-		} else if (GlobalGameDate.mGameMode == 3) {
-			mRightTimeProgress.mCurrentDisplayTeachStep = 0;
+			mPaiMingProgress.text = "对手成绩：" + GameRankControler.ChallengeWinFriend.classics;
+			mDiamondStarPro.gameObject.SetActive(true);mDiamondStarPro.text = _mCurrentScore.ToString();
+		} else if (GlobalGameDate.eos == 3) {
+			mRightTimeProgress.lenghtNum = 0;
 			mRightTimeProgress.Init ();
-			if (GlobalGameDate.mJiaoBan == 2) {
+			if (GlobalGameDate.eot == 2) {
 				mRankStep = (ObscuredInt)3;
-				mDiamondStarText.textId = "宝石周赛";
+				mDiamondStarText.text = "宝石周赛";
 				mGuanKaTuBiao[1].gameObject.SetActive(true);
-				mPaiMingBar.gameObject.SetActive(true);mPaiMingBar.mCurrentDisplayTeachStep = mRankStep;mPaiMingBar.Init();
+				mPaiMingBar.gameObject.SetActive(true);mPaiMingBar.lenghtNum = mRankStep;mPaiMingBar.Init();
 				
 			} else {
-				mDiamondStarText.textId = "超速俄罗斯";
+				mDiamondStarText.text = "超速俄罗斯";
 				mRightTimeProgress.gameObject.SetActive(true);mRightTimeProgress.SetAnim1_Normal();
 				mPaiMingProgress.gameObject.SetActive(true);
-				mPaiMingProgress.textId = "对手成绩：" + GameRankControler.mPlayScoreData.hurry;
+				mPaiMingProgress.text = "对手成绩：" + GameRankControler.ChallengeWinFriend.quick;
 			}
 			
 		}
 		Debug.Log(("1111111111111   " + isInitInner));
 		// The court is cleared after all goal state is set up and before the starting blocks are
 		// placed by InitGameBlock.
-		mPlayCutTypeCourt.clearCourt ();
+		court.clearCourt ();
 		
 		InitGameBlock ();
 		// In tutorial type 1, the start sequence is not run from here.
@@ -623,58 +741,58 @@ public partial class GameRunControler : MonoBehaviour {
 	private void InitGameStart() {
 		mGameStartGo.gameObject.SetActive (true);
 		if (_mCutterControlInstance.mModleCount == 1) {
-			CreatStartTime (_mResourceInstance.GetObj (mResourceName [(int)StringType.St_TiaoZhan]), 0);
+			CreatStartTime (resourcesManager.GetObj (effectNames [(int)StringType.St_TiaoZhan]), 0);
 		} else if (_mCutterControlInstance.mModleCount == 2) {
-			CreatStartTime (_mResourceInstance.GetObj (mResourceName [(int)StringType.St_MoFa]), 1);
+			CreatStartTime (resourcesManager.GetObj (effectNames [(int)StringType.St_MoFa]), 1);
 		}else {
 			mShowStarNum = -2;
-			if (GlobalGameDate.mJiaoBan == 1 || GlobalGameDate.mJiaoBan == 2) {
+			if (GlobalGameDate.eot == 1 || GlobalGameDate.eot == 2) {
 				if (GlobalGameDate.mIsInitUI == 0) {
 					// Input stays disabled while the task panel plays. It is turned back on in
 					// TaskFlyOver once every goal animation has finished.
 					CTools.SetButtonCanOnClick(this.gameObject, false);
-					GameObject goo = mGameTaskCourt.ShowGameTask();
+					GameObject goo = guiControler.ShowGameTask();
 					GameTaskControler _y = goo.GetComponent<GameTaskControler>();
-					_y.mGameRunControlerInstance = this;
+					_y.mGameRun = this;
 					// Contest task panels use ids 7 and 8, made from mJiaoBan 1 or 2 plus 6, so
 					// they are kept apart from the level type ids 0 to 6.
-					_y.Init(GlobalGameDate.mJiaoBan + 6);
-					mGameTaskObj = _y;
+					_y.Init(GlobalGameDate.eot + 6);
+					dva = _y;
 				} else {
-					GameObject goo = mGameTaskCourt.ShowGameTask();
+					GameObject goo = guiControler.ShowGameTask();
 					GameTaskControler _y = goo.GetComponent<GameTaskControler>();
-					_y.mGameRunControlerInstance = this;
-					_y.Init(GlobalGameDate.mJiaoBan + 6);
+					_y.mGameRun = this;
+					_y.Init(GlobalGameDate.eot + 6);
 					// When the UI is already set up, the panel object is created but hidden, and
 					// ShowGameTask handles the display.
 					goo.SetActive(false);ShowGameTask();
-					mGameTaskObj = _y;
+					dva = _y;
 				}
 			} else {
-				if (GlobalGameDate.mGameMode == 0) {
+				if (GlobalGameDate.eos == 0) {
 					// This tutorial level always shows the task panel with input disabled, even
 					// when the UI is already set up.
-					if (GlobalGameDate.mGuanIndex == 5 && GlobalGameDate.mTeachIndex == 90) {
+					if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90) {
 						CTools.SetButtonCanOnClick(this.gameObject, false);
-						GameObject goo = mGameTaskCourt.ShowGameTask();
+						GameObject goo = guiControler.ShowGameTask();
 						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
-						_y.mGameRunControlerInstance = this;
-						_y.Init(_mCutterControlInstance.mGuanKaType);
-						mGameTaskObj = _y;
+						_y.mGameRun = this;
+						_y.Init(_mCutterControlInstance.initType);
+						dva = _y;
 					} else if (GlobalGameDate.mIsInitUI == 0) {
 						CTools.SetButtonCanOnClick(this.gameObject, false);
-						GameObject goo = mGameTaskCourt.ShowGameTask();
+						GameObject goo = guiControler.ShowGameTask();
 						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
-						_y.mGameRunControlerInstance = this;
-						_y.Init(_mCutterControlInstance.mGuanKaType);
-						mGameTaskObj = _y;
+						_y.mGameRun = this;
+						_y.Init(_mCutterControlInstance.initType);
+						dva = _y;
 					} else {
-						GameObject goo = mGameTaskCourt.ShowGameTask();
+						GameObject goo = guiControler.ShowGameTask();
 						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
-						_y.mGameRunControlerInstance = this;
-						_y.Init(_mCutterControlInstance.mGuanKaType);
+						_y.mGameRun = this;
+						_y.Init(_mCutterControlInstance.initType);
 						goo.SetActive(false);ShowGameTask();
-						mGameTaskObj = _y;
+						dva = _y;
 					}
 				} else {
 					CreatStartGame ();
@@ -690,7 +808,7 @@ public partial class GameRunControler : MonoBehaviour {
 	private void TaskFlyOver(GameObject go) {
 		UIAnimationButton mm = go.transform.parent.GetComponent<UIAnimationButton>();
 		mm.setPressState(false);
-		switch (_mCutterControlInstance.mGuanKaType) {
+		switch (_mCutterControlInstance.initType) {
 		case 0:
 			UIAnimationButton uuu = go.GetComponentInChildren<UIAnimationButton>();
 			uuu.setPressState ();

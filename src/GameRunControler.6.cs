@@ -4,6 +4,58 @@ using System;
 
 public partial class GameRunControler : MonoBehaviour
 {
+	public Transform mGameViewRoot;
+
+	private CourtTile[,] mTiles;
+	private TileShow mCurTileFlash;
+	private TileShow mCheckItem1;
+	private TileShow mCheckItem2;
+	private TileShow mCheckItem3;
+	private TileShow mDaoItemTile1;
+	private List<CheckItem> mOverCheckItem = new List<CheckItem> ();
+	private int mCurDaojuIndex = 1;
+	private int[] mPreCheckItemNum = new int[4];
+	private bool mNeedMore;
+	private int mBlastCount;
+	private List<IntVector2> mPoints1 = new List<IntVector2> ();
+	private List<IntVector2> mPoints2 = new List<IntVector2> ();
+	private List<IntVector2> mPoints3 = new List<IntVector2> ();
+	private List<IntVector2> mPoints4 = new List<IntVector2> ();
+	private IntVector2 mIntVector2 = new IntVector2 ();
+	private List<IntVector2> mPathRoadList = new List<IntVector2> ();
+	private bool mDaojuAnim;
+	private float cc;
+	private GameObject[] mRemoveParticles = new GameObject[8];
+	private int mRemoveParticleCount;
+
+	private Court TileManager
+	{
+		get {
+			return court;
+		}
+	}
+
+	private List<CheckItem> mCanMoveCheckItem
+	{
+		get {
+			return checkItemList;
+		}
+	}
+
+	private CheckItem[,] mRotateCheckItem
+	{
+		get {
+			return checkItems;
+		}
+	}
+
+	private IntVector2[,] mEndPoint
+	{
+		get {
+			return blockCells;
+		}
+	}
+
 	/// <summary>
 	/// Links neighbouring cells of multi-cell blocks in both directions. blKind entries 0 to 3 mean
 	/// an attached cell at x-1, x+1, y-1 and y+1; blLink uses the same slots. A missing neighbour
@@ -12,8 +64,8 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	private void InitBlockLink()
 	{
-		for (int i = 0; i < staticCourt.WIDTH; i++) {
-			for (int j = 0; j < Court.HEIGHT; j++) {
+		for (int i = 0; i < gameManager.ChestTypeCount; i++) {
+			for (int j = 0; j < Court.mMaxX; j++) {
 				if (mTiles [i, j] != null) {
 					if (mTiles [i, j].mBlock.blKind.Length == 4) {
 						if (mTiles [i, j].mBlock.blKind [0] != 0) {
@@ -58,8 +110,8 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	private void InitBlockLinkShow()
 	{
-		for (int i = 0; i < staticCourt.WIDTH; i++) {
-			for (int j = 0; j < Court.HEIGHT; j++) {
+		for (int i = 0; i < gameManager.ChestTypeCount; i++) {
+			for (int j = 0; j < Court.mMaxX; j++) {
 				if (mTiles [i, j] != null) {
 					if (mTiles [i, j].mBlock.skeletonAnimation == null) {
 						mTiles [i, j].mBlock.SetAnimData ();
@@ -83,15 +135,15 @@ public partial class GameRunControler : MonoBehaviour
 		int k;
 		j = Court.COURT_HEIGHT - 1 - (i - 1);
 		for (k = j; k < Court.COURT_HEIGHT; k++) {
-			for (int n = 0; n < Court.HEIGHT; n++) {
+			for (int n = 0; n < Court.mMaxX; n++) {
 				if (mTiles [k - j, n] != null) {
-					mTiles [k - j, n].mBlock.transform.parent = gemParent;
+					mTiles [k - j, n].mBlock.transform.parent = mMainUILayerObj;
 					mTiles [k - j, n].mBlock.transform.localScale = CTools.getVector3 (1f, 1f, 1f);
 					mTiles [k - j, n].mBlock.transform.localPosition = CTools.getVector3 (0f, -1500f, 0f);
-					TileManager.getMatrix () [n, k].mStatus = mTiles [k - j, n].mStatus;
+					TileManager.getMatrix () [n, k].mTileState = mTiles [k - j, n].mTileState;
 					TileManager.getMatrix () [n, k].mBlock = mTiles [k - j, n].mBlock;
 
-					if (GlobalGameDate.GameMode == 1) {
+					if (GlobalGameDate.eos == 1) {
 						// In mode 1 the start offset is moved up by i + j rows, so blocks fall in
 						// from above at a random pace.
 						TileManager.getMatrix () [n, k].mBlock.SetOffset (n, k - i - j);
@@ -130,7 +182,7 @@ public partial class GameRunControler : MonoBehaviour
 
 	private void CheckYuShe1()
 	{
-		if (GlobalGameDate.peg == 1 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+		if (GlobalGameDate.ࢪ == 1 || GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3) {
 			if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
 
 				mCurTile.SetTileVisible (true);
@@ -141,14 +193,14 @@ public partial class GameRunControler : MonoBehaviour
 				SetYuSheTile (mDaoItemTile1, mCurTile);
 				mDaoItemTile1.SetTileVisible (true);
 			}
-		} else if (GlobalGameDate.peg == 3) {
+		} else if (GlobalGameDate.ࢪ == 3) {
 			mCurTile.SetTileVisible (true);
 		}
 	}
 
 	private void CheckYuShe()
 	{
-		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2) {
+		if (GlobalGameDate.ࢪ == 1 || GlobalGameDate.ࢪ == 2) {
 			if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
 				
 				mCurTile.SetTileVisible (true);
@@ -160,7 +212,7 @@ public partial class GameRunControler : MonoBehaviour
 				mDaoItemTile1.SetTileVisible (true);
 			}
 
-		} else if (GlobalGameDate.peg == 3) {
+		} else if (GlobalGameDate.ࢪ == 3) {
 			mCurTile.SetTileVisible (true);
 		} else {
 			// Old suggestions are cleared and the candidate list is rebuilt and sorted by weight
@@ -198,13 +250,13 @@ public partial class GameRunControler : MonoBehaviour
 					// cleared to 0 right after, so the extra spots are worked out only once.
 					switch (mBlastCount) {
 					case 1:
-						mTmpDaoJu = mTmpDaoJuBlast1;
+						rotateOrderCurrent = rotateOrder1;
 						break;
 					case 2:
-						mTmpDaoJu = mTmpDaoJuBlast2;
+						rotateOrderCurrent = rotateOrder2;
 						break;
 					case 3:
-						mTmpDaoJu = mTmpDaoJuBlast3;
+						rotateOrderCurrent = rotateOrder3;
 						break;
 					}
 					SetCurrentYuSheIndex (1);
@@ -225,7 +277,7 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		mCurDaojuIndex = i;
 		int oldCurIndex = mCurDaojuIndex;
-		mCurDaojuIndex = mTmpDaoJu [i - 1];
+		mCurDaojuIndex = rotateOrderCurrent [i - 1];
 		ClearYushe ();
 		SetYuSheOK ();
 		mCurDaojuIndex = oldCurIndex;
@@ -263,7 +315,7 @@ public partial class GameRunControler : MonoBehaviour
 			mOverCheckItem.Add (currentCanMove);
 			currentCanMove.mRotateIndex = mCurDaojuIndex;
 			mRotateCheckItem [mCurDaojuIndex - 1, 0] = currentCanMove;
-			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
 		}
 	}
 
@@ -271,7 +323,7 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		// In these modes only the single preview tile is shown, through CheckYuShe1, and the
 		// multi-spot search is skipped.
-		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+		if (GlobalGameDate.ࢪ == 1 || GlobalGameDate.ࢪ == 2 || GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3) {
 			CheckYuShe1 ();
 			return;
 		}
@@ -289,7 +341,7 @@ public partial class GameRunControler : MonoBehaviour
 			mOverCheckItem.Add (flag);
 			flag.mRotateIndex = mCurDaojuIndex;
 			mRotateCheckItem [mCurDaojuIndex - 1, 0] = flag;
-			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
 		}
 
 		// The checked flags are cleared before each slot, so candidates rejected for one slot are
@@ -311,7 +363,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag2);
 						flag2.mRotateIndex = mCurDaojuIndex;
 						mRotateCheckItem [mCurDaojuIndex - 1, 1] = flag2;
-						mEndPath2 = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+						dur = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
 						break;
 					
 					}
@@ -339,7 +391,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag1);
 						flag1.mRotateIndex = mCurDaojuIndex;
 						mRotateCheckItem [mCurDaojuIndex - 1, 2] = flag1;
-						mEndPath3 = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+						dus = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
 						break;
 					}
 				} else {
@@ -366,7 +418,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag3);
 						flag3.mRotateIndex = mCurDaojuIndex;
 						mRotateCheckItem [mCurDaojuIndex - 1, 3] = flag3;
-						mEndPath4 = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+						dut = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
 						break;
 					}
 				} else {
@@ -379,14 +431,14 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		// cc only grows in the plain mode, peg 0 and GameMode other than 2 or 3, the same
 		// condition under which the full search runs.
-		if (GlobalGameDate.peg == 0 && GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3) {
+		if (GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3) {
 			cc += Time.deltaTime;
 		}
 	}
 
 	private void SetYuShe ()
 	{
-		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+		if (GlobalGameDate.ࢪ == 1 || GlobalGameDate.ࢪ == 2 || GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3) {
 			CheckYuShe1 ();
 			return;
 		}
@@ -404,7 +456,7 @@ public partial class GameRunControler : MonoBehaviour
 			mOverCheckItem.Add (flag);
             flag.mRotateIndex = mCurDaojuIndex;
 			mRotateCheckItem [mCurDaojuIndex - 1, 0] = flag;
-			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
 		}
 		ClearCheckItemCheckOK ();
 		CheckItem flag2 =SetMYuSheTile (mCheckItem1, flag,null,null);
@@ -421,7 +473,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag2);
 						flag2.mRotateIndex = mCurDaojuIndex;
 						mRotateCheckItem [mCurDaojuIndex - 1, 1] = flag2;
-						mEndPath2 = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+						dur = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
 						break;
 					
 					}
@@ -448,7 +500,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag1);
 						flag1.mRotateIndex = mCurDaojuIndex;
 						mRotateCheckItem [mCurDaojuIndex - 1, 2] = flag1;
-						mEndPath3 = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+						dus = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
 						break;
 					}
 				} else {
@@ -475,7 +527,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag3);
 						flag3.mRotateIndex = mCurDaojuIndex;
 						mRotateCheckItem [mCurDaojuIndex - 1, 3] = flag3;
-						mEndPath4 = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+						dut = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
 						break;
 					}
 				} else {
@@ -486,7 +538,7 @@ public partial class GameRunControler : MonoBehaviour
 				}
 			}
 		}
-		if (GlobalGameDate.peg == 0 && GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3) {
+		if (GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3) {
 			cc += Time.deltaTime;
 		}
 		bool NoFlag = false;
@@ -513,7 +565,7 @@ public partial class GameRunControler : MonoBehaviour
 
 	private void SetYuSheOK ()
 	{
-		if (GlobalGameDate.peg == 1 || GlobalGameDate.peg == 2 || GlobalGameDate.GameMode == 2 || GlobalGameDate.GameMode == 3) {
+		if (GlobalGameDate.ࢪ == 1 || GlobalGameDate.ࢪ == 2 || GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3) {
 			CheckYuShe1 ();
 			return;
 		}
@@ -527,7 +579,7 @@ public partial class GameRunControler : MonoBehaviour
 			mCurTileFlash.CheckLinkBlock ();
 			mCurTileFlash.setOffset (checkItem0.offsetX, checkItem0.offsetY);
 			mOverCheckItem.Add (checkItem0);
-			mEndPath1 = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
 		}
 		CheckItem checkItem1 = mRotateCheckItem [mCurDaojuIndex - 1, 1];
         if (checkItem1 != null) {
@@ -538,7 +590,7 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem1.CheckLinkBlock ();
 			mCheckItem1.setOffset (checkItem1.offsetX, checkItem1.offsetY);
 			mOverCheckItem.Add (checkItem1);
-			mEndPath2 = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+			dur = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
 		}
 		CheckItem checkItem2 = mRotateCheckItem [mCurDaojuIndex - 1, 2];
         if (checkItem2 != null) {
@@ -549,7 +601,7 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem2.CheckLinkBlock ();
 			mCheckItem2.setOffset (checkItem2.offsetX, checkItem2.offsetY);
 			mOverCheckItem.Add (checkItem2);
-			mEndPath3 = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+			dus = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
 		}
 		CheckItem checkItem3 = mRotateCheckItem [mCurDaojuIndex - 1, 3];
         if (checkItem3 != null) {  
@@ -560,9 +612,9 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem3.CheckLinkBlock ();
 			mCheckItem3.setOffset (checkItem3.offsetX, checkItem3.offsetY);
 			mOverCheckItem.Add (checkItem3);
-			mEndPath4 = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+			dut = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
 		}
-		if (GlobalGameDate.peg == 0 && GlobalGameDate.GameMode != 2 && GlobalGameDate.GameMode != 3) {
+		if (GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3) {
 			cc += Time.deltaTime;
 		}
 		bool NoFlag = false;
@@ -600,7 +652,7 @@ public partial class GameRunControler : MonoBehaviour
 				break;
 			} else {
 				mPathRoadList.Add (flag);
-				flag = flag.nextPoint;
+				flag = flag.previous;
 			}
 		}
 		if (mPathRoadList.Count > 0) {
@@ -608,9 +660,9 @@ public partial class GameRunControler : MonoBehaviour
 			// Reversal example: a chain end→mid→start (Count 3) fills row 0 from index 2 (start),
 			// row 1 from mid and row 2 from end.
 			for (int i = mPathRoadList.Count - 1; i >= 0; i--) {
-				pathArray [mPathRoadList.Count - 1 - i, 0] = mPathRoadList [i].PosX;
-				pathArray [mPathRoadList.Count - 1 - i, 1] = mPathRoadList [i].PosY;
-				pathArray [mPathRoadList.Count - 1 - i, 2] = mPathRoadList [i].Local;
+				pathArray [mPathRoadList.Count - 1 - i, 0] = mPathRoadList [i].x;
+				pathArray [mPathRoadList.Count - 1 - i, 1] = mPathRoadList [i].y;
+				pathArray [mPathRoadList.Count - 1 - i, 2] = mPathRoadList [i].value;
 			}
 			return pathArray;
 		}
@@ -655,10 +707,10 @@ public partial class GameRunControler : MonoBehaviour
 	private CheckItem CheckCanMoveFlicker (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
 	{
 		mPoints.Clear ();
-		mIntVector2.PosX = mCurTile.getOffsetX ();
-		mIntVector2.PosY = mCurTile.getOffsetY ();
-		mIntVector2.Local = mCurTile.getShape ();
-		mIntVector2.nextPoint = null;
+		mIntVector2.x = mCurTile.getOffsetX ();
+		mIntVector2.y = mCurTile.getOffsetY ();
+		mIntVector2.value = mCurTile.getShape ();
+		mIntVector2.previous = null;
 		// The path list always starts at the tile's current offset and shape. mIntVector2 is one
 		// shared object that is reset on each call.
 		mPoints.Add (mIntVector2);
@@ -688,10 +740,10 @@ public partial class GameRunControler : MonoBehaviour
 	private CheckItem CheckCanMove (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
 	{
 		mPoints.Clear ();
-		mIntVector2.PosX = mCurTile.getOffsetX ();
-		mIntVector2.PosY = mCurTile.getOffsetY ();
-		mIntVector2.Local = mCurTile.getShape ();
-		mIntVector2.nextPoint = null;
+		mIntVector2.x = mCurTile.getOffsetX ();
+		mIntVector2.y = mCurTile.getOffsetY ();
+		mIntVector2.value = mCurTile.getShape ();
+		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
 		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
 			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
@@ -719,10 +771,10 @@ public partial class GameRunControler : MonoBehaviour
 	private CheckItem CheckCanMoveOnLongFlicker (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
 	{
 		mPoints.Clear ();
-		mIntVector2.PosX = mCurTile.getOffsetX ();
-		mIntVector2.PosY = mCurTile.getOffsetY ();
-		mIntVector2.Local = mCurTile.getShape ();
-		mIntVector2.nextPoint = null;
+		mIntVector2.x = mCurTile.getOffsetX ();
+		mIntVector2.y = mCurTile.getOffsetY ();
+		mIntVector2.value = mCurTile.getShape ();
+		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
 		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
 			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
@@ -745,10 +797,10 @@ public partial class GameRunControler : MonoBehaviour
 	private CheckItem CheckCanMoveOnLong (int pathIndex, List<IntVector2> mPoints, CheckItem itemA, CheckItem itemB, CheckItem itemC)
 	{
 		mPoints.Clear ();
-		mIntVector2.PosX = mCurTile.getOffsetX ();
-		mIntVector2.PosY = mCurTile.getOffsetY ();
-		mIntVector2.Local = mCurTile.getShape ();
-		mIntVector2.nextPoint = null;
+		mIntVector2.x = mCurTile.getOffsetX ();
+		mIntVector2.y = mCurTile.getOffsetY ();
+		mIntVector2.value = mCurTile.getShape ();
+		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
 		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
 			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
@@ -800,10 +852,10 @@ public partial class GameRunControler : MonoBehaviour
 	private bool CheckCanMoveFlicker (int pathIndex, List<IntVector2> mPoints, CheckItem itemA)
 	{
 		mPoints.Clear ();
-		mIntVector2.PosX = mCurTile.getOffsetX ();
-		mIntVector2.PosY = mCurTile.getOffsetY ();
-		mIntVector2.Local = mCurTile.getShape ();
-		mIntVector2.nextPoint = null;
+		mIntVector2.x = mCurTile.getOffsetX ();
+		mIntVector2.y = mCurTile.getOffsetY ();
+		mIntVector2.value = mCurTile.getShape ();
+		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
 		if (itemA.isCanMove == true) {
 			if (itemA.mRotateIndex == 0) {
@@ -822,10 +874,10 @@ public partial class GameRunControler : MonoBehaviour
 	private bool CheckCanMove (int pathIndex, List<IntVector2> mPoints, CheckItem itemA)
 	{
 		mPoints.Clear ();
-		mIntVector2.PosX = mCurTile.getOffsetX ();
-		mIntVector2.PosY = mCurTile.getOffsetY ();
-		mIntVector2.Local = mCurTile.getShape ();
-		mIntVector2.nextPoint = null;
+		mIntVector2.x = mCurTile.getOffsetX ();
+		mIntVector2.y = mCurTile.getOffsetY ();
+		mIntVector2.value = mCurTile.getShape ();
+		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
 		if (itemA.isCanMove == true) {
 			if (itemA.mRotateIndex == 0) {
@@ -900,18 +952,18 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	public void UpdateGameView ()
 	{
-		switch (staticCourt.ViewMoveType) {
+		switch (gameManager.moveType) {
 		case 1:
-			SoundManager.Instance.PlayEffectSound (49);
-			TileManager.SetGameViewMoveUp (mGameViewRoot, gemParent, staticCourt.ViewMoveStep, staticCourt.ViewMoveTime, this);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
+			TileManager.SetGameViewMoveUp (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, gameManager.ViewMoveTime, this);
 			break;
 		case 2:
-			SoundManager.Instance.PlayEffectSound (49);
-			TileManager.SetGameViewMoveLeft (mGameViewRoot, gemParent, staticCourt.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), staticCourt.ViewMoveTime, this);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
+			TileManager.SetGameViewMoveLeft (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
 			break;
 		case 3:
-			SoundManager.Instance.PlayEffectSound (49);
-			TileManager.SetGameViewMoveRight (mGameViewRoot, gemParent, staticCourt.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), staticCourt.ViewMoveTime, this);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
+			TileManager.SetGameViewMoveRight (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
 			break;
 		}
 	}
@@ -944,5 +996,63 @@ public partial class GameRunControler : MonoBehaviour
 
 	public void InitBlockType (TileShow tile)
 	{
+	}
+
+	/// <summary>
+	/// Hides every placement preview: the four suggested spots and the landing shadow. The stored
+	/// spots stay, so SetYuSheOK can show them again.
+	/// </summary>
+	private void ClearYushe ()
+	{
+		TileShow[] previews = { mCurTileFlash, mCheckItem1, mCheckItem2, mCheckItem3, mDaoItemTile1 };
+		for (int i = 0; i < previews.Length; i++) {
+			if (previews [i] != null) {
+				previews [i].SetTileVisible (false);
+			}
+		}
+	}
+
+	/// <summary>
+	/// While the piece is dragged in touch mode 0, the suggested spots give way to the landing
+	/// shadow under the piece, which is the one shown after the drag (mPreTileShow).
+	/// </summary>
+	private void MoveYushe (Vector3 touchPos)
+	{
+		if (mCurTile == null || !mCurTile.CheckTileVisible ()) {
+			return;
+		}
+		ClearYushe ();
+		if (mCurTile.getShape () >= TileShow.T1 && mCurTile.getShape () < TileShow.T1 + 4) {
+			SetYuSheTileFlicker (mDaoItemTile1, mCurTile);
+		} else {
+			SetYuSheTile (mDaoItemTile1, mCurTile);
+		}
+		mDaoItemTile1.SetTileVisible (true);
+		mPreTileShow = mDaoItemTile1;
+	}
+
+	/// <summary>
+	/// Touch mode 2 shows only the landing shadow; it follows the piece while it is dragged.
+	/// </summary>
+	private void MoveYushe1 (Vector3 touchPos)
+	{
+		if (mCurTile == null || !mCurTile.CheckTileVisible ()) {
+			return;
+		}
+		SetYuSheTile (mDaoItemTile1, mCurTile);
+		mDaoItemTile1.SetTileVisible (true);
+	}
+
+	/// <summary>
+	/// Closes the first closeIndex slots of the preview queue (slot 0 is the farthest piece), so a
+	/// level can show fewer coming pieces.
+	/// </summary>
+	private void SetShowTileIndex (int closeIndex)
+	{
+		for (int i = 0; i < mNextTileTransforms.Length; i++) {
+			if (mNextTileTransforms [i] != null) {
+				mNextTileTransforms [i].gameObject.SetActive (i >= closeIndex);
+			}
+		}
 	}
 }

@@ -4,6 +4,20 @@ public partial class GameRunControler : MonoBehaviour
 {
     public GameGUIControler mGameGUIControl;
 
+    public GameObject jinDuTiao;
+
+    private int usedSkill;
+
+    private bool isYusheFuHuo;
+
+    private int lastYusheSkill;
+
+    private GameObject lockButtonGoFireShow;
+
+    private GameObject lockButtonGo01;
+
+    private int levelOverKind;
+
     /// <summary>
     /// Type 0 highlights all four skill tiles. Type 1 leaves out tile 1, type 2 leaves out tile 2,
     /// and any other value highlights none.
@@ -13,56 +27,56 @@ public partial class GameRunControler : MonoBehaviour
         switch (type)
         {
             case 0:
-                tileShowSkill1.SetAnimationYuSheTeach();
-                tileShowSkill2.SetAnimationYuSheTeach();
-                tileShowSkill3.SetAnimationYuSheTeach();
-                tileShowSkill4.SetAnimationYuSheTeach();
+                mCurTileFlash.SetAnimationYuSheTeach();
+                mCheckItem1.SetAnimationYuSheTeach();
+                mCheckItem2.SetAnimationYuSheTeach();
+                mCheckItem3.SetAnimationYuSheTeach();
                 break;
             case 1:
-                tileShowSkill2.SetAnimationYuSheTeach();
-                tileShowSkill3.SetAnimationYuSheTeach();
-                tileShowSkill4.SetAnimationYuSheTeach();
+                mCheckItem1.SetAnimationYuSheTeach();
+                mCheckItem2.SetAnimationYuSheTeach();
+                mCheckItem3.SetAnimationYuSheTeach();
                 break;
             case 2:
-                tileShowSkill1.SetAnimationYuSheTeach();
-                tileShowSkill3.SetAnimationYuSheTeach();
-                tileShowSkill4.SetAnimationYuSheTeach();
+                mCurTileFlash.SetAnimationYuSheTeach();
+                mCheckItem2.SetAnimationYuSheTeach();
+                mCheckItem3.SetAnimationYuSheTeach();
                 break;
         }
     }
 
     public void UpdateVidioSkill()
     {
-        if (timerModeZuizhongguankaxingshi == 2)
+        if (ࢪ == 2)
         {
-            if (skillPool.Count > usedSkill)
+            if (skillVideos.Count > usedSkill)
             {
                 // Hints fire in recorded order: the next one plays once the level timer reaches
                 // its time, and at most one hint is consumed per call.
-                if (mGameManager.nTimertotal >= skillPool[usedSkill].time)
+                if (gameManager.showSpeed >= skillVideos[usedSkill].ࠒ)
                 {
-                    tileShowShuDu.SetTileVisible(false);
+                    mCurTile.SetTileVisible(false);
                     ClearYushe();
                     isYusheFuHuo = true;
-                    lastYusheSkill = skillPool[usedSkill].skillType;
+                    lastYusheSkill = skillVideos[usedSkill].fry;
                     // Skill type 4 shows a reward animation chosen by game mode. In any other mode
                     // it creates nothing and leaves lockButtonGoFireShow as it was.
-                    if (skillPool[usedSkill].skillType == 4)
+                    if (skillVideos[usedSkill].fry == 4)
                     {
-                        if (mGameManager.gameMode == 1)
+                        if (gameManager.failType == 1)
                         {
-                            GameObject tmpGo = CreatObj(mResManager.GetObj(skillAnNames[30]), 0, 50, 1100, mGameGUIControl.videoSkillParent);
+                            GameObject tmpGo = CreatObj(resourcesManager.GetObj(effectNames[30]), 0, 50, 1100, mGameGUIControl.GUIParent);
                             lockButtonGoFireShow = tmpGo;
                         }
-                        else if (mGameManager.gameMode == 2)
+                        else if (gameManager.failType == 2)
                         {
-                            GameObject tmpGo = CreatObj(mResManager.GetObj(skillAnNames[31]), 0, 50, 1100, mGameGUIControl.videoSkillParent);
+                            GameObject tmpGo = CreatObj(resourcesManager.GetObj(effectNames[31]), 0, 50, 1100, mGameGUIControl.GUIParent);
                             lockButtonGoFireShow = tmpGo;
                         }
                     }
                     else
                     {
-                        GameObject tmpGo = CreatObj(mResManager.GetObj(skillAnNames[CONS_LOCK_BUTTON]), 250, -750, 0, parentObj);
+                        GameObject tmpGo = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250, -750, 0, mMainUILayerObj);
                         lockButtonGo01 = tmpGo;
                         UIAnimationLockButton aniLock = tmpGo.GetComponent<UIAnimationLockButton>();
                         // The lock button's index is one above the recorded skill type, so skill
@@ -81,7 +95,7 @@ public partial class GameRunControler : MonoBehaviour
     void GameRunComboJiangliMove(GameObject a)
     {
         MoveObject move = jinDuTiao.GetComponent<MoveObject>();
-        move.isFinish = true;
+        move.TimeBool = true;
         move.SetVector(CTools.getVector3(20, -490, 1100));
     }
 
@@ -91,9 +105,9 @@ public partial class GameRunControler : MonoBehaviour
 
         // The step only moves from 110 to 150 when no tile has been touched, with both coordinates
         // at -1.
-        if (GlobalGameDate.lastTouchingX == -1 && GlobalGameDate.lastTouchingY == -1 && GlobalGameDate.nStep == 110)
+        if (GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1 && GlobalGameDate.enx == 110)
         {
-            GlobalGameDate.nStep = 150;
+            GlobalGameDate.enx = 150;
             return;
         }
     }
@@ -104,9 +118,9 @@ public partial class GameRunControler : MonoBehaviour
         // Otherwise the call does nothing.
         if (levelOverKind == 0)
         {
-            if (mGameManager.gameMode == 1 || mGameManager.gameMode == 2)
+            if (gameManager.failType == 1 || gameManager.failType == 2)
             {
-                CreatComboJiangli(mGameManager.gameMode, addValue);
+                CreatComboJiangli(gameManager.failType, addValue);
             }
         }
     }
@@ -115,9 +129,9 @@ public partial class GameRunControler : MonoBehaviour
     {
         if (levelOverKind == 0)
         {
-            if (mGameManager.gameMode == 1 || mGameManager.gameMode == 2)
+            if (gameManager.failType == 1 || gameManager.failType == 2)
             {
-                mGameManager.nTimeOrStepTotal += addValue;
+                gameManager.failBelow += addValue;
             }
         }
     }

@@ -135,7 +135,7 @@ public partial class GameRunControler : MonoBehaviour {
                 dwe.SetTeachAppear();
                 // Puts the arrow back into its first array state before moving it, so a later
                 // animation starts from a known frame.
-                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.ࢿ[0]);
+                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.randomAnim[0]);
                 dwe.ࡅ.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
                 dwe.ࠃ.gameObject.SetActive(true);
                 dwe.ࠃ.setPressState();
@@ -150,9 +150,9 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 80;
                 // NGUI-style colour markup: [rrggbb] starts a colour and [-] goes back to the
                 // previous one. The literal "\n" breaks the line.
-                dwe.eii.hlc = "[ff0000]优化排列！！！！[-][520f0f]\n可以一次造成多次消除哦。[-]";
+                dwe.eii.text = "[ff0000]优化排列！！！！[-][520f0f]\n可以一次造成多次消除哦。[-]";
                 dwe.SetAnimBgCloseOpen();
-                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.ࢿ[0]);
+                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.randomAnim[0]);
                 dwe.ࡅ.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
                 return;
             }
@@ -183,7 +183,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // Blocks play while the pause-menu hint slides into the upper part of the screen.
                 dwd = true;
                 GlobalGameDate.enx = 120;
-                dwe.eii.hlc = "[520f0f]进入[-][ff0000]暂停界面[-][520f0f]，可以切换[-][ff0000]操作方式。[-]";
+                dwe.eii.text = "[520f0f]进入[-][ff0000]暂停界面[-][520f0f]，可以切换[-][ff0000]操作方式。[-]";
                 dwe.ࡅ.gameObject.SetActive(true);
                 dwe.SetAnimBgCloseOpen();
                 dwe.ࡅ.transform.localPosition = CTools.getVector3(260f, 380f, 0f);
@@ -220,7 +220,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 dwe.gameObject.SetActive(true);
                 GlobalGameDate.enx = 151;
-                dwe.eii.hlc = "[520f0f]干的好，您真是太棒了！[-]";
+                dwe.eii.text = "[520f0f]干的好，您真是太棒了！[-]";
                 dwe.ࡅ.gameObject.SetActive(false);
                 dwe.ࠐ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
@@ -364,7 +364,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 1;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]遗迹中的每一关，都有冒险者[-][ff0000]必须达到的目标[-][520f0f]。[-]";
+                dwe.eii.text = "[520f0f]遗迹中的每一关，都有冒险者[-][ff0000]必须达到的目标[-][520f0f]。[-]";
                 dwe.ࡅ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
@@ -399,7 +399,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = ࡾ;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]试试看~[-]\n[ff0000]用I快消除四行[-][520f0f]，获得[-][ff0000]更多能量[-][520f0f]![-]";
+                dwe.eii.text = "[520f0f]试试看~[-]\n[ff0000]用I快消除四行[-][520f0f]，获得[-][ff0000]更多能量[-][520f0f]![-]";
                 dwe.ࡅ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
@@ -435,7 +435,7 @@ public partial class GameRunControler : MonoBehaviour {
                 dwq = 0;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]干的漂亮！！！！。[-]";
+                dwe.eii.text = "[520f0f]干的漂亮！！！！。[-]";
                 dwe.ࡅ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(4);
@@ -462,7 +462,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 1;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(83);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]又是我，您最可爱的小助手~~提示：[-][ff0000]冰冻的方块会黏住[-][520f0f]哦！[-]";
+                dwe.eii.text = "[520f0f]又是我，您最可爱的小助手~~提示：[-][ff0000]冰冻的方块会黏住[-][520f0f]哦！[-]";
                 dwe.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
                 dwe.ࡅ.gameObject.SetActive(false);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -493,7 +493,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 6;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]这里蕴含充沛能量，[-]\n[ff0000]每消除一行[-][520f0f]即可获得一定能量[-]";
+                dwe.eii.text = "[520f0f]这里蕴含充沛能量，[-]\n[ff0000]每消除一行[-][520f0f]即可获得一定能量[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -516,7 +516,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // Moves the marker ࢴ to a spot offset from grid cell 3 (+84, -158 in local units),
                 // so it tracks that cell wherever the grid sits.
                 ࢴ.gameObject.SetActive(true);
-                ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[3].transform.localPosition.x + 84f,ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84f,mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
                 return;
             }
              else if(GlobalGameDate.enx == ࠊ)
@@ -524,7 +524,7 @@ public partial class GameRunControler : MonoBehaviour {
                 dwd = true;
                 GlobalGameDate.enx = ࡎ;
                 ࢴ.gameObject.SetActive(true);
-                ࢴ.transform.localPosition = CTools.getVector3(ࣉ.fkz[3].transform.localPosition.x + 84f,ࣉ.fkz[3].transform.localPosition.y - 158f, 0f);
+                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84f,mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
                 return;
             }
             else if(GlobalGameDate.enx == 61)
@@ -571,7 +571,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(89);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -586,7 +586,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
                 dwe.ࠃ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
@@ -608,7 +608,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // reads it and moves it to 60.
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -626,7 +626,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(105);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -640,7 +640,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
                 dwe.ࠃ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
@@ -655,7 +655,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -672,7 +672,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(106);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -686,7 +686,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
                 dwe.ࠃ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
@@ -701,7 +701,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -718,7 +718,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(107);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -732,7 +732,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
                 dwe.ࠃ.gameObject.SetActive(false);
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
@@ -747,7 +747,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -765,7 +765,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(84);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]辛苦啦勇士！随着深入遗迹，会有越来越多[-][ff0000]新的挑战[-][520f0f]。[-]";
+                dwe.eii.text = "[520f0f]辛苦啦勇士！随着深入遗迹，会有越来越多[-][ff0000]新的挑战[-][520f0f]。[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.ࠐ.gameObject.SetActive(false);
                 dwe.ࡅ.gameObject.SetActive(false);
@@ -777,7 +777,7 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 GlobalGameDate.enx = 45;
                 dwd =  true;
-                dwe.eii.hlc = "[520f0f]下面的[-][ff0000]缺口[-][520f0f]和[-][ff0000]L[-][520f0f]好像哦！\n让我们把[-][ff0000]HOLD[-][520f0f]中[-][ff0000]L[-][520f0f]再[-][ff0000]取出来。[-]";
+                dwe.eii.text = "[520f0f]下面的[-][ff0000]缺口[-][520f0f]和[-][ff0000]L[-][520f0f]好像哦！\n让我们把[-][ff0000]HOLD[-][520f0f]中[-][ff0000]L[-][520f0f]再[-][ff0000]取出来。[-]";
                 dwe.SetAnimBgCloseOpen(3);
                 // The pet is closed while the arrow is mirrored and aimed at the HOLD slot.
                 dwe.SetAnimPetClose();
@@ -793,7 +793,7 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 GlobalGameDate.enx = 65;
                 dwd = true;
-                dwe.eii.hlc = "[520f0f]干得好，我们再次利用[-][ff0000]HOLD[-][520f0f]达成了[-][ff0000]“三行消”[-][520f0f]。[-]";
+                dwe.eii.text = "[520f0f]干得好，我们再次利用[-][ff0000]HOLD[-][520f0f]达成了[-][ff0000]“三行消”[-][520f0f]。[-]";
                 dwe.SetAnimShowText(4);
                 dwe.ࠐ.gameObject.SetActive(true);
                 dwe.ࠐ.setPressState();
@@ -810,7 +810,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 90;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.hlc = "[520f0f]试试看:~~~\n[-][ff0000]先将I方块从HOLD中取出[-]。";
+                dwe.eii.text = "[520f0f]试试看:~~~\n[-][ff0000]先将I方块从HOLD中取出[-]。";
                 dwe.SetAnimShowText(5);
                 dwe.ࠃ.gameObject.SetActive(true);
                 dwe.eii.gameObject.SetActive(false);
@@ -977,7 +977,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(91);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]这是什么？难道这就是传说中的[-][ff0000]……特……殊……方……块[-][520f0f]？[-]";
+                dwe.eii.text = "[520f0f]这是什么？难道这就是传说中的[-][ff0000]……特……殊……方……块[-][520f0f]？[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.ࠐ.gameObject.SetActive(false);
                 dwe.ࡅ.gameObject.SetActive(false);
@@ -994,7 +994,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(92);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]勇士，我特地来提醒你！\n你已经到了非常特殊的天空成区域。[-]";
+                dwe.eii.text = "[520f0f]勇士，我特地来提醒你！\n你已经到了非常特殊的天空成区域。[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
                 dwe.ࠐ.gameObject.SetActive(false);
@@ -1012,7 +1012,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(93);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.hlc = "[520f0f]这一关是[-][ff0000]超快速度[-][520f0f]的关卡。[-]";
+                dwe.eii.text = "[520f0f]这一关是[-][ff0000]超快速度[-][520f0f]的关卡。[-]";
                 dwe.eii.gameObject.SetActive(false);
                 dwe.ࠐ.gameObject.SetActive(false);
                 dwe.ࡅ.gameObject.SetActive(false);
@@ -1068,29 +1068,29 @@ public partial class GameRunControler : MonoBehaviour {
                     // with the padding widths 1 and 2 it becomes "2"+"05", which parses to 205.
                     int num2 = num / 60;
                     int num3 = num % 60;
-                    ࢼ.ࠋ = int.Parse(CTools.getNumString(num2.ToString(),1) + CTools.getNumString(num3.ToString(),2));
-                    ࢼ.ezt = 3;
+                    ࢼ.lenghtNum = int.Parse(CTools.getNumString(num2.ToString(),1) + CTools.getNumString(num3.ToString(),2));
+                    ࢼ.hasDot = 3;
                     ࢼ.Init();
-                    duv.ࠋ = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
-                    duv.ezt = 3;
+                    duv.lenghtNum = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
+                    duv.hasDot = 3;
                     duv.Init();
 
                     // Fill fraction of the bar: remaining divided by total, so 1 is full and 0 is
                     // empty.
                     float num4 = dvc / ࣈࡇ.cxi;
-                    ࡿ.hfu = num4;
+                    processboard.value = num4;
                 }
                 else if (dvb == 1)
                 {
                     dvc = (2f - dvd) * (ࣈࡇ.cxi - (int)ࣈࡇ.hng) / 2;
-                    ࢼ.ࠋ = (int)dvc;
-                    ࢼ.ezt = 3;
+                    ࢼ.lenghtNum = (int)dvc;
+                    ࢼ.hasDot = 3;
                     ࢼ.Init();
-                    duv.ࠋ = (int)dvc;
-                    duv.ezt = 3;
+                    duv.lenghtNum = (int)dvc;
+                    duv.hasDot = 3;
                     duv.Init();
                     float num4 = dvc / ࣈࡇ.cxi;
-                    ࡿ.hfu = num4;
+                    processboard.value = num4;
                 }
                 // The temporary counter is destroyed when the count-up ends, so from then on only
                 // duv shows the value.
@@ -1112,26 +1112,26 @@ public partial class GameRunControler : MonoBehaviour {
 
                     int num2 = num / 60;
                     int num3 = num % 60;
-                    ࢼ.ࠋ = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
-                    ࢼ.ezt = 3;
+                    ࢼ.lenghtNum = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
+                    ࢼ.hasDot = 3;
                     ࢼ.Init();
-                    duv.ࠋ = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
-                    duv.ezt = 3;
+                    duv.lenghtNum = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
+                    duv.hasDot = 3;
                     duv.Init();
                     float num4 = dvc / ࣈࡇ.cxi;
-                    ࡿ.hfu = num4;
+                    processboard.value = num4;
                 }
                 else if (dvb == 1)
                 {
                     dvc = (2f - dvd) * (ࣈࡇ.cxi - (int)ࣈࡇ.hng) / 2;
-                    ࢼ.ࠋ = (int)dvc;
-                    ࢼ.ezt = 3;
+                    ࢼ.lenghtNum = (int)dvc;
+                    ࢼ.hasDot = 3;
                     ࢼ.Init();
-                    duv.ࠋ = (int)dvc;
-                    duv.ezt = 3;
+                    duv.lenghtNum = (int)dvc;
+                    duv.hasDot = 3;
                     duv.Init();
                     float num4 = dvc / ࣈࡇ.cxi;
-                    ࡿ.hfu = num4;
+                    processboard.value = num4;
                 }
             }
         }
@@ -1161,11 +1161,11 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 for (int i = 0; i < dqw.Length; i++)
                 {
-                    dqw[i].ࠋ = (int)GlobalGameDate.ࠉ[i];
+                    dqw[i].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[i];
                     dqw[i].Init();
                     dqw[i].gameObject.SetActive(false);
-                    dqx[i].setPressState();
-                    CTools.SetButtonCanOnClick(ࡁ[i], false);
+                    ImageOrder[i].setPressState();
+                    CTools.SetButtonCanOnClick(NormalButtons[i], false);
                 }
             }
 
@@ -1231,7 +1231,7 @@ public partial class GameRunControler : MonoBehaviour {
                         dxa = 0.05f;
                         int random = UnityEngine.Random.Range(0, dwz.Count);
                         
-                        if(ࣈࡇ.ࢎ == 1)
+                        if(ࣈࡇ.failType == 1)
                         {
                             // Each object spends 2 seconds of time or 1 placement step, and the
                             // remainder is clamped at 0.
@@ -1242,7 +1242,7 @@ public partial class GameRunControler : MonoBehaviour {
                                 dvc = 0;
                             }
                         }
-                        else if(ࣈࡇ.ࢎ == 2)
+                        else if(ࣈࡇ.failType == 2)
                         {
                             ࣈࡇ.hng = ࣈࡇ.hng + 1U;
                             dvc = ࣈࡇ.cxi - (int)ࣈࡇ.hng;
@@ -1251,20 +1251,20 @@ public partial class GameRunControler : MonoBehaviour {
                                 dvc = 0;
                             }
                         }
-                        duv.ࠋ = (int)dvc;
-                        duv.ezt = 3;
+                        duv.lenghtNum = (int)dvc;
+                        duv.hasDot = 3;
                         duv.Init();
                         float num = dvc / ࣈࡇ.cxi;
-                        ࡿ.hfu = num;
+                        processboard.value = num;
 
                         // The object starts at the bar's current fill level: 450 units at full, 0
                         // at empty.
-                        float num2 = ࡿ.hfu * 450;
+                        float num2 = processboard.value * 450;
 
                         GameObject obj2 = CTools.CreatObj(drf, num2, -1300f, 0f, ࠉ);
                         MoveObject component2 = obj2.GetComponent<MoveObject>();
-                        component2.exg = true;
-                        component2.exl = UnityEngine.Random.Range(100f, 500f);
+                        component2.TimeBool = true;
+                        component2.CurveHeight = UnityEngine.Random.Range(100f, 500f);
                         component2.ࡺ = dwz[random].GetOffsetX();
                         component2.exf = dwz[random].GetOffsetY();
                         // The target is the picked cell plus (+23, -23), which offsets it into
@@ -1279,10 +1279,10 @@ public partial class GameRunControler : MonoBehaviour {
 
                     // Once dwz is empty the display is forced to 0, in case rounding left a small
                     // rest.
-                    duv.ࠋ = 0;
-                    duv.ezt = 3;
+                    duv.lenghtNum = 0;
+                    duv.hasDot = 3;
                     duv.Init();
-                    ࡿ.hfu = 0;
+                    processboard.value = 0;
                 }
             }
              else if(ࠇࢾ == 2)
@@ -1309,10 +1309,10 @@ public partial class GameRunControler : MonoBehaviour {
                 int num8 = 0;
                 if(num6 > 0)
                 {
-                    // Court.ࡓ minus the stack height gives the index of the top row. The call
+                    // Court.COURT_HEIGHT minus the stack height gives the index of the top row. The call
                     // returns an array, and element [2] minus 46 places the removal effect.
-                    num7 = Court.ࡓ - num6;
-                    int[] array5 = ࢿ.eliminateRows(Court.ࡓ - num6, 1, this, true);
+                    num7 = Court.COURT_HEIGHT - num6;
+                    int[] array5 = ࢿ.eliminateRows(Court.COURT_HEIGHT - num6, 1, this, true);
                     CreatRomoveAnim(array5[2] - 46);
                     // A pending dru bonus multiplies the score by dru * 2 once, and then it is
                     // used up.
@@ -1373,9 +1373,9 @@ public partial class GameRunControler : MonoBehaviour {
 
                             // ࡼ is 1-based; 0 means no item is selected, and this guard keeps dqv
                             // from being read at -1.
-                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].fmp != dqv[(int)GlobalGameDate.ࡼ - 1].ࡂ)
+                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].lastAnimName != dqv[(int)GlobalGameDate.ࡼ - 1].presAnim)
                             {
-                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].ࢺ[0]);
+                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].arrAnimPress[0]);
                             }
                         }
                     }
@@ -1525,7 +1525,7 @@ public partial class GameRunControler : MonoBehaviour {
                             dub = ࣈࡇ.cxe;
                             ࣈࡇ.ࢠ = false;
                         }
-                        ࢿ.SetInitCanMove(ࠉ, dub - num16, ࢀ, dub, 800f, this);
+                        ࢿ.SetInitCanMove(ࠉ, dub - num16, mTiles, dub, 800f, this);
                     }
                 }
                 else if(dts == 2)
@@ -1544,7 +1544,7 @@ public partial class GameRunControler : MonoBehaviour {
             ࡊ = ࡊ + Time.deltaTime;
             // Waits while a tile animation is running and dxe is not zero, so the clear check
             // never sees tiles half way through a move.
-            if (BlockTile.bll && dxe != 0)
+            if (BlockTile.isLocked && dxe != 0)
             {
                     return;
             }
@@ -1615,9 +1615,9 @@ public partial class GameRunControler : MonoBehaviour {
                                 CreatFuwenScore(dwo.GetObj(ࢄࢸ[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array6[4] * Court.bnn), 1);
                             }
 
-                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].fmp != dqv[(int)GlobalGameDate.ࡼ - 1].ࡂ)
+                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].lastAnimName != dqv[(int)GlobalGameDate.ࡼ - 1].presAnim)
                             {
-                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].ࢺ[0]);
+                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].arrAnimPress[0]);
                             }
 
                         }
@@ -1848,7 +1848,7 @@ public partial class GameRunControler : MonoBehaviour {
                     // score popup.
                     if (ࡂ && ࢿ.CheckAllClear())
                     {
-                        GameObject obj4 = CreatObj(dwo.GetObj(ࢄࢸ[40]), 0, -300f, (float)1100, ࢃࣧ.cjl);
+                        GameObject obj4 = CreatObj(dwo.GetObj(ࢄࢸ[40]), 0, -300f, (float)1100, ࢃࣧ.GUIParent);
                         if(GlobalGameDate.eos == 2)
                         {
                             ࣈࡇ.ࣃ = (ObscuredInt)((int)ࣈࡇ.ࣃ + 1000 * (int)ࡦ);
@@ -1861,7 +1861,7 @@ public partial class GameRunControler : MonoBehaviour {
                         }
                         else if (GlobalGameDate.eos != 3)
                         {
-                            CreatNormalScore(dqz.gameObject.transform, 230f, -1100f, 2000 * (int)ࢯ);
+                            CreatNormalScore(dqz.gameObject.transform, 230f, -1100f, 2000 * (int)scoreRate);
                         }
                     }
 
@@ -1876,7 +1876,7 @@ public partial class GameRunControler : MonoBehaviour {
                     {
                         ࢸ = 2;
                     }
-                    else if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 0 && ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ)
+                    else if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 0 && ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ)
                     {
                         // Stage progress: the stage view updates once ࢴ (or ࢳ) reaches ࢷ, and that
                         // counter is reset.
@@ -1884,7 +1884,7 @@ public partial class GameRunControler : MonoBehaviour {
                         ࣈࡇ.ࢴ = 0;
                         ࢸ = 2;
                     }
-                    else if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 1 && ࣈࡇ.ࢳ >= ࣈࡇ.ࢷ)
+                    else if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 1 && ࣈࡇ.ࢳ >= ࣈࡇ.ࢷ)
                     {
                         UpdateGameView();
                         ࣈࡇ.ࢳ = 0;
@@ -1903,7 +1903,7 @@ public partial class GameRunControler : MonoBehaviour {
                                 ࣈࡇ.ࢠ = false;
                             }
                             ࢸ = 2;
-                            ࢿ.SetInitCanMove(ࠉ, dub - num33, ࢀ, dub, 800f, this);
+                            ࢿ.SetInitCanMove(ࠉ, dub - num33, mTiles, dub, 800f, this);
                         }
                     }
                     else if (dts == 2)
@@ -1929,7 +1929,7 @@ public partial class GameRunControler : MonoBehaviour {
                             UIAnimationButton component = gameObject.GetComponentInChildren<UIAnimationButton>();
                             component.SetSkin(ࣈࡇ.ࢹ.ToString());
                             MoveObject component2 = gameObject.GetComponent<MoveObject>();
-                            component2.ࡏ = dvj.transform;
+                            component2.MoveDestinationGo = dvj.transform;
                             gameObject.SetActive(false);
                             ࠨ.Add(gameObject);
                             dtz++;
@@ -1942,8 +1942,8 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             if (ࢇࡑ == 3)
                             {
-                                // For example, with Court.ࡓ = 24, this clears rows 0 through 2.
-                                for (int row = 0; row < Court.ࡓ - 20 - 1; row++)
+                                // For example, with Court.COURT_HEIGHT = 24, this clears rows 0 through 2.
+                                for (int row = 0; row < Court.COURT_HEIGHT - 20 - 1; row++)
                                 {
                                     ࢿ.eliminateRowsOver(row, 1, this);
                                 }
@@ -1951,7 +1951,7 @@ public partial class GameRunControler : MonoBehaviour {
                             else if (dxc)
                             {
                                 dxc = false;
-                                for (int row = 0; row < Court.ࡓ - 20 + 4; row++)
+                                for (int row = 0; row < Court.COURT_HEIGHT - 20 + 4; row++)
                                 {
                                     ࢿ.eliminateRowsOver(row, 1, this);
                                 }
@@ -1959,7 +1959,7 @@ public partial class GameRunControler : MonoBehaviour {
                             else if (GlobalGameDate.epn)
                             {
                                 GlobalGameDate.epn = false;
-                                for (int row = 0; row < Court.ࡓ - 20 + 4; row++)
+                                for (int row = 0; row < Court.COURT_HEIGHT - 20 + 4; row++)
                                 {
                                     ࢿ.eliminateRowsOver(row, 1, this);
                                 }
@@ -1975,7 +1975,7 @@ public partial class GameRunControler : MonoBehaviour {
                                     dwd = true;
                                     GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(81);
                                     dwf = pDlgObj.GetComponent<GameTileTeachControler>();
-                                    dwf.eii.hlc = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
+                                    dwf.eii.text = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
                                     dwf.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
                                     dwf.ࡅ.gameObject.SetActive(false);
                                     dwf.ࠐ.gameObject.SetActive(false);
@@ -2143,14 +2143,14 @@ public partial class GameRunControler : MonoBehaviour {
                         }
                         // The threat level goes up as the limit gets close: 10 seconds or less in
                         // time mode, or 5 steps or less in step mode.
-                        if (ࣈࡇ.ࢎ == 1)
+                        if (ࣈࡇ.failType == 1)
                         {
                             if (ࣈࡇ.cxi - (float)ࣈࡇ.hnh <= 10)
                             {
                                 GameTeachData.ࡺ = 6;
                             }
                         }
-                        else if (ࣈࡇ.ࢎ == 2)
+                        else if (ࣈࡇ.failType == 2)
                         {
                             if (ࣈࡇ.cxi - (int)ࣈࡇ.hng <= 5)
                             {
@@ -2158,9 +2158,9 @@ public partial class GameRunControler : MonoBehaviour {
                             }
                         }
 
-                        if (ࠀࡰ != null)
+                        if (onGameLogicOver != null)
                         {
-                            ࠀࡰ(base.gameObject, 0);
+                            onGameLogicOver(base.gameObject, 0);
                         }
                         dwr = 0;
                         if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0)
@@ -2305,7 +2305,7 @@ public partial class GameRunControler : MonoBehaviour {
                     GlobalGameDate.enx = 85;
 
                     ClearYushe();
-                    ࢥ.setOffset((Court.bnm - 5) / 2 + 1, 8);
+                    ࢥ.setOffset((Court.mMaxX - 5) / 2 + 1, 8);
                     return;
                 }
                 ࢿ.placeTile(ࢥ);
@@ -2329,7 +2329,7 @@ public partial class GameRunControler : MonoBehaviour {
                 }
 
 
-                if (ࣈࡇ.ࡔ > 0 && ࣈࡇ.cxt == 1)
+                if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 1)
                 {
                     ࣈࡇ.ࢳ = ࣈࡇ.ࢳ + 1;
                 }
@@ -2397,9 +2397,9 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             CreatComboScore(dve - 1);
 
-                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].fmp != dqv[(int)GlobalGameDate.ࡼ - 1].ࡂ)
+                            if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].lastAnimName != dqv[(int)GlobalGameDate.ࡼ - 1].presAnim)
                             {
-                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].ࢺ[0]);
+                                dqv[(int)GlobalGameDate.ࡼ - 1].setPressArrayState(dqv[(int)GlobalGameDate.ࡼ - 1].arrAnimPress[0]);
                             }
 
 
@@ -2463,7 +2463,7 @@ public partial class GameRunControler : MonoBehaviour {
                         UIAnimationButton component = gameObject2.GetComponentInChildren<UIAnimationButton>();
                         component.SetSkin(ࣈࡇ.ࢹ.ToString());
                         MoveObject component2 = gameObject2.GetComponent<MoveObject>();
-                        component2.ࡏ = dvj.transform;
+                        component2.MoveDestinationGo = dvj.transform;
                         gameObject2.SetActive(false);
                         ࠨ.Add(gameObject2);
                         dtz++;
@@ -2666,11 +2666,11 @@ public partial class GameRunControler : MonoBehaviour {
                         return;
                     }
                 }
-                else if(ࢪ == 2 && dug.Count > due && dug[ࢥ.ࢾ].fru > 0f && dug[ࢥ.ࢾ].fru <= (float)ࣈࡇ.hnh)
+                else if(ࢪ == 2 && videoControlers.Count > due && videoControlers[ࢥ.m_Tileindex].fru > 0f && videoControlers[ࢥ.m_Tileindex].fru <= (float)ࣈࡇ.hnh)
                 {
            
-                    ࢥ.SetMTile(dug[ࢥ.ࢾ].frs, true);
-                    ࢥ.setOffset(dug[ࢥ.ࢾ].ࢍ, dug[ࢥ.ࢾ].frt);
+                    ࢥ.SetMTile(videoControlers[ࢥ.m_Tileindex].frs, true);
+                    ࢥ.setOffset(videoControlers[ࢥ.m_Tileindex].ࢍ, videoControlers[ࢥ.m_Tileindex].frt);
                     ࢥ.CheckLinkBlock();
                     ࠤ = false;
                     dsh = true;

@@ -10,6 +10,40 @@ public partial class GameRunControler : MonoBehaviour {
 
     public GameGUIControler MyGameGUI;
     private float mWaitTime;
+    public GameObject mSkillWildEnergyEffectObject;
+    private const int ADDITION_POINT = 3;
+    private int mSkillWildEnergyindex;
+    private bool mSkillWildEnergyRealBool;
+    private TileShow mCurrentTilePre;
+    private TileShow mNext1ForNextTile;
+    private TileShow mNext1ForBossTile;
+    private TileShow mNext2ForNextTile;
+    private TileShow mNextForNextTile;
+    private TileShow mPreTileShow;
+    private TileShow mAfterPreTileShow;
+    private int mOldPoint;
+    private int boolModeIndex;
+    private int addPoint;
+    private ObscuredInt mCountForNextNoHaveEliminate = 0;
+    private float m_TimeCountDown;
+    private float m_TimePress;
+    private Vector2 firstPos;
+    private Vector2 slidePos;
+    private Vector2 fastDropPos;
+    private int bTouchType;
+    private bool mZhezhaoVideoBool;
+    private bool mIsKeyMovein;
+    private int[] mOffsetLeft = new int[64];
+    private bool m_TeachInvincible;
+    private bool m_TeachInvincible1;
+    private int m_TeachInvincibleIndex;
+    private bool gameOverBool;
+    private GameTileTeachControler mGameTileTeach;
+
+    private GameManager MyGameManager
+    {
+        get { return gameManager; }
+    }
 
     /// <summary>
     /// Shifts the preview queue one step: mAfter becomes the current piece, mNextTile moves to slot
@@ -32,16 +66,16 @@ public partial class GameRunControler : MonoBehaviour {
         }
         
         //设置新下个方块的位置
-        mCurrentTile = mAfter;//设置原来的预显示方块
+        mCurTile = mXiaYiKuai;//设置原来的预显示方块
 
-        mCurrentTilePre = mCurrentTile;
-        mCurrentTile.SetTileParent(mCourtOffsetTransfrom);
-        mAfter = mNextTile;//设置原来的预显示方块
-        mAfter.SetTileParent(mNextTileTransforms[2]);
-        mNextTile = mNext1ForNextTile;//设置原来的下个方块
-        mNextTile.SetTileParent(mNextTileTransforms[1]);
-        mAfter.InitPaint();
-        mNextTile.InitPaint();
+        mCurrentTilePre = mCurTile;
+        mCurTile.SetTileParent(mMainUILayerObj);
+        mXiaYiKuai = mXiaXiaYiKuai;//设置原来的预显示方块
+        mXiaYiKuai.SetTileParent(mNextTileTransforms[2]);
+        mXiaXiaYiKuai = mNext1ForNextTile;//设置原来的下个方块
+        mXiaXiaYiKuai.SetTileParent(mNextTileTransforms[1]);
+        mXiaYiKuai.InitPaint();
+        mXiaXiaYiKuai.InitPaint();
         // Refill order for slot 0 is boss tile, then mNext2ForNextTile, then mNextForNextTile,
         // then a level script or a random or preset piece. Each pending slot is set to null once
         // used, so it feeds the queue only once.
@@ -50,7 +84,7 @@ public partial class GameRunControler : MonoBehaviour {
             // takes the slot. The boss tile is left waiting and is not cleared.
             if (mSkillWildEnergyindex >= 3)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], mBlockTiles, 0,MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, 0,MyGameManager);
                 mNext1ForNextTile.UpOffsetNextTile();
                 InitBlockType(mNext1ForNextTile);
             }
@@ -70,33 +104,33 @@ public partial class GameRunControler : MonoBehaviour {
             mNext1ForNextTile = mNextForNextTile;
             mNext1ForNextTile.SetTileParent(mNextTileTransforms[0]);
             mNextForNextTile = null;
-        }else if(GameRunControler.gameModeIndex==2){
+        }else if(GameRunControler.ࢪ==2){
             // In mode 2 the shared static level counter advances once per spawned piece and
             // indexes blockArr. Past the end of blockArr, pieces fall back to the default
             // constructor, but the counter keeps growing.
-            GameRunControler.level++;
-            if (GameRunControler.level < GameRunControler.blockArr.Count)
+            GameRunControler.videoIndex++;
+            if (GameRunControler.videoIndex < GameRunControler.videoControlers.Count)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],mBlockTiles, MyGameManager, GameRunControler.blockArr[GameRunControler.level].record, GameRunControler.blockArr[GameRunControler.level].posX, GameRunControler.blockArr[GameRunControler.level].shape, GameRunControler.blockArr[GameRunControler.level].posY, GameRunControler.blockArr[GameRunControler.level].offsetColorIndex);
-                mNext1ForNextTile.m_Tileindex = level;
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, MyGameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
+                mNext1ForNextTile.m_Tileindex = videoIndex;
 
             }else{
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],mBlockTiles,  MyGameManager);
-                mNext1ForNextTile.m_Tileindex = level;
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList,  MyGameManager);
+                mNext1ForNextTile.m_Tileindex = videoIndex;
             }
         }
         else
         {
             // Preset pieces from yushefg are used in order until tileIndex reaches its length.
             // After that, pieces come from the default constructor.
-            if (bUseYSFGBlock && tileIndex < yushefg.Length)
+            if (isGuideTile && guideTileIndex < probsArray.Length)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],mBlockTiles, yushefg[tileIndex], MyGameManager);
-                tileIndex++;
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, probsArray[guideTileIndex], MyGameManager);
+                guideTileIndex++;
             }
             else
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],mBlockTiles,MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList,MyGameManager);
                 
             }
             InitBlockType(mNext1ForNextTile);
@@ -124,7 +158,7 @@ public partial class GameRunControler : MonoBehaviour {
         {
             if (mSkillWildEnergyindex >= 3)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], mBlockTiles, 0, MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, 0, MyGameManager);
                 mNext1ForNextTile.UpOffsetNextTile();
                 InitBlockType(mNext1ForNextTile);
             }
@@ -147,23 +181,23 @@ public partial class GameRunControler : MonoBehaviour {
             mNext1ForNextTile.SetTileParent(mNextTileTransforms[0]);
             mNext1ForBossTile = null;
         }
-        else if (GameRunControler.gameModeIndex == 2)
+        else if (GameRunControler.ࢪ == 2)
         {
-            GameRunControler.level++;
-            if (GameRunControler.level < GameRunControler.blockArr.Count)
+            GameRunControler.videoIndex++;
+            if (GameRunControler.videoIndex < GameRunControler.videoControlers.Count)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], mBlockTiles, MyGameManager, GameRunControler.blockArr[GameRunControler.level].record, GameRunControler.blockArr[GameRunControler.level].posX, GameRunControler.blockArr[GameRunControler.level].shape, GameRunControler.blockArr[GameRunControler.level].posY, GameRunControler.blockArr[GameRunControler.level].offsetColorIndex);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, MyGameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
             }
             else
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], mBlockTiles, MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, MyGameManager);
             }
-            mNext1ForNextTile.m_Tileindex = level;   
+            mNext1ForNextTile.m_Tileindex = videoIndex;   
             
         }
         else
         {
-            mNext1ForNextTile = new TileShow(mNextTileTransforms[0], mBlockTiles, MyGameManager);
+            mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, MyGameManager);
             InitBlockType(mNext1ForNextTile);
         }        
     }
@@ -174,13 +208,13 @@ public partial class GameRunControler : MonoBehaviour {
     {
         // Copies b's shape and column into a, and sets a's row to the row where b would land on
         // mDataCourt. This draws the landing preview.
-        a.SetMTile(b.getShape());
-        a.setOffset(b.getOffsetX(),b.GetfastDropOnCourtFlicker(mDataCourt));
+        a.setShape(b.getShape());
+        a.setOffset(b.getOffsetX(),b.GetfastDropOnCourtFlicker(court));
     }
     //根据预显示的方块初始化预显示方块
     private void SetYuSheTile(TileShow a,TileShow b){
-        a.SetMTile(b.getShape());
-        a.setOffset(b.getOffsetX(), b.GetfastDropOnCourt(mDataCourt));
+        a.setShape(b.getShape());
+        a.setOffset(b.getOffsetX(), b.GetfastDropOnCourt(court));
     }
     /// <summary>
     /// This overload has an empty body, so any call to it changes nothing.
@@ -210,7 +244,7 @@ public partial class GameRunControler : MonoBehaviour {
             }
 			ShowEnergyAnim(false,addPoint);
 		}
-		int blockIndexForCount=(int)mScoreMultiple*eliminateTileNum;//count score use blocks count;
+		int blockIndexForCount=(int)scoreRate*eliminateTileNum;//count score use blocks count;
         if (boolModeIndex == 2) 
         {
             blockIndexForCount *= 2;
@@ -218,24 +252,24 @@ public partial class GameRunControler : MonoBehaviour {
 	    int scoreForLines=0;
         // For level types 2 and 3, rows 1 to 4 double in weight each step: 100, 200, 400, 800. Any
         // other count falls back to 100, and the result is also multiplied by mCurrentMode.
-        if (GlobalGameDate.levelType == 2 || GlobalGameDate.levelType == 3)
+        if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
         {
             switch (eliminateRow)
             {
                 case 1:
-                    scoreForLines = 100 * blockIndexForCount * (int)mCurrentMode;
+                    scoreForLines = 100 * blockIndexForCount * (int)ࡦ;
                     break;
                 case 2:
-                    scoreForLines = 200 * blockIndexForCount * (int)mCurrentMode;
+                    scoreForLines = 200 * blockIndexForCount * (int)ࡦ;
                     break;
                 case 3:
-                    scoreForLines = 400 * blockIndexForCount * (int)mCurrentMode;
+                    scoreForLines = 400 * blockIndexForCount * (int)ࡦ;
                     break;
                 case 4:
-                    scoreForLines = 800 * blockIndexForCount * (int)mCurrentMode;
+                    scoreForLines = 800 * blockIndexForCount * (int)ࡦ;
                     break;
                 default:
-                    scoreForLines = (100) * blockIndexForCount * (int)mCurrentMode;
+                    scoreForLines = (100) * blockIndexForCount * (int)ࡦ;
                     break;
             }
         }
@@ -277,13 +311,13 @@ public partial class GameRunControler : MonoBehaviour {
         // After enough clears with no elimination (at least mCurrentMode × ADDITION_POINT), the
         // rows to eliminate are set to mCurrentMode + 1. This happens here as a side effect of
         // scoring.
-        if (MyGameManager.bIsAddWhenNoEliminate && (int)mCountForNextNoHaveEliminate >= (int)mCurrentMode * ADDITION_POINT)
+        if (MyGameManager.bIsAddWhenNoEliminate && (int)mCountForNextNoHaveEliminate >= (int)ࡦ * ADDITION_POINT)
         {
-            SetEliminateBlockRow((int)mCurrentMode + 1);
+            SetEliminateBlockRow((int)ࡦ + 1);
         }
 		// Both bonuses multiply together. For example, a 20% bonus with rate 0.5 on 1000 points
 		// gives 1000 × 1.2 × 1.5 = 1800. The cast to int truncates the fraction.
-		scoreForLines=(int)((float)scoreForLines*(float)(1+(float)GlobalGameDate.scoreBonusPercent/100)*(float)(1+(float)GlobalGameDate.scoreBonusRate));
+		scoreForLines=(int)((float)scoreForLines*(float)(1+(float)GlobalGameDate.eon/100)*(float)(1+(float)GlobalGameDate.epm));
 		return scoreForLines;
 	}
     
@@ -330,7 +364,7 @@ public partial class GameRunControler : MonoBehaviour {
                         // classic modes 0 and 2. This only applies for level types 0 and 1.
                         if (m_TimePress > 0.5f)
                         {
-                            if (GlobalGameDate.levelType == 0 || GlobalGameDate.levelType == 1)
+                            if (GlobalGameDate.eos == 0 || GlobalGameDate.eos == 1)
                             {
                                 if (GlobalGameDate.mGameClassic == 0 || GlobalGameDate.mGameClassic == 2)
                                 {
@@ -348,7 +382,7 @@ public partial class GameRunControler : MonoBehaviour {
                     m_TimePress += Time.deltaTime;
                     if (m_TimePress > 0.5f)
                     {
-                        if (GlobalGameDate.levelType == 0 || GlobalGameDate.levelType == 1)
+                        if (GlobalGameDate.eos == 0 || GlobalGameDate.eos == 1)
                         {
                             if (GlobalGameDate.mGameClassic == 0 || GlobalGameDate.mGameClassic == 2)
                             {
@@ -455,13 +489,13 @@ public partial class GameRunControler : MonoBehaviour {
         {
             Debug.Log("onKeyDownMode3:" + indexTemp);
             bool bFlag1 = true;
-            int offTemp = mOffsetLeft[mCurrentTile.getShape()];
+            int offTemp = mOffsetLeft[mCurTile.getShape()];
             // Steps one column at a time toward the touched column, adjusted by the shape's left
             // offset. The loop stops when the column matches or when a move is blocked, so it
             // cannot spin forever against a wall.
-            while (bFlag1 && indexTemp - offTemp != mCurrentTile.getOffsetX())
+            while (bFlag1 && indexTemp - offTemp != mCurTile.getOffsetX())
             {
-                if (indexTemp - offTemp < mCurrentTile.getOffsetX())
+                if (indexTemp - offTemp < mCurTile.getOffsetX())
                 {
                     bFlag1 = moveLeft();
                 }
@@ -470,8 +504,8 @@ public partial class GameRunControler : MonoBehaviour {
                     bFlag1 = moveRight();
                 }
             }
-            SetYuSheTile(mAfter1,mCurrentTile);
-            mAfter1.SetTileVisible(true);
+            SetYuSheTile(mDaoItemTile1,mCurTile);
+            mDaoItemTile1.SetTileVisible(true);
             mIsKeyMovein = true;
         }else
             {
@@ -482,7 +516,7 @@ public partial class GameRunControler : MonoBehaviour {
                     fastDrop();
                 }
                 
-                mAfter1.SetTileVisible(false);
+                mDaoItemTile1.SetTileVisible(false);
                 
                 mIsKeyMovein = false;
             }
@@ -507,17 +541,17 @@ public partial class GameRunControler : MonoBehaviour {
         // Overflow only counts when no row elimination is pending. Each branch clears a band of
         // rows to continue play. Only the final branch ends the game, and it sets
         // mEliminateBlockRow to -1.
-        if (mDataCourt.isGameOver() && mEliminateBlockRow == 0)
+        if (court.isGameOver() && dsm == 0)
 		{
-			if(m_TeachNext==3){
+			if(ࢇࡑ==3){
 				for(int i = 0; i < Court.COURT_HEIGHT - 20 - 1; i++){
-					mDataCourt.eliminateRowsOver(i, 1, this);
+					court.eliminateRowsOver(i, 1, this);
 				}
-			}else if(m_TeachInvincible2){
-                m_TeachInvincible2 = false;
+			}else if(dxc){
+                dxc = false;
                 for (int i = 0; i < Court.COURT_HEIGHT - 20 + 4; i++)
                 {
-					mDataCourt.eliminateRowsOver(i, 1, this);
+					court.eliminateRowsOver(i, 1, this);
 				}
 			}else if(m_TeachInvincible){
                 if(m_TeachInvincible1){
@@ -525,19 +559,19 @@ public partial class GameRunControler : MonoBehaviour {
                     // the other. From mode 10 upward, each mode adds 2 more rows: mode 12 with the
                     // stronger variant gives 10 + 4 = 14.
                     int liveResult=10;
-                    if((int)mCurrentMode>=10){
-                        liveResult+=((int)mCurrentMode-10)*2;
+                    if((int)ࡦ>=10){
+                        liveResult+=((int)ࡦ-10)*2;
                     }
 					for(int i = 0; i < Court.COURT_HEIGHT - 20 + liveResult; i++){
-						mDataCourt.eliminateRowsOver(i, 1, this);
+						court.eliminateRowsOver(i, 1, this);
 					}
 				}else{
                     int liveResult=4;
-                    if((int)mCurrentMode>=10){
-                        liveResult+=((int)mCurrentMode-10)*2;
+                    if((int)ࡦ>=10){
+                        liveResult+=((int)ࡦ-10)*2;
                     }
 					for(int i = 0; i < Court.COURT_HEIGHT - 20 + liveResult; i++){
-						mDataCourt.eliminateRowsOver(i, 1, this);
+						court.eliminateRowsOver(i, 1, this);
 					}
 				}
 				if(m_TeachInvincible1&&m_TeachInvincibleIndex==0&&!GlobalGameDate.mIsTest){
@@ -549,12 +583,12 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.canRevive=false;
 				for(int i = 0; i < Court.COURT_HEIGHT - 20 + 4; i++)
 				{
-					mDataCourt.eliminateRowsOver(i, 1, this);
+					court.eliminateRowsOver(i, 1, this);
 				}
 			}else{
                 gameOverBool=true;
                 GameTeachData.mNextTeach=3;
-				mEliminateBlockRow = -1;
+				dsm = -1;
 				return true;
 			}
         }
@@ -568,34 +602,34 @@ public partial class GameRunControler : MonoBehaviour {
         // Star values are stored as 3, 5 and 7 for one, two and three stars. A level only moves
         // up, so a better earlier result is never lowered. The first-pass event fires for any
         // passing score while the stored value is below one star.
-        if ((int)MyGameManager.levelPoint >= MyGameManager.oneStarPoint && GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] < 3)
+        if ((int)MyGameManager.showScore >= MyGameManager.cutWhiteLineTotalNum && GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 3)
         {
-            GameTalkingData.getInstance().OnEvent("FailThenWin", GlobalGameDate.currentLevel.ToString(), GlobalGameDate.levelPlayTimes[GlobalGameDate.currentLevel - 1].ToString());
+            GameTalkingData.getInstance().OnEvent("FailThenWin", GlobalGameDate.eor.ToString(), GlobalGameDate.eoy[GlobalGameDate.eor - 1].ToString());
         }
 
-        if ((int)MyGameManager.levelPoint >= MyGameManager.threeStarPoint)
+        if ((int)MyGameManager.showScore >= MyGameManager.cutDiamondLineTotalNum)
         {
-            if (GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] < 7)
+            if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 7)
             {
-                GameTalkingData.getInstance().OnEvent("LevelStars", GlobalGameDate.currentLevel.ToString(), "3");
-                GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] = 7;
+                GameTalkingData.getInstance().OnEvent("LevelStars", GlobalGameDate.eor.ToString(), "3");
+                GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] = 7;
                 GlobalGameDate.TaskCount(0,0);
             }
         }
-        else if ((int)MyGameManager.levelPoint >= MyGameManager.twoStarPoint)
+        else if ((int)MyGameManager.showScore >= MyGameManager.cutGoldLineTotalNum)
         {
-            if (GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] < 5)
+            if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 5)
             {
-                GameTalkingData.getInstance().OnEvent("LevelStars", GlobalGameDate.currentLevel.ToString(), "2");
-                GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] = 5;
+                GameTalkingData.getInstance().OnEvent("LevelStars", GlobalGameDate.eor.ToString(), "2");
+                GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] = 5;
             }
         }
-        else if ((int)MyGameManager.levelPoint >= MyGameManager.oneStarPoint)
+        else if ((int)MyGameManager.showScore >= MyGameManager.cutWhiteLineTotalNum)
         {
-            if (GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] < 3)
+            if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 3)
             {
-				GameTalkingData.getInstance().OnEvent("LevelStars", GlobalGameDate.currentLevel.ToString(), "1");
-                GlobalGameDate.levelStars[GlobalGameDate.currentLevel - 1] = 3;
+				GameTalkingData.getInstance().OnEvent("LevelStars", GlobalGameDate.eor.ToString(), "1");
+                GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] = 3;
             }
         }else{
 			// Below the one-star threshold, nothing is saved and false is returned.
@@ -622,7 +656,7 @@ public partial class GameRunControler : MonoBehaviour {
             return;
         }
         // Long presses are ignored while the elimination state is -100 or above 10.
-        if (mEliminateBlockRow == -100 || mEliminateBlockRow > 10)
+        if (dsm == -100 || dsm > 10)
         {
             return;
         }
@@ -649,10 +683,10 @@ public partial class GameRunControler : MonoBehaviour {
         if (indexTemp > 0 )
         {
             bool bFlag1 = true;
-            int offTemp = mOffsetLeft[mCurrentTile.getShape()];
-            while (bFlag1 && indexTemp - offTemp != mCurrentTile.getOffsetX())
+            int offTemp = mOffsetLeft[mCurTile.getShape()];
+            while (bFlag1 && indexTemp - offTemp != mCurTile.getOffsetX())
             {
-                if (indexTemp - offTemp < mCurrentTile.getOffsetX())
+                if (indexTemp - offTemp < mCurTile.getOffsetX())
                 {
                     bFlag1 = moveLeft();
                 }
@@ -681,7 +715,7 @@ public partial class GameRunControler : MonoBehaviour {
     }
     public void SetTeachContinue()
     {
-		if (!mCurrentTile.CheckTileVisible()) {
+		if (!mCurTile.CheckTileVisible()) {
 			InitCurrentTile();
 		}
     }

@@ -398,6 +398,11 @@ public partial class GameRunControler : MonoBehaviour
     public GameGUIControler guiControler;
     public GameManager gameManager;
 
+    public GameManager mGameDate
+    {
+        get { return gameManager; }
+    }
+
     private GameObject teachObject;
 
     private bool isTeach;
@@ -424,6 +429,12 @@ public partial class GameRunControler : MonoBehaviour
 
     public static bool isGameReset;
 
+    /// <summary>
+    /// The play mode (GlobalGameDate.eos) of the level that is running, kept for the pause screen,
+    /// which picks the background music from it: 2 is the classic game.
+    /// </summary>
+    public static int mRoleStatic;
+
     private int gameType;
 
     private int gameShowType;
@@ -431,8 +442,8 @@ public partial class GameRunControler : MonoBehaviour
     private int lastSideType;
 
     public MyResourcesManager resourcesManager;
-    public delegate void RemoveOverDelegate(int i);
-    public delegate void GameLogicOverDelegate();
+    public delegate void RemoveOverDelegate(GameObject obj);
+    public delegate void GameLogicOverDelegate(GameObject obj, int i);
 
     public RemoveOverDelegate onRemoveOver;
     public RemoveOverDelegate onRemoveAnimOver;
@@ -590,7 +601,7 @@ public partial class GameRunControler : MonoBehaviour
     /// <summary>
     /// Each dimension is 8 cells larger than the matching Court size.
     /// </summary>
-    public static int[,] courtMap = new int[Court.bnm + 8, Court.ࡓ + 8];
+    public static int[,] courtMap = new int[Court.mMaxX + 8, Court.COURT_HEIGHT + 8];
     public static List<TileShow> tileShowList = new List<TileShow>();
     public static List<CheckItem> checkItemList = new List<CheckItem>();
     public static List<CheckItem> checkItemCache = new List<CheckItem>();
@@ -607,7 +618,7 @@ public partial class GameRunControler : MonoBehaviour
     public static List<VideoCrazyControler> crazyVideos4 = new List<VideoCrazyControler>();
     public static int crazyVideoIndex4 = 0;
     public static List<VideoSkillControler> skillVideos = new List<VideoSkillControler>();
-    public static IntVector2[] columnTops = new IntVector2[Court.ࡓ];
+    public static IntVector2[] columnTops = new IntVector2[Court.COURT_HEIGHT];
     public static bool[] goalDone = new bool[6];
     public static int[] goalValues = new int[6];
     public static int goalCount = 0;
@@ -979,16 +990,16 @@ public partial class GameRunControler : MonoBehaviour
             initModleState(GlobalGameDate.ࢪ);
         }
 
-        processboard.hfu = 0f;
+        processboard.value = 0f;
         // This overrides the false assigned earlier in the reset list, so lastNeedRotate starts
         // each round as true.
         lastNeedRotate = true;
-        // GlobalGameDate.ࠉ, ImageOrder and NormalButtons must be at least as long as NumberValues,
+        // GlobalGameDate.miPlayerGoodNum, ImageOrder and NormalButtons must be at least as long as NumberValues,
         // or this loop throws IndexOutOfRangeException. Each number is set before Init() and then
         // hidden, and its button is made unclickable.
         for (var m = 0; m < NumberValues.Length; m++)
         {
-            NumberValues[m].ࠋ = (int)GlobalGameDate.ࠉ[m];
+            NumberValues[m].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[m];
             NumberValues[m].Init();
             NumberValues[m].gameObject.SetActive(false);
             ImageOrder[m].setNormalState();
@@ -1057,17 +1068,17 @@ public partial class GameRunControler : MonoBehaviour
         var num4 = GlobalGameDate.eos == 0 ? 0 : 1;
         GlobalGameDate.ࡃ = (ObscuredFloat)
             GamePetsControler.GetPetsCurLevelAddPro(num4, (int)GlobalGameDate.ࡼ - 1, 0,
-                (int)GlobalGameDate.ࡣ[(int)GlobalGameDate.ࡼ - 1]);
+                (int)GlobalGameDate.PetsLevel[(int)GlobalGameDate.ࡼ - 1]);
 
         var num5 = GlobalGameDate.eos == 0 ? 0 : 1;
         GlobalGameDate.ࢱ = (ObscuredFloat)
             GamePetsControler.GetPetsCurLevelAddPro(num5, (int)GlobalGameDate.ࡼ - 1, 1,
-                (int)GlobalGameDate.ࡣ[(int)GlobalGameDate.ࡼ - 1]);
+                (int)GlobalGameDate.PetsLevel[(int)GlobalGameDate.ࡼ - 1]);
 
         var num6 = GlobalGameDate.eos == 0 ? 0 : 1;
         GlobalGameDate.epm = (ObscuredFloat)
             GamePetsControler.GetPetsCurLevelAddPro(num6, (int)GlobalGameDate.ࡼ - 1, 2,
-                (int)GlobalGameDate.ࡣ[(int)GlobalGameDate.ࡼ - 1]);
+                (int)GlobalGameDate.PetsLevel[(int)GlobalGameDate.ࡼ - 1]);
         // The three pet values are computed first and then zeroed for eor -1 with eny -1. That
         // combination also clears epn.
         if (GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1)
@@ -1089,6 +1100,257 @@ public partial class GameRunControler : MonoBehaviour
         else
         {
             Init(false);
+        }
+    }
+    void Awake()
+    {
+        if (resourcesManager == null)
+        {
+            resourcesManager = new MyResourcesManager(string.Empty);
+        }
+    }
+
+    void Update()
+    {
+        UpdateGameRun();
+    }
+
+    /// <summary>
+    /// Builds the level number level in place, as a fresh start: the pieces, the court and the
+    /// level's GameManager are made again and the start sequence runs. type tells where the call
+    /// comes from: 1 the pause screen's restart, 2 a retry or the next level, 3 the weekly contest.
+    /// </summary>
+    public void SetNewLevel(int level, int type)
+    {
+        // Callers that did not destroy the old level first (the lottery and the challenge pass)
+        // still leave it on screen here.
+        if (gameManager != null)
+        {
+            DestroyLevel(GlobalGameDate.eor);
+        }
+        GlobalGameDate.eor = level;
+        CTools.SetButtonCanOnClick(gameObject, true);
+        InitStart();
+        InitSize();
+        GameRunShowOK(null);
+    }
+
+    /// <summary>
+    /// Leaves the run for another screen: the level is destroyed and so is this panel.
+    /// </summary>
+    public void GameOverCancel(GameObject go)
+    {
+        dvq = false;
+        ࢆ = true;
+        ClearYushe();
+        DestroyLevel(GlobalGameDate.eor);
+        Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// Plays the same level again from its start.
+    /// </summary>
+    public void GameOverReStart(GameObject go)
+    {
+        DestroyLevel(GlobalGameDate.eor);
+        SetNewLevel(GlobalGameDate.eor, 1);
+    }
+
+    /// <summary>
+    /// Comes back from the pause screen. Only the pause that froze the board (dsk 1) also lets the
+    /// board run again; the others keep the state they had when the pause opened.
+    /// </summary>
+    public void GameRusume()
+    {
+        if (dsk == 1)
+        {
+            ࢆ = false;
+        }
+        dsk = 0;
+        CTools.SetButtonCanOnClick(gameObject, true);
+        guiControler.mGameMusicAudioContronler.BGMusicPlay();
+        if (drp != null)
+        {
+            drp.gameObject.SetActive(true);
+        }
+        if (dvq && dsm == 0 && ࢸ == 0 && ࢇࡑ == 0 && mCurTile != null)
+        {
+            mCurTile.SetTileVisible(true);
+            CheckYuShe();
+        }
+    }
+
+    /// <summary>
+    /// Called when the player quits or restarts from the pause screen. A level that was still
+    /// being played counts as failed once.
+    /// </summary>
+    public void CheckGameExit()
+    {
+        if (dvq && (dsm == 0 || dsm == -1))
+        {
+            if (GlobalGameDate.eos == 0 && GlobalGameDate.eor > 0)
+            {
+                GlobalGameDate.eoy[GlobalGameDate.eor - 1]++;
+                GameCountFailThenWin();
+            }
+            GlobalGameDate.SaveLevel();
+        }
+        dvq = false;
+    }
+
+    /// <summary>
+    /// Takes the level off the screen: its GameManager object, the steel layer, the blocks in the
+    /// court and every piece. Init builds new pieces only where a slot is empty, so they are all
+    /// dropped here.
+    /// </summary>
+    public void DestroyLevel(int level)
+    {
+        ClearYushe();
+        if (court != null)
+        {
+            court.clearCourt();
+        }
+        if (gameManager != null)
+        {
+            Destroy(gameManager.gameObject);
+            gameManager = null;
+        }
+        if (dvp != null)
+        {
+            Destroy(dvp);
+            dvp = null;
+        }
+        TileShow[] pieces = { mCurTile, mXiaYiKuai, mXiaXiaYiKuai, mNext1ForNextTile, mTileFlyTo, mCurTileFlash, mCheckItem1, mCheckItem2, mCheckItem3, mDaoItemTile1, dtc, dtd, dte, ࢣ };
+        for (int i = 0; i < pieces.Length; i++)
+        {
+            if (pieces[i] != null)
+            {
+                pieces[i].SetTileVisible(false);
+            }
+        }
+        mCurTile = null;
+        mXiaYiKuai = null;
+        mXiaXiaYiKuai = null;
+        mNext1ForNextTile = null;
+        mTileFlyTo = null;
+        mCurTileFlash = null;
+        mCheckItem1 = null;
+        mCheckItem2 = null;
+        mCheckItem3 = null;
+        mDaoItemTile1 = null;
+        dtc = null;
+        dtd = null;
+        dte = null;
+        ࢣ = null;
+        for (int i = 0; i < ࠨ.Count; i++)
+        {
+            if (ࠨ[i] != null)
+            {
+                Destroy(ࠨ[i]);
+            }
+        }
+        ࠨ.Clear();
+        dws.Clear();
+        dwz.Clear();
+        dvq = false;
+        dsm = 0;
+        ࢸ = 0;
+        ࢇࡑ = 0;
+    }
+
+    /// <summary>
+    /// The number of rows the level's row goal counts, read from the level's GameManager.
+    /// </summary>
+    public int GetHangNum()
+    {
+        return gameManager.GetHangNum();
+    }
+
+    /// <summary>
+    /// Hands the result to the win screen: the stars follow the score against the level's three
+    /// score lines, and a passed level has at least one.
+    /// </summary>
+    public void SetWinStars(GameWinControler win)
+    {
+        win.GameRunCont = this;
+        int score = (int)gameManager.ࣃ;
+        int stars = 1;
+        if (score >= gameManager.cutDiamondLineTotalNum)
+        {
+            stars = 3;
+        }
+        else if (score >= gameManager.cutGoldLineTotalNum)
+        {
+            stars = 2;
+        }
+        win.StarCount = stars;
+    }
+
+    /// <summary>
+    /// The task window has finished its show: input comes back and the goals are shown on the
+    /// board before play starts.
+    /// </summary>
+    public void TaskAnimOver()
+    {
+        CTools.SetButtonCanOnClick(gameObject, true);
+        ShowGameTask();
+    }
+
+    /// <summary>
+    /// Ends the level. type 0 is a pass and opens the win screen; any other type is a loss and
+    /// starts the death animation, which opens the fail screen when its last row is drawn.
+    /// </summary>
+    private void GameOver(int type)
+    {
+        // The fail path can reach here twice in one frame; the death animation runs once.
+        if (dsq > 0)
+        {
+            return;
+        }
+        ClearYushe();
+        if (mCurTile != null)
+        {
+            mCurTile.SetTileVisible(false);
+        }
+        if (duw != null)
+        {
+            duw.gameObject.SetActive(false);
+        }
+        if (type == 0)
+        {
+            dsm = -100;
+            CTools.SetButtonCanOnClick(gameObject, false);
+            if (GlobalGameDate.eos == 0)
+            {
+                GameTalkingData.getInstance().OnCompleted("第" + GlobalGameDate.eor + "关");
+            }
+            GameObject obj = guiControler.ShowGameWin();
+            GameWinControler win = obj.GetComponent<GameWinControler>();
+            SetWinStars(win);
+            GlobalGameDate.SaveLevel();
+        }
+        else
+        {
+            if (GlobalGameDate.eos == 0)
+            {
+                GameTalkingData.getInstance().OnFailed("第" + GlobalGameDate.eor + "关", "GameOver");
+            }
+            guiControler.mGameMusicAudioContronler.PlayEffectSound(11);
+            dsq = 1;
+            dsr = 0.05f;
+            dss = Court.COURT_HEIGHT;
+        }
+    }
+
+    /// <summary>
+    /// Called on each failed attempt: the player's fails on this level are reported, so the pass
+    /// that finally comes can be told apart from a pass at the first try.
+    /// </summary>
+    private void GameCountFailThenWin()
+    {
+        if (GlobalGameDate.eor > 0)
+        {
+            GameTalkingData.getInstance().OnEvent("FailCount", GlobalGameDate.eor.ToString(), ((int)GlobalGameDate.eoy[GlobalGameDate.eor - 1]).ToString());
         }
     }
 }

@@ -26,7 +26,7 @@ public class GameShopBuyControler : MonoBehaviour
 	public int mID;
 	public int cost;
 	public int npcId;
-	public GameShopControlerOld mShopControl;
+	public GameShopControler mShopControl;
 	public GameReadyControler readyControl;
 	int mNumber = 1;
 	public int DayMaxNum = 99;
@@ -57,7 +57,7 @@ public class GameShopBuyControler : MonoBehaviour
 		mAddButton.spriteName = "GameShop_add";
 		mAllNum.text = (mNumber*cost).ToString();
 		if (GUICS!=null)
-			GUICS.audioManager.PlayEffectSound(54);
+			GUICS.mGameMusicAudioContronler.PlayEffectSound(54);
 
 		// Silver-shop bundles with negative ids skip quantity setup and keep the quantity of 1 set
 		// above.
@@ -201,7 +201,7 @@ public class GameShopBuyControler : MonoBehaviour
 					CTools.SetButtonCanOnClick(gameObject, false);
 					GameObject go = GUICS.CreateGUIPrefab(10);
 					GameBuyGoldControler script = go.GetComponent<GameBuyGoldControler>();
-					script.beginGo = gameObject;
+					script.m_ButtonExit = gameObject;
 				}
 			}
 			else
@@ -224,7 +224,7 @@ public class GameShopBuyControler : MonoBehaviour
 					CTools.SetButtonCanOnClick(gameObject, false);
 					GameObject go = GUICS.CreateGUIPrefab(10);
 					GameBuyGoldControler script = go.GetComponent<GameBuyGoldControler>();
-					script.beginGo = gameObject;
+					script.m_ButtonExit = gameObject;
 				}
 			}
 			else
@@ -258,9 +258,9 @@ public class GameShopBuyControler : MonoBehaviour
 				{
                         GlobalGameDate.Copper[1] += 5 * mNumber;
                         GlobalGameDate.Copper[2] += 2 *mNumber;
-						GlobalGameDate.Skills[0] += 3 * mNumber;
-						GlobalGameDate.Skills[1] += 3 * mNumber;
-						GlobalGameDate.Skills[2] += 3 * mNumber;
+						GlobalGameDate.miPlayerGoodNum[0] += 3 * mNumber;
+						GlobalGameDate.miPlayerGoodNum[1] += 3 * mNumber;
+						GlobalGameDate.miPlayerGoodNum[2] += 3 * mNumber;
 						GlobalGameDate.Silver += 50000 * mNumber;
 						GlobalGameDate.mTotalUpgrADE += 50000*mNumber;
                         // Analytics fire only when gold is at or under 1000*(WeeklyType+1) or
@@ -275,10 +275,10 @@ public class GameShopBuyControler : MonoBehaviour
 				break;
 				case 1://全屏分裂,许愿术，大雪崩
 				{
-						GlobalGameDate.Skills[0] += 4 * mNumber;
-                        GlobalGameDate.Skills[1] += 5 * mNumber;
-						GlobalGameDate.Skills[2] += 4 * mNumber;
-						GlobalGameDate.Skills[3] += 5 * mNumber;
+						GlobalGameDate.miPlayerGoodNum[0] += 4 * mNumber;
+                        GlobalGameDate.miPlayerGoodNum[1] += 5 * mNumber;
+						GlobalGameDate.miPlayerGoodNum[2] += 4 * mNumber;
+						GlobalGameDate.miPlayerGoodNum[3] += 5 * mNumber;
                         if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
                         {
                             GameTalkingData.getInstance().OnPurchase("购买大礼包2", mNumber, mNumber * cost);
@@ -347,7 +347,7 @@ public class GameShopBuyControler : MonoBehaviour
 				break;
 				case 7://许愿术数量+3
 				{
-						GlobalGameDate.Skills[1] += mNumber*3;
+						GlobalGameDate.miPlayerGoodNum[1] += mNumber*3;
 						if (mType==0&&npcId>0)
 						{
 							GlobalGameDate.bobBuy[npcId-1]-=mNumber;
@@ -360,7 +360,7 @@ public class GameShopBuyControler : MonoBehaviour
 				break;
 				case 8://大雪崩数量+3
 				{
-						GlobalGameDate.Skills[2] += mNumber*3;
+						GlobalGameDate.miPlayerGoodNum[2] += mNumber*3;
 						if (mType==0&&npcId>0)
 						{
 							GlobalGameDate.bobBuy[npcId-1]-=mNumber;
@@ -373,7 +373,7 @@ public class GameShopBuyControler : MonoBehaviour
 				break;
 				case 9://全屏分裂数量+3
 				{
-						GlobalGameDate.Skills[0] += mNumber*3;
+						GlobalGameDate.miPlayerGoodNum[0] += mNumber*3;
 						if (mType==0&&npcId>0)
 						{
 							GlobalGameDate.bobBuy[npcId-1]-=mNumber;
@@ -386,7 +386,7 @@ public class GameShopBuyControler : MonoBehaviour
 				break;
 				case 10://续命数量+3
 				{
-						GlobalGameDate.Skills[3] += mNumber*3;
+						GlobalGameDate.miPlayerGoodNum[3] += mNumber*3;
 						if (mType==0&&npcId>0)
 						{
 							GlobalGameDate.bobBuy[npcId-1]-=mNumber;
@@ -420,7 +420,7 @@ public class GameShopBuyControler : MonoBehaviour
 				CTools.SetButtonCanOnClick(gameObject, false);
 				GameObject buyGoldGo = GUICS.CreateGUIPrefab(10);
 				GameBuyGoldControler script = buyGoldGo.GetComponent<GameBuyGoldControler>();
-				script.beginGo = gameObject;
+				script.m_ButtonExit = gameObject;
 
 			}
 		}
@@ -433,7 +433,7 @@ public class GameShopBuyControler : MonoBehaviour
 				GlobalGameDate.Silver -= mNumber*cost;
 				if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
                 {
-                    GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", mNumber * cost, "SilverType", GameReadyControler.mCopperName[mID]);
+                    GameTalkingData.getInstance().OnEvent("UseSilver", "SilverNum", mNumber * cost, "SilverType", GameReadyControler.btnGoodsName[mID]);
                 }
 				CTools.SetButtonCanOnClick(readyControl.gameObject, true);
 				GlobalGameDate.SaveGold();

@@ -111,7 +111,7 @@ public class GameShopControler : MonoBehaviour
 		if (id == 13)
 		{
 			GlobalGameDate.Gold += num;
-			GlobalGameDate.surplusGold += num;
+			GlobalGameDate.TempGold += num;
 		}
 		if (id == 14)
 		{
@@ -142,10 +142,10 @@ public class GameShopControler : MonoBehaviour
 		}
 		else
 		{
-			mIcon[count].spriteName = GameReadyControler.mCopperIcon[id];
+			mIcon[count].spriteName = GameReadyControler.gameShopBuyGoodBg[id];
 		}
 		
-		mName[count].text = GameReadyControler.mCopperName[id]+"+"+num;
+		mName[count].text = GameReadyControler.btnGoodsName[id]+"+"+num;
 		mCost[count].text = cost.ToString();
 	}
 

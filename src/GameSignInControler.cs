@@ -67,7 +67,7 @@ public class GameSignInControler : MonoBehaviour
 		
 		
 	    /// <summary>
-	    /// Sends the sign-in request and polls the helper every 0.1 s until m_isOkFlg clears; type
+	    /// Sends the sign-in request and polls the helper every 0.1 s until isRun clears; type
 	    /// 0 is the normal sign-in, and the reward is granted only when the reply parses to 1.
 	    /// </summary>
 	    private IEnumerator UpdateSignIn(int type)
@@ -75,18 +75,18 @@ public class GameSignInControler : MonoBehaviour
 			// 等待服务器地址
 			if( Application.internetReachability != NetworkReachability.NotReachable
 				&& string.IsNullOrEmpty(Server_Player.URL)
-				&& GameGUIControler.iServerState == 1)
+				&& GameGUIControler.cntCheaterError == 1)
 			{
 				yield return new WaitForSeconds(1.0f);
 			}
 			// yield return 0 only waits one frame and does not stop the coroutine, so the request
 			// goes ahead with an empty user ID.
-			if( string.IsNullOrEmpty((string)GlobalGameDate.loginUserID))
+			if( string.IsNullOrEmpty((string)GlobalGameDate.PlayerID))
 			{
 				yield return 0;
 			}
 			WWWForm form = new WWWForm(); //post表单
-			form.AddField( "UserID", (string)GlobalGameDate.loginUserID);
+			form.AddField( "UserID", (string)GlobalGameDate.PlayerID);
 			form.AddField( "UserPassWord",(string)GlobalGameDate.loginPassWord);
 			form.AddField( "Type", type.ToString());
 			GameObject tmpGameObj ; 
@@ -96,7 +96,7 @@ public class GameSignInControler : MonoBehaviour
 			MyHttpsHelper httpsHelper = new MyHttpsHelper ();
 			
 			httpsHelper.WWW ( Server_Player.URL+Server_Player.SIGNIN ,form, delegate(string newVaule,MonoBehaviour mb) {
-				GameGUIControler.bIsConnecting = false;
+				GameGUIControler.isShowSureBuy = false;
 				if( tmpGameObj != null)
 				{
 					tmpGameObj.SetActive(false);
@@ -114,8 +114,8 @@ public class GameSignInControler : MonoBehaviour
 						GlobalGameDate.SaveSignDataHandle();
 						// Analytics event fires only for players whose gold or partial count is
 						// below a VIP-scaled cap; e.g. VIP 2 gives caps of 3000 and 750000.
-						if( (int)GlobalGameDate.totalGold <= 1000 * ((int)GlobalGameDate.vipLevel + 1)
-							|| (int)GlobalGameDate.getPartialCount <= 250000 * ((int)GlobalGameDate.vipLevel + 1) )
+						if( (int)GlobalGameDate.TempGold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1)
+							|| (int)GlobalGameDate.mTotalUpgrADE <= 250000 * ((int)GlobalGameDate.WeeklyType + 1) )
 						{
 							GameTalkingData.getInstance().OnEvent("SignOKTimes","LoginDays", GlobalGameDate.loginDays.ToString(),"SignInDays", GlobalGameDate.signInDays.ToString() );
 						}
@@ -128,7 +128,7 @@ public class GameSignInControler : MonoBehaviour
 					mGameGuiControler.UI_SureBuy(this.gameObject,28,"签到失败，请稍后再试！", 100, "UI_SureDialog_ResultOK","UI_SureDialog_ResultCancel" );
 				}
 			},delegate(string errString,MonoBehaviour mb) {
-				GameGUIControler.bIsConnecting = false;
+				GameGUIControler.isShowSureBuy = false;
 				if( tmpGameObj != null)
 				{
 					tmpGameObj.SetActive(false);
@@ -145,7 +145,7 @@ public class GameSignInControler : MonoBehaviour
 				// 等待进度条的结束
 				yield return new WaitForSeconds (0.1f);
 				httpsHelper.onUpdate( 0.1f) ;
-				if( !httpsHelper.m_isOkFlg)
+				if( !httpsHelper.isRun)
 				{
 					isWaiting = false;
 				}
@@ -182,54 +182,54 @@ public class GameSignInControler : MonoBehaviour
 		// nothing.
 		if( iGetGoodsID >= 0 && iGetGoodsID <= 5)
 		{
-			GlobalGameDate.goods[ iGetGoodsID ]	+= iGetGoodsCount;
+			GlobalGameDate.array_GoodsCount[ iGetGoodsID ]	+= iGetGoodsCount;
 		}
 		if(iGetGoodsID > 5 && iGetGoodsID <= 9)
 		{
-			GlobalGameDate.skin[iGetGoodsID - 6] += iGetGoodsCount;
+			GlobalGameDate.miPlayerGoodNum[iGetGoodsID - 6] += iGetGoodsCount;
 		}
 		if(iGetGoodsID > 9 && iGetGoodsID <= 12)
 		{
 			// 道具
-			GlobalGameDate.propItem[iGetGoodsID - 10] += iGetGoodsCount;
+			GlobalGameDate.Copper[iGetGoodsID - 10] += iGetGoodsCount;
 		
 		}
 		// The first hit only sets the monthly flag to 1; gold (150 or 300) is added only once the
 		// flag is already 1. Offset 0 never adds gold.
 		if(iGetGoodsID > 14 && iGetGoodsID <= 17)
 		{
-			if(GlobalGameDate.monthSignInCount[iGetGoodsID - 15] == 1)
+			if(GlobalGameDate.havePetCount[iGetGoodsID - 15] == 1)
 			{
 				if(iGetGoodsID - 15 == 1)
 				{
-					GlobalGameDate.gold += 150;
+					GlobalGameDate.Gold += 150;
 				}else if( iGetGoodsID - 15 == 2)
 				{
-					GlobalGameDate.gold += 300;
+					GlobalGameDate.Gold += 300;
 				}
 					
 			}else
 			{
-				GlobalGameDate.monthSignInCount[iGetGoodsID - 15] = 1 ;	
+				GlobalGameDate.havePetCount[iGetGoodsID - 15] = 1 ;	
 			}
 			
 		}
 		if( iGetGoodsID == 13)
 		{
-			GlobalGameDate.totalGold += iGetGoodsCount;
-			GlobalGameDate.gold += iGetGoodsCount;
+			GlobalGameDate.TempGold += iGetGoodsCount;
+			GlobalGameDate.Gold += iGetGoodsCount;
 		}
 		
 		if( iGetGoodsID == 14)
 		{
-			GlobalGameDate.getPartialCount += iGetGoodsCount;
-			GlobalGameDate.loginCount += iGetGoodsCount;
+			GlobalGameDate.mTotalUpgrADE += iGetGoodsCount;
+			GlobalGameDate.Silver += iGetGoodsCount;
 		}
 		if(iGetGoodsID == 102)
 		{
 			// 进入连续登陆的话
-			GlobalGameDate.gold += 80 ;
-			GlobalGameDate.loginCount += 8000;
+			GlobalGameDate.Gold += 80 ;
+			GlobalGameDate.Silver += 8000;
 		}
 		// Saves run after all grants so that gold, goods and the sign-in count are written in one
 		// pass.
@@ -247,8 +247,8 @@ public class GameSignInControler : MonoBehaviour
 		if(GlobalGameDate.teachStepIndex == 5 && GlobalGameDate.teachIndex == 2)
 		{
 			GlobalGameDate.teachIndex = 3;
-			mTeachControler.InfoTipsLabel.floatText = "[520f0f]请点击[-][ff0000]“关闭”[-][520f0f]按钮！[-]";
-			mTeachControler.InfoTipsLabel.gameObject.SetActive( false );
+			mTeachControler.showLabel.text = "[520f0f]请点击[-][ff0000]“关闭”[-][520f0f]按钮！[-]";
+			mTeachControler.showLabel.gameObject.SetActive( false );
 			mTeachControler.mExitBtn.setPressState1() ;
 		}
 	}
@@ -286,7 +286,7 @@ public class GameSignInControler : MonoBehaviour
 			CTools.SetButtonCanOnClick( this.gameObject, false);
 			GameObject go = mGameGuiControler.CreateGUIPrefab( 10 );
 			GameBuyGoldControler  buygoldControler = go.GetComponent<GameBuyGoldControler>();
-			buygoldControler.eventHandle = this.gameObject;
+			buygoldControler.m_ButtonExit = this.gameObject;
 		}
 	}
 	
@@ -399,7 +399,7 @@ public class GameSignInControler : MonoBehaviour
 			mMapControler.InitSize();
 			mMapControler.SetReadyAutoTime();
 		}
-		mGameGuiControler.mCloseBtn.SetButtonCanOnClick(true);
+		mGameGuiControler.gameShowTopData.SetButtonCanOnClick(true);
 		if(FreeRefreshBtn != null)
 		{
 			CTools.SetButtonCanOnClick(FreeRefreshBtn,true);
@@ -416,16 +416,16 @@ public class GameSignInControler : MonoBehaviour
 		// both other branches set the same per-slot sprite name.
 		if(showDay == curCount)
 		{
-				GoodsInfo[curCount].material_name = "qd-11a";
+				GoodsInfo[curCount].spriteName = "qd-11a";
 				SignInAnimButton.gameObject.SetActive(true);
 				SignInAnimButton.transform.parent = GoodsInfo[curCount].transform.parent;
 				SignInAnimButton.transform.localPosition = CTools.getVector3(0.0f,0.0f,0.0f);
 		}else if((int)GlobalGameDate.iSigninCount < curCount)
 		{
-			GoodsInfo[curCount].material_name = "qd-" + (5 + curCount) + "a";	
+			GoodsInfo[curCount].spriteName = "qd-" + (5 + curCount) + "a";	
 		}else 
 		{
-			GoodsInfo[curCount].material_name = "qd-" + (5 + curCount) + "a";				
+			GoodsInfo[curCount].spriteName = "qd-" + (5 + curCount) + "a";				
 		}
 		
 	}
@@ -439,7 +439,7 @@ public class GameSignInControler : MonoBehaviour
 			mMapControler.SetReadyAutoTime();
 		}
 		
-		mGameGuiControler.mCloseBtn.SetButtonCanOnClick(true);
+		mGameGuiControler.gameShowTopData.SetButtonCanOnClick(true);
 		if(FreeRefreshBtn != null)
 		{
 			CTools.SetButtonCanOnClick(FreeRefreshBtn,true);

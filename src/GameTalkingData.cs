@@ -47,12 +47,12 @@ public class GameTalkingData
 		{
 			// Requires MiPayControler.mInstance to exist before OnStart is called; both services
 			// share the same channel ID.
-			TalkingDataGA.OnStart( APPID,MiPayControler.mInstance.getConfigString("TD_CHANNELID"));
+			TalkingDataGA.OnStart( APPID,MiPayControler.instence.getApplicationMetaData("TD_CHANNELID"));
 		}
 		
 		if( isUseCustudyUmeng)
 		{
-			Umeng.Analytics.StartWithAppKeyAndChannelId (UMengURL ,MiPayControler.mInstance.getConfigString("TD_CHANNELID"));
+			Umeng.Analytics.StartWithAppKeyAndChannelId (UMengURL ,MiPayControler.instence.getApplicationMetaData("TD_CHANNELID"));
 		}
 	}
 	/// <summary>

@@ -71,7 +71,7 @@ public class GameTaskControler : MonoBehaviour
         // Types 4 and 5 take a skin named after AimType.
         if (taseType == 4 || taseType == 5)
         {
-            SetSkin(skl, mGameRun.mGameDate.AimType.ToString());
+            SetSkin(skl, mGameRun.mGameDate.ࢹ.ToString());
         }
     }
     public void InitReset(int nowIndex)
@@ -93,47 +93,47 @@ public class GameTaskControler : MonoBehaviour
     /// </summary>
     void GameTaskInit(GameObject quitObj)
     {
-        if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 17)
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 17)
         {
-            GlobalGameDate.guildChildStep = 18;
+            GlobalGameDate.enx = 18;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(82);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.onlyText = "[520f0f]咳，咳咳~  技巧在于，单次消除越多符文，收集能量越多！[-]";
+            TeachT.mText.text = "[520f0f]咳，咳咳~  技巧在于，单次消除越多符文，收集能量越多！[-]";
             TeachT.mText.gameObject.SetActive(false);
             TeachT.SetAnimShowText(2);
             TeachT.ackBt.gameObject.SetActive(true);
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "16");
         }
-        else if (GlobalGameDate.guildType == 15 && GlobalGameDate.guildStep == 115 && GlobalGameDate.guildChildStep == 0)
+        else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 0)
         {
-            GlobalGameDate.isOpenTeachNet = true;
-            GlobalGameDate.guildChildStep = 1;
+            GlobalGameDate.ࢇ = true;
+            GlobalGameDate.enx = 1;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(90);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.onlyText = "[520f0f]又见面了，勇士大人！\n冒险者们都在谈论大人的业绩。\n[-][ff0000]我和我的小伙伴们[-][520f0f]全都惊呆了！[-]";
+            TeachT.mText.text = "[520f0f]又见面了，勇士大人！\n冒险者们都在谈论大人的业绩。\n[-][ff0000]我和我的小伙伴们[-][520f0f]全都惊呆了！[-]";
             TeachT.mText.gameObject.SetActive(false);
             TeachT.mSprite.gameObject.SetActive(true);
             TeachT.SetAnimShowText(0);
             TeachT.ackBt.gameObject.SetActive(true);
         }
-        else if (GlobalGameDate.guildType == 5 && GlobalGameDate.guildStep == 90 && GlobalGameDate.guildChildStep == 0)
+        else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 0)
         {
-            GlobalGameDate.isOpenTeachNet = true;
-            GlobalGameDate.guildChildStep = 1;
+            GlobalGameDate.ࢇ = true;
+            GlobalGameDate.enx = 1;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(88);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.onlyText = "[520f0f]哇哇！已经到这么危险的地方了吗。[-]";
+            TeachT.mText.text = "[520f0f]哇哇！已经到这么危险的地方了吗。[-]";
             TeachT.mText.gameObject.SetActive(false);
             TeachT.mSprite.gameObject.SetActive(true);
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "48");
         }
-        else if (GlobalGameDate.guildType == 9 && GlobalGameDate.guildStep == 75 && GlobalGameDate.guildChildStep == 0)
+        else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75 && GlobalGameDate.enx == 0)
         {
-            GlobalGameDate.isOpenTeachNet = true;
-            GlobalGameDate.guildChildStep = 1;
+            GlobalGameDate.ࢇ = true;
+            GlobalGameDate.enx = 1;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(87);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.onlyText = "[520f0f]看，在第三行，是特殊的[-][ff0000]火焰层[-][520f0f]。[-]";
+            TeachT.mText.text = "[520f0f]看，在第三行，是特殊的[-][ff0000]火焰层[-][520f0f]。[-]";
             TeachT.mText.gameObject.SetActive(false);
             TeachT.mSprite.gameObject.SetActive(true);
             TeachT.SetTeachAppear();
@@ -151,12 +151,12 @@ public class GameTaskControler : MonoBehaviour
         // before setNormalState so the button draws that state.
         if (GlobalGameDate.isMuteMusic == 0)
         {
-            ackBt.curState = 0;
+            ackBt.showType = 0;
             ackBt.setNormalState();
         }
         else
         {
-            ackBt.curState = 1;
+            ackBt.showType = 1;
             ackBt.setNormalState();
         }
         
@@ -170,17 +170,17 @@ public class GameTaskControler : MonoBehaviour
                 // gives aimAllArr 2 and curIdArr {1, 2, 0}, so animations "1" and "2" play.
                 int aimAllArr = 0;
                 int[] curIdArr = new int[3];
-                if (mGameRun.mGameDate.leftGreenNum > 0)
+                if (mGameRun.mGameDate.targetIce > 0)
                 {
                     curIdArr[aimAllArr] = 0;
                     aimAllArr++;
                 }
-                if (mGameRun.mGameDate.leftOrangeNum > 0)
+                if (mGameRun.mGameDate.targetLock > 0)
                 {
                     curIdArr[aimAllArr] = 1;
                     aimAllArr++;
                 }
-                if (mGameRun.mGameDate.leftPurpleNum > 0)
+                if (mGameRun.mGameDate.targetDi > 0)
                 {
                     curIdArr[aimAllArr] = 2;
                     aimAllArr++;
@@ -222,7 +222,7 @@ public class GameTaskControler : MonoBehaviour
             case 1:
                 OutScore.gameObject.SetActive(true);
                 OutScore.transform.localPosition = CTools.getVector3(101, 260, 0);
-                OutScore.numValue = mGameRun.mGameDate.roleDescY;
+                OutScore.lenghtNum = mGameRun.mGameDate.showType;
                 OutScore.Init();
 
                 break;
@@ -231,22 +231,22 @@ public class GameTaskControler : MonoBehaviour
                 // The time goal in whole seconds; the cast drops any fraction. Example: 125 gives
                 // min 2 and sec 5. The two strings from getNumString (with 1 and 2) are joined and
                 // parsed, so NumberShow gets minutes and seconds as the digits of one number.
-                int sj = (int)(mGameRun.mGameDate.roleDescY - mGameRun.mGameDate.roleDescYAdd);
+                int sj = (int)(mGameRun.mGameDate.showType - mGameRun.mGameDate.showSpeed);
                 int min = sj / 60;
                 int sec = sj % 60;
-                OutTime.numValue = int.Parse(CTools.getNumString(min.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+                OutTime.lenghtNum = int.Parse(CTools.getNumString(min.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
                 OutTime.Init();
                 break;
             case 4:
                 OutScore.gameObject.SetActive(true);
                 OutScore.transform.localPosition = CTools.getVector3(156, 260, 0);
-                OutScore.numValue = mGameRun.mGameDate.roleDescY;
+                OutScore.lenghtNum = mGameRun.mGameDate.showType;
                 OutScore.Init();
                 break;
             case 5:
                 OutScore.gameObject.SetActive(true);
                 OutScore.transform.localPosition = CTools.getVector3(105, 277, 0);
-                OutScore.numValue = mGameRun.mGameDate.roleDescY;
+                OutScore.lenghtNum = mGameRun.mGameDate.showType;
                 OutScore.Init();
 
                 break;
@@ -295,18 +295,18 @@ public class GameTaskControler : MonoBehaviour
         // While a tutorial holds isOpenTeachNet, taps, both timed closes and the back key are all
         // swallowed here. Only the guild 3, step 6, child 25 branch falls through to the close
         // below. The other scripts clear the flag in LateUpdate before calling in again.
-        if(GlobalGameDate.isOpenTeachNet)
+        if(GlobalGameDate.ࢇ)
         {
             // Here a tap or timer moves step 23 to 24. LateUpdate then waits for ackBt and moves
             // it to 25.
-            if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 23)
+            if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 23)
             {
-                GlobalGameDate.guildChildStep = 24;
+                GlobalGameDate.enx = 24;
                 TeachT.mText.gameObject.SetActive(false);
                 TeachT.ackBt.setPressState1();
                 return;
             }
-            else if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 25 && TeachT != null)
+            else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 25 && TeachT != null)
             {
                 Destroy(TeachT.gameObject); TeachT = null;
             }
@@ -314,9 +314,9 @@ public class GameTaskControler : MonoBehaviour
             {
                 // Every other tutorial state only resets TeachT's button from its max state, and
                 // the popup stays open.
-                if (TeachT != null && TeachT.mButton.curState == TeachT.mButton.maxState)
+                if (TeachT != null && TeachT.mp.mCurState == TeachT.mp.mPressState)
                 {
-                    TeachT.mButton.setNormalState1();
+                    TeachT.mp.setNormalState1();
                 }
                 return;
             }
@@ -349,13 +349,13 @@ public class GameTaskControler : MonoBehaviour
         if (GlobalGameDate.isMuteMusic == 0)
         {
             GlobalGameDate.isMuteMusic = 1;
-            ackBt.curState = 1;
+            ackBt.showType = 1;
             ackBt.setNormalState();
         }
         else
         {
             GlobalGameDate.isMuteMusic = 0;
-            ackBt.curState = 0;
+            ackBt.showType = 0;
             ackBt.setNormalState();
         }
         GlobalGameDate.SaveGameSetting();
@@ -365,17 +365,17 @@ public class GameTaskControler : MonoBehaviour
         // These branches dereference TeachT without a null check. They rely on GameTaskInit having
         // created TeachT for the same script. At step 21, ackMian is hidden once it returns to
         // normal. When ackBt is normal too, the step jumps to 25.
-        if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 21)
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 21)
         {
-            if (TeachT.ackMian.isNormal())
+            if (TeachT.bgText1.isNormal())
             {
-                TeachT.ackMian.gameObject.SetActive(false);
+                TeachT.bgText1.gameObject.SetActive(false);
             }
-            if (TeachT.ackBt.isNormal() && !TeachT.ackMian.gameObject.activeSelf)
+            if (TeachT.ackBt.isNormal() && !TeachT.bgText1.gameObject.activeSelf)
             {
                 // The close sequence is repeated here instead of going through ExitOnClick, so
                 // keep both copies alike when the close changes.
-                GlobalGameDate.guildChildStep = 25;
+                GlobalGameDate.enx = 25;
                 Destroy(TeachT.gameObject); TeachT = null;
                 if (!isOutClick)
                 {
@@ -396,102 +396,102 @@ public class GameTaskControler : MonoBehaviour
                 }
             }
         }
-        else if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 22)
+        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 22)
         {
             if (TeachT.ackBt.isNormal())
             {
-                GlobalGameDate.guildChildStep = 23;
+                GlobalGameDate.enx = 23;
                 TeachT.mText.gameObject.SetActive(true);
             }
         }
-        else if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 24)
+        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 24)
         {
             if (TeachT.ackBt.isNormal())
             {
-                GlobalGameDate.guildChildStep = 25;
+                GlobalGameDate.enx = 25;
                 GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "17");
                 ExitOnClick(null);
             }
             
         }
-        else if (GlobalGameDate.guildType == 15 && GlobalGameDate.guildStep == 115 && GlobalGameDate.guildChildStep == 1)
+        else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 1)
         {
             if (TeachT.ackBt.isNormal())
             {
-                GlobalGameDate.guildChildStep = 2;
+                GlobalGameDate.enx = 2;
                 TeachT.mText.gameObject.SetActive(true);
             }
         }
-        else if (GlobalGameDate.guildType == 15 && GlobalGameDate.guildStep == 115 && GlobalGameDate.guildChildStep == 5)
+        else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 5)
         {
             if (TeachT.ackBt.isNormal())
             {
-                GlobalGameDate.guildChildStep = 6;
+                GlobalGameDate.enx = 6;
                 TeachT.ackBt.gameObject.SetActive(false);
-                TeachT.ackMian.setPressState1();
+                TeachT.bgText1.setPressState1();
             }
         }
-        else if (GlobalGameDate.guildType == 15 && GlobalGameDate.guildStep == 115 && GlobalGameDate.guildChildStep == 6)
+        else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 6)
         {
-            if (TeachT.ackMian.isNormal())
+            if (TeachT.bgText1.isNormal())
             {
-                GlobalGameDate.guildChildStep = 10;
+                GlobalGameDate.enx = 10;
                 Destroy(TeachT.gameObject);
                 // isOpenTeachNet must be cleared before ExitOnClick. ExitOnClick returns early
                 // while the flag is set, so the popup would stay open.
-                GlobalGameDate.isOpenTeachNet = false;
-                GlobalGameDate.guildStep = 1;
+                GlobalGameDate.ࢇ = false;
+                GlobalGameDate.eny = 1;
                 GlobalGameDate.SaveTeach();
                 ExitOnClick(null);
             }
         }
-        else if (GlobalGameDate.guildType == 5 && GlobalGameDate.guildStep == 90 && GlobalGameDate.guildChildStep == 1)
+        else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 1)
         {
             if (TeachT.ackBt.isNormal())
             {
-                GlobalGameDate.guildChildStep = 2;
+                GlobalGameDate.enx = 2;
                 TeachT.mText.gameObject.SetActive(true);
             }
         }
-        else if (GlobalGameDate.guildType == 5 && GlobalGameDate.guildStep == 90 && GlobalGameDate.guildChildStep == 5)
+        else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 5)
         {
             if (TeachT.ackBt.isNormal())
             {
-                GlobalGameDate.guildChildStep = 6;
+                GlobalGameDate.enx = 6;
                 TeachT.ackBt.gameObject.SetActive(false);
-                TeachT.ackMian.setPressState1();
+                TeachT.bgText1.setPressState1();
             }
         }
-        else if (GlobalGameDate.guildType == 5 && GlobalGameDate.guildStep == 90 && GlobalGameDate.guildChildStep == 6)
+        else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 6)
         {
-            if (TeachT.ackMian.isNormal())
+            if (TeachT.bgText1.isNormal())
             {
-                GlobalGameDate.guildChildStep = 10;
+                GlobalGameDate.enx = 10;
                 Destroy(TeachT.gameObject);
                 // Same order as the guild 15 script: clear the flag first, then close.
-                GlobalGameDate.isOpenTeachNet = false;
-                GlobalGameDate.guildStep = 135;
+                GlobalGameDate.ࢇ = false;
+                GlobalGameDate.eny = 135;
                 GlobalGameDate.SaveTeach();
                 ExitOnClick(null);
             }
         }
-        else if (GlobalGameDate.guildType == 9 && GlobalGameDate.guildStep == 75 && GlobalGameDate.guildChildStep == 1)
+        else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75 && GlobalGameDate.enx == 1)
         {
             if (TeachT.GetTeachType() == 0)
             {
-                GlobalGameDate.guildChildStep = 2;
+                GlobalGameDate.enx = 2;
             }
         }
-        else if (GlobalGameDate.guildType == 9 && GlobalGameDate.guildStep == 75 && GlobalGameDate.guildChildStep == 5)
+        else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75 && GlobalGameDate.enx == 5)
         {
             if (TeachT.GetTeachType() == 0)
             {
-                GlobalGameDate.guildChildStep = 6;
+                GlobalGameDate.enx = 6;
                 Destroy(TeachT.gameObject);
                 // Same order again: the flag is cleared before ExitOnClick, or the close is
                 // swallowed.
-                GlobalGameDate.isOpenTeachNet = false;
-                GlobalGameDate.guildStep = 80;
+                GlobalGameDate.ࢇ = false;
+                GlobalGameDate.eny = 80;
                 GlobalGameDate.SaveTeach();
                 ExitOnClick(null);
             }
@@ -503,16 +503,16 @@ public class GameTaskControler : MonoBehaviour
         // holds it.
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
         {
-            if (CTools.GetCanOnClick(OutListener) && !GlobalGameDate.isOpenTeachNet)
+            if (CTools.GetCanOnClick(OutListener) && !GlobalGameDate.ࢇ)
             {
                 ExitOnClick(null);
             }
         }
         // Guild 3 moves from 18 to 20 once TeachT's ackBt is back to normal, then shows the text
         // and sprite. TeachT must exist at this step.
-        if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 18 && TeachT.ackBt.isNormal())
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 18 && TeachT.ackBt.isNormal())
         {
-            GlobalGameDate.guildChildStep = 20;
+            GlobalGameDate.enx = 20;
             TeachT.mText.gameObject.SetActive(true);
             TeachT.mSprite.gameObject.SetActive(true);
         }
@@ -542,44 +542,44 @@ public class GameTaskControler : MonoBehaviour
     void PressMove()
     {
         // Child steps that wait for a finished touch; each call moves at most one step.
-        if (GlobalGameDate.guildType == 3 && GlobalGameDate.guildStep == 6 && mGameRun.mGameDate.isMiaoGuild && GlobalGameDate.guildChildStep == 20)
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 20)
         {
-            GlobalGameDate.guildChildStep = 21;
+            GlobalGameDate.enx = 21;
             TeachT.mText.gameObject.SetActive(false);
             TeachT.ackBt.setPressState1();
-            TeachT.ackMian.setPressState1();
+            TeachT.bgText1.setPressState1();
             TeachT.SetAnimPressClose();
         }
-        else if (GlobalGameDate.guildType == 15 && GlobalGameDate.guildStep == 115 && GlobalGameDate.guildChildStep == 2)
+        else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 2)
         {
-            GlobalGameDate.guildChildStep = 4;
-            TeachT.mText.onlyText = "[520f0f]咦，这次是一种复杂的目标：\n消除[-][ff0000]指定的行数以上的行数[-][520f0f]。[-]";
+            GlobalGameDate.enx = 4;
+            TeachT.mText.text = "[520f0f]咦，这次是一种复杂的目标：\n消除[-][ff0000]指定的行数以上的行数[-][520f0f]。[-]";
             TeachT.SetAnimBgCloseOpen(1);
         }
-        else if (GlobalGameDate.guildType == 15 && GlobalGameDate.guildStep == 115 && GlobalGameDate.guildChildStep == 4)
+        else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 4)
         {
-            GlobalGameDate.guildChildStep = 5;
+            GlobalGameDate.enx = 5;
             TeachT.mText.gameObject.SetActive(false);
             TeachT.SetAnimPressClose();
             TeachT.ackBt.setPressState1();
         }
-        else if (GlobalGameDate.guildType == 5 && GlobalGameDate.guildStep == 90 && GlobalGameDate.guildChildStep == 2)
+        else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 2)
         {
-            GlobalGameDate.guildChildStep = 5;
+            GlobalGameDate.enx = 5;
             TeachT.mText.gameObject.SetActive(false);
             TeachT.SetAnimPressClose();
             TeachT.ackBt.setPressState1();
         }
-        else if (GlobalGameDate.guildType == 9 && GlobalGameDate.guildStep == 75 && GlobalGameDate.guildChildStep == 2)
+        else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75 && GlobalGameDate.enx == 2)
         {
-            GlobalGameDate.guildChildStep = 4;
-            TeachT.mText.onlyText = "[520f0f]这可是需要相当高的控制和技巧哦！加油~~[-]";
+            GlobalGameDate.enx = 4;
+            TeachT.mText.text = "[520f0f]这可是需要相当高的控制和技巧哦！加油~~[-]";
             TeachT.SetAnimBgCloseOpen(1);
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "43");
         }
-        else if (GlobalGameDate.guildType == 9 && GlobalGameDate.guildStep == 75 && GlobalGameDate.guildChildStep == 4)
+        else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75 && GlobalGameDate.enx == 4)
         {
-            GlobalGameDate.guildChildStep = 5;
+            GlobalGameDate.enx = 5;
             TeachT.SetTeachDisAppear();
         }
     }
@@ -632,12 +632,12 @@ public class GameTaskControler : MonoBehaviour
                 ackBt.gameObject.SetActive(true);
                 if (GlobalGameDate.isMuteMusic == 0)
                 {
-                    ackBt.curState = 0;
+                    ackBt.showType = 0;
                     ackBt.setNormalState();
                 }
                 else
                 {
-                    ackBt.curState = 1;
+                    ackBt.showType = 1;
                     ackBt.setNormalState();
                 }
                 switch (curType)
@@ -645,17 +645,17 @@ public class GameTaskControler : MonoBehaviour
                     case 0:
                         int aimAllArr = 0;
                         int[] curIdArr = new int[3];
-                        if (mGameRun.mGameDate.leftGreenNum > 0)
+                        if (mGameRun.mGameDate.targetIce > 0)
                         {
                             curIdArr[aimAllArr] = 0;
                             aimAllArr++;
                         }
-                        if (mGameRun.mGameDate.leftOrangeNum > 0)
+                        if (mGameRun.mGameDate.targetLock > 0)
                         {
                             curIdArr[aimAllArr] = 1;
                             aimAllArr++;
                         }
-                        if (mGameRun.mGameDate.leftPurpleNum > 0)
+                        if (mGameRun.mGameDate.targetDi > 0)
                         {
                             curIdArr[aimAllArr] = 2;
                             aimAllArr++;
@@ -696,33 +696,33 @@ public class GameTaskControler : MonoBehaviour
                         OutScore.gameObject.SetActive(true);
                         // This score position differs from case 1 in GameTaskInit.
                         OutScore.transform.localPosition = CTools.getVector3(90, 185, 0);
-                        OutScore.numValue = mGameRun.mGameDate.roleDescY;
+                        OutScore.lenghtNum = mGameRun.mGameDate.showType;
                         OutScore.Init();
                         
                         break;
                     case 2:
                         OutTime.gameObject.SetActive(true);
-                        int sj = (int)(mGameRun.mGameDate.roleDescY - mGameRun.mGameDate.roleDescYAdd);
+                        int sj = (int)(mGameRun.mGameDate.showType - mGameRun.mGameDate.showSpeed);
                         int min = sj / 60;
                         int sec = sj % 60;
-                        OutTime.numValue = int.Parse(CTools.getNumString(min.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+                        OutTime.lenghtNum = int.Parse(CTools.getNumString(min.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
                         OutTime.Init();
                         break;
                     case 4:
                         OutScore.gameObject.SetActive(true);
                         OutScore.transform.localPosition = CTools.getVector3(156, 260, 0);
-                        OutScore.numValue = mGameRun.mGameDate.roleDescY;
+                        OutScore.lenghtNum = mGameRun.mGameDate.showType;
                         OutScore.Init();
                         break;
                     case 5:
                         OutScore.gameObject.SetActive(true);
                         OutScore.transform.localPosition = CTools.getVector3(105, 277, 0);
-                        OutScore.numValue = mGameRun.mGameDate.roleDescY;
+                        OutScore.lenghtNum = mGameRun.mGameDate.showType;
                         OutScore.Init();
                         
                         break;
                     case 6:
-                        if (mGameRun.mGameDate.waveNum.Length == 3)
+                        if (mGameRun.mGameDate.rowHang.Length == 3)
                         {
                             skls[0].gameObject.SetActive(true);
                             skls[0].transform.localPosition = CTools.getVector3(185, 290, 0);
@@ -736,7 +736,7 @@ public class GameTaskControler : MonoBehaviour
                             skls[2].transform.localPosition = CTools.getVector3(218, 250, 0);
                             setAnimation(skls[2], 0, "8", true);
                         }
-                        else if (mGameRun.mGameDate.waveNum.Length == 2)
+                        else if (mGameRun.mGameDate.rowHang.Length == 2)
                         {
                             skls[0].gameObject.SetActive(true);
                             skls[0].transform.localPosition = CTools.getVector3(150, 290, 0);

@@ -79,6 +79,8 @@ public class GameTeachData {
         CurTeachIndex = 0;
         CurTeachValue = 0;
         CTools.InitArray(ref LocalValues, 0);
+        // A step that was still waiting when the last game ended does not hold up the next one.
+        TeachRunning = false;
     }
 
 }

@@ -117,7 +117,7 @@ public class GameTeachLevelControler : MonoBehaviour {
     }
 
     public void setAnimMove(Vector3 endPos, float moveSpeed) {
-        pointerButton.setNormalArrayState(pointerButton.ࢿ[1]);
+        pointerButton.setNormalArrayState(pointerButton.randomAnim[1]);
         isAnimMoving = true;
         animMoveEndPos = endPos;
         animMoveSpeed = moveSpeed;
@@ -223,7 +223,7 @@ public class GameTeachLevelControler : MonoBehaviour {
     void Update() {
         // The pointer returns to normal after 2.5 s in this state. The timer is only reset here
         // and in InitStart and OnDisable.
-        if(pointerButton.fmp == pointerButton.ࡂ) {
+        if(pointerButton.lastAnimName == pointerButton.presAnim) {
             pressTimer += Time.deltaTime;
             if(pressTimer >= 2.5f) {
                 pressTimer = 0.0f;

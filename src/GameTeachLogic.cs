@@ -133,7 +133,7 @@ public class GameTeachLogic : MonoBehaviour {
     //check obj
     private void CheckTouchCobj(Vector3 touchpos) {
         if (onClickObj != null) {
-            Ray ray = ggc.GUICamera.ScreenPointToRay(touchpos);
+            Ray ray = ggc.mCamera.ScreenPointToRay(touchpos);
             RaycastHit[] hits;
             hits = Physics.RaycastAll(ray);
             bool isOKif = false;
@@ -194,14 +194,14 @@ public class GameTeachLogic : MonoBehaviour {
     //check预设点触
     private void CheckYuSheCobj(Vector3 touchpos) {
         if (teachWait4Index > 0) {
-            Ray ray = ggc.GUICamera.ScreenPointToRay(touchpos);
+            Ray ray = ggc.mCamera.ScreenPointToRay(touchpos);
             RaycastHit[] hits;
             hits = Physics.RaycastAll(ray);
             bool isOKif = false;
             for (int j = 0; j < hits.Length; j++) {
                 GameObject cobj = hits[j].collider.gameObject;
                 BlockTile bt = cobj.GetComponent<BlockTile>();
-                if (bt != null && bt.id == teachWait4Index) {
+                if (bt != null && bt.blh == teachWait4Index) {
                     teachWait4Index = 0;
                     teachWait4Last = 0;
                     GameTeachData.TeachRunning = false;
@@ -272,7 +272,7 @@ public class GameTeachLogic : MonoBehaviour {
             waitAnimObj == obj) {
             GameTeachData.TeachRunning = false;
             UIAnimationButton uib = obj.GetComponent<UIAnimationButton>();
-            uib.animOverDelegate = null;
+            uib.animOverdControl = null;
             waitAnimObj = null;
         }
     }
@@ -283,7 +283,7 @@ public class GameTeachLogic : MonoBehaviour {
         // Each completion handler removes itself from the controller before resuming, so a later
         // event does not advance the tutorial again.
         GameRunControler gc = obj.GetComponent<GameRunControler>();
-        gc.gameLogicOverDelegate = null;
+        gc.onGameLogicOver = null;
         GameTeachData.TeachRunning = false;
     }
     #endregion
@@ -292,7 +292,7 @@ public class GameTeachLogic : MonoBehaviour {
     //检查分解动画结束
     private void CheckGameRunRemoveOver(GameObject obj) {
         GameRunControler gc = obj.GetComponent<GameRunControler>();
-        gc.removeOverDelegate = null;
+        gc.ࠀࣻ = null;
         GameTeachData.TeachRunning = false;
         Debug.Log("CheckGameRunRemoveOver");
     }
@@ -301,7 +301,7 @@ public class GameTeachLogic : MonoBehaviour {
     //检查分解动画结束
     private void CheckGameRunGoodsRemoveOver(GameObject obj) {
         GameRunControler gc = obj.GetComponent<GameRunControler>();
-        gc.removeGoodsOverDelegate = null;
+        gc.onRemoveAnimOver = null;
         GameTeachData.TeachRunning = false;
     }
     #endregion
@@ -364,12 +364,12 @@ public class GameTeachLogic : MonoBehaviour {
                     int cindex = teach_r[runIndex].teachRunTypeID;
                     switch (cindex) {
                         case TEACH_RUN_LOCKINT:
-                            GameTeachData.lockIntParam[teach_r[runIndex].guiID] = teach_r[runIndex].intParam;
+                            GameTeachData.LocalValues[teach_r[runIndex].guiID] = teach_r[runIndex].intParam;
                             break;
                         case TEACH_RUN_LOCKFLOAT:
                             // The value comes from intParam, not floatParamA, so a float lock only
                             // receives whole numbers.
-                            GameTeachData.lockFloatParam[teach_r[runIndex].guiID] = teach_r[runIndex].intParam;
+                            GameTeachData.GlobalValues[teach_r[runIndex].guiID] = teach_r[runIndex].intParam;
                             break;
                         case TEACH_RUN_CREATEGUI:
                             ggc.CreateGUIPrefab(teach_r[runIndex].guiID);
@@ -402,7 +402,7 @@ public class GameTeachLogic : MonoBehaviour {
                             GameObject setactiveObj = GameObject.Find(teach_r[runIndex].gameobjName);
                             if (setactiveObj != null) {
                                 GameTeachSetting gts = setactiveObj.GetComponent<GameTeachSetting>();
-                                gts.guiobjList[teach_r[runIndex].guiID].SetActive(teach_r[runIndex].booldata);
+                                gts.gameObjList[teach_r[runIndex].guiID].SetActive(teach_r[runIndex].booldata);
                             }
                             break;
                         case TEACH_RUN_SETONCLICK:
@@ -457,7 +457,7 @@ public class GameTeachLogic : MonoBehaviour {
                         case TEACH_RUN_SETPRESSSTATE:
                             GameObject setPressObj = GameObject.Find(teach_r[runIndex].gameobjName);
                             GameTeachSetting gtss = setPressObj.GetComponent<GameTeachSetting>();
-                            UIAnimationButton uiaButton = gtss.guiobjList[teach_r[runIndex].guiID].GetComponent<UIAnimationButton>();
+                            UIAnimationButton uiaButton = gtss.gameObjList[teach_r[runIndex].guiID].GetComponent<UIAnimationButton>();
                             uiaButton.setPressArrayState(teach_r[runIndex].handleFunctionName);
 
                             break;
@@ -472,7 +472,7 @@ public class GameTeachLogic : MonoBehaviour {
                         case TEACH_RUN_SETANIMATION:
                             GameObject setAnimobj = GameObject.Find(teach_r[runIndex].gameobjName);
                             UIAnimationButton uianiButton = setAnimobj.GetComponent<UIAnimationButton>();
-                            uianiButton.animOverDelegate = CheckAnimOver;
+                            uianiButton.animOverdControl = CheckAnimOver;
                             waitAnimObj = setAnimobj;
                             teachRunning = true;
                             GameTeachData.TeachRunning = true;
@@ -500,7 +500,7 @@ public class GameTeachLogic : MonoBehaviour {
                             //等待游戏逻辑消除
                             GameObject removeObj = GameObject.Find(teach_r[runIndex].gameobjName);
                             GameRunControler grc = removeObj.GetComponent<GameRunControler>();
-                            grc.removeOverDelegate = CheckGameRunRemoveOver;
+                            grc.ࠀࣻ = CheckGameRunRemoveOver;
                             teachRunning = true;
                             GameTeachData.TeachRunning = true;
                             break;
@@ -518,13 +518,13 @@ public class GameTeachLogic : MonoBehaviour {
                             GameObject setSortObj = GameObject.Find(teach_r[runIndex].gameobjName);
                             SetSortingLayer[] ssls = setSortObj.GetComponentsInChildren<SetSortingLayer>();
                             for (int i = 0; i < ssls.Length; i++) {
-                                ssls[i].sortingOrderSetInt = teach_r[runIndex].intParam;
+                                ssls[i].sortingOrder = teach_r[runIndex].intParam;
                             }
                             break;
                         case TEACH_RUN_LOGICRUNOVER:
                             GameObject logicRunObj = GameObject.Find(teach_r[runIndex].gameobjName);
                             GameRunControler logicgc = logicRunObj.GetComponent<GameRunControler>();
-                            logicgc.gameLogicOverDelegate = CheckGameRunLogicOver;
+                            logicgc.onGameLogicOver = CheckGameRunLogicOver;
                             teachRunning = true;
                             GameTeachData.TeachRunning = true;
                             break;
@@ -566,7 +566,7 @@ public class GameTeachLogic : MonoBehaviour {
                         case TEACH_RUN_REMOVEGROUP:
                             GameObject removeGroupObj = GameObject.Find(teach_r[runIndex].gameobjName);
                             GameRunControler removeGoodsgrc = removeGroupObj.GetComponent<GameRunControler>();
-                            removeGoodsgrc.removeGoodsOverDelegate = CheckGameRunGoodsRemoveOver;
+                            removeGoodsgrc.onRemoveAnimOver = CheckGameRunGoodsRemoveOver;
                             teachRunning = true;
                             GameTeachData.TeachRunning = true;
                             break;
@@ -619,13 +619,13 @@ public class GameTeachLogic : MonoBehaviour {
                     step3++;
                     break;
                 case TEACH_COND_TYPE_LOCKDATA:
-                    isOK = CTools.compare(GameTeachData.lockIntParam[teach_c[step1].intoperationL],
+                    isOK = CTools.compare(GameTeachData.LocalValues[teach_c[step1].intoperationL],
                         teach_c[step1].intlockoptype,
                         teach_c[step1].intStandardL,
                         teach_c[step1].intStandardR);
                     break;
                 case TEACH_COND_TYPE_GLOBAL:
-                    isOK = CTools.compare(GameTeachData.lockFloatParam[teach_c[step1].intoperationL],
+                    isOK = CTools.compare(GameTeachData.GlobalValues[teach_c[step1].intoperationL],
                         teach_c[step1].intlockoptype,
                         teach_c[step1].intStandardL,
                         teach_c[step1].intStandardR);
@@ -638,7 +638,7 @@ public class GameTeachLogic : MonoBehaviour {
                     break;
                 case TEACH_COND_TYPE_GUI:
                     //打开的diaplog界面是否+teach_c[step1].intoperationL界面
-                    if (teach_c[step1].intoperationL == ggc.currentDisplayGUIID) {
+                    if (teach_c[step1].intoperationL == ggc.gameCurGUI) {
                         isOK = true;
                     } else {
                         isOK = false;
@@ -656,9 +656,9 @@ public class GameTeachLogic : MonoBehaviour {
             }
         }
         if (isOK) {
-            // ScriptObject.talk is turned off every time all conditions pass, including the frame
+            // ScriptObject.Execute is cleared every time all conditions pass, including the frame
             // that starts the sequence.
-            ScriptObject.talk = false;
+            ScriptObject.Execute = false;
         }
         return isOK;
     }

@@ -13,9 +13,17 @@ public class GameTileControler : MonoBehaviour {
     public GameObject runObj;
     float delayDestroy;
     public bool runState = true;
+    /// <summary>
+    /// A guide popup points at a button and stays until it is tapped, so it never closes itself
+    /// after the 5 seconds.
+    /// </summary>
+    public bool mbIsGuide;
     // Use this for initialization
     void Start () {
         bgEL.onClick = ExitOnClick;
+        if (mbIsGuide) {
+            runState = false;
+        }
     }
     public void InitStart() {
         delayDestroy = 0;

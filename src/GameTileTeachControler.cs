@@ -14,6 +14,37 @@ public class GameTileTeachControler : MonoBehaviour
 	public UIAnimationButton bgText0;
 	public UIAnimationButton bgText1;
 	public UIAnimationButton[] showTextAction;
+
+	// Parts that only some teaching dialogs have; their callers show, hide and place them.
+	public GameObject ࠨ;
+	public GameObject eik;
+	public GameObject mObjPerson;
+	public UISprite mSprite;
+	public UISprite mSpriteHand;
+	public UISprite mGO_Image;
+	public GameObject obj_task0;
+	public GameObject obj_task1;
+	public UIAnimationButton[] uis_board;
+	public UIAnimationButton mExitBtn;
+
+	/// <summary>
+	/// The names under which the play, ready and task screens reach the pointer (mp), the text
+	/// bubble (bgText0, the current one after SetAnimShowText), its label (showLabel), the
+	/// background (bgText1) and the close button (btnClose). Each reads that same field.
+	/// </summary>
+	public UIAnimationButton ࡅ { get { return mp; } }
+	public UIAnimationButton LeftRotateUISprite { get { return mp; } }
+	public UIAnimationButton mGO_Hand { get { return mp; } }
+	public UIAnimationButton mTweenScaleIncludeChildren { get { return mp; } }
+	public UIAnimationButton ࠐ { get { return bgText0; } }
+	public UIAnimationButton mGO_Talk { get { return bgText0; } }
+	public UIAnimationButton ackBt { get { return bgText0; } }
+	public UIAnimationButton isMoveObj { get { return bgText0; } }
+	public UILabel eii { get { return showLabel; } }
+	public UILabel mText { get { return showLabel; } }
+	public UIAnimationButton ࠃ { get { return bgText1; } }
+	public UIAnimationButton mUISprite { get { return bgText1; } }
+	public UIAnimationButton eil { get { return btnClose; } }
 	
 	private int showTextIndex = 0;
 	private bool animMove = false;
@@ -94,6 +125,17 @@ public class GameTileTeachControler : MonoBehaviour
 		bgText0.setPressState1();
 		beginbgText0=1;
 	}
+	/// <summary>
+	/// As SetAnimBgCloseOpen(index); a text that is not null replaces the label's text first.
+	/// </summary>
+	public void SetAnimBgCloseOpen(int index, string text)
+	{
+		if (text != null)
+		{
+			showLabel.text = text;
+		}
+		SetAnimBgCloseOpen(index);
+	}
 	public void SetAnimPressClose()
 	{
 		btnClose.setPressState1();
@@ -153,7 +195,7 @@ public class GameTileTeachControler : MonoBehaviour
 	}
 	public void setAnimMove(Vector3 p,float s)
 	{
-		mp.setNormalArrayState(mp.arrayBtn[1]);
+		mp.setNormalArrayState(mp.randomAnim[1]);
 		moveAnimover=true;
 		tarpos = p;
 		animovertime = s;

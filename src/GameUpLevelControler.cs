@@ -81,7 +81,7 @@ public class GameUpLevelControler : MonoBehaviour
 			if(cOnsoleControler != null)
 			{
 				
-				cOnsoleControler.musicControl.PlayEffectSound(53);
+				cOnsoleControler.mGameMusicAudioContronler.PlayEffectSound(53);
 			}
 			getexpInLevel = map.getMeter;
 			inLevelmeter = map.currentMeter;
@@ -116,9 +116,9 @@ public class GameUpLevelControler : MonoBehaviour
 	//刷新基本项
 	void ResetShow()
 	{
-		showLabel.text=GlobalGameDate.niallname;
+		showLabel.text=GlobalGameDate.PlayerName;
 		
-		headSprite.spriteName="GameSet_Head"+GlobalGameDate.nihead;
+		headSprite.spriteName="GameSet_Head"+GlobalGameDate.PlayerHead;
 		levelLable.text=level.ToString();
 		experienceLb.text=inLevelExp+"/"+GlobalGameDate.GetMaxExp(level);
 		float value = inLevelExp;
@@ -218,7 +218,7 @@ public class GameUpLevelControler : MonoBehaviour
 		if(startSlowAdd && slowAddMterInLevel>0)
 		{
 			timeBeforeAdd -= Time.deltaTime;
-			cOnsoleControler.musicControl.PlaySpecialSound(1,12);
+			cOnsoleControler.mGameMusicAudioContronler.PlaySpecialSound(1,12);
 			if(timeBeforeAdd <= 0.0f)
 			{
 				timeBeforeAdd = 0.05f;  
@@ -246,7 +246,7 @@ public class GameUpLevelControler : MonoBehaviour
 						{
 							k++;
 						}
-						cOnsoleControler.musicControl.PlayEffectSound(53);
+						cOnsoleControler.mGameMusicAudioContronler.PlayEffectSound(53);
 					}
 					else
 					{

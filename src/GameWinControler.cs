@@ -54,6 +54,26 @@ public class GameWinControler : MonoBehaviour {
     public static ObscuredInt dintegral_add = 0;
     public static ObscuredInt bulb_add = 0;
 
+    /// <summary>
+    /// Tallies of the run for this screen: the run adds the lines of each clear to ࢣ in the
+    /// normal mode and the chain bonus to ࡠ.
+    /// </summary>
+    public static ObscuredInt ࢣ = 0;
+    public static ObscuredInt ࡠ = 0;
+    /// <summary>
+    /// Counts of the cutter mode; the run sets them back to 0 when a level is built.
+    /// </summary>
+    public static ObscuredInt mGuaiWuKillCount = 0;
+    public static ObscuredInt _mCurrentShangXianNum = 0;
+    public static ObscuredInt mClipKillGuaiWuCount = 0;
+    public static ObscuredInt mOutRemoveLineClipCount = 0;
+
+    /// <summary>
+    /// The animated part of the screen; the run and the reward popup switch it on to play the
+    /// result at once.
+    /// </summary>
+    public Animator myAnimator;
+
     // Use this for initialization
     void Start () {
         GameGUI_Cont = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
@@ -99,13 +119,13 @@ public class GameWinControler : MonoBehaviour {
         }
         else
         {
-            Label_LevelCount.text = GlobalGameDate.Level.ToString();
+            Label_LevelCount.text = GlobalGameDate.eor.ToString();
         }
         if (NumberShow_Array.Length > 0)
         {
             for (int i = 0; i < NumberShow_Array.Length; i++)
             {
-                NumberShow_Array[i].mnum = 0;
+                NumberShow_Array[i].lenghtNum = 0;
                 NumberShow_Array[i].Init();
             }
         }
@@ -114,9 +134,9 @@ public class GameWinControler : MonoBehaviour {
             btn_Array[i].gameObject.SetActive(true);
             btn_Array[i].setNormalState();
         }
-        string loginId = (string)GlobalGameDate.LoginID;
-        string sql = "update pro set Count_Score = " + GlobalGameDate.point / 10000 + ",Count_Line = " + GlobalGameDate.winCount_b + ",Count_Combo = " + GlobalGameDate.Count_Combo + ",GameTime = " + (int)GlobalGameDate.gameTime + ",sliver = " + GlobalGameDate.sliver + ",coins = " + GlobalGameDate.coins + ",demond = " + GlobalGameDate.demond
-            + ",winCount = " + GlobalGameDate.winCount+ " where UserID ='" + (loginId ?? "").Replace("'", "''") + "'";
+        string loginId = (string)GlobalGameDate.PlayerID;
+        string sql = "update pro set Count_Score = " + GlobalGameDate._ScoreNum / 10000 + ",Count_Line = " + GlobalGameDate._RemovalNum + ",Count_Combo = " + GlobalGameDate.Count_Combo + ",GameTime = " + (int)GlobalGameDate._GameRunTime + ",sliver = " + GlobalGameDate.mTotalUpgrADE + ",coins = " + GlobalGameDate.TempGold + ",demond = " + GlobalGameDate._DemindNum
+            + ",winCount = " + GlobalGameDate._VictoryCount+ " where UserID ='" + (loginId ?? "").Replace("'", "''") + "'";
         StartCoroutine(Server_Player.UpdateGameDate(sql));               
     }
     private void Update()
@@ -193,13 +213,13 @@ public class GameWinControler : MonoBehaviour {
         }
         if (curPattern == 1)//宝石周赛
         {
-            if(MiPayControler.isXM)
+            if(MiPayControler.isFree)
             {
                 GameGUI_Cont.UI_SureBuy(this.gameObject, 28, "亲！此版本为免费体验版，暂不支持充值哦！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
                 return;
             }
             CTools.SetBoxCollider(this.gameObject, false);
-            GameGUI_Cont.miPayControler.MiPay(new string[] { "BP00000006", MiPayControler.new_Donate_Num[5].ToString(), MiPayControler.new_Donate_Id[5], "0" },
+            GameGUI_Cont.mMiPayControler.MiPay(new string[] { "BP00000006", MiPayControler.actionPoint[5].ToString(), MiPayControler.eventStringname[5], "0" },
                 this.gameObject, "MiPayOK", "MiPayFail");
         }
         else
@@ -250,7 +270,7 @@ public class GameWinControler : MonoBehaviour {
         }
         else if (anim_State_Now == 3)
         {
-            switch (GlobalGameDate.Level)
+            switch (GlobalGameDate.eor)
             {
                 case 10:
                 case 25:
@@ -260,13 +280,13 @@ public class GameWinControler : MonoBehaviour {
                     StartCoroutine(LoadGame(1));
                     break;
                 default:
-                    if (GlobalGameDate.PetLevel < 5 && GlobalGameDate.Level < 90 && GlobalGameDate.guideindex == 0)
+                    if (GlobalGameDate.PetLevel < 5 && GlobalGameDate.eor < 90 && GlobalGameDate.guideindex == 0)
                     {
                         GlobalGameDate.mailFlag = 0;
                         GlobalGameDate.isScore = true;
                         //保存数据
                         SaveData();
-                        CTools.CreatObj(dialog_Prop, 0, 0, 1100, GameGUI_Cont.Re_Trans);
+                        CTools.CreatObj(dialog_Prop, 0, 0, 1100, GameGUI_Cont.GUIParent);
                         return;
                     }
                     StartCoroutine(LoadGame(1));
@@ -275,14 +295,14 @@ public class GameWinControler : MonoBehaviour {
         }
         else if (anim_State_Now == 2)
         {
-            GameRunCont.DestroyLevel(GlobalGameDate.Level);            
+            GameRunCont.DestroyLevel(GlobalGameDate.eor);            
             if (curPattern == 0)
             {
-                GameRunCont.SetNewLevel(GlobalGameDate.Level, 2);
+                GameRunCont.SetNewLevel(GlobalGameDate.eor, 2);
             }
             else
             {
-                GameRunCont.SetNewLevel(GlobalGameDate.Level, 3);
+                GameRunCont.SetNewLevel(GlobalGameDate.eor, 3);
             }
         }
         else
@@ -299,7 +319,7 @@ public class GameWinControler : MonoBehaviour {
 
     void GameRunLoad(GameObject go)
     {
-        GameRunCont.SetNewLevel(GlobalGameDate.Level, true, 2);
+        GameRunCont.SetNewLevel(GlobalGameDate.eor, true, 2);
     }
 
     /// <summary>
@@ -307,12 +327,12 @@ public class GameWinControler : MonoBehaviour {
     /// </summary>
     void SaveData()
     {
-        GlobalGameDate.Level++;
+        GlobalGameDate.eor++;
         if (silver_add > 0)
         {
-            GlobalGameDate.GetSilver += (int)silver_add;
-            GlobalGameDate.sliver += (int)silver_add;
-            if(GlobalGameDate.GetDemond <= 1000 * (GlobalGameDate.limitCount + 1) || GlobalGameDate.GetSilver <= 250000 * (GlobalGameDate.limitCount + 1))
+            GlobalGameDate.Silver += (int)silver_add;
+            GlobalGameDate.mTotalUpgrADE += (int)silver_add;
+            if(GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
             {
                 GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", (object)silver_add, "SilverType", (object)"过关获得");
             }
@@ -325,55 +345,55 @@ public class GameWinControler : MonoBehaviour {
         }
         if (ani_add > 0)
         {
-            GlobalGameDate.ani += ani_add;
-            if ((int)GlobalGameDate.ani >= 40)
+            GlobalGameDate.ࡢ += ani_add;
+            if ((int)GlobalGameDate.ࡢ >= 40)
             {
-                GlobalGameDate.ani = 40;
+                GlobalGameDate.ࡢ = 40;
             }
             ani_add = 0;
         }
         if (dintegral_add > 0)
         {
-            GlobalGameDate.GetdIntegral += (int)dintegral_add;
+            GlobalGameDate._Cup += (int)dintegral_add;
             GlobalGameDate.TaskCount(15, (int)dintegral_add);
             dintegral_add = 0;
         }
-        int old_levelDate = (int)GlobalGameDate.levelDates[GlobalGameDate.Level - 2];
-        if (GlobalGameDate.levelStates[GlobalGameDate.Level - 2] == 3)
+        int old_levelDate = (int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2];
+        if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] == 3)
         {
-            GlobalGameDate.levelStates[GlobalGameDate.Level - 2] = 4;
-            GlobalGameDate.levelDates[GlobalGameDate.Level - 2] = 1;
-            GlobalGameDate.dIntegral += ((int)GlobalGameDate.levelDates[GlobalGameDate.Level - 2] - old_levelDate);
+            GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] = 4;
+            GlobalGameDate.levelDates[GlobalGameDate.eor - 2] = 1;
+            GlobalGameDate.jxsl += ((int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2] - old_levelDate);
         }
-        else if (GlobalGameDate.levelStates[GlobalGameDate.Level - 2] == 5)
+        else if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] == 5)
         {
-            GlobalGameDate.levelStates[GlobalGameDate.Level - 2] = 6;
-            GlobalGameDate.levelDates[GlobalGameDate.Level - 2] = 2;
-            GlobalGameDate.dIntegral += ((int)GlobalGameDate.levelDates[GlobalGameDate.Level - 2] - old_levelDate);
+            GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] = 6;
+            GlobalGameDate.levelDates[GlobalGameDate.eor - 2] = 2;
+            GlobalGameDate.jxsl += ((int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2] - old_levelDate);
         }
-        else if (GlobalGameDate.levelStates[GlobalGameDate.Level - 2] == 7)
+        else if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] == 7)
         {
-            GlobalGameDate.levelStates[GlobalGameDate.Level - 2] = 8;
-            GlobalGameDate.levelDates[GlobalGameDate.Level - 2] = 3;
-            GlobalGameDate.dIntegral += ((int)GlobalGameDate.levelDates[GlobalGameDate.Level - 2] - old_levelDate);
+            GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 2] = 8;
+            GlobalGameDate.levelDates[GlobalGameDate.eor - 2] = 3;
+            GlobalGameDate.jxsl += ((int)GlobalGameDate.levelDates[GlobalGameDate.eor - 2] - old_levelDate);
         }
-        if (GlobalGameDate.levelStates[GlobalGameDate.Level - 1] < 2)
+        if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 2)
         {
-            GlobalGameDate.levelStates[GlobalGameDate.Level - 1] = 2;
+            GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] = 2;
         }
         GlobalGameDate.SaveGold();
         GlobalGameDate.SaveLevel();
-        GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineValue);
+        GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineTime);
     }
 
     IEnumerator LoadGame(int state)
     {
         yield return new WaitForEndOfFrame();
         GameRunCont.GameOverCancel(null);
-        GameGUIControler.isPropMove = true;
-        GameLoadGameRun.curPattern = state;
+        GameGUIControler.bIsLoad = true;
+        GameLoadGameRun.LoadGuanKaType = state;
         GameGUI_Cont.ShowGameLoad();
-        CTools.CreatObj(dialog_Prop, 0, 0, 1100, GameGUI_Cont.Re_Trans);
+        CTools.CreatObj(dialog_Prop, 0, 0, 1100, GameGUI_Cont.GUIParent);
     }
 
     public IEnumerator delayCloseHandle()
@@ -384,7 +404,7 @@ public class GameWinControler : MonoBehaviour {
 
     IEnumerator CloseGameObject()
     {
-        GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineValue);
+        GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineTime);
         yield return new WaitForEndOfFrame();
         Destroy(gameObject);
     }
@@ -399,8 +419,8 @@ public class GameWinControler : MonoBehaviour {
         if (curPattern == 0)
         {
             animCount = 1;//累积开始播放
-            GameGUI_Cont.soundCont.PlayEffectSound(9);
-            GameGUI_Cont.soundCont.PlayEffectSound(40);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(9);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(40);
             for (int i = 0; i < btn_Array.Length; i++)
             {
                 btn_Array[i].gameObject.SetActive(true);
@@ -417,11 +437,11 @@ public class GameWinControler : MonoBehaviour {
         }
         else if (curPattern == 2)//宝石周赛休闲模式完成任务
         {
-            GameGUI_Cont.soundCont.PlayEffectSound(9);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(9);
         }
         else
         {
-            GameGUI_Cont.soundCont.PlayEffectSound(10);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(10);
         }
     }
     /// <summary>
@@ -452,7 +472,7 @@ public class GameWinControler : MonoBehaviour {
         switch (str)
         {
             case "PlayEffect":
-                GameGUI_Cont.soundCont.PlayEffectSound(39);
+                GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(39);
                 if (animCount < StarCount)
                 {
                     animCount++;
@@ -474,9 +494,9 @@ public class GameWinControler : MonoBehaviour {
 
     void InitScore()
     {
-        petAdd_Block = (int)((int)GameRunCont.gameAIControl_Cont.gameAI_DestroyBlock * GamePetsControler.GetPetsCurLevelAddPro(0, (int)GlobalGameDate.curPetChoice - 1, 2, (int)GlobalGameDate.pets[(int)GlobalGameDate.curPetChoice - 1]));
+        petAdd_Block = (int)((int)GameRunCont.gameManager.gameAI_DestroyBlock * GamePetsControler.GetPetsCurLevelAddPro(0, (int)GlobalGameDate.ࡼ - 1, 2, (int)GlobalGameDate.PetsLevel[(int)GlobalGameDate.ࡼ - 1]));
 
-        petAdd_Silver = (int)((int)silver_add * GamePetsControler.GetPetsCurLevelAddPro(0, (int)GlobalGameDate.curPetChoice - 1, 0, (int)GlobalGameDate.pets[(int)GlobalGameDate.curPetChoice - 1]));
+        petAdd_Silver = (int)((int)silver_add * GamePetsControler.GetPetsCurLevelAddPro(0, (int)GlobalGameDate.ࡼ - 1, 0, (int)GlobalGameDate.PetsLevel[(int)GlobalGameDate.ࡼ - 1]));
 
         int newac = 1;
         if ((int)GlobalGameDate.Combo < 10 * 2)//小于20连击不管
@@ -490,9 +510,9 @@ public class GameWinControler : MonoBehaviour {
         coin_add += (int)bulb_add / newac;
         bulb_add = 0;
 
-        petAdd_Coin = (int)((int)coin_add * GamePetsControler.GetPetsCurLevelAddPro(0, (int)GlobalGameDate.curPetChoice - 1, 1, (int)GlobalGameDate.pets[(int)GlobalGameDate.curPetChoice - 1]));
+        petAdd_Coin = (int)((int)coin_add * GamePetsControler.GetPetsCurLevelAddPro(0, (int)GlobalGameDate.ࡼ - 1, 1, (int)GlobalGameDate.PetsLevel[(int)GlobalGameDate.ࡼ - 1]));
 
-        int openBlocks = (int)GameRunCont.gameAIControl_Cont.gameAI_DestroyBlock - petAdd_Block;
+        int openBlocks = (int)GameRunCont.gameManager.gameAI_DestroyBlock - petAdd_Block;
         NumberShow_Array[0].SetSlowAdd(openBlocks);
         NumberShow_Array[1].SetSlowAdd(petAdd_Block);
         int baseSilver = (int)silver_add - petAdd_Silver;

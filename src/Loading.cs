@@ -95,7 +95,7 @@ public class Loading : MonoBehaviour
         {
             LoadingPercentageNumber.gameObject.SetActive(true);
             LoadingMent.gameObject.SetActive(true);
-            LoadingFengMian.SetAnimPress(LoadingFengMian.FengMianTimeOver);
+            LoadingFengMian.SetAnimPress(LoadingFengMian.presAnim);
             FengMianOverType = 2;
         }
     }

@@ -141,6 +141,16 @@ public class MiPayControler : MonoBehaviour
 
     public static bool GameBannerAD = false;
 
+    /// <summary>
+    /// Free trial build: the shops refuse every recharge with a notice. Nothing in the game sets it.
+    /// </summary>
+    public static bool isFree = false;
+
+    /// <summary>
+    /// Set once the billing SDK has been initialised (InitAdunionInsCs).
+    /// </summary>
+    public static bool isSucessInit = false;
+
     public static string[] PayTypestrings = { "Default", "Jidi", "360", "4399", "Dianxin", "SanwangLT", "MM", "SanwangDX" };
 
 
@@ -229,6 +239,7 @@ public class MiPayControler : MonoBehaviour
                     InsCs.CallStatic("InitSDK", Activity);
                 }
             }
+            isSucessInit = true;
         }
     }
     /// <summary>
@@ -333,11 +344,11 @@ public class MiPayControler : MonoBehaviour
 
     public void pay(string[] productArray)
     {
-        OrderId = GlobalGameDate.GBUserId + "_" + DateTime.Now + "_" + UnityEngine.Random.Range(0, 9999);
-        if (GlobalGameDate.GBLayer <= 1000 * (GlobalGameDate.UpGradeLayer + 1) || GlobalGameDate.GBMaxScore <= 250000 * (GlobalGameDate.UpGradeLayer + 1)) {
+        OrderId = GlobalGameDate.PlayerID + "_" + DateTime.Now + "_" + UnityEngine.Random.Range(0, 9999);
+        if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1)) {
             GameTalkingData.getInstance().OnChargeRequest(OrderId, productArray[2], float.Parse(productArray[1]), "CNY", int.Parse(productArray[3]), getApplicationMetaData("TD_CHANNELID"));
         }
-        string UserID = GlobalGameDate.GBUserId + "";
+        string UserID = GlobalGameDate.PlayerID + "";
         if (UserID.Equals(string.Empty)) {
             UserID = "Use0000000";
         }
@@ -391,7 +402,7 @@ public class MiPayControler : MonoBehaviour
     {
         GlobalGameDate.SaveCurryWeekFlushHandle(1);
         PayOKByMark = 1;//成功计费
-        if (GlobalGameDate.GBLayer <= 1000 * (GlobalGameDate.UpGradeLayer + 1) || GlobalGameDate.GBMaxScore <= 250000 * (GlobalGameDate.UpGradeLayer + 1)) {
+        if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1)) {
             GameTalkingData.getInstance().OnChargeSuccess(OrderId);
         }
         if (!String.IsNullOrEmpty(PyaMethodName)) {
@@ -408,6 +419,20 @@ public class MiPayControler : MonoBehaviour
         }
     }
 
+
+    /// <summary>
+    /// Daily check of the no-ad purchase, for a player whose saved data has none: today is ad-free
+    /// only when the billing SDK reports the purchase.
+    /// </summary>
+    public void CheckNoAd()
+    {
+        GlobalGameDate.isNoAdFreeDay = 0;
+        if (InsCs != null) {
+            if (InsCs.CallStatic<bool>("isNoAd")) {
+                GlobalGameDate.isNoAdFreeDay = 1;
+            }
+        }
+    }
 
     /// <summary>
     /// 鉴定月卡
@@ -435,22 +460,22 @@ public class MiPayControler : MonoBehaviour
             Debug.Log("MonthCardID:" + MonthCardID + " MonthCardDays:" + MonthCardDays);
 
             if (MonthCardID.Equals("BP00000020")) {
-                GlobalGameDate.Is8YuanMonthCardPlayer = 0;
+                GlobalGameDate.MonthCardType = 0;
                 GlobalGameDate.MonthsCardUsedTimeCount = 31;
                 GlobalGameDate.MonthsCardUsed = 1;
             }
             else if (MonthCardID.Equals("BP00000021")) {
-                GlobalGameDate.Is8YuanMonthCardPlayer = 1;
+                GlobalGameDate.MonthCardType = 1;
                 GlobalGameDate.MonthsCardUsedTimeCount = 31;
                 GlobalGameDate.MonthsCardUsed = 1;
             }
             else if (MonthCardID.Equals(actionID_022)) {
-                GlobalGameDate.Is8YuanMonthCardPlayer = 2;
+                GlobalGameDate.MonthCardType = 2;
                 GlobalGameDate.MonthsCardUsedTimeCount = 31;
                 GlobalGameDate.MonthsCardUsed = 1;
             }
             else if (MonthCardID.Equals("BP00000023")) {
-                GlobalGameDate.Is8YuanMonthCardPlayer = 3;
+                GlobalGameDate.MonthCardType = 3;
                 GlobalGameDate.MonthsCardUsedTimeCount = 31;
                 GlobalGameDate.MonthsCardUsed = 1;
             }
@@ -462,9 +487,9 @@ public class MiPayControler : MonoBehaviour
         bool getMusic = true;
         if (InsCs != null) {
             getMusic = InsCs.CallStatic<bool>("isMusicEnabled");
-            GlobalGameDate.GameSoundOpen = getMusic;
-            GlobalGameDate.GameMusicBool = getMusic;
-            NGUITools.SetSoundOpen(GlobalGameDate.GameMusicBool);
+            GlobalGameDate.eoa = getMusic;
+            GlobalGameDate.isEffectMusic = getMusic;
+            NGUITools.SetSoundOpen(GlobalGameDate.isEffectMusic);
         }
         return getMusic;
     }
@@ -494,7 +519,7 @@ public class MiPayControler : MonoBehaviour
         Int32 Results = Int32.Parse(str);
         GameSureExitBool = false;
         if (Results == 1) {
-            GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineValue);
+            GlobalGameDate.SaveOnlineValue(GlobalGameDate.OnlineTime);
             JDExit();
         }
     }

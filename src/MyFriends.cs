@@ -19,6 +19,28 @@ public class MyFriends
     public int[] equipbattle = new int[3];
     public int qqdiamond;
 
+    /// <summary>Number of the head sprite ("GameSet_Head" + number).</summary>
+    public int UserHead;
+    public string signature = string.Empty;
+    /// <summary>Best combo, lines and speed the server reports; slot 0 is sent, 1 and 2 are copies.</summary>
+    public int[] PK_Combo = new int[3];
+    public int[] PK_Line = new int[3];
+    public int[] PK_Speed = new int[3];
+    /// <summary>1-based place in the list it was ranked in.</summary>
+    public int Rank;
+    public int Score;
+    public int lastGoldScore;
+    public int CurrentBestHistoryRecord;
+    public int OriginBestHistoryRecord;
+    /// <summary>Reward state of a chosen rival (0 not beaten yet, 1 beaten, 2 reward taken).</summary>
+    public int MyFlashGetState;
+    public int RankScore;
+    public int RankLevel;
+    public int Metal;
+    public int RankMetal;
+    public int DistanceKM;
+    public string RankSeasonData = string.Empty;
+
     public MyFriends(){
     }
 

@@ -15,6 +15,11 @@ public class MyHttpsHelper{
 		get{return isWWWOK;}
 		set{isWWWOK = value;}
 	}
+
+	/// <summary>True once the request has ended, answered or not (and before any request).</summary>
+	public bool isDone{
+		get{return !isProcess;}
+	}
 	
 	private WWWCallBackOK dCallBackOK;
 	private WWWCallBackError dCallBackError;

@@ -39,9 +39,9 @@ public class ResourcesManager
     {
         // LoadAll does not check the cache, so calling it twice, or after GetObj, adds duplicate
         // entries for the same names.
-        for (int i = 0; i < GameGUIControler.GUIMSG.Length; i++)
+        for (int i = 0; i < GameGUIControler.GUINames.Length; i++)
         {
-            Load(GameGUIControler.GUIMSG[i]);
+            Load(GameGUIControler.GUINames[i]);
         }
     }
     public GameObject Load(string name)

@@ -77,10 +77,10 @@ public class ScriptObjectTeaching : MonoBehaviour {
                 Rule_Start_Conut = 0;
                 Action_Tag_Conut = 0;
             }
-            // Runs actions back to back until one sets ScriptGlobleDate.isRuning, which halts the
+            // Runs actions back to back until one sets ScriptGlobleDate.init, which halts the
             // loop until that flag is cleared; flag_Action then skips the condition check so the
             // step resumes at the current action.
-            while (!ScriptGlobleDate.isRuning && flag < ActionType.Length)
+            while (!ScriptGlobleDate.init && flag < ActionType.Length)
             {
                 switch (ActionType[flag])
                 {
@@ -97,16 +97,16 @@ public class ScriptObjectTeaching : MonoBehaviour {
                             // An empty Action_Tag_Action_Value means every value action assigns;
                             // an entry of 1 adds instead.
                             if (Action_Tag_Action_Value.Length > 0 && Action_Tag_Action_Value[Action_Conut] == 1)
-                                ScriptGlobleDate.FriendList[Action_Value_Index[Action_Conut]] += Action_Value_Value[Action_Conut];
+                                ScriptGlobleDate.GlobalSystemVariates[Action_Value_Index[Action_Conut]] += Action_Value_Value[Action_Conut];
                             else
-                                ScriptGlobleDate.FriendList[Action_Value_Index[Action_Conut]] = Action_Value_Value[Action_Conut];
+                                ScriptGlobleDate.GlobalSystemVariates[Action_Value_Index[Action_Conut]] = Action_Value_Value[Action_Conut];
                         }
                         else
                         {
                             if (Action_Tag_Action_Value.Length > 0 && Action_Tag_Action_Value[Action_Conut] == 1)
-                                ScriptGlobleDate.PlayerList[Action_Value_Index[Action_Conut]] += Action_Value_Value[Action_Conut];
+                                ScriptGlobleDate.LocalSystemVariates[Action_Value_Index[Action_Conut]] += Action_Value_Value[Action_Conut];
                             else
-                                ScriptGlobleDate.PlayerList[Action_Value_Index[Action_Conut]] = Action_Value_Value[Action_Conut];
+                                ScriptGlobleDate.LocalSystemVariates[Action_Value_Index[Action_Conut]] = Action_Value_Value[Action_Conut];
                         }
                         Action_Conut++;
                         break;
@@ -115,13 +115,13 @@ public class ScriptObjectTeaching : MonoBehaviour {
                     case ACTION_CALL_TAG:
                         flag_Action = true;
                         CheckGameObject = false;
-                        ScriptGlobleDate.isRuning = true;
+                        ScriptGlobleDate.init = true;
                         GameObject CC = uicontroler.CreateGUIPrefabNoInList(32);
                         CC.transform.localPosition = CTools.getVector3(npcPositions[Action_Tag_Conut].x,
                                                                     npcPositions[Action_Tag_Conut].y,
                                                                     npcPositions[Action_Tag_Conut].z);
                         GameTileControler scrip = CC.GetComponent<GameTileControler>();
-                        scrip.ce.hlc = textName[Action_Tag_Conut];
+                        scrip.fotLabel.text = textName[Action_Tag_Conut];
                         Action_Tag_Conut++;
                         break;
                 }
@@ -162,11 +162,11 @@ public class ScriptObjectTeaching : MonoBehaviour {
                     // count, so the two differ once a type 1 rule appears.
                     if (ValueType[index] == 0)
                     {
-                        flag_ = CTools.compare(ScriptGlobleDate.FriendList[IndexList[Action_Conut]], Value[Action_Conut], Condition[Action_Conut]);
+                        flag_ = CTools.compare(ScriptGlobleDate.GlobalSystemVariates[IndexList[Action_Conut]], Value[Action_Conut], Condition[Action_Conut]);
                     }
                     else
                     {
-                        flag_ = CTools.compare(ScriptGlobleDate.PlayerList[IndexList[Action_Conut]], Value[Action_Conut], Condition[Action_Conut]);
+                        flag_ = CTools.compare(ScriptGlobleDate.LocalSystemVariates[IndexList[Action_Conut]], Value[Action_Conut], Condition[Action_Conut]);
                     }
                     Action_Conut++;
                     break;
@@ -179,7 +179,7 @@ public class ScriptObjectTeaching : MonoBehaviour {
             index++;
         }
         if(flag_)
-			ScriptObject.CheckGameObject = false;
+			ScriptObject.Execute = false;
         return flag_;
     }
 	
@@ -192,7 +192,7 @@ public class ScriptObjectTeaching : MonoBehaviour {
 	{
         bool flag;
         flag = false; 
-        CTools.bmz =CTools.GetBoxCol(_tempCube,CTools.bmz);
+        CTools.boxColRect2 =CTools.GetBoxCol(_tempCube,CTools.boxColRect2);
         foreach(Touch touch in Input.touches)
 		{
             Vector2 vector = Camera.main.ScreenToWorldPoint(touch.position);
@@ -200,7 +200,7 @@ public class ScriptObjectTeaching : MonoBehaviour {
 			{
 				case TouchPhase.Began:
 					downTime = 10.0f;
-					 if (CTools.isCon(vector.x, vector.y, CTools.bmz))
+					 if (CTools.isCon(vector.x, vector.y, CTools.boxColRect2))
 					 {
                         flag = true; 
                      }

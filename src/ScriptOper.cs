@@ -22,6 +22,14 @@ public static class ScriptGlobleDate
     public static int RunType = 1;
     public static bool isCo = false;
     public static bool init = false;
+    /// <summary>
+    /// Set while the screen effect holds the camera at its zoomed scale.
+    /// </summary>
+    public static bool cameraToScale = false;
+    /// <summary>
+    /// Set while the screen effect tints the camera; the flash clears it when it ends.
+    /// </summary>
+    public static bool cameraColor = false;
     private static string GlobalSystemVariatesKey = "GlobalSystemVariates";
     public static void InitGlobalSystemVariates()
     {
@@ -162,6 +170,11 @@ public class ScriptObject : MonoBehaviour
     public static float moveSpeed;
     public static float movePos;//移动距离
     public static bool GunShapEnable = false;
+    /// <summary>
+    /// The screen change a script asked for; the screen effect sets it back to 0 when its flash
+    /// ends.
+    /// </summary>
+    public static int ChangeScreen = 0;
     bool camearMove = false;
     bool camearFollow = false;
     public float[] moveSpeeds;//移动速度
@@ -282,7 +295,7 @@ public class ScriptObject : MonoBehaviour
                         GameGUIControler gui = packGUI.GetComponent<GameGUIControler>();
                         GameObject dlg1 = gui.ShowDialogNormal();
                         DialogText dialog1 = dlg1.GetComponent<DialogText>();
-                        dialog1.dialogInfo.text = order_dialog[condition_dialog];
+                        dialog1.content.text = order_dialog[condition_dialog];
                         condition_dialog++;
                         break;
                     case ORDER_SHOWSYSTEMDIALOG:
@@ -292,7 +305,7 @@ public class ScriptObject : MonoBehaviour
                         GameGUIControler guiSys = packGUI.GetComponent<GameGUIControler>();
                         GameObject dlgSys1 = guiSys.ShowDialogSystem();
                         DialogText dialogsSys1 = dlgSys1.GetComponent<DialogText>();
-                        dialogsSys1.dialogInfo.text = order_dialog[condition_dialog];
+                        dialogsSys1.content.text = order_dialog[condition_dialog];
                         condition_dialog++;
                         break;
                     // The task dialog does not pause, so the loop goes straight on to the next
@@ -302,8 +315,8 @@ public class ScriptObject : MonoBehaviour
                         GameObject dlg_task = gui_task.ShowDialogTask();
                         DialogText dialog_task = dlg_task.GetComponent<DialogText>();
                         ScaleCObject scale = dlg_task.GetComponentInChildren<ScaleCObject>();
-                        dialog_task.pageType = -2;
-                        dialog_task.dialogInfo.text = order_dialog[condition_dialog];
+                        dialog_task.status = -2;
+                        dialog_task.content.text = order_dialog[condition_dialog];
                         condition_dialog++;
                         break;
 
@@ -373,11 +386,11 @@ public class ScriptObject : MonoBehaviour
                         // Sure_Cancel on this object, and order_message picks which branch runs.
                         GameObject dlg2 = gui2.GameSureDialog();
                         DialogText dialog2 = dlg2.GetComponent<DialogText>();
-                        dialog2.dialogInfo.text = order_dialog[condition_dialog];
-                        dialog2.Sure_button_name = "Sure_OK";
-                        dialog2.Cance_button_name = "Sure_Cancel";
-                        dialog2.targetObj = this.gameObject;
-                        dialog2.pageType = 100;
+                        dialog2.content.text = order_dialog[condition_dialog];
+                        dialog2.onClickYesStr = "Sure_OK";
+                        dialog2.onClickNoStr = "Sure_Cancel";
+                        dialog2.m_parentGameObject = this.gameObject;
+                        dialog2.status = 100;
                         condition_message = order_message[condition_sure];
                         condition_sure++;
                         condition_dialog++;
@@ -750,7 +763,7 @@ public class ScriptObject : MonoBehaviour
     {
         bool it = false;
 
-        CTools.bc = CTools.GetBoxCol(Go, CTools.bc);
+        CTools.boxColRect2 = CTools.GetBoxCol(Go, CTools.boxColRect2);
 
 
         foreach (Touch touch in Input.touches)
@@ -761,7 +774,7 @@ public class ScriptObject : MonoBehaviour
                 case TouchPhase.Began:
                     delTime = 10;
 
-                    if (CTools.isCon(wp.x, wp.y, CTools.bc))
+                    if (CTools.isCon(wp.x, wp.y, CTools.boxColRect2))
                     {
                         it = true;
                     }

@@ -60,6 +60,33 @@ public class UIAnimationButton : MonoBehaviour
     public string presAnim2 = "Show";
     public string presAnim3 = "go";
 
+    /// <summary>
+    /// The state the button is in (index_normal or index_press), and the pressed state to compare
+    /// it with.
+    /// </summary>
+    public int mCurState { get { return index; } }
+    public int mPressState { get { return index_press; } }
+
+    /// <summary>
+    /// The playing clip's time, held at its end once it has played through, and its length.
+    /// </summary>
+    public float currentTime
+    {
+        get
+        {
+            TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
+            return entry == null ? 0f : Mathf.Min(entry.time, entry.animation.duration);
+        }
+    }
+    public float animTime
+    {
+        get
+        {
+            TrackEntry entry = skeletonAnimation.state.GetCurrent(0);
+            return entry == null ? 0f : entry.animation.duration;
+        }
+    }
+
     #endregion
 
     #region logic
@@ -519,16 +546,16 @@ public class UIAnimationButton : MonoBehaviour
                 MoveObject move = this.gameObject.transform.parent.GetComponent<MoveObject>();
                 if (move != null)
                 {
-                    move.isBegin = true;
+                    move.ObjectMovebool = true;
                     ScaleCObject scaleC = this.gameObject.transform.parent.GetComponent<ScaleCObject>();
                     if (scaleC != null)
                     {
-                        scaleC.isBegin = true;
+                        scaleC.scale = true;
                     }
                 }
                 break;
             case "Romove":
-                BlockTile.bIsClickBlock = false;
+                BlockTile.isLocked = false;
                 break;
             case "die":
                 SendEvent(sender);

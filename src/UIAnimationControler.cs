@@ -39,6 +39,7 @@ public class UIAnimationControler : MonoBehaviour
     public string normalAnim = "Stand";
     public string presAnim = "Show";
     public string presAnim2 = "Show";
+    public bool Is_Have_gp;
 
     /// <summary>
     /// The exp the bar is currently moving toward, capped at maxExp. When exp grows past it, the
@@ -266,7 +267,7 @@ public class UIAnimationControler : MonoBehaviour
     public void SetLevel()
     {
 
-        level = (int)GlobalGameDate.playerLevel;
+        level = (int)GlobalGameDate._MyRank;
    
     }
 

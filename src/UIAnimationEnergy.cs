@@ -228,7 +228,7 @@ public class UIAnimationEnergy : MonoBehaviour
         {
             MoveObject move = this.gameObject.transform.parent.GetComponent<MoveObject>();
             // Assumes the parent has a MoveObject, since there is no null check.
-            move.isBegin = true;
+            move.ObjectMovebool = true;
         }
     }
 }

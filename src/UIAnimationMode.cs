@@ -309,7 +309,7 @@ public class UIAnimationMode : MonoBehaviour
 		case "move":
 			// Assumes the parent carries a MoveObject; the "move" event lets it move.
 			component = transform.parent.GetComponent<MoveObject>();
-			component.canMove = true;
+			component.ObjectMovebool = true;
 			break;
 		case "Romove":
 			BlockTile.isLocked = false;

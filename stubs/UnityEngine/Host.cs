@@ -52,11 +52,15 @@ namespace UnityEngine
         }
 
         /// <summary>Creates a scene object with its components, wires its serialized fields and wakes it.</summary>
-        public static GameObject Create(string name, params Type[] components)
+        public static GameObject Create(string name, params Type[] components) { return Create(name, null, components); }
+
+        /// <summary>As Create; sceneValues sets the values that the scene gives the fields, before Awake.</summary>
+        public static GameObject Create(string name, Action<GameObject> sceneValues, params Type[] components)
         {
             GameObject g = new GameObject(name, true);
             foreach (Type t in components) NewComponent(g, t);
             Wiring.Wire(g, null);
+            if (sceneValues != null) sceneValues(g);
             AddRoot(g);
             Activated(g);
             return g;
