@@ -85,7 +85,17 @@ public class BlockTile : MonoBehaviour
 
 	void Update()
 	{
-		if (!blg || mRemoveEnd >= 0f)
+		if (mRemoveEnd >= 0f)
+		{
+			// A cleared block goes out of sight once its removal has played.
+			if (Time.time >= mRemoveEnd)
+			{
+				isLocked = false;
+				gameObject.SetActive(false);
+			}
+			return;
+		}
+		if (!blg)
 		{
 			return;
 		}

@@ -240,6 +240,15 @@ public class Court
 		int[] result = new int[6];
 		int[] kinds = new int[6];
 		bool first = true;
+		// Blocks cleared earlier whose removal has played are done with.
+		for (int i = mDestroyList.Count - 1; i >= 0; i--)
+		{
+			if (mDestroyList[i] == null || mDestroyList[i].IsRemoveOver())
+			{
+				DestroyBlock(mDestroyList[i]);
+				mDestroyList.RemoveAt(i);
+			}
+		}
 		for (int y = 0; y < COURT_HEIGHT; y++)
 		{
 			if (!IsFullRow(y))

@@ -1199,6 +1199,95 @@ public partial class GameRunControler : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// HOLD tutorial, first hold (step 15): the piece goes into the HOLD and the lesson moves on to
+	/// the tap on the white frame (25).
+	/// </summary>
+	private void HoldTeach1()
+	{
+		this.Add_Hold(1);
+		this.dwe.ࡅ.gameObject.SetActive(false);
+		GlobalGameDate.enx = 25;
+	}
+
+	/// <summary>
+	/// HOLD tutorial, taking a piece back out (step 45 for the L, 80 for the I): the held piece is
+	/// swapped in, and the lesson waits for it to lock (ࡎ) or goes on to the next page (85).
+	/// </summary>
+	private void HoldTeach2()
+	{
+		this.Add_Hold(1);
+		this.dwe.ࡅ.gameObject.SetActive(false);
+		bool flag = GlobalGameDate.enx == 45;
+		if (flag)
+		{
+			GlobalGameDate.enx = this.ࡎ;
+		}
+		else
+		{
+			GlobalGameDate.enx = 85;
+		}
+	}
+
+	/// <summary>
+	/// Puts the falling piece into hold slot index (1 to 4: dtc, dtd, dte, ࢣ). A piece already in
+	/// the slot comes back out at the spawn place; an empty slot takes the next piece of the queue
+	/// instead. The held piece is shown at the slot's place in BlockSkillPostion.
+	/// </summary>
+	private void Add_Hold(int index)
+	{
+		TileShow held = null;
+		switch (index)
+		{
+			case 1:
+				held = this.dtc;
+				this.dtc = this.ࢥ;
+				break;
+			case 2:
+				held = this.dtd;
+				this.dtd = this.ࢥ;
+				break;
+			case 3:
+				held = this.dte;
+				this.dte = this.ࢥ;
+				break;
+			case 4:
+				held = this.ࢣ;
+				this.ࢣ = this.ࢥ;
+				break;
+			default:
+				return;
+		}
+		this.ClearYushe();
+		TileShow hold = this.ࢥ;
+		bool flag = this.BlockSkillPostion != null && this.BlockSkillPostion.Length >= index && this.BlockSkillPostion[index - 1] != null;
+		if (flag)
+		{
+			hold.SetTileParent(this.BlockSkillPostion[index - 1].transform);
+			hold.UpOffsetNextTile();
+			hold.InitPaint();
+		}
+		else
+		{
+			hold.SetTileVisible(false);
+		}
+		bool flag2 = held != null;
+		if (flag2)
+		{
+			this.ࢥ = held;
+			this.ࢥ.SetTileParent(this.ࠉ);
+		}
+		else
+		{
+			this.SetCurrentTile();
+		}
+		this.ࢥ.setOffset((Court.mMaxX - 5) / 2 + 1, 0);
+		this.ࢥ.InitPaint();
+		this.InitCurrentTile();
+		this.CheckYuShe();
+		this.ࢥ.SetTileVisible(true);
+	}
+
 	public GameRunControler.RemoveOverDelegate ࠀࣻ;
 
 	public UIAnimationControler dqz;
@@ -1235,10 +1324,6 @@ public partial class GameRunControler : MonoBehaviour
 
 	public Transform ࠔ;
 
-	public GameObject drf;
-
-	public GameObject ࡌ;
-
 	public GameObject[] dvk;
 
 	public CourtTile[] dup = new CourtTile[Court.COURT_HEIGHT];
@@ -1266,6 +1351,10 @@ public partial class GameRunControler : MonoBehaviour
 	private GameObject ࡓ;
 
 	private GameObject dvp;
+
+	private GameObject drf;
+
+	private GameObject ࡌ;
 
 	private List<GameObject> ࠨ = new List<GameObject>();
 
@@ -1298,8 +1387,6 @@ public partial class GameRunControler : MonoBehaviour
 	private bool dwd;
 
 	private bool ࢆ;
-
-	private bool dvq;
 
 	private bool dxo;
 

@@ -37,7 +37,7 @@ public partial class GameRunControler : MonoBehaviour
 	
 	public void InitSize()
 	{
-		if(!dvq)return;
+		if(!showOver)return;
 		CTools.SetButtonCanOnClick(this.gameObject,true);
 	}
 	
@@ -814,7 +814,7 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	bool CheckUICanPress(GameObject go)
 	{
-		if(!dvq || dsk!=0 || ࢡࢾ>0 || dsm!=0)return false;
+		if(!mbStartGame || dsk!=0 || ࢡࢾ>0 || dsm!=0)return false;
 		if(go!=null){
 			UIEventListener listener=go.GetComponent<UIEventListener>();
 			if(listener!=null && !CTools.GetCanOnClick(listener))return false;

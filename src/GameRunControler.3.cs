@@ -442,7 +442,7 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		// Input, scale easing and the frame counter above still run while paused; everything below
 		// does not.
-		if (GlobalGameDate.enw || ! dvq) {
+		if (GlobalGameDate.enw || ! showOver) {
 			return;
 		}
 		
@@ -989,10 +989,9 @@ public partial class GameRunControler : MonoBehaviour {
 	/// piece is shown with its placements.
 	/// </summary>
 	private void CreatStartGame() {
-		if (dvq) {
+		if (mbStartGame) {
 			return;
 		}
-		dvq = true;
 		mbStartGame = true;
 		ࢆ = false;
 		dsk = 0;
@@ -1000,14 +999,23 @@ public partial class GameRunControler : MonoBehaviour {
 		ࢸ = 0;
 		ࡊ = 0f;
 		mRoleStatic = GlobalGameDate.eos;
+		// The first five levels are played invincible: an overflow adds time or steps instead
+		// of ending the level, and the hint about it shows once.
+		dtv = GlobalGameDate.eos == 0 && GlobalGameDate.eor >= 1 && GlobalGameDate.eor <= 5;
+		dtw = 0;
 		if (mGameStartGo != null) {
 			mGameStartGo.SetActive(false);
 		}
 		// The gravity step shortens by 0.05 s for each speed level above 1, down to 0.05 s.
 		ࡧ = Mathf.Max(0.05f, 1f - 0.05f * ((int)ࡦ - 1));
+		// The board zooms in from the 0.8 that GameRunShowOK gave it.
+		dwp = true;
 		if (ࣈࡇ.isCrazyModel) {
 			dts = 2;
 			dto = 7;
+			if (BuildBlockList != null && BuildBlockList.Length > 0 && BuildBlockList[0] != null) {
+				ࡌ = BuildBlockList[0].gameObject;
+			}
 			SetCrazyAnimVisible(true);
 			ShowEnergyAnim(false, dto);
 		}

@@ -1065,4 +1065,30 @@ public partial class GameRunControler : MonoBehaviour
 		// Redraws every call except when an earlier return skipped it.
 		paintGame();
 	}
+
+	/// <summary>
+	/// After the section's hint has gone, play goes on: the piece is brought back with its
+	/// placements once the hint has had half a second to leave.
+	/// </summary>
+	private System.Collections.IEnumerator chuckTeachIsSection()
+	{
+		yield return new WaitForSeconds(0.5f);
+		mbCanPasue = false;
+		if (mCurTile != null && !mCurTile.CheckTileVisible())
+		{
+			InitCurrentTile();
+			CheckYuShe();
+		}
+	}
+
+	/// <summary>
+	/// Brings the score on the board up to date after a tutorial step.
+	/// </summary>
+	private void paintGame()
+	{
+		if (gameManager != null && drc != null)
+		{
+			drc.text = gameManager.ࣃ.ToString();
+		}
+	}
 }

@@ -135,4 +135,33 @@ public partial class GameRunControler : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// A reward of addValue seconds (mode 1) or steps (mode 2): the limit grows and the reward is
+    /// shown; its number flies to the time bar.
+    /// </summary>
+    void CreatComboJiangli(int mode, int addValue)
+    {
+        gameManager.failBelow += addValue;
+        GameObject show = CreatObj(resourcesManager.GetObj(effectNames[33]), 0, 0, 1100, mGameGUIControl.GUIParent);
+        if (show != null)
+        {
+            UIAnimationButton anim = show.GetComponentInChildren<UIAnimationButton>();
+            if (anim != null)
+            {
+                anim.SetSkin(mode.ToString());
+            }
+        }
+        GameObject number = CreatObj(resourcesManager.GetObj(effectNames[32]), 0, 0, 1100, mGameGUIControl.GUIParent);
+        if (number != null)
+        {
+            NumberShow num = number.GetComponentInChildren<NumberShow>();
+            if (num != null)
+            {
+                num.lenghtNum = addValue;
+                num.Init();
+            }
+        }
+        mGameGUIControl.mGameMusicAudioContronler.PlayEffectSound(25);
+    }
 }

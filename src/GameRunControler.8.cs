@@ -2694,4 +2694,567 @@ public partial class GameRunControler : MonoBehaviour {
 
 
     }
+
+    private GameObject CreatObj(GameObject prefab, float x, float y, float z, Transform parent)
+    {
+        if (prefab == null)
+        {
+            return null;
+        }
+        GameObject obj = UnityEngine.Object.Instantiate(prefab) as GameObject;
+        obj.transform.parent = parent;
+        obj.transform.localPosition = CTools.getVector3(x, y, z);
+        obj.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+        return obj;
+    }
+
+    /// <summary>
+    /// Scores points: they are added to the level score (and, in the classic modes 2 and 3, to the
+    /// mode score shown by dqt), and a number pops up at (x, y) on the court and flies to target.
+    /// </summary>
+    private void CreatNormalScore(Transform target, float x, float y, int score)
+    {
+        if (score <= 0)
+        {
+            return;
+        }
+        ࣈࡇ.ࣃ = (ObscuredInt)((int)ࣈࡇ.ࣃ + score);
+        gameScore = (int)ࣈࡇ.ࣃ;
+        if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
+        {
+            GlobalGameDate.eqo = GlobalGameDate.eqo + score;
+            if (dqt.GetNum() < (int)ࣈࡇ.ࣃ)
+            {
+                dqt.SetSlowAdd((int)ࣈࡇ.ࣃ - dqt.GetNum());
+                dqt.SetAnim_Press();
+            }
+        }
+        GameObject obj = CreatObj(dwo.GetObj(ࢄࢸ[1]), x, y, 0f, ࠉ);
+        if (obj == null)
+        {
+            return;
+        }
+        NumberShow number = obj.GetComponentInChildren<NumberShow>();
+        if (number != null)
+        {
+            number.lenghtNum = score;
+            number.Init();
+        }
+        MoveObject move = obj.GetComponent<MoveObject>();
+        if (move != null && target != null)
+        {
+            move.MoveDestinationGo = target;
+        }
+    }
+
+    /// <summary>
+    /// A chain of combo clears: the combo count pops up, the best combo is kept, and outside the
+    /// classic modes (which already scale the line score by the combo) each step is worth 50
+    /// points more than the one before.
+    /// </summary>
+    private void CreatComboScore(int combo)
+    {
+        ComboNum = combo;
+        if (maxCombo < combo)
+        {
+            maxCombo = combo;
+        }
+        GameObject obj = CreatObj(dwo.GetObj(ࢄࢸ[8]), 230f, -400f, 0f, ࠉ);
+        if (obj != null)
+        {
+            NumberShow number = obj.GetComponentInChildren<NumberShow>();
+            if (number != null)
+            {
+                number.lenghtNum = combo;
+                number.Init();
+            }
+        }
+        if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
+        {
+            ComboScore += 50 * combo;
+            CreatNormalScore(dqz.gameObject.transform, 230f, -400f, 50 * combo);
+        }
+    }
+
+    /// <summary>
+    /// Sets the multiplier dru that the next scored clear uses (its points count dru * 2 times) and
+    /// shows it.
+    /// </summary>
+    private void CreatBeiji(int count)
+    {
+        if (count <= 0)
+        {
+            return;
+        }
+        dru = count;
+        GameObject obj = CreatObj(dwo.GetObj(ࢄࢸ[9]), 230f, -300f, 0f, ࠉ);
+        if (obj != null)
+        {
+            NumberShow number = obj.GetComponentInChildren<NumberShow>();
+            if (number != null)
+            {
+                number.lenghtNum = count * 2;
+                number.Init();
+            }
+        }
+        ࢃࣧ.cjn.PlayEffectSound(24);
+    }
+
+    /// <summary>
+    /// Runes of the weekly gem contest: count runes are won and their number flies from (x, y) to
+    /// the rune counter target.
+    /// </summary>
+    private void CreatFuwenScore(GameObject prefab, Transform target, float x, float y, int count)
+    {
+        FuWenClass1Score += count;
+        GameObject obj = CreatObj(prefab, x, y, 0f, ࠉ);
+        if (obj == null)
+        {
+            return;
+        }
+        NumberShow number = obj.GetComponentInChildren<NumberShow>();
+        if (number != null)
+        {
+            number.lenghtNum = count;
+            number.Init();
+        }
+        MoveObject move = obj.GetComponent<MoveObject>();
+        if (move != null && target != null)
+        {
+            move.MoveDestinationGo = target;
+        }
+    }
+
+    /// <summary>
+    /// The flash of a removed row, across the middle of the court at height y.
+    /// </summary>
+    private void CreatRomoveAnim(float y)
+    {
+        CreatObj(texiaoClear, (float)(Court.ࣉ * 5), y, 0f, ࠉ);
+    }
+
+    /// <summary>
+    /// The closing show of a passed level. When it has played (about two seconds), the level ends
+    /// with a pass.
+    /// </summary>
+    private void CreatAssistEffect(GameObject prefab)
+    {
+        ࡀ = CreatObj(prefab, 0f, 0f, 1100f, ࢃࣧ.GUIParent);
+        dsp = true;
+        StartCoroutine(ShowOver());
+
+        IEnumerator<object> ShowOver()
+        {
+            float wait = 2f;
+            while (wait > 0f && ࡀ != null && ࡀ.activeSelf)
+            {
+                wait -= Time.deltaTime;
+                yield return null;
+            }
+            GameOver(0);
+        }
+    }
+
+    /// <summary>
+    /// The show of the time or steps left at the end of a passed level. What is left is spent on
+    /// the blocks still in the court: one flyer per 2 seconds or per step goes from the bar to a
+    /// block (the -2 phase of playGame); ࠇࢾ 2 then starts the row clear.
+    /// </summary>
+    private void CreatShowTime()
+    {
+        CreatObj(dwo.GetObj(ࢄࢸ[15]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
+        drf = dwo.GetObj(ࢄࢸ[28]);
+        int left = 0;
+        if (ࣈࡇ.failType == 1)
+        {
+            left = (int)((ࣈࡇ.cxi - (float)ࣈࡇ.hnh) / 2f);
+        }
+        else if (ࣈࡇ.failType == 2)
+        {
+            left = ࣈࡇ.cxi - (int)ࣈࡇ.hng;
+        }
+        dwz.Clear();
+        CourtTile[,] matrix = ࢿ.getMatrix();
+        for (int y = 0; y < Court.COURT_HEIGHT; y++)
+        {
+            for (int x = 0; x < Court.mMaxX; x++)
+            {
+                if (dwz.Count < left && matrix[x, y].mTileState != 0 && matrix[x, y].mBlock != null)
+                {
+                    dwz.Add(matrix[x, y].mBlock);
+                }
+            }
+        }
+        dxa = 0f;
+        dxb = 0;
+        if (dwz.Count > 0 && drf != null && drf.GetComponent<MoveObject>() != null)
+        {
+            ࠇࢾ = 1;
+            StartCoroutine(SpendOver());
+        }
+        else
+        {
+            dwz.Clear();
+            ࠇࢾ = 2;
+        }
+
+        IEnumerator<object> SpendOver()
+        {
+            while (dwz.Count > 0)
+            {
+                yield return null;
+            }
+            yield return new WaitForSeconds(0.5f);
+            ࠇࢾ = 2;
+        }
+    }
+
+    /// <summary>
+    /// The piece can be steered only while it is shown, not following a path, not locking, and
+    /// no clear is being resolved.
+    /// </summary>
+    private bool moveLeft()
+    {
+        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return false;
+        }
+        if (!ࢥ.moveLeftOnCourt(ࢿ))
+        {
+            return false;
+        }
+        ࢻ = 0;
+        CheckYuShe();
+        return true;
+    }
+
+    private bool moveRight()
+    {
+        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return false;
+        }
+        if (!ࢥ.moveRightOnCourt(ࢿ))
+        {
+            return false;
+        }
+        ࢻ = 0;
+        CheckYuShe();
+        return true;
+    }
+
+    /// <summary>
+    /// One row down. A piece that cannot go further lands: the fast drop ends and the lock (dsh)
+    /// runs in playGame.
+    /// </summary>
+    private bool moveDown()
+    {
+        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return false;
+        }
+        if (ࢥ.moveDownOnCourt(ࢿ))
+        {
+            return true;
+        }
+        ࠤ = false;
+        dsh = true;
+        ClearYushe();
+        return false;
+    }
+
+    /// <summary>
+    /// Rotations: ࢻ keeps 1 for a plain turn and 2 for a turn that needed a wall kick, which makes
+    /// the lock a spin.
+    /// </summary>
+    private bool rotate_right()
+    {
+        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return false;
+        }
+        int turned = ࢥ.rotateRightOnCourt(ࢿ);
+        if (turned == 0)
+        {
+            return false;
+        }
+        ࢻ = turned;
+        ࢃࣧ.cjn.PlayEffectSound(2);
+        CheckYuShe();
+        return true;
+    }
+
+    private bool rotate_left()
+    {
+        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return false;
+        }
+        int turned = ࢥ.rotateLeftOnCourt(ࢿ);
+        if (turned == 0)
+        {
+            return false;
+        }
+        ࢻ = turned;
+        ࢃࣧ.cjn.PlayEffectSound(2);
+        CheckYuShe();
+        return true;
+    }
+
+    /// <summary>
+    /// Hard drop: playGame moves the piece down step by step (ࠤ) until it lands.
+    /// </summary>
+    private void fastDrop()
+    {
+        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return;
+        }
+        ClearYushe();
+        ࠤ = true;
+        ࡊ = 0f;
+    }
+
+    /// <summary>
+    /// Drops the piece onto a tapped placement preview: it follows the path worked out for that
+    /// placement (or is put there at once without one) and locks when it arrives.
+    /// </summary>
+    private void fastDrop(TileShow target, int[,] path)
+    {
+        if (target == null || ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        {
+            return;
+        }
+        ClearYushe();
+        if (path != null && path.GetLength(0) > 0)
+        {
+            ࢥ.SetMovePath(path);
+        }
+        else
+        {
+            ࢥ.SetMTile(target.getShape(), true);
+            ࢥ.setOffset(target.getOffsetX(), target.getOffsetY());
+            ࢥ.CheckLinkBlock();
+        }
+        ࠤ = false;
+        dsh = true;
+        ࡊ = 0f;
+    }
+
+    /// <summary>
+    /// One step of gravity for loose blocks: every block with a free cell under it falls one row.
+    /// Linked blocks hold together and do not fall here. True while anything moved.
+    /// </summary>
+    private bool moveDownAllTile()
+    {
+        bool moved = false;
+        CourtTile[,] matrix = ࢿ.getMatrix();
+        for (int y = Court.COURT_HEIGHT - 2; y >= 0; y--)
+        {
+            for (int x = 0; x < Court.mMaxX; x++)
+            {
+                CourtTile cell = matrix[x, y];
+                CourtTile below = matrix[x, y + 1];
+                if (cell.mTileState == 0 || cell.mBlock == null || below.mTileState != 0)
+                {
+                    continue;
+                }
+                bool linked = false;
+                for (int k = 0; k < cell.mBlock.blLink.Length; k++)
+                {
+                    if (cell.mBlock.blLink[k] != null)
+                    {
+                        linked = true;
+                    }
+                }
+                if (linked)
+                {
+                    continue;
+                }
+                below.mTileState = cell.mTileState;
+                below.mBlock = cell.mBlock;
+                cell.mTileState = 0;
+                cell.mBlock = null;
+                below.mBlock.SetOffset(x, y + 1);
+                moved = true;
+            }
+        }
+        return moved;
+    }
+
+    /// <summary>
+    /// True while a board item's effect is still playing.
+    /// </summary>
+    private bool UpdateDaoju()
+    {
+        return dux != null;
+    }
+
+    /// <summary>
+    /// Uses the goods the player took into the round (dvn, by slot), one slot per call: score
+    /// double (1) doubles the next scored clear, score bomb (6) scores 1000 at once, +25 (10) adds
+    /// time or steps, and split, wish and avalanche (7, 8, 9) start their board effect, which makes
+    /// the call return true so the effect plays before the next piece.
+    /// </summary>
+    private bool InitDaoju()
+    {
+        if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3 || ࢇࡑ != 0)
+        {
+            return false;
+        }
+        for (int i = 0; i < dvn.Length; i++)
+        {
+            int goods = dvn[i];
+            if (goods <= 0)
+            {
+                continue;
+            }
+            dvn[i] = 0;
+            switch (goods)
+            {
+                case 1:
+                    drs = drs + 1;
+                    return false;
+                case 6:
+                    CreatNormalScore(dqz.gameObject.transform, 230f, -600f, 1000);
+                    return false;
+                case 10:
+                    AddTimeOrStep(25);
+                    return false;
+                case 7:
+                case 8:
+                case 9:
+                    // The same board items as the pets' skills: 7 split, 8 wish, 9 avalanche.
+                    ࢇࡑ = goods - 6;
+                    ࢆ = true;
+                    dux = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+                    if (dux != null)
+                    {
+                        UIAnimationLockButton anim = dux.GetComponent<UIAnimationLockButton>();
+                        if (anim != null)
+                        {
+                            anim.showType = goods - 5;
+                            anim.setPressState();
+                        }
+                    }
+                    ࢥ.SetTileVisible(false);
+                    ClearYushe();
+                    return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Energy of the "every three" levels (boolModeIndex 1): when the bar is full (7) it is spent to
+    /// blast the two bottom rows, and the board settles before the next piece.
+    /// </summary>
+    private bool GamePowerControl()
+    {
+        if (boolModeIndex != 1 || addPoint < 7 || ࢿ.CheckCourtMaxHeight() <= 0)
+        {
+            return false;
+        }
+        addPoint = 0;
+        ShowEnergyAnim(true, addPoint);
+        for (int i = 0; i < 2; i++)
+        {
+            if (ࢿ.CheckCourtMaxHeight() <= 0)
+            {
+                break;
+            }
+            int[] removed = ࢿ.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
+            CreatRomoveAnim(removed[2] - 46);
+        }
+        dtt = true;
+        SetShake();
+        return true;
+    }
+
+    /// <summary>
+    /// One wave of the avalanche: the bottom row goes, the snow falls and the blocks above drop.
+    /// </summary>
+    private void XuebengShowOK(GameObject obj)
+    {
+        if (ࢿ.CheckCourtMaxHeight() > 0)
+        {
+            int[] removed = ࢿ.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
+            CreatRomoveAnim(removed[2] - 46);
+        }
+        CreatObj(dwo.GetObj(ࢄࢸ[29]), 0f, 0f, 0f, ࠉ);
+        dtt = true;
+        SetShake();
+    }
+
+    /// <summary>
+    /// A short jolt of the board: it grows a little and eases back (dwp in UpdateGameRun).
+    /// </summary>
+    private void SetShake()
+    {
+        if (dwp)
+        {
+            return;
+        }
+        transform.localScale = CTools.getVector3(1.02f, 1.02f, 1f);
+        dwp = true;
+    }
+
+    /// <summary>
+    /// Recording (ࢪ 1): the piece just locked becomes the next entry of the record.
+    /// </summary>
+    private void AddVideo_mTile(TileShow tile)
+    {
+        VideoControler video = new VideoControler();
+        video.record = tile.m_Tileindex;
+        video.frs = tile.getShape();
+        video.ࢍ = tile.getOffsetX();
+        video.frt = tile.getOffsetY();
+        videoControlers.Add(video);
+        due++;
+    }
+
+    /// <summary>
+    /// Stores where and when the recorded piece index locked, which the replay (ࢪ 2) waits for.
+    /// </summary>
+    private void AddVideo_mDownTime(int index, int shape, int x, int y, float time)
+    {
+        if (index < 0 || index >= videoControlers.Count)
+        {
+            return;
+        }
+        videoControlers[index].frs = shape;
+        videoControlers[index].ࢍ = x;
+        videoControlers[index].frt = y;
+        videoControlers[index].fru = time;
+    }
+
+    /// <summary>
+    /// The energy bar: the first value cells are lit and the rest dark. A drop also plays the lose
+    /// sound.
+    /// </summary>
+    private void ShowEnergyAnim(bool isReduce, int value)
+    {
+        if (Hp != null)
+        {
+            Hp.SetActive(true);
+        }
+        if (HpNumbers != null)
+        {
+            for (int i = 0; i < HpNumbers.Length; i++)
+            {
+                if (i < value)
+                {
+                    HpNumbers[i].setPressState();
+                }
+                else
+                {
+                    HpNumbers[i].setNormalState();
+                }
+            }
+        }
+        if (isReduce)
+        {
+            ࢃࣧ.cjn.PlayEffectSound(22);
+        }
+    }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Linq;
+using System.Collections.Generic;
 using LitJson;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -649,9 +650,9 @@ public partial class GameRunControler : MonoBehaviour {
     {
         if (GlobalGameDate.mIsTest)
         {
-            if (mGameTileTeach != null && mGameTileTeach.teachMove1.measureTest == mGameTileTeach.teachMove1.unit)
+            if (mGameTileTeach != null && mGameTileTeach.mp.lastAnimName == mGameTileTeach.mp.presAnim)
             {
-                mGameTileTeach.teachMove1.setNormalState1();
+                mGameTileTeach.mp.setNormalState1();
             }
             return;
         }
@@ -718,5 +719,32 @@ public partial class GameRunControler : MonoBehaviour {
 		if (!mCurTile.CheckTileVisible()) {
 			InitCurrentTile();
 		}
+    }
+
+    /// <summary>
+    /// Pieces have gone too long without a clear: rows of rubble rise from the bottom, with one
+    /// gap, and the count starts again.
+    /// </summary>
+    private void SetEliminateBlockRow(int rows)
+    {
+        if (ࡌ == null && BuildBlockList != null && BuildBlockList.Length > 0 && BuildBlockList[0] != null)
+        {
+            ࡌ = BuildBlockList[0].gameObject;
+        }
+        court.SetCrazyMode(ࡌ, mMainUILayerObj, rows, 800f, -1, this);
+        mCountForNextNoHaveEliminate = 0;
+    }
+
+    /// <summary>
+    /// The slide window of a touch: dxm goes from 1 to 3 in two short steps, so chuckSlideTime can
+    /// tell a quick swipe from a slow drag.
+    /// </summary>
+    IEnumerator<object> chuckSlideTimeHandle()
+    {
+        dxm = 1;
+        yield return new WaitForSeconds(0.15f);
+        chuckSlideTime();
+        yield return new WaitForSeconds(0.15f);
+        chuckSlideTime();
     }
 }

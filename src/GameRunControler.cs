@@ -1136,11 +1136,28 @@ public partial class GameRunControler : MonoBehaviour
     }
 
     /// <summary>
+    /// As SetNewLevel(level, type); with reload the loaded prefabs of the old level are dropped as
+    /// well, so the level is read again from its resources.
+    /// </summary>
+    public void SetNewLevel(int level, bool reload, int type)
+    {
+        if (reload)
+        {
+            if (gameManager != null)
+            {
+                DestroyLevel(GlobalGameDate.eor);
+            }
+            resourcesManager.UploadAll();
+        }
+        SetNewLevel(level, type);
+    }
+
+    /// <summary>
     /// Leaves the run for another screen: the level is destroyed and so is this panel.
     /// </summary>
     public void GameOverCancel(GameObject go)
     {
-        dvq = false;
+        mbStartGame = false;
         ࢆ = true;
         ClearYushe();
         DestroyLevel(GlobalGameDate.eor);
@@ -1173,7 +1190,7 @@ public partial class GameRunControler : MonoBehaviour
         {
             drp.gameObject.SetActive(true);
         }
-        if (dvq && dsm == 0 && ࢸ == 0 && ࢇࡑ == 0 && mCurTile != null)
+        if (mbStartGame && dsm == 0 && ࢸ == 0 && ࢇࡑ == 0 && mCurTile != null)
         {
             mCurTile.SetTileVisible(true);
             CheckYuShe();
@@ -1186,7 +1203,7 @@ public partial class GameRunControler : MonoBehaviour
     /// </summary>
     public void CheckGameExit()
     {
-        if (dvq && (dsm == 0 || dsm == -1))
+        if (mbStartGame && (dsm == 0 || dsm == -1))
         {
             if (GlobalGameDate.eos == 0 && GlobalGameDate.eor > 0)
             {
@@ -1195,7 +1212,7 @@ public partial class GameRunControler : MonoBehaviour
             }
             GlobalGameDate.SaveLevel();
         }
-        dvq = false;
+        mbStartGame = false;
     }
 
     /// <summary>
@@ -1252,7 +1269,7 @@ public partial class GameRunControler : MonoBehaviour
         ࠨ.Clear();
         dws.Clear();
         dwz.Clear();
-        dvq = false;
+        mbStartGame = false;
         dsm = 0;
         ࢸ = 0;
         ࢇࡑ = 0;

@@ -942,7 +942,11 @@ public class TileShow
 		int[,] cells = GetShapeCells(mShape);
 		if (fkz == null || fkz.Length != cells.GetLength(0))
 		{
-			CreateBlocks();
+			// A locked piece gave its blocks to the court; it only needs new ones to be seen.
+			if (mVisible)
+			{
+				CreateBlocks();
+			}
 			return;
 		}
 		float cx = 0f;

@@ -50,3 +50,11 @@ public static class TDGAVirtualCurrency
     public static void OnChargeSuccess(string orderId) { AnalyticsEvents.Add("ChargeSuccess " + orderId); }
     public static void OnReward(double amount, string reason) { AnalyticsEvents.Add("Reward " + amount + " " + reason); }
 }
+
+namespace Umeng
+{
+    public static class Analytics
+    {
+        public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { AnalyticsEvents.Add("Umeng.Start " + appKey + " " + channelId); }
+    }
+}
