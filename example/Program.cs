@@ -11,6 +11,7 @@ public static class Program
     public static void Main(string[] args)
     {
         float seconds = args.Length > 0 ? float.Parse(args[0]) : 20f;
+        Scenes.StartServer();
         Scenes.Register();
         Host.LoadScene(Scenes.First);
         string last = null;
@@ -21,12 +22,18 @@ public static class Program
             if (now != last) Console.WriteLine(string.Format("{0,6:F2}s  {1}", t, now));
             last = now;
         }
+        // The engine ends the process when the game quits, threads and all.
+        Environment.Exit(0);
     }
 
-    /// <summary>The scene, and each active root object with its active children.</summary>
+    /// <summary>The scene, its active root objects, and the screens open under the hub's window root.</summary>
     static string Describe()
     {
-        return "scene " + Host.SceneName + ": " + string.Join("; ", Host.RootObjects().Select(r =>
-            r.name + " [" + string.Join(", ", r.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.name)) + "]"));
+        string text = "scene " + Host.SceneName + ": " + string.Join(", ", Host.RootObjects().Select(r => r.name));
+        GameObject hub = GameObject.Find("GameGUI");
+        if (hub != null)
+            text += "; screens: " + string.Join(", ", hub.GetComponent<GameGUIControler>().GUIParent.Cast<Transform>()
+                .Where(c => c.gameObject.activeSelf).Select(c => c.name));
+        return text;
     }
 }

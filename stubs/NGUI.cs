@@ -30,6 +30,8 @@ public class UISprite : UIWidget
     public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
+/// <summary>A button's listener: its object has the collider that takes the touch.</summary>
+[RequireComponent(typeof(BoxCollider))]
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);

@@ -18,3 +18,30 @@ static class Fresh
         PlayerPrefs.Reload();
     }
 }
+
+/// <summary>The program's start, as the example runs it: the title, then the UI scene with its hub.</summary>
+static class Game
+{
+    public static GameGUIControler Boot()
+    {
+        Fresh.Start();
+        Scenes.StartServer();
+        Scenes.Register();
+        Host.LoadScene(Scenes.First);
+        for (int i = 0; i < 900 && Host.SceneName != "uiscene"; i++) Host.Step();
+        Assert.Equal("uiscene", Host.SceneName);
+        Host.Step();
+        return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
+    }
+
+    /// <summary>Runs frames until the condition holds (at most the given seconds of game time).</summary>
+    public static bool Until(Func<bool> condition, float seconds = 10f)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            if (condition()) return true;
+            Host.Step();
+        }
+        return condition();
+    }
+}

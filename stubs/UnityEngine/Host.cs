@@ -46,6 +46,7 @@ namespace UnityEngine
             pendingScene = null;
             loadedScene = "";
             frame = 0;
+            Errors.Clear();
             Time.Reset();
             Input.Clear();
             Resources.ClearCache();
@@ -115,7 +116,11 @@ namespace UnityEngine
 
         static void EndFrame()
         {
-            foreach (Action a in frameEnd.ToArray()) { frameEnd.Remove(a); a(); }
+            foreach (Action a in frameEnd.ToArray())
+            {
+                frameEnd.Remove(a);
+                try { a(); } catch (Exception e) { Report(e); }
+            }
             foreach (var d in pendingDestroy.ToArray())
                 if (d.Value <= Time.time) { pendingDestroy.Remove(d); DestroyNow(d.Key); }
             if (pendingScene != null)
@@ -184,6 +189,8 @@ namespace UnityEngine
         internal static Component NewComponent(GameObject g, Type type)
         {
             if (type == typeof(Transform)) return g.transform;
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (g.GetComponent(r.type) == null) NewComponent(g, r.type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = g;
             g.components.Add(c);
@@ -353,6 +360,16 @@ namespace UnityEngine
             return m == null ? null : Run(c, m, value);
         }
 
+        /// <summary>The exceptions that scripts threw, newest last: as the engine does, the host logs
+        /// each and goes on with the other scripts.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        internal static void Report(Exception e)
+        {
+            Errors.Add(e);
+            Debug.LogError(e.ToString());
+        }
+
         static object Run(Component c, MethodInfo m, object value)
         {
             try
@@ -361,8 +378,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                Report(e.InnerException);
+                return null;
             }
         }
 
@@ -394,7 +411,10 @@ namespace UnityEngine
             while (!c.done && c.stack.Count > 0)
             {
                 IEnumerator top = c.stack.Peek();
-                if (!top.MoveNext())
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Report(e); c.Stop(); return; }
+                if (!more)
                 {
                     c.stack.Pop();
                     continue;

@@ -58,7 +58,9 @@ namespace UnityEngine
     }
 
     /// <summary>A view file: {"components": [...], "fields": {"Type.field": value}, "children": [...]}.
-    /// A number given for an array of objects is its length; "@Name" names a scene object.</summary>
+    /// A number given for an array of objects is its length; "@Name" names a scene object; another
+    /// name given for an object (alone or in an array) is the view's child of that name, made with
+    /// the field's component where the view has no such child.</summary>
     internal sealed class View
     {
         JsonData root;
@@ -92,7 +94,7 @@ namespace UnityEngine
             GameObject g = new GameObject(node.Keys.Contains("name") ? (string)node["name"] : name, true) { isPrefab = true };
             if (parent != null) { g.transform.parentRef = parent; parent.children.Add(g.transform); }
             if (node.Keys.Contains("active")) g.activeSelfFlag = (bool)node["active"];
-            if (node.Keys.Contains("position")) g.transform.localPosition = (Vector3)ToValue(node["position"], typeof(Vector3));
+            if (node.Keys.Contains("position")) g.transform.localPosition = new Vector3(F(node["position"][0]), F(node["position"][1]), node["position"].Count > 2 ? F(node["position"][2]) : 0f);
             if (node.Keys.Contains("components"))
                 foreach (JsonData c in node["components"]) Host.NewComponent(g, TypeOf((string)c));
             if (node.Keys.Contains("children"))
@@ -127,16 +129,17 @@ namespace UnityEngine
         {
             JsonData d = Field(c, f);
             if (d == null || d.IsInt && f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType())) return null;
-            return ToValue(d, f.FieldType);
+            return ToValue(d, f.FieldType, c);
         }
 
-        static object ToValue(JsonData d, Type t)
+        object ToValue(JsonData d, Type t, Component owner)
         {
             if (d.IsString && ((string)d).StartsWith("@"))
             {
                 GameObject g = GameObject.Find(((string)d).Substring(1));
                 return g == null ? null : t == typeof(GameObject) ? (object)g : g.GetComponent(t);
             }
+            if (d.IsString && Wiring.IsScene(t)) return Child(owner, (string)d, t);
             if (t == typeof(Vector3)) return new Vector3(F(d[0]), F(d[1]), d.Count > 2 ? F(d[2]) : 0f);
             if (t == typeof(Vector2)) return new Vector2(F(d[0]), F(d[1]));
             if (t.IsEnum) return Enum.ToObject(t, (int)d);
@@ -148,7 +151,7 @@ namespace UnityEngine
             if (t.IsArray)
             {
                 Array a = Array.CreateInstance(t.GetElementType(), d.Count);
-                for (int i = 0; i < d.Count; i++) a.SetValue(ToValue(d[i], t.GetElementType()), i);
+                for (int i = 0; i < d.Count; i++) a.SetValue(ToValue(d[i], t.GetElementType(), owner), i);
                 return a;
             }
             if (d.IsObject)
@@ -158,15 +161,30 @@ namespace UnityEngine
                 {
                     FieldInfo f = t.GetField(k, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f == null) throw new InvalidDataException(t.Name + " has no field " + k);
-                    f.SetValue(o, ToValue(d[k], f.FieldType));
+                    f.SetValue(o, ToValue(d[k], f.FieldType, owner));
                 }
                 return o;
             }
             // the anti-cheat types and others that convert from a plain value
             MethodInfo conv = t.GetMethods(BindingFlags.Public | BindingFlags.Static)
                 .FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == t && m.GetParameters()[0].ParameterType != typeof(string));
-            if (conv != null) return conv.Invoke(null, new[] { ToValue(d, conv.GetParameters()[0].ParameterType) });
+            if (conv != null) return conv.Invoke(null, new[] { ToValue(d, conv.GetParameters()[0].ParameterType, owner) });
             throw new InvalidDataException("A view can't set a value of type " + t.Name);
+        }
+
+        /// <summary>The view's object of that name (a child of the owner, else anywhere in the view), or a new child.</summary>
+        object Child(Component owner, string name, Type t)
+        {
+            Transform found = owner.transform.Subtree().FirstOrDefault(x => x.name == name)
+                ?? owner.transform.root.Subtree().FirstOrDefault(x => x.name == name);
+            if (found == null) return Wiring.Make(owner, t, name, new List<Component> { owner }, this);
+            if (t == typeof(GameObject)) return found.gameObject;
+            if (t == typeof(Transform)) return found;
+            Component c = found.gameObject.GetComponent(t);
+            if (c != null) return c;
+            c = Host.NewComponent(found.gameObject, t);
+            Wiring.Wire(found.gameObject, this);
+            return c;
         }
 
         static float F(JsonData d) { return d.IsDouble ? (float)(double)d : d.IsLong ? (long)d : (int)d; }

@@ -25,7 +25,7 @@ namespace UnityEngine
                     if (Serialized(f)) yield return f;
         }
 
-        static bool IsScene(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract; }
+        internal static bool IsScene(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract; }
         static bool IsAsset(Type t) { return typeof(Object).IsAssignableFrom(t) && !IsScene(t) && !t.IsAbstract && t != typeof(Object) && t != typeof(Component); }
 
         /// <summary>Wires each component of g (and, in turn, of the children it makes).</summary>
@@ -61,7 +61,7 @@ namespace UnityEngine
             path.RemoveAt(path.Count - 1);
         }
 
-        static object Make(Component owner, Type type, string name, List<Component> path, View view)
+        internal static object Make(Component owner, Type type, string name, List<Component> path, View view)
         {
             if (IsAsset(type)) return Placeholder(type, name);
             if (!IsScene(type)) return type.IsValueType ? Activator.CreateInstance(type) : null;
