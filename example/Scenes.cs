@@ -29,6 +29,7 @@ public static class Scenes
             Host.Create("GameMainMenu", g =>
             {
                 GameMainMenuControler title = g.GetComponent<GameMainMenuControler>();
+                Music(title.myGameMusicAudioContronler);
                 // The loading bar plays its intro, then calls the title back by name.
                 title.myLoadingAnimationControler.controlerType = 1;
                 title.myLoadingAnimationControler.scriptName = "GameMainMenu";
@@ -39,7 +40,7 @@ public static class Scenes
         Host.RegisterScene("InitGameCG", () =>
         {
             MainCamera();
-            Host.Create("GameCG", typeof(GameCGControler));
+            Host.Create("GameCG", g => Music(g.GetComponent<GameCGControler>().itemAudioController), typeof(GameCGControler));
         });
 
         Host.RegisterScene("Loading", () =>
@@ -58,8 +59,18 @@ public static class Scenes
         Host.RegisterScene("uiscene", () =>
         {
             MainCamera();
-            Host.Create("GameGUI", typeof(GameGUIControler));
+            Host.Create("GameGUI", g => Music(g.GetComponent<GameGUIControler>().mGameMusicAudioContronler), typeof(GameGUIControler));
         });
+    }
+
+    /// <summary>The music controller's sources and clips, as many as its indices use.</summary>
+    static void Music(GameMusicAudioContronler music)
+    {
+        Host.WireArray(music, "mBGMusicArray", GameMusicAudioContronler.mBGMusicCount);
+        Host.WireArray(music, "mEffectAudioSource", 4);
+        Host.WireArray(music, "mEffectClip", GameMusicAudioContronler.mSeEffectCount);
+        Host.WireArray(music, "mSpecialAudioSource", 4);
+        Host.WireArray(music, "mSpecialAudioClip", GameMusicAudioContronler.mSpecialClip15 + 1);
     }
 
     static void MainCamera()

@@ -73,11 +73,10 @@ namespace Spine
     public class RegionAttachment { public float[] offset = new float[8]; }
     public class Slot { public object Attachment; }
     public class Skin { public string name; }
-    /// <summary>The skeleton's data is art, which is not here: it knows the skins it has been set to.</summary>
+    /// <summary>The skeleton's data is art, which is not here: it has each skin the code asks for.</summary>
     public class SkeletonData
     {
-        internal readonly List<string> skins = new List<string> { "default" };
-        public Skin FindSkin(string name) { return skins.Contains(name) ? new Skin { name = name } : null; }
+        public Skin FindSkin(string name) { return new Skin { name = name }; }
     }
     public class Skeleton
     {
@@ -88,11 +87,7 @@ namespace Spine
         readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
         public SkeletonData Data { get { return skeletonData; } }
         public SkeletonData data { get { return skeletonData; } }
-        public void SetSkin(string name)
-        {
-            skinName = name;
-            if (!skeletonData.skins.Contains(name)) skeletonData.skins.Add(name);
-        }
+        public void SetSkin(string name) { skinName = name; }
         public Bone FindBone(string name) { Bone b; if (!bones.TryGetValue(name, out b)) bones[name] = b = new Bone { name = name }; return b; }
         public Slot FindSlot(string name) { Slot s; if (!slots.TryGetValue(name, out s)) slots[name] = s = new Slot(); return s; }
         public void SetToSetupPose() { }

@@ -67,6 +67,17 @@ namespace UnityEngine
             return g;
         }
 
+        /// <summary>For a scene builder: gives an array field the length the scene gives it, each
+        /// element wired as the engine's editor would (a child object, or a blank asset).</summary>
+        public static void WireArray(Component owner, string field, int length)
+        {
+            FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Type et = f.FieldType.GetElementType();
+            Array a = Array.CreateInstance(et, length);
+            for (int i = 0; i < length; i++) a.SetValue(Wiring.Make(owner, et, field + i, new List<Component> { owner }, null), i);
+            f.SetValue(owner, a);
+        }
+
         public static void LoadScene(string name)
         {
             Action build;

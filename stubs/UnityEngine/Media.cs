@@ -11,7 +11,8 @@ namespace UnityEngine
         public Material material = new Material { mainTexture = new Texture() };
         public void RequestCharactersInTexture(string characters, int size) { }
     }
-    public class AudioClip : Object { public float length; }
+    /// <summary>A blank clip: the sound is art, which is not here; it lasts a second.</summary>
+    public class AudioClip : Object { public float length = 1f; }
     public class Material : Object
     {
         public Texture mainTexture;
@@ -38,18 +39,20 @@ namespace UnityEngine
         public void Play(string state) { playing = state; }
     }
 
+    /// <summary>Plays its clip for the clip's length (or on, when looping); keeps the clips played.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop, mute;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float startedAt;
+        public bool isPlaying { get { return playing && (loop || clip == null || Time.time - startedAt < clip.length); } }
         /// <summary>The clips played, newest last (the host's, for the tests).</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
-        public void Play() { isPlaying = !mute || true; played.Add(clip); }
-        public void PlayOneShot(AudioClip c) { played.Add(c); }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { playing = true; startedAt = Time.time; played.Add(clip); }
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
     }
 
     public class ParticleSystem : Component
