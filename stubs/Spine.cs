@@ -32,7 +32,9 @@ namespace Spine
         public delegate void EventDelegate(AnimationState state, int trackIndex, Event e);
         public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
         public event StartEndDelegate Start, End;
+#pragma warning disable 67 // the skeleton's own events are art, which is not here
         public event EventDelegate Event;
+#pragma warning restore 67
         public event CompleteDelegate Complete;
 
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
