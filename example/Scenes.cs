@@ -40,7 +40,7 @@ public static class Scenes
         Host.RegisterScene("InitGameCG", () =>
         {
             MainCamera();
-            Host.Create("GameCG", g => Music(g.GetComponent<GameCGControler>().itemAudioController), typeof(GameCGControler));
+            Host.Create("GameCG", g => Music(g.GetComponent<GameCGControler>().itemAudioController), typeof(MiPayControler), typeof(GameCGControler));
         });
 
         Host.RegisterScene("Loading", () =>

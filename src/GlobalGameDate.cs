@@ -85,8 +85,8 @@ public static class GlobalGameDate
     #endregion
 
     #region 物品 goods
-    /// <summary>Items, goods ids 0-5.</summary>
-    public static ObscuredInt[] array_GoodsCount = new ObscuredInt[ItemCount];
+    /// <summary>Items, goods ids 0-5, and three more that the ready screen does not show as slots.</summary>
+    public static ObscuredInt[] array_GoodsCount = new ObscuredInt[ItemCount + 3];
     /// <summary>Money goods (skills used in a game), goods ids 6-9.</summary>
     public static ObscuredInt[] miPlayerGoodNum = new ObscuredInt[MoneyGoodsCount];
     /// <summary>Energy goods, goods ids 10-12.</summary>
@@ -105,7 +105,8 @@ public static class GlobalGameDate
     public static ObscuredInt[] bobBuy = new ObscuredInt[8];
     public static ObscuredInt[] GoodsNumber = new ObscuredInt[18];
     public static ObscuredInt[] ࡾ = new ObscuredInt[UseGoodsSlots];
-    public static ObscuredInt[] array_Island_Bar_OpenCount = new ObscuredInt[5];
+    /// <summary>Above 0 for each carried-goods slot that is open.</summary>
+    public static ObscuredInt[] array_Island_Bar_OpenCount = new ObscuredInt[UseGoodsSlots];
     public static int UseSpeedGoodbuff;
     public static int UseMaxSpeedGoodbuff;
     public static int UseUnDestroyGoodbuff;
@@ -474,6 +475,9 @@ public static class GlobalGameDate
             enx = 0;
             OnlineTime = OnlineRewardSeconds;
             eri = 1;
+            // A new player owns the first pet and takes it into games.
+            ࡼ = 1;
+            havePetCount[0] = 1;
             bIsSignInToday = true;
             RandomTaskList(true);
             InitDayBargain(DateTime.Now);

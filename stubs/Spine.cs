@@ -1,7 +1,9 @@
 // Stand-in for the Spine skeletal-animation runtime: a SkeletonAnimation keeps its animation and
 // skin; its AnimationState raises Complete and End when the host's frames pass the animation's
 // length (one second: the skeleton data is art, which is not here).
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Spine
@@ -24,7 +26,11 @@ namespace Spine
         public bool IsComplete() { return time >= animation.duration; }
     }
 
-    public class Event { public string name; }
+    public class Event
+    {
+        public string name;
+        public override string ToString() { return name; }
+    }
 
     public class AnimationState
     {
@@ -49,6 +55,9 @@ namespace Spine
         }
         public TrackEntry GetCurrent(int track) { TrackEntry e; return tracks.TryGetValue(track, out e) ? e : null; }
 
+        /// <summary>The events each clip raises when it has played through once (from the skeleton data).</summary>
+        internal Func<string, IEnumerable<string>> clipEvents = clip => new string[0];
+
         internal void Update(float dt)
         {
             foreach (var p in new List<KeyValuePair<int, TrackEntry>>(tracks))
@@ -57,6 +66,8 @@ namespace Spine
                 float before = e.time;
                 e.time += dt;
                 int loopsBefore = (int)(before / e.animation.duration), loopsNow = (int)(e.time / e.animation.duration);
+                if (loopsNow > loopsBefore && loopsBefore == 0 && Event != null)
+                    foreach (string name in clipEvents(e.animation.name)) Event(this, p.Key, new Event { name = name });
                 if (loopsNow > loopsBefore && (e.loop || loopsBefore == 0))
                 {
                     if (Complete != null) Complete(this, p.Key, loopsNow);
@@ -97,12 +108,28 @@ namespace Spine
     }
 }
 
+/// <summary>An event of a clip, from the skeleton data (art): a view names them.</summary>
+[Serializable]
+public class SpineClipEvent
+{
+    public string clip = "";
+    public string name = "";
+}
+
 public class SkeletonAnimation : MonoBehaviour
 {
-    public Spine.AnimationState state = new Spine.AnimationState();
-    public Spine.Skeleton skeleton = new Spine.Skeleton();
+    /// <summary>The animation it starts with on track 0, as the skeleton's setting gives it.</summary>
+    public string AnimationName = "";
+    public SpineClipEvent[] events = new SpineClipEvent[0];
+    [NonSerialized] public Spine.AnimationState state = new Spine.AnimationState();
+    [NonSerialized] public Spine.Skeleton skeleton = new Spine.Skeleton();
     /// <summary>The animation advances unless update (the game's hold flag: set, the clip stays
     /// where it is) or freeze is set.</summary>
     public bool update, freeze, loop, autoReset;
+    void Awake()
+    {
+        state.clipEvents = clip => events.Where(e => e.clip == clip).Select(e => e.name);
+        if (AnimationName.Length > 0) state.SetAnimation(0, AnimationName, loop);
+    }
     void Update() { if (!update && !freeze) state.Update(Time.deltaTime); }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +12,25 @@ static class Fresh
 {
     public static void Start()
     {
-        Host.Reset();
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        Restart();
+    }
+
+    /// <summary>The program starts again on the same saved data: an empty scene and the game's
+    /// statics as a new process has them.</summary>
+    public static void Restart()
+    {
+        Host.Reset();
         PlayerPrefs.Reload();
+        foreach (Type type in typeof(GlobalGameDate).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters) continue;
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+        }
     }
 }
 

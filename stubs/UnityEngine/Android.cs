@@ -16,6 +16,7 @@ namespace UnityEngine
 
         /// <summary>For a test only: the next payment answers paid.</summary>
         public static void AnswerNextPaymentPaid() { nextPaid = true; }
+        internal static void Reset() { nextPaid = false; }
 
         protected readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }

@@ -43,10 +43,13 @@ namespace UnityEngine
             pendingDestroy.Clear();
             endOfFrame.Clear();
             frameEnd.Clear();
+            timed.Clear();
             pendingScene = null;
             loadedScene = "";
             frame = 0;
             Errors.Clear();
+            Application.HasQuit = false;
+            AndroidJavaObject.Reset();
             Time.Reset();
             Input.Clear();
             Resources.ClearCache();
@@ -124,9 +127,13 @@ namespace UnityEngine
 
         static readonly List<Action> frameEnd = new List<Action>();
         internal static void AtFrameEnd(Action a) { frameEnd.Add(a); }
+        static readonly List<KeyValuePair<float, Action>> timed = new List<KeyValuePair<float, Action>>();
+        internal static void After(float seconds, Action a) { timed.Add(new KeyValuePair<float, Action>(Time.time + seconds, a)); }
 
         static void EndFrame()
         {
+            foreach (var t in timed.ToArray())
+                if (t.Key <= Time.time) { timed.Remove(t); frameEnd.Add(t.Value); }
             foreach (Action a in frameEnd.ToArray())
             {
                 frameEnd.Remove(a);
@@ -178,15 +185,21 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.Press(key); }
         public static void Touch(Vector2 position, TouchPhase phase) { Input.AddTouch(position, phase); }
 
-        /// <summary>A click on a widget: NGUI's press, release and click messages to the object.</summary>
-        public static void Click(GameObject target)
+        /// <summary>A click on a widget: NGUI's press, release and click messages to the object. As a
+        /// touch, it misses a widget whose collider is off or which is shrunk to nothing; returns
+        /// whether it hit.</summary>
+        public static bool Click(GameObject target)
         {
             if (target == null || !target.activeInHierarchy) throw new InvalidOperationException("Click on an inactive or missing object");
+            Collider collider = target.GetComponent<Collider>();
+            Vector3 scale = target.transform.lossyScale;
+            if (collider != null && !collider.enabled || scale.x == 0f || scale.y == 0f) return false;
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            return true;
         }
-        public static void Click(Component target) { Click(target.gameObject); }
+        public static bool Click(Component target) { return Click(target.gameObject); }
 
         public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
         public static void ApplicationFocus(bool focused) { Broadcast("OnApplicationFocus", focused); }

@@ -27,12 +27,43 @@ namespace UnityEngine
         public Material material = new Material();
     }
 
+    /// <summary>A clip event: when the parameter turns true or non-zero, its clip plays for a second
+    /// and then sends the method to the animator's object ("" for the clip that plays when the
+    /// object is enabled). The clips are art; a view names their events.</summary>
+    [System.Serializable]
+    public class AnimatorEvent
+    {
+        public string parameter = "";
+        public string method = "";
+    }
+
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1f;
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public AnimatorEvent[] events = new AnimatorEvent[0];
+        const float ClipLength = 1f;
+
+        void OnEnable() { Raise(""); }
+        void Raise(string parameter)
+        {
+            foreach (AnimatorEvent e in events)
+                if (e.parameter == parameter)
+                {
+                    string method = e.method;
+                    Host.After(ClipLength, () => { if (this && gameObject.activeInHierarchy) gameObject.SendMessage(method, null, SendMessageOptions.DontRequireReceiver); });
+                }
+        }
+        public void SetBool(string name, bool value)
+        {
+            parameters[name] = value;
+            if (value) Raise(name);
+        }
+        public void SetInteger(string name, int value)
+        {
+            parameters[name] = value;
+            if (value != 0) Raise(name);
+        }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
         public string playing = "";

@@ -60,11 +60,16 @@ namespace UnityEngine
     /// <summary>A view file: {"components": [...], "fields": {"Type.field": value}, "children": [...]}.
     /// A number given for an array of objects is its length; "@Name" names a scene object; another
     /// name given for an object (alone or in an array) is the view's child of that name, made with
-    /// the field's component where the view has no such child.</summary>
+    /// the field's component where the view has no such child; null leaves the field empty. Fields
+    /// given in a child apply to that child's own components first, then the view's to all. A child
+    /// with "prefab": true is a prefab asset of the view: built and wired, but not in the view's tree,
+    /// so it never runs and copies of the view point at it, as at a prefab.</summary>
     internal sealed class View
     {
         JsonData root;
         readonly Dictionary<string, JsonData> fields = new Dictionary<string, JsonData>();
+        readonly Dictionary<GameObject, JsonData> ownFields = new Dictionary<GameObject, JsonData>();
+        readonly List<GameObject> prefabs = new List<GameObject>();
         string name;
 
         internal static View Read(string file, string name)
@@ -85,14 +90,17 @@ namespace UnityEngine
         internal GameObject Build()
         {
             GameObject g = BuildNode(root, name, null);
-            foreach (Transform t in g.transform.Subtree().ToArray()) Wiring.Wire(t.gameObject, this);
+            foreach (GameObject o in new[] { g }.Concat(prefabs).ToArray())
+                foreach (Transform t in o.transform.Subtree().ToArray()) Wiring.Wire(t.gameObject, this);
             return g;
         }
 
-        static GameObject BuildNode(JsonData node, string name, Transform parent)
+        GameObject BuildNode(JsonData node, string name, Transform parent)
         {
             GameObject g = new GameObject(node.Keys.Contains("name") ? (string)node["name"] : name, true) { isPrefab = true };
-            if (parent != null) { g.transform.parentRef = parent; parent.children.Add(g.transform); }
+            if (node.Keys.Contains("prefab") && (bool)node["prefab"]) prefabs.Add(g);
+            else if (parent != null) { g.transform.parentRef = parent; parent.children.Add(g.transform); }
+            if (node.Keys.Contains("fields")) ownFields[g] = node["fields"];
             if (node.Keys.Contains("active")) g.activeSelfFlag = (bool)node["active"];
             if (node.Keys.Contains("position")) g.transform.localPosition = new Vector3(F(node["position"][0]), F(node["position"][1]), node["position"].Count > 2 ? F(node["position"][2]) : 0f);
             if (node.Keys.Contains("components"))
@@ -109,14 +117,34 @@ namespace UnityEngine
             return t;
         }
 
-        JsonData Field(Component c, FieldInfo f)
+        /// <summary>Whether the view gives the field at all (a null given counts), and its value.</summary>
+        bool Given(Component c, FieldInfo f, out JsonData d)
         {
+            JsonData own;
+            bool hasOwn = ownFields.TryGetValue(c.gameObject, out own);
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
-                JsonData d;
-                if (fields.TryGetValue(t.Name + "." + f.Name, out d)) return d;
+                string key = t.Name + "." + f.Name;
+                if (hasOwn && own.Keys.Contains(key)) { d = own[key]; return true; }
             }
-            return null;
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+                if (fields.TryGetValue(t.Name + "." + f.Name, out d)) return true;
+            d = null;
+            return false;
+        }
+
+        JsonData Field(Component c, FieldInfo f)
+        {
+            JsonData d;
+            Given(c, f, out d);
+            return d;
+        }
+
+        /// <summary>The view leaves this field empty.</summary>
+        internal bool LeavesEmpty(Component c, FieldInfo f)
+        {
+            JsonData d;
+            return Given(c, f, out d) && d == null;
         }
 
         internal int ArrayLength(Component c, FieldInfo f)
@@ -176,7 +204,7 @@ namespace UnityEngine
         object Child(Component owner, string name, Type t)
         {
             Transform found = owner.transform.Subtree().FirstOrDefault(x => x.name == name)
-                ?? owner.transform.root.Subtree().FirstOrDefault(x => x.name == name);
+                ?? owner.transform.root.Subtree().Concat(prefabs.SelectMany(p => p.transform.Subtree())).FirstOrDefault(x => x.name == name);
             if (found == null) return Wiring.Make(owner, t, name, new List<Component> { owner }, this);
             if (t == typeof(GameObject)) return found.gameObject;
             if (t == typeof(Transform)) return found;

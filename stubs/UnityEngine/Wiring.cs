@@ -40,6 +40,7 @@ namespace UnityEngine
             path.Add(c);
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
+                if (view != null && view.LeavesEmpty(c, f)) continue;
                 object v = f.GetValue(c);
                 Type ft = f.FieldType;
                 int length = view == null ? 0 : view.ArrayLength(c, f);
