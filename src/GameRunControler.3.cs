@@ -620,6 +620,11 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			if (ࢇࡑ == 0 && ࢸ == 0) {
 				
+				// The pet taken into the level casts its board skill every 30 s of play: the wish
+				// animation starts, and the skill acts once it has played.
+				chuckPetReleaseSkillAnimation();
+				chuckPetSkillRelease();
+				
 				dst += Time.deltaTime;
 				// Idle pets play a random flourish every 5 to 10 seconds.
 				if (dst >= dsu) {

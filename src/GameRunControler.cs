@@ -1110,6 +1110,23 @@ public partial class GameRunControler : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A new play screen wires its buttons and builds its level; a screen that the hub shows again
+    /// is built by the hub's InitObj instead. The side keys all go through Button_RotatePress,
+    /// which tells them apart by name ("Left", "RightRotate"...); the pause button goes through
+    /// Button_Pause.
+    /// </summary>
+    void Start()
+    {
+        for (int i = 0; i < SideButtons.Length; i++)
+        {
+            SideButtons[i].onPress = Button_RotatePress;
+        }
+        ࣆ.onClick = Button_Pause;
+        InitStart();
+        InitSize();
+    }
+
     void Update()
     {
         UpdateGameRun();
@@ -1344,6 +1361,12 @@ public partial class GameRunControler : MonoBehaviour
             GameObject obj = guiControler.ShowGameWin();
             GameWinControler win = obj.GetComponent<GameWinControler>();
             SetWinStars(win);
+            // The pass is recorded as the level's stars (3, 5 or 7), which open the next level on
+            // the map and which the win screen's next step builds on.
+            if (GlobalGameDate.eos == 0 && GlobalGameDate.eor > 0)
+            {
+                SetGameLevelLock();
+            }
             GlobalGameDate.SaveLevel();
         }
         else

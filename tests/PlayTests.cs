@@ -1,0 +1,288 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The play screen: a level opened by the hub's load screen (GameLoadGameRun, as the ready screen
+/// opens it) plays through GameRunControler, its buttons, the touches and its frames.
+/// </summary>
+public class PlayTests
+{
+    // Shape numbers (type * 4 + rotation): the I piece lies on row 1 of its five-wide frame, the
+    // O piece takes columns 1 and 2 of rows 0 and 1.
+    const int I = 0, O = 4;
+
+    /// <summary>The hub's load screen opens the level; returns the play screen once play has started.</summary>
+    static GameRunControler Play(int level, int control = 1, int mode = 0, int pet = 1, int good = 0)
+    {
+        GameGUIControler hub = Game.Boot();
+        GameRunControler.dvn[0] = good;   // a good taken in, as the ready screen hands it over
+        GlobalGameDate.eos = mode;
+        GlobalGameDate.eor = level;
+        GlobalGameDate.ࢪ = control;
+        GlobalGameDate.ࡼ = pet;
+        GameLoadGameRun.LoadGuanKaType = 0;
+        hub.ShowGameLoad();
+        GameRunControler run = null;
+        Assert.True(Game.Until(() => (run = Object.FindObjectOfType<GameRunControler>()) != null && (bool)Get(run, "mbStartGame"), 10f), Errors());
+        Host.Run(1f);   // the board zooms in
+        return run;
+    }
+
+    static object Get(object o, string name)
+    {
+        for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            FieldInfo f = t.GetField(name, all);
+            if (f != null) return f.GetValue(o);
+            PropertyInfo p = t.GetProperty(name, all);
+            if (p != null) return p.GetValue(o);
+        }
+        throw new System.MissingMemberException(name);
+    }
+
+    static TileShow Piece(GameRunControler run) { return (TileShow)Get(run, "mCurTile"); }
+    static Court CourtOf(GameRunControler run) { return (Court)Get(run, "court"); }
+
+    /// <summary>Locks I pieces on the court so that row 23 is full but for columns 8 and 9.</summary>
+    static void FillBottomRowButTwo(GameRunControler run)
+    {
+        foreach (int x in new[] { 0, 4 })
+        {
+            TileShow filler = new TileShow(run.transform, null, I, null);
+            filler.setOffset(x, 22);
+            CourtOf(run).placeTile(filler);
+        }
+    }
+
+    static void Press(GameRunControler run, string key, int times = 1)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Host.Click(run.SideButtons.First(b => b.name == key));
+            Host.Step();
+        }
+    }
+
+    /// <summary>Clears the bottom row with an O piece steered into its gap.</summary>
+    static void ClearARow(GameRunControler run)
+    {
+        FillBottomRowButTwo(run);
+        TileShow piece = Piece(run);
+        piece.setShape(O);
+        Press(run, "Right", 4);
+        Press(run, "FastDown");
+    }
+
+    /// <summary>A tap: the touch begins and ends on the block.</summary>
+    static void Tap(BlockTile block)
+    {
+        Camera camera = GameObject.Find("GameGUI").GetComponent<GameGUIControler>().mCamera;
+        Vector2 at = camera.WorldToScreenPoint(block.GetComponent<Collider>().bounds.center);
+        Host.Touch(at, TouchPhase.Began);
+        Host.Step();
+        Host.Touch(at, TouchPhase.Ended);
+        Host.Step();
+    }
+
+    static string Errors() { return string.Join("\n", Host.Errors.Select(e => e.ToString())); }
+
+    [Fact]
+    public void TheKeysMoveRotateAndDropThePieceWhichLocksAndTheNextComes()
+    {
+        GameRunControler run = Play(1);
+        TileShow piece = Piece(run);
+        int x = piece.getOffsetX(), y = piece.getOffsetY(), shape = piece.getShape();
+
+        Press(run, "Left");
+        Assert.Equal(x - 1, piece.getOffsetX());
+        Press(run, "Right", 2);
+        Assert.Equal(x + 1, piece.getOffsetX());
+        Press(run, "Down");
+        Assert.Equal(y + 1, piece.getOffsetY());
+        Press(run, "RightRotate");
+        Assert.NotEqual(shape, piece.getShape());
+
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => Piece(run) != piece, 10f));
+        Assert.Equal(1u, run.gameManager.hng);
+        Assert.True(CourtOf(run).CheckCourtMaxHeight() > 0);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ATapRotatesThePieceAndATapOnASuggestedPlaceDropsItThere()
+    {
+        GameRunControler run = Play(1, control: 0);
+        TileShow piece = Piece(run);
+        int shape = piece.getShape();
+        Tap(piece.fkz[0]);
+        Assert.NotEqual(shape, piece.getShape());
+
+        TileShow place = GameRunControler.dud.First(p => p != null && p.CheckTileVisible());
+        int x = place.getOffsetX(), y = place.getOffsetY();
+        Tap(place.fkz[0]);
+        Assert.True(Game.Until(() => Piece(run) != piece, 5f));
+        Assert.Equal(x, piece.getOffsetX());
+        Assert.Equal(y, piece.getOffsetY());
+        Assert.Equal(1u, run.gameManager.hng);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AFullRowClearsAndScores()
+    {
+        GameRunControler run = Play(1);
+        TileShow piece = Piece(run);
+        ClearARow(run);
+
+        Assert.True(Game.Until(() => Piece(run) != piece, 10f));
+        Assert.Equal(1, CourtOf(run).CheckCourtMaxHeight());   // the O's top half fell into the row
+        Assert.True(run.gameManager.ࣃ > 0);
+        Assert.Equal((int)run.gameManager.ࣃ, GameRunControler.gameScore);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AGoodTakenIntoTheLevelActsAtTheFirstLock()
+    {
+        GameRunControler run = Play(1, good: 6);   // the score bomb
+        TileShow piece = Piece(run);
+        Press(run, "FastDown");
+
+        Assert.True(Game.Until(() => run.gameManager.ࣃ > 0, 10f));
+        Assert.Equal(1000, (int)run.gameManager.ࣃ);
+        Assert.Equal(0, GameRunControler.dvn[0]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ThePetsSkillTakesTheTopRowsAwayEvery30Seconds()
+    {
+        GameRunControler run = Play(1, pet: 2);
+        FillBottomRowButTwo(run);
+        Assert.Equal(1, CourtOf(run).CheckCourtMaxHeight());
+
+        for (int i = 0; i < 70 && CourtOf(run).CheckCourtMaxHeight() > 0; i++) Host.Step(0.5f);
+
+        Assert.Equal(0, CourtOf(run).CheckCourtMaxHeight());
+        Assert.True(run.gameManager.hnh >= 30f);
+        Assert.True(Game.Until(() => !(bool)Get(run, "ࢆ"), 5f));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ReachingTheScoreGoalPassesTheLevelAndOpensTheWinScreen()
+    {
+        GameRunControler run = Play(1);
+        run.gameManager.ࣃ = run.gameManager.showType - 1;   // the goal is one point away
+        ClearARow(run);
+
+        Assert.True(Game.Until(() => GameObject.Find("GameWin") != null, 20f), Errors());
+        Assert.Equal(1, run.gameManager.CheckGamePass(CourtOf(run)));
+        Assert.Equal(-100, (int)Get(run, "dsm"));
+        GameWinControler win = GameObject.Find("GameWin").GetComponent<GameWinControler>();
+        Assert.Same(run, win.GameRunCont);
+        Assert.Equal(1, win.StarCount);   // above the one-star line, under the two-star one
+        Assert.Equal(3, (int)GlobalGameDate.array_LevelStarCount[0]);   // passed with one star
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void UsingUpTheStepsFailsTheLevelAndOpensTheFailScreen()
+    {
+        GameRunControler run = Play(7);
+        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;   // one piece is left
+        Press(run, "FastDown");
+
+        Assert.True(Game.Until(() => GameObject.Find("GameFail") != null, 20f), Errors());
+        Assert.Equal(-1, run.gameManager.CheckGameOver());
+        Assert.Equal(0, run.gameManager.CheckGamePass(CourtOf(run)));
+        Assert.Equal(1, (int)GlobalGameDate.eoy[6]);   // the level's fails
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheBackKeyPausesAndFreezesTheBoardUntilThePauseScreenCloses()
+    {
+        GameRunControler run = Play(1);
+        TileShow piece = Piece(run);
+        Host.PressKey(KeyCode.Escape);
+        Host.Step();
+        GameObject pause = GameObject.Find("GamePause");
+        Assert.NotNull(pause);
+        Assert.Same(run, pause.GetComponent<GamePauseControler>().mGameRunControler);
+        Assert.False(piece.CheckTileVisible());
+        float played = run.gameManager.hnh;
+        Host.Run(1f);
+        Assert.Equal(played, (float)run.gameManager.hnh);
+
+        Host.Click(pause.GetComponent<GamePauseControler>().CloseButton);
+        Assert.True(Game.Until(() => GameObject.Find("GamePause") == null, 5f), Errors());
+        Assert.True(piece.CheckTileVisible());
+        Host.Run(1f);
+        Assert.True(run.gameManager.hnh > played);
+        Press(run, "Left");
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ARetryBuildsTheLevelAgainFromItsStart()
+    {
+        GameRunControler run = Play(1);
+        GameManager first = run.gameManager;
+        ClearARow(run);
+        Assert.True(Game.Until(() => run.gameManager.ࣃ > 0, 10f));
+
+        run.GameOverReStart(null);   // the result screens' retry
+        Assert.True(Game.Until(() => (bool)Get(run, "mbStartGame"), 10f), Errors());
+        Host.Run(1f);
+
+        Assert.NotSame(first, run.gameManager);
+        Assert.True(first == null);   // destroyed
+        Assert.Equal(0, (int)run.gameManager.ࣃ);
+        Assert.Equal(0u, run.gameManager.hng);
+        Assert.Equal(0, CourtOf(run).CheckCourtMaxHeight());
+        TileShow piece = Piece(run);
+        Assert.True(piece.CheckTileVisible());
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => run.gameManager.hng == 1, 10f));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void InTheClassicGamePiecesFallARowASecondAndLinesInARowCountAsCombos()
+    {
+        GameRunControler run = Play(1, mode: 2);
+        TileShow piece = Piece(run);
+        int y = piece.getOffsetY();
+        Host.Run(2.05f);
+        Assert.Equal(y + 2, piece.getOffsetY());
+
+        ClearARow(run);
+        Assert.True(Game.Until(() => run.gameManager.ࣃ > 0, 10f));
+        int single = run.gameManager.ࣃ;
+        Assert.True(Game.Until(() => Piece(run).CheckTileVisible(), 2f));
+        ClearARow(run);   // the O left on the bottom row fills its gap: a second clear in a row
+        Assert.True(Game.Until(() => run.gameManager.ࣃ > single, 10f));
+        Assert.Equal(single + single / 2, run.gameManager.ࣃ - single);   // half as much again
+        Assert.Equal(1, GameRunControler.ComboNum);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void QuittingFromThePauseScreenCountsAFailAndGoesBackToTheMap()
+    {
+        GameRunControler run = Play(2);
+        Host.Click(run.ࣆ);
+        Host.Step();
+        Host.Click(GameObject.Find("GamePause").GetComponent<GamePauseControler>().ExitButton);
+
+        Assert.True(Game.Until(() => GameObject.Find("GameMap") != null, 10f), Errors());
+        Assert.True(run == null);
+        Assert.Equal(1, (int)GlobalGameDate.eoy[1]);
+        Assert.Empty(Host.Errors);
+    }
+}
