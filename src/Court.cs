@@ -477,8 +477,9 @@ public class Court
 	}
 
 	/// <summary>
-	/// Crazy mode: rows of rubble rise from the bottom, each full but for one gap (at column hole,
-	/// or a random one when hole is -1), pushing the stack up; blocks travel at speed.
+	/// Crazy mode: rows of rubble rise from the bottom, full but for a well in one column (hole, or
+	/// a random one when hole is -1) that runs through all the rows of one rise, pushing the stack
+	/// up; blocks travel at speed.
 	/// </summary>
 	public void SetCrazyMode(GameObject prefab, Transform parent, int rows, float speed, int hole, GameRunControler runControler)
 	{
@@ -786,19 +787,23 @@ public class Court
 	}
 
 	/// <summary>
-	/// Fills the bottom rows with rubble, one gap per row, the blocks coming up from below the
-	/// court.
+	/// Fills the bottom rows with rubble, the blocks coming up from below the court. The rows of one
+	/// rise share their gap, and the blocks of a row are linked to each other: the play screen lets
+	/// loose blocks fall after each lock in crazy mode, and rubble that could fall into a gap under
+	/// it would fill its own rows and clear them with no piece played.
 	/// </summary>
 	private void AddRubbleRows(int rows, int hole, float speed)
 	{
+		int gap = hole >= 0 && hole < mMaxX ? hole : Random.Range(0, mMaxX);
 		for (int i = 0; i < rows; i++)
 		{
 			int y = COURT_HEIGHT - rows + i;
-			int gap = hole >= 0 && hole < mMaxX ? hole : Random.Range(0, mMaxX);
+			BlockTile left = null;
 			for (int x = 0; x < mMaxX; x++)
 			{
 				if (x == gap || mMatrix[x, y].mTileState != 0)
 				{
+					left = null;
 					continue;
 				}
 				GameObject go = mRubblePrefab != null ? Object.Instantiate(mRubblePrefab) : new GameObject("Rubble");
@@ -821,6 +826,14 @@ public class Court
 				b.SetOffset(x, y);
 				mMatrix[x, y].mTileState = 1;
 				mMatrix[x, y].mBlock = b;
+				if (left != null)
+				{
+					left.blLink[3] = b;
+					b.blLink[2] = left;
+					left.SetLinkBlockActive();
+				}
+				b.SetLinkBlockActive();
+				left = b;
 			}
 		}
 	}

@@ -611,6 +611,16 @@ public class TileShow
 				if (fkz[i] != null)
 				{
 					fkz[i].blh = index;
+					// A tap finds a suggestion by a ray on the "YuShe" layer.
+					int layer = LayerMask.NameToLayer("YuShe");
+					if (index > 0)
+					{
+						fkz[i].gameObject.layer = layer;
+					}
+					else if (fkz[i].gameObject.layer == layer)
+					{
+						fkz[i].gameObject.layer = 0;
+					}
 				}
 			}
 		}
