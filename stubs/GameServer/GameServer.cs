@@ -159,7 +159,9 @@ namespace GameServerStandIn
                 HttpListenerContext context;
                 try { context = l.GetContext(); }
                 catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                // Each answer on its own thread: the game's requests wait on pool threads, so an
+                // answer queued on the same pool could wait behind them.
+                new Thread(() => Answer(context)) { IsBackground = true, Name = "GameServerStandIn answer" }.Start();
             }
         }
 

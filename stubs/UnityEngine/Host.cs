@@ -241,25 +241,41 @@ namespace UnityEngine
 
         internal static void Activated(GameObject g)
         {
-            foreach (Transform t in g.transform.Subtree(false).ToArray())
-                foreach (Component c in t.gameObject.components.ToArray())
-                {
-                    Behaviour b = c as Behaviour;
-                    if (b == null || !t.gameObject.activeInHierarchy) continue;
-                    if (!b.awoken) Awaken(b);
-                    else if (b.enabled) Call(b, "OnEnable", null, false);
-                }
+            g.changingActive = true;
+            try
+            {
+                foreach (Transform t in g.transform.Subtree(false).ToArray())
+                    foreach (Component c in t.gameObject.components.ToArray())
+                    {
+                        Behaviour b = c as Behaviour;
+                        if (b == null || !t.gameObject.activeInHierarchy) continue;
+                        if (!b.awoken) Awaken(b);
+                        else if (b.enabled) Call(b, "OnEnable", null, false);
+                    }
+            }
+            finally { g.changingActive = false; }
         }
 
-        /// <summary>OnDisable and the end of the coroutines, for a subtree that goes inactive.</summary>
-        internal static void Deactivate(GameObject g)
+        /// <summary>The scripts that go inactive with the subtree (taken before it goes inactive).</summary>
+        internal static List<MonoBehaviour> Running(GameObject g)
         {
-            foreach (Transform t in g.transform.Subtree(false).ToArray())
-                foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().ToArray())
+            return g.transform.Subtree(false).SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).ToList();
+        }
+
+        /// <summary>OnDisable and the end of the coroutines, for the scripts of a subtree that went
+        /// inactive (as in the engine, the objects are already inactive when OnDisable runs).</summary>
+        internal static void Deactivate(GameObject g, List<MonoBehaviour> running)
+        {
+            g.changingActive = true;
+            try
+            {
+                foreach (MonoBehaviour b in running)
                 {
                     if (b.awoken && b.enabled) Call(b, "OnDisable", null, false);
                     b.StopAllCoroutines();
                 }
+            }
+            finally { g.changingActive = false; }
         }
 
         internal static void Destroy(Object o, float delay)
@@ -274,7 +290,7 @@ namespace UnityEngine
             GameObject g = o as GameObject;
             if (g != null)
             {
-                if (g.activeInHierarchy) Deactivate(g);
+                if (g.activeInHierarchy) Deactivate(g, Running(g));
                 foreach (Transform t in g.transform.Subtree().Reverse().ToArray())
                 {
                     foreach (Component c in t.gameObject.components.ToArray())

@@ -92,12 +92,19 @@ namespace UnityEngine
         }
         internal bool inScene;
 
+        internal bool changingActive;
+
         public void SetActive(bool value)
         {
             if (activeSelfFlag == value) return;
-            bool was = activeInHierarchy;
-            if (!value && was) Host.Deactivate(this);
+            if (changingActive)
+            {
+                Debug.LogError("GameObject is already being activated or deactivated: " + name);
+                return;
+            }
+            List<MonoBehaviour> running = !value && activeInHierarchy ? Host.Running(this) : null;
             activeSelfFlag = value;
+            if (running != null) Host.Deactivate(this, running);
             if (value && activeInHierarchy) Host.Activated(this);
         }
         public void SetActiveRecursively(bool value)

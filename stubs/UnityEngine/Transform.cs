@@ -28,6 +28,7 @@ namespace UnityEngine
             Quaternion rot = rotation;
             Vector3 scale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
+            List<MonoBehaviour> running = wasActive ? Host.Running(gameObject) : null;
             if (parentRef != null) parentRef.children.Remove(this);
             else Host.RemoveRoot(gameObject);
             parentRef = p;
@@ -41,7 +42,7 @@ namespace UnityEngine
                 localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
             bool isActive = gameObject.activeInHierarchy;
-            if (wasActive && !isActive) Host.Deactivate(gameObject);
+            if (wasActive && !isActive) Host.Deactivate(gameObject, running);
             if (!wasActive && isActive) Host.Activated(gameObject);
         }
         static float Div(float a, float b) { return b == 0f ? a : a / b; }

@@ -33,6 +33,8 @@ namespace UnityEngine
 
         static WWW()
         {
+            // As the engine's own HTTP: no cap of two connections a host.
+            ServicePointManager.DefaultConnectionLimit = 64;
             foreach (string entry in (Environment.GetEnvironmentVariable("GAME_HOSTS") ?? "").Split(';'))
             {
                 string[] p = entry.Split('=');
@@ -64,22 +66,29 @@ namespace UnityEngine
         {
             this.url = url;
             string target = Mapped(url);
-            task = Task.Run(() =>
+            task = Task.Factory.StartNew(() =>
             {
                 try
                 {
-                    using (var client = new WebClient())
+                    var request = (HttpWebRequest)WebRequest.Create(target);
+                    request.KeepAlive = false;
+                    request.Timeout = 30000;
+                    if (postData != null)
                     {
-                        if (postData == null) body = client.DownloadData(target);
-                        else
-                        {
-                            client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-                            body = client.UploadData(target, "POST", postData);
-                        }
+                        request.Method = "POST";
+                        request.ContentType = "application/x-www-form-urlencoded";
+                        using (Stream s = request.GetRequestStream()) s.Write(postData, 0, postData.Length);
+                    }
+                    using (var response = (HttpWebResponse)request.GetResponse())
+                    using (var stream = response.GetResponseStream())
+                    using (var copy = new MemoryStream())
+                    {
+                        stream.CopyTo(copy);
+                        body = copy.ToArray();
                     }
                 }
                 catch (Exception e) { failure = e.Message; }
-            });
+            }, TaskCreationOptions.LongRunning);
         }
 
         public bool isDone { get { return task.IsCompleted; } }
