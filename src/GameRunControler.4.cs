@@ -47,6 +47,14 @@ public partial class GameRunControler : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The tutorial steps of DoNewTeach run once a frame, after the frame's play and dialogs.
+	/// </summary>
+	void LateUpdate()
+	{
+		DoNewTeach();
+	}
+
+	/// <summary>
 	/// Advances the tutorial by at most one step per call. Each level branch is a chain of else-ifs
 	/// keyed on GlobalGameDate.enx, so one call moves through one state at most. Most
 	/// steps wait for the talk bubble or sprite to report isNormal, for GetMove to be false, or for

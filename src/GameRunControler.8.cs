@@ -1152,6 +1152,13 @@ public partial class GameRunControler : MonoBehaviour {
         }
         UpdateVidioSkill();
 
+        // A survived time goal (ࢄ) holds the finishing until its timeout effect ࡓ has played
+        // and gone.
+        if (ࢄ && (ࡓ == null || !ࡓ.activeSelf))
+        {
+            ࢄ = false;
+        }
+
         // dsm 1 starts the finishing sequence. It disables the item buttons, hides the piece,
         // hint, effects and overlays, then waits until dialog ࡀ is gone before starting the show.
         if(dsm == 1 && !ࢄ)

@@ -285,4 +285,53 @@ public class PlayTests
         Assert.Equal(1, (int)GlobalGameDate.eoy[1]);
         Assert.Empty(Host.Errors);
     }
+    [Fact]
+    public void SurvivingTheTimeOfACrazyLevelPassesItAndOpensTheWinScreen()
+    {
+        GameRunControler run = Play(12);
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => run.gameManager.hng == 1, 10f));
+        run.gameManager.hnh = run.gameManager.showType - 0.5f;   // half a second to survive
+
+        Assert.True(Game.Until(() => GameObject.Find("timeout(Clone)") != null, 2f));
+        Assert.Equal(1, (int)Get(run, "dsm"));                   // the finishing waits for the effect
+        Assert.True(Game.Until(() => GameObject.Find("GameWin") != null, 20f), Errors());
+        Assert.Equal(-100, (int)Get(run, "dsm"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void APassTakesTheStackAwayRowByRowAndTheFourthRowInARowMakesThePetCheer()
+    {
+        GameRunControler run = Play(1);
+        UIAnimationButton pet = run.dqv[0];
+        for (int y = 18; y < 22; y++)
+        {
+            TileShow filler = new TileShow(run.transform, null, I, null);
+            filler.setOffset(0, y);
+            CourtOf(run).placeTile(filler);                  // rows 19 to 22, columns 0 to 3
+        }
+        run.gameManager.ࣃ = run.gameManager.showType - 1;
+        ClearARow(run);                                      // the goal: four rows are left
+
+        Assert.True(Game.Until(() => pet.lastAnimName == pet.arrAnimPress[0], 10f), Errors());
+        Assert.True(Game.Until(() => GameObject.Find("GameWin") != null, 20f), Errors());
+        Assert.Equal(0, CourtOf(run).CheckCourtMaxHeight());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void InALevelThePieceWaitsForThePlayerWhileAStageRaisesTheStackAtTheLevelsPace()
+    {
+        GameRunControler run = Play(16);                     // the view rises 2 rows every 15 s
+        TileShow piece = Piece(run);
+        int y = piece.getOffsetY();
+
+        Assert.True(Game.Until(() => CourtOf(run).CheckCourtMaxHeight() > 0, 20f), Errors());
+        Assert.InRange((float)run.gameManager.hnh, run.gameManager.ࢷ, run.gameManager.ࢷ + 0.1f);
+        Assert.Equal(run.gameManager.ViewMoveStep, CourtOf(run).CheckCourtMaxHeight());
+        Assert.Same(piece, Piece(run));
+        Assert.Equal(y, piece.getOffsetY());                 // no gravity outside the timed modes
+        Assert.Empty(Host.Errors);
+    }
 }
