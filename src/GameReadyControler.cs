@@ -688,7 +688,8 @@ public class GameReadyControler : MonoBehaviour
         //教学
         if (GlobalGameDate.mIsTeach1 == 0)
         {
-            Destroy(mGameTileTeachControler.gameObject);
+            // The first start may come without the start teaching on screen (it opens only at step 7).
+            if (mGameTileTeachControler != null) Destroy(mGameTileTeachControler.gameObject);
             mGameTileTeachControler = null;
             GlobalGameDate.mIsTeach1 = 125;
             GlobalGameDate.eny = 160;
