@@ -251,11 +251,6 @@ public class ScreenTests
     static void ReturningPlayer()
     {
         GlobalGameDate.currentLevel = 1;
-        // Until GlobalGameDate's first run gives the first pet and sizes the equip bars to the three
-        // slots (asked of its owner), a player gets them here.
-        GlobalGameDate.ࡼ = 1;
-        GlobalGameDate.havePetCount[0] = 1;
-        GlobalGameDate.array_Island_Bar_OpenCount = new CodeStage.AntiCheat.ObscuredTypes.ObscuredInt[3];
     }
 
     /// <summary>The screen of that name once it has started.</summary>
