@@ -27,13 +27,15 @@ namespace UnityEngine
         public Material material = new Material();
     }
 
-    /// <summary>A clip event: when the parameter turns true or non-zero, its clip plays for a second
-    /// and then sends the method to the animator's object ("" for the clip that plays when the
-    /// object is enabled). The clips are art; a view names their events.</summary>
+    /// <summary>A clip event: when the parameter turns true or non-zero (or to value, where value is
+    /// given), its clip plays for a second and then sends the method to the animator's object (""
+    /// for the clip that plays when the object is enabled). The clips are art; a view names their
+    /// events.</summary>
     [System.Serializable]
     public class AnimatorEvent
     {
         public string parameter = "";
+        public int value;
         public string method = "";
     }
 
@@ -44,11 +46,11 @@ namespace UnityEngine
         public AnimatorEvent[] events = new AnimatorEvent[0];
         const float ClipLength = 1f;
 
-        void OnEnable() { Raise(""); }
-        void Raise(string parameter)
+        void OnEnable() { Raise("", 0); }
+        void Raise(string parameter, int value)
         {
             foreach (AnimatorEvent e in events)
-                if (e.parameter == parameter)
+                if (e.parameter == parameter && (e.value == 0 || e.value == value))
                 {
                     string method = e.method;
                     Host.After(ClipLength, () => { if (this && gameObject.activeInHierarchy) gameObject.SendMessage(method, null, SendMessageOptions.DontRequireReceiver); });
@@ -57,12 +59,12 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             parameters[name] = value;
-            if (value) Raise(name);
+            if (value) Raise(name, 1);
         }
         public void SetInteger(string name, int value)
         {
             parameters[name] = value;
-            if (value != 0) Raise(name);
+            if (value != 0) Raise(name, value);
         }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }

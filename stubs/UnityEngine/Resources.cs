@@ -140,11 +140,12 @@ namespace UnityEngine
             return d;
         }
 
-        /// <summary>The view leaves this field empty.</summary>
+        /// <summary>The view leaves this field empty: null, or "@Name" of no scene object.</summary>
         internal bool LeavesEmpty(Component c, FieldInfo f)
         {
             JsonData d;
-            return Given(c, f, out d) && d == null;
+            if (!Given(c, f, out d)) return false;
+            return d == null || d.IsString && ((string)d).StartsWith("@") && ToValue(d, f.FieldType, c) == null;
         }
 
         internal int ArrayLength(Component c, FieldInfo f)
