@@ -250,7 +250,7 @@ public class GameGlodSliverShopItem : MonoBehaviour {
         if (GlobalGameDate.Gold >= buyneetnum) //采用现金购买体力
         {
             GlobalGameDate.Gold -= buyneetnum;       //扣除金币
-            GlobalGameDate.GoodsOwnerNum[buygoldextranum] += buygoldnum; //增加体力
+            GlobalGameDate.CrudeOilPacks[buygoldextranum] += buygoldnum; //增加体力
             GlobalGameDate.SaveGold();
             GlobalGameDate.SaveGoods();
             ggsc.EnergyViewRefrash();                       //刷新体力界面

@@ -224,7 +224,7 @@ public class GameJewelControler : MonoBehaviour
     }
     void Update()
     {
-        label_Rank2.text = GlobalGameDate.CoinGet.ToString();
+        label_Rank2.text = GlobalGameDate.Gold.ToString();
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
         {
             if (CTools.GetCanOnClick(btn_Exit) == true)
@@ -282,7 +282,7 @@ public class GameJewelControler : MonoBehaviour
         
         // With purchases recorded the shop opens; otherwise the buy-gold window opens over this
         // panel.
-        if((int)GlobalGameDate.CoinBuy > 0)
+        if((int)GlobalGameDate.TotalGold > 0)
         {
 			Close(null);
             mGameGUIControler.GoldShophGame();
@@ -312,7 +312,7 @@ public class GameJewelControler : MonoBehaviour
 		
 		// Entry needs a free try left or at least 20 coins; otherwise the buy-gold window opens
 		// and the match does not start.
-		if((int)GlobalGameDate.remaining <= 0 && (int)GlobalGameDate.CoinGet < 20)
+		if((int)GlobalGameDate.remaining <= 0 && (int)GlobalGameDate.Gold < 20)
 		{
             CTools.SetButtonCanOnClick(this.gameObject, false);
             GameObject newObj = mGameGUIControler.CreateGUIPrefab(10);
@@ -354,18 +354,18 @@ public class GameJewelControler : MonoBehaviour
 		// Marks the chest claimed before adding rewards, so the panel and GetOnClick treat it as
 		// taken.
 		GlobalGameDate.GoodsJewelBuyGet[Number] = 1;
-        GlobalGameDate.CoinGet += GameGoodsJewelOKControler.dianshu[Number];
-		GlobalGameDate.CoinNumber+=GameGoodsJewelOKControler.dianshu[Number];
+        GlobalGameDate.Gold += GameGoodsJewelOKControler.dianshu[Number];
+		GlobalGameDate.TempGold+=GameGoodsJewelOKControler.dianshu[Number];
 	
-		GlobalGameDate.AddMoney += GameGoodsJewelOKControler.glodCount[Number];
-		GlobalGameDate.GetAddMoney += GameGoodsJewelOKControler.glodCount[Number];
+		GlobalGameDate.Silver += GameGoodsJewelOKControler.glodCount[Number];
+		GlobalGameDate.mTotalUpgrADE += GameGoodsJewelOKControler.glodCount[Number];
 
-		// Item index comes from GoodsJewelBoxGoods; a value outside GoodsNumber would throw.
-		GlobalGameDate.GoodsNumber[GameGoodsJewelOKControler.type[Number]] += GameGoodsJewelOKControler.power_count[Number];
+		// Item index comes from GoodsJewelBoxGoods; a value outside Copper would throw.
+		GlobalGameDate.Copper[GameGoodsJewelOKControler.type[Number]] += GameGoodsJewelOKControler.power_count[Number];
 		
         // The reward is reported only while either total is within the zone-scaled limit, for
         // example 2000 coins or 500000 in zone 1.
-        if(GlobalGameDate.CoinGet <= 1000 * (GlobalGameDate.ZoneNumber + 1) || GlobalGameDate.CoinNumber <= 250000 * (GlobalGameDate.ZoneNumber + 1))
+        if(GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.TempGold <= 250000 * (GlobalGameDate.WeeklyType + 1))
         {
 		    //TD获得
 		    GameTalkingData.getInstance().OnReward(GameGoodsJewelOKControler.dianshu[Number],"宝石周赛");

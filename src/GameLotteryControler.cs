@@ -276,10 +276,10 @@ public class GameLotteryControler : MonoBehaviour
 				aiAdd += mItems [i].mAdd;		//gailv zongjia
 			}
 			
-			// Weighted draw: a value up to the weight total inclusive picks the first item whose
-			// running sum reaches it. With weights 5,5 a roll of 0 to 5 gives item 0 and 6 to 10
+			// Weighted draw: a roll from 1 to the weight total picks the first item whose running
+			// sum reaches it. With weights 5,5 a roll of 1 to 5 gives item 0 and 6 to 10
 			// gives item 1.
-			int RandValue = UnityEngine.Random.Range (0, aiAdd + 1);
+			int RandValue = UnityEngine.Random.Range (1, aiAdd + 1);
 			aiAdd = 0;
 			for (int i = 0; i < mItems.Length; i++) {
 				aiAdd += mItems [i].mAdd;

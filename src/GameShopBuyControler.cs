@@ -2,7 +2,7 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 /// <summary>
 /// Quantity dialog for one shop item: mShopControl set means a gold purchase, readyControl set
-/// means a silver purchase of ReadyCopper items; with neither set, Buy does nothing.
+/// means a silver purchase of the ready screen's goods; with neither set, Buy does nothing.
 /// </summary>
 public class GameShopBuyControler : MonoBehaviour
 {
@@ -428,7 +428,7 @@ public class GameShopBuyControler : MonoBehaviour
 		{
 			if( GlobalGameDate.Silver>=mNumber*cost)
 			{
-				GlobalGameDate.ReadyCopper[mID]+= mNumber;
+				GlobalGameDate.array_GoodsCount[mID]+= mNumber;
 				Destroy(gameObject);
 				GlobalGameDate.Silver -= mNumber*cost;
 				if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
