@@ -162,11 +162,11 @@ public class ScriptObjectTeaching : MonoBehaviour {
                     // count, so the two differ once a type 1 rule appears.
                     if (ValueType[index] == 0)
                     {
-                        flag_ = CTools.compare(ScriptGlobleDate.GlobalSystemVariates[IndexList[Action_Conut]], Value[Action_Conut], Condition[Action_Conut]);
+                        flag_ = CTools.compare(ScriptGlobleDate.GlobalSystemVariates[IndexList[Action_Conut]], Condition[Action_Conut], Value[Action_Conut]);
                     }
                     else
                     {
-                        flag_ = CTools.compare(ScriptGlobleDate.LocalSystemVariates[IndexList[Action_Conut]], Value[Action_Conut], Condition[Action_Conut]);
+                        flag_ = CTools.compare(ScriptGlobleDate.LocalSystemVariates[IndexList[Action_Conut]], Condition[Action_Conut], Value[Action_Conut]);
                     }
                     Action_Conut++;
                     break;

@@ -705,12 +705,12 @@ public class ScriptObject : MonoBehaviour
                     // arrays use the variable cursor.
                     if (condition_fh[condition_over_cos] == 0)
                     {
-                        checkResult = CTools.compare(ScriptGlobleDate.GlobalSystemVariates[condition_type[condition_variates]], condition_value[condition_variates], condition_opper[condition_variates]);
+                        checkResult = CTools.compare(ScriptGlobleDate.GlobalSystemVariates[condition_type[condition_variates]], condition_opper[condition_variates], condition_value[condition_variates]);
 
                     }
                     else
                     {
-                        checkResult = CTools.compare(ScriptGlobleDate.LocalSystemVariates[condition_type[condition_variates]], condition_value[condition_variates], condition_opper[condition_variates]);
+                        checkResult = CTools.compare(ScriptGlobleDate.LocalSystemVariates[condition_type[condition_variates]], condition_opper[condition_variates], condition_value[condition_variates]);
                     }
                     condition_variates++;
                     break;

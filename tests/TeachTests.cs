@@ -1,0 +1,324 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Cond = GameTeachLogic.TeachConditionType;
+using Run = GameTeachLogic.TeachRunType;
+
+public class TeachTests
+{
+    /// <summary>A teaching script as a level holds it: its conditions and its steps, on an object of the UI scene.</summary>
+    static GameTeachLogic Script(Cond[] conditions, params Run[] steps)
+    {
+        return Host.Create("TeachScript", g =>
+        {
+            GameTeachLogic logic = g.GetComponent<GameTeachLogic>();
+            logic.teach_c = conditions;
+            logic.teach_r = steps;
+        }, typeof(GameTeachLogic)).GetComponent<GameTeachLogic>();
+    }
+
+    static object Field(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+    }
+
+    /// <summary>The level as the ready screen hands it to the hub's load screen; returns the play screen once play has started.</summary>
+    static GameRunControler Play(int level)
+    {
+        GameGUIControler hub = Game.Boot();
+        GlobalGameDate.eos = 0;
+        GlobalGameDate.eor = level;
+        GlobalGameDate.ࢪ = 1;
+        GlobalGameDate.ࡼ = 1;
+        GameLoadGameRun.LoadGuanKaType = 0;
+        hub.ShowGameLoad();
+        GameRunControler run = null;
+        Assert.True(Game.Until(() => (run = Object.FindObjectOfType<GameRunControler>()) != null && (bool)Field(run, "mbStartGame"), 10f));
+        return run;
+    }
+
+    /// <summary>The program starts again on the data it saved: the title, then the UI scene with its hub.</summary>
+    static GameGUIControler Restart()
+    {
+        Fresh.Restart();
+        Scenes.Register();
+        Host.LoadScene(Scenes.First);
+        Assert.True(Game.Until(() => Host.SceneName == "uiscene", 30f));
+        Host.Step();
+        return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
+    }
+
+    static void Press(GameRunControler run, string key, int times = 1)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Host.Click(run.SideButtons.First(b => b.name == key));
+            Host.Step();
+        }
+    }
+
+    /// <summary>A tap on the board at a block (the touch begins and ends there), or anywhere.</summary>
+    static void Tap(BlockTile block = null)
+    {
+        Camera camera = GameObject.Find("GameGUI").GetComponent<GameGUIControler>().mCamera;
+        Vector2 at = block == null ? new Vector2(400, 600) : (Vector2)camera.WorldToScreenPoint(block.GetComponent<Collider>().bounds.center);
+        Host.Touch(at, TouchPhase.Began);
+        Host.Step();
+        Host.Touch(at, TouchPhase.Ended);
+        Host.Step();
+    }
+
+    static Run Step(int type, string obj = null, int gui = 0, int param = 0, string handle = null)
+    {
+        return new Run { teachRunTypeID = type, gameobjName = obj, guiID = gui, intParam = param, handleFunctionName = handle };
+    }
+
+    /// <summary>Holds while the saved teaching flag slot is 0 (CTools.compare: 2 is ==).</summary>
+    static Cond[] WhileGlobal(int slot)
+    {
+        return new[] { new Cond { teachTypeID = GameTeachLogic.TEACH_COND_TYPE_GLOBAL, intoperationL = slot, intlockoptype = 2, intStandardL = 0 } };
+    }
+
+    [Fact]
+    public void ScriptVariablesAreSavedPerProfileNameAndReadBack()
+    {
+        Game.Boot();
+        ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID] = 3;
+        ScriptGlobleDate.SaveGlobalSystemVariates("Ann");
+        ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID] = 5;
+        ScriptGlobleDate.SaveGlobalSystemVariates(string.Empty);
+
+        // The hub reads the unnamed profile's variables when the program starts again.
+        Restart();
+        Assert.Equal(5, ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID]);
+        ScriptGlobleDate.ReadGlobalSystemVariates("Ann");
+        Assert.Equal(3, ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID]);
+        ScriptGlobleDate.DeleteGlobalSystemVariates("Ann");
+        ScriptGlobleDate.ReadGlobalSystemVariates("Ann");
+        Assert.Equal(new int[128], ScriptGlobleDate.GlobalSystemVariates);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ATeachingScriptWaitsForATouchAndForTheHandsAnimationThenEnds()
+    {
+        Game.Boot();
+        UIAnimationButton hand = Host.Create("TeachHand", g => { UIAnimationButton b = g.GetComponent<UIAnimationButton>(); b.btnType = -4; b.isLoop = true; }, typeof(UIAnimationButton)).GetComponent<UIAnimationButton>();
+        Host.Create("TeachPanel", g => g.GetComponent<GameTeachSetting>().gameObjList = new[] { hand.gameObject }, typeof(GameTeachSetting));
+        Script(WhileGlobal(9),
+            Step(GameTeachLogic.TEACH_RUN_WAITANYTOUCH),
+            Step(GameTeachLogic.TEACH_RUN_SETPRESSSTATE, "TeachPanel", 0, handle: "Show"),
+            Step(GameTeachLogic.TEACH_RUN_SETANIMATION, "TeachHand"),
+            Step(GameTeachLogic.TEACH_RUN_LOCKFLOAT, gui: 9, param: 1));
+
+        Host.Run(1f);
+        Assert.True(GameTeachData.TeachRunning, "waits");
+        Assert.True(hand.isNormal(), "normal");
+        Host.Touch(new Vector2(100, 100), TouchPhase.Began);
+        Host.Step();
+        Assert.True(hand.isPress());
+        Assert.True(GameTeachData.TeachRunning);
+        Assert.True(Game.Until(() => GameTeachData.GlobalValues[9] == 1, 2f));
+        Assert.False(GameTeachData.TeachRunning);
+        Assert.Null(hand.animOverdControl);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ATeachingThatSavedItsFlagIsNotShownAgainAfterARestart()
+    {
+        Game.Boot();
+        Cond[] once = WhileGlobal(7);
+        Run[] steps = {
+            Step(GameTeachLogic.TEACH_RUN_CREATEGUI, gui: GameGUIControler.TEACH_LOGIC_LEVEL_1_1),
+            Step(GameTeachLogic.TEACH_RUN_WAITANYTOUCH),
+            Step(GameTeachLogic.TEACH_RUN_LOCKFLOAT, gui: 7, param: 1),
+            Step(GameTeachLogic.TEACH_RUN_SAVEDATA) };
+        Script(once, steps);
+        Assert.True(Game.Until(() => GameObject.Find("TeachLogic_Level1_1") != null, 1f));
+        Host.Touch(new Vector2(100, 100), TouchPhase.Began);
+        Host.Run(0.2f);
+        Assert.Equal(1, GameTeachData.GlobalValues[7]);
+
+        // The hub reads the saved flags when the program starts again; the condition no longer holds.
+        Restart();
+        Assert.Equal(1, GameTeachData.GlobalValues[7]);
+        Script(once, steps);
+        Host.Run(0.5f);
+        Assert.Null(GameObject.Find("TeachLogic_Level1_1"));
+        Assert.False(GameTeachData.TeachRunning);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ATeachingStepOnThePlayScreenWaitsUntilRowsAreRemoved()
+    {
+        GameRunControler run = Play(1);
+        Script(WhileGlobal(8),
+            Step(GameTeachLogic.TEACH_RUN_GAMERUNREMOVE, "GameRun"),
+            Step(GameTeachLogic.TEACH_RUN_LOCKFLOAT, gui: 8, param: 1));
+        Host.Step();
+        Host.Step();
+        Assert.True(GameTeachData.TeachRunning);
+        Assert.NotNull(run.ࠀࣻ);
+
+        // Row 23 full but for columns 8 and 9. A piece that lands in the middle fills no row and
+        // does not end the step; an O piece in columns 8 and 9 does.
+        Court court = (Court)Field(run, "court");
+        foreach (int x in new[] { 0, 4 })
+        {
+            TileShow filler = new TileShow(run.transform, null, 0, null);
+            filler.setOffset(x, 22);
+            court.placeTile(filler);
+        }
+        object first = Field(run, "mCurTile");
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => Field(run, "mCurTile") != first, 5f));
+        Host.Run(1f);
+        Assert.True(GameTeachData.TeachRunning);
+        ((TileShow)Field(run, "mCurTile")).setShape(4);
+        Press(run, "Right", 4);
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => GameTeachData.GlobalValues[8] == 1, 5f));
+        Assert.False(GameTeachData.TeachRunning);
+        Assert.Null(run.ࠀࣻ);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact(Skip = "The play screen (GameRunControler, GUI/GameRun): the teaching starts under the goals panel, which then never closes (GameTaskControler.ExitOnClick refuses while GlobalGameDate.ࢇ), and in touch mode no key reaches Button_Rotate for step 41; see the teach report")]
+    public void LevelOnesTeachingShowsItsPagesWaitsForTheTaughtMovesAndEndsSoPlayGoesOn()
+    {
+        GameGUIControler hub = Game.Boot();
+        GlobalGameDate.eny = 0;   // the teaching section of a player who is at level 1
+        GlobalGameDate.eor = 1;
+        GameLoadGameRun.LoadGuanKaType = 0;
+        hub.ShowGameLoad();
+        GameTileTeachControler dialog = null;
+        Assert.True(Game.Until(() => (dialog = Object.FindObjectOfType<GameTileTeachControler>()) != null, 10f));
+        GameRunControler run = Object.FindObjectOfType<GameRunControler>();
+        Assert.Equal("GameTeachLevel1_1", dialog.name);
+        Assert.True(GlobalGameDate.ࢇ);
+
+        // Each tap turns a page; the third closes the text and shows where to put the piece.
+        foreach (int page in new[] { 1, 2 })
+        {
+            Tap();
+            Assert.True(Game.Until(() => dialog.bgText0 == dialog.showTextAction[page], 3f));
+        }
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
+
+        // The teaching waits for the taught move: a tap elsewhere does nothing, a tap on the
+        // first suggested place drops the piece there.
+        Tap();
+        Host.Run(0.5f);
+        Assert.Equal(20, GlobalGameDate.enx);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 41, 5f));
+        Assert.Equal(1u, run.gameManager.hng);
+
+        // The next page teaches the rotate key; then a tap closes the teaching.
+        Host.Click(GameObject.Find("TouchRightRotate"));
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 45, 5f));
+        Tap();
+        Assert.True(Game.Until(() => !GlobalGameDate.ࢇ, 5f));
+        Host.Step();
+        Assert.Null(GameObject.Find("GameTeachLevel1_1"));
+        Assert.Equal(5, GlobalGameDate.eny);
+
+        // Play goes on: a tap on the piece turns it.
+        TileShow piece = (TileShow)Field(run, "mCurTile");
+        int shape = piece.getShape();
+        Tap(piece.fkz[0]);
+        Assert.NotEqual(shape, piece.getShape());
+
+        // The teaching state was saved: after a restart level 1 plays without it.
+        hub = Restart();
+        Assert.Equal(5, GlobalGameDate.eny);
+        GlobalGameDate.eor = 1;
+        hub.ShowGameLoad();
+        Assert.True(Game.Until(() => (run = Object.FindObjectOfType<GameRunControler>()) != null && (bool)Field(run, "mbStartGame"), 10f));
+        Host.Run(1f);
+        Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
+        Assert.False(GlobalGameDate.ࢇ);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ANewPlayersFirstGameOpensTheTeachingDialogWhichWaitsForTheTaughtMove()
+    {
+        Game.Boot();
+        Assert.True(Game.Until(() => GameObject.Find("GameMainMeun") != null));
+        Host.Step();
+        Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().LevelButton);
+        GameTileTeachControler dialog = null;
+        Assert.True(Game.Until(() => (dialog = Object.FindObjectOfType<GameTileTeachControler>()) != null, 10f));
+        Assert.Equal("GameTeachLevel1", dialog.name);
+
+        // The dialog slides in, shows its text and waits for a tap, which shows the next page.
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 3, 5f));
+        Assert.True(dialog.eil.gameObject.activeSelf);
+        Tap();
+        Assert.True(Game.Until(() => dialog.bgText0 == dialog.showTextAction[1], 3f));
+        Assert.Equal(5, GlobalGameDate.enx);
+
+        // The taught move is a tap on the first suggested place: a tap elsewhere does nothing.
+        GameRunControler run = Object.FindObjectOfType<GameRunControler>();
+        Tap();
+        Host.Run(0.5f);
+        Assert.Equal(5, GlobalGameDate.enx);
+        Assert.Equal(0u, run.gameManager.hng);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
+        Assert.Equal(1u, run.gameManager.hng);
+        Assert.True(dialog.ࡅ.gameObject.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AScriptSetsAndAddsToItsVariablesOnceWhenItsConditionHolds()
+    {
+        Game.Boot();
+        // Rule: global variable NEWTEACH_ID == 0 (CTools.compare: 2 is ==). Actions: set it to 1, add 4 to local 3.
+        Host.Create("Script", g =>
+        {
+            ScriptObjectTeaching script = g.GetComponent<ScriptObjectTeaching>();
+            script.Rule = new[] { 0 };
+            script.ValueType = new[] { 0 };
+            script.IndexList = new[] { ScriptGlobleDate.NEWTEACH_ID };
+            script.Condition = new[] { 2 };
+            script.Value = new[] { 0 };
+            script.ActionType = new[] { 0, 0 };
+            script.Action_Value_Col_Index = new[] { 0, 1 };
+            script.Action_Value_Index = new[] { ScriptGlobleDate.NEWTEACH_ID, 3 };
+            script.Action_Value_Value = new[] { 1, 4 };
+            script.Action_Tag_Action_Value = new[] { 0, 1 };
+        }, typeof(ScriptObjectTeaching));
+        ScriptGlobleDate.LocalSystemVariates[3] = 2;
+        Host.Run(0.5f);
+        Assert.Equal(1, ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID]);
+        Assert.Equal(6, ScriptGlobleDate.LocalSystemVariates[3]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ATeachingScriptStartsWhenItsScreenIsShownAndItsDelayRunsOut()
+    {
+        GameGUIControler hub = Game.Boot();
+        Cond[] onMap = { new Cond { teachTypeID = GameTeachLogic.TEACH_COND_TYPE_GUI, intoperationL = GameGUIControler.GAME_MAP } };
+        Run delay = Step(GameTeachLogic.TEACH_RUN_DELAY);
+        delay.floatParamA = 1f;
+        Script(onMap, delay, Step(GameTeachLogic.TEACH_RUN_LOCKINT, gui: 4, param: 1));
+        Host.Run(0.5f);
+        Assert.False(GameTeachData.TeachRunning);
+
+        hub.ShowGameMap(true, true);
+        Host.Run(0.5f);
+        Assert.True(GameTeachData.TeachRunning);
+        Assert.Equal(0, GameTeachData.LocalValues[4]);
+        Assert.True(Game.Until(() => GameTeachData.LocalValues[4] == 1, 1f));
+        Assert.False(GameTeachData.TeachRunning);
+        Assert.Empty(Host.Errors);
+    }
+}
