@@ -137,7 +137,7 @@ public class GameChallengeMatchControler : MonoBehaviour
             if (NumState == 1)
             {
                 // This plays on every frame while searching, not once.
-                MyGameGUI.cjn.PlaySpecialSound(1, 11);
+                MyGameGUI.mGameMusicAudioContronler.PlaySpecialSound(1, 11);
             }
             UITimer += Time.deltaTime;
 
@@ -240,7 +240,7 @@ public class GameChallengeMatchControler : MonoBehaviour
             }
             else if (UITimer >= 2 && NumState == 1 && GetFriendRankCount == 1)
             {
-                MyGameGUI.cjn.PlayEffectSound(53);
+                MyGameGUI.mGameMusicAudioContronler.PlayEffectSound(53);
                 UITimer = 0;
                 NumState = 2;
                 ShowLockButton.showType = 1;
@@ -357,7 +357,7 @@ public class GameChallengeMatchControler : MonoBehaviour
     }
     public void ShowPlay(GameObject go)
     {
-        MyGameGUI.cjn.PlayEffectSound(54);
+        MyGameGUI.mGameMusicAudioContronler.PlayEffectSound(54);
     }
     public void GetRandomChallengeError()
     {

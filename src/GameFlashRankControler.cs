@@ -291,11 +291,11 @@ public class GameFlashRankControler : MonoBehaviour
 		this.startState = 0;
 		this.showTimer = 0f;
 		this.noGoodsTipShown = false;
-		if (!this.gameGUI.cjn.CheckBGMusicPlay())
+		if (!this.gameGUI.mGameMusicAudioContronler.CheckBGMusicPlay())
 		{
-			this.gameGUI.cjn.BGMusicPlay(0);
+			this.gameGUI.mGameMusicAudioContronler.BGMusicPlay(0);
 		}
-		this.gameGUI.ࡰ.RefrashExp();
+		this.gameGUI.gameShowTopData.RefrashExp();
 		// Pairs with the copy back in StartGameOK. This keeps one copy of the loadout while the
 		// entries below are cleared.
 		CTools.ArrayCopy(GlobalGameDate.epp, GlobalGameDate.epc);
@@ -610,7 +610,7 @@ public class GameFlashRankControler : MonoBehaviour
 	{
 		if (GameFlashRankControler.ࡁ == 1)
 		{
-			this.gameGUI.ࡰ.SetButtonCanOnClick(false);
+			this.gameGUI.gameShowTopData.SetButtonCanOnClick(false);
 			CTools.SetButtonCanOnClick(base.gameObject, false);
 			GameObject gameObject = this.gameGUI.CreateGUIPrefab(47);
 			GameGoodsLockControler component = gameObject.GetComponent<GameGoodsLockControler>();
@@ -619,7 +619,7 @@ public class GameFlashRankControler : MonoBehaviour
 		}
 		else
 		{
-			this.gameGUI.ࡰ.SetButtonCanOnClick(false);
+			this.gameGUI.gameShowTopData.SetButtonCanOnClick(false);
 			CTools.SetButtonCanOnClick(base.gameObject, false);
 			GameObject gameObject2 = this.gameGUI.CreateGUIPrefab(136);
 			GameFlashWorldRankControler component2 = gameObject2.GetComponent<GameFlashWorldRankControler>();
@@ -676,7 +676,7 @@ public class GameFlashRankControler : MonoBehaviour
 
 	private void UI_SureDialog_ResultCancel()
 	{
-		this.gameGUI.ࡰ.SetButtonCanOnClick(true);
+		this.gameGUI.gameShowTopData.SetButtonCanOnClick(true);
 		CTools.SetBoxCollider(base.gameObject, true);
 		this.shopType = 0;
 	}
@@ -693,7 +693,7 @@ public class GameFlashRankControler : MonoBehaviour
 		if (obj != null && (int)GlobalGameDate.ࡢ < 2)
 		{
 			this.shopType = 2;
-			this.gameGUI.ࡰ.SetButtonCanOnClick(false);
+			this.gameGUI.gameShowTopData.SetButtonCanOnClick(false);
 			this.gameGUI.UI_SureBuy(base.gameObject, 50, "精力不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
 		}
 		else
@@ -734,7 +734,7 @@ public class GameFlashRankControler : MonoBehaviour
 				else
 				{
 					this.shopType = 1;
-					this.gameGUI.ࡰ.SetButtonCanOnClick(false);
+					this.gameGUI.gameShowTopData.SetButtonCanOnClick(false);
 					this.gameGUI.UI_SureBuy(base.gameObject, 50, "银币不足！是否购买？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
 					return;
 				}
@@ -790,7 +790,7 @@ public class GameFlashRankControler : MonoBehaviour
 
 	private void StartGameInit(GameObject Object)
 	{
-		this.gameGUI.cjn.PlayEffectSound(12);
+		this.gameGUI.mGameMusicAudioContronler.PlayEffectSound(12);
 		UIAnimationButton component = Object.GetComponent<UIAnimationButton>();
 		component.setPressState();
 		if (this.startEffect != null)
@@ -804,7 +804,7 @@ public class GameFlashRankControler : MonoBehaviour
 	{
 		GlobalGameDate.eos = 1;
 		GlobalGameDate.eor = -1;
-		this.gameGUI.cjn.BGMusicPause();
+		this.gameGUI.mGameMusicAudioContronler.BGMusicPause();
 		for (int i = 0; i < GameRunControler.dvn.Length; i++)
 		{
 			GameRunControler.dvn[i] = 0;
@@ -822,8 +822,8 @@ public class GameFlashRankControler : MonoBehaviour
 				// grows with eqj. Example: with eqj = 0, the limits are 1000 and 250000.
 				if ((int)GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
 				{
-					GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[(int)GlobalGameDate.epp[i] - 1], 1);
-					GameTalkingData.getInstance().AddDic("GoodName", GameReadyControler.ࡇ[(int)GlobalGameDate.epp[i] - 1]);
+					GameTalkingData.getInstance().OnUse(GameReadyControler.btnGoodsName[(int)GlobalGameDate.epp[i] - 1], 1);
+					GameTalkingData.getInstance().AddDic("GoodName", GameReadyControler.btnGoodsName[(int)GlobalGameDate.epp[i] - 1]);
 					GameTalkingData.getInstance().AddDic("GoodNum", 1);
 					if (GlobalGameDate.eot > 0)
 					{
@@ -869,7 +869,7 @@ public class GameFlashRankControler : MonoBehaviour
 				GameRankControler.ChallengeWinFriend.Rank = i + 1;
 			}
 		}
-		this.gameGUI.ࡰ.SetTopDataVisible(0, false);
+		this.gameGUI.gameShowTopData.SetTopDataVisible(0, false);
 		GameLoadGameRun.LoadGuanKaType = 0;
 		this.gameGUI.ShowGameLoad();
 		GameObject gameObject = CTools.CreatObj(this.ࢬ, 0f, 0f, 1100f, this.gameGUI.GUIParent);
@@ -906,7 +906,7 @@ public class GameFlashRankControler : MonoBehaviour
 
 	private void AddFriendOnClick(GameObject obj)
 	{
-		this.gameGUI.ࡰ.SetButtonCanOnClick(false);
+		this.gameGUI.gameShowTopData.SetButtonCanOnClick(false);
 		CTools.SetButtonCanOnClick(base.gameObject, false);
 		GameObject gameObject = this.gameGUI.CreateGUIPrefab(135);
 		GameFlashWorldRankSelectControler component = gameObject.GetComponent<GameFlashWorldRankSelectControler>();

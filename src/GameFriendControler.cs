@@ -120,7 +120,7 @@ public class GameFriendControler : MonoBehaviour {
     private void AddFriendOnClick(GameObject go) {
         // The shared GUI buttons and this panel's buttons are disabled while a child panel is
         // open; the child re-enables them on close.
-        gameGUI.ࡰ.SetButtonCanOnClick(false);
+        gameGUI.gameShowTopData.SetButtonCanOnClick(false);
         GameObject pobj = gameGUI.ShowGameAddFriend();
         CTools.SetButtonCanOnClick(gameObject,false);
 
@@ -132,7 +132,7 @@ public class GameFriendControler : MonoBehaviour {
         pGameAddFriendControler.FriendObj = gameObject;
     }
     private void DelFriendOnClick(GameObject go) {
-        gameGUI.ࡰ.SetButtonCanOnClick(false);
+        gameGUI.gameShowTopData.SetButtonCanOnClick(false);
         CTools.SetButtonCanOnClick(gameObject, false);
 
         GameObject pobj = gameGUI.CreateGUIPrefab(139);
@@ -140,7 +140,7 @@ public class GameFriendControler : MonoBehaviour {
         pGameFriendDeleteControler.parentPanel = gameObject;
     }
     private void RankFriendOnClick(GameObject go) {
-        gameGUI.ࡰ.SetButtonCanOnClick(false);
+        gameGUI.gameShowTopData.SetButtonCanOnClick(false);
         CTools.SetButtonCanOnClick(gameObject, false);
 
         GameObject pobj = gameGUI.CreateGUIPrefab(136);

@@ -131,7 +131,7 @@ public class GameFriendDeleteControler : MonoBehaviour {
                 gameFriendControler.RefreshFriend();
             }
         }
-        gameGUI.ࡰ.SetButtonCanOnClick(true);
+        gameGUI.gameShowTopData.SetButtonCanOnClick(true);
         StartCoroutine("CloseGameObject");
     }
     IEnumerator CloseGameObject() {

@@ -163,13 +163,6 @@ public class GameGUIControler : MonoBehaviour
     public GameMusicAudioContronler mGameMusicAudioContronler;
     public MiPayControler mMiPayControler;
     public GameShowTopData gameShowTopData;
-    /// <summary> The music controller, as the play screen and the rank screens name it </summary>
-    public GameMusicAudioContronler cjn { get { return mGameMusicAudioContronler; } }
-    public GameMusicAudioContronler mGameGUIMusic { get { return mGameMusicAudioContronler; } }
-    /// <summary> The phone's vibrator is reached through the pay controller's Java side </summary>
-    public MiPayControler mVibrateControler { get { return mMiPayControler; } }
-    /// <summary> The top bar, as the flash rank and friend screens name it </summary>
-    public GameShowTopData ࡰ { get { return gameShowTopData; } }
 
     public static bool logUpdateNetWork = false;
 

@@ -127,10 +127,10 @@ public class GameLotteryControler : MonoBehaviour
 
 		if(mGameGUIControler != null)
 		{
-			mGameGUIControler.mGameGUIMusic.PlayEffectSound (54);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (54);
 		}
 
-		mGameGUIControler.mGameGUIMusic.BGMusicPlay (3);
+		mGameGUIControler.mGameMusicAudioContronler.BGMusicPlay (3);
 
 		if (GlobalGameDate.daijinquan > 0) {
 			mStartCountLog.spriteName = "GameLottery26";
@@ -169,7 +169,7 @@ public class GameLotteryControler : MonoBehaviour
 
 		mChouJiang.setNormalState ();
 
-		mGameGUIControler.mGameGUIMusic.PlayEffectSound (41);
+		mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (41);
 
 		// Reward effect picked by item id ranges: up to 9, 10 to 12, and above 12.
 		if (mItemIDS <= 9)
@@ -237,7 +237,7 @@ public class GameLotteryControler : MonoBehaviour
 						GameTalkingData.getInstance().OnPurchase("抽奖",1,GetGlod(GlobalGameDate.store_OpenLotteryCount));
 					}
 
-					mGameGUIControler.mGameGUIMusic.PlayEffectSound (51);
+					mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (51);
 
 					mStart_Button.gameObject.SetActive(true);
 					mStart_Button.setPressState();
@@ -292,7 +292,7 @@ public class GameLotteryControler : MonoBehaviour
 
 			move_i = 0;
 			
-			mGameGUIControler.mGameGUIMusic.PlaySpecialSound(1,11);
+			mGameGUIControler.mGameMusicAudioContronler.PlaySpecialSound(1,11);
 			
 			STimeJ = 0;
 			
@@ -370,7 +370,7 @@ public class GameLotteryControler : MonoBehaviour
 				if (STimeJ <= ETimeJ_2) {
 					CurrentIndex++;
 
-					mGameGUIControler.mGameGUIMusic.PlaySpecialSound(1,11);
+					mGameGUIControler.mGameMusicAudioContronler.PlaySpecialSound(1,11);
 
 				} else if (STimeJ <= STimeJ_1) {
 
@@ -378,12 +378,12 @@ public class GameLotteryControler : MonoBehaviour
 					move_js += 0.001f;
 
 					move_i = 0;
-					mGameGUIControler.mGameGUIMusic.PlaySpecialSound(1,11);
+					mGameGUIControler.mGameMusicAudioContronler.PlaySpecialSound(1,11);
 
 				} else if (STimeJ <= STimeJ_2) {
 					CurrentIndex++;
 
-					mGameGUIControler.mGameGUIMusic.PlaySpecialSound(1,11);
+					mGameGUIControler.mGameMusicAudioContronler.PlaySpecialSound(1,11);
 
 					move_js += 0.01f;
 
@@ -398,7 +398,7 @@ public class GameLotteryControler : MonoBehaviour
 
 					Anim_State = 0;
 
-					mGameGUIControler.mGameGUIMusic.PlayEffectSound (52);
+					mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (52);
 
 					GetLotterOK = true;
 
@@ -410,7 +410,7 @@ public class GameLotteryControler : MonoBehaviour
 				} else {
 					CurrentIndex++;
 
-					mGameGUIControler.mGameGUIMusic.PlaySpecialSound(1,11);
+					mGameGUIControler.mGameMusicAudioContronler.PlaySpecialSound(1,11);
 
 					move_i = 0;
 				}

@@ -132,39 +132,6 @@ public class GameManager : MonoBehaviour {
     public int baseScore = 100;
     public int comboScore = 100;
     public int bonusScore = 100;
-
-    /// <summary>
-    /// Goal type, the same value as initType (the case CheckGamePass goes by).
-    /// </summary>
-    public int ࡷ
-    {
-        get { return initType; }
-        set { initType = value; }
-    }
-    /// <summary>
-    /// Score so far, the same value as showScore.
-    /// </summary>
-    public ObscuredInt ࣃ
-    {
-        get { return _showScore; }
-        set { _showScore = value; }
-    }
-    /// <summary>
-    /// Seconds played, the same value as showSpeed (what failType 1 measures against cxi).
-    /// </summary>
-    public ObscuredFloat hnh
-    {
-        get { return _showSpeed; }
-        set { _showSpeed = value; }
-    }
-    /// <summary>
-    /// Limit of time (failType 1) or of pieces (failType 2), the same value as failBelow.
-    /// </summary>
-    public int cxi
-    {
-        get { return failBelow; }
-        set { failBelow = value; }
-    }
     /// <summary>
     /// The level has a scripted tutorial (its teach dialogs run only when this is set).
     /// </summary>

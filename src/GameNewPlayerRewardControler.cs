@@ -70,7 +70,7 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
 
         if (mGameGUIScript != null)
         {
-            mGameGUIScript.cjn.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
+            mGameGUIScript.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
         }
 
         uiLabelCutTime.gameObject.SetActive(false);
@@ -171,9 +171,9 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
             {
                 int type = mRewardName[nInitType, i]; // 0 木版    1 雪球
                 int num = mRewardNumer[nInitType, i];  //10个 20个
-                uiLabelRewardName[i].text = GameReadyControler.ࡇ[type];
+                uiLabelRewardName[i].text = GameReadyControler.btnGoodsName[type];
                 uiSpriteRewardName[i].spriteName = GameReadyControler.gameShopBuyGoodBg[type];
-                uiLabelRewardCount[i].text = num + "个" + GameReadyControler.ࡇ[type];
+                uiLabelRewardCount[i].text = num + "个" + GameReadyControler.btnGoodsName[type];
                 uiLabelRewardCount2[i].text = "+" + num;
             }
         }
@@ -328,7 +328,7 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         uiButtonExit.gameObject.SetActive(true);
         uiSpriteButtonOK_Color.spriteName = "GameReward10";
         uiSpriteButtonOK_Ash.spriteName = "GameReward12";
-        mGameGUIScript.cjn.PlayEffectSound(GameMusicAudioContronler.mSeLightning);
+        mGameGUIScript.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeLightning);
         // Moves the view to the next stage just before the dialog closes, so the labels update for
         // one frame before Shop_Exit destroys it.
         if (nInitType < 6)

@@ -38,7 +38,7 @@ public class GameNextLevelLockControler : MonoBehaviour {
             }
             if (mGameGUIScript != null)
             {
-                mGameGUIScript.cjn.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
+                mGameGUIScript.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
             }
         }
     }

@@ -266,15 +266,6 @@ public class GameReadyControler : MonoBehaviour
         , "激光三行", "三竖连连", "积分炸弹", " 全屏分离", "许愿术", "大雪崩", "加25", "小精力瓶"
         ,"中精力瓶","大精力瓶","金币","银币","肖恩","兔八哥", "比泽尔","大头鸟", "淘气哈奇", "蘑菇小子" };
 
-    /// <summary>
-    /// The goods names under the name the run, the flash rank and the new-player reward read them by;
-    /// it is btnGoodsName itself, not a copy.
-    /// </summary>
-    public static string[] ࡇ
-    {
-        get { return btnGoodsName; }
-    }
-
     public static int[] btnGoodsPirce = new int[] { 35, 55, 25, 45, 15, 6 };
     public static int[] btnGoodsPrice1 = new int[] { 3, 10, 15 };
     /// <summary>
@@ -540,14 +531,14 @@ public class GameReadyControler : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 8 && mGameTileTeachControler.isMoveObj.isNormal())
+        if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 8 && mGameTileTeachControler.bgText0.isNormal())
         {
             GlobalGameDate.enx = 9;
-            mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(true);
-            mGameTileTeachControler.mTweenScaleIncludeChildren.transform.localPosition = CTools.getVector3(51f, -616f, 0);
+            mGameTileTeachControler.mp.gameObject.SetActive(true);
+            mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(51f, -616f, 0);
             mGameTileTeachControler.showLabel.gameObject.SetActive(false);
         }
-        else if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 10 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.ࢇ && GlobalGameDate.mIsTeach1 == 0 && GlobalGameDate.enx == 10 && mGameTileTeachControler.bgText0.isNormal())
         {
             GlobalGameDate.enx = 11;
             mGameTileTeachControler.gameObject.SetActive(false);
@@ -560,15 +551,15 @@ public class GameReadyControler : MonoBehaviour
         else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
         {
             GlobalGameDate.enx = 6;
-            mGameTileTeachControler.isMoveObj.gameObject.SetActive(true);
+            mGameTileTeachControler.bgText0.gameObject.SetActive(true);
             mGameTileTeachControler.btnClose.gameObject.SetActive(true);
         }
-        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 6 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 6 && mGameTileTeachControler.bgText0.isNormal())
         {
             GlobalGameDate.enx = 10;
-            mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(true);
+            mGameTileTeachControler.mp.gameObject.SetActive(true);
         }
-        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 15 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 15 && mGameTileTeachControler.bgText0.isNormal())
         {
             GlobalGameDate.enx = 20;
             mGameTileTeachControler.SetTeachDisAppear();
@@ -597,17 +588,17 @@ public class GameReadyControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 30 && !mGameTileTeachControler.GetMove())
         {
-            mGameTileTeachControler.isMoveObj.gameObject.SetActive(true);
-            mGameTileTeachControler.isMoveObj.setPressState();
+            mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+            mGameTileTeachControler.bgText0.setPressState();
             GlobalGameDate.enx = 35;
         }
-        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 35 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 35 && mGameTileTeachControler.bgText0.isNormal())
         {
-            mGameTileTeachControler.mTweenScaleIncludeChildren.transform.localPosition = CTools.getVector3(60f, -620f, 0);
-            mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(true);
+            mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(60f, -620f, 0);
+            mGameTileTeachControler.mp.gameObject.SetActive(true);
             GlobalGameDate.enx = 40;
         }
-        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 45 && mGameTileTeachControler.isMoveObj.isNormal())
+        else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80 && GlobalGameDate.enx == 45 && mGameTileTeachControler.bgText0.isNormal())
         {
             mGameTileTeachControler.SetTeachDisAppear();
             GlobalGameDate.enx = 50;
@@ -959,9 +950,9 @@ public class GameReadyControler : MonoBehaviour
             {
                 if (mGameTileTeachControler != null)
                 {
-                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.mCurState == mGameTileTeachControler.mTweenScaleIncludeChildren.mPressState)
+                    if (mGameTileTeachControler.mp.mCurState == mGameTileTeachControler.mp.mPressState)
                     {
-                        mGameTileTeachControler.mTweenScaleIncludeChildren.setNormalState1();
+                        mGameTileTeachControler.mp.setNormalState1();
                     }
                 }
             }
@@ -997,9 +988,9 @@ public class GameReadyControler : MonoBehaviour
             mGameTileTeachControler.showLabel.text = "[520f0f]点击[-][ff0000]“开始”[-][520f0f]进入游戏，\n让我们一起冒险吧！[-]";
             mGameTileTeachControler.mObjPerson.transform.localPosition = CTools.getVector3(0f, -473f, 0f);
             mGameTileTeachControler.btnClose.gameObject.SetActive(false);
-            mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
+            mGameTileTeachControler.mp.gameObject.SetActive(false);
             mGameTileTeachControler.showLabel.gameObject.SetActive(false);
-            mGameTileTeachControler.isMoveObj.setPressState();
+            mGameTileTeachControler.bgText0.setPressState();
         }
 
         //滑动教学
@@ -1026,9 +1017,9 @@ public class GameReadyControler : MonoBehaviour
             {
                 GlobalGameDate.enx = 10;
                 mStartState = -1;
-                mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
+                mGameTileTeachControler.mp.gameObject.SetActive(false);
                 mGameTileTeachControler.showLabel.gameObject.SetActive(false);
-                mGameTileTeachControler.isMoveObj.setPressState1();
+                mGameTileTeachControler.bgText0.setPressState1();
                 return;
             }
             else if (GlobalGameDate.eor == 11 && GlobalGameDate.ࢇ && GlobalGameDate.eny == 80
@@ -1036,8 +1027,8 @@ public class GameReadyControler : MonoBehaviour
             {
                 GlobalGameDate.enx = 45;
                 mStartState = -1;
-                mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
-                mGameTileTeachControler.isMoveObj.setPressState1();
+                mGameTileTeachControler.mp.gameObject.SetActive(false);
+                mGameTileTeachControler.bgText0.setPressState1();
                 return;
             }
             else if (GlobalGameDate.enx != 11)
@@ -1164,9 +1155,9 @@ public class GameReadyControler : MonoBehaviour
 
             mGameTileTeachControler.mObjPerson.transform.localPosition = CTools.getVector3(0f, -500f, 0f);
             mGameTileTeachControler.btnClose.gameObject.SetActive(false);
-            mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
+            mGameTileTeachControler.mp.gameObject.SetActive(false);
             mGameTileTeachControler.showLabel.gameObject.SetActive(false);
-            mGameTileTeachControler.isMoveObj.gameObject.SetActive(false);
+            mGameTileTeachControler.bgText0.gameObject.SetActive(false);
 
             mGameTileTeachControler.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f
                 , CTools.getVector3(0f, -400f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f);
@@ -1227,8 +1218,8 @@ public class GameReadyControler : MonoBehaviour
         if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 80 && GlobalGameDate.ࢇ && GlobalGameDate.enx == 10 && gogo.name == "Item1")
         {
             GlobalGameDate.enx = 15;
-            mGameTileTeachControler.mTweenScaleIncludeChildren.gameObject.SetActive(false);
-            mGameTileTeachControler.isMoveObj.setPressState1();
+            mGameTileTeachControler.mp.gameObject.SetActive(false);
+            mGameTileTeachControler.bgText0.setPressState1();
             return;
         }
 
@@ -1238,9 +1229,9 @@ public class GameReadyControler : MonoBehaviour
             {
                 if (mGameTileTeachControler != null)
                 {
-                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.mCurState == mGameTileTeachControler.mTweenScaleIncludeChildren.mPressState)
+                    if (mGameTileTeachControler.mp.mCurState == mGameTileTeachControler.mp.mPressState)
                     {
-                        mGameTileTeachControler.mTweenScaleIncludeChildren.setNormalState1();
+                        mGameTileTeachControler.mp.setNormalState1();
                     }
                 }
             }
@@ -1284,9 +1275,9 @@ public class GameReadyControler : MonoBehaviour
             {
                 if (mGameTileTeachControler != null)
                 {
-                    if (mGameTileTeachControler.mTweenScaleIncludeChildren.mCurState == mGameTileTeachControler.mTweenScaleIncludeChildren.mPressState)
+                    if (mGameTileTeachControler.mp.mCurState == mGameTileTeachControler.mp.mPressState)
                     {
-                        mGameTileTeachControler.mTweenScaleIncludeChildren.setNormalState1();
+                        mGameTileTeachControler.mp.setNormalState1();
                     }
                 }
             }

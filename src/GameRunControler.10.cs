@@ -12,8 +12,8 @@ public partial class GameRunControler : MonoBehaviour
 		if (flag)
 		{
 			this.dtw = 3;
-			this.dwf.eii.gameObject.SetActive(false);
-			this.dwf.ࠐ.setPressState1();
+			this.dwf.showLabel.gameObject.SetActive(false);
+			this.dwf.bgText0.setPressState1();
 			this.dwf.SetAnimPressClose();
 			this.dwf.SetTeachDisAppear();
 		}
@@ -29,10 +29,10 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.enx = 5;
 				this.SetTeachContinue();
 				this.dwe.SetAnimBgCloseOpen(1, null);
-				this.dwe.ࡅ.gameObject.SetActive(true);
+				this.dwe.mp.gameObject.SetActive(true);
 				// The current piece may be hidden after the overlay, so it is created before the
 				// previews are recomputed.
-				bool flag4 = !this.ࢥ.CheckTileVisible();
+				bool flag4 = !this.mCurTile.CheckTileVisible();
 				if (flag4)
 				{
 					this.InitCurrentTile();
@@ -44,12 +44,12 @@ public partial class GameRunControler : MonoBehaviour
 			bool flag6 = GlobalGameDate.enx == 80;
 			if (flag6)
 			{
-				this.dwe.ࡅ.gameObject.SetActive(true);
-				this.dwe.ࡅ.setNormalState();
-				this.dwe.ࡅ.transform.localPosition = CTools.getVector3(256f, -321f, 0f);
+				this.dwe.mp.gameObject.SetActive(true);
+				this.dwe.mp.setNormalState();
+				this.dwe.mp.transform.localPosition = CTools.getVector3(256f, -321f, 0f);
 				GlobalGameDate.enx = 85;
 				this.dwe.SetAnimPressClose();
-				bool flag7 = !this.ࢥ.CheckTileVisible();
+				bool flag7 = !this.mCurTile.CheckTileVisible();
 				if (flag7)
 				{
 					this.InitCurrentTile();
@@ -87,7 +87,7 @@ public partial class GameRunControler : MonoBehaviour
 				if (flag12)
 				{
 					GlobalGameDate.enx = 10;
-					this.dwe.ࠐ.setPressState1();
+					this.dwe.bgText0.setPressState1();
 					this.dwe.SetAnimPressClose();
 					this.dqs = 6f;
 					this.ࢴ.gameObject.SetActive(true);
@@ -97,7 +97,7 @@ public partial class GameRunControler : MonoBehaviour
 			}
 			else
 			{
-				bool flag13 = GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && this.ࣈࡇ.ࡵ;
+				bool flag13 = GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && this.gameManager.ࡵ;
 				if (flag13)
 				{
 					bool flag14 = GlobalGameDate.enx == 10;
@@ -107,9 +107,9 @@ public partial class GameRunControler : MonoBehaviour
 						if (flag15)
 						{
 							this.dwq = 0;
-							this.dwe.eii.gameObject.SetActive(false);
-							this.dwe.ࠐ.setPressState1();
-							this.dwe.ࠃ.setPressState1();
+							this.dwe.showLabel.gameObject.SetActive(false);
+							this.dwe.bgText0.setPressState1();
+							this.dwe.bgText1.setPressState1();
 							this.dwe.SetAnimPressClose();
 							GlobalGameDate.enx = 11;
 							this.dwe.SetMoveUISprite(1500f, CTools.getVector3(0f, 800f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f);
@@ -119,9 +119,9 @@ public partial class GameRunControler : MonoBehaviour
 					bool flag16 = GlobalGameDate.enx == 30;
 					if (flag16)
 					{
-						this.dwe.eii.gameObject.SetActive(false);
-						this.dwe.ࠐ.setPressState1();
-						this.dwe.ࠃ.setPressState1();
+						this.dwe.showLabel.gameObject.SetActive(false);
+						this.dwe.bgText0.setPressState1();
+						this.dwe.bgText1.setPressState1();
 						this.dwe.SetAnimPressClose();
 						GlobalGameDate.enx = 31;
 						return;
@@ -133,9 +133,9 @@ public partial class GameRunControler : MonoBehaviour
 						if (flag18)
 						{
 							this.dwq = 0;
-							this.dwe.eii.gameObject.SetActive(false);
-							this.dwe.ࠐ.setPressState1();
-							this.dwe.ࠃ.setPressState1();
+							this.dwe.showLabel.gameObject.SetActive(false);
+							this.dwe.bgText0.setPressState1();
+							this.dwe.bgText1.setPressState1();
 							this.dwe.SetAnimPressClose();
 							this.dwe.SetMoveUISprite(1500f, CTools.getVector3(0f, 800f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f);
 							GlobalGameDate.enx = 61;
@@ -167,7 +167,7 @@ public partial class GameRunControler : MonoBehaviour
 						bool flag22 = GlobalGameDate.enx == 10;
 						if (flag22)
 						{
-							this.dwe.ࠐ.setPressState1();
+							this.dwe.bgText0.setPressState1();
 							this.dwe.SetAnimPressClose();
 							GlobalGameDate.enx = 15;
 							return;
@@ -175,7 +175,7 @@ public partial class GameRunControler : MonoBehaviour
 						bool flag23 = GlobalGameDate.enx == 45;
 						if (flag23)
 						{
-							this.dwe.ࠐ.setPressState1();
+							this.dwe.bgText0.setPressState1();
 							this.dwe.SetAnimPressClose();
 							GlobalGameDate.enx = 50;
 							return;
@@ -189,7 +189,7 @@ public partial class GameRunControler : MonoBehaviour
 							bool flag25 = GlobalGameDate.enx == 5;
 							if (flag25)
 							{
-								this.dwe.ࠐ.setPressState1();
+								this.dwe.bgText0.setPressState1();
 								this.dwe.SetAnimPressClose();
 								GlobalGameDate.enx = 10;
 								return;
@@ -207,8 +207,8 @@ public partial class GameRunControler : MonoBehaviour
 									if (flag28)
 									{
 										this.dwq = 0;
-										this.dwe.eii.gameObject.SetActive(false);
-										this.dwe.ࠐ.setPressState1();
+										this.dwe.showLabel.gameObject.SetActive(false);
+										this.dwe.bgText0.setPressState1();
 										this.dwe.SetAnimPressClose();
 										GlobalGameDate.enx = 4;
 									}
@@ -226,13 +226,13 @@ public partial class GameRunControler : MonoBehaviour
 										bool flag31 = this.dwq == 0;
 										if (flag31)
 										{
-											this.dwe.eii.text = "[520f0f]时间紧急，我们只有两分钟，让我们尽快获得[-][ff0000]更多积分[-][520f0f]吧！[-]";
+											this.dwe.showLabel.text = "[520f0f]时间紧急，我们只有两分钟，让我们尽快获得[-][ff0000]更多积分[-][520f0f]吧！[-]";
 											this.dwe.SetAnimBgCloseOpen(4, null);
 											this.dwe.SetAnimPressClose();
 											this.dwe.SetAnimPetClose();
-											this.dwe.ࠃ.gameObject.SetActive(true);
-											this.dwe.ࠃ.setPressState();
-											this.dwe.ࡅ.gameObject.SetActive(true);
+											this.dwe.bgText1.gameObject.SetActive(true);
+											this.dwe.bgText1.setPressState();
+											this.dwe.mp.gameObject.SetActive(true);
 											GlobalGameDate.enx = 20;
 											// Both branches force ࢪ back to 0; they differ only in
 											// the foh value given to ࢭ.
@@ -252,18 +252,18 @@ public partial class GameRunControler : MonoBehaviour
 												this.ࢭ.setPressState();
 											}
 											this.ResetButton();
-											bool flag33 = !this.ࢥ.CheckTileVisible();
+											bool flag33 = !this.mCurTile.CheckTileVisible();
 											if (flag33)
 											{
 												this.InitCurrentTile();
 											}
 											this.CheckYuShe();
 											this.dwe.SetAnimBgCloseOpen(5, null);
-											this.dwe.eil.gameObject.SetActive(true);
-											this.dwe.eil.setPressState();
-											this.dwe.ࠃ.gameObject.SetActive(true);
-											this.dwe.ࠃ.setPressState();
-											this.dwe.ࡅ.gameObject.SetActive(false);
+											this.dwe.btnClose.gameObject.SetActive(true);
+											this.dwe.btnClose.setPressState();
+											this.dwe.bgText1.gameObject.SetActive(true);
+											this.dwe.bgText1.setPressState();
+											this.dwe.mp.gameObject.SetActive(false);
 											this.dwe.SetMoveUISprite(1500f, CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -500f, 0f), 1500f);
 											GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "35");
 										}
@@ -273,10 +273,10 @@ public partial class GameRunControler : MonoBehaviour
 									if (flag34)
 									{
 										GlobalGameDate.enx = 25;
-										this.dwe.eii.gameObject.SetActive(false);
-										this.dwe.ࠃ.gameObject.SetActive(true);
-										this.dwe.ࠃ.setPressState();
-										this.dwe.ࠐ.setPressState1();
+										this.dwe.showLabel.gameObject.SetActive(false);
+										this.dwe.bgText1.gameObject.SetActive(true);
+										this.dwe.bgText1.setPressState();
+										this.dwe.bgText0.setPressState1();
 										this.dwe.SetAnimPressClose();
 										return;
 									}
@@ -288,11 +288,11 @@ public partial class GameRunControler : MonoBehaviour
 										GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "37");
 										return;
 									}
-									bool flag36 = GlobalGameDate.enx == 80 && this.dwe.ࠐ.isNormal();
+									bool flag36 = GlobalGameDate.enx == 80 && this.dwe.bgText0.isNormal();
 									if (flag36)
 									{
 										GlobalGameDate.enx = 85;
-										this.dwe.ࠐ.setPressState1();
+										this.dwe.bgText0.setPressState1();
 										this.dwe.SetAnimPressClose();
 										return;
 									}
@@ -306,7 +306,7 @@ public partial class GameRunControler : MonoBehaviour
 										if (flag38)
 										{
 											GlobalGameDate.enx = 225;
-											this.dwe.ࠐ.setPressState1();
+											this.dwe.bgText0.setPressState1();
 											this.dwe.SetAnimPressClose();
 											return;
 										}
@@ -320,16 +320,16 @@ public partial class GameRunControler : MonoBehaviour
 											if (flag40)
 											{
 												GlobalGameDate.enx = 15;
-												this.dwe.eil.gameObject.SetActive(false);
-												this.dwe.ࠐ.setPressState1();
+												this.dwe.btnClose.gameObject.SetActive(false);
+												this.dwe.bgText0.setPressState1();
 												return;
 											}
 											bool flag41 = GlobalGameDate.enx == 45;
 											if (flag41)
 											{
 												GlobalGameDate.enx = 50;
-												this.dwe.eil.gameObject.SetActive(false);
-												this.dwe.ࠐ.setPressState1();
+												this.dwe.btnClose.gameObject.SetActive(false);
+												this.dwe.bgText0.setPressState1();
 												return;
 											}
 										}
@@ -347,9 +347,9 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag44)
 													{
 														this.dwq++;
-														this.dwe.eii.text = "[520f0f]让我送你两个[-][ff0000] 全屏分离[-][520f0f]宝物。\n我们来试试宝物的威力吧！[-]";
+														this.dwe.showLabel.text = "[520f0f]让我送你两个[-][ff0000] 全屏分离[-][520f0f]宝物。\n我们来试试宝物的威力吧！[-]";
 														this.dwe.SetAnimBgCloseOpen(1, null);
-														this.dwe.ࠃ.gameObject.SetActive(true);
+														this.dwe.bgText1.gameObject.SetActive(true);
 														GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "50");
 													}
 													else
@@ -358,8 +358,8 @@ public partial class GameRunControler : MonoBehaviour
 														if (flag45)
 														{
 															GlobalGameDate.enx = 15;
-															this.dwe.eii.gameObject.SetActive(false);
-															this.dwe.ࠐ.setPressState1();
+															this.dwe.showLabel.gameObject.SetActive(false);
+															this.dwe.bgText0.setPressState1();
 															this.dwe.SetAnimPressClose();
 														}
 													}
@@ -372,8 +372,8 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag47)
 													{
 														GlobalGameDate.enx = 65;
-														this.dwe.eii.gameObject.SetActive(false);
-														this.dwe.ࠐ.setPressState1();
+														this.dwe.showLabel.gameObject.SetActive(false);
+														this.dwe.bgText0.setPressState1();
 														this.dwe.SetAnimPressClose();
 													}
 													return;
@@ -395,7 +395,7 @@ public partial class GameRunControler : MonoBehaviour
 														if (flag50)
 														{
 															this.dwq++;
-															this.dwe.eii.text = "[520f0f]注意：一个[-][ff0000]非常重要[-][520f0f]的技巧！\n“利用[-][ff0000]HOLD[-][520f0f]，[-][ff0000]储存[-][520f0f]方块”。[-]";
+															this.dwe.showLabel.text = "[520f0f]注意：一个[-][ff0000]非常重要[-][520f0f]的技巧！\n“利用[-][ff0000]HOLD[-][520f0f]，[-][ff0000]储存[-][520f0f]方块”。[-]";
 															this.dwe.SetAnimBgCloseOpen();
 														}
 														else
@@ -404,11 +404,11 @@ public partial class GameRunControler : MonoBehaviour
 															if (flag51)
 															{
 																this.dwq++;
-																this.dwe.eii.text = "[520f0f]点击[-][ff0000]HOLD区域[-][520f0f]或[-][ff0000]向右划屏[-][520f0f]，\n存储方块备用。[-]";
+																this.dwe.showLabel.text = "[520f0f]点击[-][ff0000]HOLD区域[-][520f0f]或[-][ff0000]向右划屏[-][520f0f]，\n存储方块备用。[-]";
 																this.dwe.SetAnimBgCloseOpen();
-																this.dwe.ࡅ.gameObject.SetActive(true);
-																this.dwe.ࡅ.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
-																this.dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+																this.dwe.mp.gameObject.SetActive(true);
+																this.dwe.mp.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
+																this.dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
 																this.dwe.setAnimMove(CTools.getVector3(250f, 160f, 0f), 350f);
 																this.dwe.SetAnimPressClose();
 																this.dwe.SetMoveUISprite(1500f, CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -315f, 0f), 1500f);
@@ -427,7 +427,7 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag53)
 													{
 														this.SetYuSheTeach(1);
-														this.dwe.eii.text = "[520f0f]点击[-][ff0000]白色线框区域[-][520f0f]，\n以实现[-][ff0000]“三行消”[-][520f0f]。[-]";
+														this.dwe.showLabel.text = "[520f0f]点击[-][ff0000]白色线框区域[-][520f0f]，\n以实现[-][ff0000]“三行消”[-][520f0f]。[-]";
 														this.dwe.SetAnimBgCloseOpen(2, null);
 														this.dwe.SetAnimPressClose();
 														this.dqs = 6f;
@@ -446,8 +446,8 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag55)
 													{
 														GlobalGameDate.enx = 75;
-														this.dwe.eii.gameObject.SetActive(false);
-														this.dwe.ࠐ.setPressState1();
+														this.dwe.showLabel.gameObject.SetActive(false);
+														this.dwe.bgText0.setPressState1();
 														this.dwe.SetAnimPressClose();
 														return;
 													}
@@ -455,8 +455,8 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag56)
 													{
 														GlobalGameDate.enx = 100;
-														this.dwe.eii.gameObject.SetActive(false);
-														this.dwe.ࠐ.setPressState1();
+														this.dwe.showLabel.gameObject.SetActive(false);
+														this.dwe.bgText0.setPressState1();
 														this.dwe.SetAnimPressClose();
 														return;
 													}
@@ -464,8 +464,8 @@ public partial class GameRunControler : MonoBehaviour
 													if (flag57)
 													{
 														GlobalGameDate.enx = 115;
-														this.dwe.eii.gameObject.SetActive(false);
-														this.dwe.ࠐ.setPressState1();
+														this.dwe.showLabel.gameObject.SetActive(false);
+														this.dwe.bgText0.setPressState1();
 														this.dwe.SetAnimPressClose();
 														this.dwe.SetTeachDisAppear();
 														return;
@@ -493,7 +493,7 @@ public partial class GameRunControler : MonoBehaviour
 															if (flag61)
 															{
 																GlobalGameDate.enx = 16;
-																this.dwe.eii.text = "[520f0f]这里的方块非常不稳固，会[-][ff0000]自动移动[-][520f0f]！[-]";
+																this.dwe.showLabel.text = "[520f0f]这里的方块非常不稳固，会[-][ff0000]自动移动[-][520f0f]！[-]";
 																this.dwe.SetAnimBgCloseOpen(1, null);
 																return;
 															}
@@ -538,7 +538,7 @@ public partial class GameRunControler : MonoBehaviour
 		if (flag65)
 		{
 			this.drl.gameObject.SetActive(false);
-			int sn = this.ࢿ.GetShowTimeBlock();
+			int sn = this.court.GetShowTimeBlock();
 			// Bonus for clearing the timed block: 200 per counted block, times the multiplier
 			// field, then scaled by two percentage-style boosts. Example: sn = 3 and multiplier 2
 			// give 1200; with eon = 10 and epm = 0 the result is 1200 * 1.1 * 1 = 1320. The float
@@ -556,8 +556,8 @@ public partial class GameRunControler : MonoBehaviour
 				this.dvf = sn;
 			}
 			GameWinControler.ࡠ += CTools.getSn(1, sn, 1);
-			this.ࢿ.MoveClearCourt();
-			this.CreatAssistEffect(this.dwo.GetObj(GameRunControler.ࢄࢸ[37]));
+			this.court.MoveClearCourt();
+			this.CreatAssistEffect(this.resourcesManager.GetObj(GameRunControler.effectNames[37]));
 			bool flag67 = this.drp != null;
 			if (flag67)
 			{
@@ -617,7 +617,7 @@ public partial class GameRunControler : MonoBehaviour
 						this.fastDrop(GameRunControler.dud[component.blh - 1], this.dur);
 						return;
 					}
-					bool flag74 = GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && this.ࣈࡇ.ࡵ && GlobalGameDate.enx == 40 && component.blh == 1;
+					bool flag74 = GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && this.gameManager.ࡵ && GlobalGameDate.enx == 40 && component.blh == 1;
 					if (flag74)
 					{
 						this.dwd = false;
@@ -634,7 +634,7 @@ public partial class GameRunControler : MonoBehaviour
 						this.fastDrop();
 						this.dwr = 0;
 						this.ࢃࣧ.mMiPayControler.SetVibrate(50L);
-						this.dwe.ࡅ.gameObject.SetActive(false);
+						this.dwe.mp.gameObject.SetActive(false);
 						this.dwd = false;
 						GlobalGameDate.enx = 35;
 						return;
@@ -649,16 +649,16 @@ public partial class GameRunControler : MonoBehaviour
 							this.dwr = 0;
 							this.ࢃࣧ.mMiPayControler.SetVibrate(50L);
 							this.dwd = false;
-							this.dwe.ࡅ.gameObject.SetActive(false);
+							this.dwe.mp.gameObject.SetActive(false);
 							GlobalGameDate.enx = 30;
 							return;
 						}
 						// When ࡅ's lastAnimName equals presAnim, the pointer is put back to its normal state
 						// instead of dropping.
-						bool flag78 = this.dwe != null && this.dwe.ࡅ.lastAnimName == this.dwe.ࡅ.presAnim;
+						bool flag78 = this.dwe != null && this.dwe.mp.lastAnimName == this.dwe.mp.presAnim;
 						if (flag78)
 						{
-							this.dwe.ࡅ.setNormalState1();
+							this.dwe.mp.setNormalState1();
 						}
 					}
 					bool flag79 = GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1;
@@ -694,7 +694,7 @@ public partial class GameRunControler : MonoBehaviour
 							if (flag85)
 							{
 								GlobalGameDate.enx = 55;
-								this.dwe.ࡅ.gameObject.SetActive(false);
+								this.dwe.mp.gameObject.SetActive(false);
 								this.fastDrop(GameRunControler.dud[component.blh - 1], this.dus);
 							}
 							return;
@@ -729,7 +729,7 @@ public partial class GameRunControler : MonoBehaviour
 							bool flag91 = component.blh == 1;
 							if (flag91)
 							{
-								this.dwe.ࡅ.gameObject.SetActive(false);
+								this.dwe.mp.gameObject.SetActive(false);
 								this.dwe.SetMoveUISprite(CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -150f, 0f), 1500f, CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -421f, 0f), 1500f);
 								GlobalGameDate.enx = 110;
 								this.fastDrop(GameRunControler.dud[component.blh - 1], this.dus);
@@ -749,7 +749,7 @@ public partial class GameRunControler : MonoBehaviour
 								if (flag94)
 								{
 									this.dwd = false;
-									this.dwe.ࡅ.gameObject.SetActive(false);
+									this.dwe.mp.gameObject.SetActive(false);
 									GlobalGameDate.enx = 35;
 									this.fastDrop(GameRunControler.dud[component.blh - 1], this.dus);
 								}
@@ -762,7 +762,7 @@ public partial class GameRunControler : MonoBehaviour
 								if (flag96)
 								{
 									this.dwd = false;
-									this.dwe.ࡅ.gameObject.SetActive(false);
+									this.dwe.mp.gameObject.SetActive(false);
 									GlobalGameDate.enx = 55;
 									this.fastDrop(GameRunControler.dud[component.blh - 1], this.dus);
 								}
@@ -826,7 +826,7 @@ public partial class GameRunControler : MonoBehaviour
 										if (flag106)
 										{
 											this.dwd = false;
-											this.dwe.ࡅ.gameObject.SetActive(false);
+											this.dwe.mp.gameObject.SetActive(false);
 											GlobalGameDate.enx = 30;
 											this.fastDrop(GameRunControler.dud[component.blh - 1], this.dus);
 										}
@@ -927,13 +927,13 @@ public partial class GameRunControler : MonoBehaviour
 										bool flag119 = GlobalGameDate.eos == 2 && flag118;
 										if (flag119)
 										{
-											GameManager gameManager = this.ࣈࡇ;
-											gameManager.ࣃ += this.ࡦ;
+											GameManager gameManager = this.gameManager;
+											gameManager.showScore += this.ࡦ;
 											GlobalGameDate.eqo += (int)this.ࡦ;
-											bool flag120 = this.dqt.GetNum() < (int)this.ࣈࡇ.ࣃ;
+											bool flag120 = this.dqt.GetNum() < (int)this.gameManager.showScore;
 											if (flag120)
 											{
-												this.dqt.SetSlowAdd((int)this.ࣈࡇ.ࣃ - this.dqt.GetNum());
+												this.dqt.SetSlowAdd((int)this.gameManager.showScore - this.dqt.GetNum());
 												this.dqt.SetAnim_Press();
 											}
 										}
@@ -1001,10 +1001,10 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					// During teaching, a hold gesture only resets the pointer hint; it never
 					// stores a piece.
-					bool flag4 = (this.ࢸ != 0 || this.ࢇࡑ != 0 || GlobalGameDate.ࢇ) && GlobalGameDate.ࢇ && this.dwe != null && this.dwe.ࡅ.lastAnimName == this.dwe.ࡅ.presAnim;
+					bool flag4 = (this.ࢸ != 0 || this.ࢇࡑ != 0 || GlobalGameDate.ࢇ) && GlobalGameDate.ࢇ && this.dwe != null && this.dwe.mp.lastAnimName == this.dwe.mp.presAnim;
 					if (flag4)
 					{
-						this.dwe.ࡅ.setNormalState1();
+						this.dwe.mp.setNormalState1();
 					}
 					else
 					{
@@ -1206,7 +1206,7 @@ public partial class GameRunControler : MonoBehaviour
 	private void HoldTeach1()
 	{
 		this.Add_Hold(1);
-		this.dwe.ࡅ.gameObject.SetActive(false);
+		this.dwe.mp.gameObject.SetActive(false);
 		GlobalGameDate.enx = 25;
 	}
 
@@ -1217,7 +1217,7 @@ public partial class GameRunControler : MonoBehaviour
 	private void HoldTeach2()
 	{
 		this.Add_Hold(1);
-		this.dwe.ࡅ.gameObject.SetActive(false);
+		this.dwe.mp.gameObject.SetActive(false);
 		bool flag = GlobalGameDate.enx == 45;
 		if (flag)
 		{
@@ -1241,25 +1241,25 @@ public partial class GameRunControler : MonoBehaviour
 		{
 			case 1:
 				held = this.dtc;
-				this.dtc = this.ࢥ;
+				this.dtc = this.mCurTile;
 				break;
 			case 2:
 				held = this.dtd;
-				this.dtd = this.ࢥ;
+				this.dtd = this.mCurTile;
 				break;
 			case 3:
 				held = this.dte;
-				this.dte = this.ࢥ;
+				this.dte = this.mCurTile;
 				break;
 			case 4:
 				held = this.ࢣ;
-				this.ࢣ = this.ࢥ;
+				this.ࢣ = this.mCurTile;
 				break;
 			default:
 				return;
 		}
 		this.ClearYushe();
-		TileShow hold = this.ࢥ;
+		TileShow hold = this.mCurTile;
 		bool flag = this.BlockSkillPostion != null && this.BlockSkillPostion.Length >= index && this.BlockSkillPostion[index - 1] != null;
 		if (flag)
 		{
@@ -1274,18 +1274,18 @@ public partial class GameRunControler : MonoBehaviour
 		bool flag2 = held != null;
 		if (flag2)
 		{
-			this.ࢥ = held;
-			this.ࢥ.SetTileParent(this.ࠉ);
+			this.mCurTile = held;
+			this.mCurTile.SetTileParent(this.mMainUILayerObj);
 		}
 		else
 		{
 			this.SetCurrentTile();
 		}
-		this.ࢥ.setOffset((Court.mMaxX - 5) / 2 + 1, 0);
-		this.ࢥ.InitPaint();
+		this.mCurTile.setOffset((Court.mMaxX - 5) / 2 + 1, 0);
+		this.mCurTile.InitPaint();
 		this.InitCurrentTile();
 		this.CheckYuShe();
-		this.ࢥ.SetTileVisible(true);
+		this.mCurTile.SetTileVisible(true);
 	}
 
 	public GameRunControler.RemoveOverDelegate ࠀࣻ;
@@ -1579,80 +1579,4 @@ public partial class GameRunControler : MonoBehaviour
 	private int[] dwm = new int[] { 3, 4, 5 };
 
 	private int[] ࢱࠧ = new int[] { 1, 4, 5 };
-
-	private GameManager ࣈࡇ
-	{
-		get
-		{
-			return this.gameManager;
-		}
-		set
-		{
-			this.gameManager = value;
-		}
-	}
-
-	private Court ࢿ
-	{
-		get
-		{
-			return this.court;
-		}
-		set
-		{
-			this.court = value;
-		}
-	}
-
-	private TileShow ࢥ
-	{
-		get
-		{
-			return this.mCurTile;
-		}
-		set
-		{
-			this.mCurTile = value;
-		}
-	}
-
-	private Transform ࠉ
-	{
-		get
-		{
-			return this.mMainUILayerObj;
-		}
-	}
-
-	private MyResourcesManager dwo
-	{
-		get
-		{
-			return this.resourcesManager;
-		}
-	}
-
-	private static string[] ࢄࢸ
-	{
-		get
-		{
-			return GameRunControler.effectNames;
-		}
-	}
-
-	private NumberShow[] dqw
-	{
-		get
-		{
-			return this.NumberValues;
-		}
-	}
-
-	private UISprite[] dql
-	{
-		get
-		{
-			return this.SideButtonSprites;
-		}
-	}
 }

@@ -12,7 +12,7 @@ public partial class GameRunControler : MonoBehaviour
 		// Restores the mode-dependent widgets once the score animation ends. Level 0 enables every
 		// entry in the array, level 1 only the last two, and game type 1 also enables index 3, so
 		// that array needs at least 4 entries.
-		dqz.Is_Have_gp = ࣈࡇ.isCrazyModel;	
+		dqz.Is_Have_gp = gameManager.isCrazyModel;	
 		dqz.SetReset();
 		if(GlobalGameDate.eos==0){
 			for(int i=0;i<ࢡ.Length;i++){
@@ -49,27 +49,27 @@ public partial class GameRunControler : MonoBehaviour
 		// parent.
 		if(GlobalGameDate.eos==1 || GlobalGameDate.eos==2 || GlobalGameDate.eos==3){
 			if(GameTeachData.bSectionTeach==1){
-				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", "InitLevelFlashTeach")));
+				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/", "InitLevelFlashTeach")));
 				obj.transform.parent = mGameGUIControler.GUIParent;
 				obj.transform.localPosition = CTools.getVector3(5000, 0, 1100);
-				ࣈࡇ = obj.GetComponent<GameManager>();
+				gameManager = obj.GetComponent<GameManager>();
 			}else{
 				// Level 1 maps to index 34, level 2 to 35 and level 3 to 36.
-				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", ࢄࢸ[34+GlobalGameDate.eos-1])));
+				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/", effectNames[34+GlobalGameDate.eos-1])));
 				obj.transform.parent = mGameGUIControler.GUIParent;
 				obj.transform.localPosition = CTools.getVector3(5000, 0, 1100);
-				ࣈࡇ = obj.GetComponent<GameManager>();
+				gameManager = obj.GetComponent<GameManager>();
 			}
 		}else{
-			GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/", "InitLevel"+GlobalGameDate.eor)));
+			GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/", "InitLevel"+GlobalGameDate.eor)));
 			obj.transform.parent = ࠔ.gameObject.transform;
 			obj.transform.localPosition = CTools.getVector3(5000, 0, 0);
-			ࣈࡇ = obj.GetComponent<GameManager>();
+			gameManager = obj.GetComponent<GameManager>();
 			
 			// The steel layer is a separate prefab. It must exist before InitGameBlock, which
 			// reads its BlockTile children.
-			if(ࣈࡇ.IsSteelCrate){
-				dvp=(GameObject)(UnityEngine.Object.Instantiate(dwo.GetObj("Level/","InitSteel"+GlobalGameDate.eor)));
+			if(gameManager.IsSteelCrate){
+				dvp=(GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/","InitSteel"+GlobalGameDate.eor)));
 				dvp.transform.parent = ࠔ.gameObject.transform;
 				dvp.transform.localPosition = CTools.getVector3(5000,0,0);
 			}
@@ -78,13 +78,13 @@ public partial class GameRunControler : MonoBehaviour
 	
 	private void InitGameBlock()
 	{
-		if(ࣈࡇ.IsChestBlockState)
+		if(gameManager.IsChestBlockState)
 		{
 			// Rows span ChestTypeCount and columns span Court.mMaxX. Any crate whose computed row
 			// or column falls outside that range throws on the assignment below.
-			mTiles = new CourtTile[ࣈࡇ.ChestTypeCount,Court.mMaxX];
+			mTiles = new CourtTile[gameManager.ChestTypeCount,Court.mMaxX];
 			
-			BlockTile[] mBlockList =  ࣈࡇ.gameObject.GetComponentsInChildren<BlockTile>();
+			BlockTile[] mBlockList =  gameManager.gameObject.GetComponentsInChildren<BlockTile>();
 			foreach(BlockTile obj in mBlockList)
 			{
 				// Maps a crate's local position to a grid cell, with cells 100 units apart. The
@@ -113,23 +113,23 @@ public partial class GameRunControler : MonoBehaviour
 			// cells.
 			InitBlockLink();
 			
-			if(ࣈࡇ.IsSlideBlock)
+			if(gameManager.IsSlideBlock)
 			{
 				// Lifts the crate stack by one tile height per crate row. With a grid 20 rows
 				// tall, ChestTypeCount rows show above the base position, and the rest stay
 				// off-screen to slide in.
-				ࣈࡇ.gameObject.transform.localPosition=CTools.getVector3(-232,462-Court.bnn*20+Court.bnn*ࣈࡇ.ChestTypeCount,0);
+				gameManager.gameObject.transform.localPosition=CTools.getVector3(-232,462-Court.bnn*20+Court.bnn*gameManager.ChestTypeCount,0);
 				
 				SetInitBlockVisible();
 				dxg=0f;
 				dxh=600f;
 			}else{
-				dub=ࣈࡇ.ChestTypeCount;
+				dub=gameManager.ChestTypeCount;
 				InitBlockPos(dub);
 			}
 		}
 		
-		if(ࣈࡇ.IsSteelCrate)
+		if(gameManager.IsSteelCrate)
 		{
 			// Steel crates use a Court.COURT_HEIGHT by mMaxX grid indexed [row, column]. The court
 			// matrix from getMatrix() is indexed [column, row], so the indices are swapped when
@@ -158,16 +158,16 @@ public partial class GameRunControler : MonoBehaviour
 						// Moves each steel block under the court's parent and resets its scale.
 						// The -1500 position leaves it out of view until SetOffset places it at
 						// its court cell.
-						dua[i, j].mBlock.transform.parent = ࠉ;
+						dua[i, j].mBlock.transform.parent = mMainUILayerObj;
 						dua[i, j].mBlock.transform.localScale=CTools.getVector3(1,1,1);
 						dua[i, j].mBlock.transform.localPosition=CTools.getVector3(0,-1500,0);
 						
 						
 						// Copies state and block into the court cell at column j, row i. This
 						// overwrites whatever that cell held before.
-						ࢿ.getMatrix()[j,i].mTileState=dua[i, j].mTileState;
-						ࢿ.getMatrix()[j,i].mBlock =dua[i, j].mBlock;
-						ࢿ.getMatrix()[j,i].mBlock.SetOffset(j,i);
+						court.getMatrix()[j,i].mTileState=dua[i, j].mTileState;
+						court.getMatrix()[j,i].mBlock =dua[i, j].mBlock;
+						court.getMatrix()[j,i].mBlock.SetOffset(j,i);
 					}
 				}
 			}
@@ -185,23 +185,23 @@ public partial class GameRunControler : MonoBehaviour
 			ClearYushe();
 			// Recentres the current piece horizontally at row 8. Assuming a 5-wide piece frame,
 			// (mMaxX-5)/2+1 gives column 3 when mMaxX is 10.
-			ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
+			mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
 		}else if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8 && GlobalGameDate.enx==80){
 			GlobalGameDate.enx=85;
 			ClearYushe();
-			ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
+			mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
-		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && ࣈࡇ.IsSlideTeach && GlobalGameDate.enx==ࡋ){
+		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && gameManager.IsSlideTeach && GlobalGameDate.enx==ࡋ){
 			GlobalGameDate.enx=16;
 			dwe.showLabel.gameObject.SetActive(false);
 			dwe.bgText0.setPressState1();
 			return;
-		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && ࣈࡇ.IsSlideTeach && GlobalGameDate.enx==17){
+		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && gameManager.IsSlideTeach && GlobalGameDate.enx==17){
 		}else{
 			if(dwe!=null)
-			if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-				dwe.LeftRotateUISprite.setNormalState1();
+			if(dwe.mp.mCurState==dwe.mp.mPressState){
+				dwe.mp.setNormalState1();
 			}
 			return;
 		}
@@ -232,7 +232,7 @@ public partial class GameRunControler : MonoBehaviour
 					GlobalGameDate.ࢪ=0;
 					initModleState(GlobalGameDate.ࢪ);
 					ResetButton();
-					if(!ࢥ.CheckTileVisible()){
+					if(!mCurTile.CheckTileVisible()){
 						InitCurrentTile();
 					}
 					CheckYuShe();
@@ -241,14 +241,14 @@ public partial class GameRunControler : MonoBehaviour
 					dwe.btnClose.setPressState();
 					dwe.bgText1.gameObject.SetActive(true);
 					dwe.bgText1.setPressState();
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					dwe.mp.gameObject.SetActive(false);
 					dwe.SetMoveUISprite(1500,CTools.getVector3(0,500,0),CTools.getVector3(0,-500,0),1500);
 					GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","35");
 				}
 			}else{
 				if(dwe!=null)
-				if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-					dwe.LeftRotateUISprite.setNormalState1();
+				if(dwe.mp.mCurState==dwe.mp.mPressState){
+					dwe.mp.setNormalState1();
 				}
 			}
 			return;
@@ -264,7 +264,7 @@ public partial class GameRunControler : MonoBehaviour
 		// When the state value is nonzero, the old preview is cleared but no new piece is spawned.
 		if(ࢸ!=0)return;
 		InitCurrentTile();
-		ࢥ.SetTileVisible(true);
+		mCurTile.SetTileVisible(true);
 		CheckYuShe();
 	}
 	
@@ -302,31 +302,31 @@ public partial class GameRunControler : MonoBehaviour
 			if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && GlobalGameDate.enx==40){
 			GlobalGameDate.enx=25;
 			ClearYushe();
-			ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
+			mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
 			}else if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8 && GlobalGameDate.enx==80){
 				GlobalGameDate.enx=85;
 				ClearYushe();
-				ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
+				mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 				return;
 			}else if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==120 && GlobalGameDate.eny==-1){
 				dwd=true;
 				GlobalGameDate.enx=121;
-				dwe.LeftRotateUISprite.gameObject.SetActive(false);
+				dwe.mp.gameObject.SetActive(false);
 				dwe.bgText0.setPressState1();
 				dwe.showLabel.gameObject.SetActive(false);
 				return;
 			}else if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==123 && GlobalGameDate.eny==-1){
 			}else if(GlobalGameDate.eor==-1 && GlobalGameDate.ࢇ && GlobalGameDate.eny==-1 && GlobalGameDate.enx==159){
 				GlobalGameDate.enx=160;
-				dwe.LeftRotateUISprite.gameObject.SetActive(false);
+				dwe.mp.gameObject.SetActive(false);
 				dwe.bgText0.setPressState1();
 				dwe.SetTeachDisAppear();
 				return;
 			}else{
 				if(dwe!=null)
-				if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-					dwe.LeftRotateUISprite.setNormalState1();
+				if(dwe.mp.mCurState==dwe.mp.mPressState){
+					dwe.mp.setNormalState1();
 				}
 				return;
 			}
@@ -343,7 +343,7 @@ public partial class GameRunControler : MonoBehaviour
 		{
 			mGameGUIControler.mGameMusicAudioContronler.BGMusicPause();
 			CTools.SetButtonCanOnClick(this.gameObject,false);
-			if(ࢥ!=null)ࢥ.SetTileVisible(false);
+			if(mCurTile!=null)mCurTile.SetTileVisible(false);
 			
 			if(drp!=null)drp.gameObject.SetActive(false);
 			if(ࠒ!=null)Destroy(ࠒ);
@@ -375,7 +375,7 @@ public partial class GameRunControler : MonoBehaviour
 		}else{
 			mGameGUIControler.mGameMusicAudioContronler.BGMusicPause();
 			CTools.SetButtonCanOnClick(this.gameObject,false);
-			if(ࢥ!=null)ࢥ.SetTileVisible(false);
+			if(mCurTile!=null)mCurTile.SetTileVisible(false);
 			
 			if(drp!=null)drp.gameObject.SetActive(false);
 			if(ࠒ!=null)Destroy(ࠒ);
@@ -403,42 +403,42 @@ public partial class GameRunControler : MonoBehaviour
 					GlobalGameDate.enx+=1;
 					moveLeft();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					dwe.ClearAnimMove();
-					dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(-187,-654,0);
+					dwe.mp.transform.localPosition=CTools.getVector3(-187,-654,0);
 					
 					if(GlobalGameDate.enx==23){
-						dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(180,-654,0);
+						dwe.mp.transform.localPosition=CTools.getVector3(180,-654,0);
 					}
 				}else if(GlobalGameDate.enx==23 && (go.name=="RightRotate" || go.name=="TouchRightRotate")){
 					GlobalGameDate.enx=24;
 					rotate_right();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
-					dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(-187,-654,0);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
+					dwe.mp.transform.localPosition=CTools.getVector3(-187,-654,0);
 				}else if(GlobalGameDate.enx==24 && go.name=="Left"){
 					GlobalGameDate.enx=25;
 					moveLeft();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
-					dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(355,-475,0);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
+					dwe.mp.transform.localPosition=CTools.getVector3(355,-475,0);
 				}else if(GlobalGameDate.enx==25 && go.name=="FastDown"){
 					GlobalGameDate.enx=30;
 					fastDrop();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
+					dwe.mp.gameObject.SetActive(false);
 					dwd=false;
 				}else if(GlobalGameDate.enx==ࡗ){
 					rotate_right();
 					GlobalGameDate.enx=42;
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					dwe.mp.gameObject.SetActive(false);
 					dwe.bgText0.setPressState1();
 					dwe.SetAnimPressClose();
 				}else{
 					if(dwe!=null)
-					if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-						dwe.LeftRotateUISprite.setNormalState1();
+					if(dwe.mp.mCurState==dwe.mp.mPressState){
+						dwe.mp.setNormalState1();
 					}
 				}
 				return;
@@ -447,14 +447,14 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					rotate_right();
 					GlobalGameDate.enx=45;
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					dwe.mp.gameObject.SetActive(false);
 					dwe.bgText0.setPressState1();
 					dwe.SetAnimPressClose();
 					return;
 				}else if(!(GlobalGameDate.enx==20 && go.name=="FastDown")){
 					if(dwe!=null)
-					if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-						dwe.LeftRotateUISprite.setNormalState1();
+					if(dwe.mp.mCurState==dwe.mp.mPressState){
+						dwe.mp.setNormalState1();
 					}
 				}
 				return;
@@ -464,9 +464,9 @@ public partial class GameRunControler : MonoBehaviour
 					GlobalGameDate.enx+=1;
 					moveLeft();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					if(GlobalGameDate.enx==42){
-						dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(350,-470,0);
+						dwe.mp.transform.localPosition=CTools.getVector3(350,-470,0);
 					}
 				}
 				
@@ -474,14 +474,14 @@ public partial class GameRunControler : MonoBehaviour
 					GlobalGameDate.enx=45;
 					fastDrop();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
+					dwe.mp.gameObject.SetActive(false);
 					Destroy(dwe.gameObject);
 					dwd=false;
 				}else{
 					if(dwe!=null)
-					if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-						dwe.LeftRotateUISprite.setNormalState1();
+					if(dwe.mp.mCurState==dwe.mp.mPressState){
+						dwe.mp.setNormalState1();
 					}
 				}
 				return;
@@ -490,20 +490,20 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					fastDrop();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
+					dwe.mp.gameObject.SetActive(false);
 					dwd=false;
 					GlobalGameDate.enx=35;
 					return;
 				}else if(GlobalGameDate.enx==80){
 					GlobalGameDate.enx=85;
 					ClearYushe();
-					ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
+					mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 					return;
 				}else{
 					if(dwe!=null)
-					if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-						dwe.LeftRotateUISprite.setNormalState1();
+					if(dwe.mp.mCurState==dwe.mp.mPressState){
+						dwe.mp.setNormalState1();
 					}
 				}
 			}else if(
@@ -519,15 +519,15 @@ public partial class GameRunControler : MonoBehaviour
 				{
 					fastDrop();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					dwd=false;
-					dwe.LeftRotateUISprite.gameObject.SetActive(false);
+					dwe.mp.gameObject.SetActive(false);
 					GlobalGameDate.enx=30;
 					return;
 				}else{
 					if(dwe!=null)
-					if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-						dwe.LeftRotateUISprite.setNormalState1();
+					if(dwe.mp.mCurState==dwe.mp.mPressState){
+						dwe.mp.setNormalState1();
 					}
 				}
 			}
@@ -539,8 +539,8 @@ public partial class GameRunControler : MonoBehaviour
 				|| GlobalGameDate.enx==135
 				|| GlobalGameDate.enx==140) && GlobalGameDate.eny==-1)){
 				if(dwe!=null)
-				if(dwe.LeftRotateUISprite.mCurState==dwe.LeftRotateUISprite.mPressState){
-					dwe.LeftRotateUISprite.setNormalState1();
+				if(dwe.mp.mCurState==dwe.mp.mPressState){
+					dwe.mp.setNormalState1();
 				}
 			}
 			return;
@@ -563,7 +563,7 @@ public partial class GameRunControler : MonoBehaviour
 					}
 					rotate_right();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					break;
 				case "LeftRotate":
 					if(GlobalGameDate.eor==-1 && (GlobalGameDate.enx==135 || GlobalGameDate.enx==140) && GlobalGameDate.eny==-1){
@@ -571,7 +571,7 @@ public partial class GameRunControler : MonoBehaviour
 					}
 					rotate_left();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					break;
 				case "Left":
 					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==140 && GlobalGameDate.eny==-1){
@@ -584,13 +584,13 @@ public partial class GameRunControler : MonoBehaviour
 						if(dwq==2){
 							GlobalGameDate.enx=140;
 							dwe.showLabel.text="点击快速下落按钮，将方块放入目标位置";
-							dwe.LeftRotateUISprite.gameObject.SetActive(true);
-							dwe.LeftRotateUISprite.transform.localPosition=CTools.getVector3(359,-657,0);
+							dwe.mp.gameObject.SetActive(true);
+							dwe.mp.transform.localPosition=CTools.getVector3(359,-657,0);
 						}
 					}
 					moveLeft();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					break;
 				case "Right":
 					if(GlobalGameDate.eor==-1 && (GlobalGameDate.enx==135 || GlobalGameDate.enx==140) && GlobalGameDate.eny==-1){
@@ -598,12 +598,12 @@ public partial class GameRunControler : MonoBehaviour
 					}
 					moveRight();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					break;
 				case "Down":
 					moveDown();
 					dwr=0;
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					break;
 				case "FastDown":
 					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==135 && GlobalGameDate.eny==-1){
@@ -612,7 +612,7 @@ public partial class GameRunControler : MonoBehaviour
 					if(GlobalGameDate.eor==-1 && GlobalGameDate.enx==140 && GlobalGameDate.eny==-1){
 						GlobalGameDate.enx=145;
 						dwe.mSpriteHand.gameObject.SetActive(true);
-						dwe.LeftRotateUISprite.gameObject.SetActive(true);
+						dwe.mp.gameObject.SetActive(true);
 						dwe.gameObject.SetActive(false);
 						// Turning off teaching here ends the scripted tutorial, and later presses
 						// follow the normal path.
@@ -620,7 +620,7 @@ public partial class GameRunControler : MonoBehaviour
 					}
 					dwr=0;
 					fastDrop();
-					mGameGUIControler.mVibrateControler.SetVibrate(50);
+					mGameGUIControler.mMiPayControler.SetVibrate(50);
 					break;
 				default:
 					break;
@@ -638,7 +638,7 @@ public partial class GameRunControler : MonoBehaviour
 			if(GlobalGameDate.eor==4 && GlobalGameDate.eny==8 && GlobalGameDate.enx==80){
 				GlobalGameDate.enx=85;
 				ClearYushe();
-				ࢥ.setOffset((Court.mMaxX-5)/2+1,8);
+				mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 				return;
 			}
 			return;
@@ -657,48 +657,48 @@ public partial class GameRunControler : MonoBehaviour
 						// match that button's slot in the array.
 						mDelayCount=0.2f;
 						dwr =3;
-						dql[4].spriteName="GameRun_down2";
+						SideButtonSprites[4].spriteName="GameRun_down2";
 					}else{
 						mDelayCount=0f;
 						dwr =0;
-						dql[4].spriteName="GameRun_down1";
+						SideButtonSprites[4].spriteName="GameRun_down1";
 					}
 					break;
 				case "Left":
 					if(IsPress){
 						mDelayCount=0.2f;
 						dwr =1;
-						dql[2].spriteName="GameRun_left2";
+						SideButtonSprites[2].spriteName="GameRun_left2";
 					}else{
 						mDelayCount=0f;
 						dwr =0;
-						dql[2].spriteName="GameRun_left1";
+						SideButtonSprites[2].spriteName="GameRun_left1";
 					}
 					break;
 				case "Right":
 					if(IsPress){
 						mDelayCount=0.2f;
 						dwr =2;
-						dql[3].spriteName="GameRun_right2";
+						SideButtonSprites[3].spriteName="GameRun_right2";
 					}else{
 						mDelayCount=0f;
 						dwr =0;
-						dql[3].spriteName="GameRun_right1";
+						SideButtonSprites[3].spriteName="GameRun_right1";
 					}
 					break;
 				case "TouchRightRotate":
 				case "RightRotate":
 					if(IsPress){
-						dql[0].spriteName="GameRun_rotate2";
+						SideButtonSprites[0].spriteName="GameRun_rotate2";
 					}else{
-						dql[0].spriteName="GameRun_rotate1";
+						SideButtonSprites[0].spriteName="GameRun_rotate1";
 					}
 					break;
 				case "FastDown":
 					if(IsPress){
-						dql[5].spriteName="GameRun_fastdown2";
+						SideButtonSprites[5].spriteName="GameRun_fastdown2";
 					}else{
-						dql[5].spriteName="GameRun_fastdown1";
+						SideButtonSprites[5].spriteName="GameRun_fastdown1";
 					}
 					break;
 				default:
@@ -710,10 +710,10 @@ public partial class GameRunControler : MonoBehaviour
 	}
 	
 	void ResetRotateButton(){
-		for(int i=0;i<dql.Length;i++){
+		for(int i=0;i<SideButtonSprites.Length;i++){
 			// Restores every button to its "1" (released) sprite. mButtonSpriteNames must be
 			// index-aligned with the button array.
-			dql[i].spriteName=buttonSpriteNames[i]+"1";
+			SideButtonSprites[i].spriteName=buttonSpriteNames[i]+"1";
 		}
 	}
 	
@@ -736,12 +736,12 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		ࢆ=false;
 		
-		dqw[index].lenghtNum=(int)GlobalGameDate.miPlayerGoodNum[index];
-		dqw[index].Init();
+		NumberValues[index].lenghtNum=(int)GlobalGameDate.miPlayerGoodNum[index];
+		NumberValues[index].Init();
 		// Sets the counter of coins still in flight. GetMoneyGoodsOK lowers it once per arrival.
 		ࣉࢄ= timessteel;
 		for(int i=0;i<timessteel;i++){
-			GameObject go = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]),0,0,1100,mGameGUIControler.GUIParent);
+			GameObject go = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]),0,0,1100,mGameGUIControler.GUIParent);
 			go.transform.localScale=CTools.getVector3(0.5f,0.5f,1);
 			UIAnimationLockButton aua =go.GetComponent<UIAnimationLockButton>();
 			aua.showType=index+2;
@@ -879,7 +879,7 @@ public partial class GameRunControler : MonoBehaviour
 	void SetInitBlockVisible()
 	{
 		if(mTiles==null)return;
-		float stackY=ࣈࡇ.gameObject.transform.localPosition.y;
+		float stackY=gameManager.gameObject.transform.localPosition.y;
 		float bottom=462-Court.bnn*20;
 		for(int i=0;i<mTiles.GetLength(0);i++){
 			for(int j=0;j<mTiles.GetLength(1);j++){
@@ -897,19 +897,19 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	void UpdateInitBlockMove()
 	{
-		if(ࣈࡇ==null || !ࣈࡇ.IsSlideBlock || dxh<=0 || mTiles==null)return;
+		if(gameManager==null || !gameManager.IsSlideBlock || dxh<=0 || mTiles==null)return;
 		float step=dxh*Time.deltaTime;
-		float target=Court.bnn*ࣈࡇ.ChestTypeCount;
+		float target=Court.bnn*gameManager.ChestTypeCount;
 		if(dxg+step>=target){
 			step=target-dxg;
 			dxh=0f;
 		}
 		dxg+=step;
-		Vector3 pos=ࣈࡇ.gameObject.transform.localPosition;
-		ࣈࡇ.gameObject.transform.localPosition=CTools.getVector3(pos.x,pos.y+step,pos.z);
+		Vector3 pos=gameManager.gameObject.transform.localPosition;
+		gameManager.gameObject.transform.localPosition=CTools.getVector3(pos.x,pos.y+step,pos.z);
 		SetInitBlockVisible();
 		if(dxh<=0f){
-			dub=ࣈࡇ.ChestTypeCount;
+			dub=gameManager.ChestTypeCount;
 			InitBlockPos(dub);
 		}
 	}

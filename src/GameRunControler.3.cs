@@ -22,10 +22,10 @@ public partial class GameRunControler : MonoBehaviour {
 				dvd = 1f;
 			}
 			// dvc counts up from 0 to ࣈࡇ.cxi; with cxi = 90 and dvd = 0.5, dvc is 45.
-			dvc = dvd * (float)ࣈࡇ.cxi / 1f;
+			dvc = dvd * (float)gameManager.failBelow / 1f;
 			// Dividing dvc by cxi again gives back dvd; a cxi of 0 yields NaN here and a zero in
 			// line 22.
-			float 经过的进度 = dvc / (float)ࣈࡇ.cxi;
+			float 经过的进度 = dvc / (float)gameManager.failBelow;
 			processboard.value = 经过的进度;
 			// ࡩ is a blink timer: below 0.05 s the counter is shown, between 0.05 and 0.1 s it is
 			// hidden unless the fill has finished, and at 0.1 s it is reset and shown again.
@@ -66,7 +66,7 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
 							dva = cmp_zhoucai;
@@ -75,7 +75,7 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
 							dva = cmp_zhoucai;
@@ -84,7 +84,7 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
 							dva = cmp_zhoucai;
@@ -93,7 +93,7 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
 							dva = cmp_zhoucai;
@@ -103,7 +103,7 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							dva = cmp_zhoucai;
 						}
 						else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75) {
@@ -111,7 +111,7 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							dva = cmp_zhoucai;
 						}
 						else if (GlobalGameDate.eof == 0) {
@@ -119,14 +119,14 @@ public partial class GameRunControler : MonoBehaviour {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							dva = cmp_zhoucai;
 						}
 						else {
 							GameObject obj_zhoucai = ࢃࣧ.ShowGameTask();
 							GameTaskControler cmp_zhoucai = obj_zhoucai.GetComponent<GameTaskControler>();
 							cmp_zhoucai.mGameRun = this;
-							cmp_zhoucai.Init(ࣈࡇ.ࡷ);
+							cmp_zhoucai.Init(gameManager.initType);
 							obj_zhoucai.SetActive(false);
 							ShowGameTask();
 							dva = cmp_zhoucai;
@@ -144,7 +144,7 @@ public partial class GameRunControler : MonoBehaviour {
 						// Shows the full limit once the fill ends; with cxi = 125, minute is 2 and
 						// sec is 5, and the two parts are joined as 1 and 2 digit strings into the
 						// number 205.
-						int second = ࣈࡇ.cxi;
+						int second = gameManager.failBelow;
 						int minute = second / 60;
 						
 						
@@ -156,7 +156,7 @@ public partial class GameRunControler : MonoBehaviour {
 					
 					else if (dvb == 1) {
 						
-						duv.lenghtNum = ࣈࡇ.cxi;
+						duv.lenghtNum = gameManager.failBelow;
 						duv.Init();
 					
 					}
@@ -214,7 +214,7 @@ public partial class GameRunControler : MonoBehaviour {
 		// Only pets 2, 4 and 6 have a board-clearing skill; ࡼ is used as a 1-based index into dqv.
 		if (GlobalGameDate.ࡼ == 2 || GlobalGameDate.ࡼ == 4 || GlobalGameDate.ࡼ == 6) {
 			
-			int physicsFrameNum = (int)(float)ࣈࡇ.hnh;
+			int physicsFrameNum = (int)(float)gameManager.showSpeed;
 			// Triggers once every 30 seconds of play time; hnh is float seconds truncated to int.
 			int physicsFrameNumRemainder = physicsFrameNum % 30;
 			// epo latches after a trigger so the skill fires only once during the second whose
@@ -275,21 +275,21 @@ public partial class GameRunControler : MonoBehaviour {
 				// effect plays.
 				ࢆ = true;
 				ࢇࡑ = 2;
-				GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+				GameObject obj_clear = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
 				dux = obj_clear;
 				UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
 				cmp_clear.showType = 3;
 				cmp_clear.setPressState();
 				GlobalGameDate.SaveGoods();
-				dqw[1].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[1];
-				dqw[1].Init();
-				ࢃࣧ.cjn.PlayEffectSound(23);
+				NumberValues[1].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[1];
+				NumberValues[1].Init();
+				ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
 				
 				
 				
 				// The falling piece and its preview are hidden so the clear effect does not
 				// overlap them.
-				ࢥ.SetTileVisible(false);
+				mCurTile.SetTileVisible(false);
 				ClearYushe();
 				
 				
@@ -297,7 +297,7 @@ public partial class GameRunControler : MonoBehaviour {
 				if (ࢪ == 1) {
 					VideoSkillControler video = new VideoSkillControler();
 					video.fry = 2;
-					video.ࠒ = (float)ࣈࡇ.hnh; 
+					video.ࠒ = (float)gameManager.showSpeed; 
 					skillVideos.Add(video);
 					duk++;
 				}
@@ -306,15 +306,15 @@ public partial class GameRunControler : MonoBehaviour {
 				// Analytics are sent only while either total value is under its threshold, which
 				// scales with eqj; with eqj = 0 the limits are 1000 and 250000.
 				if ((int)GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType+1) || (int)GlobalGameDate.Silver <= 250000*(GlobalGameDate.WeeklyType+1)) {
-					GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[7],1);
+					GameTalkingData.getInstance().OnUse(GameReadyControler.btnGoodsName[7],1);
 					if (GlobalGameDate.eot > 0) {
-						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "宝石周赛");
+						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[7], "GoodNum",1, "UseLevel", "宝石周赛");
 					}
 					else if (GlobalGameDate.eos == 1) {
-						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "闪电战");
+						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[7], "GoodNum",1, "UseLevel", "闪电战");
 					}
 					else {
-						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[7], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
+						GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[7], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
 					}
 				}
 			}
@@ -329,40 +329,40 @@ public partial class GameRunControler : MonoBehaviour {
 					
 					ࢆ = true;
 					ࢇࡑ = 1;
-					GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+					GameObject obj_clear = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
 					dux = obj_clear;
 					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
 					cmp_clear.showType = 2;
 					cmp_clear.setPressState();
 					GlobalGameDate.SaveGoods();
-					dqw[0].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[0];
-					dqw[0].Init();
-					ࢃࣧ.cjn.PlayEffectSound(23);
+					NumberValues[0].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[0];
+					NumberValues[0].Init();
+					ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
 				
 				
 				
-					ࢥ.SetTileVisible(false);
+					mCurTile.SetTileVisible(false);
 					ClearYushe();
 				
 				
 					if (ࢪ == 1) {
 						VideoSkillControler video = new VideoSkillControler();
 						video.fry = 1;
-					    video.ࠒ = (float)ࣈࡇ.hnh; 
+					    video.ࠒ = (float)gameManager.showSpeed; 
 						skillVideos.Add(video);
 						duk++;
 					}
 				  
 					if ((int)GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType+1) || (int)GlobalGameDate.Silver <= 250000*(GlobalGameDate.WeeklyType+1)) {
-						GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[6],1);
+						GameTalkingData.getInstance().OnUse(GameReadyControler.btnGoodsName[6],1);
 						if (GlobalGameDate.eot > 0) {
-							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "宝石周赛");
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[6], "GoodNum",1, "UseLevel", "宝石周赛");
 						}
 						else if (GlobalGameDate.eos == 1) {
-							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "闪电战");
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[6], "GoodNum",1, "UseLevel", "闪电战");
 						}
 						else {
-							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[6], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[6], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
 						}
 					}
 				}
@@ -377,40 +377,40 @@ public partial class GameRunControler : MonoBehaviour {
 					
 					ࢆ = true;
 					ࢇࡑ = 3;
-					GameObject obj_clear = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+					GameObject obj_clear = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
 					dux = obj_clear;
 					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
 					cmp_clear.showType = 4;
 					cmp_clear.setPressState();
 					GlobalGameDate.SaveGoods();
-					dqw[2].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[2];
-					dqw[2].Init();
-					ࢃࣧ.cjn.PlayEffectSound(23);
+					NumberValues[2].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[2];
+					NumberValues[2].Init();
+					ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
 				
 				
 				
-					ࢥ.SetTileVisible(false);
+					mCurTile.SetTileVisible(false);
 					ClearYushe();
 				
 				
 					if (ࢪ == 1) {
 						VideoSkillControler video = new VideoSkillControler();
 						video.fry = 3;
-					    video.ࠒ = (float)ࣈࡇ.hnh;
+					    video.ࠒ = (float)gameManager.showSpeed;
 						skillVideos.Add(video);
 						duk++;
 					}
 				  
 					if ((int)GlobalGameDate.Gold <= 1000*(GlobalGameDate.WeeklyType+1) || (int)GlobalGameDate.Silver <= 250000*(GlobalGameDate.WeeklyType+1)) {
-						GameTalkingData.getInstance().OnUse(GameReadyControler.ࡇ[8],1);
+						GameTalkingData.getInstance().OnUse(GameReadyControler.btnGoodsName[8],1);
 						if (GlobalGameDate.eot > 0) {
-							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "宝石周赛");
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[8], "GoodNum",1, "UseLevel", "宝石周赛");
 						}
 						else if (GlobalGameDate.eos == 1) {
-							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "闪电战");
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[8], "GoodNum",1, "UseLevel", "闪电战");
 						}
 						else {
-							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.ࡇ[8], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
+							GameTalkingData.getInstance().OnEvent("UseMoneyGood", "GoodName", GameReadyControler.btnGoodsName[8], "GoodNum",1, "UseLevel", "第"+GlobalGameDate.eor+"关" );
 						}
 					}
 				}
@@ -451,7 +451,7 @@ public partial class GameRunControler : MonoBehaviour {
 		SetFenliDizhan();
 		
 		if (dxe == 0) {
-			drc.text = ࣈࡇ.ࣃ.ToString();
+			drc.text = gameManager.showScore.ToString();
 		}
 		
 		// Any nonzero dsk freezes the rest of the game logic for this frame.
@@ -470,7 +470,7 @@ public partial class GameRunControler : MonoBehaviour {
 				dss -= 1;
 				
 				if (dss >= Court.bno) {
-					ࢿ.SetAnimDieOver(dss);
+					court.SetAnimDieOver(dss);
 				}
 				
 				else {
@@ -533,7 +533,7 @@ public partial class GameRunControler : MonoBehaviour {
 				ࢸ = -3;
 				
 				ࢆ = false;
-				ࢥ.SetTileVisible(false);
+				mCurTile.SetTileVisible(false);
 				ClearYushe();
 			
 			}
@@ -564,12 +564,12 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		if (dsm == 0 || dsm == -1) {
 			
-			if (ࣈࡇ.ࡷ == 2 && dxe == 0) { 
+			if (gameManager.initType == 2 && dxe == 0) { 
 				
 				
 				// Remaining time is limit minus elapsed, clamped at 0 so the display never goes
 				// negative.
-				int syshijianyusan = (int)(ࣈࡇ.showType - (float)ࣈࡇ.hnh);
+				int syshijianyusan = (int)(gameManager.showType - (float)gameManager.showSpeed);
 				if (syshijianyusan < 0) {
 					syshijianyusan = 0;
 				}
@@ -586,12 +586,12 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			// dwd pauses play time, for example while a tutorial hint is up.
 			if (!dwd) {
-				ࣈࡇ.hnh += Time.deltaTime;
+				gameManager.showSpeed += Time.deltaTime;
 			}
 			
 			// When ࢎ is 1 the elapsed time stops at the limit cxi.
-			if (ࣈࡇ.failType == 1 && (float)ࣈࡇ.hnh > ࣈࡇ.cxi) {
-				ࣈࡇ.hnh = (float)ࣈࡇ.cxi;
+			if (gameManager.failType == 1 && (float)gameManager.showSpeed > gameManager.failBelow) {
+				gameManager.showSpeed = (float)gameManager.failBelow;
 			}
 			
 			
@@ -614,7 +614,7 @@ public partial class GameRunControler : MonoBehaviour {
 			}
 			
 			if (GlobalGameDate.eos == 3 && dxe == 0) {
-				dqt.lenghtNum = (int)(float)ࣈࡇ.hnh;
+				dqt.lenghtNum = (int)(float)gameManager.showSpeed;
 				dqt.Init();
 			}
 			
@@ -655,26 +655,26 @@ public partial class GameRunControler : MonoBehaviour {
 					}
 				}
 				
-				if (ࣈࡇ.ࡷ == 2) { 
-					if (ࣈࡇ.CheckGamePass(ࢿ) == 1) {
+				if (gameManager.initType == 2) { 
+					if (gameManager.CheckGamePass(court) == 1) {
 						dsm = 1;
 						
-						if (ࣈࡇ.ࡷ == 2) {
-							ࢥ.SetTileVisible(false);
+						if (gameManager.initType == 2) {
+							mCurTile.SetTileVisible(false);
 							ClearYushe();
 							
 							ࢄ = true;
-							ࢃࣧ.cjn.PlayEffectSound(23);
+							ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
 							
-							ࡓ = CTools.CreatObj(dwo.GetObj(ࢄࢸ[13]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
+							ࡓ = CTools.CreatObj(resourcesManager.GetObj(effectNames[13]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
 						}
 						return;
 					}
 				}
 				
-				else if (ࣈࡇ.ࡷ == 3) { 
+				else if (gameManager.initType == 3) { 
 					// Mode 3 passes only when dub has reached cxe and the court check also passes.
-					if (dub == ࣈࡇ.cxe && ࣈࡇ.CheckGamePass(ࢿ) == 1) {
+					if (dub == gameManager.cxe && gameManager.CheckGamePass(court) == 1) {
 						dsm = 1;
 						return;
 					}
@@ -682,7 +682,7 @@ public partial class GameRunControler : MonoBehaviour {
 				
 				else {
 					
-					if (ࣈࡇ.CheckGamePass(ࢿ) == 1) {
+					if (gameManager.CheckGamePass(court) == 1) {
 						dsm = 1;
 						// This tutorial step runs once; enx moves from 156 to 157 so it is not
 						// shown again.
@@ -694,13 +694,13 @@ public partial class GameRunControler : MonoBehaviour {
 							GlobalGameDate.ࢇ = true;
 							
 							dwe.gameObject.SetActive(true);
-							dwe.eil.gameObject.SetActive(false);
-							dwe.ࡅ.transform.localPosition = CTools.getVector3(330f, 400f, 0f);
-							dwe.ࡅ.gameObject.SetActive(false);
+							dwe.btnClose.gameObject.SetActive(false);
+							dwe.mp.transform.localPosition = CTools.getVector3(330f, 400f, 0f);
+							dwe.mp.gameObject.SetActive(false);
 							dwe.SetAnimShowText(4);
-							(dwe.ࠐ).gameObject.SetActive(false);
-							(dwe.ࠃ).gameObject.SetActive(true);
-							dwe.ࠃ.setPressState();
+							(dwe.bgText0).gameObject.SetActive(false);
+							(dwe.bgText1).gameObject.SetActive(true);
+							dwe.bgText1.setPressState();
 							dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f, CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, 450f, 0f), 3000f);
 						}
 						return;
@@ -708,7 +708,7 @@ public partial class GameRunControler : MonoBehaviour {
 					
 				}
 				
-				if (ࣈࡇ.CheckGameOver() == -1) { 
+				if (gameManager.CheckGameOver() == -1) { 
 					dsn += Time.deltaTime;
 					
 					// The game-over state must last more than 2 s before it counts, so it does not
@@ -726,11 +726,11 @@ public partial class GameRunControler : MonoBehaviour {
 								dwd = true;
 								GameObject obj_guanqiasfaf = ࢃࣧ.CreateGUIPrefabNoInList(81);
 								dwf = obj_guanqiasfaf.GetComponent<GameTileTeachControler>();
-								dwf.eii.text = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
-								dwf.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
-								dwf.ࡅ.gameObject.SetActive(false);
-								(dwf.ࠐ).gameObject.SetActive(false);
-								(dwf.eii).gameObject.SetActive(false);
+								dwf.showLabel.text = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
+								dwf.mp.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+								dwf.mp.gameObject.SetActive(false);
+								(dwf.bgText0).gameObject.SetActive(false);
+								(dwf.showLabel).gameObject.SetActive(false);
 								
 								dwf.SetMoveUISprite(CTools.getVector3(0f, 595f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f, CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -274f, 0f), 1500f);
 								dwf.SetTeachAppear();
@@ -783,26 +783,26 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		
 		
-		if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
+		if (gameManager.moveType > 0 && gameManager.cxt == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
 			
-			ࣈࡇ.ࢴ += Time.deltaTime;
+			gameManager.ࢴ += Time.deltaTime;
 			// Gravity moves the piece only when nothing else is moving, no effect is active and
 			// the court has settled.
-			if (ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ && ࢸ == 0 && ࢇࡑ == 0 && ! ࠤ && ! dsh && ! ࢿ.CheckBlockIsMove() && ! ࢥ.flj && ! ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck()) {
-				int downStep = ࢥ.CheckMoveDownOnCourt(ࢿ, ࣈࡇ.ViewMoveStep);
+			if (gameManager.ࢴ >= gameManager.ࢷ && ࢸ == 0 && ࢇࡑ == 0 && ! ࠤ && ! dsh && ! court.CheckBlockIsMove() && ! mCurTile.flj && ! mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck()) {
+				int downStep = mCurTile.CheckMoveDownOnCourt(court, gameManager.ViewMoveStep);
 				if (downStep > 0) {
-					ࢥ.setOffsetY(ࢥ.getOffsetY()-downStep);
+					mCurTile.setOffsetY(mCurTile.getOffsetY()-downStep);
 				}
 				
 				UpdateGameView();
 				
-				ࣈࡇ.ࢴ = 0f;
+				gameManager.ࢴ = 0f;
 				ࢸ = 0;
 				// A game over after the drop must stop the spawn of a new piece.
 				if (isGameOver()) {
 					return;
 				}
-				if (! ࢥ.CheckTileVisible()) {
+				if (! mCurTile.CheckTileVisible()) {
 					InitCurrentTile();
 				}
 				CheckYuShe();
@@ -834,11 +834,11 @@ public partial class GameRunControler : MonoBehaviour {
 							// In mode 2 each successful soft drop adds ࡦ points, and the score
 							// counter plays its add animation only when it is behind.
 							if (GlobalGameDate.eos == 2 && canmoveDown) {
-								ࣈࡇ.ࣃ += ࡦ;
+								gameManager.showScore += ࡦ;
 								GlobalGameDate.eqo += ࡦ;
 								
-								if (dqt.GetNum() < ࣈࡇ.ࣃ) {
-									dqt.SetSlowAdd((int)ࣈࡇ.ࣃ - dqt.GetNum());
+								if (dqt.GetNum() < gameManager.showScore) {
+									dqt.SetSlowAdd((int)gameManager.showScore - dqt.GetNum());
 									dqt.SetAnim_Press();
 								}
 							}
@@ -878,16 +878,16 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		if (ࢇࡑ == 1) {
 			// Split: every block loses its links and falls on its own.
-			ࢿ.ClearAllLink();
+			court.ClearAllLink();
 		}
 		else if (ࢇࡑ == 2) {
 			// Wish: the top four rows of the stack go away.
 			for (int i = 0; i < 4; i++) {
-				int height = ࢿ.CheckCourtMaxHeight();
+				int height = court.CheckCourtMaxHeight();
 				if (height <= 0) {
 					break;
 				}
-				int[] removed = ࢿ.eliminateRows(Court.COURT_HEIGHT - height, 1, this, true);
+				int[] removed = court.eliminateRows(Court.COURT_HEIGHT - height, 1, this, true);
 				CreatRomoveAnim(removed[2] - 46);
 			}
 		}
@@ -923,11 +923,11 @@ public partial class GameRunControler : MonoBehaviour {
 	/// </summary>
 	private void CheckWarnTime(bool hide) {
 		bool low = false;
-		if (ࣈࡇ.failType == 1) {
-			low = ࣈࡇ.cxi - (float)ࣈࡇ.hnh <= 10;
+		if (gameManager.failType == 1) {
+			low = gameManager.failBelow - (float)gameManager.showSpeed <= 10;
 		}
-		else if (ࣈࡇ.failType == 2) {
-			low = ࣈࡇ.cxi - (int)ࣈࡇ.hng <= 5;
+		else if (gameManager.failType == 2) {
+			low = gameManager.failBelow - (int)gameManager.hng <= 5;
 		}
 		if (hide || !low) {
 			if (duw != null) {
@@ -941,12 +941,12 @@ public partial class GameRunControler : MonoBehaviour {
 			isWarning = true;
 			isTimeWarning = true;
 			if (duw == null) {
-				duw = CreatObj(dwo.GetObj(ࢄࢸ[56]), 0f, 0f, 0f, ࠉ);
+				duw = CreatObj(resourcesManager.GetObj(effectNames[56]), 0f, 0f, 0f, mMainUILayerObj);
 			}
 			if (duw != null) {
 				duw.gameObject.SetActive(true);
 			}
-			ࢃࣧ.cjn.PlayEffectSound(12);
+			ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(12);
 		}
 	}
 	
@@ -954,8 +954,8 @@ public partial class GameRunControler : MonoBehaviour {
 	/// Shows or hides the crazy-mode show; it is made the first time it is shown.
 	/// </summary>
 	private void SetCrazyAnimVisible(bool visible) {
-		if (visible && crazyModeObject == null && dwo != null) {
-			crazyModeObject = CreatObj(dwo.GetObj(ࢄࢸ[39]), 0f, 0f, 0f, ࠉ);
+		if (visible && crazyModeObject == null && resourcesManager != null) {
+			crazyModeObject = CreatObj(resourcesManager.GetObj(effectNames[39]), 0f, 0f, 0f, mMainUILayerObj);
 		}
 		if (crazyModeObject != null) {
 			crazyModeObject.SetActive(visible);
@@ -1015,7 +1015,7 @@ public partial class GameRunControler : MonoBehaviour {
 		ࡧ = Mathf.Max(0.05f, 1f - 0.05f * ((int)ࡦ - 1));
 		// The board zooms in from the 0.8 that GameRunShowOK gave it.
 		dwp = true;
-		if (ࣈࡇ.isCrazyModel) {
+		if (gameManager.isCrazyModel) {
 			dts = 2;
 			dto = 7;
 			if (BuildBlockList != null && BuildBlockList.Length > 0 && BuildBlockList[0] != null) {
@@ -1028,12 +1028,12 @@ public partial class GameRunControler : MonoBehaviour {
 			dts = 0;
 		}
 		if (mRoleStatic == 2) {
-			ࢃࣧ.cjn.BGMusicPlay(2);
+			ࢃࣧ.mGameMusicAudioContronler.BGMusicPlay(2);
 		}
 		else {
-			ࢃࣧ.cjn.BGMusicPlay(1);
+			ࢃࣧ.mGameMusicAudioContronler.BGMusicPlay(1);
 		}
-		CreatObj(dwo.GetObj(ࢄࢸ[23]), 0f, 0f, 1100f, ࢃࣧ.GUIParent);
+		CreatObj(resourcesManager.GetObj(effectNames[23]), 0f, 0f, 1100f, ࢃࣧ.GUIParent);
 		CTools.SetButtonCanOnClick(base.gameObject, true);
 		if (mCurTile != null) {
 			InitCurrentTile();

@@ -74,7 +74,7 @@ public partial class GameRunControler : MonoBehaviour
         // down at state 3, and it only does so after its teach type has returned to 0.
         if (GlobalGameDate.ࢇ && mbReturnFromMiddle)
         {
-            if (miMiddleTeachStep == 1 && mGameTeachControler.mGO_Talk.isNormal())
+            if (miMiddleTeachStep == 1 && mGameTeachControler.bgText0.isNormal())
             {
                 miMiddleTeachStep = 2;
             }
@@ -95,14 +95,14 @@ public partial class GameRunControler : MonoBehaviour
         {
             if (GlobalGameDate.enx == 122)
             {
-                if (mGameTileTeachControler.mUISprite.isNormal())
+                if (mGameTileTeachControler.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
                 }
 
                 // The sprite is hidden above once it is back to normal. The step then waits for
                 // that and for the movement to end before pausing.
-                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 123;
                     mGameTileTeachControler.gameObject.SetActive(false);
@@ -170,28 +170,28 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 2 && GlobalGameDate.eny == 5)
         {
-            if (GlobalGameDate.enx == 10 && mGameTileTeachControler.mGO_Talk.isNormal())
+            if (GlobalGameDate.enx == 10 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 20;
                 mGameTileTeachControler.SetTeachDisAppear();
-                mGameTileTeachControler.mGO_Hand.gameObject.SetActive(false);
+                mGameTileTeachControler.mp.gameObject.SetActive(false);
             }
             else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = 20;
-                mGameTileTeachControler.mGO_Hand.gameObject.SetActive(true);
+                mGameTileTeachControler.mp.gameObject.SetActive(true);
             }
             else if (GlobalGameDate.enx == 35 && mGameTileTeachControler.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = 40;
                 mGameTileTeachControler.SetAnimShowText(2);
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
 
-                mGameTileTeachControler.mGO_Talk.setPressState();
+                mGameTileTeachControler.bgText0.setPressState();
                 // Analytics event marking tutorial step 13 as reached.
                 GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "13");
             }
-            else if (GlobalGameDate.enx == 45 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 45 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 50;
                 mGameTileTeachControler.SetTeachDisAppear();
@@ -211,13 +211,13 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0)
         {
-            if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.mGO_Talk.isNormal())
+            if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 20;
                 mGameTileTeachControler.SetAnimPetClose();
                 mGameTileTeachControler.SetAnimPressClose();
                 mGameTileTeachControler.mGO_Image.gameObject.SetActive(false);
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
+                mGameTileTeachControler.bgText0.gameObject.SetActive(false);
                 // Sets how long the pointing hand stays shown, 6 seconds.
                 dqs = 6.0f;
                 ࢴ.gameObject.SetActive(true);
@@ -230,14 +230,14 @@ public partial class GameRunControler : MonoBehaviour
             {
                 GlobalGameDate.enx = ࡗ;
                 mGameTileTeachControler.SetAnimShowText(3);
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
-                mGameTileTeachControler.mGO_Talk.setPressState();
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.setPressState();
             }
-            else if (GlobalGameDate.enx == ࢋ && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == ࢋ && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 45;
             }
-            else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = ࡎ;
                 mbCanPasue = false;
@@ -257,7 +257,7 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1)
         {
-            if (GlobalGameDate.enx == 10 && mGameTileTeachControler.mGO_Talk.isNormal())
+            if (GlobalGameDate.enx == 10 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = ࡋ;
                 Destroy(mGameTileTeachControler.gameObject);
@@ -271,12 +271,12 @@ public partial class GameRunControler : MonoBehaviour
         {
             if (GlobalGameDate.enx == 11)
             {
-                if (mGameTileTeachControler.mUISprite.isNormal())
+                if (mGameTileTeachControler.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
                 }
 
-                if (mGameTileTeachControler.mGO_Talk.isNormal() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+                if (mGameTileTeachControler.bgText0.isNormal() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 12;
                     // The old controller is replaced by a fresh prefab (index 38) for the hint
@@ -297,12 +297,12 @@ public partial class GameRunControler : MonoBehaviour
                 // State 11 always returns, so paintGame is skipped for this frame.
                 return;
             }
-            else if (GlobalGameDate.enx == 12 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 12 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = ࡋ;
                 mGameTileTeachControler.showLabel.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 16 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 16 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 17;
                 Destroy(mGameTileTeachControler.gameObject);
@@ -311,21 +311,21 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.enx == 31)
             {
-                if (mGameTileTeachControler.mUISprite.isNormal())
+                if (mGameTileTeachControler.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
                 }
 
-                if (mGameTileTeachControler.mGO_Talk.isNormal() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+                if (mGameTileTeachControler.bgText0.isNormal() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 35;
-                    mGameTileTeachControler.mGO_Hand.gameObject.SetActive(false);
+                    mGameTileTeachControler.mp.gameObject.SetActive(false);
                     if (!mCurTile.CheckTileVisible())
                     {
                         InitCurrentTile();
                     }
                     CheckYuShe();
-                    mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText0.gameObject.SetActive(false);
                     mGameTileTeachControler.btnClose.gameObject.SetActive(false);
                     // The coroutine is started before the controller is destroyed, so it is not
                     // tied to that object's lifetime.
@@ -335,12 +335,12 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.enx == 61)
             {
-                if (mGameTileTeachControler.mUISprite.isNormal())
+                if (mGameTileTeachControler.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
                 }
 
-                if (mGameTileTeachControler.mGO_Talk.isNormal() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+                if (mGameTileTeachControler.bgText0.isNormal() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 65;
                     // Before saving, the next tutorial level is set to 8 and the guide is turned
@@ -368,23 +368,23 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 7 && GlobalGameDate.eny == 7)
         {
-            if (GlobalGameDate.enx == 4 && mGameTileTeachControler.mGO_Talk.isNormal())
+            if (GlobalGameDate.enx == 4 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 5;
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-                mGameTileTeachControler.mUISprite.setPressState1();
+                mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+                mGameTileTeachControler.bgText1.setPressState1();
                 // The sprite moves off from y 800 to y -700 at speed 1500, after a delay argument
                 // of 1500. The same call recurs in each "dismiss the sprite" step.
                 mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
             }
             else if (GlobalGameDate.enx == 5)
             {
-                if (mGameTileTeachControler.mUISprite.isNormal())
+                if (mGameTileTeachControler.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
                 }
 
-                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 6;
                     mGameTileTeachControler.gameObject.SetActive(false);
@@ -408,35 +408,35 @@ public partial class GameRunControler : MonoBehaviour
             if (GlobalGameDate.enx == 6 && !mGameTileTeachControler.GetMove())
             {
                 GlobalGameDate.enx = 7;
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
                 mGameTileTeachControler.btnClose.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 7 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 7 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 10;
                 mGameTileTeachControler.showLabel.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 21;
-                mGameTileTeachControler.mUISprite.gameObject.SetActive(true);
-                mGameTileTeachControler.mUISprite.setPressState();
+                mGameTileTeachControler.bgText1.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText1.setPressState();
             }
-            else if (GlobalGameDate.enx == 25 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 25 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 30;
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-                mGameTileTeachControler.mUISprite.setPressState1();
+                mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+                mGameTileTeachControler.bgText1.setPressState1();
                 mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
             }
             else if (GlobalGameDate.enx == 30)
             {
-                if (mGameTileTeachControler.mUISprite.isNormal())
+                if (mGameTileTeachControler.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
                 }
 
-                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 35;
                     ࢴ.gameObject.SetActive(true);
@@ -446,16 +446,16 @@ public partial class GameRunControler : MonoBehaviour
             else if (GlobalGameDate.enx == 65 && !mGameTileTeachControler.GetMove())
             {
                 GlobalGameDate.enx = 70;
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
-                mGameTileTeachControler.mGO_Talk.setPressState();
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.setPressState();
                 mGameTileTeachControler.btnClose.gameObject.SetActive(true);
                 mGameTileTeachControler.btnClose.setPressState();
             }
-            else if (GlobalGameDate.enx == 70 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 70 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 75;
             }
-            else if (GlobalGameDate.enx == 85 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 85 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 90;
                 mGameTileTeachControler.SetTeachDisAppear();
@@ -479,14 +479,14 @@ public partial class GameRunControler : MonoBehaviour
             if (GlobalGameDate.enx == 205 && !mGameTileTeachControler.GetMove())
             {
                 GlobalGameDate.enx = 210;
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
                 mGameTileTeachControler.btnClose.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 210 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 210 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 215;
             }
-            else if (GlobalGameDate.enx == 225 && mGameTileTeachControler.mGO_Talk.isNormal())
+            else if (GlobalGameDate.enx == 225 && mGameTileTeachControler.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 230;
                 mGameTileTeachControler.SetTeachDisAppear();
@@ -512,9 +512,9 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.enx = 10;
 				mGameTileTeachControler.SetAnimShowText(0);
 				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 20;
                 mGameTileTeachControler.SetTeachDisAppear();
@@ -533,11 +533,11 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.enx = 45;
 				mGameTileTeachControler.SetAnimShowText(1);
 				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
-                mGameTileTeachControler.mUISprite.gameObject.SetActive(true);
-                mGameTileTeachControler.mUISprite.setPressState();
+				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText1.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText1.setPressState();
             }
-			else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = ࡎ;
                 mGameTileTeachControler.SetTeachDisAppear();
@@ -589,29 +589,29 @@ public partial class GameRunControler : MonoBehaviour
 			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-                mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
                 mGameTileTeachControler.btnClose.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 10;
                 mGameTileTeachControler.showLabel.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 16;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-				mGameTileTeachControler.mUISprite.setPressState1();
+				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+				mGameTileTeachControler.bgText1.setPressState1();
 				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 16)
 			{
-				if (mGameTileTeachControler.mUISprite.isNormal())
+				if (mGameTileTeachControler.bgText1.isNormal())
 				{
-					mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
 				{
 					GlobalGameDate.enx = 20;
 					mGameTileTeachControler.gameObject.SetActive(false);
@@ -671,29 +671,29 @@ public partial class GameRunControler : MonoBehaviour
 			else if (GlobalGameDate.enx == 30 && !mGameTileTeachControler.GetMove())
 			{
 				GlobalGameDate.enx = 31;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 31 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 31 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 35;
 				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
-                mGameTileTeachControler.mGO_Hand.gameObject.SetActive(true);
+                mGameTileTeachControler.mp.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == 40 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 40 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = ࡗ;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-				mGameTileTeachControler.mUISprite.setPressState1();
+				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+				mGameTileTeachControler.bgText1.setPressState1();
 				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == ࡗ)
 			{
-				if (mGameTileTeachControler.mUISprite.isNormal())
+				if (mGameTileTeachControler.bgText1.isNormal())
 				{
-					mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
 				{
 					GlobalGameDate.enx = 45;
 					mGameTileTeachControler.gameObject.SetActive(false);
@@ -837,34 +837,34 @@ public partial class GameRunControler : MonoBehaviour
 			else if (GlobalGameDate.enx == ࡎ && !mGameTileTeachControler.GetMove())
 			{
 				GlobalGameDate.enx = 56;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
 				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == 56 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 56 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 60;
 				// Bonus selection is reset to the first bonus before the bonus sprite is shown.
 				miWhichBonus = 0;
-				mGameTileTeachControler.mUISprite.gameObject.SetActive(true);
-				mGameTileTeachControler.mUISprite.setPressState();
+				mGameTileTeachControler.bgText1.gameObject.SetActive(true);
+				mGameTileTeachControler.bgText1.setPressState();
 				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
 
             }
-			else if (GlobalGameDate.enx == 65 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 65 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 66;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-				mGameTileTeachControler.mUISprite.setPressState1();
+				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+				mGameTileTeachControler.bgText1.setPressState1();
 				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 66)
 			{
-				if (mGameTileTeachControler.mUISprite.isNormal())
+				if (mGameTileTeachControler.bgText1.isNormal())
 				{
-					mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
 				{
 					// Here the tutorial ends without writing mCur_Level or calling SaveTeach.
 					GlobalGameDate.enx = 70;
@@ -882,79 +882,79 @@ public partial class GameRunControler : MonoBehaviour
 			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = ࡋ;
-				mGameTileTeachControler.mGO_Hand.gameObject.SetActive(true);
+				mGameTileTeachControler.mp.gameObject.SetActive(true);
 				// The hand is flipped 180 degrees about y and animated from the origin to (250,
 				// 160) at speed 350.
-				mGameTileTeachControler.mGO_Hand.transform.localPosition = CTools.getVector3(0.0f, 0.0f, 0.0f);
-				mGameTileTeachControler.mGO_Hand.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
+				mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(0.0f, 0.0f, 0.0f);
+				mGameTileTeachControler.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
 				mGameTileTeachControler.setAnimMove(CTools.getVector3(250.0f, 160.0f, 0.0f), 350.0f);
 				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 25;
 			}
-			else if (GlobalGameDate.enx == 75 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 75 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 76;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-				mGameTileTeachControler.mUISprite.setPressState1();
+				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+				mGameTileTeachControler.bgText1.setPressState1();
 				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 76)
 			{
-				if (mGameTileTeachControler.mUISprite.isNormal())
+				if (mGameTileTeachControler.bgText1.isNormal())
 				{
-					mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
 				{
 					GlobalGameDate.enx = 80;
-					mGameTileTeachControler.mGO_Hand.gameObject.SetActive(true);
-					mGameTileTeachControler.mGO_Hand.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
-					mGameTileTeachControler.mGO_Hand.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
+					mGameTileTeachControler.mp.gameObject.SetActive(true);
+					mGameTileTeachControler.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
+					mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
 					mbCanPasue = false;
 				}
 			}
 			else if (GlobalGameDate.enx == 90 && !mGameTileTeachControler.GetMove())
 			{
 				GlobalGameDate.enx = 91;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(true);
+				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
 				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 91 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 91 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 95;
 				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 100 && mGameTileTeachControler.mGO_Talk.isNormal())
+			else if (GlobalGameDate.enx == 100 && mGameTileTeachControler.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 101;
-				mGameTileTeachControler.mGO_Talk.gameObject.SetActive(false);
-				mGameTileTeachControler.mUISprite.setPressState1();
+				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+				mGameTileTeachControler.bgText1.setPressState1();
 				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 101)
 			{
-				if (mGameTileTeachControler.mUISprite.isNormal())
+				if (mGameTileTeachControler.bgText1.isNormal())
 				{
-					mGameTileTeachControler.mUISprite.gameObject.SetActive(false);
+					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.mUISprite.gameObject.activeSelf)
+				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
 				{
 					// Both the state 76 and state 101 exits return to state 80 with the hand at
 					// (250, 160). State 101 also restores the tile and presets.
 					GlobalGameDate.enx = 80;
-					mGameTileTeachControler.mGO_Hand.gameObject.SetActive(true);
-					mGameTileTeachControler.mGO_Hand.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
-					mGameTileTeachControler.mGO_Hand.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
+					mGameTileTeachControler.mp.gameObject.SetActive(true);
+					mGameTileTeachControler.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
+					mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
 					mbCanPasue = false;
 					if (!mCurTile.CheckTileVisible())
 					{
@@ -1096,7 +1096,7 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		if (gameManager != null && drc != null)
 		{
-			drc.text = gameManager.ࣃ.ToString();
+			drc.text = gameManager.showScore.ToString();
 		}
 	}
 }

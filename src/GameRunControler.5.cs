@@ -87,30 +87,6 @@ public partial class GameRunControler : MonoBehaviour {
 	private int mSceneCourtCount;
 	private int mIsTeachRun;
 	
-	private GameManager _mCutterControlInstance {
-		get {
-			return gameManager;
-		}
-		set {
-			gameManager = value;
-		}
-	}
-	
-	private TileShow mTiShenTile {
-		get {
-			return mCurTile;
-		}
-		set {
-			mCurTile = value;
-		}
-	}
-	
-	private BlockTile[] mUIATlas1 {
-		get {
-			return BuildBlockList;
-		}
-	}
-	
 	private void Init(bool isInitInner) {
 		mFastDownNum = 0;
 		mCoverEffect = false;
@@ -157,9 +133,9 @@ public partial class GameRunControler : MonoBehaviour {
 		// The multipliers below change the wild value array owned by _mCutterControlInstance in
 		// place. Calling Init again on the same level data multiplies it again: a stored 2 becomes
 		// 8, then 32.
-		mHasWildlValue = _mCutterControlInstance.cutHasWildlValue;
+		mHasWildlValue = gameManager.cutHasWildlValue;
 		if (mHasWildlValue) {
-			mHasWildlValueList = _mCutterControlInstance.mWildlValueList;
+			mHasWildlValueList = gameManager.mWildlValueList;
 			for (int i = 0; i < mHasWildlValueList.Length; i++) {
 				mHasWildlValueList[i] = mHasWildlValueList[i] * 4;
 			}
@@ -174,11 +150,11 @@ public partial class GameRunControler : MonoBehaviour {
 		} else if (GlobalGameDate.eor == 2 && GlobalGameDate.eny == 5) {
 			GlobalGameDate.ࢪ = 0;
 			initModleState(GlobalGameDate.ࢪ);
-		} else if (GlobalGameDate.eor == -1 && _mCutterControlInstance.ࡵ && GlobalGameDate.eny == -1) {
+		} else if (GlobalGameDate.eor == -1 && gameManager.ࡵ && GlobalGameDate.eny == -1) {
 			GlobalGameDate.ࢪ = 0;
 			initModleState(GlobalGameDate.ࢪ);
 			GlobalGameDate.mFirstTeach = true;
-		} else if (GlobalGameDate.eor == 3 && _mCutterControlInstance.ࡵ) {
+		} else if (GlobalGameDate.eor == 3 && gameManager.ࡵ) {
 			if (GlobalGameDate.eny == 6) {
 				GlobalGameDate.ࢪ = 0;
 				initModleState(GlobalGameDate.ࢪ);
@@ -249,46 +225,46 @@ public partial class GameRunControler : MonoBehaviour {
 		if (controlGameMode <= 1) {
 			// Pieces are only built when the slot is null, so a reset that keeps existing pieces
 			// does not take new wild values or scripted entries.
-			if (mTiShenTile == null) {
+			if (mCurTile == null) {
 				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
-					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, 4, _mCutterControlInstance);
+					mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, 4, gameManager);
 				} else if (GameTeachData._mTestTileType > 0) {
-					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, 1,_mCutterControlInstance,2 + GameTeachData._mTestTileType);
+					mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, 1,gameManager,2 + GameTeachData._mTestTileType);
 					// The test tile type applies to one piece only and is cleared as soon as it is
 					// used.
 					GameTeachData._mTestTileType = 0;
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
 					if (GlobalGameDate.eor == 11 && GlobalGameDate.eny == 85) {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,8);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager,8);
 					} else if (GlobalGameDate.eor == ࡇ && GlobalGameDate.eny == 100) {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,7);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager,7);
 					} else if (GlobalGameDate.eor == 18 && GlobalGameDate.eny == 110) {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,5);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager,5);
 					} else if (GlobalGameDate.eor == 24 && GlobalGameDate.eny == 130) {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,3);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager,3);
 					} else if (GlobalGameDate.eor == 28 && GlobalGameDate.eny == 140) {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,6);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager,6);
 					} else if (GlobalGameDate.eor == 33 && GlobalGameDate.eny == 150) {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance,4);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager,4);
 					} else {
-						mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+						mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager);
 					}
 					mHasWildlValueIndex++;
 				} else {
-					mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, _mCutterControlInstance);
+					mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, gameManager);
 				}
-				mPlayTileBaseLayer = mTiShenTile;
-				mTiShenTile.SetTileVisible (false);
-				InitBlockType (mTiShenTile);
+				mPlayTileBaseLayer = mCurTile;
+				mCurTile.SetTileVisible (false);
+				InitBlockType (mCurTile);
 			}
 			if (mXiaYiKuai == null) {
 				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
-					mXiaYiKuai = new TileShow (mMainUILayerObj, mUIATlas1, 4,_mCutterControlInstance);
+					mXiaYiKuai = new TileShow (mMainUILayerObj, BuildBlockList, 4,gameManager);
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					mXiaYiKuai = new TileShow (mNextTileTransforms[2], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mXiaYiKuai = new TileShow (mNextTileTransforms[2], BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager);
 					mHasWildlValueIndex++;
 				} else {
-					mXiaYiKuai = new TileShow (mNextTileTransforms[2], mUIATlas1, _mCutterControlInstance);
+					mXiaYiKuai = new TileShow (mNextTileTransforms[2], BuildBlockList, gameManager);
 				}
 				mXiaYiKuai.UpOffsetNextTile ();
 				InitBlockType (mXiaYiKuai);
@@ -296,34 +272,34 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			if (mXiaXiaYiKuai == null) {
 				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
-					mXiaXiaYiKuai = new TileShow (mMainUILayerObj, mUIATlas1, (int) 0,_mCutterControlInstance,6);
+					mXiaXiaYiKuai = new TileShow (mMainUILayerObj, BuildBlockList, (int) 0,gameManager,6);
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager);
 					mHasWildlValueIndex++;
 				} else {
-					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], mUIATlas1, _mCutterControlInstance);
+					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], BuildBlockList, gameManager);
 				}
 				mXiaXiaYiKuai.UpOffsetNextTile ();
 				InitBlockType (mXiaXiaYiKuai);
 			}
 			if (mNext1ForNextTile == null) {
 				if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
-					mNext1ForNextTile = new TileShow (mNextTileTransforms[0], mUIATlas1, mHasWildlValueList [mHasWildlValueIndex], _mCutterControlInstance);
+					mNext1ForNextTile = new TileShow (mNextTileTransforms[0], BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager);
 					mHasWildlValueIndex++;
 				} else {
-					mNext1ForNextTile = new TileShow (mNextTileTransforms[0], mUIATlas1, _mCutterControlInstance);
+					mNext1ForNextTile = new TileShow (mNextTileTransforms[0], BuildBlockList, gameManager);
 				}
 				mNext1ForNextTile.UpOffsetNextTile ();
 				InitBlockType (mNext1ForNextTile);
 			}
 		} else {
-			if (mTiShenTile == null) {
-				mTiShenTile = new TileShow (mMainUILayerObj, mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
-				mPlayTileBaseLayer = mTiShenTile;
-				mTiShenTile.SetTileVisible (false);
-				mTiShenTile.m_Tileindex = mCurrentReadTileDataIndex;
+			if (mCurTile == null) {
+				mCurTile = new TileShow (mMainUILayerObj, BuildBlockList, gameManager, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mPlayTileBaseLayer = mCurTile;
+				mCurTile.SetTileVisible (false);
+				mCurTile.m_Tileindex = mCurrentReadTileDataIndex;
 				
-				InitBlockType (mTiShenTile);
+				InitBlockType (mCurTile);
 			}
 			
 			if (mXiaYiKuai == null) {
@@ -332,7 +308,7 @@ public partial class GameRunControler : MonoBehaviour {
 				// at least four entries here. Each piece keeps its entry in mDataIndex, and
 				// mCurrentReadTileDataIndex ends on the last entry it used.
 				mCurrentReadTileDataIndex = 1;
-				mXiaYiKuai = new TileShow (mNextTileTransforms[2], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaYiKuai = new TileShow (mNextTileTransforms[2], BuildBlockList, gameManager, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
 				mXiaYiKuai.UpOffsetNextTile ();
 				mXiaYiKuai.m_Tileindex = mCurrentReadTileDataIndex;
 				InitBlockType (mXiaYiKuai);
@@ -340,7 +316,7 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			if (mXiaXiaYiKuai == null) {
 				mCurrentReadTileDataIndex = 2;
-				mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], BuildBlockList, gameManager, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
 				mXiaXiaYiKuai.UpOffsetNextTile ();
 				mXiaXiaYiKuai.m_Tileindex = mCurrentReadTileDataIndex;
 				InitBlockType (mXiaXiaYiKuai);
@@ -348,7 +324,7 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			if (mNext1ForNextTile == null) {
 				mCurrentReadTileDataIndex = 3;
-				mNext1ForNextTile = new TileShow (mNextTileTransforms[0], mUIATlas1, _mCutterControlInstance, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
+				mNext1ForNextTile = new TileShow (mNextTileTransforms[0], BuildBlockList, gameManager, mReadTileDataList [mCurrentReadTileDataIndex].mTileIndex, mReadTileDataList[mCurrentReadTileDataIndex].mRoationNum,mReadTileDataList [mCurrentReadTileDataIndex].mSourceWidth, mReadTileDataList[mCurrentReadTileDataIndex].mIndexType, mReadTileDataList[mCurrentReadTileDataIndex].mAddRotationNum);
 				mNext1ForNextTile.UpOffsetNextTile ();
 				mNext1ForNextTile.m_Tileindex = mCurrentReadTileDataIndex;
 				
@@ -358,42 +334,42 @@ public partial class GameRunControler : MonoBehaviour {
 		if (mTileFlyTo == null) {
 			// The fly-to piece and the four split pieces are copied from mTiShenTile, so they must
 			// be built after the falling piece exists.
-			mTileFlyTo = new TileShow (mMainUILayerObj, mMoveLayerDepth, mTiShenTile);
+			mTileFlyTo = new TileShow (mMainUILayerObj, mMoveLayerDepth, mCurTile);
 			mTileFlyTo.SetYuSheIndex (1);
 			mTileFlyTo.SetTileVisible (false);
-			mTileFlyTo.SetAnimationYuSheDaoju (mTiShenTile,false);
+			mTileFlyTo.SetAnimationYuSheDaoju (mCurTile,false);
 		}
 		
 		
 		if (mCurTileFlash == null) {
-			mCurTileFlash = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCurTileFlash = new TileShow (mMainUILayerObj, mSinglePieceDepth, mCurTile);
 			mCurTileFlash.SetYuSheIndex (1);
 			mCurTileFlash.SetTileVisible (false);
-			mCurTileFlash.SetAnimationYuSheDaoju (mTiShenTile,false);
+			mCurTileFlash.SetAnimationYuSheDaoju (mCurTile,false);
 		}
 		
 		if (mCheckItem1 == null) {
-			mCheckItem1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCheckItem1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mCurTile);
 			mCheckItem1.SetYuSheIndex (2);
 			mCheckItem1.SetTileVisible (false);
-			mCheckItem1.SetAnimationYuSheDaoju (mTiShenTile,false);
+			mCheckItem1.SetAnimationYuSheDaoju (mCurTile,false);
 		}
 		
 		if (mCheckItem2 == null) {
-			mCheckItem2 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCheckItem2 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mCurTile);
 			mCheckItem2.SetYuSheIndex (3);
 			mCheckItem2.SetTileVisible (false);
-			mCheckItem2.SetAnimationYuSheDaoju (mTiShenTile,false);
+			mCheckItem2.SetAnimationYuSheDaoju (mCurTile,false);
 		}
 		
 		if (mCheckItem3 == null) {
-			mCheckItem3 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mCheckItem3 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mCurTile);
 			mCheckItem3.SetYuSheIndex (4);
 			mCheckItem3.SetTileVisible (false);
-			mCheckItem3.SetAnimationYuSheDaoju (mTiShenTile,false);
+			mCheckItem3.SetAnimationYuSheDaoju (mCurTile,false);
 		}
 		if (mDaoItemTile1 == null) {
-			mDaoItemTile1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mTiShenTile);
+			mDaoItemTile1 = new TileShow (mMainUILayerObj, mSinglePieceDepth, mCurTile);
 			mDaoItemTile1.SetTileVisible (false);
 		}
 		// A tap on the preview of YuShe index k + 1 drops the piece onto dud[k].
@@ -414,12 +390,12 @@ public partial class GameRunControler : MonoBehaviour {
 			mSwitchBlock[i].x = i;
 		}
 		for (int i = 0; i < mTouchModleBar.Length;i++) {
-			if (_mCutterControlInstance.mShowTouchModle) {
+			if (gameManager.mShowTouchModle) {
 				mTouchModleBar[i].gameObject.SetActive(true);
 				mTouchModleBar[i].showType = 0;mTouchModleBar[i].setNormalState();
 				// The touch mode sets the rotate-scale limits on the shared level data. These
 				// limits are not put back when the touch mode is off.
-				_mCutterControlInstance.cutRotationCourtScaleDown = 7;_mCutterControlInstance.cutRotationCourtScaleUp = 7;
+				gameManager.cutRotationCourtScaleDown = 7;gameManager.cutRotationCourtScaleUp = 7;
 			} else {
 				mTouchModleBar[i].gameObject.SetActive(false);
 				mTouchModleBar[i].showType = 7;	mTouchModleBar[i].setNormalState();
@@ -427,11 +403,11 @@ public partial class GameRunControler : MonoBehaviour {
 		}
 		
 		if ((int)GlobalGameDate.ࡼ == 1) {
-			mRandNum1 = _mCutterControlInstance.cutSpecialNum;
+			mRandNum1 = gameManager.cutSpecialNum;
 			if (mRandNum1 > 3) {
 				mRandNum1 = 3;
 			}
-			mRandNum2 = _mCutterControlInstance.cutOtherSpecialNum;
+			mRandNum2 = gameManager.cutOtherSpecialNum;
 			if (mRandNum2 > 3) {
 				mRandNum2 = 3;
 			}
@@ -449,32 +425,32 @@ public partial class GameRunControler : MonoBehaviour {
 		} else if ((int)GlobalGameDate.ࡼ == 5) {
 			mRandNum1 = 2;
 			mRandNum2 = 2;
-			if (_mCutterControlInstance.initType == 0) {
+			if (gameManager.initType == 0) {
 				// Each goal count is reduced by 10% with integer maths, rounded toward zero. For
 				// example, 25 becomes 25 - 250/100 = 23. Values below 10 stay the same.
-				_mCutterControlInstance.targetIce -= (_mCutterControlInstance.targetIce * 10) / 100;
-				_mCutterControlInstance.targetLock -= (_mCutterControlInstance.targetLock * 10) / 100;
-				_mCutterControlInstance.targetDi -= (_mCutterControlInstance.targetDi * 10) / 100;
+				gameManager.targetIce -= (gameManager.targetIce * 10) / 100;
+				gameManager.targetLock -= (gameManager.targetLock * 10) / 100;
+				gameManager.targetDi -= (gameManager.targetDi * 10) / 100;
 			}
 		} else if ((int)GlobalGameDate.ࡼ == 6) {
 			mRandNum1 = 3;
 			mRandNum2 = 3;
 		} else {
-			mRandNum1 = _mCutterControlInstance.cutSpecialNum;
-			mRandNum2 = _mCutterControlInstance.cutOtherSpecialNum;
+			mRandNum1 = gameManager.cutSpecialNum;
+			mRandNum2 = gameManager.cutOtherSpecialNum;
 		}
-		SetShowTileIndex (_mCutterControlInstance.cutCloseTileIndex);
-		_mCutterControlInstance.cutCurReadTileIndex = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurWriteTileIndex = (ObscuredInt)0;
-		_mCutterControlInstance.showSpeed = (ObscuredFloat)0.0f;
-		_mCutterControlInstance.cutCurCutNum = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurOnceCutNum = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurWriteTileIndex = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurTwiceCutNum = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurThreeCutNum = (ObscuredInt)0;
-		_mCutterControlInstance.cutCurComboNum = 0;
-		_mCutterControlInstance.cutCurComboTime = 0.0f;
-		mCurrentLevel = _mCutterControlInstance.cutGuaiWuNum;
+		SetShowTileIndex (gameManager.cutCloseTileIndex);
+		gameManager.cutCurReadTileIndex = (ObscuredInt)0;
+		gameManager.cutCurWriteTileIndex = (ObscuredInt)0;
+		gameManager.showSpeed = (ObscuredFloat)0.0f;
+		gameManager.cutCurCutNum = (ObscuredInt)0;
+		gameManager.cutCurOnceCutNum = (ObscuredInt)0;
+		gameManager.cutCurWriteTileIndex = (ObscuredInt)0;
+		gameManager.cutCurTwiceCutNum = (ObscuredInt)0;
+		gameManager.cutCurThreeCutNum = (ObscuredInt)0;
+		gameManager.cutCurComboNum = 0;
+		gameManager.cutCurComboTime = 0.0f;
+		mCurrentLevel = gameManager.cutGuaiWuNum;
 		mFirstInitAddTile = 0;
 		ResetRotateButton ();
 		mRankStep = (ObscuredInt)0;
@@ -485,14 +461,14 @@ public partial class GameRunControler : MonoBehaviour {
 		mGemStoneMake = false;
 		// A zero white-line total is treated as not configured, and the defaults 1000, 5000 and
 		// 10000 are used.
-		if (_mCutterControlInstance.cutWhiteLineTotalNum == 0) {
-			_mCutterControlInstance.cutWhiteLineTotalNum = 1000;
-			_mCutterControlInstance.cutGoldLineTotalNum = 5000;
-			_mCutterControlInstance.cutDiamondLineTotalNum = 10000;
+		if (gameManager.cutWhiteLineTotalNum == 0) {
+			gameManager.cutWhiteLineTotalNum = 1000;
+			gameManager.cutGoldLineTotalNum = 5000;
+			gameManager.cutDiamondLineTotalNum = 10000;
 		}
 		
 		if (GlobalGameDate.eos == 0) {
-			if (_mCutterControlInstance.initType == 1) {
+			if (gameManager.initType == 1) {
 				// mAllScoreArr is indexed from zero while mGuanIndex counts from 1. This check
 				// therefore reads the current level's stored score. A score of 5 or more gives the
 				// extra reward.
@@ -503,11 +479,11 @@ public partial class GameRunControler : MonoBehaviour {
 					mGuanZhangPanel.lenghtNum = mLineTopNum;
 					mGuanZhangPanel.Init ();
 				}
-			} else if (_mCutterControlInstance.initType == 6) {
+			} else if (gameManager.initType == 6) {
 				if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] >= 5) {
 					// The time limit is raised on the shared level data, so each call to Init on
 					// an already-loaded level adds another 50.
-					_mCutterControlInstance.failBelow+=50;
+					gameManager.failBelow+=50;
 				}
 			}
 		}
@@ -516,11 +492,11 @@ public partial class GameRunControler : MonoBehaviour {
 		// proportion to the diamond total. With the default 1000/10000, the white marker's y is
 		// -190 + 14 = -176. A diamond total of zero would divide by zero, so it must stay
 		// positive.
-		float yMug = -190.0f + 140.0f * _mCutterControlInstance.cutWhiteLineTotalNum / _mCutterControlInstance.cutDiamondLineTotalNum;
+		float yMug = -190.0f + 140.0f * gameManager.cutWhiteLineTotalNum / gameManager.cutDiamondLineTotalNum;
 		float mu1Dub = CTools.getCirclePosX1(yMug,70, -14, -120);
 		mLeftLine[0].gameObject.transform.localPosition = CTools.getVector3(mu1Dub,yMug,mLeftLine[0].gameObject.transform.localPosition.z);
 		
-		yMug = -190.0f + 140.0f * _mCutterControlInstance.cutGoldLineTotalNum / _mCutterControlInstance.cutDiamondLineTotalNum;
+		yMug = -190.0f + 140.0f * gameManager.cutGoldLineTotalNum / gameManager.cutDiamondLineTotalNum;
 		mu1Dub = CTools.getCirclePosX2(yMug,70, -14, -120);
 		mLeftLine[1].gameObject.transform.localPosition = CTools.getVector3(mu1Dub,yMug,mLeftLine[1].gameObject.transform.localPosition.z);
 
@@ -579,8 +555,8 @@ public partial class GameRunControler : MonoBehaviour {
 		}
 		// In object-goal levels, each entry of mObjectList gets a marker slot. The array is sized
 		// before the goal switch below fills it.
-		if (_mCutterControlInstance.initType == 6) {
-			mSceneCourtBlockShowList = new GameObject[_mCutterControlInstance.rowHang.Length];
+		if (gameManager.initType == 6) {
+			mSceneCourtBlockShowList = new GameObject[gameManager.rowHang.Length];
 		}
 		if (mTaskTargetText != null) {
 			UnityEngine.Object.Destroy (mTaskTargetText.gameObject);
@@ -613,27 +589,27 @@ public partial class GameRunControler : MonoBehaviour {
 			mRightTimeProgress.Init ();
 			
 			
-			switch (_mCutterControlInstance.initType) {
+			switch (gameManager.initType) {
 			case 0:
-				if (_mCutterControlInstance.targetIce > 0 && _mCutterControlInstance.targetLock > 0 && _mCutterControlInstance.targetDi > 0) {
+				if (gameManager.targetIce > 0 && gameManager.targetLock > 0 && gameManager.targetDi > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
 					mGuanKaTuBiao[2].gameObject.SetActive(true);
 					
-				} else if (_mCutterControlInstance.targetIce > 0 && _mCutterControlInstance.targetLock > 0) {
+				} else if (gameManager.targetIce > 0 && gameManager.targetLock > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.targetIce > 0 && _mCutterControlInstance.targetDi > 0) {
+				} else if (gameManager.targetIce > 0 && gameManager.targetDi > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.targetLock > 0 && _mCutterControlInstance.targetDi > 0) {
+				} else if (gameManager.targetLock > 0 && gameManager.targetDi > 0) {
 					mGuanKaTuBiao[0].gameObject.SetActive(true);
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.targetIce > 0) {
+				} else if (gameManager.targetIce > 0) {
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.targetLock > 0) {
+				} else if (gameManager.targetLock > 0) {
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
-				} else if (_mCutterControlInstance.targetDi > 0) {
+				} else if (gameManager.targetDi > 0) {
 					mGuanKaTuBiao[1].gameObject.SetActive(true);
 				}
 				break;
@@ -657,24 +633,24 @@ public partial class GameRunControler : MonoBehaviour {
 				mGuanKaTuBiao[1].gameObject.SetActive(true);
 				break;
 			case 6:
-				for (int i = 0;i < _mCutterControlInstance.rowHang.Length;i++) {
-					if (_mCutterControlInstance.rowHang[i].num == 0) {
+				for (int i = 0;i < gameManager.rowHang.Length;i++) {
+					if (gameManager.rowHang[i].num == 0) {
 						
 						mGuanKaTuBiao[1].gameObject.SetActive(true);
 						// Each goal marker is placed at x 230 and stacked downward 46 units for
 						// each step of mObjectNum. mObjectNum 0 places it at y -46, and mObjectNum
 						// 2 places it at y -138.
 						mSceneCourtBlockShowList[i] = CreatObj(resourcesManager.GetObj("Mubiao/",effectNames[mPuZhuanShiIndex]),230,
-						                             -((_mCutterControlInstance.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
-					} else if (_mCutterControlInstance.rowHang[i].num == 1) {
+						                             -((gameManager.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
+					} else if (gameManager.rowHang[i].num == 1) {
 						
 						mGuanKaTuBiao[0].gameObject.SetActive(true);
 						mSceneCourtBlockShowList[i] = CreatObj(resourcesManager.GetObj("Mubiao/",effectNames[mZuanShiIndex]),230,
-						                             -((_mCutterControlInstance.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
-					} else if (_mCutterControlInstance.rowHang[i].num == 2) {
+						                             -((gameManager.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
+					} else if (gameManager.rowHang[i].num == 2) {
 						mGuanKaTuBiao[2].gameObject.SetActive(true);
 						mSceneCourtBlockShowList[i] = CreatObj(resourcesManager.GetObj("Mubiao/",effectNames[mJinBiIndex]),230,
-						                             -((_mCutterControlInstance.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
+						                             -((gameManager.rowHang[i].hang + 1) * 46),0,mMainUILayerObj);
 					}
 				}
 				break;
@@ -740,9 +716,9 @@ public partial class GameRunControler : MonoBehaviour {
 	/// </summary>
 	private void InitGameStart() {
 		mGameStartGo.gameObject.SetActive (true);
-		if (_mCutterControlInstance.mModleCount == 1) {
+		if (gameManager.mModleCount == 1) {
 			CreatStartTime (resourcesManager.GetObj (effectNames [(int)StringType.St_TiaoZhan]), 0);
-		} else if (_mCutterControlInstance.mModleCount == 2) {
+		} else if (gameManager.mModleCount == 2) {
 			CreatStartTime (resourcesManager.GetObj (effectNames [(int)StringType.St_MoFa]), 1);
 		}else {
 			mShowStarNum = -2;
@@ -777,20 +753,20 @@ public partial class GameRunControler : MonoBehaviour {
 						GameObject goo = guiControler.ShowGameTask();
 						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
 						_y.mGameRun = this;
-						_y.Init(_mCutterControlInstance.initType);
+						_y.Init(gameManager.initType);
 						dva = _y;
 					} else if (GlobalGameDate.mIsInitUI == 0) {
 						CTools.SetButtonCanOnClick(this.gameObject, false);
 						GameObject goo = guiControler.ShowGameTask();
 						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
 						_y.mGameRun = this;
-						_y.Init(_mCutterControlInstance.initType);
+						_y.Init(gameManager.initType);
 						dva = _y;
 					} else {
 						GameObject goo = guiControler.ShowGameTask();
 						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
 						_y.mGameRun = this;
-						_y.Init(_mCutterControlInstance.initType);
+						_y.Init(gameManager.initType);
 						goo.SetActive(false);ShowGameTask();
 						dva = _y;
 					}
@@ -808,7 +784,7 @@ public partial class GameRunControler : MonoBehaviour {
 	private void TaskFlyOver(GameObject go) {
 		UIAnimationButton mm = go.transform.parent.GetComponent<UIAnimationButton>();
 		mm.setPressState(false);
-		switch (_mCutterControlInstance.initType) {
+		switch (gameManager.initType) {
 		case 0:
 			UIAnimationButton uuu = go.GetComponentInChildren<UIAnimationButton>();
 			uuu.setPressState ();

@@ -28,34 +28,6 @@ public partial class GameRunControler : MonoBehaviour
 	private GameObject[] mRemoveParticles = new GameObject[8];
 	private int mRemoveParticleCount;
 
-	private Court TileManager
-	{
-		get {
-			return court;
-		}
-	}
-
-	private List<CheckItem> mCanMoveCheckItem
-	{
-		get {
-			return checkItemList;
-		}
-	}
-
-	private CheckItem[,] mRotateCheckItem
-	{
-		get {
-			return checkItems;
-		}
-	}
-
-	private IntVector2[,] mEndPoint
-	{
-		get {
-			return blockCells;
-		}
-	}
-
 	/// <summary>
 	/// Links neighbouring cells of multi-cell blocks in both directions. blKind entries 0 to 3 mean
 	/// an attached cell at x-1, x+1, y-1 and y+1; blLink uses the same slots. A missing neighbour
@@ -140,25 +112,25 @@ public partial class GameRunControler : MonoBehaviour
 					mTiles [k - j, n].mBlock.transform.parent = mMainUILayerObj;
 					mTiles [k - j, n].mBlock.transform.localScale = CTools.getVector3 (1f, 1f, 1f);
 					mTiles [k - j, n].mBlock.transform.localPosition = CTools.getVector3 (0f, -1500f, 0f);
-					TileManager.getMatrix () [n, k].mTileState = mTiles [k - j, n].mTileState;
-					TileManager.getMatrix () [n, k].mBlock = mTiles [k - j, n].mBlock;
+					court.getMatrix () [n, k].mTileState = mTiles [k - j, n].mTileState;
+					court.getMatrix () [n, k].mBlock = mTiles [k - j, n].mBlock;
 
 					if (GlobalGameDate.eos == 1) {
 						// In mode 1 the start offset is moved up by i + j rows, so blocks fall in
 						// from above at a random pace.
-						TileManager.getMatrix () [n, k].mBlock.SetOffset (n, k - i - j);
-						TileManager.getMatrix () [n, k].mBlock.IsMoveRandom = true;
-						TileManager.getMatrix () [n, k].mBlock.SetDisOffsetY (k);
-						TileManager.getMatrix () [n, k].mBlock.SetMoveSpeed (1200f);
+						court.getMatrix () [n, k].mBlock.SetOffset (n, k - i - j);
+						court.getMatrix () [n, k].mBlock.IsMoveRandom = true;
+						court.getMatrix () [n, k].mBlock.SetDisOffsetY (k);
+						court.getMatrix () [n, k].mBlock.SetMoveSpeed (1200f);
 					} else {
-						TileManager.getMatrix () [n, k].mBlock.SetOffset (n, k);
-						TileManager.getMatrix () [n, k].mBlock.IsMoveRandom = false;
-						TileManager.getMatrix () [n, k].mBlock.SetDisOffsetY (k);
-						TileManager.getMatrix () [n, k].mBlock.SetMoveSpeed (1200f);
+						court.getMatrix () [n, k].mBlock.SetOffset (n, k);
+						court.getMatrix () [n, k].mBlock.IsMoveRandom = false;
+						court.getMatrix () [n, k].mBlock.SetDisOffsetY (k);
+						court.getMatrix () [n, k].mBlock.SetMoveSpeed (1200f);
 					}
 
-					TileManager.getMatrix () [n, k].mBlock.SetSortId (10);
-					TileManager.getMatrix () [n, k].mBlock.SetLinkBlockActive ();
+					court.getMatrix () [n, k].mBlock.SetSortId (10);
+					court.getMatrix () [n, k].mBlock.SetLinkBlockActive ();
 				}
 			}
 		}
@@ -172,7 +144,7 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		if ( mCurTile.getOffsetY()==0 ) {
 			for (int i=0; i<Court.COURT_HEIGHT-20; i++ ) {
-				bool b=mCurTile.moveDownOnCourtInit(TileManager);
+				bool b=mCurTile.moveDownOnCourtInit(court);
 				if ( b==false ) {
 					return;
 				}
@@ -220,8 +192,8 @@ public partial class GameRunControler : MonoBehaviour
 			// clean.
 			ClearYushe ();
 			mCurTile.SetTileVisible (true);
-			TileManager.CheckYuShe (TileManager, mCurTile);
-			mCanMoveCheckItem.Sort (new Comparison<CheckItem> (CheckItem.CompareByWeightDesOrder));
+			court.CheckYuShe (court, mCurTile);
+			checkItemList.Sort (new Comparison<CheckItem> (CheckItem.CompareByWeightDesOrder));
 			mOverCheckItem.Clear ();
 			mCurDaojuIndex = 1;
 			for (int i = 0; i < mPreCheckItemNum.Length; i++) {
@@ -286,8 +258,8 @@ public partial class GameRunControler : MonoBehaviour
 	private void CheckYuSheOnLong()
 	{
 		mCurTile.SetTileVisible (true);
-		TileManager.CheckYuShe (TileManager, mCurTile);
-		mCanMoveCheckItem.Sort (new Comparison<CheckItem> (CheckItem.CompareByWeightDesOrder));
+		court.CheckYuShe (court, mCurTile);
+		checkItemList.Sort (new Comparison<CheckItem> (CheckItem.CompareByWeightDesOrder));
 		mOverCheckItem.Clear ();
 		mCurDaojuIndex = 1;
 		for (int i = 0; i < mPreCheckItemNum.Length; i++) {
@@ -314,8 +286,8 @@ public partial class GameRunControler : MonoBehaviour
 			mCurTileFlash.setOffset (currentCanMove.offsetX, currentCanMove.offsetY);
 			mOverCheckItem.Add (currentCanMove);
 			currentCanMove.mRotateIndex = mCurDaojuIndex;
-			mRotateCheckItem [mCurDaojuIndex - 1, 0] = currentCanMove;
-			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			checkItems [mCurDaojuIndex - 1, 0] = currentCanMove;
+			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 	}
 
@@ -340,8 +312,8 @@ public partial class GameRunControler : MonoBehaviour
 			mCurTileFlash.setOffset (flag.offsetX, flag.offsetY);
 			mOverCheckItem.Add (flag);
 			flag.mRotateIndex = mCurDaojuIndex;
-			mRotateCheckItem [mCurDaojuIndex - 1, 0] = flag;
-			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			checkItems [mCurDaojuIndex - 1, 0] = flag;
+			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 
 		// The checked flags are cleared before each slot, so candidates rejected for one slot are
@@ -362,8 +334,8 @@ public partial class GameRunControler : MonoBehaviour
 						mCheckItem1.setOffset (flag2.offsetX, flag2.offsetY);
 						mOverCheckItem.Add (flag2);
 						flag2.mRotateIndex = mCurDaojuIndex;
-						mRotateCheckItem [mCurDaojuIndex - 1, 1] = flag2;
-						dur = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+						checkItems [mCurDaojuIndex - 1, 1] = flag2;
+						dur = SetPath (blockCells [mCurDaojuIndex - 1, 1]);
 						break;
 					
 					}
@@ -390,8 +362,8 @@ public partial class GameRunControler : MonoBehaviour
 						mCheckItem2.setOffset (flag1.offsetX, flag1.offsetY);
 						mOverCheckItem.Add (flag1);
 						flag1.mRotateIndex = mCurDaojuIndex;
-						mRotateCheckItem [mCurDaojuIndex - 1, 2] = flag1;
-						dus = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+						checkItems [mCurDaojuIndex - 1, 2] = flag1;
+						dus = SetPath (blockCells [mCurDaojuIndex - 1, 2]);
 						break;
 					}
 				} else {
@@ -417,8 +389,8 @@ public partial class GameRunControler : MonoBehaviour
 						mCheckItem3.setOffset (flag3.offsetX, flag3.offsetY);
 						mOverCheckItem.Add (flag3);
 						flag3.mRotateIndex = mCurDaojuIndex;
-						mRotateCheckItem [mCurDaojuIndex - 1, 3] = flag3;
-						dut = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+						checkItems [mCurDaojuIndex - 1, 3] = flag3;
+						dut = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
 						break;
 					}
 				} else {
@@ -455,8 +427,8 @@ public partial class GameRunControler : MonoBehaviour
 			mCurTileFlash.setOffset (flag.offsetX, flag.offsetY);
 			mOverCheckItem.Add (flag);
             flag.mRotateIndex = mCurDaojuIndex;
-			mRotateCheckItem [mCurDaojuIndex - 1, 0] = flag;
-			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			checkItems [mCurDaojuIndex - 1, 0] = flag;
+			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 		ClearCheckItemCheckOK ();
 		CheckItem flag2 =SetMYuSheTile (mCheckItem1, flag,null,null);
@@ -472,8 +444,8 @@ public partial class GameRunControler : MonoBehaviour
 						mCheckItem1.setOffset (flag2.offsetX, flag2.offsetY);
 						mOverCheckItem.Add (flag2);
 						flag2.mRotateIndex = mCurDaojuIndex;
-						mRotateCheckItem [mCurDaojuIndex - 1, 1] = flag2;
-						dur = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+						checkItems [mCurDaojuIndex - 1, 1] = flag2;
+						dur = SetPath (blockCells [mCurDaojuIndex - 1, 1]);
 						break;
 					
 					}
@@ -499,8 +471,8 @@ public partial class GameRunControler : MonoBehaviour
 						mCheckItem2.setOffset (flag1.offsetX, flag1.offsetY);
 						mOverCheckItem.Add (flag1);
 						flag1.mRotateIndex = mCurDaojuIndex;
-						mRotateCheckItem [mCurDaojuIndex - 1, 2] = flag1;
-						dus = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+						checkItems [mCurDaojuIndex - 1, 2] = flag1;
+						dus = SetPath (blockCells [mCurDaojuIndex - 1, 2]);
 						break;
 					}
 				} else {
@@ -526,8 +498,8 @@ public partial class GameRunControler : MonoBehaviour
 						mCheckItem3.setOffset (flag3.offsetX, flag3.offsetY);
 						mOverCheckItem.Add (flag3);
 						flag3.mRotateIndex = mCurDaojuIndex;
-						mRotateCheckItem [mCurDaojuIndex - 1, 3] = flag3;
-						dut = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+						checkItems [mCurDaojuIndex - 1, 3] = flag3;
+						dut = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
 						break;
 					}
 				} else {
@@ -543,7 +515,7 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		bool NoFlag = false;
 		for (int i = 0; i < 4; i++) {
-			if (mRotateCheckItem [mCurDaojuIndex - 1, i] != null) {
+			if (checkItems [mCurDaojuIndex - 1, i] != null) {
 				NoFlag = true;
 				break;
 			}
@@ -570,7 +542,7 @@ public partial class GameRunControler : MonoBehaviour
 			return;
 		}
 		mOverCheckItem.Clear ();
-		CheckItem checkItem0 = mRotateCheckItem [mCurDaojuIndex - 1, 0];
+		CheckItem checkItem0 = checkItems [mCurDaojuIndex - 1, 0];
         if (checkItem0 != null) {
 			mCurTileFlash.setShape (mCurTile.getShape ());
 			mCurTileFlash.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
@@ -579,9 +551,9 @@ public partial class GameRunControler : MonoBehaviour
 			mCurTileFlash.CheckLinkBlock ();
 			mCurTileFlash.setOffset (checkItem0.offsetX, checkItem0.offsetY);
 			mOverCheckItem.Add (checkItem0);
-			duq = SetPath (mEndPoint [mCurDaojuIndex - 1, 0]);
+			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
-		CheckItem checkItem1 = mRotateCheckItem [mCurDaojuIndex - 1, 1];
+		CheckItem checkItem1 = checkItems [mCurDaojuIndex - 1, 1];
         if (checkItem1 != null) {
 			mCheckItem1.setShape (mCurTile.getShape ());
 			mCheckItem1.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
@@ -590,9 +562,9 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem1.CheckLinkBlock ();
 			mCheckItem1.setOffset (checkItem1.offsetX, checkItem1.offsetY);
 			mOverCheckItem.Add (checkItem1);
-			dur = SetPath (mEndPoint [mCurDaojuIndex - 1, 1]);
+			dur = SetPath (blockCells [mCurDaojuIndex - 1, 1]);
 		}
-		CheckItem checkItem2 = mRotateCheckItem [mCurDaojuIndex - 1, 2];
+		CheckItem checkItem2 = checkItems [mCurDaojuIndex - 1, 2];
         if (checkItem2 != null) {
 			mCheckItem2.setShape (mCurTile.getShape ());
 			mCheckItem2.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
@@ -601,9 +573,9 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem2.CheckLinkBlock ();
 			mCheckItem2.setOffset (checkItem2.offsetX, checkItem2.offsetY);
 			mOverCheckItem.Add (checkItem2);
-			dus = SetPath (mEndPoint [mCurDaojuIndex - 1, 2]);
+			dus = SetPath (blockCells [mCurDaojuIndex - 1, 2]);
 		}
-		CheckItem checkItem3 = mRotateCheckItem [mCurDaojuIndex - 1, 3];
+		CheckItem checkItem3 = checkItems [mCurDaojuIndex - 1, 3];
         if (checkItem3 != null) {  
 			mCheckItem3.setShape (mCurTile.getShape ());
 			mCheckItem3.SetAnimationYuSheDaoju(mCurTile,mDaojuAnim);
@@ -612,14 +584,14 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem3.CheckLinkBlock ();
 			mCheckItem3.setOffset (checkItem3.offsetX, checkItem3.offsetY);
 			mOverCheckItem.Add (checkItem3);
-			dut = SetPath (mEndPoint [mCurDaojuIndex - 1, 3]);
+			dut = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
 		}
 		if (GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3) {
 			cc += Time.deltaTime;
 		}
 		bool NoFlag = false;
 		for (int i = 0; i < 4; i++) {
-			if (mRotateCheckItem [mCurDaojuIndex - 1, i] != null) {
+			if (checkItems [mCurDaojuIndex - 1, i] != null) {
 				NoFlag = true;
 				break;
 			}
@@ -681,7 +653,7 @@ public partial class GameRunControler : MonoBehaviour
 				if (GlobalGameDate.SingleRunStatus == -1) {
 					if (GlobalGameDate.SingleRunType == 25 || GlobalGameDate.SingleRunType == 35) {
 						if (GlobalGameDate.SingleRunFrom == -1) {
-							if ((mRotateCheckItem [i, j] != null && itemA.offsetX == mRotateCheckItem [i, j].offsetX && itemA.offsetY == mRotateCheckItem [i, j].offsetY && itemA.mIndex == mRotateCheckItem [i, j].mIndex) || itemA.weight >= 50) {
+							if ((checkItems [i, j] != null && itemA.offsetX == checkItems [i, j].offsetX && itemA.offsetY == checkItems [i, j].offsetY && itemA.mIndex == checkItems [i, j].mIndex) || itemA.weight >= 50) {
 								return true;
 							}
 							// In that single-run case the isEqualItem test below is skipped for
@@ -690,7 +662,7 @@ public partial class GameRunControler : MonoBehaviour
 						}
 					}
 				}
-				if (mRotateCheckItem [i, j] != null && itemA.isEqualItem (mRotateCheckItem [i, j])) {
+				if (checkItems [i, j] != null && itemA.isEqualItem (checkItems [i, j])) {
 					return true;
 				}
 			}
@@ -714,20 +686,20 @@ public partial class GameRunControler : MonoBehaviour
 		// The path list always starts at the tile's current offset and shape. mIntVector2 is one
 		// shared object that is reset on each call.
 		mPoints.Add (mIntVector2);
-		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
-			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
-				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false) {
-					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (TileManager, mCanMoveCheckItem [i], mPoints);
-					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+		for (int i = 0; i < checkItemList.Count; i++) {
+			if (checkItemList [i] != itemA && checkItemList [i] != itemB && checkItemList [i] != itemC && checkItemList [i].isCanMove == true) {
+				if (checkItemList [i].mRotateIndex == 0 && checkItemList [i].isCheckOK == false) {
+					blockCells [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (court, checkItemList [i], mPoints);
+					if (blockCells [mCurDaojuIndex - 1, pathIndex] != null) {
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
 
-					mCanMoveCheckItem [i].isCanMove = false;
+					checkItemList [i].isCanMove = false;
 				} 
-				mCanMoveCheckItem [i].isCheckOK = true;
+				checkItemList [i].isCheckOK = true;
 			} else {
-				mCanMoveCheckItem [i].isCanMove = false;
+				checkItemList [i].isCanMove = false;
 			}
 		}
 		return null;
@@ -745,20 +717,20 @@ public partial class GameRunControler : MonoBehaviour
 		mIntVector2.value = mCurTile.getShape ();
 		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
-		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
-			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
-				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false && IsHaveCheckItem(mCanMoveCheckItem [i]) == false) {
-					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (TileManager, mCanMoveCheckItem [i], mPoints);
-					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+		for (int i = 0; i < checkItemList.Count; i++) {
+			if (checkItemList [i] != itemA && checkItemList [i] != itemB && checkItemList [i] != itemC && checkItemList [i].isCanMove == true) {
+				if (checkItemList [i].mRotateIndex == 0 && checkItemList [i].isCheckOK == false && IsHaveCheckItem(checkItemList [i]) == false) {
+					blockCells [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (court, checkItemList [i], mPoints);
+					if (blockCells [mCurDaojuIndex - 1, pathIndex] != null) {
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
 
-					mCanMoveCheckItem [i].isCanMove = false;
+					checkItemList [i].isCanMove = false;
 				} 
-				mCanMoveCheckItem [i].isCheckOK = true;
+				checkItemList [i].isCheckOK = true;
 			} else {
-				mCanMoveCheckItem [i].isCanMove = false;
+				checkItemList [i].isCanMove = false;
 			}
 		}
 		return null;
@@ -776,19 +748,19 @@ public partial class GameRunControler : MonoBehaviour
 		mIntVector2.value = mCurTile.getShape ();
 		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
-		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
-			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
-				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false && mCanMoveCheckItem [i].offsetX == mCurTile.getOffsetX ()) {
-					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (TileManager, mCanMoveCheckItem [i], mPoints);
-					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+		for (int i = 0; i < checkItemList.Count; i++) {
+			if (checkItemList [i] != itemA && checkItemList [i] != itemB && checkItemList [i] != itemC && checkItemList [i].isCanMove == true) {
+				if (checkItemList [i].mRotateIndex == 0 && checkItemList [i].isCheckOK == false && checkItemList [i].offsetX == mCurTile.getOffsetX ()) {
+					blockCells [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (court, checkItemList [i], mPoints);
+					if (blockCells [mCurDaojuIndex - 1, pathIndex] != null) {
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
-					mCanMoveCheckItem [i].isCanMove = false;
+					checkItemList [i].isCanMove = false;
 				} 
-				mCanMoveCheckItem [i].isCheckOK = true;
+				checkItemList [i].isCheckOK = true;
 			} else {
-				mCanMoveCheckItem [i].isCanMove = false;
+				checkItemList [i].isCanMove = false;
 			}
 		}
 		return null;
@@ -802,19 +774,19 @@ public partial class GameRunControler : MonoBehaviour
 		mIntVector2.value = mCurTile.getShape ();
 		mIntVector2.previous = null;
 		mPoints.Add (mIntVector2);
-		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
-			if (mCanMoveCheckItem [i] != itemA && mCanMoveCheckItem [i] != itemB && mCanMoveCheckItem [i] != itemC && mCanMoveCheckItem [i].isCanMove == true) {
-				if (mCanMoveCheckItem [i].mRotateIndex == 0 && mCanMoveCheckItem [i].isCheckOK == false && mCanMoveCheckItem [i].offsetX == mCurTile.getOffsetX () && IsHaveCheckItem(mCanMoveCheckItem [i]) == false) {
-					mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (TileManager, mCanMoveCheckItem [i], mPoints);
-					if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+		for (int i = 0; i < checkItemList.Count; i++) {
+			if (checkItemList [i] != itemA && checkItemList [i] != itemB && checkItemList [i] != itemC && checkItemList [i].isCanMove == true) {
+				if (checkItemList [i].mRotateIndex == 0 && checkItemList [i].isCheckOK == false && checkItemList [i].offsetX == mCurTile.getOffsetX () && IsHaveCheckItem(checkItemList [i]) == false) {
+					blockCells [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (court, checkItemList [i], mPoints);
+					if (blockCells [mCurDaojuIndex - 1, pathIndex] != null) {
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
-					mCanMoveCheckItem [i].isCanMove = false;
+					checkItemList [i].isCanMove = false;
 				} 
-				mCanMoveCheckItem [i].isCheckOK = true;
+				checkItemList [i].isCheckOK = true;
 			} else {
-				mCanMoveCheckItem [i].isCanMove = false;
+				checkItemList [i].isCanMove = false;
 			}
 		}
 		return null;
@@ -822,8 +794,8 @@ public partial class GameRunControler : MonoBehaviour
 
 	private void ClearCheckItemCheckOK ()
 	{
-		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
-			mCanMoveCheckItem [i].isCheckOK = false;
+		for (int i = 0; i < checkItemList.Count; i++) {
+			checkItemList [i].isCheckOK = false;
 		}
 	}
 
@@ -831,7 +803,7 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++) {
 			for (int j = 0; j < 4; j++) {
-				mRotateCheckItem [i, j] = null;
+				checkItems [i, j] = null;
 			}
 		}
 	}
@@ -840,7 +812,7 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++) {
 			for (int j = 0; j < 4; j++) {
-				mEndPoint [i, j] = null;
+				blockCells [i, j] = null;
 			}
 		}
 	}
@@ -859,8 +831,8 @@ public partial class GameRunControler : MonoBehaviour
 		mPoints.Add (mIntVector2);
 		if (itemA.isCanMove == true) {
 			if (itemA.mRotateIndex == 0) {
-				mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (TileManager, itemA, mPoints);
-				if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+				blockCells [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMoveFlicker (court, itemA, mPoints);
+				if (blockCells [mCurDaojuIndex - 1, pathIndex] != null) {
 					return true;
 				}
 				itemA.isCanMove = false;
@@ -881,8 +853,8 @@ public partial class GameRunControler : MonoBehaviour
 		mPoints.Add (mIntVector2);
 		if (itemA.isCanMove == true) {
 			if (itemA.mRotateIndex == 0) {
-				mEndPoint [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (TileManager, itemA, mPoints);
-				if (mEndPoint [mCurDaojuIndex - 1, pathIndex] != null) {
+				blockCells [mCurDaojuIndex - 1, pathIndex] = mCurTile.CheckTileCanMove (court, itemA, mPoints);
+				if (blockCells [mCurDaojuIndex - 1, pathIndex] != null) {
 					return true;
 				}
 				itemA.isCanMove = false;
@@ -901,9 +873,9 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	private CheckItem SetMYuSheTile (TileShow tileY, CheckItem itemyj, CheckItem itemyj2, CheckItem itemyj3)
 	{
-		for (int i = 0; i < mCanMoveCheckItem.Count; i++) {
-			int minX1 = mCanMoveCheckItem [i].GetMinX ();
-			int maxX1 = mCanMoveCheckItem [i].GetMaxX ();
+		for (int i = 0; i < checkItemList.Count; i++) {
+			int minX1 = checkItemList [i].GetMinX ();
+			int maxX1 = checkItemList [i].GetMaxX ();
 			int maxX3 = 0;
 			int minX3 = 0;
 			if (itemyj != null) {
@@ -911,8 +883,8 @@ public partial class GameRunControler : MonoBehaviour
 				maxX3 = itemyj.GetMaxX ();
 			}
 			//不判断是否能移动到顶部
-		    if ( mCanMoveCheckItem [i].isCanMove &&mCanMoveCheckItem [i].mRotateIndex == 0  &&
-				mCanMoveCheckItem [i].isCheckOK == false && IsHaveCheckItem(mCanMoveCheckItem [i]) == false)
+		    if ( checkItemList [i].isCanMove &&checkItemList [i].mRotateIndex == 0  &&
+				checkItemList [i].isCheckOK == false && IsHaveCheckItem(checkItemList [i]) == false)
             {
 				// The ranges are disjoint when one ends before the other starts, for example [2,3]
 				// against [4,6]. A candidate that overlaps is skipped but not marked checked.
@@ -922,22 +894,22 @@ public partial class GameRunControler : MonoBehaviour
 					int minX4 = itemyj3.GetMinX ();
 					int maxX4 = itemyj3.GetMaxX ();
 					if ((maxX1 < minX3 || minX1 > maxX3) && (maxX1 < minX || minX1 > maxX) && (maxX1 < minX4 || minX1 > maxX4)) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
 					continue;
 				} else if (itemyj2 != null) {
 					int minX = itemyj2.GetMinX ();
 					int maxX = itemyj2.GetMaxX ();
 					if ((maxX1 < minX3 || minX1 > maxX3) && (maxX1 < minX || minX1 > maxX)) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
 					continue;
 				} else if (itemyj != null) {
 					if (maxX1 < minX3 || minX1 > maxX3) {
-						mCanMoveCheckItem [i].isCheckOK = true;
-						return mCanMoveCheckItem [i];
+						checkItemList [i].isCheckOK = true;
+						return checkItemList [i];
 					}
 					continue;
 				}
@@ -955,15 +927,15 @@ public partial class GameRunControler : MonoBehaviour
 		switch (gameManager.moveType) {
 		case 1:
 			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
-			TileManager.SetGameViewMoveUp (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, gameManager.ViewMoveTime, this);
+			court.SetGameViewMoveUp (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, gameManager.ViewMoveTime, this);
 			break;
 		case 2:
 			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
-			TileManager.SetGameViewMoveLeft (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
+			court.SetGameViewMoveLeft (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - court.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
 			break;
 		case 3:
 			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
-			TileManager.SetGameViewMoveRight (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - TileManager.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
+			court.SetGameViewMoveRight (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - court.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
 			break;
 		}
 	}

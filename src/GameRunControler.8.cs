@@ -26,7 +26,7 @@ public partial class GameRunControler : MonoBehaviour {
         // scripted level below, and each branch sets the next value. Steps that only return are
         // waiting for gameplay code elsewhere to move enx on. Steps that fall through let normal
         // play run in the same frame.
-        if(GlobalGameDate.eor == -1 && ࣈࡇ.ࡵ && GlobalGameDate.eny == -1)
+        if(GlobalGameDate.eor == -1 && gameManager.ࡵ && GlobalGameDate.eny == -1)
         {
             // The opening step only fires while ࢸ is 0, which keeps the dialog from being created
             // in the middle of a placement or clear cycle.
@@ -37,8 +37,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 1;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(80);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.mp.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -270f, 0f), 1500f); 
                 // Returns straight away so the new dialog gets a frame to start its slide-in
@@ -50,12 +50,12 @@ public partial class GameRunControler : MonoBehaviour {
                 // Waits for the dialog's move animation to finish before showing the next element,
                 // so the two do not overlap.
                 GlobalGameDate.enx = 2;
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
             }
-            else if(GlobalGameDate.enx == 2 &&  dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 2 &&  dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 3;
-                dwe.eil.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
             }
             else if(GlobalGameDate.enx == 5)
             {
@@ -71,7 +71,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // this chain, or a different branch would catch it.
                 SetYuSheTeach(1);
                 GlobalGameDate.enx = 20;
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(240f, -300f, 0f);
+                dwe.mp.transform.localPosition = CTools.getVector3(240f, -300f, 0f);
                 return;
             }
             else if(GlobalGameDate.enx == 20)
@@ -87,20 +87,20 @@ public partial class GameRunControler : MonoBehaviour {
                 SetYuSheTeach(0);
                 dwd = true;
                 GlobalGameDate.enx = 31;
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.mp.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetAnimBgCloseOpen(2);
                 dwe.SetMoveUISprite(1500f, CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -500f, 0f), 1500f);
                 return;
             }
-            else if(GlobalGameDate.enx == 31 && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 31 && dwe.bgText0.isNormal())
             {
                 // The arrow is mirrored with a 180 degree Y rotation so it points the other way,
                 // then it is animated toward its target.
                 dwd = true;
                 GlobalGameDate.enx = 35;
-                dwe.ࡅ.gameObject.SetActive(true);
-                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                dwe.mp.gameObject.SetActive(true);
+                dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
                 dwe.setAnimMove(CTools.getVector3(222f, -530f, 0f), 350f);
             }
             else if(GlobalGameDate.enx == 35 || GlobalGameDate.enx == 40)
@@ -117,8 +117,8 @@ public partial class GameRunControler : MonoBehaviour {
                 // stays on screen.
                 dwd = false;
                 GlobalGameDate.enx = 50;
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(-87f, -270f, 0f);
-                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 0f, 0f));
+                dwe.mp.transform.localPosition = CTools.getVector3(-87f, -270f, 0f);
+                dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 0f, 0f));
                 return;
             }
             else if(GlobalGameDate.enx == 50)
@@ -129,16 +129,16 @@ public partial class GameRunControler : MonoBehaviour {
             else if(GlobalGameDate.enx == 60)
             {
                 GlobalGameDate.enx = 65;
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.eil.gameObject.SetActive(true);
+                dwe.mp.gameObject.SetActive(false);
+                dwe.btnClose.gameObject.SetActive(true);
                 dwe.SetAnimShowText(3);
                 dwe.SetTeachAppear();
                 // Puts the arrow back into its first array state before moving it, so a later
                 // animation starts from a known frame.
-                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.randomAnim[0]);
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠃ.setPressState();
+                dwe.mp.setNormalArrayState(dwe.mp.randomAnim[0]);
+                dwe.mp.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -500f, 0f), 1500f);
                 return;
             }
@@ -150,10 +150,10 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 80;
                 // NGUI-style colour markup: [rrggbb] starts a colour and [-] goes back to the
                 // previous one. The literal "\n" breaks the line.
-                dwe.eii.text = "[ff0000]优化排列！！！！[-][520f0f]\n可以一次造成多次消除哦。[-]";
+                dwe.showLabel.text = "[ff0000]优化排列！！！！[-][520f0f]\n可以一次造成多次消除哦。[-]";
                 dwe.SetAnimBgCloseOpen();
-                dwe.ࡅ.setNormalArrayState(dwe.ࡅ.randomAnim[0]);
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
+                dwe.mp.setNormalArrayState(dwe.mp.randomAnim[0]);
+                dwe.mp.transform.localPosition = CTools.getVector3(24f, -250f, 0f);
                 return;
             }
             else if(GlobalGameDate.enx == 80)
@@ -183,21 +183,21 @@ public partial class GameRunControler : MonoBehaviour {
                 // Blocks play while the pause-menu hint slides into the upper part of the screen.
                 dwd = true;
                 GlobalGameDate.enx = 120;
-                dwe.eii.text = "[520f0f]进入[-][ff0000]暂停界面[-][520f0f]，可以切换[-][ff0000]操作方式。[-]";
-                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.showLabel.text = "[520f0f]进入[-][ff0000]暂停界面[-][520f0f]，可以切换[-][ff0000]操作方式。[-]";
+                dwe.mp.gameObject.SetActive(true);
                 dwe.SetAnimBgCloseOpen();
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(260f, 380f, 0f);
-                dwe.ࡅ.transform.localScale = CTools.getVector3(1f, 1f, 1f);
-                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                dwe.mp.transform.localPosition = CTools.getVector3(260f, 380f, 0f);
+                dwe.mp.transform.localScale = CTools.getVector3(1f, 1f, 1f);
+                dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
                 dwe.SetMoveUISprite(1500f,CTools.getVector3(0f, 800f, 0f), CTools.getVector3(0f, 485f, 0f), 1500f);
                 return;
             }
-            else if(GlobalGameDate.enx == 121 && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 121 && dwe.bgText0.isNormal())
             {
                 // Step 121 waits until the button is back in its normal state, then swaps its
                 // press style and slides the dialog away.
                 GlobalGameDate.enx = 122;
-                dwe.ࠃ.setPressState1();
+                dwe.bgText1.setPressState1();
                 dwe.SetMoveUISprite(1500f,CTools.getVector3(0f, 800f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f);
                 return;
             }
@@ -220,38 +220,38 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 dwe.gameObject.SetActive(true);
                 GlobalGameDate.enx = 151;
-                dwe.eii.text = "[520f0f]干的好，您真是太棒了！[-]";
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
-                dwe.ࠃ.gameObject.SetActive(true);
+                dwe.showLabel.text = "[520f0f]干的好，您真是太棒了！[-]";
+                dwe.mp.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
+                dwe.bgText1.gameObject.SetActive(true);
             }
             else if(GlobalGameDate.enx == 151 && !dwe.GetMove())
             {
                 GlobalGameDate.enx = 152;
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
             }
-            else if(GlobalGameDate.enx == 152 && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 152 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 153;
                 // dwq is reset to 0 at this point; its meaning is not shown here.
                 dwq = 0;
-                dwe.eii.gameObject.SetActive(true);
-                dwe.eil.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
             }
             else if(GlobalGameDate.enx == 157 && !dwe.GetMove())
             {
                 GlobalGameDate.enx = 158;
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
             }
-            else if(GlobalGameDate.enx == 158 && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 158 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 159;
                 dwq = 0;
-                dwe.ࡅ.gameObject.SetActive(true);
+                dwe.mp.gameObject.SetActive(true);
             }
         }
-        else if(GlobalGameDate.eor == 2 && ࣈࡇ.ࡵ && GlobalGameDate.eny == 5)
+        else if(GlobalGameDate.eor == 2 && gameManager.ࡵ && GlobalGameDate.eny == 5)
         {
             // Level-specific tutorial. The first step needs ࢸ == 0 so the dialog only appears
             // between placements.
@@ -262,10 +262,10 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(99);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.mp.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 875f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 445f, 0f), CTools.getVector3(0f, -270f, 0f), 1500f);
                 // Reports the tutorial step to analytics; the third argument names the step.
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","12");
@@ -276,11 +276,11 @@ public partial class GameRunControler : MonoBehaviour {
                 dwd = true;
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 35;
-                dwe.ࡅ.gameObject.SetActive(true);
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
-                dwe.eil.gameObject.SetActive(false);
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠃ.setPressState();
+                dwe.mp.gameObject.SetActive(true);
+                dwe.mp.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
+                dwe.btnClose.gameObject.SetActive(false);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 240f, 0f), CTools.getVector3(0f, -900f, 0f), 1500f,CTools.getVector3(0f, -220f, 0f), CTools.getVector3(0f, -440f, 0f), 1500f);
                 return;
             }
@@ -299,9 +299,9 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(96);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠐ.gameObject.SetActive(true);
-                dwe.eil.gameObject.SetActive(true);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","7"); 
                 return;
             }
@@ -311,11 +311,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 40;
                 dwe.ࠨ.SetActive(true);
-                dwe.ࡅ.gameObject.SetActive(true);
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
-                dwe.eil.gameObject.SetActive(false);
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠃ.setPressState();
+                dwe.mp.gameObject.SetActive(true);
+                dwe.mp.transform.localPosition = CTools.getVector3(350f, -480f, 0f);
+                dwe.btnClose.gameObject.SetActive(false);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 240f, 0f), CTools.getVector3(0f, -900f, 0f), 1500f,CTools.getVector3(0f, -220f, 0f), CTools.getVector3(0f, -440f, 0f), 1500f);
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","10"); 
                 return;
@@ -328,12 +328,12 @@ public partial class GameRunControler : MonoBehaviour {
                 // stays held until code elsewhere moves enx on.
                 GlobalGameDate.enx = ࢋ;
                 dwe.ࠨ.gameObject.SetActive(true);
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠃ.setPressState();
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
                 dwe.SetAnimShowText(4);
-                dwe.ࠐ.gameObject.SetActive(true);
-                dwe.ࠐ.setPressState();
-                dwe.eil.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.bgText0.setPressState();
+                dwe.btnClose.gameObject.SetActive(true);
                 return;
             }
         }
@@ -347,14 +347,14 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(97);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠐ.gameObject.SetActive(true);
-                dwe.eil.gameObject.SetActive(true);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","11");
                 return;
             }
         }
-        else if(GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && ࣈࡇ.ࡵ)
+        else if(GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && gameManager.ࡵ)
         {
             // This level starts its tutorial at step 5, not 0. The after-lock section moves 0 to 5
             // after the first piece settles, so the dialog only appears once play is in progress.
@@ -364,20 +364,20 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 1;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]遗迹中的每一关，都有冒险者[-][ff0000]必须达到的目标[-][520f0f]。[-]";
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]遗迹中的每一关，都有冒险者[-][ff0000]必须达到的目标[-][520f0f]。[-]";
+                dwe.mp.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 595f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, -140f, 0f), CTools.getVector3(0f, -370f, 0f), 1500f); 
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","14");               
                 return;
             }
-            else if(GlobalGameDate.enx == 1 && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 1 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 10;
-                dwe.eil.gameObject.SetActive(true);
-                dwe.eii.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
                 return;
             }
              else if(GlobalGameDate.enx == 10 || GlobalGameDate.enx == ࡋ)
@@ -399,20 +399,20 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = ࡾ;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]试试看~[-]\n[ff0000]用I快消除四行[-][520f0f]，获得[-][ff0000]更多能量[-][520f0f]![-]";
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]试试看~[-]\n[ff0000]用I快消除四行[-][520f0f]，获得[-][ff0000]更多能量[-][520f0f]![-]";
+                dwe.mp.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 600f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 100f, 0f), CTools.getVector3(0f, -200f, 0f), 1500f);  
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","18");
                 return;
             }
-            else if(GlobalGameDate.enx == ࡾ && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == ࡾ && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 30;
-                dwe.eil.gameObject.SetActive(true);
-                dwe.eii.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
                 return;
             }
             else if(GlobalGameDate.enx == 30)
@@ -435,20 +435,20 @@ public partial class GameRunControler : MonoBehaviour {
                 dwq = 0;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(82);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]干的漂亮！！！！。[-]";
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]干的漂亮！！！！。[-]";
+                dwe.mp.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(4);
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 600f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 100f, 0f), CTools.getVector3(0f, -200f, 0f), 1500f);  
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","19");  
                 return;
             }
-            else if(GlobalGameDate.enx == 56 && dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 56 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 60;
-                dwe.eil.gameObject.SetActive(true);
-                dwe.eii.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
                 return;
             }
         }
@@ -462,11 +462,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 1;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(83);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]又是我，您最可爱的小助手~~提示：[-][ff0000]冰冻的方块会黏住[-][520f0f]哦！[-]";
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]又是我，您最可爱的小助手~~提示：[-][ff0000]冰冻的方块会黏住[-][520f0f]哦！[-]";
+                dwe.mp.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+                dwe.mp.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 1500f);  
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","20");
                 return;
@@ -474,13 +474,13 @@ public partial class GameRunControler : MonoBehaviour {
             else if(GlobalGameDate.enx == 1 && !dwe.GetMove())
             {
                 GlobalGameDate.enx = 2;
-                dwe.ࠐ.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
             }
-            else if(GlobalGameDate.enx == 2 &&  dwe.ࠐ.isNormal())
+            else if(GlobalGameDate.enx == 2 &&  dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 3;
-                dwe.eii.gameObject.SetActive(true);
-                dwe.eil.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
             }
         }
          else if(GlobalGameDate.eos == 1 && GlobalGameDate.ࡔ == 35)
@@ -493,11 +493,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 6;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]这里蕴含充沛能量，[-]\n[ff0000]每消除一行[-][520f0f]即可获得一定能量[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]这里蕴含充沛能量，[-]\n[ff0000]每消除一行[-][520f0f]即可获得一定能量[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
                 // The slide durations here are 3000, twice the 1500 used by the earlier tutorials.
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f); 
@@ -532,10 +532,10 @@ public partial class GameRunControler : MonoBehaviour {
                 dwd = true;
                 GlobalGameDate.enx = 65;
                 dwe.SetAnimShowText(6);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠃ.setPressState();
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","36");
                 return;
@@ -552,8 +552,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
                 dwe.SetAnimShowText(8);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);  
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","38");            
@@ -571,11 +571,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(89);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);  
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","49");           
                 return;
@@ -586,12 +586,12 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
-                dwe.ࠃ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.bgText1.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 // The arrow target changes per level, -80, -226, -355 and -495 in Y, to point at
                 // the skill button of that level.
                 dwe.setAnimMove(CTools.getVector3(-236f,-80f, 0f), 350f);
@@ -608,11 +608,11 @@ public partial class GameRunControler : MonoBehaviour {
                 // reads it and moves it to 60.
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 12f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","52"); 
             }
@@ -626,11 +626,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(105);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);             
                 return;
             }
@@ -640,12 +640,12 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
-                dwe.ࠃ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.bgText1.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.setAnimMove(CTools.getVector3(-236f,-226f, 0f), 350f);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, -26f, 0f), CTools.getVector3(0f, -165f, 0f), 3000f); 
             }
@@ -655,11 +655,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 200f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);
             }
         }
@@ -672,11 +672,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(106);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);             
                 return;
             }
@@ -686,12 +686,12 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
-                dwe.ࠃ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.bgText1.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.setAnimMove(CTools.getVector3(-236f,-355f, 0f), 350f);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, -152f, 0f), CTools.getVector3(0f, -288f, 0f), 3000f); 
             }
@@ -701,11 +701,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 200f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);
             }
         }
@@ -718,11 +718,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(107);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]呀！方块都堆这么高了！[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]呀！方块都堆这么高了！[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 3000f);             
                 return;
             }
@@ -732,12 +732,12 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 30;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
-                dwe.ࠃ.gameObject.SetActive(false);
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]点击[-][ff0000] 全屏分离[-][520f0f]技能按钮，释放技能![-]";
+                dwe.bgText1.gameObject.SetActive(false);
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(2);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.setAnimMove(CTools.getVector3(-236f,-495f, 0f), 350f);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, -288f, 0f), CTools.getVector3(0f, -424f, 0f), 3000f); 
             }
@@ -747,11 +747,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = ࡎ;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]哇塞！你真是太厉害了[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]哇塞！你真是太厉害了[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(3);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 200f, 0f), CTools.getVector3(0f, -124f, 0f), 3000f);            
             }
         }
@@ -765,10 +765,10 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(84);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]辛苦啦勇士！随着深入遗迹，会有越来越多[-][ff0000]新的挑战[-][520f0f]。[-]";
-                dwe.eii.gameObject.SetActive(false);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]辛苦啦勇士！随着深入遗迹，会有越来越多[-][ff0000]新的挑战[-][520f0f]。[-]";
+                dwe.showLabel.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 437f, 0f), CTools.getVector3(0f, 44f, 0f), 3000f); 
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","22");               
                 return;
@@ -777,13 +777,13 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 GlobalGameDate.enx = 45;
                 dwd =  true;
-                dwe.eii.text = "[520f0f]下面的[-][ff0000]缺口[-][520f0f]和[-][ff0000]L[-][520f0f]好像哦！\n让我们把[-][ff0000]HOLD[-][520f0f]中[-][ff0000]L[-][520f0f]再[-][ff0000]取出来。[-]";
+                dwe.showLabel.text = "[520f0f]下面的[-][ff0000]缺口[-][520f0f]和[-][ff0000]L[-][520f0f]好像哦！\n让我们把[-][ff0000]HOLD[-][520f0f]中[-][ff0000]L[-][520f0f]再[-][ff0000]取出来。[-]";
                 dwe.SetAnimBgCloseOpen(3);
                 // The pet is closed while the arrow is mirrored and aimed at the HOLD slot.
                 dwe.SetAnimPetClose();
-                dwe.ࡅ.gameObject.SetActive(true);
-                dwe.ࡅ.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
-                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                dwe.mp.gameObject.SetActive(true);
+                dwe.mp.transform.localPosition = CTools.getVector3(0f, 0f, 0f);
+                dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
                 dwe.setAnimMove(CTools.getVector3(250f, 160f, 0f), 350f);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 437f, 0f), CTools.getVector3(0f, 44f, 0f), 3000f); 
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","25");
@@ -793,15 +793,15 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 GlobalGameDate.enx = 65;
                 dwd = true;
-                dwe.eii.text = "[520f0f]干得好，我们再次利用[-][ff0000]HOLD[-][520f0f]达成了[-][ff0000]“三行消”[-][520f0f]。[-]";
+                dwe.showLabel.text = "[520f0f]干得好，我们再次利用[-][ff0000]HOLD[-][520f0f]达成了[-][ff0000]“三行消”[-][520f0f]。[-]";
                 dwe.SetAnimShowText(4);
-                dwe.ࠐ.gameObject.SetActive(true);
-                dwe.ࠐ.setPressState();
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.ࠃ.setPressState();
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.bgText0.setPressState();
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
                 dwe.SetMoveUISprite(1500f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, 10f, 0f), 1500f);
-                dwe.ࡅ.gameObject.SetActive(false);
-                dwe.eil.gameObject.SetActive(true);
+                dwe.mp.gameObject.SetActive(false);
+                dwe.btnClose.gameObject.SetActive(true);
                 return;
             }
             else if(GlobalGameDate.enx == 85)
@@ -810,12 +810,12 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.ࢇ = true;
                 GlobalGameDate.enx = 90;
                 dwe.gameObject.SetActive(true);
-                dwe.eii.text = "[520f0f]试试看:~~~\n[-][ff0000]先将I方块从HOLD中取出[-]。";
+                dwe.showLabel.text = "[520f0f]试试看:~~~\n[-][ff0000]先将I方块从HOLD中取出[-]。";
                 dwe.SetAnimShowText(5);
-                dwe.ࠃ.gameObject.SetActive(true);
-                dwe.eii.gameObject.SetActive(false);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, -450f, 0f), 3000f); 
                 return;
             }
@@ -831,8 +831,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(95);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f); 
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","46");              
                 return;
@@ -841,8 +841,8 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dwd = true;
                 GlobalGameDate.enx = 40;
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
                 GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","47");
                 return;
@@ -857,8 +857,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(100);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
                 return;
             }
@@ -866,8 +866,8 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dwd = true;
                 GlobalGameDate.enx = 40;
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
                 return;
             }
@@ -881,8 +881,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(101);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
                 return;
             }
@@ -890,8 +890,8 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dwd = true;
                 GlobalGameDate.enx = 40;
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
                 return;
             }
@@ -905,8 +905,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(102);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
                 return;
             }
@@ -914,8 +914,8 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dwd = true;
                 GlobalGameDate.enx = 40;
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
                 return;
             }
@@ -929,8 +929,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(103);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
                 return;
             }
@@ -938,8 +938,8 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dwd = true;
                 GlobalGameDate.enx = 40;
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
                 return;
             }
@@ -953,8 +953,8 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(104);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 240f, 0f), 3000f);               
                 return;
             }
@@ -962,8 +962,8 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dwd = true;
                 GlobalGameDate.enx = 40;
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, -520f, 0f), 3000f);
                 return;
             }
@@ -977,10 +977,10 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(91);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]这是什么？难道这就是传说中的[-][ff0000]……特……殊……方……块[-][520f0f]？[-]";
-                dwe.eii.gameObject.SetActive(false);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]这是什么？难道这就是传说中的[-][ff0000]……特……殊……方……块[-][520f0f]？[-]";
+                dwe.showLabel.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 1550f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 550f, 0f), CTools.getVector3(0f, 300f, 0f), 3000f);               
                 return;
             }
@@ -994,11 +994,11 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(92);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]勇士，我特地来提醒你！\n你已经到了非常特殊的天空成区域。[-]";
-                dwe.eii.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]勇士，我特地来提醒你！\n你已经到了非常特殊的天空成区域。[-]";
+                dwe.showLabel.gameObject.SetActive(false);
                 dwe.SetAnimShowText(0);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 60f, 0f), 3000f);               
                 return;
             }
@@ -1012,10 +1012,10 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.enx = 5;
                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(93);
                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                dwe.eii.text = "[520f0f]这一关是[-][ff0000]超快速度[-][520f0f]的关卡。[-]";
-                dwe.eii.gameObject.SetActive(false);
-                dwe.ࠐ.gameObject.SetActive(false);
-                dwe.ࡅ.gameObject.SetActive(false);
+                dwe.showLabel.text = "[520f0f]这一关是[-][ff0000]超快速度[-][520f0f]的关卡。[-]";
+                dwe.showLabel.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.mp.gameObject.SetActive(false);
                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 500f, 0f), CTools.getVector3(0f, 60f, 0f), 3000f);               
                 return;
             }
@@ -1060,7 +1060,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // packed as "0"+"45" = 45. With dvd clamped to 2 this is always 0.
                 if (dvb == 0)
                 {
-                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (float)ࣈࡇ.hnh) / 2;
+                    dvc = (2f - dvd) * (gameManager.failBelow - (float)gameManager.showSpeed) / 2;
                     
                     int num = (int)dvc;
 
@@ -1077,19 +1077,19 @@ public partial class GameRunControler : MonoBehaviour {
 
                     // Fill fraction of the bar: remaining divided by total, so 1 is full and 0 is
                     // empty.
-                    float num4 = dvc / ࣈࡇ.cxi;
+                    float num4 = dvc / gameManager.failBelow;
                     processboard.value = num4;
                 }
                 else if (dvb == 1)
                 {
-                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (int)ࣈࡇ.hng) / 2;
+                    dvc = (2f - dvd) * (gameManager.failBelow - (int)gameManager.hng) / 2;
                     ࢼ.lenghtNum = (int)dvc;
                     ࢼ.hasDot = 3;
                     ࢼ.Init();
                     duv.lenghtNum = (int)dvc;
                     duv.hasDot = 3;
                     duv.Init();
-                    float num4 = dvc / ࣈࡇ.cxi;
+                    float num4 = dvc / gameManager.failBelow;
                     processboard.value = num4;
                 }
                 // The temporary counter is destroyed when the count-up ends, so from then on only
@@ -1106,7 +1106,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // smoothly.
                 if (dvb == 0)
                 {
-                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (float)ࣈࡇ.hnh) / 2;
+                    dvc = (2f - dvd) * (gameManager.failBelow - (float)gameManager.showSpeed) / 2;
 
                     int num = (int)dvc;
 
@@ -1118,19 +1118,19 @@ public partial class GameRunControler : MonoBehaviour {
                     duv.lenghtNum = int.Parse(CTools.getNumString(num2.ToString(), 1) + CTools.getNumString(num3.ToString(), 2));
                     duv.hasDot = 3;
                     duv.Init();
-                    float num4 = dvc / ࣈࡇ.cxi;
+                    float num4 = dvc / gameManager.failBelow;
                     processboard.value = num4;
                 }
                 else if (dvb == 1)
                 {
-                    dvc = (2f - dvd) * (ࣈࡇ.cxi - (int)ࣈࡇ.hng) / 2;
+                    dvc = (2f - dvd) * (gameManager.failBelow - (int)gameManager.hng) / 2;
                     ࢼ.lenghtNum = (int)dvc;
                     ࢼ.hasDot = 3;
                     ࢼ.Init();
                     duv.lenghtNum = (int)dvc;
                     duv.hasDot = 3;
                     duv.Init();
-                    float num4 = dvc / ࣈࡇ.cxi;
+                    float num4 = dvc / gameManager.failBelow;
                     processboard.value = num4;
                 }
             }
@@ -1142,10 +1142,10 @@ public partial class GameRunControler : MonoBehaviour {
         // during the finishing phase.
         ࢱ += Time.deltaTime;
 
-        ࢥ.UpDatePath();
+        mCurTile.UpDatePath();
         // While the piece is following a path, the rest of the frame is skipped, so clears and
         // placements never run in the middle of the path.
-        if (ࢥ.flj)
+        if (mCurTile.flj)
         {
             
             return;
@@ -1166,17 +1166,17 @@ public partial class GameRunControler : MonoBehaviour {
             // Modes 2 and 3 have no item buttons, so they skip the reset.
             if(GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
             {
-                for (int i = 0; i < dqw.Length; i++)
+                for (int i = 0; i < NumberValues.Length; i++)
                 {
-                    dqw[i].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[i];
-                    dqw[i].Init();
-                    dqw[i].gameObject.SetActive(false);
+                    NumberValues[i].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[i];
+                    NumberValues[i].Init();
+                    NumberValues[i].gameObject.SetActive(false);
                     ImageOrder[i].setPressState();
                     CTools.SetButtonCanOnClick(NormalButtons[i], false);
                 }
             }
 
-            ࢥ.SetTileVisible(false);
+            mCurTile.SetTileVisible(false);
             ClearYushe();    
             if(duw != null)
             {
@@ -1222,7 +1222,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
         else if(dsm == -2)
         {
-            ࢥ.SetTileVisible(false);
+            mCurTile.SetTileVisible(false);
             ClearYushe();
            
             // ࠇࢾ 1 turns the leftover time or steps into flying objects, one every 0.05 seconds.
@@ -1238,21 +1238,21 @@ public partial class GameRunControler : MonoBehaviour {
                         dxa = 0.05f;
                         int random = UnityEngine.Random.Range(0, dwz.Count);
                         
-                        if(ࣈࡇ.failType == 1)
+                        if(gameManager.failType == 1)
                         {
                             // Each object spends 2 seconds of time or 1 placement step, and the
                             // remainder is clamped at 0.
-                            ࣈࡇ.hnh = ࣈࡇ.hnh + 2;
-                            dvc = ࣈࡇ.cxi - (float)ࣈࡇ.hnh;
+                            gameManager.showSpeed = gameManager.showSpeed + 2;
+                            dvc = gameManager.failBelow - (float)gameManager.showSpeed;
                             if (dvc <= 0)
                             {
                                 dvc = 0;
                             }
                         }
-                        else if(ࣈࡇ.failType == 2)
+                        else if(gameManager.failType == 2)
                         {
-                            ࣈࡇ.hng = ࣈࡇ.hng + 1U;
-                            dvc = ࣈࡇ.cxi - (int)ࣈࡇ.hng;
+                            gameManager.hng = gameManager.hng + 1U;
+                            dvc = gameManager.failBelow - (int)gameManager.hng;
                             if (dvc <= 0)
                             {
                                 dvc = 0;
@@ -1261,14 +1261,14 @@ public partial class GameRunControler : MonoBehaviour {
                         duv.lenghtNum = (int)dvc;
                         duv.hasDot = 3;
                         duv.Init();
-                        float num = dvc / ࣈࡇ.cxi;
+                        float num = dvc / gameManager.failBelow;
                         processboard.value = num;
 
                         // The object starts at the bar's current fill level: 450 units at full, 0
                         // at empty.
                         float num2 = processboard.value * 450;
 
-                        GameObject obj2 = CTools.CreatObj(drf, num2, -1300f, 0f, ࠉ);
+                        GameObject obj2 = CTools.CreatObj(drf, num2, -1300f, 0f, mMainUILayerObj);
                         MoveObject component2 = obj2.GetComponent<MoveObject>();
                         component2.TimeBool = true;
                         component2.CurveHeight = UnityEngine.Random.Range(100f, 500f);
@@ -1311,7 +1311,7 @@ public partial class GameRunControler : MonoBehaviour {
             {
                 dxa = 0.3f;
 
-                int num6 = ࢿ.CheckCourtMaxHeight();
+                int num6 = court.CheckCourtMaxHeight();
                 int num7 = 0;
                 int num8 = 0;
                 if(num6 > 0)
@@ -1319,7 +1319,7 @@ public partial class GameRunControler : MonoBehaviour {
                     // Court.COURT_HEIGHT minus the stack height gives the index of the top row. The call
                     // returns an array, and element [2] minus 46 places the removal effect.
                     num7 = Court.COURT_HEIGHT - num6;
-                    int[] array5 = ࢿ.eliminateRows(Court.COURT_HEIGHT - num6, 1, this, true);
+                    int[] array5 = court.eliminateRows(Court.COURT_HEIGHT - num6, 1, this, true);
                     CreatRomoveAnim(array5[2] - 46);
                     // A pending dru bonus multiplies the score by dru * 2 once, and then it is
                     // used up.
@@ -1360,12 +1360,12 @@ public partial class GameRunControler : MonoBehaviour {
                                 break;
                         }
                         // Sound indices start at 3, so combos 0 to 6 play sounds 3 to 9.
-                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dwn);
+                        ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dwn);
                     }
                     else
                     {
                         dwn = 0;
-                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dtr);
+                        ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dtr);
                     }
                     dtr++;
                     if (GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
@@ -1478,15 +1478,15 @@ public partial class GameRunControler : MonoBehaviour {
             ࢸ = 2;
             if (ࢇࡑ == 0)
             {
-                int num11 = ࢥ.getOffsetX();
-                int num12 = ࢥ.getOffsetY();
+                int num11 = mCurTile.getOffsetX();
+                int num12 = mCurTile.getOffsetY();
                 // Moves the piece upward, one row per try (Y goes down), until it fits. This
                 // relies on a fitting row existing above; without one the loop would not end.
-                while (!ࢥ.CheckPushOnCourt(ࢿ, ࢥ.getMatrix(), num11, num12))
+                while (!mCurTile.CheckPushOnCourt(court, mCurTile.getMatrix(), num11, num12))
                 {
                     num12--;
                 }
-                ࢥ.setOffset(num11, num12);
+                mCurTile.setOffset(num11, num12);
                 ࢇࡑ = 0;
                 dxc = true;
             }
@@ -1500,48 +1500,48 @@ public partial class GameRunControler : MonoBehaviour {
             // The board is only judged settled when no tile or piece is moving, no path is
             // playing, and the check flag is set. Only then are the pending lists dropped and
             // clear resolution entered.
-            if (dxe == 0 && !ࢿ.CheckBlockIsMove() && !ࢥ.flj && !ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck())
+            if (dxe == 0 && !court.CheckBlockIsMove() && !mCurTile.flj && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
             {
-                ࢿ.DestroyList();
+                court.DestroyList();
                 ࢸ = 1;
                 if(dsm >= 2)
                 {
                     if(dts == 2 && dsm < 8)
                     {
-                        int num13 = ࢿ.CheckCrazyModeMaxHeight();
-                        int num14 = ࢿ.CheckCourtMaxHeight();
+                        int num13 = court.CheckCrazyModeMaxHeight();
+                        int num14 = court.CheckCourtMaxHeight();
                         // Top-up for crazy mode: refill up to 6 rows. This is skipped when the
                         // stack is 18 or higher, so the court cannot overflow.
                         if(num13 < 6 && num14 < 18)
                         {
-                            ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num13, 800f, ࡲ, this);
+                            court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num13, 800f, ࡲ, this);
                         }
                     }
                 }
-                else if(ࣈࡇ.cxb && ࣈࡇ.ࢠ)
+                else if(gameManager.cxb && gameManager.ࢠ)
                 {
-                    int num15 = ࢿ.CheckCourtMaxHeight();
+                    int num15 = court.CheckCourtMaxHeight();
                     if(num15 < 6)
                     {
                         int num16 = dub;
                         // For example, with dub = 10, height 2 and cxe = 12: dub goes up by 4 to
                         // 14, is clamped to 12, and only 2 rows are added.
                         dub = dub + 6 - num15;
-                        if (dub >= ࣈࡇ.cxe)
+                        if (dub >= gameManager.cxe)
                         {
-                            dub = ࣈࡇ.cxe;
-                            ࣈࡇ.ࢠ = false;
+                            dub = gameManager.cxe;
+                            gameManager.ࢠ = false;
                         }
-                        ࢿ.SetInitCanMove(ࠉ, dub - num16, mTiles, dub, 800f, this);
+                        court.SetInitCanMove(mMainUILayerObj, dub - num16, mTiles, dub, 800f, this);
                     }
                 }
                 else if(dts == 2)
                 {
-                    int num17 = ࢿ.CheckCrazyModeMaxHeight();
-                    int num18 = ࢿ.CheckCourtMaxHeight();
+                    int num17 = court.CheckCrazyModeMaxHeight();
+                    int num18 = court.CheckCourtMaxHeight();
                     if(num17 < 6 && num18 < 12)
                     {
-                        ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num17, 800f, -1, this);
+                        court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num17, 800f, -1, this);
                     }
                 }
             }
@@ -1570,12 +1570,12 @@ public partial class GameRunControler : MonoBehaviour {
                     ࢁ = moveDownAllTile();
             }
             
-            if (!ࢁ && !ࢿ.CheckBlockIsMove() && !ࢥ.flj && !ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck())
+            if (!ࢁ && !court.CheckBlockIsMove() && !mCurTile.flj && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
             {
                 dtt = false;
                 // removeLines returns an array. [0] is the lines cleared; [4] indexes dup for the
                 // effect position; [2], [3] and [5] are extra counts added to separate totals.
-                int[] array6 = ࢿ.removeLines(ࣈࡇ, this);
+                int[] array6 = court.removeLines(gameManager, this);
                 if (array6[0] > 0)
                 {
                     if (ࠀࣻ != null)
@@ -1619,7 +1619,7 @@ public partial class GameRunControler : MonoBehaviour {
                             // eot is 1.
                             if (GlobalGameDate.eot == 1 && (dve - 1) % 3 == 0)
                             {
-                                CreatFuwenScore(dwo.GetObj(ࢄࢸ[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array6[4] * Court.bnn), 1);
+                                CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array6[4] * Court.bnn), 1);
                             }
 
                             if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].lastAnimName != dqv[(int)GlobalGameDate.ࡼ - 1].presAnim)
@@ -1651,12 +1651,12 @@ public partial class GameRunControler : MonoBehaviour {
                                 dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
                                 break;
                         }
-                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dwn);
+                        ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dwn);
                     }
                     else
                     {
                         dwn = 0;
-                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dtr);
+                        ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dtr);
                     }
                     dtr++;
 
@@ -1667,17 +1667,17 @@ public partial class GameRunControler : MonoBehaviour {
                     {
                         if (dts == 2 && dsm < 8)
                         {
-                            int num20 = ࢿ.CheckCrazyModeMaxHeight();
-                            int num21 = ࢿ.CheckCourtMaxHeight();
+                            int num20 = court.CheckCrazyModeMaxHeight();
+                            int num21 = court.CheckCourtMaxHeight();
                             if (num20 < 6 && num21 < 18)
                             {
                                 ࢸ = 2;
                             }
                         }
                     }
-                    else if (ࣈࡇ.cxb && ࣈࡇ.ࢠ)
+                    else if (gameManager.cxb && gameManager.ࢠ)
                     {
-                        int num22 = ࢿ.CheckCourtMaxHeight();
+                        int num22 = court.CheckCourtMaxHeight();
                         if (num22 < 6)
                         {
                             ࢸ = 2;
@@ -1685,8 +1685,8 @@ public partial class GameRunControler : MonoBehaviour {
                     }
                     else if (dts == 2)
                     {
-                        int num23 = ࢿ.CheckCrazyModeMaxHeight();
-                        int num24 = ࢿ.CheckCourtMaxHeight();
+                        int num23 = court.CheckCrazyModeMaxHeight();
+                        int num24 = court.CheckCourtMaxHeight();
                         if (num23 < 6 && num24 < 10)
                         {
                             ࢸ = 2;
@@ -1770,12 +1770,12 @@ public partial class GameRunControler : MonoBehaviour {
                     {
                         if(dts == 2 && dsm < 8)
                         {
-                            int num30 = ࢿ.CheckCrazyModeMaxHeight();
-                            int num31 = ࢿ.CheckCourtMaxHeight();
+                            int num30 = court.CheckCrazyModeMaxHeight();
+                            int num31 = court.CheckCourtMaxHeight();
                             if (num30 < 6 && num31 < 12)
                             {
                                 ࢸ = 2;
-                                ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num30, 800f, ࡲ, this);
+                                court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num30, 800f, ࡲ, this);
                                 return;
                             }
                         }
@@ -1788,14 +1788,14 @@ public partial class GameRunControler : MonoBehaviour {
                             drl.gameObject.SetActive(false);
 
                             dsm = 10;
-                            ࢃࣧ.cjn.PlaySpecialSound(0, 0);
+                            ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSound(0, 0);
                         }
                         else if (dsm == 10)
                         {
-                            if (!ࢃࣧ.cjn.GetSpecialSoundPlay(0))
+                            if (!ࢃࣧ.mGameMusicAudioContronler.GetSpecialSoundPlay(0))
                             {
-                                ࢃࣧ.cjn.PlayEffectSound(13);
-                                ࢿ.ClearAllLink();
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(13);
+                                court.ClearAllLink();
                                 dsm = 8;
                             }
                         }
@@ -1807,23 +1807,23 @@ public partial class GameRunControler : MonoBehaviour {
                                 // 6, 11, 21 or 31.
                                 if (dve >= 31)
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(31);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(31);
                                 }
                                 else if (dve >= 21)
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(30);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(30);
                                 }
                                 else if (dve >= 11)
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(29);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(29);
                                 }
                                 else if (dve >= 6)
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(28);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(28);
                                 }
                                 else if (dve >= 3)
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(27);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(27);
                                 }
                                 if ((int)dvf < dve)
                                 {
@@ -1836,9 +1836,9 @@ public partial class GameRunControler : MonoBehaviour {
                             if(dtz == 0)
                             {
                                 SetGameLevelLock();
-                                ࢿ.MoveClearCourt();
+                                court.MoveClearCourt();
 
-                                CreatAssistEffect(dwo.GetObj(ࢄࢸ[37]));
+                                CreatAssistEffect(resourcesManager.GetObj(effectNames[37]));
                                 if (drp != null)
                                 {
                                     drp.gameObject.SetActive(false);
@@ -1853,16 +1853,16 @@ public partial class GameRunControler : MonoBehaviour {
                     // All clear: a board emptied by a real clear (ࡂ) gives a bonus. Mode 2 adds it
                     // to the coin counter and its animated display; other modes except 3 show a
                     // score popup.
-                    if (ࡂ && ࢿ.CheckAllClear())
+                    if (ࡂ && court.CheckAllClear())
                     {
-                        GameObject obj4 = CreatObj(dwo.GetObj(ࢄࢸ[40]), 0, -300f, (float)1100, ࢃࣧ.GUIParent);
+                        GameObject obj4 = CreatObj(resourcesManager.GetObj(effectNames[40]), 0, -300f, (float)1100, ࢃࣧ.GUIParent);
                         if(GlobalGameDate.eos == 2)
                         {
-                            ࣈࡇ.ࣃ = (ObscuredInt)((int)ࣈࡇ.ࣃ + 1000 * (int)ࡦ);
+                            gameManager.showScore = (ObscuredInt)((int)gameManager.showScore + 1000 * (int)ࡦ);
                             GlobalGameDate.eqo = GlobalGameDate.eqo + 1000 * (int)ࡦ;
-                            if (dqt.GetNum() < (int)ࣈࡇ.ࣃ)
+                            if (dqt.GetNum() < (int)gameManager.showScore)
                             {
-                                dqt.SetSlowAdd((int)ࣈࡇ.ࣃ - dqt.GetNum());
+                                dqt.SetSlowAdd((int)gameManager.showScore - dqt.GetNum());
                                 dqt.SetAnim_Press();
                             }
                         }
@@ -1883,44 +1883,44 @@ public partial class GameRunControler : MonoBehaviour {
                     {
                         ࢸ = 2;
                     }
-                    else if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 0 && ࣈࡇ.ࢴ >= ࣈࡇ.ࢷ)
+                    else if (gameManager.moveType > 0 && gameManager.cxt == 0 && gameManager.ࢴ >= gameManager.ࢷ)
                     {
                         // Stage progress: the stage view updates once ࢴ (or ࢳ) reaches ࢷ, and that
                         // counter is reset.
                         UpdateGameView();
-                        ࣈࡇ.ࢴ = 0;
+                        gameManager.ࢴ = 0;
                         ࢸ = 2;
                     }
-                    else if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 1 && ࣈࡇ.ࢳ >= ࣈࡇ.ࢷ)
+                    else if (gameManager.moveType > 0 && gameManager.cxt == 1 && gameManager.ࢳ >= gameManager.ࢷ)
                     {
                         UpdateGameView();
-                        ࣈࡇ.ࢳ = 0;
+                        gameManager.ࢳ = 0;
                         ࢸ = 2;
                     }
-                    else if (ࣈࡇ.cxb && ࣈࡇ.ࢠ)
+                    else if (gameManager.cxb && gameManager.ࢠ)
                     {
-                        int num32 = ࢿ.CheckCourtMaxHeight();
+                        int num32 = court.CheckCourtMaxHeight();
                         if (num32 < 6)
                         {
                             int num33 = dub;
                             dub = dub + 6 - num32;
-                            if (dub >= ࣈࡇ.cxe)
+                            if (dub >= gameManager.cxe)
                             {
-                                dub = ࣈࡇ.cxe;
-                                ࣈࡇ.ࢠ = false;
+                                dub = gameManager.cxe;
+                                gameManager.ࢠ = false;
                             }
                             ࢸ = 2;
-                            ࢿ.SetInitCanMove(ࠉ, dub - num33, mTiles, dub, 800f, this);
+                            court.SetInitCanMove(mMainUILayerObj, dub - num33, mTiles, dub, 800f, this);
                         }
                     }
                     else if (dts == 2)
                     {
-                        int num34 = ࢿ.CheckCrazyModeMaxHeight();
-                        int num35 = ࢿ.CheckCourtMaxHeight();
+                        int num34 = court.CheckCrazyModeMaxHeight();
+                        int num35 = court.CheckCourtMaxHeight();
                         if (num34 < 6 && num35 < 12)
                         {
                             ࢸ = 2;
-                            ࢿ.SetCrazyMode(ࡌ, ࠉ, 6 - num34, 800f, -1, this);
+                            court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num34, 800f, -1, this);
                         }
                     }
 
@@ -1930,11 +1930,11 @@ public partial class GameRunControler : MonoBehaviour {
                         // Target reward for ࡷ 4: once enough lines are cleared, a hidden flyer
                         // spawns at the cell of the last clear and is counted in dtz, so the
                         // finishing step waits for it.
-                        if (dsm == 0 && ࣈࡇ.ࡷ == 4 && ࡖ >= ࣈࡇ.ࢹ)
+                        if (dsm == 0 && gameManager.initType == 4 && ࡖ >= gameManager.ࢹ)
                         {
-                            GameObject gameObject = CreatObj(dwo.GetObj(ࢄࢸ[22]), (float)dtp * Court.ࣉ, (float)(-(float)dtq * Court.bnn), 0f, ࠉ);
+                            GameObject gameObject = CreatObj(resourcesManager.GetObj(effectNames[22]), (float)dtp * Court.ࣉ, (float)(-(float)dtq * Court.bnn), 0f, mMainUILayerObj);
                             UIAnimationButton component = gameObject.GetComponentInChildren<UIAnimationButton>();
-                            component.SetSkin(ࣈࡇ.ࢹ.ToString());
+                            component.SetSkin(gameManager.ࢹ.ToString());
                             MoveObject component2 = gameObject.GetComponent<MoveObject>();
                             component2.MoveDestinationGo = dvj.transform;
                             gameObject.SetActive(false);
@@ -1945,14 +1945,14 @@ public partial class GameRunControler : MonoBehaviour {
                         // -1 from CheckGameOver means the stack has overflowed. Revive paths clear
                         // rows from the top in this order: ࢇࡑ 3, dxc, the epn revive, then
                         // invincibility (dtv). If none applies, the game ends.
-                        if (ࣈࡇ.CheckGameOver() == -1 && dsm == 0)
+                        if (gameManager.CheckGameOver() == -1 && dsm == 0)
                         {
                             if (ࢇࡑ == 3)
                             {
                                 // For example, with Court.COURT_HEIGHT = 24, this clears rows 0 through 2.
                                 for (int row = 0; row < Court.COURT_HEIGHT - 20 - 1; row++)
                                 {
-                                    ࢿ.eliminateRowsOver(row, 1, this);
+                                    court.eliminateRowsOver(row, 1, this);
                                 }
                             }
                             else if (dxc)
@@ -1960,7 +1960,7 @@ public partial class GameRunControler : MonoBehaviour {
                                 dxc = false;
                                 for (int row = 0; row < Court.COURT_HEIGHT - 20 + 4; row++)
                                 {
-                                    ࢿ.eliminateRowsOver(row, 1, this);
+                                    court.eliminateRowsOver(row, 1, this);
                                 }
                             }
                             else if (GlobalGameDate.epn)
@@ -1968,7 +1968,7 @@ public partial class GameRunControler : MonoBehaviour {
                                 GlobalGameDate.epn = false;
                                 for (int row = 0; row < Court.COURT_HEIGHT - 20 + 4; row++)
                                 {
-                                    ࢿ.eliminateRowsOver(row, 1, this);
+                                    court.eliminateRowsOver(row, 1, this);
                                 }
                             }
                             else if (dtv)
@@ -1982,11 +1982,11 @@ public partial class GameRunControler : MonoBehaviour {
                                     dwd = true;
                                     GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(81);
                                     dwf = pDlgObj.GetComponent<GameTileTeachControler>();
-                                    dwf.eii.text = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
-                                    dwf.ࡅ.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
-                                    dwf.ࡅ.gameObject.SetActive(false);
-                                    dwf.ࠐ.gameObject.SetActive(false);
-                                    dwf.eii.gameObject.SetActive(false);
+                                    dwf.showLabel.text = "[520f0f]勇士，前五关您拥有[-][ff0000]无敌状态[-][520f0f]。[-]";
+                                    dwf.mp.transform.localPosition = CTools.getVector3(90f, -288f, 0f);
+                                    dwf.mp.gameObject.SetActive(false);
+                                    dwf.bgText0.gameObject.SetActive(false);
+                                    dwf.showLabel.gameObject.SetActive(false);
                                     dwf.SetMoveUISprite(CTools.getVector3(0f, 595f, 0f), CTools.getVector3(0f, -700f, 0f), 1500f,CTools.getVector3(0f, 169f, 0f), CTools.getVector3(0f, -274f, 0f), 1500f);
                                     dwf.SetTeachAppear();
                                     AddTimeOrStepNoShow(25);
@@ -2022,23 +2022,23 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             if (dve >= 31)
                             {
-                                ࢃࣧ.cjn.PlayEffectSound(31);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(31);
                             }
                             else if (dve >= 21)
                             {
-                                ࢃࣧ.cjn.PlayEffectSound(30);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(30);
                             }
                             else if (dve >= 11)
                             {
-                                ࢃࣧ.cjn.PlayEffectSound(29);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(29);
                             }
                             else if (dve >= 6)
                             {
-                                ࢃࣧ.cjn.PlayEffectSound(28);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(28);
                             }
                             else if (dve >= 3)
                             {
-                                ࢃࣧ.cjn.PlayEffectSound(27);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(27);
                             }
                             if ((int)dvf < dve)
                             {
@@ -2055,7 +2055,7 @@ public partial class GameRunControler : MonoBehaviour {
                         ࣄ = 0;
                         ࢇ = 0;
 
-                        ࢿ.InitStarPower();
+                        court.InitStarPower();
                         // An avalanche effect is still active: it either plays again with drx or
                         // ends, then goes to ࢸ -3 so the piece is pushed up to a row where it
                         // fits.
@@ -2077,7 +2077,7 @@ public partial class GameRunControler : MonoBehaviour {
 
                         // Tutorial holds after settling. Returning here stops the new piece from
                         // spawning while the scripted step waits.
-                        if (GlobalGameDate.eor == -1 && ࣈࡇ.ࡵ && GlobalGameDate.eny == -1)
+                        if (GlobalGameDate.eor == -1 && gameManager.ࡵ && GlobalGameDate.eny == -1)
                         {
                             if (GlobalGameDate.enx == 0)
                             {
@@ -2099,7 +2099,7 @@ public partial class GameRunControler : MonoBehaviour {
                                 return;
                             }
                         }
-                        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && ࣈࡇ.ࡵ)
+                        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && gameManager.ࡵ)
                         {
                             if (GlobalGameDate.enx == 0)
                             {
@@ -2122,10 +2122,10 @@ public partial class GameRunControler : MonoBehaviour {
                                 dwd = true;
                                 GameObject pDlgObj = ࢃࣧ.CreateGUIPrefabNoInList(85);
                                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
-                                dwe.eii.gameObject.SetActive(false);
+                                dwe.showLabel.gameObject.SetActive(false);
                                 dwe.SetAnimShowText(3);
-                                dwe.ࠐ.gameObject.SetActive(false);
-                                dwe.ࡅ.gameObject.SetActive(false);
+                                dwe.bgText0.gameObject.SetActive(false);
+                                dwe.mp.gameObject.SetActive(false);
                                 dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
                                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);
                                 dwe.SetAnimBgCloseOpen(7);
@@ -2136,7 +2136,7 @@ public partial class GameRunControler : MonoBehaviour {
 
                         // Spawns the next piece only if none is visible, so a piece that is
                         // already spawned is not replaced.
-                        if (!ࢥ.CheckTileVisible())
+                        if (!mCurTile.CheckTileVisible())
                             InitCurrentTile();
 
                         if (GameTeachData.ࡥ != 2)
@@ -2150,16 +2150,16 @@ public partial class GameRunControler : MonoBehaviour {
                         }
                         // The threat level goes up as the limit gets close: 10 seconds or less in
                         // time mode, or 5 steps or less in step mode.
-                        if (ࣈࡇ.failType == 1)
+                        if (gameManager.failType == 1)
                         {
-                            if (ࣈࡇ.cxi - (float)ࣈࡇ.hnh <= 10)
+                            if (gameManager.failBelow - (float)gameManager.showSpeed <= 10)
                             {
                                 GameTeachData.ࡺ = 6;
                             }
                         }
-                        else if (ࣈࡇ.failType == 2)
+                        else if (gameManager.failType == 2)
                         {
-                            if (ࣈࡇ.cxi - (int)ࣈࡇ.hng <= 5)
+                            if (gameManager.failBelow - (int)gameManager.hng <= 5)
                             {
                                 GameTeachData.ࡺ = 5;
                             }
@@ -2206,7 +2206,7 @@ public partial class GameRunControler : MonoBehaviour {
                             else if (GlobalGameDate.enx == 90)
                             {
                                 SetYuSheTeach(0);
-                                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
+                                dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 180f, 0f));
                                 dwe.setAnimMove(CTools.getVector3(222f, -530f, 0f), 200f);
                                 GlobalGameDate.enx = 91;
                                 dwd = true;
@@ -2217,8 +2217,8 @@ public partial class GameRunControler : MonoBehaviour {
                             else if (GlobalGameDate.enx == 100)
                             {
                                 dwe.ClearAnimMove();
-                                dwe.ࡅ.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 0f, 0f));
-                                dwe.ࡅ.transform.localPosition = CTools.getVector3(176f, -330f, 0f);
+                                dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0f, 0f, 0f));
+                                dwe.mp.transform.localPosition = CTools.getVector3(176f, -330f, 0f);
                                 GlobalGameDate.enx = 105;
                                 return;
                             }
@@ -2302,7 +2302,7 @@ public partial class GameRunControler : MonoBehaviour {
         else
         {
             // Locking: runs once the piece has settled (dsh), with no pending motion and ࢸ at 0.
-            if (dxe == 0 && dsh && ࢸ == 0 && !ࢿ.CheckBlockIsMove() && !ࢥ.flj && !ࢥ.CheckBlockIsMove() && ࢿ.CheckBlockIsCheck())
+            if (dxe == 0 && dsh && ࢸ == 0 && !court.CheckBlockIsMove() && !mCurTile.flj && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
             {
                 // This tutorial step stops the lock and puts the piece back at spawn row 8,
                 // centred for a width of 5.
@@ -2312,15 +2312,15 @@ public partial class GameRunControler : MonoBehaviour {
                     GlobalGameDate.enx = 85;
 
                     ClearYushe();
-                    ࢥ.setOffset((Court.mMaxX - 5) / 2 + 1, 8);
+                    mCurTile.setOffset((Court.mMaxX - 5) / 2 + 1, 8);
                     return;
                 }
-                ࢿ.placeTile(ࢥ);
+                court.placeTile(mCurTile);
                 // Recording mode: the locked piece and when it dropped are saved for replay.
                 if (ࢪ == 1)
                 {
-                    AddVideo_mTile(ࢥ);
-                    AddVideo_mDownTime(due - 1, ࢥ.getShape(), ࢥ.getOffsetX(), ࢥ.getOffsetY(), (float)ࣈࡇ.hnh);
+                    AddVideo_mTile(mCurTile);
+                    AddVideo_mDownTime(due - 1, mCurTile.getShape(), mCurTile.getOffsetX(), mCurTile.getOffsetY(), (float)gameManager.showSpeed);
                 }
                 dsj = false;
                 dsi = false;
@@ -2332,20 +2332,20 @@ public partial class GameRunControler : MonoBehaviour {
                 else
                 {
                     // Each lock counts as one step, except during tutorial step 156.
-                    ࣈࡇ.hng = ࣈࡇ.hng + 1U;
+                    gameManager.hng = gameManager.hng + 1U;
                 }
 
 
-                if (ࣈࡇ.moveType > 0 && ࣈࡇ.cxt == 1)
+                if (gameManager.moveType > 0 && gameManager.cxt == 1)
                 {
-                    ࣈࡇ.ࢳ = ࣈࡇ.ࢳ + 1;
+                    gameManager.ࢳ = gameManager.ࢳ + 1;
                 }
                 // ࢻ > 1 counts as a spin lock. Each spin in a row raises the effect level, and it
                 // stops at Spin4. Outside mode 3 it is worth 200 points.
                 if (ࢻ > 1)
                 {
                     dty++;
-                    GameObject gameObject2 = CreatObj(dwo.GetObj(ࢄࢸ[ࡗ]), ࢥ.getOffsetX() * Court.ࣉ + 23, -(ࢥ.getOffsetY()) * Court.bnn, 0f, ࠉ);
+                    GameObject gameObject2 = CreatObj(resourcesManager.GetObj(effectNames[ࡗ]), mCurTile.getOffsetX() * Court.ࣉ + 23, -(mCurTile.getOffsetY()) * Court.bnn, 0f, mMainUILayerObj);
                     UIAnimationButton component2 = gameObject2.GetComponent<UIAnimationButton>();
                     if (dty > 4)
                     {
@@ -2358,14 +2358,14 @@ public partial class GameRunControler : MonoBehaviour {
 
                     if(GlobalGameDate.eos != 3)
                     {
-                        CreatNormalScore(dqz.gameObject.transform, ࢥ.getOffsetX() * Court.ࣉ + 23, -(ࢥ.getOffsetY()) * Court.bnn, 200);
+                        CreatNormalScore(dqz.gameObject.transform, mCurTile.getOffsetX() * Court.ࣉ + 23, -(mCurTile.getOffsetY()) * Court.bnn, 200);
                     }
                 }
                 else
                 {
                     dty = 0;
                 }
-                int[] array7 = ࢿ.removeLines(ࣈࡇ, this);
+                int[] array7 = court.removeLines(gameManager, this);
                 if (array7[0] > 0)
                 {
                     if (ࠀࣻ != null)
@@ -2393,7 +2393,7 @@ public partial class GameRunControler : MonoBehaviour {
                     }
                     if (GlobalGameDate.eot == 2)
                     {
-                        CreatFuwenScore(dwo.GetObj(ࢄࢸ[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array7[4] * Court.bnn), array7[0]);
+                        CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array7[4] * Court.bnn), array7[0]);
                     }
                     // Modes 2 and 3 count combos per lock here and play milestone sounds at exact
                     // combo values (2, 5, 10, 20, 30). Other modes do this in the clear
@@ -2413,19 +2413,19 @@ public partial class GameRunControler : MonoBehaviour {
                             switch (dve - 1)
                             {
                                 case 2:
-                                    ࢃࣧ.cjn.PlayEffectSound(27);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(27);
                                     break;
                                 case 5:
-                                    ࢃࣧ.cjn.PlayEffectSound(28);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(28);
                                     break;
                                 case 10:
-                                    ࢃࣧ.cjn.PlayEffectSound(29);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(29);
                                     break;
                                 case 20:
-                                    ࢃࣧ.cjn.PlayEffectSound(30);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(30);
                                     break;
                                 case 30:
-                                    ࢃࣧ.cjn.PlayEffectSound(31);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(31);
                                     break;
                             }
                         }
@@ -2453,29 +2453,29 @@ public partial class GameRunControler : MonoBehaviour {
                                 dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
                                 break;
                         }
-                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dwn);
+                        ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dwn);
                     }
                     else
                     {
                         dwn = 0;
-                        ࢃࣧ.cjn.PlaySpecialSoundNow(2, 3 + dtr);
+                        ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dtr);
                     }
                     dtr++;
 
                     // Target-shape reward: shape / 4 gives the piece type (4 rotations each), and
                     // it is checked against the target ࢹ.
-                    if (ࣈࡇ.ࡷ == 5 && ࢥ.getShape() / 4 == ࣈࡇ.ࢹ)
+                    if (gameManager.initType == 5 && mCurTile.getShape() / 4 == gameManager.ࢹ)
                     {
-                        GameObject gameObject2 = CreatObj(dwo.GetObj(ࢄࢸ[21]), (float)dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 0f, ࠉ);
+                        GameObject gameObject2 = CreatObj(resourcesManager.GetObj(effectNames[21]), (float)dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 0f, mMainUILayerObj);
                         UIAnimationButton component = gameObject2.GetComponentInChildren<UIAnimationButton>();
-                        component.SetSkin(ࣈࡇ.ࢹ.ToString());
+                        component.SetSkin(gameManager.ࢹ.ToString());
                         MoveObject component2 = gameObject2.GetComponent<MoveObject>();
                         component2.MoveDestinationGo = dvj.transform;
                         gameObject2.SetActive(false);
                         ࠨ.Add(gameObject2);
                         dtz++;
                     }
-                    GlobalGameDate.TaskCount(4, ࢥ.getShape() / 4);
+                    GlobalGameDate.TaskCount(4, mCurTile.getShape() / 4);
                     if (array7[0] >= 4)
                     {
                         if (drs > 0)
@@ -2529,9 +2529,9 @@ public partial class GameRunControler : MonoBehaviour {
                     // shape skin.
                     if (ࢻ > 1)
                     {
-                        GameObject gameObject2 = CreatObj(dwo.GetObj(ࢄࢸ[42]), (float)dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 0f, ࠉ);
+                        GameObject gameObject2 = CreatObj(resourcesManager.GetObj(effectNames[42]), (float)dup[array7[4]].bnk * Court.ࣉ, (float)(-(float)dup[array7[4]].ࡡ * Court.bnn), 0f, mMainUILayerObj);
                         UIAnimationButton component2 = gameObject2.GetComponentInChildren<UIAnimationButton>();
-                        int num38 = ࢥ.getShape() / 4;
+                        int num38 = mCurTile.getShape() / 4;
                         component2.SetSkin(num38.ToString());
 
                         if(GlobalGameDate.eos != 3)
@@ -2550,16 +2550,16 @@ public partial class GameRunControler : MonoBehaviour {
                         switch (ࢨ)
                         {
                             case 1:
-                                ࢃࣧ.cjn.PlayEffectSound(21);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(21);
                                 break;
                             case 2:
                                 if (GlobalGameDate.ࢪ == 1)
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(56);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(56);
                                 }
                                 else
                                 {
-                                    ࢃࣧ.cjn.PlayEffectSound(22);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(22);
                                 }
                                 break;
                         }
@@ -2578,7 +2578,7 @@ public partial class GameRunControler : MonoBehaviour {
 
                     // Energy is drained when nothing is cleared: 1 for each empty lock with dts 2,
                     // or 1 for every second empty lock with dts 1.
-                    if (dts == 2 && ࣈࡇ.ࡸ)
+                    if (dts == 2 && gameManager.ࡸ)
                     {
                         if (dto > 0)
                         {
@@ -2586,7 +2586,7 @@ public partial class GameRunControler : MonoBehaviour {
                             ShowEnergyAnim(true, dto);
                         }
                     }
-                    else if (dts == 1 && ࣈࡇ.ࡸ)
+                    else if (dts == 1 && gameManager.ࡸ)
                     {
                         ࢬ++;
                         if (ࢬ >= 2)
@@ -2603,7 +2603,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // The next piece is prepared but kept hidden until the resolution pass (ࢸ 1)
                 // finishes.
                 SetCurrentTile();
-                ࢥ.SetTileVisible(false);
+                mCurTile.SetTileVisible(false);
                 dsh = false;
 
                 ࢸ = 1;
@@ -2673,12 +2673,12 @@ public partial class GameRunControler : MonoBehaviour {
                         return;
                     }
                 }
-                else if(ࢪ == 2 && videoControlers.Count > due && videoControlers[ࢥ.m_Tileindex].fru > 0f && videoControlers[ࢥ.m_Tileindex].fru <= (float)ࣈࡇ.hnh)
+                else if(ࢪ == 2 && videoControlers.Count > due && videoControlers[mCurTile.m_Tileindex].fru > 0f && videoControlers[mCurTile.m_Tileindex].fru <= (float)gameManager.showSpeed)
                 {
            
-                    ࢥ.SetMTile(videoControlers[ࢥ.m_Tileindex].frs, true);
-                    ࢥ.setOffset(videoControlers[ࢥ.m_Tileindex].ࢍ, videoControlers[ࢥ.m_Tileindex].frt);
-                    ࢥ.CheckLinkBlock();
+                    mCurTile.SetMTile(videoControlers[mCurTile.m_Tileindex].frs, true);
+                    mCurTile.setOffset(videoControlers[mCurTile.m_Tileindex].ࢍ, videoControlers[mCurTile.m_Tileindex].frt);
+                    mCurTile.CheckLinkBlock();
                     ࠤ = false;
                     dsh = true;
                     ࡊ = 0;
@@ -2725,18 +2725,18 @@ public partial class GameRunControler : MonoBehaviour {
         {
             return;
         }
-        ࣈࡇ.ࣃ = (ObscuredInt)((int)ࣈࡇ.ࣃ + score);
-        gameScore = (int)ࣈࡇ.ࣃ;
+        gameManager.showScore = (ObscuredInt)((int)gameManager.showScore + score);
+        gameScore = (int)gameManager.showScore;
         if (GlobalGameDate.eos == 2 || GlobalGameDate.eos == 3)
         {
             GlobalGameDate.eqo = GlobalGameDate.eqo + score;
-            if (dqt.GetNum() < (int)ࣈࡇ.ࣃ)
+            if (dqt.GetNum() < (int)gameManager.showScore)
             {
-                dqt.SetSlowAdd((int)ࣈࡇ.ࣃ - dqt.GetNum());
+                dqt.SetSlowAdd((int)gameManager.showScore - dqt.GetNum());
                 dqt.SetAnim_Press();
             }
         }
-        GameObject obj = CreatObj(dwo.GetObj(ࢄࢸ[1]), x, y, 0f, ࠉ);
+        GameObject obj = CreatObj(resourcesManager.GetObj(effectNames[1]), x, y, 0f, mMainUILayerObj);
         if (obj == null)
         {
             return;
@@ -2766,7 +2766,7 @@ public partial class GameRunControler : MonoBehaviour {
         {
             maxCombo = combo;
         }
-        GameObject obj = CreatObj(dwo.GetObj(ࢄࢸ[8]), 230f, -400f, 0f, ࠉ);
+        GameObject obj = CreatObj(resourcesManager.GetObj(effectNames[8]), 230f, -400f, 0f, mMainUILayerObj);
         if (obj != null)
         {
             NumberShow number = obj.GetComponentInChildren<NumberShow>();
@@ -2794,7 +2794,7 @@ public partial class GameRunControler : MonoBehaviour {
             return;
         }
         dru = count;
-        GameObject obj = CreatObj(dwo.GetObj(ࢄࢸ[9]), 230f, -300f, 0f, ࠉ);
+        GameObject obj = CreatObj(resourcesManager.GetObj(effectNames[9]), 230f, -300f, 0f, mMainUILayerObj);
         if (obj != null)
         {
             NumberShow number = obj.GetComponentInChildren<NumberShow>();
@@ -2804,7 +2804,7 @@ public partial class GameRunControler : MonoBehaviour {
                 number.Init();
             }
         }
-        ࢃࣧ.cjn.PlayEffectSound(24);
+        ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(24);
     }
 
     /// <summary>
@@ -2814,7 +2814,7 @@ public partial class GameRunControler : MonoBehaviour {
     private void CreatFuwenScore(GameObject prefab, Transform target, float x, float y, int count)
     {
         FuWenClass1Score += count;
-        GameObject obj = CreatObj(prefab, x, y, 0f, ࠉ);
+        GameObject obj = CreatObj(prefab, x, y, 0f, mMainUILayerObj);
         if (obj == null)
         {
             return;
@@ -2837,7 +2837,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void CreatRomoveAnim(float y)
     {
-        CreatObj(texiaoClear, (float)(Court.ࣉ * 5), y, 0f, ࠉ);
+        CreatObj(texiaoClear, (float)(Court.ࣉ * 5), y, 0f, mMainUILayerObj);
     }
 
     /// <summary>
@@ -2869,19 +2869,19 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void CreatShowTime()
     {
-        CreatObj(dwo.GetObj(ࢄࢸ[15]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
-        drf = dwo.GetObj(ࢄࢸ[28]);
+        CreatObj(resourcesManager.GetObj(effectNames[15]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
+        drf = resourcesManager.GetObj(effectNames[28]);
         int left = 0;
-        if (ࣈࡇ.failType == 1)
+        if (gameManager.failType == 1)
         {
-            left = (int)((ࣈࡇ.cxi - (float)ࣈࡇ.hnh) / 2f);
+            left = (int)((gameManager.failBelow - (float)gameManager.showSpeed) / 2f);
         }
-        else if (ࣈࡇ.failType == 2)
+        else if (gameManager.failType == 2)
         {
-            left = ࣈࡇ.cxi - (int)ࣈࡇ.hng;
+            left = gameManager.failBelow - (int)gameManager.hng;
         }
         dwz.Clear();
-        CourtTile[,] matrix = ࢿ.getMatrix();
+        CourtTile[,] matrix = court.getMatrix();
         for (int y = 0; y < Court.COURT_HEIGHT; y++)
         {
             for (int x = 0; x < Court.mMaxX; x++)
@@ -2922,11 +2922,11 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool moveLeft()
     {
-        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return false;
         }
-        if (!ࢥ.moveLeftOnCourt(ࢿ))
+        if (!mCurTile.moveLeftOnCourt(court))
         {
             return false;
         }
@@ -2937,11 +2937,11 @@ public partial class GameRunControler : MonoBehaviour {
 
     private bool moveRight()
     {
-        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return false;
         }
-        if (!ࢥ.moveRightOnCourt(ࢿ))
+        if (!mCurTile.moveRightOnCourt(court))
         {
             return false;
         }
@@ -2956,11 +2956,11 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool moveDown()
     {
-        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return false;
         }
-        if (ࢥ.moveDownOnCourt(ࢿ))
+        if (mCurTile.moveDownOnCourt(court))
         {
             return true;
         }
@@ -2976,34 +2976,34 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool rotate_right()
     {
-        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return false;
         }
-        int turned = ࢥ.rotateRightOnCourt(ࢿ);
+        int turned = mCurTile.rotateRightOnCourt(court);
         if (turned == 0)
         {
             return false;
         }
         ࢻ = turned;
-        ࢃࣧ.cjn.PlayEffectSound(2);
+        ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(2);
         CheckYuShe();
         return true;
     }
 
     private bool rotate_left()
     {
-        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return false;
         }
-        int turned = ࢥ.rotateLeftOnCourt(ࢿ);
+        int turned = mCurTile.rotateLeftOnCourt(court);
         if (turned == 0)
         {
             return false;
         }
         ࢻ = turned;
-        ࢃࣧ.cjn.PlayEffectSound(2);
+        ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(2);
         CheckYuShe();
         return true;
     }
@@ -3013,7 +3013,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void fastDrop()
     {
-        if (ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return;
         }
@@ -3028,20 +3028,20 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void fastDrop(TileShow target, int[,] path)
     {
-        if (target == null || ࢥ == null || !ࢥ.CheckTileVisible() || ࢥ.flj || dsh || ࢸ != 0)
+        if (target == null || mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
         {
             return;
         }
         ClearYushe();
         if (path != null && path.GetLength(0) > 0)
         {
-            ࢥ.SetMovePath(path);
+            mCurTile.SetMovePath(path);
         }
         else
         {
-            ࢥ.SetMTile(target.getShape(), true);
-            ࢥ.setOffset(target.getOffsetX(), target.getOffsetY());
-            ࢥ.CheckLinkBlock();
+            mCurTile.SetMTile(target.getShape(), true);
+            mCurTile.setOffset(target.getOffsetX(), target.getOffsetY());
+            mCurTile.CheckLinkBlock();
         }
         ࠤ = false;
         dsh = true;
@@ -3055,7 +3055,7 @@ public partial class GameRunControler : MonoBehaviour {
     private bool moveDownAllTile()
     {
         bool moved = false;
-        CourtTile[,] matrix = ࢿ.getMatrix();
+        CourtTile[,] matrix = court.getMatrix();
         for (int y = Court.COURT_HEIGHT - 2; y >= 0; y--)
         {
             for (int x = 0; x < Court.mMaxX; x++)
@@ -3134,7 +3134,7 @@ public partial class GameRunControler : MonoBehaviour {
                     // The same board items as the pets' skills: 7 split, 8 wish, 9 avalanche.
                     ࢇࡑ = goods - 6;
                     ࢆ = true;
-                    dux = CreatObj(dwo.GetObj(ࢄࢸ[ࡾ]), 250f, -750f, 0f, ࠉ);
+                    dux = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
                     if (dux != null)
                     {
                         UIAnimationLockButton anim = dux.GetComponent<UIAnimationLockButton>();
@@ -3144,7 +3144,7 @@ public partial class GameRunControler : MonoBehaviour {
                             anim.setPressState();
                         }
                     }
-                    ࢥ.SetTileVisible(false);
+                    mCurTile.SetTileVisible(false);
                     ClearYushe();
                     return true;
             }
@@ -3158,7 +3158,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool GamePowerControl()
     {
-        if (boolModeIndex != 1 || addPoint < 7 || ࢿ.CheckCourtMaxHeight() <= 0)
+        if (boolModeIndex != 1 || addPoint < 7 || court.CheckCourtMaxHeight() <= 0)
         {
             return false;
         }
@@ -3166,11 +3166,11 @@ public partial class GameRunControler : MonoBehaviour {
         ShowEnergyAnim(true, addPoint);
         for (int i = 0; i < 2; i++)
         {
-            if (ࢿ.CheckCourtMaxHeight() <= 0)
+            if (court.CheckCourtMaxHeight() <= 0)
             {
                 break;
             }
-            int[] removed = ࢿ.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
+            int[] removed = court.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
             CreatRomoveAnim(removed[2] - 46);
         }
         dtt = true;
@@ -3183,12 +3183,12 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void XuebengShowOK(GameObject obj)
     {
-        if (ࢿ.CheckCourtMaxHeight() > 0)
+        if (court.CheckCourtMaxHeight() > 0)
         {
-            int[] removed = ࢿ.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
+            int[] removed = court.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
             CreatRomoveAnim(removed[2] - 46);
         }
-        CreatObj(dwo.GetObj(ࢄࢸ[29]), 0f, 0f, 0f, ࠉ);
+        CreatObj(resourcesManager.GetObj(effectNames[29]), 0f, 0f, 0f, mMainUILayerObj);
         dtt = true;
         SetShake();
     }
@@ -3261,7 +3261,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
         if (isReduce)
         {
-            ࢃࣧ.cjn.PlayEffectSound(22);
+            ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(22);
         }
     }
 }

@@ -41,11 +41,6 @@ public partial class GameRunControler : MonoBehaviour {
     private bool gameOverBool;
     private GameTileTeachControler mGameTileTeach;
 
-    private GameManager MyGameManager
-    {
-        get { return gameManager; }
-    }
-
     /// <summary>
     /// Shifts the preview queue one step: mAfter becomes the current piece, mNextTile moves to slot
     /// 2, mNext1ForNextTile to slot 1, and slot 0 is refilled. Each piece is re-parented before its
@@ -85,7 +80,7 @@ public partial class GameRunControler : MonoBehaviour {
             // takes the slot. The boss tile is left waiting and is not cleared.
             if (mSkillWildEnergyindex >= 3)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, 0,MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, 0,gameManager);
                 mNext1ForNextTile.UpOffsetNextTile();
                 InitBlockType(mNext1ForNextTile);
             }
@@ -112,11 +107,11 @@ public partial class GameRunControler : MonoBehaviour {
             GameRunControler.videoIndex++;
             if (GameRunControler.videoIndex < GameRunControler.videoControlers.Count)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, MyGameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, gameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
                 mNext1ForNextTile.m_Tileindex = videoIndex;
 
             }else{
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList,  MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList,  gameManager);
                 mNext1ForNextTile.m_Tileindex = videoIndex;
             }
         }
@@ -126,12 +121,12 @@ public partial class GameRunControler : MonoBehaviour {
             // After that, pieces come from the default constructor.
             if (isGuideTile && guideTileIndex < probsArray.Length)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, probsArray[guideTileIndex], MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, probsArray[guideTileIndex], gameManager);
                 guideTileIndex++;
             }
             else
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList,MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList,gameManager);
                 
             }
             InitBlockType(mNext1ForNextTile);
@@ -159,7 +154,7 @@ public partial class GameRunControler : MonoBehaviour {
         {
             if (mSkillWildEnergyindex >= 3)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, 0, MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, 0, gameManager);
                 mNext1ForNextTile.UpOffsetNextTile();
                 InitBlockType(mNext1ForNextTile);
             }
@@ -187,18 +182,18 @@ public partial class GameRunControler : MonoBehaviour {
             GameRunControler.videoIndex++;
             if (GameRunControler.videoIndex < GameRunControler.videoControlers.Count)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, MyGameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, gameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
             }
             else
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, MyGameManager);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, gameManager);
             }
             mNext1ForNextTile.m_Tileindex = videoIndex;   
             
         }
         else
         {
-            mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, MyGameManager);
+            mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, gameManager);
             InitBlockType(mNext1ForNextTile);
         }        
     }
@@ -236,7 +231,7 @@ public partial class GameRunControler : MonoBehaviour {
 	private int countScore(int eliminateRow,int aType,int eliminateTileNum){
 		// Energy grows by the number of rows cleared and is capped at 7, the same full value that
 		// setGameTeachPower sets.
-		if (boolModeIndex == 1 && MyGameManager.bEveryThreeGift && addPoint < 7)
+		if (boolModeIndex == 1 && gameManager.bEveryThreeGift && addPoint < 7)
         {
             addPoint += eliminateRow;
             if (addPoint >= 7)
@@ -312,7 +307,7 @@ public partial class GameRunControler : MonoBehaviour {
         // After enough clears with no elimination (at least mCurrentMode × ADDITION_POINT), the
         // rows to eliminate are set to mCurrentMode + 1. This happens here as a side effect of
         // scoring.
-        if (MyGameManager.bIsAddWhenNoEliminate && (int)mCountForNextNoHaveEliminate >= (int)ࡦ * ADDITION_POINT)
+        if (gameManager.bIsAddWhenNoEliminate && (int)mCountForNextNoHaveEliminate >= (int)ࡦ * ADDITION_POINT)
         {
             SetEliminateBlockRow((int)ࡦ + 1);
         }
@@ -603,12 +598,12 @@ public partial class GameRunControler : MonoBehaviour {
         // Star values are stored as 3, 5 and 7 for one, two and three stars. A level only moves
         // up, so a better earlier result is never lowered. The first-pass event fires for any
         // passing score while the stored value is below one star.
-        if ((int)MyGameManager.showScore >= MyGameManager.cutWhiteLineTotalNum && GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 3)
+        if ((int)gameManager.showScore >= gameManager.cutWhiteLineTotalNum && GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 3)
         {
             GameTalkingData.getInstance().OnEvent("FailThenWin", GlobalGameDate.eor.ToString(), GlobalGameDate.eoy[GlobalGameDate.eor - 1].ToString());
         }
 
-        if ((int)MyGameManager.showScore >= MyGameManager.cutDiamondLineTotalNum)
+        if ((int)gameManager.showScore >= gameManager.cutDiamondLineTotalNum)
         {
             if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 7)
             {
@@ -617,7 +612,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.TaskCount(0,0);
             }
         }
-        else if ((int)MyGameManager.showScore >= MyGameManager.cutGoldLineTotalNum)
+        else if ((int)gameManager.showScore >= gameManager.cutGoldLineTotalNum)
         {
             if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 5)
             {
@@ -625,7 +620,7 @@ public partial class GameRunControler : MonoBehaviour {
                 GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] = 5;
             }
         }
-        else if ((int)MyGameManager.showScore >= MyGameManager.cutWhiteLineTotalNum)
+        else if ((int)gameManager.showScore >= gameManager.cutWhiteLineTotalNum)
         {
             if (GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] < 3)
             {

@@ -398,11 +398,6 @@ public partial class GameRunControler : MonoBehaviour
     public GameGUIControler guiControler;
     public GameManager gameManager;
 
-    public GameManager mGameDate
-    {
-        get { return gameManager; }
-    }
-
     private GameObject teachObject;
 
     private bool isTeach;
@@ -1307,7 +1302,7 @@ public partial class GameRunControler : MonoBehaviour
     public void SetWinStars(GameWinControler win)
     {
         win.GameRunCont = this;
-        int score = (int)gameManager.ࣃ;
+        int score = (int)gameManager.showScore;
         int stars = 1;
         if (score >= gameManager.cutDiamondLineTotalNum)
         {

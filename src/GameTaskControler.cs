@@ -71,7 +71,7 @@ public class GameTaskControler : MonoBehaviour
         // Types 4 and 5 take a skin named after AimType.
         if (taseType == 4 || taseType == 5)
         {
-            SetSkin(skl, mGameRun.mGameDate.ࢹ.ToString());
+            SetSkin(skl, mGameRun.gameManager.ࢹ.ToString());
         }
     }
     public void InitReset(int nowIndex)
@@ -93,15 +93,15 @@ public class GameTaskControler : MonoBehaviour
     /// </summary>
     void GameTaskInit(GameObject quitObj)
     {
-        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 17)
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 17)
         {
             GlobalGameDate.enx = 18;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(82);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.text = "[520f0f]咳，咳咳~  技巧在于，单次消除越多符文，收集能量越多！[-]";
-            TeachT.mText.gameObject.SetActive(false);
+            TeachT.showLabel.text = "[520f0f]咳，咳咳~  技巧在于，单次消除越多符文，收集能量越多！[-]";
+            TeachT.showLabel.gameObject.SetActive(false);
             TeachT.SetAnimShowText(2);
-            TeachT.ackBt.gameObject.SetActive(true);
+            TeachT.bgText0.gameObject.SetActive(true);
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "16");
         }
         else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 0)
@@ -110,11 +110,11 @@ public class GameTaskControler : MonoBehaviour
             GlobalGameDate.enx = 1;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(90);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.text = "[520f0f]又见面了，勇士大人！\n冒险者们都在谈论大人的业绩。\n[-][ff0000]我和我的小伙伴们[-][520f0f]全都惊呆了！[-]";
-            TeachT.mText.gameObject.SetActive(false);
+            TeachT.showLabel.text = "[520f0f]又见面了，勇士大人！\n冒险者们都在谈论大人的业绩。\n[-][ff0000]我和我的小伙伴们[-][520f0f]全都惊呆了！[-]";
+            TeachT.showLabel.gameObject.SetActive(false);
             TeachT.mSprite.gameObject.SetActive(true);
             TeachT.SetAnimShowText(0);
-            TeachT.ackBt.gameObject.SetActive(true);
+            TeachT.bgText0.gameObject.SetActive(true);
         }
         else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 0)
         {
@@ -122,8 +122,8 @@ public class GameTaskControler : MonoBehaviour
             GlobalGameDate.enx = 1;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(88);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.text = "[520f0f]哇哇！已经到这么危险的地方了吗。[-]";
-            TeachT.mText.gameObject.SetActive(false);
+            TeachT.showLabel.text = "[520f0f]哇哇！已经到这么危险的地方了吗。[-]";
+            TeachT.showLabel.gameObject.SetActive(false);
             TeachT.mSprite.gameObject.SetActive(true);
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "48");
         }
@@ -133,8 +133,8 @@ public class GameTaskControler : MonoBehaviour
             GlobalGameDate.enx = 1;
             GameObject TileTeach = mGameGUI.CreateGUIPrefabNoInList(87);
             TeachT = TileTeach.GetComponent<GameTileTeachControler>();
-            TeachT.mText.text = "[520f0f]看，在第三行，是特殊的[-][ff0000]火焰层[-][520f0f]。[-]";
-            TeachT.mText.gameObject.SetActive(false);
+            TeachT.showLabel.text = "[520f0f]看，在第三行，是特殊的[-][ff0000]火焰层[-][520f0f]。[-]";
+            TeachT.showLabel.gameObject.SetActive(false);
             TeachT.mSprite.gameObject.SetActive(true);
             TeachT.SetTeachAppear();
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "42");
@@ -170,17 +170,17 @@ public class GameTaskControler : MonoBehaviour
                 // gives aimAllArr 2 and curIdArr {1, 2, 0}, so animations "1" and "2" play.
                 int aimAllArr = 0;
                 int[] curIdArr = new int[3];
-                if (mGameRun.mGameDate.targetIce > 0)
+                if (mGameRun.gameManager.targetIce > 0)
                 {
                     curIdArr[aimAllArr] = 0;
                     aimAllArr++;
                 }
-                if (mGameRun.mGameDate.targetLock > 0)
+                if (mGameRun.gameManager.targetLock > 0)
                 {
                     curIdArr[aimAllArr] = 1;
                     aimAllArr++;
                 }
-                if (mGameRun.mGameDate.targetDi > 0)
+                if (mGameRun.gameManager.targetDi > 0)
                 {
                     curIdArr[aimAllArr] = 2;
                     aimAllArr++;
@@ -222,7 +222,7 @@ public class GameTaskControler : MonoBehaviour
             case 1:
                 OutScore.gameObject.SetActive(true);
                 OutScore.transform.localPosition = CTools.getVector3(101, 260, 0);
-                OutScore.lenghtNum = mGameRun.mGameDate.showType;
+                OutScore.lenghtNum = mGameRun.gameManager.showType;
                 OutScore.Init();
 
                 break;
@@ -231,7 +231,7 @@ public class GameTaskControler : MonoBehaviour
                 // The time goal in whole seconds; the cast drops any fraction. Example: 125 gives
                 // min 2 and sec 5. The two strings from getNumString (with 1 and 2) are joined and
                 // parsed, so NumberShow gets minutes and seconds as the digits of one number.
-                int sj = (int)(mGameRun.mGameDate.showType - mGameRun.mGameDate.showSpeed);
+                int sj = (int)(mGameRun.gameManager.showType - mGameRun.gameManager.showSpeed);
                 int min = sj / 60;
                 int sec = sj % 60;
                 OutTime.lenghtNum = int.Parse(CTools.getNumString(min.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
@@ -240,13 +240,13 @@ public class GameTaskControler : MonoBehaviour
             case 4:
                 OutScore.gameObject.SetActive(true);
                 OutScore.transform.localPosition = CTools.getVector3(156, 260, 0);
-                OutScore.lenghtNum = mGameRun.mGameDate.showType;
+                OutScore.lenghtNum = mGameRun.gameManager.showType;
                 OutScore.Init();
                 break;
             case 5:
                 OutScore.gameObject.SetActive(true);
                 OutScore.transform.localPosition = CTools.getVector3(105, 277, 0);
-                OutScore.lenghtNum = mGameRun.mGameDate.showType;
+                OutScore.lenghtNum = mGameRun.gameManager.showType;
                 OutScore.Init();
 
                 break;
@@ -299,14 +299,14 @@ public class GameTaskControler : MonoBehaviour
         {
             // Here a tap or timer moves step 23 to 24. LateUpdate then waits for ackBt and moves
             // it to 25.
-            if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 23)
+            if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 23)
             {
                 GlobalGameDate.enx = 24;
-                TeachT.mText.gameObject.SetActive(false);
-                TeachT.ackBt.setPressState1();
+                TeachT.showLabel.gameObject.SetActive(false);
+                TeachT.bgText0.setPressState1();
                 return;
             }
-            else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 25 && TeachT != null)
+            else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 25 && TeachT != null)
             {
                 Destroy(TeachT.gameObject); TeachT = null;
             }
@@ -365,13 +365,13 @@ public class GameTaskControler : MonoBehaviour
         // These branches dereference TeachT without a null check. They rely on GameTaskInit having
         // created TeachT for the same script. At step 21, ackMian is hidden once it returns to
         // normal. When ackBt is normal too, the step jumps to 25.
-        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 21)
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 21)
         {
             if (TeachT.bgText1.isNormal())
             {
                 TeachT.bgText1.gameObject.SetActive(false);
             }
-            if (TeachT.ackBt.isNormal() && !TeachT.bgText1.gameObject.activeSelf)
+            if (TeachT.bgText0.isNormal() && !TeachT.bgText1.gameObject.activeSelf)
             {
                 // The close sequence is repeated here instead of going through ExitOnClick, so
                 // keep both copies alike when the close changes.
@@ -396,17 +396,17 @@ public class GameTaskControler : MonoBehaviour
                 }
             }
         }
-        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 22)
+        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 22)
         {
-            if (TeachT.ackBt.isNormal())
+            if (TeachT.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 23;
-                TeachT.mText.gameObject.SetActive(true);
+                TeachT.showLabel.gameObject.SetActive(true);
             }
         }
-        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 24)
+        else if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 24)
         {
-            if (TeachT.ackBt.isNormal())
+            if (TeachT.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 25;
                 GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "17");
@@ -416,18 +416,18 @@ public class GameTaskControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 1)
         {
-            if (TeachT.ackBt.isNormal())
+            if (TeachT.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 2;
-                TeachT.mText.gameObject.SetActive(true);
+                TeachT.showLabel.gameObject.SetActive(true);
             }
         }
         else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 5)
         {
-            if (TeachT.ackBt.isNormal())
+            if (TeachT.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 6;
-                TeachT.ackBt.gameObject.SetActive(false);
+                TeachT.bgText0.gameObject.SetActive(false);
                 TeachT.bgText1.setPressState1();
             }
         }
@@ -447,18 +447,18 @@ public class GameTaskControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 1)
         {
-            if (TeachT.ackBt.isNormal())
+            if (TeachT.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 2;
-                TeachT.mText.gameObject.SetActive(true);
+                TeachT.showLabel.gameObject.SetActive(true);
             }
         }
         else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 5)
         {
-            if (TeachT.ackBt.isNormal())
+            if (TeachT.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 6;
-                TeachT.ackBt.gameObject.SetActive(false);
+                TeachT.bgText0.gameObject.SetActive(false);
                 TeachT.bgText1.setPressState1();
             }
         }
@@ -510,10 +510,10 @@ public class GameTaskControler : MonoBehaviour
         }
         // Guild 3 moves from 18 to 20 once TeachT's ackBt is back to normal, then shows the text
         // and sprite. TeachT must exist at this step.
-        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 18 && TeachT.ackBt.isNormal())
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 18 && TeachT.bgText0.isNormal())
         {
             GlobalGameDate.enx = 20;
-            TeachT.mText.gameObject.SetActive(true);
+            TeachT.showLabel.gameObject.SetActive(true);
             TeachT.mSprite.gameObject.SetActive(true);
         }
         TouchMove();
@@ -542,38 +542,38 @@ public class GameTaskControler : MonoBehaviour
     void PressMove()
     {
         // Child steps that wait for a finished touch; each call moves at most one step.
-        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.mGameDate.ࡵ && GlobalGameDate.enx == 20)
+        if (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && mGameRun.gameManager.ࡵ && GlobalGameDate.enx == 20)
         {
             GlobalGameDate.enx = 21;
-            TeachT.mText.gameObject.SetActive(false);
-            TeachT.ackBt.setPressState1();
+            TeachT.showLabel.gameObject.SetActive(false);
+            TeachT.bgText0.setPressState1();
             TeachT.bgText1.setPressState1();
             TeachT.SetAnimPressClose();
         }
         else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 2)
         {
             GlobalGameDate.enx = 4;
-            TeachT.mText.text = "[520f0f]咦，这次是一种复杂的目标：\n消除[-][ff0000]指定的行数以上的行数[-][520f0f]。[-]";
+            TeachT.showLabel.text = "[520f0f]咦，这次是一种复杂的目标：\n消除[-][ff0000]指定的行数以上的行数[-][520f0f]。[-]";
             TeachT.SetAnimBgCloseOpen(1);
         }
         else if (GlobalGameDate.eor == 15 && GlobalGameDate.eny == 115 && GlobalGameDate.enx == 4)
         {
             GlobalGameDate.enx = 5;
-            TeachT.mText.gameObject.SetActive(false);
+            TeachT.showLabel.gameObject.SetActive(false);
             TeachT.SetAnimPressClose();
-            TeachT.ackBt.setPressState1();
+            TeachT.bgText0.setPressState1();
         }
         else if (GlobalGameDate.eor == 5 && GlobalGameDate.eny == 90 && GlobalGameDate.enx == 2)
         {
             GlobalGameDate.enx = 5;
-            TeachT.mText.gameObject.SetActive(false);
+            TeachT.showLabel.gameObject.SetActive(false);
             TeachT.SetAnimPressClose();
-            TeachT.ackBt.setPressState1();
+            TeachT.bgText0.setPressState1();
         }
         else if (GlobalGameDate.eor == 9 && GlobalGameDate.eny == 75 && GlobalGameDate.enx == 2)
         {
             GlobalGameDate.enx = 4;
-            TeachT.mText.text = "[520f0f]这可是需要相当高的控制和技巧哦！加油~~[-]";
+            TeachT.showLabel.text = "[520f0f]这可是需要相当高的控制和技巧哦！加油~~[-]";
             TeachT.SetAnimBgCloseOpen(1);
             GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "43");
         }
@@ -645,17 +645,17 @@ public class GameTaskControler : MonoBehaviour
                     case 0:
                         int aimAllArr = 0;
                         int[] curIdArr = new int[3];
-                        if (mGameRun.mGameDate.targetIce > 0)
+                        if (mGameRun.gameManager.targetIce > 0)
                         {
                             curIdArr[aimAllArr] = 0;
                             aimAllArr++;
                         }
-                        if (mGameRun.mGameDate.targetLock > 0)
+                        if (mGameRun.gameManager.targetLock > 0)
                         {
                             curIdArr[aimAllArr] = 1;
                             aimAllArr++;
                         }
-                        if (mGameRun.mGameDate.targetDi > 0)
+                        if (mGameRun.gameManager.targetDi > 0)
                         {
                             curIdArr[aimAllArr] = 2;
                             aimAllArr++;
@@ -696,13 +696,13 @@ public class GameTaskControler : MonoBehaviour
                         OutScore.gameObject.SetActive(true);
                         // This score position differs from case 1 in GameTaskInit.
                         OutScore.transform.localPosition = CTools.getVector3(90, 185, 0);
-                        OutScore.lenghtNum = mGameRun.mGameDate.showType;
+                        OutScore.lenghtNum = mGameRun.gameManager.showType;
                         OutScore.Init();
                         
                         break;
                     case 2:
                         OutTime.gameObject.SetActive(true);
-                        int sj = (int)(mGameRun.mGameDate.showType - mGameRun.mGameDate.showSpeed);
+                        int sj = (int)(mGameRun.gameManager.showType - mGameRun.gameManager.showSpeed);
                         int min = sj / 60;
                         int sec = sj % 60;
                         OutTime.lenghtNum = int.Parse(CTools.getNumString(min.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
@@ -711,18 +711,18 @@ public class GameTaskControler : MonoBehaviour
                     case 4:
                         OutScore.gameObject.SetActive(true);
                         OutScore.transform.localPosition = CTools.getVector3(156, 260, 0);
-                        OutScore.lenghtNum = mGameRun.mGameDate.showType;
+                        OutScore.lenghtNum = mGameRun.gameManager.showType;
                         OutScore.Init();
                         break;
                     case 5:
                         OutScore.gameObject.SetActive(true);
                         OutScore.transform.localPosition = CTools.getVector3(105, 277, 0);
-                        OutScore.lenghtNum = mGameRun.mGameDate.showType;
+                        OutScore.lenghtNum = mGameRun.gameManager.showType;
                         OutScore.Init();
                         
                         break;
                     case 6:
-                        if (mGameRun.mGameDate.rowHang.Length == 3)
+                        if (mGameRun.gameManager.rowHang.Length == 3)
                         {
                             skls[0].gameObject.SetActive(true);
                             skls[0].transform.localPosition = CTools.getVector3(185, 290, 0);
@@ -736,7 +736,7 @@ public class GameTaskControler : MonoBehaviour
                             skls[2].transform.localPosition = CTools.getVector3(218, 250, 0);
                             setAnimation(skls[2], 0, "8", true);
                         }
-                        else if (mGameRun.mGameDate.rowHang.Length == 2)
+                        else if (mGameRun.gameManager.rowHang.Length == 2)
                         {
                             skls[0].gameObject.SetActive(true);
                             skls[0].transform.localPosition = CTools.getVector3(150, 290, 0);

@@ -26,25 +26,6 @@ public class GameTileTeachControler : MonoBehaviour
 	public GameObject obj_task1;
 	public UIAnimationButton[] uis_board;
 	public UIAnimationButton mExitBtn;
-
-	/// <summary>
-	/// The names under which the play, ready and task screens reach the pointer (mp), the text
-	/// bubble (bgText0, the current one after SetAnimShowText), its label (showLabel), the
-	/// background (bgText1) and the close button (btnClose). Each reads that same field.
-	/// </summary>
-	public UIAnimationButton ࡅ { get { return mp; } }
-	public UIAnimationButton LeftRotateUISprite { get { return mp; } }
-	public UIAnimationButton mGO_Hand { get { return mp; } }
-	public UIAnimationButton mTweenScaleIncludeChildren { get { return mp; } }
-	public UIAnimationButton ࠐ { get { return bgText0; } }
-	public UIAnimationButton mGO_Talk { get { return bgText0; } }
-	public UIAnimationButton ackBt { get { return bgText0; } }
-	public UIAnimationButton isMoveObj { get { return bgText0; } }
-	public UILabel eii { get { return showLabel; } }
-	public UILabel mText { get { return showLabel; } }
-	public UIAnimationButton ࠃ { get { return bgText1; } }
-	public UIAnimationButton mUISprite { get { return bgText1; } }
-	public UIAnimationButton eil { get { return btnClose; } }
 	
 	private int showTextIndex = 0;
 	private bool animMove = false;

@@ -173,19 +173,19 @@ public class CourtTests
         GameManager time = Level("InitLevel6");
         GameManager steps = Level("InitLevel7");
         Assert.Equal(0, time.CheckGameOver());
-        time.hnh = 119.5f;
+        time.showSpeed = 119.5f;
         steps.hng = 29;
         Assert.Equal(0, time.CheckGameOver());
         Assert.Equal(0, steps.CheckGameOver());
-        time.hnh = 120f;
+        time.showSpeed = 120f;
         steps.hng = 30;
         Assert.Equal(-1, time.CheckGameOver());
         Assert.Equal(-1, steps.CheckGameOver());
 
-        time.ࣃ = 1500;
+        time.showScore = 1500;
         Assert.Equal(0, time.CheckGamePass(court));
         Assert.Equal(5f, time.CheckGameFailProgress());
-        time.ࣃ = 3000;
+        time.showScore = 3000;
         Assert.Equal(1, time.CheckGamePass(court));
         Assert.Empty(Host.Errors);
     }
@@ -367,10 +367,10 @@ public class CourtTests
             Assert.Equal(bottom, Row(CourtOf(run), y));         // one well through the rubble
         }
 
-        run.gameManager.hnh = 45f;
+        run.gameManager.showSpeed = 45f;
         Assert.Equal(0, run.gameManager.CheckGamePass(CourtOf(run)));
         Assert.Equal(5f, run.gameManager.CheckGameFailProgress());
-        run.gameManager.hnh = 90f;
+        run.gameManager.showSpeed = 90f;
         Assert.Equal(1, run.gameManager.CheckGamePass(CourtOf(run)));
         Assert.Equal(0, run.gameManager.CheckGameOver());    // no limit: only the top ends it
         Assert.Empty(Host.Errors);

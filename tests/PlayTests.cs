@@ -140,8 +140,8 @@ public class PlayTests
 
         Assert.True(Game.Until(() => Piece(run) != piece, 10f));
         Assert.Equal(1, CourtOf(run).CheckCourtMaxHeight());   // the O's top half fell into the row
-        Assert.True(run.gameManager.ࣃ > 0);
-        Assert.Equal((int)run.gameManager.ࣃ, GameRunControler.gameScore);
+        Assert.True(run.gameManager.showScore > 0);
+        Assert.Equal((int)run.gameManager.showScore, GameRunControler.gameScore);
         Assert.Empty(Host.Errors);
     }
 
@@ -152,8 +152,8 @@ public class PlayTests
         TileShow piece = Piece(run);
         Press(run, "FastDown");
 
-        Assert.True(Game.Until(() => run.gameManager.ࣃ > 0, 10f));
-        Assert.Equal(1000, (int)run.gameManager.ࣃ);
+        Assert.True(Game.Until(() => run.gameManager.showScore > 0, 10f));
+        Assert.Equal(1000, (int)run.gameManager.showScore);
         Assert.Equal(0, GameRunControler.dvn[0]);
         Assert.Empty(Host.Errors);
     }
@@ -168,7 +168,7 @@ public class PlayTests
         for (int i = 0; i < 70 && CourtOf(run).CheckCourtMaxHeight() > 0; i++) Host.Step(0.5f);
 
         Assert.Equal(0, CourtOf(run).CheckCourtMaxHeight());
-        Assert.True(run.gameManager.hnh >= 30f);
+        Assert.True(run.gameManager.showSpeed >= 30f);
         Assert.True(Game.Until(() => !(bool)Get(run, "ࢆ"), 5f));
         Assert.Empty(Host.Errors);
     }
@@ -177,7 +177,7 @@ public class PlayTests
     public void ReachingTheScoreGoalPassesTheLevelAndOpensTheWinScreen()
     {
         GameRunControler run = Play(1);
-        run.gameManager.ࣃ = run.gameManager.showType - 1;   // the goal is one point away
+        run.gameManager.showScore = run.gameManager.showType - 1;   // the goal is one point away
         ClearARow(run);
 
         Assert.True(Game.Until(() => GameObject.Find("GameWin") != null, 20f), Errors());
@@ -215,15 +215,15 @@ public class PlayTests
         Assert.NotNull(pause);
         Assert.Same(run, pause.GetComponent<GamePauseControler>().mGameRunControler);
         Assert.False(piece.CheckTileVisible());
-        float played = run.gameManager.hnh;
+        float played = run.gameManager.showSpeed;
         Host.Run(1f);
-        Assert.Equal(played, (float)run.gameManager.hnh);
+        Assert.Equal(played, (float)run.gameManager.showSpeed);
 
         Host.Click(pause.GetComponent<GamePauseControler>().CloseButton);
         Assert.True(Game.Until(() => GameObject.Find("GamePause") == null, 5f), Errors());
         Assert.True(piece.CheckTileVisible());
         Host.Run(1f);
-        Assert.True(run.gameManager.hnh > played);
+        Assert.True(run.gameManager.showSpeed > played);
         Press(run, "Left");
         Assert.Empty(Host.Errors);
     }
@@ -234,7 +234,7 @@ public class PlayTests
         GameRunControler run = Play(1);
         GameManager first = run.gameManager;
         ClearARow(run);
-        Assert.True(Game.Until(() => run.gameManager.ࣃ > 0, 10f));
+        Assert.True(Game.Until(() => run.gameManager.showScore > 0, 10f));
 
         run.GameOverReStart(null);   // the result screens' retry
         Assert.True(Game.Until(() => (bool)Get(run, "mbStartGame"), 10f), Errors());
@@ -242,7 +242,7 @@ public class PlayTests
 
         Assert.NotSame(first, run.gameManager);
         Assert.True(first == null);   // destroyed
-        Assert.Equal(0, (int)run.gameManager.ࣃ);
+        Assert.Equal(0, (int)run.gameManager.showScore);
         Assert.Equal(0u, run.gameManager.hng);
         Assert.Equal(0, CourtOf(run).CheckCourtMaxHeight());
         TileShow piece = Piece(run);
@@ -262,12 +262,12 @@ public class PlayTests
         Assert.Equal(y + 2, piece.getOffsetY());
 
         ClearARow(run);
-        Assert.True(Game.Until(() => run.gameManager.ࣃ > 0, 10f));
-        int single = run.gameManager.ࣃ;
+        Assert.True(Game.Until(() => run.gameManager.showScore > 0, 10f));
+        int single = run.gameManager.showScore;
         Assert.True(Game.Until(() => Piece(run).CheckTileVisible(), 2f));
         ClearARow(run);   // the O left on the bottom row fills its gap: a second clear in a row
-        Assert.True(Game.Until(() => run.gameManager.ࣃ > single, 10f));
-        Assert.Equal(single + single / 2, run.gameManager.ࣃ - single);   // half as much again
+        Assert.True(Game.Until(() => run.gameManager.showScore > single, 10f));
+        Assert.Equal(single + single / 2, run.gameManager.showScore - single);   // half as much again
         Assert.Equal(1, GameRunControler.ComboNum);
         Assert.Empty(Host.Errors);
     }
@@ -291,7 +291,7 @@ public class PlayTests
         GameRunControler run = Play(12);
         Press(run, "FastDown");
         Assert.True(Game.Until(() => run.gameManager.hng == 1, 10f));
-        run.gameManager.hnh = run.gameManager.showType - 0.5f;   // half a second to survive
+        run.gameManager.showSpeed = run.gameManager.showType - 0.5f;   // half a second to survive
 
         Assert.True(Game.Until(() => GameObject.Find("timeout(Clone)") != null, 2f));
         Assert.Equal(1, (int)Get(run, "dsm"));                   // the finishing waits for the effect
@@ -311,7 +311,7 @@ public class PlayTests
             filler.setOffset(0, y);
             CourtOf(run).placeTile(filler);                  // rows 19 to 22, columns 0 to 3
         }
-        run.gameManager.ࣃ = run.gameManager.showType - 1;
+        run.gameManager.showScore = run.gameManager.showType - 1;
         ClearARow(run);                                      // the goal: four rows are left
 
         Assert.True(Game.Until(() => pet.lastAnimName == pet.arrAnimPress[0], 10f), Errors());
@@ -328,7 +328,7 @@ public class PlayTests
         int y = piece.getOffsetY();
 
         Assert.True(Game.Until(() => CourtOf(run).CheckCourtMaxHeight() > 0, 20f), Errors());
-        Assert.InRange((float)run.gameManager.hnh, run.gameManager.ࢷ, run.gameManager.ࢷ + 0.1f);
+        Assert.InRange((float)run.gameManager.showSpeed, run.gameManager.ࢷ, run.gameManager.ࢷ + 0.1f);
         Assert.Equal(run.gameManager.ViewMoveStep, CourtOf(run).CheckCourtMaxHeight());
         Assert.Same(piece, Piece(run));
         Assert.Equal(y, piece.getOffsetY());                 // no gravity outside the timed modes

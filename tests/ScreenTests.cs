@@ -73,7 +73,7 @@ public class ScreenTests
         GameRunControler run = PlayLevel(6);
         Assert.True(Game.Until(() => run.ࣆ.GetComponent<Collider>().enabled && run.ࣆ.transform.lossyScale.x != 0), Errors());
         GameManager level6 = run.gameManager;
-        run.gameManager.ࣃ = run.gameManager.showType;
+        run.gameManager.showScore = run.gameManager.showType;
         GameWinControler win = Opened<GameWinControler>("GameWin");
         GameWinControler.silver_add = 300;   // the level's rewards, as the play screen hands them over
         GameWinControler.coin_add = 20;

@@ -258,7 +258,7 @@ public class TeachTests
 
         // The dialog slides in, shows its text and waits for a tap, which shows the next page.
         Assert.True(Game.Until(() => GlobalGameDate.enx == 3, 5f));
-        Assert.True(dialog.eil.gameObject.activeSelf);
+        Assert.True(dialog.btnClose.gameObject.activeSelf);
         Tap();
         Assert.True(Game.Until(() => dialog.bgText0 == dialog.showTextAction[1], 3f));
         Assert.Equal(5, GlobalGameDate.enx);
@@ -272,7 +272,7 @@ public class TeachTests
         Tap(GameRunControler.dud[0].fkz[0]);
         Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
         Assert.Equal(1u, run.gameManager.hng);
-        Assert.True(dialog.ࡅ.gameObject.activeSelf);
+        Assert.True(dialog.mp.gameObject.activeSelf);
         Assert.Empty(Host.Errors);
     }
 
