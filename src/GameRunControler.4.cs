@@ -242,6 +242,9 @@ public partial class GameRunControler : MonoBehaviour
                 GlobalGameDate.enx = ࡎ;
                 mbCanPasue = false;
                 GlobalGameDate.ࢇ = false;
+                // Lifts the hold that steps 35 and 42 put on play time and on taps on the
+                // suggested places, as the other teachings do when they hand play back.
+                dwd = false;
                 Destroy(mGameTileTeachControler.gameObject);
                 if (!mCurTile.CheckTileVisible())
                 {

@@ -755,6 +755,17 @@ public partial class GameRunControler : MonoBehaviour {
 						_y.mGameRun = this;
 						_y.Init(gameManager.initType);
 						dva = _y;
+					} else if ((GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1) || (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6)
+						|| (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0) || (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1)) {
+						// As in ShowTimeLogic: the levels whose teaching runs on the board start at
+						// once, their panel made hidden. Their teaching holds GlobalGameDate.ࢇ,
+						// which keeps a shown panel from closing (GameTaskControler.ExitOnClick).
+						GameObject goo = guiControler.ShowGameTask();
+						GameTaskControler _y = goo.GetComponent<GameTaskControler>();
+						_y.mGameRun = this;
+						_y.Init(gameManager.initType);
+						goo.SetActive(false);ShowGameTask();
+						dva = _y;
 					} else if (GlobalGameDate.mIsInitUI == 0) {
 						CTools.SetButtonCanOnClick(this.gameObject, false);
 						GameObject goo = guiControler.ShowGameTask();

@@ -1117,6 +1117,12 @@ public partial class GameRunControler : MonoBehaviour
         {
             SideButtons[i].onPress = Button_RotatePress;
         }
+        // The keys that the mode layout leaves shown, such as touch mode's rotate key
+        // "TouchRightRotate" (the one a teaching step waits for), go through it as well.
+        for (int i = 0; i < KeyButtons.Length; i++)
+        {
+            KeyButtons[i].onPress = Button_RotatePress;
+        }
         ࣆ.onClick = Button_Pause;
         InitStart();
         InitSize();

@@ -186,7 +186,7 @@ public class TeachTests
         Assert.Empty(Host.Errors);
     }
 
-    [Fact(Skip = "The play screen (GameRunControler, GUI/GameRun): the teaching starts under the goals panel, which then never closes (GameTaskControler.ExitOnClick refuses while GlobalGameDate.ࢇ), and in touch mode no key reaches Button_Rotate for step 41; see the teach report")]
+    [Fact]
     public void LevelOnesTeachingShowsItsPagesWaitsForTheTaughtMovesAndEndsSoPlayGoesOn()
     {
         GameGUIControler hub = Game.Boot();
@@ -199,6 +199,7 @@ public class TeachTests
         GameRunControler run = Object.FindObjectOfType<GameRunControler>();
         Assert.Equal("GameTeachLevel1_1", dialog.name);
         Assert.True(GlobalGameDate.ࢇ);
+        Assert.True((bool)Field(run, "mbStartGame"), "the round starts with no goals panel to close");
 
         // Each tap turns a page; the third closes the text and shows where to put the piece.
         foreach (int page in new[] { 1, 2 })
@@ -227,11 +228,13 @@ public class TeachTests
         Assert.Null(GameObject.Find("GameTeachLevel1_1"));
         Assert.Equal(5, GlobalGameDate.eny);
 
-        // Play goes on: a tap on the piece turns it.
+        // Play goes on: a tap on the piece turns it, a tap on a suggested place drops it there.
         TileShow piece = (TileShow)Field(run, "mCurTile");
         int shape = piece.getShape();
         Tap(piece.fkz[0]);
         Assert.NotEqual(shape, piece.getShape());
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => run.gameManager.hng == 2u, 5f));
 
         // The teaching state was saved: after a restart level 1 plays without it.
         hub = Restart();
@@ -265,6 +268,7 @@ public class TeachTests
 
         // The taught move is a tap on the first suggested place: a tap elsewhere does nothing.
         GameRunControler run = Object.FindObjectOfType<GameRunControler>();
+        Assert.True((bool)Field(run, "mbStartGame"));
         Tap();
         Host.Run(0.5f);
         Assert.Equal(5, GlobalGameDate.enx);
