@@ -34,18 +34,6 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int miWhichBonus;
 
-	private GameTileTeachControler mGameTileTeachControler
-	{
-		get
-		{
-			return dwe;
-		}
-		set
-		{
-			dwe = value;
-		}
-	}
-
 	/// <summary>
 	/// The tutorial steps of DoNewTeach run once a frame, after the frame's play and dialogs.
 	/// </summary>
@@ -95,17 +83,17 @@ public partial class GameRunControler : MonoBehaviour
         {
             if (GlobalGameDate.enx == 122)
             {
-                if (mGameTileTeachControler.bgText1.isNormal())
+                if (dwe.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+                    dwe.bgText1.gameObject.SetActive(false);
                 }
 
                 // The sprite is hidden above once it is back to normal. The step then waits for
                 // that and for the movement to end before pausing.
-                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+                if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 123;
-                    mGameTileTeachControler.gameObject.SetActive(false);
+                    dwe.gameObject.SetActive(false);
                     Button_Pause(null);
                 }
                 // States 122 and 154 return before paintGame. State 122 always does; the screen is
@@ -114,10 +102,10 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.enx == 154)
             {
-                if (!mGameTileTeachControler.GetMove() && mGameTileTeachControler.GetTeachType() == 0)
+                if (!dwe.GetMove() && dwe.GetTeachType() == 0)
                 {
                     GlobalGameDate.enx = 156;
-                    mGameTileTeachControler.gameObject.SetActive(false);
+                    dwe.gameObject.SetActive(false);
                     mbCanPasue = false;
                     GlobalGameDate.ࢇ = false;
                     GlobalGameDate.ࢪ = 0;
@@ -156,12 +144,12 @@ public partial class GameRunControler : MonoBehaviour
             }
             else if (GlobalGameDate.enx == 160)
             {
-                if (!mGameTileTeachControler.GetMove() && mGameTileTeachControler.GetTeachType() == 0)
+                if (!dwe.GetMove() && dwe.GetTeachType() == 0)
                 {
                     GlobalGameDate.enx = 162;
-                    mGameTileTeachControler.gameObject.SetActive(false);
+                    dwe.gameObject.SetActive(false);
                     mbCanPasue = false;
-                    Destroy(mGameTileTeachControler.gameObject);
+                    Destroy(dwe.gameObject);
                     // Unlike the other endings, state 160 keeps mbGuide set and shows the pause
                     // screen.
                     ShowPause();
@@ -170,36 +158,36 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 2 && GlobalGameDate.eny == 5)
         {
-            if (GlobalGameDate.enx == 10 && mGameTileTeachControler.bgText0.isNormal())
+            if (GlobalGameDate.enx == 10 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 20;
-                mGameTileTeachControler.SetTeachDisAppear();
-                mGameTileTeachControler.mp.gameObject.SetActive(false);
+                dwe.SetTeachDisAppear();
+                dwe.mp.gameObject.SetActive(false);
             }
-            else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.GetTeachType() == 0)
+            else if (GlobalGameDate.enx == ࡋ && dwe.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = 20;
-                mGameTileTeachControler.mp.gameObject.SetActive(true);
+                dwe.mp.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 35 && mGameTileTeachControler.GetTeachType() == 0)
+            else if (GlobalGameDate.enx == 35 && dwe.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = 40;
-                mGameTileTeachControler.SetAnimShowText(2);
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+                dwe.SetAnimShowText(2);
+                dwe.bgText0.gameObject.SetActive(true);
 
-                mGameTileTeachControler.bgText0.setPressState();
+                dwe.bgText0.setPressState();
                 // Analytics event marking tutorial step 13 as reached.
                 GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "13");
             }
-            else if (GlobalGameDate.enx == 45 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 45 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 50;
-                mGameTileTeachControler.SetTeachDisAppear();
+                dwe.SetTeachDisAppear();
             }
-            else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.GetTeachType() == 0)
+            else if (GlobalGameDate.enx == 50 && dwe.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = ࡎ;
-                Destroy(mGameTileTeachControler.gameObject);
+                Destroy(dwe.gameObject);
                 mbCanPasue = false;
                 GlobalGameDate.ࢇ = false;
                 // Finishing a level's tutorial writes the key of the next tutorial level into
@@ -211,13 +199,13 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0)
         {
-            if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.bgText0.isNormal())
+            if (GlobalGameDate.enx == ࡋ && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 20;
-                mGameTileTeachControler.SetAnimPetClose();
-                mGameTileTeachControler.SetAnimPressClose();
-                mGameTileTeachControler.mGO_Image.gameObject.SetActive(false);
-                mGameTileTeachControler.bgText0.gameObject.SetActive(false);
+                dwe.SetAnimPetClose();
+                dwe.SetAnimPressClose();
+                dwe.mGO_Image.gameObject.SetActive(false);
+                dwe.bgText0.gameObject.SetActive(false);
                 // Sets how long the pointing hand stays shown, 6 seconds.
                 dqs = 6.0f;
                 ࢴ.gameObject.SetActive(true);
@@ -226,18 +214,18 @@ public partial class GameRunControler : MonoBehaviour
                 // entries.
                 ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84, mCurTileFlash.fkz[3].transform.localPosition.y - 158, 0);
             }
-            else if (GlobalGameDate.enx == 40 && mGameTileTeachControler.GetTeachType() == 0)
+            else if (GlobalGameDate.enx == 40 && dwe.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = ࡗ;
-                mGameTileTeachControler.SetAnimShowText(3);
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-                mGameTileTeachControler.bgText0.setPressState();
+                dwe.SetAnimShowText(3);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.bgText0.setPressState();
             }
-            else if (GlobalGameDate.enx == ࢋ && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == ࢋ && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 45;
             }
-            else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 50 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = ࡎ;
                 mbCanPasue = false;
@@ -245,7 +233,7 @@ public partial class GameRunControler : MonoBehaviour
                 // Lifts the hold that steps 35 and 42 put on play time and on taps on the
                 // suggested places, as the other teachings do when they hand play back.
                 dwd = false;
-                Destroy(mGameTileTeachControler.gameObject);
+                Destroy(dwe.gameObject);
                 if (!mCurTile.CheckTileVisible())
                 {
                     InitCurrentTile();
@@ -260,10 +248,10 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1)
         {
-            if (GlobalGameDate.enx == 10 && mGameTileTeachControler.bgText0.isNormal())
+            if (GlobalGameDate.enx == 10 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = ࡋ;
-                Destroy(mGameTileTeachControler.gameObject);
+                Destroy(dwe.gameObject);
                 mbCanPasue = false;
                 GlobalGameDate.ࢇ = false;
                 GlobalGameDate.eny = 110;
@@ -274,76 +262,76 @@ public partial class GameRunControler : MonoBehaviour
         {
             if (GlobalGameDate.enx == 11)
             {
-                if (mGameTileTeachControler.bgText1.isNormal())
+                if (dwe.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+                    dwe.bgText1.gameObject.SetActive(false);
                 }
 
-                if (mGameTileTeachControler.bgText0.isNormal() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+                if (dwe.bgText0.isNormal() && !dwe.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 12;
                     // The old controller is replaced by a fresh prefab (index 38) for the hint
                     // step. Both the old one and the new one are held in the same field.
-                    Destroy(mGameTileTeachControler.gameObject);
-                    mGameTileTeachControler = null;
+                    Destroy(dwe.gameObject);
+                    dwe = null;
                     GameObject g = mGameGUIControler.CreateGUIPrefabNoInList(38);
-                    mGameTileTeachControler = g.GetComponent<GameTileTeachControler>();
+                    dwe = g.GetComponent<GameTileTeachControler>();
                     // Hint text in rich-text colour markup. It is kept hidden until state 12
                     // finishes, when the hint is shown.
-                    mGameTileTeachControler.showLabel.text = "[520f0f]小提示：点击这里可以看到本任务的[-][ff0000]技巧说明！[-]";
-                    mGameTileTeachControler.showLabel.gameObject.SetActive(false);
+                    dwe.showLabel.text = "[520f0f]小提示：点击这里可以看到本任务的[-][ff0000]技巧说明！[-]";
+                    dwe.showLabel.gameObject.SetActive(false);
                     // The sprite slides in from y 700 to y -700 at speed 1500. The second leg goes
                     // from y 620 to y 450 at speed 3000.
-                    mGameTileTeachControler.SetMoveUISprite(CTools.getVector3(0, 700, 0), CTools.getVector3(0, -700, 0), 1500.0f, CTools.getVector3(0, 620, 0), CTools.getVector3(0, 450, 0.0f), 3000.0f);
+                    dwe.SetMoveUISprite(CTools.getVector3(0, 700, 0), CTools.getVector3(0, -700, 0), 1500.0f, CTools.getVector3(0, 620, 0), CTools.getVector3(0, 450, 0.0f), 3000.0f);
                     GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "15");
                 }
                 // State 11 always returns, so paintGame is skipped for this frame.
                 return;
             }
-            else if (GlobalGameDate.enx == 12 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 12 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = ࡋ;
-                mGameTileTeachControler.showLabel.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 16 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 16 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 17;
-                Destroy(mGameTileTeachControler.gameObject);
-                mGameTileTeachControler = null;
+                Destroy(dwe.gameObject);
+                dwe = null;
                 Button_TaskShow(null);
             }
             else if (GlobalGameDate.enx == 31)
             {
-                if (mGameTileTeachControler.bgText1.isNormal())
+                if (dwe.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+                    dwe.bgText1.gameObject.SetActive(false);
                 }
 
-                if (mGameTileTeachControler.bgText0.isNormal() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+                if (dwe.bgText0.isNormal() && !dwe.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 35;
-                    mGameTileTeachControler.mp.gameObject.SetActive(false);
+                    dwe.mp.gameObject.SetActive(false);
                     if (!mCurTile.CheckTileVisible())
                     {
                         InitCurrentTile();
                     }
                     CheckYuShe();
-                    mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-                    mGameTileTeachControler.btnClose.gameObject.SetActive(false);
+                    dwe.bgText0.gameObject.SetActive(false);
+                    dwe.btnClose.gameObject.SetActive(false);
                     // The coroutine is started before the controller is destroyed, so it is not
                     // tied to that object's lifetime.
                     StartCoroutine(chuckTeachIsSection());
-                    Destroy(mGameTileTeachControler.gameObject);
+                    Destroy(dwe.gameObject);
                 }
             }
             else if (GlobalGameDate.enx == 61)
             {
-                if (mGameTileTeachControler.bgText1.isNormal())
+                if (dwe.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+                    dwe.bgText1.gameObject.SetActive(false);
                 }
 
-                if (mGameTileTeachControler.bgText0.isNormal() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+                if (dwe.bgText0.isNormal() && !dwe.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 65;
                     // Before saving, the next tutorial level is set to 8 and the guide is turned
@@ -352,8 +340,8 @@ public partial class GameRunControler : MonoBehaviour
                     GlobalGameDate.eny = 8;
                     GlobalGameDate.ࢇ = false;
                     mbCanPasue = false;
-                    Destroy(mGameTileTeachControler.gameObject);
-                    mGameTileTeachControler = null;
+                    Destroy(dwe.gameObject);
+                    dwe = null;
                     if (!mCurTile.CheckTileVisible())
                     {
                         InitCurrentTile();
@@ -371,29 +359,29 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eor == 7 && GlobalGameDate.eny == 7)
         {
-            if (GlobalGameDate.enx == 4 && mGameTileTeachControler.bgText0.isNormal())
+            if (GlobalGameDate.enx == 4 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 5;
-                mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-                mGameTileTeachControler.bgText1.setPressState1();
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.bgText1.setPressState1();
                 // The sprite moves off from y 800 to y -700 at speed 1500, after a delay argument
                 // of 1500. The same call recurs in each "dismiss the sprite" step.
-                mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+                dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
             }
             else if (GlobalGameDate.enx == 5)
             {
-                if (mGameTileTeachControler.bgText1.isNormal())
+                if (dwe.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+                    dwe.bgText1.gameObject.SetActive(false);
                 }
 
-                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+                if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 6;
-                    mGameTileTeachControler.gameObject.SetActive(false);
+                    dwe.gameObject.SetActive(false);
                     mbCanPasue = false;
                     GlobalGameDate.ࢇ = false;
-                    Destroy(mGameTileTeachControler.gameObject);
+                    Destroy(dwe.gameObject);
                     if (!mCurTile.CheckTileVisible())
                     {
                         InitCurrentTile();
@@ -408,65 +396,65 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eos == 1 && GlobalGameDate.ࡔ == 35)
         {
-            if (GlobalGameDate.enx == 6 && !mGameTileTeachControler.GetMove())
+            if (GlobalGameDate.enx == 6 && !dwe.GetMove())
             {
                 GlobalGameDate.enx = 7;
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-                mGameTileTeachControler.btnClose.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 7 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 7 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 10;
-                mGameTileTeachControler.showLabel.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 20 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 21;
-                mGameTileTeachControler.bgText1.gameObject.SetActive(true);
-                mGameTileTeachControler.bgText1.setPressState();
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
             }
-            else if (GlobalGameDate.enx == 25 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 25 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 30;
-                mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-                mGameTileTeachControler.bgText1.setPressState1();
-                mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+                dwe.bgText0.gameObject.SetActive(false);
+                dwe.bgText1.setPressState1();
+                dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
             }
             else if (GlobalGameDate.enx == 30)
             {
-                if (mGameTileTeachControler.bgText1.isNormal())
+                if (dwe.bgText1.isNormal())
                 {
-                    mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+                    dwe.bgText1.gameObject.SetActive(false);
                 }
 
-                if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+                if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
                 {
                     GlobalGameDate.enx = 35;
                     ࢴ.gameObject.SetActive(true);
                     ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84, mCurTileFlash.fkz[3].transform.localPosition.y - 158, 0);
                 }
             }
-            else if (GlobalGameDate.enx == 65 && !mGameTileTeachControler.GetMove())
+            else if (GlobalGameDate.enx == 65 && !dwe.GetMove())
             {
                 GlobalGameDate.enx = 70;
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-                mGameTileTeachControler.bgText0.setPressState();
-                mGameTileTeachControler.btnClose.gameObject.SetActive(true);
-                mGameTileTeachControler.btnClose.setPressState();
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.bgText0.setPressState();
+                dwe.btnClose.gameObject.SetActive(true);
+                dwe.btnClose.setPressState();
             }
-            else if (GlobalGameDate.enx == 70 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 70 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 75;
             }
-            else if (GlobalGameDate.enx == 85 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 85 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 90;
-                mGameTileTeachControler.SetTeachDisAppear();
+                dwe.SetTeachDisAppear();
             }
-            else if (GlobalGameDate.enx == 90 && mGameTileTeachControler.GetTeachType() == 0)
+            else if (GlobalGameDate.enx == 90 && dwe.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = 95;
-                Destroy(mGameTileTeachControler.gameObject);
+                Destroy(dwe.gameObject);
                 mbCanPasue = false;
                 GlobalGameDate.ࢇ = false;
                 // Ending this chapter tutorial moves mCur_ZJ to 125 and sets miZhaoJiTzeq to 1.
@@ -479,25 +467,25 @@ public partial class GameRunControler : MonoBehaviour
         }
         else if (GlobalGameDate.eos == 1 && GlobalGameDate.ࢴ == 1)
         {
-            if (GlobalGameDate.enx == 205 && !mGameTileTeachControler.GetMove())
+            if (GlobalGameDate.enx == 205 && !dwe.GetMove())
             {
                 GlobalGameDate.enx = 210;
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-                mGameTileTeachControler.btnClose.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
             }
-            else if (GlobalGameDate.enx == 210 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 210 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 215;
             }
-            else if (GlobalGameDate.enx == 225 && mGameTileTeachControler.bgText0.isNormal())
+            else if (GlobalGameDate.enx == 225 && dwe.bgText0.isNormal())
             {
                 GlobalGameDate.enx = 230;
-                mGameTileTeachControler.SetTeachDisAppear();
+                dwe.SetTeachDisAppear();
             }
-            else if (GlobalGameDate.enx == 230 && mGameTileTeachControler.GetTeachType() == 0)
+            else if (GlobalGameDate.enx == 230 && dwe.GetTeachType() == 0)
             {
                 GlobalGameDate.enx = 235;
-                Destroy(mGameTileTeachControler.gameObject);
+                Destroy(dwe.gameObject);
                 mbCanPasue = false;
                 GlobalGameDate.ࢇ = false;
                 // miZhaoJiTzeq becomes 2, so this branch no longer matches after the save.
@@ -510,19 +498,19 @@ public partial class GameRunControler : MonoBehaviour
             || GlobalGameDate.eor == 28 && GlobalGameDate.eny == 140
             || GlobalGameDate.eor == 33 && GlobalGameDate.eny == 150)
         {
-			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
+			if (GlobalGameDate.enx == 5 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 10;
-				mGameTileTeachControler.SetAnimShowText(0);
-				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+				dwe.SetAnimShowText(0);
+				dwe.btnClose.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == ࡋ && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 20;
-                mGameTileTeachControler.SetTeachDisAppear();
+                dwe.SetTeachDisAppear();
             }
-			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 20 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 25;
 				dqs = 6.0f;
@@ -531,27 +519,27 @@ public partial class GameRunControler : MonoBehaviour
                 // Marks the preset pieces for the first tutorial phase.
                 SetYuSheTeach(1);
             }
-			else if (GlobalGameDate.enx == 40 && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == 40 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 45;
-				mGameTileTeachControler.SetAnimShowText(1);
-				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
-				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-                mGameTileTeachControler.bgText1.gameObject.SetActive(true);
-                mGameTileTeachControler.bgText1.setPressState();
+				dwe.SetAnimShowText(1);
+				dwe.btnClose.gameObject.SetActive(true);
+				dwe.bgText0.gameObject.SetActive(true);
+                dwe.bgText1.gameObject.SetActive(true);
+                dwe.bgText1.setPressState();
             }
-			else if (GlobalGameDate.enx == 50 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 50 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = ࡎ;
-                mGameTileTeachControler.SetTeachDisAppear();
+                dwe.SetTeachDisAppear();
             }
-			else if (GlobalGameDate.enx == ࡎ && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == ࡎ && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 60;
 				mbCanPasue = false;
 				GlobalGameDate.ࢇ = false;
-				Destroy(mGameTileTeachControler.gameObject);
-                mGameTileTeachControler = null;
+				Destroy(dwe.gameObject);
+                dwe = null;
                 // Maps each finished tutorial level to the next one. 85 leads to 105, 100 to 115,
                 // 110 to 125, 130 to 140, 140 to 145 and 150 to 155. Any other value is left
                 // unchanged and then saved.
@@ -589,35 +577,35 @@ public partial class GameRunControler : MonoBehaviour
 		else if (GlobalGameDate.eor == 13 && GlobalGameDate.eny == 95 || GlobalGameDate.eor == 12 && GlobalGameDate.eny == 105 ||
 			GlobalGameDate.eor == 8 && GlobalGameDate.eny == 120 || GlobalGameDate.eor == 6 && GlobalGameDate.eny == 135)
 		{
-			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
+			if (GlobalGameDate.enx == 5 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-                mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-                mGameTileTeachControler.btnClose.gameObject.SetActive(true);
+                dwe.bgText0.gameObject.SetActive(true);
+                dwe.btnClose.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 6 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 10;
-                mGameTileTeachControler.showLabel.gameObject.SetActive(true);
+                dwe.showLabel.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == ࡋ && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == ࡋ && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 16;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-				mGameTileTeachControler.bgText1.setPressState1();
-				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+				dwe.bgText0.gameObject.SetActive(false);
+				dwe.bgText1.setPressState1();
+				dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 16)
 			{
-				if (mGameTileTeachControler.bgText1.isNormal())
+				if (dwe.bgText1.isNormal())
 				{
-					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+					dwe.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+				if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
 				{
 					GlobalGameDate.enx = 20;
-					mGameTileTeachControler.gameObject.SetActive(false);
+					dwe.gameObject.SetActive(false);
 					// The buttons on this object are disabled while the goods-lock popup is open.
 					CTools.SetButtonCanOnClick(gameObject, false);
 
@@ -671,35 +659,35 @@ public partial class GameRunControler : MonoBehaviour
 
 				}
 			}
-			else if (GlobalGameDate.enx == 30 && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == 30 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 31;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+				dwe.bgText0.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 31 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 31 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 35;
-				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
-                mGameTileTeachControler.mp.gameObject.SetActive(true);
+				dwe.showLabel.gameObject.SetActive(true);
+                dwe.mp.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == 40 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 40 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = ࡗ;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-				mGameTileTeachControler.bgText1.setPressState1();
-				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+				dwe.bgText0.gameObject.SetActive(false);
+				dwe.bgText1.setPressState1();
+				dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == ࡗ)
 			{
-				if (mGameTileTeachControler.bgText1.isNormal())
+				if (dwe.bgText1.isNormal())
 				{
-					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+					dwe.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+				if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
 				{
 					GlobalGameDate.enx = 45;
-					mGameTileTeachControler.gameObject.SetActive(false);
+					dwe.gameObject.SetActive(false);
 					mbCanPasue = false;
 
 					if (GlobalGameDate.eor == 13 && GlobalGameDate.eny == 95)
@@ -837,43 +825,43 @@ public partial class GameRunControler : MonoBehaviour
 					}
 				}
 			}
-			else if (GlobalGameDate.enx == ࡎ && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == ࡎ && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 56;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
+				dwe.bgText0.gameObject.SetActive(true);
+				dwe.btnClose.gameObject.SetActive(true);
             }
-			else if (GlobalGameDate.enx == 56 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 56 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 60;
 				// Bonus selection is reset to the first bonus before the bonus sprite is shown.
 				miWhichBonus = 0;
-				mGameTileTeachControler.bgText1.gameObject.SetActive(true);
-				mGameTileTeachControler.bgText1.setPressState();
-				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
+				dwe.bgText1.gameObject.SetActive(true);
+				dwe.bgText1.setPressState();
+				dwe.showLabel.gameObject.SetActive(true);
 
             }
-			else if (GlobalGameDate.enx == 65 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 65 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 66;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-				mGameTileTeachControler.bgText1.setPressState1();
-				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+				dwe.bgText0.gameObject.SetActive(false);
+				dwe.bgText1.setPressState1();
+				dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 66)
 			{
-				if (mGameTileTeachControler.bgText1.isNormal())
+				if (dwe.bgText1.isNormal())
 				{
-					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+					dwe.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+				if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
 				{
 					// Here the tutorial ends without writing mCur_Level or calling SaveTeach.
 					GlobalGameDate.enx = 70;
 
-                    Destroy(mGameTileTeachControler.gameObject);
-                    mGameTileTeachControler = null;
+                    Destroy(dwe.gameObject);
+                    dwe = null;
 
                     mbCanPasue = false;
 					GlobalGameDate.ࢇ = false;
@@ -882,82 +870,82 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		else if (GlobalGameDate.eor == 4 && GlobalGameDate.eny == 8)
 		{
-			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
+			if (GlobalGameDate.enx == 5 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
+				dwe.bgText0.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 6 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = ࡋ;
-				mGameTileTeachControler.mp.gameObject.SetActive(true);
+				dwe.mp.gameObject.SetActive(true);
 				// The hand is flipped 180 degrees about y and animated from the origin to (250,
 				// 160) at speed 350.
-				mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(0.0f, 0.0f, 0.0f);
-				mGameTileTeachControler.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
-				mGameTileTeachControler.setAnimMove(CTools.getVector3(250.0f, 160.0f, 0.0f), 350.0f);
-				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
+				dwe.mp.transform.localPosition = CTools.getVector3(0.0f, 0.0f, 0.0f);
+				dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
+				dwe.setAnimMove(CTools.getVector3(250.0f, 160.0f, 0.0f), 350.0f);
+				dwe.showLabel.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 20 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 25;
 			}
-			else if (GlobalGameDate.enx == 75 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 75 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 76;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-				mGameTileTeachControler.bgText1.setPressState1();
-				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+				dwe.bgText0.gameObject.SetActive(false);
+				dwe.bgText1.setPressState1();
+				dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 76)
 			{
-				if (mGameTileTeachControler.bgText1.isNormal())
+				if (dwe.bgText1.isNormal())
 				{
-					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+					dwe.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+				if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
 				{
 					GlobalGameDate.enx = 80;
-					mGameTileTeachControler.mp.gameObject.SetActive(true);
-					mGameTileTeachControler.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
-					mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
+					dwe.mp.gameObject.SetActive(true);
+					dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
+					dwe.mp.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
 					mbCanPasue = false;
 				}
 			}
-			else if (GlobalGameDate.enx == 90 && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == 90 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 91;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(true);
-				mGameTileTeachControler.btnClose.gameObject.SetActive(true);
+				dwe.bgText0.gameObject.SetActive(true);
+				dwe.btnClose.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 91 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 91 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 95;
-				mGameTileTeachControler.showLabel.gameObject.SetActive(true);
+				dwe.showLabel.gameObject.SetActive(true);
 			}
-			else if (GlobalGameDate.enx == 100 && mGameTileTeachControler.bgText0.isNormal())
+			else if (GlobalGameDate.enx == 100 && dwe.bgText0.isNormal())
 			{
 				GlobalGameDate.enx = 101;
-				mGameTileTeachControler.bgText0.gameObject.SetActive(false);
-				mGameTileTeachControler.bgText1.setPressState1();
-				mGameTileTeachControler.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
+				dwe.bgText0.gameObject.SetActive(false);
+				dwe.bgText1.setPressState1();
+				dwe.SetMoveUISprite(1500, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 1500.0f);
 			}
 			else if (GlobalGameDate.enx == 101)
 			{
-				if (mGameTileTeachControler.bgText1.isNormal())
+				if (dwe.bgText1.isNormal())
 				{
-					mGameTileTeachControler.bgText1.gameObject.SetActive(false);
+					dwe.bgText1.gameObject.SetActive(false);
 				}
 
-				if (!mGameTileTeachControler.GetMove() && !mGameTileTeachControler.bgText1.gameObject.activeSelf)
+				if (!dwe.GetMove() && !dwe.bgText1.gameObject.activeSelf)
 				{
 					// Both the state 76 and state 101 exits return to state 80 with the hand at
 					// (250, 160). State 101 also restores the tile and presets.
 					GlobalGameDate.enx = 80;
-					mGameTileTeachControler.mp.gameObject.SetActive(true);
-					mGameTileTeachControler.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
-					mGameTileTeachControler.mp.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
+					dwe.mp.gameObject.SetActive(true);
+					dwe.mp.transform.localRotation = Quaternion.Euler(CTools.getVector3(0.0f, 180.0f, 0.0f));
+					dwe.mp.transform.localPosition = CTools.getVector3(250.0f, 160.0f, 0.0f);
 					mbCanPasue = false;
 					if (!mCurTile.CheckTileVisible())
 					{
@@ -966,16 +954,16 @@ public partial class GameRunControler : MonoBehaviour
 					CheckYuShe();
 				}
 			}
-			else if (GlobalGameDate.enx == 105 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 105 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 110;
 			}
-			else if (GlobalGameDate.enx == 115 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 115 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 120;
-				mGameTileTeachControler.gameObject.SetActive(false);
-				Destroy(mGameTileTeachControler.gameObject);
-				mGameTileTeachControler = null;
+				dwe.gameObject.SetActive(false);
+				Destroy(dwe.gameObject);
+				dwe = null;
 				GlobalGameDate.ࢇ = false;
 				mbCanPasue = false;
 				// Ending this tutorial saves 90 as the next tutorial level.
@@ -985,28 +973,28 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		else if (GlobalGameDate.eor == 23 && GlobalGameDate.eny == 125)
 		{
-			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
+			if (GlobalGameDate.enx == 5 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-				mGameTileTeachControler.SetTeachAppear();
+				dwe.SetTeachAppear();
 			}
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 6 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 10;
 			}
-			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 20 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 21;
 				// This dismissal uses 3000 both for the delay and for the speed, twice the usual
 				// 1500.
-				mGameTileTeachControler.SetMoveUISprite(3000, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 3000.0f);
+				dwe.SetMoveUISprite(3000, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 3000.0f);
 			}
-			else if (GlobalGameDate.enx == 21 && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == 21 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 25;
-				mGameTileTeachControler.gameObject.SetActive(false);
-				Destroy(mGameTileTeachControler.gameObject);
-				mGameTileTeachControler = null;
+				dwe.gameObject.SetActive(false);
+				Destroy(dwe.gameObject);
+				dwe = null;
 				GlobalGameDate.ࢇ = false;
 				mbCanPasue = false;
 				// The next tutorial level is set to 130 before saving.
@@ -1016,26 +1004,26 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		else if (GlobalGameDate.eor == 31 && GlobalGameDate.eny == 145)
 		{
-			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
+			if (GlobalGameDate.enx == 5 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-				mGameTileTeachControler.SetTeachAppear();
+				dwe.SetTeachAppear();
 			}
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 6 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 10;
 			}
-			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 20 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 21;
-				mGameTileTeachControler.SetMoveUISprite(3000, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 3000.0f);
+				dwe.SetMoveUISprite(3000, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 3000.0f);
 			}
-			else if (GlobalGameDate.enx == 21 && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == 21 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 25;
-				mGameTileTeachControler.gameObject.SetActive(false);
-				Destroy(mGameTileTeachControler.gameObject);
-				mGameTileTeachControler = null;
+				dwe.gameObject.SetActive(false);
+				Destroy(dwe.gameObject);
+				dwe = null;
 				GlobalGameDate.ࢇ = false;
 				mbCanPasue = false;
 				// The next tutorial level is set to 150 before saving.
@@ -1045,26 +1033,26 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		else if (GlobalGameDate.eor == 38 && GlobalGameDate.eny == 155)
 		{
-			if (GlobalGameDate.enx == 5 && !mGameTileTeachControler.GetMove())
+			if (GlobalGameDate.enx == 5 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 6;
-				mGameTileTeachControler.SetTeachAppear();
+				dwe.SetTeachAppear();
 			}
-			else if (GlobalGameDate.enx == 6 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 6 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 10;
 			}
-			else if (GlobalGameDate.enx == 20 && mGameTileTeachControler.GetTeachType() == 0)
+			else if (GlobalGameDate.enx == 20 && dwe.GetTeachType() == 0)
 			{
 				GlobalGameDate.enx = 21;
-				mGameTileTeachControler.SetMoveUISprite(3000, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 3000.0f);
+				dwe.SetMoveUISprite(3000, CTools.getVector3(0.0f, 800.0f, 0.0f), CTools.getVector3(0.0f, -700.0f, 0.0f), 3000.0f);
 			}
-			else if (GlobalGameDate.enx == 21 && !mGameTileTeachControler.GetMove())
+			else if (GlobalGameDate.enx == 21 && !dwe.GetMove())
 			{
 				GlobalGameDate.enx = 25;
-				mGameTileTeachControler.gameObject.SetActive(false);
-				Destroy(mGameTileTeachControler.gameObject);
-				mGameTileTeachControler = null;
+				dwe.gameObject.SetActive(false);
+				Destroy(dwe.gameObject);
+				dwe = null;
 				GlobalGameDate.ࢇ = false;
 				mbCanPasue = false;
 				// The next tutorial level is set to 160 before saving.
