@@ -416,15 +416,5 @@ static class Net
         return grid.GetComponentsInChildren<T>().ToArray();
     }
 
-    public static bool Until(System.Func<bool> condition, float wallSeconds = 10f)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < wallSeconds)
-        {
-            if (condition()) return true;
-            Host.Step();
-            System.Threading.Thread.Sleep(1);
-        }
-        return condition();
-    }
+    public static bool Until(System.Func<bool> condition, float wallSeconds = 10f) { return Game.UntilAnswered(condition, wallSeconds); }
 }

@@ -527,15 +527,5 @@ static class Shop
 /// <summary>Frames with a little wall time between them, for screens that wait on the server stand-in (real HTTP).</summary>
 static class Wall
 {
-    public static bool Until(System.Func<bool> condition, float wallSeconds = 10f)
-    {
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < wallSeconds)
-        {
-            if (condition()) return true;
-            Host.Step();
-            System.Threading.Thread.Sleep(1);
-        }
-        return condition();
-    }
+    public static bool Until(System.Func<bool> condition, float wallSeconds = 10f) { return Game.UntilAnswered(condition, wallSeconds); }
 }

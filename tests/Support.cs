@@ -49,6 +49,22 @@ static class Game
         return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
     }
 
+    /// <summary>Runs frames until the condition holds, no faster than real time (at most the given
+    /// seconds of wall time): for screens that wait on the server stand-in, whose answers take real
+    /// time while the screens' own timeouts count game time, as in the engine.</summary>
+    public static bool UntilAnswered(Func<bool> condition, float wallSeconds = 10f)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        float start = Time.time;
+        while (watch.Elapsed.TotalSeconds < wallSeconds)
+        {
+            if (condition()) return true;
+            if (Time.time - start < watch.Elapsed.TotalSeconds) Host.Step();
+            else System.Threading.Thread.Sleep(1);
+        }
+        return condition();
+    }
+
     /// <summary>Runs frames until the condition holds (at most the given seconds of game time).</summary>
     public static bool Until(Func<bool> condition, float seconds = 10f)
     {
