@@ -2920,13 +2920,14 @@ public partial class GameRunControler : MonoBehaviour {
     /// The piece can be steered only while it is shown, not following a path, not locking, and
     /// no clear is being resolved.
     /// </summary>
+    private bool CanSteer()
+    {
+        return !(mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0);
+    }
+
     private bool moveLeft()
     {
-        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
-        {
-            return false;
-        }
-        if (!mCurTile.moveLeftOnCourt(court))
+        if (!CanSteer() || !mCurTile.moveLeftOnCourt(court))
         {
             return false;
         }
@@ -2937,11 +2938,7 @@ public partial class GameRunControler : MonoBehaviour {
 
     private bool moveRight()
     {
-        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
-        {
-            return false;
-        }
-        if (!mCurTile.moveRightOnCourt(court))
+        if (!CanSteer() || !mCurTile.moveRightOnCourt(court))
         {
             return false;
         }
@@ -2956,7 +2953,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool moveDown()
     {
-        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
+        if (!CanSteer())
         {
             return false;
         }
@@ -2970,34 +2967,22 @@ public partial class GameRunControler : MonoBehaviour {
         return false;
     }
 
-    /// <summary>
-    /// Rotations: ࢻ keeps 1 for a plain turn and 2 for a turn that needed a wall kick, which makes
-    /// the lock a spin.
-    /// </summary>
     private bool rotate_right()
     {
-        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
-        {
-            return false;
-        }
-        int turned = mCurTile.rotateRightOnCourt(court);
-        if (turned == 0)
-        {
-            return false;
-        }
-        ࢻ = turned;
-        ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(2);
-        CheckYuShe();
-        return true;
+        return CanSteer() && Turned(mCurTile.rotateRightOnCourt(court));
     }
 
     private bool rotate_left()
     {
-        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
-        {
-            return false;
-        }
-        int turned = mCurTile.rotateLeftOnCourt(court);
+        return CanSteer() && Turned(mCurTile.rotateLeftOnCourt(court));
+    }
+
+    /// <summary>
+    /// After a rotation: ࢻ keeps 1 for a plain turn and 2 for a turn that needed a wall kick,
+    /// which makes the lock a spin; 0 means the piece could not turn.
+    /// </summary>
+    private bool Turned(int turned)
+    {
         if (turned == 0)
         {
             return false;
@@ -3013,7 +2998,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void fastDrop()
     {
-        if (mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
+        if (!CanSteer())
         {
             return;
         }
@@ -3028,7 +3013,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void fastDrop(TileShow target, int[,] path)
     {
-        if (target == null || mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0)
+        if (target == null || !CanSteer())
         {
             return;
         }
