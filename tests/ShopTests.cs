@@ -42,11 +42,7 @@ public class ShopTests
     [Fact]
     public void GoldBuysSilverAndEnergyBottlesAndIsRefusedWhenShort()
     {
-        Shop.Menu();
-        Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().ShowButtons[0]);
-        Host.Step();
-        GameGoldSliverShopControler shop = GameObject.Find("GameGlodSliverShop").GetComponent<GameGoldSliverShopControler>();
-        Host.Step();
+        GameGoldSliverShopControler shop = Shop.GoldSilverShop();
         // The silver page's first row: 5000 silver for 20 gold.
         Host.Click(shop.ViewChangeButtons[1]);
         GlobalGameDate.Gold = 19;
@@ -111,12 +107,8 @@ public class ShopTests
     [Fact]
     public void APackBoughtWithMoneyIsAskedOfTheBillingWhichAnswersUnpaidSoNothingIsGiven()
     {
-        Shop.Menu();
+        GameGoldSliverShopControler shop = Shop.GoldSilverShop();
         AndroidJavaObject.Calls.Clear();
-        Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().ShowButtons[0]);
-        Host.Step();
-        GameGoldSliverShopControler shop = GameObject.Find("GameGlodSliverShop").GetComponent<GameGoldSliverShopControler>();
-        Host.Step();
         Host.Click(shop.GiftButtons[0]);
         Assert.Contains("currentActivity.pay", AndroidJavaObject.Calls);
         Assert.False(shop.GetComponentInChildren<BoxCollider>().enabled);
@@ -453,11 +445,7 @@ public class ShopTests
     [Fact]
     public void TheFirstChargePackAnsweredPaidIsGivenOnceAndWithdrawn()
     {
-        Shop.Menu();
-        Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().ShowButtons[0]);
-        Host.Step();
-        GameGoldSliverShopControler shop = GameObject.Find("GameGlodSliverShop").GetComponent<GameGoldSliverShopControler>();
-        Host.Step();
+        GameGoldSliverShopControler shop = Shop.GoldSilverShop();
         // This test's own call: the billing answers the next payment paid.
         AndroidJavaObject.AnswerNextPaymentPaid();
         Host.Click(shop.GiftButtons[0]);
@@ -484,6 +472,17 @@ static class Shop
         Assert.True(Game.Until(() => GameObject.Find("GameMainMeun") != null));
         Host.Run(1.5f);
         return hub;
+    }
+
+    /// <summary>The gold and silver shop, opened from the main menu's gold button.</summary>
+    public static GameGoldSliverShopControler GoldSilverShop()
+    {
+        Menu();
+        Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().ShowButtons[0]);
+        Host.Step();
+        GameGoldSliverShopControler shop = GameObject.Find("GameGlodSliverShop").GetComponent<GameGoldSliverShopControler>();
+        Host.Step();
+        return shop;
     }
 
     /// <summary>The map, opened from the main menu.</summary>
