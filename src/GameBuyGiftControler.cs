@@ -145,11 +145,11 @@ public class GameBuyGiftControler : MonoBehaviour {
 		count = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,1];
 		if(date == 10)
 		{
-			GlobalGameDate.Copper[0] += count;
+			GlobalGameDate.CrudeOilPacks[0] += count;
 		}
 		else
 		{
-			GlobalGameDate.Copper[1] += count;
+			GlobalGameDate.CrudeOilPacks[1] += count;
 		}
 		// Buying replaces any current card type but adds 31 to the remaining days, so buying twice
 		// stacks the days.
@@ -246,11 +246,11 @@ public class GameBuyGiftControler : MonoBehaviour {
 		int count2 = GameGoldSliverShopControler.silverGiftHeadPng[itemType*2 + 1,1];
 		if(date2 == 10)
 		{
-			GlobalGameDate.Copper[0] += count2;
+			GlobalGameDate.CrudeOilPacks[0] += count2;
 		}
 		else
 		{
-			GlobalGameDate.Copper[1] += count2;
+			GlobalGameDate.CrudeOilPacks[1] += count2;
 		}
 		
 		// Resetting mSignDate to 0 marks today's reward as claimed, under the same rule MiPayOK

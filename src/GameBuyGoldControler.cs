@@ -89,7 +89,7 @@ public class GameBuyGoldControler : MonoBehaviour {
 			GlobalGameDate.Silver += 88888;
 			GlobalGameDate.mTotalUpgrADE += 88888;
 			
-			GlobalGameDate.Copper[1] += 18;
+			GlobalGameDate.CrudeOilPacks[1] += 18;
 			GlobalGameDate.array_GoodsCount[5] += 8;
 			// mPayGoods[6] and mFirstPayed mark the pack as bought. Save both before exiting, or
 			// the pack can be granted again.

@@ -141,7 +141,7 @@ public class GameDayRewardControler : MonoBehaviour
         }
         if (goodsIndex > 9 && goodsIndex <= 12)
         {
-            GlobalGameDate.Copper[goodsIndex - 10] += goodsnum;
+            GlobalGameDate.CrudeOilPacks[goodsIndex - 10] += goodsnum;
         }
         if (goodsIndex > 14 && goodsIndex <= 17)
         {
@@ -349,7 +349,7 @@ public class GameDayRewardControler : MonoBehaviour
         }
         else if (oldindexlist[0] < 13)
         {
-            GlobalGameDate.Copper[oldindexlist[0] - 10] += OldNumber;
+            GlobalGameDate.CrudeOilPacks[oldindexlist[0] - 10] += OldNumber;
         }
         else if (oldindexlist[0] == 13)
         {

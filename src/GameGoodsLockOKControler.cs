@@ -92,7 +92,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 				}
 				else if(allShowGoodsIndex[i]<=9) GlobalGameDate.miPlayerGoodNum[allShowGoodsIndex[i]-6]+= allShowGoodsNum[i];
 				else if(allShowGoodsIndex[i]<=12){
-					GlobalGameDate.Copper[allShowGoodsIndex[i]-10]+= allShowGoodsNum[i];
+					GlobalGameDate.CrudeOilPacks[allShowGoodsIndex[i]-10]+= allShowGoodsNum[i];
 					GlobalGameDate.SaveGoods();
 				}
 				else if(allShowGoodsIndex[i]==13){

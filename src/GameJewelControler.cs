@@ -360,8 +360,8 @@ public class GameJewelControler : MonoBehaviour
 		GlobalGameDate.Silver += GameGoodsJewelOKControler.glodCount[Number];
 		GlobalGameDate.mTotalUpgrADE += GameGoodsJewelOKControler.glodCount[Number];
 
-		// Item index comes from GoodsJewelBoxGoods; a value outside Copper would throw.
-		GlobalGameDate.Copper[GameGoodsJewelOKControler.type[Number]] += GameGoodsJewelOKControler.power_count[Number];
+		// Item index comes from type; a value outside CrudeOilPacks would throw.
+		GlobalGameDate.CrudeOilPacks[GameGoodsJewelOKControler.type[Number]] += GameGoodsJewelOKControler.power_count[Number];
 		
         // The reward is reported only while either total is within the zone-scaled limit, for
         // example 2000 coins or 500000 in zone 1.

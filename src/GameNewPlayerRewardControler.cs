@@ -260,7 +260,7 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
         {
             // Stage 0 is hard-coded here instead of read from the tables. It has to stay in step
             // with row 0 of mRewardNumer and mRewardName by hand.
-            GlobalGameDate.Copper[0] += 10;
+            GlobalGameDate.CrudeOilPacks[0] += 10;
             GlobalGameDate.Silver += 600;
             GlobalGameDate.mTotalUpgrADE += 600;
             // The analytics event is only sent while coupons are at most 1000 per eqj+1 or silver
@@ -292,7 +292,7 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
                 }
                 else if (type < 13)
                 {
-                    GlobalGameDate.Copper[type - 10] += num;
+                    GlobalGameDate.CrudeOilPacks[type - 10] += num;
                 }
                 else if (type == 13)  //点券
                 {

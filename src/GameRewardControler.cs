@@ -149,7 +149,7 @@ public class GameRewardControler : MonoBehaviour {
 		} else if (tempprop < 10) {
 			GlobalGameDate.miPlayerGoodNum[tempprop-6]=GlobalGameDate.miPlayerGoodNum[tempprop-6]+tempget;
 		} else if (tempprop < 13) {
-			GlobalGameDate.Copper[tempprop-10]=GlobalGameDate.Copper[tempprop-10]+tempget;
+			GlobalGameDate.CrudeOilPacks[tempprop-10]=GlobalGameDate.CrudeOilPacks[tempprop-10]+tempget;
 		} else if (tempprop == 13) {
 			GlobalGameDate.Gold=GlobalGameDate.Gold+tempget;
 			

@@ -256,8 +256,8 @@ public class GameShopBuyControler : MonoBehaviour
 				switch (mID+3) {
 				case 0:
 				{
-                        GlobalGameDate.Copper[1] += 5 * mNumber;
-                        GlobalGameDate.Copper[2] += 2 *mNumber;
+                        GlobalGameDate.CrudeOilPacks[1] += 5 * mNumber;
+                        GlobalGameDate.CrudeOilPacks[2] += 2 *mNumber;
 						GlobalGameDate.miPlayerGoodNum[0] += 3 * mNumber;
 						GlobalGameDate.miPlayerGoodNum[1] += 3 * mNumber;
 						GlobalGameDate.miPlayerGoodNum[2] += 3 * mNumber;
@@ -287,8 +287,8 @@ public class GameShopBuyControler : MonoBehaviour
 				break;
 				case 2://能量+15，银币25000
 				{
-						GlobalGameDate.Copper[0] += 15 * mNumber;
-						GlobalGameDate.Copper[1] += 10 * mNumber;
+						GlobalGameDate.CrudeOilPacks[0] += 15 * mNumber;
+						GlobalGameDate.CrudeOilPacks[1] += 10 * mNumber;
 						GlobalGameDate.Silver += 25000 * mNumber;
 						GlobalGameDate.mTotalUpgrADE += 25000*mNumber;
                         if (GlobalGameDate.Gold <= 1000 * (GlobalGameDate.WeeklyType + 1) || GlobalGameDate.Silver <= 250000 * (GlobalGameDate.WeeklyType + 1))
@@ -302,7 +302,7 @@ public class GameShopBuyControler : MonoBehaviour
 				case 4:
 				{
 						// Cases 3 and 4 mean mID 0 or 1, so this writes Copper[1] or Copper[2].
-						GlobalGameDate.Copper[mID+1] += mNumber;
+						GlobalGameDate.CrudeOilPacks[mID+1] += mNumber;
 						if (mType==0&&npcId>0)
 						{
 							// bobBuy holds each npc's remaining daily allowance; npcId is 1-based,

@@ -105,7 +105,7 @@ public class GameShopControler : MonoBehaviour
 		// Ids 10 to 12 map to Copper[0] to Copper[2].
 		if (id>9 && id <= 12)
 		{
-			GlobalGameDate.Copper[id-10] += num;
+			GlobalGameDate.CrudeOilPacks[id-10] += num;
 		}
 
 		if (id == 13)

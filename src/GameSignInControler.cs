@@ -191,7 +191,7 @@ public class GameSignInControler : MonoBehaviour
 		if(iGetGoodsID > 9 && iGetGoodsID <= 12)
 		{
 			// 道具
-			GlobalGameDate.Copper[iGetGoodsID - 10] += iGetGoodsCount;
+			GlobalGameDate.CrudeOilPacks[iGetGoodsID - 10] += iGetGoodsCount;
 		
 		}
 		// The first hit only sets the monthly flag to 1; gold (150 or 300) is added only once the

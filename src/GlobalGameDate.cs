@@ -89,8 +89,6 @@ public static class GlobalGameDate
     public static ObscuredInt[] array_GoodsCount = new ObscuredInt[ItemCount + 3];
     /// <summary>Money goods (skills used in a game), goods ids 6-9.</summary>
     public static ObscuredInt[] miPlayerGoodNum = new ObscuredInt[MoneyGoodsCount];
-    /// <summary>Energy goods, goods ids 10-12.</summary>
-    public static ObscuredInt[] Copper = new ObscuredInt[EnergyGoodsCount];
     /// <summary>Items that may be bought or carried: above 0 once unlocked.</summary>
     public static ObscuredInt[] ࢂ = new ObscuredInt[ItemCount];
     public static int[] AllGoodsLockState = new int[ItemCount];
@@ -98,8 +96,8 @@ public static class GlobalGameDate
     public static ObscuredInt[] epp = new ObscuredInt[UseGoodsSlots];
     /// <summary>The carried items as they were last confirmed.</summary>
     public static ObscuredInt[] epc = new ObscuredInt[UseGoodsSlots];
+    /// <summary>Energy bottles (small, medium, large), goods ids 10-12; a paid pack also writes entries 3 and 4.</summary>
     public static ObscuredInt[] CrudeOilPacks = new ObscuredInt[5];
-    public static ObscuredInt[] GoodsOwnerNum = new ObscuredInt[EnergyGoodsCount];
     public static ObscuredInt[] ReadyCopper = new ObscuredInt[ItemCount];
     /// <summary>What each shop npc still sells today (npc id 1 is entry 0).</summary>
     public static ObscuredInt[] bobBuy = new ObscuredInt[8];
@@ -393,8 +391,8 @@ public static class GlobalGameDate
         nameof(_VictoryCount), nameof(_Cup), nameof(_RemovalAddValueNum), nameof(_RemovalComboNum), nameof(_ThreePuzzlesNum),
         nameof(_FreeMineCount), nameof(_HinneyNum), nameof(_BombNum), nameof(_DiamondsToPickNum), nameof(_GameAddRunTime) };
     static readonly string[] GoodsKeys = {
-        nameof(array_GoodsCount), nameof(miPlayerGoodNum), nameof(Copper), nameof(ࢂ), nameof(AllGoodsLockState),
-        nameof(epp), nameof(epc), nameof(CrudeOilPacks), nameof(GoodsOwnerNum), nameof(ReadyCopper), nameof(bobBuy),
+        nameof(array_GoodsCount), nameof(miPlayerGoodNum), nameof(ࢂ), nameof(AllGoodsLockState),
+        nameof(epp), nameof(epc), nameof(CrudeOilPacks), nameof(ReadyCopper), nameof(bobBuy),
         nameof(GoodsNumber), nameof(ࡾ), nameof(array_Island_Bar_OpenCount), nameof(mPayGoods), nameof(GetGoldFirstFalg),
         nameof(AllFirstBuyFlag), nameof(LifePackBuyCount), nameof(UseSpeedGoodbuff), nameof(UseMaxSpeedGoodbuff),
         nameof(UseUnDestroyGoodbuff), nameof(mUseGoodsCount), nameof(isNoAdFreeDay),

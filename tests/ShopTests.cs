@@ -17,7 +17,7 @@ public class ShopTests
         Host.Click(signIn.SignInButton);
         Assert.True(Wall.Until(() => GlobalGameDate.iSigninCount == 1));
         // Day one pays 20 small energy bottles, and the server keeps the day.
-        Assert.Equal(20, (int)GlobalGameDate.Copper[0]);
+        Assert.Equal(20, (int)GlobalGameDate.CrudeOilPacks[0]);
         Assert.False(GlobalGameDate.bIsSignInToday);
         Assert.Equal(System.DateTime.Today, GameServer.Store.Find((string)GlobalGameDate.PlayerID).SignedIn.Date);
 
@@ -35,7 +35,7 @@ public class ShopTests
         Assert.True(Wall.Until(() => GameObject.Find("GameShowTitle") != null));
         Assert.False(GlobalGameDate.bIsSignInToday);
         Assert.Equal(1, (int)GlobalGameDate.iSigninCount);
-        Assert.Equal(20, (int)GlobalGameDate.Copper[0]);
+        Assert.Equal(20, (int)GlobalGameDate.CrudeOilPacks[0]);
         Assert.Empty(Host.Errors);
     }
 
@@ -246,7 +246,7 @@ public class ShopTests
         Assert.Equal(new[] { 1, 1, 0 }, GlobalGameDate.GoodsJewelBuyGet.Take(3).Select(g => (int)g));
         Assert.Equal(1 + 2, (int)GlobalGameDate.Gold);
         Assert.Equal(250 + 500, (int)GlobalGameDate.Silver);
-        Assert.Equal(1 + 2, (int)GlobalGameDate.Copper[1]);
+        Assert.Equal(1 + 2, (int)GlobalGameDate.CrudeOilPacks[1]);
         Assert.False(map.GetBoxOpen());
         Assert.Empty(Host.Errors);
     }
@@ -392,7 +392,7 @@ public class ShopTests
         Assert.False(string.IsNullOrEmpty(GlobalGameDate.PlayerName));
         Host.Click(GameObject.Find("GameGoodsLockOK").GetComponent<GameGoodsLockOKControler>().ExitButton);
         Host.Run(2f);
-        Assert.Equal(10, (int)GlobalGameDate.Copper[0]);
+        Assert.Equal(10, (int)GlobalGameDate.CrudeOilPacks[0]);
         Assert.Equal(600, (int)GlobalGameDate.Silver);
         Assert.Null(GameObject.Find("GameGoodsLockOK"));
         Assert.Empty(Host.Errors);
@@ -410,11 +410,11 @@ public class ShopTests
         Assert.True(Game.Until(() => GameObject.Find("GameGoodsLockOK") != null, 3f));
         Host.Step();
         Assert.Equal(5, (int)GlobalGameDate.Gold);
-        Assert.Equal(3, (int)GlobalGameDate.Copper[0]);
+        Assert.Equal(3, (int)GlobalGameDate.CrudeOilPacks[0]);
         Host.Click(GameObject.Find("GameGoodsLockOK").GetComponent<GameGoodsLockOKControler>().ExitButton);
         Host.Run(2f);
         Assert.Equal(5, (int)GlobalGameDate.Gold);
-        Assert.Equal(3, (int)GlobalGameDate.Copper[0]);
+        Assert.Equal(3, (int)GlobalGameDate.CrudeOilPacks[0]);
         Assert.Equal(4, GlobalGameDate.MonthsCardUsedTimeCount);
         Assert.Null(GameObject.Find("GameGoodsLockOK"));
         Assert.Empty(Host.Errors);
@@ -518,7 +518,7 @@ static class Shop
     {
         if (id <= 5) return GlobalGameDate.array_GoodsCount[id];
         if (id <= 9) return GlobalGameDate.miPlayerGoodNum[id - 6];
-        if (id <= 12) return GlobalGameDate.Copper[id - 10];
+        if (id <= 12) return GlobalGameDate.CrudeOilPacks[id - 10];
         return id == 13 ? (int)GlobalGameDate.Gold : (int)GlobalGameDate.Silver;
     }
 }
