@@ -173,7 +173,8 @@ public class GameShowTopData : MonoBehaviour
         if (gameGUIControler == null)
             return;
         PlayClick();
-        gameGUIControler.ShowGameGlodSliverShop(GameGoldSliverShopControler.ShowViewMoney);
+        // The silver page, as the paths that find silver short open it
+        gameGUIControler.ShowGameGlodSliverShop(GameGoldSliverShopControler.ShowViewGold);
     }
 
     void PlayClick()

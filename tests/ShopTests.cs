@@ -65,6 +65,38 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheTopBarOpensTheSilverPageAndTheEnergyPageUsesTheBottlesRewardsGave()
+    {
+        GameGUIControler hub = Game.Boot();
+        // A new player: the starter gift pays 10 small bottles, the first sign-in 20 more.
+        Assert.True(Game.Until(() => GameObject.Find("GameGoodsLockOK") != null, 3f));
+        Host.Step();
+        Host.Click(GameObject.Find("GameGoodsLockOK").GetComponent<GameGoodsLockOKControler>().ExitButton);
+        Assert.True(Wall.Until(() => GameObject.Find("GameSignInNew") != null && Server_Player.session == 1));
+        Host.Step();
+        GameSignInControler signIn = GameObject.Find("GameSignInNew").GetComponent<GameSignInControler>();
+        Host.Click(signIn.SignInButton);
+        Assert.True(Wall.Until(() => GlobalGameDate.iSigninCount == 1));
+        Host.Run(1f);
+        Host.Click(signIn.SignInButton);
+        Host.Run(1f);
+        // The top bar's silver button opens the silver page.
+        Host.Click(hub.gameShowTopData.sliverButton);
+        Host.Step();
+        GameGoldSliverShopControler shop = GameObject.Find("GameGlodSliverShop").GetComponent<GameGoldSliverShopControler>();
+        Host.Step();
+        Assert.True(shop.ViewChangeContexts[1].gameObject.activeSelf);
+        // The energy page shows the 30 bottles; one small bottle restores one point of spent energy.
+        Host.Click(shop.ViewChangeButtons[2]);
+        Assert.Equal("x30", shop.EnergyPackCount[0].text);
+        GlobalGameDate.ࡢ = 30;
+        Host.Click(shop.EnergyUseButtons[0]);
+        Assert.Equal(31, (int)GlobalGameDate.ࡢ);
+        Assert.Equal("x29", shop.EnergyPackCount[0].text);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheLotteryDrawsAPrizeForGoldAndPaysIt()
     {
         GameLotteryControler lottery = Shop.Lottery();
