@@ -183,6 +183,11 @@ public class ShopTests
         Host.Click(tasks.TaskTypeBTs[0]);
         Host.Step();
         Assert.Null(GameObject.Find("GameGoodsLockOK"));
+        // The exit closes the window once its clip ends, and the map's buttons answer again.
+        Host.Click(tasks.ExitBT);
+        Host.Run(1.5f);
+        Assert.Null(GameObject.Find("GameDayTask"));
+        Assert.True(Host.Click(map.dayTaskButton));
         Assert.Empty(Host.Errors);
     }
 
@@ -280,6 +285,10 @@ public class ShopTests
         Assert.Equal(250 + 500, (int)GlobalGameDate.Silver);
         Assert.Equal(1 + 2, (int)GlobalGameDate.CrudeOilPacks[1]);
         Assert.False(map.GetBoxOpen());
+        Host.Click(jewel.btn_Exit);
+        Host.Run(1.5f);
+        Assert.Null(GameObject.Find("GameJewel"));
+        Assert.True(Host.Click(map.jewelButton));
         Assert.Empty(Host.Errors);
     }
 
