@@ -111,6 +111,8 @@ public class GameDayRewardControler : MonoBehaviour
                     }
                     //添加物品
                     addBag(GoldIndexList[i], OnlineGoldNumList[i]);
+                    GlobalGameDate.SaveGold();
+                    GlobalGameDate.SaveGoods();
                     // Stamps today's day of year. The next open on the same day then reloads the
                     // saved amounts instead of rerolling them. The stamp compares day of year
                     // only, so the same day number in another year counts as today.

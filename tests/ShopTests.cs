@@ -209,6 +209,11 @@ public class ShopTests
         Assert.Equal(1, (int)GlobalGameDate.OnlineTimeGetState[0]);
         Host.Click(reward.GetTaskBTs[0]);
         Assert.Equal(silver, (int)GlobalGameDate.Silver);
+        // What it gave is saved with the taken slot.
+        Fresh.Restart();
+        GlobalGameDate.ReadDate();
+        Assert.Equal(silver, (int)GlobalGameDate.Silver);
+        Assert.Equal(1, (int)GlobalGameDate.OnlineTimeGetState[0]);
         Assert.Empty(Host.Errors);
     }
 
