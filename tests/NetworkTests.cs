@@ -34,6 +34,44 @@ public class NetworkTests
     }
 
     [Fact]
+    public void ARestartedServerLogsThePlayerInAgainAndALaterDayBringsTheDaysRefreshAndSignIn()
+    {
+        GameGUIControler hub = Net.Boot();
+        Player me = Net.Me();
+        Net.MakeFriends(hub, me, Net.AddPlayer("老朋友"));
+        GlobalGameDate.PlayerName = "玩家"; // named, so the menu offers the sign-in rather than the new player's reward
+        GlobalGameDate.SavePlayer();
+        GlobalGameDate.TaskComplete[0] = 2; // a daily task already paid
+        GlobalGameDate.SaveTask();
+
+        // The server's process ends and starts again: it reads its players back. The day of the
+        // registration brings no refresh.
+        GameServer.Stop();
+        Scenes.StartServer();
+        Net.Restart();
+        Assert.True(Net.Until(() => Server_Player.session == 1 && Server_Player.IsrefreshFlame == 2 && Server_Player.FriendsList.Count == 2), Errors());
+        Assert.Equal(me.Id, (string)GlobalGameDate.PlayerID);
+        Assert.Equal(2, (int)GlobalGameDate.TaskComplete[0]);
+
+        // The player last logged in and signed in yesterday: today's first login gets the day's
+        // refresh (the daily tasks drawn anew, the online reward from its start), and the sign-in.
+        lock (GameServer.Store) Net.Me().LastLogin = Net.Me().SignedIn = System.DateTime.Now.AddDays(-1);
+        GlobalGameDate.iSigninCount = 1;
+        GlobalGameDate.updateSignInDate = System.DateTime.Today.AddDays(-1).DayOfYear;
+        GlobalGameDate.SaveSignIn();
+        GlobalGameDate.OnlineTimeGetState[0] = 1;
+        GlobalGameDate.SaveOnlineTimeGetStateHandle(GlobalGameDate.OnlineTimeGetState);
+        Net.Restart();
+        Assert.True(Net.Until(() => Server_Player.IsrefreshFlame == 2 && Net.Me().Pro["DayRefresh"] == "0"), Errors());
+        Assert.Equal(new[] { 0, 0 }, new[] { (int)GlobalGameDate.TaskComplete[0], (int)GlobalGameDate.OnlineTimeGetState[0] });
+        Assert.True(Game.Until(() => GameObject.Find("GameSignInNew") != null), Errors());
+        Host.Step();
+        Host.Click(GameObject.Find("GameSignInNew").GetComponent<GameSignInControler>().SignInButton);
+        Assert.True(Net.Until(() => GlobalGameDate.iSigninCount == 2), Errors());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheFriendListLoadsAFriendIsFoundAddedAndDeleted()
     {
         GameGUIControler hub = Net.Boot();

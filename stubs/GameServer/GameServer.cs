@@ -1,10 +1,11 @@
-// Stand-in for the game's server (the MyTetris pages that Server_Player, TetrisServer, MyHttpsHelper and MyLoadAssetBundle call): a small HTTP server on 127.0.0.1 that answers in the forms the game's parsing reads, from an in-memory store that the requests fill. It is not the real server rebuilt.
+// Stand-in for the game's server (the MyTetris pages that Server_Player, TetrisServer, MyHttpsHelper and MyLoadAssetBundle call): a small HTTP server on 127.0.0.1 that answers in the forms the game's parsing reads, from a store that the requests fill, kept in a file (GameServer.StoreFile) and read back when the server starts. It is not the real server rebuilt.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -13,6 +14,7 @@ using LitJson;
 namespace GameServerStandIn
 {
     /// <summary>A player as the server keeps one.</summary>
+    [Serializable]
     public sealed class Player
     {
         public string Id;
@@ -32,6 +34,9 @@ namespace GameServerStandIn
         public int Speed;
         public string Signature = "";
         public DateTime SignedIn = DateTime.MinValue;
+        /// <summary>When the player last logged in (registering is a login); the first login of a
+        /// calendar day sets the player's DayRefresh to 1, which the game reads and sets back to 0.</summary>
+        public DateTime LastLogin = DateTime.MinValue;
         /// <summary>The player's row of the "pro" table that UpdateDate.php's statements change.</summary>
         public readonly Dictionary<string, string> Pro = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public readonly HashSet<string> Friends = new HashSet<string>();
@@ -41,6 +46,7 @@ namespace GameServerStandIn
     }
 
     /// <summary>A mail as the server keeps one; the field names are MyMail's.</summary>
+    [Serializable]
     public sealed class Mail
     {
         public int id;
@@ -58,6 +64,7 @@ namespace GameServerStandIn
     }
 
     /// <summary>Everything the server knows; lock it (GameServer.Store) to read or change it.</summary>
+    [Serializable]
     public sealed class Store
     {
         public const int MailBoxSize = 30;
@@ -75,12 +82,13 @@ namespace GameServerStandIn
         public string UpdateUrl = "";
         long nextId = 100000000000;
         int nextMail = 1;
-        readonly System.Random random = new System.Random(7);
+        [NonSerialized] System.Random random; // not kept in the file: a store read back seeds a new one from its count of players
 
         public Player AddPlayer(string nickName, int head = 1)
         {
-            Player p = new Player { Id = (nextId++).ToString(), NickName = nickName ?? "", Head = head };
+            Player p = new Player { Id = (nextId++).ToString(), NickName = nickName ?? "", Head = head, LastLogin = DateTime.Now };
             const string chars = "abcdefghijkmnpqrstuvwxyz23456789";
+            if (random == null) random = new System.Random(7 + Players.Count);
             p.Password = new string(Enumerable.Range(0, 8).Select(i => chars[random.Next(chars.Length)]).ToArray());
             Players[p.Id] = p;
             return p;
@@ -109,14 +117,70 @@ namespace GameServerStandIn
         {
             return Players.Values.OrderByDescending(p => p.Score(type)).ThenBy(p => p.Id, StringComparer.Ordinal).ToList();
         }
+
+        /// <summary>A player's login: the first of a calendar day marks the day's refresh.</summary>
+        public void LogIn(Player p)
+        {
+            if (p == null || p.LastLogin.Date == DateTime.Today) return;
+            p.LastLogin = DateTime.Now;
+            p.Pro["DayRefresh"] = "1";
+        }
+
+        /// <summary>The file the store is kept in.</summary>
+        [NonSerialized] public string FileName;
+
+        /// <summary>The store kept in the file, or an empty one when there is no file.</summary>
+        public static Store Load(string file)
+        {
+            Store s = new Store();
+            if (File.Exists(file))
+                using (FileStream f = File.OpenRead(file)) s = (Store)new BinaryFormatter().Deserialize(f);
+            s.FileName = file;
+            return s;
+        }
+
+        /// <summary>Writes the store to its file (through a new file, so that a process ended while
+        /// writing leaves the last whole one).</summary>
+        public void Save()
+        {
+            string written = FileName + ".new";
+            using (FileStream f = File.Create(written)) new BinaryFormatter().Serialize(f, this);
+            if (File.Exists(FileName)) File.Replace(written, FileName, null);
+            else File.Move(written, FileName);
+        }
     }
 
     public static class GameServer
     {
         static HttpListener listener;
         static Thread thread;
+        static readonly object gate = new object();
+        static Store store;
 
-        public static readonly Store Store = new Store();
+        /// <summary>The file the store is kept in: the setting GAME_SERVER_STORE, else a file under
+        /// the data path (GAME_DATA_PATH), so each data folder has its own players.</summary>
+        public static string StoreFile
+        {
+            get
+            {
+                string set = Environment.GetEnvironmentVariable("GAME_SERVER_STORE");
+                return string.IsNullOrEmpty(set) ? Path.Combine(UnityEngine.Application.persistentDataPath, "gameserver.store") : set;
+            }
+        }
+
+        /// <summary>The store of StoreFile, read from it when that file was not the one in use.</summary>
+        public static Store Store
+        {
+            get
+            {
+                lock (gate)
+                {
+                    string file = StoreFile;
+                    if (store == null || store.FileName != file) store = Store.Load(file);
+                    return store;
+                }
+            }
+        }
 
         /// <summary>host:port of the running server, e.g. for WWW.MapAddress.</summary>
         public static string Address { get; private set; }
@@ -124,7 +188,7 @@ namespace GameServerStandIn
         /// <summary>Starts the server on a free port of 127.0.0.1 (once) and returns its base address.</summary>
         public static string Start()
         {
-            lock (Store)
+            lock (gate)
             {
                 if (listener != null) return "http://" + Address + "/";
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -141,14 +205,20 @@ namespace GameServerStandIn
             }
         }
 
+        /// <summary>Stops the server, as its process ends: the store stays in its file for the next Start.</summary>
         public static void Stop()
         {
-            lock (Store)
+            Store kept;
+            lock (gate)
             {
                 if (listener == null) return;
                 listener.Close();
                 listener = null;
+                Address = null;
+                kept = store;
+                store = null;
             }
+            if (kept != null) lock (kept) kept.Save();
         }
 
         static void Serve()
@@ -174,7 +244,12 @@ namespace GameServerStandIn
                 Dictionary<string, string> form = Form(context.Request);
                 string path = context.Request.Url.AbsolutePath;
                 string text;
-                lock (Store) text = Route(path, form, context.Request.RemoteEndPoint);
+                Store s = Store;
+                lock (s)
+                {
+                    text = Route(path, form, context.Request.RemoteEndPoint);
+                    s.Save();
+                }
                 if (text == null) { status = 404; text = "not found"; }
                 body = Encoding.UTF8.GetBytes(text);
             }
@@ -235,8 +310,13 @@ namespace GameServerStandIn
             {
                 case "getip.php": return remote.Address.ToString();
                 case "regist.php": return Regist(form);
-                case "login.php": return me == null ? "-1" : me.Password == F(form, "UserPassWord") ? "1" : "0";
-                case "getpro.php": return GetPro(me, form);
+                case "login.php":
+                    if (me == null) return "-1";
+                    if (me.Password != F(form, "UserPassWord")) return "0";
+                    Store.LogIn(me);
+                    return "1";
+                // The hub asks for the player's values along with its login; whichever comes first marks the day.
+                case "getpro.php": Store.LogIn(me); return GetPro(me, form);
                 case "updatedate.php": return UpdateDate(F(form, "sql"));
                 case "updateplayer.php": return UpdatePlayer(me, form);
                 case "getfriends.php": return me == null ? "[]" : Json(me.Friends.Select(Store.Find).Where(p => p != null).Concat(new[] { me }).Select(p => Friend(p, 0)));
