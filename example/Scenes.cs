@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-    public const string First = "InitMainMeun";
+    public const string First = "InitGameCG";
 
     /// <summary>Starts the game server stand-in and points the addresses the code names at it.</summary>
     public static void StartServer()

@@ -19,7 +19,7 @@ public class HubTests
         Scenes.StartServer();
         Scenes.Register();
         AnalyticsEvents.Events.Clear();
-        Host.LoadScene("InitGameCG");
+        Host.LoadScene(Scenes.First);
         GameCGControler intro = GameObject.Find("GameCG").GetComponent<GameCGControler>();
         Host.Step();
         Assert.Single(intro.itemAudioController.mBGMusic.played);
@@ -27,7 +27,7 @@ public class HubTests
         Assert.Equal(2, AnalyticsEvents.Events.Count(e => e == "OnEvent InitGameStep"));
 
         Fresh.Restart();
-        Host.LoadScene("InitGameCG");
+        Host.LoadScene(Scenes.First);
         intro = GameObject.Find("GameCG").GetComponent<GameCGControler>();
         Host.Step();
         Assert.Equal("InitMainMeun", Host.SceneName);
@@ -42,7 +42,7 @@ public class HubTests
         Fresh.Start();
         Scenes.Register();
         AnalyticsEvents.Events.Clear();
-        Host.LoadScene("InitGameCG");
+        Host.LoadScene(Scenes.First);
         GameCGControler intro = GameObject.Find("GameCG").GetComponent<GameCGControler>();
         Host.Step();
         Host.Click(intro.m_ExitButton);
@@ -256,7 +256,7 @@ public class HubTests
         return Screen<GameMapControler>("GameMap");
     }
 
-    /// <summary>The title, then the UI scene, as Game.Boot but on the profile there is.</summary>
+    /// <summary>The start, then the UI scene, as Game.Boot but on the profile there is.</summary>
     static GameGUIControler BootToHub()
     {
         Host.LoadScene(Scenes.First);

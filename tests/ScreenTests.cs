@@ -268,7 +268,7 @@ public class ScreenTests
         Fresh.Start();
         Scenes.StartServer();
         Scenes.Register();
-        Host.LoadScene(Scenes.First);
+        Host.LoadScene(Loading.UIMainMeun);
         Host.Step();
         return GameObject.Find("GameMainMenu").GetComponent<GameMainMenuControler>();
     }

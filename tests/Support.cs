@@ -34,7 +34,7 @@ static class Fresh
     }
 }
 
-/// <summary>The program's start, as the example runs it: the title, then the UI scene with its hub.</summary>
+/// <summary>The program's start, as the example runs it: the intro (a first run's), the title, then the UI scene with its hub.</summary>
 static class Game
 {
     public static GameGUIControler Boot()
