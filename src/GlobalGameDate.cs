@@ -438,6 +438,13 @@ public static class GlobalGameDate
     const string SaveDayKey = "SaveDay";
 
     #region 读取 reading
+    /// <summary>The saved settings (the music and sound switches) hold from the first scene on,
+    /// before the hub's ReadDate.</summary>
+    static GlobalGameDate()
+    {
+        Load(SettingKeys);
+    }
+
     /// <summary>
     /// Loads every saved group. Values that were never saved keep their start values, so a new
     /// player starts with a full energy bar, level 1 open and the first teaching to run.

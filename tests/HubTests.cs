@@ -175,6 +175,10 @@ public class HubTests
         Assert.Equal("uigameruneffect2", setting.soundSprite.spriteName);
 
         Fresh.Restart();
+        Host.LoadScene(Scenes.First);
+        Assert.True(Game.Until(() => GameObject.Find("GameMainMenu") != null));
+        Host.Step();
+        Assert.Empty(Screen<GameMainMenuControler>("GameMainMenu").myGameMusicAudioContronler.mBGMusic.played);
         hub = BootToHub();
         Assert.False(GlobalGameDate.eoa);
         Assert.False(GlobalGameDate.isEffectMusic);
@@ -256,10 +260,9 @@ public class HubTests
         return Screen<GameMapControler>("GameMap");
     }
 
-    /// <summary>The start, then the UI scene, as Game.Boot but on the profile there is.</summary>
+    /// <summary>On to the UI scene from the start, as Game.Boot but on the profile there is.</summary>
     static GameGUIControler BootToHub()
     {
-        Host.LoadScene(Scenes.First);
         Assert.True(Game.Until(() => Host.SceneName == "uiscene", 30f));
         Host.Step();
         return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
