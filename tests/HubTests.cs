@@ -225,6 +225,37 @@ public class HubTests
     }
 
     [Fact]
+    public void TheHeadPickerChangesTheHeadOfTheSettingsAndOfTheNameScreenAndGivesTheirButtonsBack()
+    {
+        GameGUIControler hub = Hub();
+        Host.Click(OpenMap(hub).settingButton);
+        GameSettingControler setting = Screen<GameSettingControler>("GameSetting");
+        Host.Step();
+        Host.Click(setting.buttonHead);
+        GameSettingHead picker = Screen<GameSettingHead>("GameSettingHead");
+        Host.Step();
+        Assert.False(CTools.GetButtonCanOnClick(setting.buttonClose));
+        Host.Click(picker.headButtons[3]);
+        Host.Click(picker.buttonOK);
+        Host.Step();
+        Assert.Null(GameObject.Find("GameSettingHead"));
+        Assert.Equal(3, (int)GlobalGameDate.PlayerHead);
+        Assert.Equal("GameSet_Head3", setting.headSprite.spriteName);
+        Assert.True(Host.Click(setting.buttonClose));
+
+        GameInitNameControler naming = hub.CreateGUIPrefab(GameGUIControler.GAME_SHOW_NAME).GetComponent<GameInitNameControler>();
+        Host.Step();
+        Host.Click(naming.btn_Hand);
+        picker = Screen<GameSettingHead>("GameSettingHead");
+        Host.Step();
+        Host.Click(picker.headButtons[7]);
+        Host.Click(picker.buttonOK);
+        Assert.Equal("GameSet_Head7", naming.sprite_Head.spriteName);
+        Assert.True(CTools.GetCanOnClick(naming.btn_Exit));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void EscapeOnTheMainMenuAsksThePhoneToQuit()
     {
         Hub();
