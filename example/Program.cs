@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game as the engine does: loads the first scene and runs frames, printing the scene
-/// and the active screens whenever they change. Usage: PuzzleGame.exe [seconds]
+/// and the active screens whenever they change. Usage: PuzzleGame.exe [seconds [scene]] (the scene
+/// to begin at; default: the first scene, the intro)
 /// </summary>
 public static class Program
 {
@@ -13,7 +14,7 @@ public static class Program
         float seconds = args.Length > 0 ? float.Parse(args[0]) : 20f;
         Scenes.StartServer();
         Scenes.Register();
-        Host.LoadScene(Scenes.First);
+        Host.LoadScene(args.Length > 1 ? args[1] : Scenes.First);
         string last = null;
         for (float t = 0; t < seconds; t += 1f / 30f)
         {

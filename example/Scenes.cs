@@ -61,6 +61,13 @@ public static class Scenes
             MainCamera();
             Host.Create("GameGUI", g => Music(g.GetComponent<GameGUIControler>().mGameMusicAudioContronler), typeof(GameGUIControler));
         });
+
+        // The admin's mail panel, a scene of its own.
+        Host.RegisterScene("TetrisServer", () =>
+        {
+            MainCamera();
+            Host.Create("TetrisServer", typeof(TetrisServer));
+        });
     }
 
     /// <summary>The music controller's sources and clips, as many as its indices use.</summary>

@@ -256,6 +256,23 @@ public class HubTests
     }
 
     [Fact]
+    public void TheAdminsMailPanelHasASceneOfItsOwnThatSendsMail()
+    {
+        Fresh.Start();
+        Scenes.StartServer();
+        Scenes.Register();
+        Host.LoadScene("TetrisServer");
+        TetrisServer panel = Screen<TetrisServer>("TetrisServer");
+        Host.Step();
+        panel.SendOption.value = "1";
+        panel.UserId.value = Net.AddPlayer("收件人").Id;
+        panel.Title.value = panel.Content.value = panel.ItemId.value = panel.ItemCount.value = "1";
+        Host.Click(panel.Sendok);
+        Assert.True(Game.UntilAnswered(() => Net.MailsTitled("1").Any(m => m.playerid == panel.UserId.value)));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void EscapeOnTheMainMenuAsksThePhoneToQuit()
     {
         Hub();
