@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-    public const string First = "InitMainMeun";
+    public const string First = "InitGameCG";
 
     /// <summary>Starts the game server stand-in and points the addresses the code names at it.</summary>
     public static void StartServer()
@@ -60,6 +60,13 @@ public static class Scenes
         {
             MainCamera();
             Host.Create("GameGUI", g => Music(g.GetComponent<GameGUIControler>().mGameMusicAudioContronler), typeof(GameGUIControler));
+        });
+
+        // The admin's mail panel, a scene of its own.
+        Host.RegisterScene("TetrisServer", () =>
+        {
+            MainCamera();
+            Host.Create("TetrisServer", typeof(TetrisServer));
         });
     }
 

@@ -19,7 +19,7 @@ public class HubTests
         Scenes.StartServer();
         Scenes.Register();
         AnalyticsEvents.Events.Clear();
-        Host.LoadScene("InitGameCG");
+        Host.LoadScene(Scenes.First);
         GameCGControler intro = GameObject.Find("GameCG").GetComponent<GameCGControler>();
         Host.Step();
         Assert.Single(intro.itemAudioController.mBGMusic.played);
@@ -27,7 +27,7 @@ public class HubTests
         Assert.Equal(2, AnalyticsEvents.Events.Count(e => e == "OnEvent InitGameStep"));
 
         Fresh.Restart();
-        Host.LoadScene("InitGameCG");
+        Host.LoadScene(Scenes.First);
         intro = GameObject.Find("GameCG").GetComponent<GameCGControler>();
         Host.Step();
         Assert.Equal("InitMainMeun", Host.SceneName);
@@ -42,7 +42,7 @@ public class HubTests
         Fresh.Start();
         Scenes.Register();
         AnalyticsEvents.Events.Clear();
-        Host.LoadScene("InitGameCG");
+        Host.LoadScene(Scenes.First);
         GameCGControler intro = GameObject.Find("GameCG").GetComponent<GameCGControler>();
         Host.Step();
         Host.Click(intro.m_ExitButton);
@@ -175,6 +175,10 @@ public class HubTests
         Assert.Equal("uigameruneffect2", setting.soundSprite.spriteName);
 
         Fresh.Restart();
+        Host.LoadScene(Scenes.First);
+        Assert.True(Game.Until(() => GameObject.Find("GameMainMenu") != null));
+        Host.Step();
+        Assert.Empty(Screen<GameMainMenuControler>("GameMainMenu").myGameMusicAudioContronler.mBGMusic.played);
         hub = BootToHub();
         Assert.False(GlobalGameDate.eoa);
         Assert.False(GlobalGameDate.isEffectMusic);
@@ -221,6 +225,54 @@ public class HubTests
     }
 
     [Fact]
+    public void TheHeadPickerChangesTheHeadOfTheSettingsAndOfTheNameScreenAndGivesTheirButtonsBack()
+    {
+        GameGUIControler hub = Hub();
+        Host.Click(OpenMap(hub).settingButton);
+        GameSettingControler setting = Screen<GameSettingControler>("GameSetting");
+        Host.Step();
+        Host.Click(setting.buttonHead);
+        GameSettingHead picker = Screen<GameSettingHead>("GameSettingHead");
+        Host.Step();
+        Assert.False(CTools.GetButtonCanOnClick(setting.buttonClose));
+        Host.Click(picker.headButtons[3]);
+        Host.Click(picker.buttonOK);
+        Host.Step();
+        Assert.Null(GameObject.Find("GameSettingHead"));
+        Assert.Equal(3, (int)GlobalGameDate.PlayerHead);
+        Assert.Equal("GameSet_Head3", setting.headSprite.spriteName);
+        Assert.True(Host.Click(setting.buttonClose));
+
+        GameInitNameControler naming = hub.CreateGUIPrefab(GameGUIControler.GAME_SHOW_NAME).GetComponent<GameInitNameControler>();
+        Host.Step();
+        Host.Click(naming.btn_Hand);
+        picker = Screen<GameSettingHead>("GameSettingHead");
+        Host.Step();
+        Host.Click(picker.headButtons[7]);
+        Host.Click(picker.buttonOK);
+        Assert.Equal("GameSet_Head7", naming.sprite_Head.spriteName);
+        Assert.True(CTools.GetCanOnClick(naming.btn_Exit));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheAdminsMailPanelHasASceneOfItsOwnThatSendsMail()
+    {
+        Fresh.Start();
+        Scenes.StartServer();
+        Scenes.Register();
+        Host.LoadScene("TetrisServer");
+        TetrisServer panel = Screen<TetrisServer>("TetrisServer");
+        Host.Step();
+        panel.SendOption.value = "1";
+        panel.UserId.value = Net.AddPlayer("收件人").Id;
+        panel.Title.value = panel.Content.value = panel.ItemId.value = panel.ItemCount.value = "1";
+        Host.Click(panel.Sendok);
+        Assert.True(Game.UntilAnswered(() => Net.MailsTitled("1").Any(m => m.playerid == panel.UserId.value)));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void EscapeOnTheMainMenuAsksThePhoneToQuit()
     {
         Hub();
@@ -256,10 +308,9 @@ public class HubTests
         return Screen<GameMapControler>("GameMap");
     }
 
-    /// <summary>The title, then the UI scene, as Game.Boot but on the profile there is.</summary>
+    /// <summary>On to the UI scene from the start, as Game.Boot but on the profile there is.</summary>
     static GameGUIControler BootToHub()
     {
-        Host.LoadScene(Scenes.First);
         Assert.True(Game.Until(() => Host.SceneName == "uiscene", 30f));
         Host.Step();
         return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
