@@ -1124,6 +1124,12 @@ public partial class GameRunControler : MonoBehaviour
             KeyButtons[i].onPress = Button_RotatePress;
         }
         ࣆ.onClick = Button_Pause;
+        // The mode button shows the sprite of the mode a tap changes to (initModleState); the tap
+        // reaches Button_NewChangeMode, which takes the mode from the sprite's name.
+        foreach (UISprite mode in new[] { Button_Touch, Button_Key, Button_CrossScreen })
+        {
+            UIEventListener.Get(mode.gameObject).onClick = Button_NewChangeMode;
+        }
         InitStart();
         InitSize();
     }

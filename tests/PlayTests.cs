@@ -334,4 +334,77 @@ public class PlayTests
         Assert.Equal(y, piece.getOffsetY());                 // no gravity outside the timed modes
         Assert.Empty(Host.Errors);
     }
+
+    // ---- the results of a level, as a player reaches them from the map and the ready screen
+
+    /// <summary>A returning player who has passed the levels before this one opens the map from
+    /// the main menu and taps the level's button on its page.</summary>
+    static GameMapControler TapOnTheMap(int level)
+    {
+        Game.Boot();
+        GlobalGameDate.currentLevel = 1;                     // past the first teaching
+        GlobalGameDate.bIsSignInToday = false;               // signed in today
+        for (int i = 0; i < level - 1; i++) GlobalGameDate.array_LevelStarCount[i] = 3;
+        Assert.True(Game.Until(() => GameObject.Find("GameMainMeun") != null), Errors());
+        Host.Step();
+        Assert.True(Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().LevelButton));
+        Assert.True(Game.Until(() => GameObject.Find("GameMap") != null), Errors());
+        Host.Step();
+        GameMapControler map = GameObject.Find("GameMap").GetComponent<GameMapControler>();
+        while (map.levelLabels[0].text != ((level - 1) / 10 * 10 + 1).ToString()) Host.Click(map.nextPageButton);
+        Assert.True(Host.Click(map.levelButtons[(level - 1) % 10]));
+        Host.Step();
+        return map;
+    }
+
+    /// <summary>The ready screen the map opened starts the level with its Start button.</summary>
+    static GameRunControler StartOnTheReadyScreen()
+    {
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
+        Host.Step();
+        Assert.True(Host.Click(GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>().btn_Start));
+        GameRunControler run = null;
+        Assert.True(Game.Until(() => (run = Object.FindObjectOfType<GameRunControler>()) != null && (bool)Get(run, "mbStartGame"), 10f), Errors());
+        Host.Run(1f);
+        return run;
+    }
+
+    /// <summary>Taps the mode button (its shown sprite names the mode a tap changes to) until the
+    /// side keys are the controls.</summary>
+    static void KeyMode(GameRunControler run)
+    {
+        for (int i = 0; i < 3 && GlobalGameDate.ࢪ != 1; i++)
+        {
+            Host.Click(new[] { run.Button_Touch, run.Button_Key, run.Button_CrossScreen }.First(s => s.enabled));
+            Host.Step();
+        }
+        Assert.Equal(1, GlobalGameDate.ࢪ);
+    }
+
+    [Fact]
+    public void TheModeButtonTurnsTouchIntoCrossScreenThenKeysAndBack()
+    {
+        TapOnTheMap(6);
+        GameRunControler run = StartOnTheReadyScreen();
+        Assert.Equal(0, GlobalGameDate.ࢪ);                   // a new player plays by touch
+        Assert.False(run.SideButtons[0].gameObject.activeSelf);
+        Assert.True(Host.Click(run.Button_CrossScreen));     // the sprite shown
+        Host.Step();
+        Assert.Equal(2, GlobalGameDate.ࢪ);
+        Assert.True(run.Button_Key.enabled);
+        Assert.True(Host.Click(run.Button_Key));
+        Host.Step();
+        Assert.Equal(1, GlobalGameDate.ࢪ);
+        Assert.True(run.SideButtons.All(b => b.gameObject.activeSelf));
+        TileShow piece = Piece(run);
+        int x = piece.getOffsetX();
+        Press(run, "Left");
+        Assert.Equal(x - 1, piece.getOffsetX());
+        Assert.True(run.Button_Touch.enabled);
+        Assert.True(Host.Click(run.Button_Touch));
+        Host.Step();
+        Assert.Equal(0, GlobalGameDate.ࢪ);
+        Assert.False(run.SideButtons[0].gameObject.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
 }
