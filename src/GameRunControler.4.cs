@@ -58,6 +58,20 @@ public partial class GameRunControler : MonoBehaviour
 			return;
 		}
 
+        // The invincibility hint of levels 1 to 5 (dwf, dtw 1): once it is up, a tap closes it
+        // (onKeyDown at dtw 2); once it has gone, play goes on.
+        if (dwf != null && dwf.GetTeachType() == 0 && (dtw == 1 || dtw == 3))
+        {
+            if (dtw == 3)
+            {
+                dwd = false;
+                GlobalGameDate.ࢇ = false;
+                Destroy(dwf.gameObject);
+                dwf = null;
+            }
+            else dtw = 2;
+        }
+
         // The mid-level tutorial runs alongside the level branches below. It only shuts itself
         // down at state 3, and it only does so after its teach type has returned to 0.
         if (GlobalGameDate.ࢇ && mbReturnFromMiddle)

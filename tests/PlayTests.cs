@@ -407,4 +407,29 @@ public class PlayTests
         Assert.False(run.SideButtons[0].gameObject.activeSelf);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void InTheFirstFiveLevelsRunningOutOfStepsGives25MoreWithAHintThatATapCloses()
+    {
+        TapOnTheMap(2);
+        GameRunControler run = StartOnTheReadyScreen();
+        KeyMode(run);
+        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;   // one piece is left
+        Press(run, "FastDown");
+
+        Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") != null, 10f), Errors());
+        Assert.Equal(20 + 25, run.gameManager.failBelow);
+        Host.Run(2f);                                        // the hint has come up
+        Tap(Piece(run).fkz[0]);
+        Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") == null, 5f), Errors());
+        TileShow piece = Piece(run);
+        int x = piece.getOffsetX();
+        Press(run, "Left");                                  // play goes on
+        Assert.Equal(x - 1, piece.getOffsetX());
+        Host.Click(run.ࣆ);
+        Host.Step();
+        Assert.NotNull(GameObject.Find("GamePause"));
+        Assert.Null(GameObject.Find("GameFail"));
+        Assert.Empty(Host.Errors);
+    }
 }
