@@ -432,4 +432,27 @@ public class PlayTests
         Assert.Null(GameObject.Find("GameFail"));
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TheFailScreensRetryTakesTapsOnceItHasShownAndPlaysTheLevelAgain()
+    {
+        TapOnTheMap(7);
+        GameRunControler run = StartOnTheReadyScreen();
+        KeyMode(run);
+        GameManager first = run.gameManager;
+        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => GameObject.Find("GameFail") != null, 20f), Errors());
+        GameWinControler fail = GameObject.Find("GameFail").GetComponent<GameWinControler>();
+        Host.Click(fail.btn_Continue);                       // not yet: the screen is still showing
+        Host.Run(0.5f);
+        Assert.Same(first, run.gameManager);
+
+        Host.Run(1f);
+        Host.Click(fail.btn_Continue);
+        Assert.True(Game.Until(() => GameObject.Find("GameFail") == null && (bool)Get(run, "mbStartGame"), 10f), Errors());
+        Assert.NotSame(first, run.gameManager);
+        Assert.Equal(0u, run.gameManager.hng);
+        Assert.Empty(Host.Errors);
+    }
 }
