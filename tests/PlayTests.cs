@@ -455,4 +455,21 @@ public class PlayTests
         Assert.Equal(0u, run.gameManager.hng);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void AWonLevelOfAGoalOtherThanScoreIsRecordedWithItsStar()
+    {
+        GameMapControler map = TapOnTheMap(8);
+        GameRunControler run = StartOnTheReadyScreen();
+        KeyMode(run);
+        Piece(run).setShape(1);                              // an upright I over the gap of its crates
+        Press(run, "Left", 3);
+        Press(run, "FastDown");
+
+        Assert.True(Game.Until(() => GameObject.Find("GameWin") != null, 20f), Errors());
+        Assert.True(run.gameManager.showScore < 1000);      // under the default one-star line
+        Assert.Equal(3, (int)GlobalGameDate.array_LevelStarCount[7]);
+        Assert.Equal(GameMapControler.LEVEL_OPEN, map.GetLevelState(8));   // the next level opens
+        Assert.Empty(Host.Errors);
+    }
 }
