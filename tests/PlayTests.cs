@@ -472,4 +472,23 @@ public class PlayTests
         Assert.Equal(GameMapControler.LEVEL_OPEN, map.GetLevelState(8));   // the next level opens
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void EveryLevelOfTheMapHasItsFileAndItsReadyScreenNamesItsGoal()
+    {
+        TapOnTheMap(6);
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
+        Host.Step();
+        GameReadyControler ready = GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>();
+        string[] goals = (string[])Get(ready, "mStrGoodsTips");
+        for (int level = 1; level <= GlobalGameDate.array_LevelStarCount.Length; level++)   // the map's 160
+        {
+            GameManager goal = ((GameObject)Resources.Load("Level/InitLevel" + level)).GetComponent<GameManager>();
+            GlobalGameDate.eor = level;
+            ready.InitStart();
+            // gems; a score in a time or a step limit; then survive, clear the crates, lines, shapes, heights
+            Assert.Equal(goals[goal.initType == 0 ? 0 : goal.initType == 1 ? goal.failType : goal.initType + 1], ready.mLabel_Title.text);
+        }
+        Assert.Empty(Host.Errors);
+    }
 }
