@@ -330,8 +330,10 @@ public class GameMapControler : MonoBehaviour
         {
             if (lockLevels[i] == null)
                 continue;
-            // A region shows its lock once the level before it is reached (array_LevelLock 1).
-            bool reached = i < GlobalGameDate.array_LevelLock.Length && GlobalGameDate.array_LevelLock[i] == 1;
+            // A region shows its lock once the level before it is reached (array_LevelLock 1, or
+            // that level open on the map), until the region is opened.
+            bool reached = i < GlobalGameDate.array_LevelLock.Length && (GlobalGameDate.array_LevelLock[i] == 1
+                || !IsLockOpen(i) && GetLevelState(lockLevels[i].needLevel - 2) != LEVEL_LOCK);
             lockLevels[i].gameObject.SetActive(reached);
             if (lockLevels[i].mUIControler != null)
                 lockLevels[i].mUIControler.SetIsLock(!IsLockOpen(i));

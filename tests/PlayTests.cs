@@ -491,4 +491,27 @@ public class PlayTests
         }
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void WithTenLevelsPassedFortyGoldOpenTheRegionAndItsFirstLevelPlays()
+    {
+        GameMapControler map = TapOnTheMap(11);
+        Assert.True(Game.Until(() => GameObject.Find("GameLevelLock") != null), Errors());
+        Host.Step();
+        GlobalGameDate.Gold = 40;
+        Assert.True(Host.Click(GameObject.Find("GameLevelLock").GetComponent<GameLevelLockControler>().OpenNow));
+        Assert.True(Game.Until(() => GlobalGameDate.array_LevelLock[0] == 2, 5f), Errors());
+        Assert.Equal(0, (int)GlobalGameDate.Gold);
+
+        Assert.True(Host.Click(map.levelButtons[0]));
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
+        Host.Step();
+        Assert.Equal("任务目标：规定步骤内达到目标积分", GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>().mLabel_Title.text);
+        GameRunControler run = StartOnTheReadyScreen();
+        Assert.Equal(11, GlobalGameDate.eor);
+        Assert.Equal(1, run.gameManager.initType);
+        Host.Run(2f);
+        Assert.True(Piece(run).CheckTileVisible());
+        Assert.Empty(Host.Errors);
+    }
 }
