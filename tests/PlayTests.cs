@@ -334,4 +334,184 @@ public class PlayTests
         Assert.Equal(y, piece.getOffsetY());                 // no gravity outside the timed modes
         Assert.Empty(Host.Errors);
     }
+
+    // ---- the results of a level, as a player reaches them from the map and the ready screen
+
+    /// <summary>A returning player who has passed the levels before this one opens the map from
+    /// the main menu and taps the level's button on its page.</summary>
+    static GameMapControler TapOnTheMap(int level)
+    {
+        Game.Boot();
+        GlobalGameDate.currentLevel = 1;                     // past the first teaching
+        GlobalGameDate.bIsSignInToday = false;               // signed in today
+        for (int i = 0; i < level - 1; i++) GlobalGameDate.array_LevelStarCount[i] = 3;
+        Assert.True(Game.Until(() => GameObject.Find("GameMainMeun") != null), Errors());
+        Host.Step();
+        Assert.True(Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().LevelButton));
+        Assert.True(Game.Until(() => GameObject.Find("GameMap") != null), Errors());
+        Host.Step();
+        GameMapControler map = GameObject.Find("GameMap").GetComponent<GameMapControler>();
+        while (map.levelLabels[0].text != ((level - 1) / 10 * 10 + 1).ToString()) Host.Click(map.nextPageButton);
+        Assert.True(Host.Click(map.levelButtons[(level - 1) % 10]));
+        Host.Step();
+        return map;
+    }
+
+    /// <summary>The ready screen the map opened starts the level with its Start button.</summary>
+    static GameRunControler StartOnTheReadyScreen()
+    {
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
+        Host.Step();
+        Assert.True(Host.Click(GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>().btn_Start));
+        GameRunControler run = null;
+        Assert.True(Game.Until(() => (run = Object.FindObjectOfType<GameRunControler>()) != null && (bool)Get(run, "mbStartGame"), 10f), Errors());
+        Host.Run(1f);
+        return run;
+    }
+
+    /// <summary>Taps the mode button (its shown sprite names the mode a tap changes to) until the
+    /// side keys are the controls.</summary>
+    static void KeyMode(GameRunControler run)
+    {
+        for (int i = 0; i < 3 && GlobalGameDate.ࢪ != 1; i++)
+        {
+            Host.Click(new[] { run.Button_Touch, run.Button_Key, run.Button_CrossScreen }.First(s => s.enabled));
+            Host.Step();
+        }
+        Assert.Equal(1, GlobalGameDate.ࢪ);
+    }
+
+    [Fact]
+    public void TheModeButtonTurnsTouchIntoCrossScreenThenKeysAndBack()
+    {
+        TapOnTheMap(6);
+        GameRunControler run = StartOnTheReadyScreen();
+        Assert.Equal(0, GlobalGameDate.ࢪ);                   // a new player plays by touch
+        Assert.False(run.SideButtons[0].gameObject.activeSelf);
+        Assert.True(Host.Click(run.Button_CrossScreen));     // the sprite shown
+        Host.Step();
+        Assert.Equal(2, GlobalGameDate.ࢪ);
+        Assert.True(run.Button_Key.enabled);
+        Assert.True(Host.Click(run.Button_Key));
+        Host.Step();
+        Assert.Equal(1, GlobalGameDate.ࢪ);
+        Assert.True(run.SideButtons.All(b => b.gameObject.activeSelf));
+        TileShow piece = Piece(run);
+        int x = piece.getOffsetX();
+        Press(run, "Left");
+        Assert.Equal(x - 1, piece.getOffsetX());
+        Assert.True(run.Button_Touch.enabled);
+        Assert.True(Host.Click(run.Button_Touch));
+        Host.Step();
+        Assert.Equal(0, GlobalGameDate.ࢪ);
+        Assert.False(run.SideButtons[0].gameObject.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void InTheFirstFiveLevelsRunningOutOfStepsGives25MoreWithAHintThatATapCloses()
+    {
+        TapOnTheMap(2);
+        GameRunControler run = StartOnTheReadyScreen();
+        KeyMode(run);
+        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;   // one piece is left
+        Press(run, "FastDown");
+
+        Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") != null, 10f), Errors());
+        Assert.Equal(20 + 25, run.gameManager.failBelow);
+        Host.Run(2f);                                        // the hint has come up
+        Tap(Piece(run).fkz[0]);
+        Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") == null, 5f), Errors());
+        TileShow piece = Piece(run);
+        int x = piece.getOffsetX();
+        Press(run, "Left");                                  // play goes on
+        Assert.Equal(x - 1, piece.getOffsetX());
+        Host.Click(run.ࣆ);
+        Host.Step();
+        Assert.NotNull(GameObject.Find("GamePause"));
+        Assert.Null(GameObject.Find("GameFail"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheFailScreensRetryTakesTapsOnceItHasShownAndPlaysTheLevelAgain()
+    {
+        TapOnTheMap(7);
+        GameRunControler run = StartOnTheReadyScreen();
+        KeyMode(run);
+        GameManager first = run.gameManager;
+        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;
+        Press(run, "FastDown");
+        Assert.True(Game.Until(() => GameObject.Find("GameFail") != null, 20f), Errors());
+        GameWinControler fail = GameObject.Find("GameFail").GetComponent<GameWinControler>();
+        Host.Click(fail.btn_Continue);                       // not yet: the screen is still showing
+        Host.Run(0.5f);
+        Assert.Same(first, run.gameManager);
+
+        Host.Run(1f);
+        Host.Click(fail.btn_Continue);
+        Assert.True(Game.Until(() => GameObject.Find("GameFail") == null && (bool)Get(run, "mbStartGame"), 10f), Errors());
+        Assert.NotSame(first, run.gameManager);
+        Assert.Equal(0u, run.gameManager.hng);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AWonLevelOfAGoalOtherThanScoreIsRecordedWithItsStar()
+    {
+        GameMapControler map = TapOnTheMap(8);
+        GameRunControler run = StartOnTheReadyScreen();
+        KeyMode(run);
+        Piece(run).setShape(1);                              // an upright I over the gap of its crates
+        Press(run, "Left", 3);
+        Press(run, "FastDown");
+
+        Assert.True(Game.Until(() => GameObject.Find("GameWin") != null, 20f), Errors());
+        Assert.True(run.gameManager.showScore < 1000);      // under the default one-star line
+        Assert.Equal(3, (int)GlobalGameDate.array_LevelStarCount[7]);
+        Assert.Equal(GameMapControler.LEVEL_OPEN, map.GetLevelState(8));   // the next level opens
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void EveryLevelOfTheMapHasItsFileAndItsReadyScreenNamesItsGoal()
+    {
+        TapOnTheMap(6);
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
+        Host.Step();
+        GameReadyControler ready = GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>();
+        string[] goals = (string[])Get(ready, "mStrGoodsTips");
+        for (int level = 1; level <= GlobalGameDate.array_LevelStarCount.Length; level++)   // the map's 160
+        {
+            GameManager goal = ((GameObject)Resources.Load("Level/InitLevel" + level)).GetComponent<GameManager>();
+            GlobalGameDate.eor = level;
+            ready.InitStart();
+            // gems; a score in a time or a step limit; then survive, clear the crates, lines, shapes, heights
+            Assert.Equal(goals[goal.initType == 0 ? 0 : goal.initType == 1 ? goal.failType : goal.initType + 1], ready.mLabel_Title.text);
+        }
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void WithTenLevelsPassedFortyGoldOpenTheRegionAndItsFirstLevelPlays()
+    {
+        GameMapControler map = TapOnTheMap(11);
+        Assert.True(Game.Until(() => GameObject.Find("GameLevelLock") != null), Errors());
+        Host.Step();
+        GlobalGameDate.Gold = 40;
+        Assert.True(Host.Click(GameObject.Find("GameLevelLock").GetComponent<GameLevelLockControler>().OpenNow));
+        Assert.True(Game.Until(() => GlobalGameDate.array_LevelLock[0] == 2, 5f), Errors());
+        Assert.Equal(0, (int)GlobalGameDate.Gold);
+
+        Assert.True(Host.Click(map.levelButtons[0]));
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
+        Host.Step();
+        Assert.Equal("任务目标：规定步骤内达到目标积分", GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>().mLabel_Title.text);
+        GameRunControler run = StartOnTheReadyScreen();
+        Assert.Equal(11, GlobalGameDate.eor);
+        Assert.Equal(1, run.gameManager.initType);
+        Host.Run(2f);
+        Assert.True(Piece(run).CheckTileVisible());
+        Assert.Empty(Host.Errors);
+    }
 }
