@@ -411,7 +411,7 @@ public static class GlobalGameDate
         nameof(gameSubMode), nameof(currenttask), nameof(teachStep), nameof(nexttask), nameof(isPlayTeach), nameof(teachIndex),
         nameof(teachStepIndex), nameof(newerTeaching), nameof(mFirstTeach), nameof(Store_DengJi_Value) };
     static readonly string[] FreeMoneyGoodKeys = { nameof(miReaderGoodTime) };
-    static readonly string[] SettingKeys = { nameof(eoa), nameof(isEffectMusic), nameof(isMuteMusic), nameof(mGameClassic) };
+    static readonly string[] SettingKeys = { nameof(eoa), nameof(isEffectMusic), nameof(isMuteMusic), nameof(mGameClassic), nameof(ࢪ) };
     static readonly string[] DiamondKeys = {
         nameof(GoodsJewelBuyGet), nameof(JewelNumber), nameof(CoinGet), nameof(CoinNumber), nameof(CoinBuy), nameof(remaining),
         nameof(ZoneNumber), nameof(PetU), nameof(paymentKind), nameof(GuanggaoCishu), nameof(IsGift), nameof(isMatchTimesOpen),

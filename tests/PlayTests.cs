@@ -406,6 +406,10 @@ public class PlayTests
         Assert.Equal(0, GlobalGameDate.ࢪ);
         Assert.False(run.SideButtons[0].gameObject.activeSelf);
         Assert.Empty(Host.Errors);
+        Host.Click(run.Button_CrossScreen);                   // the chosen mode is kept
+        Host.Step();
+        Fresh.Restart();
+        Assert.Equal(2, GlobalGameDate.ࢪ);
     }
 
     [Fact]
