@@ -1,5 +1,6 @@
 // Stand-in for the NGUI UI toolkit: widgets keep what the code sets and reads; UIEventListener
-// takes NGUI's OnPress/OnClick messages (Host.Click sends them) and calls its delegates.
+// takes NGUI's OnPress/OnClick messages (Host.Click sends them) and calls its delegates, and
+// UIButtonMessage passes a click on to a view's handler.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -58,6 +59,17 @@ public class UIEventListener : MonoBehaviour
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+}
+
+/// <summary>NGUI's button message: a click on its object sends functionName to target, with the
+/// clicked object, as views wire buttons to a screen's handlers.</summary>
+[RequireComponent(typeof(BoxCollider))]
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick() { if (target != null && !string.IsNullOrEmpty(functionName)) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }
 
 public class UIInput : MonoBehaviour
