@@ -755,8 +755,7 @@ public partial class GameRunControler : MonoBehaviour {
 						_y.mGameRun = this;
 						_y.Init(gameManager.initType);
 						dva = _y;
-					} else if ((GlobalGameDate.eor == -1 && GlobalGameDate.eny == -1) || (GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6)
-						|| (GlobalGameDate.eor == 1 && GlobalGameDate.eny == 0) || (GlobalGameDate.eor == 17 && GlobalGameDate.eny == 1)) {
+					} else if (TeachesOnBoard()) {
 						// As in ShowTimeLogic: the levels whose teaching runs on the board start at
 						// once, their panel made hidden. Their teaching holds GlobalGameDate.ࢇ,
 						// which keeps a shown panel from closing (GameTaskControler.ExitOnClick).
@@ -788,6 +787,17 @@ public partial class GameRunControler : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>The teaching sections (eor, eny) that playGame runs on the board, holding
+	/// GlobalGameDate.ࢇ from their first step: ShowTimeLogic's four and the others playGame names.</summary>
+	static readonly int[,] BoardTeachings = { {-1, -1}, {3, 6}, {1, 0}, {17, 1}, {2, 5}, {7, 7}, {4, 8}, {13, 95}, {12, 105}, {8, 120},
+		{6, 135}, {11, 85}, {14, 100}, {18, 110}, {24, 130}, {28, 140}, {33, 150}, {23, 125}, {31, 145}, {38, 155} };
+
+	bool TeachesOnBoard() {
+		for (int i = 0; i < BoardTeachings.GetLength(0); i++)
+			if (GlobalGameDate.eor == BoardTeachings[i, 0] && GlobalGameDate.eny == BoardTeachings[i, 1]) return true;
+		return false;
+	}
+
 	/// <summary>
 	/// Called once for each goal icon when its fly animation ends. The press effect used depends on
 	/// the level type.
