@@ -428,9 +428,9 @@ public class GameReadyControler : MonoBehaviour
     /// </summary>
     public void InitGameGoodsBar()
     {
-        for (int i = 0; i < GlobalGameDate.array_Island_Bar_OpenCount.Length; i++)
+        for (int i = 0; i < GlobalGameDate.ࡾ.Length; i++)
         {
-            if ((int)GlobalGameDate.array_Island_Bar_OpenCount[i] == 0)
+            if ((int)GlobalGameDate.ࡾ[i] == 0)
             {
                 mGoodsBar[i].gameObject.SetActive(false);
                 mGoodsBarOK[i].gameObject.SetActive(true);

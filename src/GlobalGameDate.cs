@@ -104,9 +104,8 @@ public static class GlobalGameDate
     /// <summary>What each shop npc still sells today (npc id 1 is entry 0).</summary>
     public static ObscuredInt[] bobBuy = new ObscuredInt[8];
     public static ObscuredInt[] GoodsNumber = new ObscuredInt[18];
-    public static ObscuredInt[] ࡾ = new ObscuredInt[UseGoodsSlots];
     /// <summary>Above 0 for each carried-goods slot that is open.</summary>
-    public static ObscuredInt[] array_Island_Bar_OpenCount = new ObscuredInt[UseGoodsSlots];
+    public static ObscuredInt[] ࡾ = new ObscuredInt[UseGoodsSlots];
     public static int UseSpeedGoodbuff;
     public static int UseMaxSpeedGoodbuff;
     public static int UseUnDestroyGoodbuff;
@@ -395,7 +394,7 @@ public static class GlobalGameDate
     static readonly string[] GoodsKeys = {
         nameof(array_GoodsCount), nameof(miPlayerGoodNum), nameof(Copper), nameof(ࢂ), nameof(AllGoodsLockState),
         nameof(epp), nameof(epc), nameof(CrudeOilPacks), nameof(GoodsOwnerNum), nameof(ReadyCopper), nameof(bobBuy),
-        nameof(GoodsNumber), nameof(ࡾ), nameof(array_Island_Bar_OpenCount), nameof(mPayGoods), nameof(GetGoldFirstFalg),
+        nameof(GoodsNumber), nameof(ࡾ), nameof(mPayGoods), nameof(GetGoldFirstFalg),
         nameof(AllFirstBuyFlag), nameof(LifePackBuyCount), nameof(UseSpeedGoodbuff), nameof(UseMaxSpeedGoodbuff),
         nameof(UseUnDestroyGoodbuff), nameof(mUseGoodsCount), nameof(isNoAdFreeDay),
         nameof(ࡼ), nameof(PetsLevel), nameof(havePetCount),
