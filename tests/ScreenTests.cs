@@ -229,6 +229,54 @@ public class ScreenTests
         return Opened<GameRunControler>("GameRun");
     }
 
+    [Fact]
+    public void TheReadyScreenShowsItsOpenedCarrySlotAndItsUnlockNotices()
+    {
+        GameMapControler map = OpenMap();
+        GlobalGameDate.ࡾ[1] = 1;   // the second carry slot was opened
+        GlobalGameDate.mVipLevel = 10;
+        GlobalGameDate.AllGoodsLockState[5] = -1;   // an unlock to announce (nothing in the scripts sets one)
+        GlobalGameDate.PlayerName = "玩家";
+        GlobalGameDate.array_LevelStarCount[5] = 2;
+        map.OpenLevel(6, 0);
+        GameReadyControler ready = Opened<GameReadyControler>("GameReadyStart");
+        Assert.Equal(new[] { true, false, true }, ready.mGoodsBarOK.Select(b => b.gameObject.activeSelf));
+
+        // A tenth-level VIP is told once that every goods is open; closing it goes to the main menu.
+        GameGoodsShowLockControler notice = Opened<GameGoodsShowLockControler>("GameGoodsLockOKShowFlash");
+        Assert.True(Host.Click(notice.ExitButton));
+        // The next time the waiting unlock is announced; closing it shows the goods.
+        Assert.True(Host.Click(Opened<GameMainMeun>("GameMainMeun").LevelButton));
+        Opened<GameMapControler>("GameMap").OpenLevel(6, 0);
+        notice = Opened<GameGoodsShowLockControler>("GameGoodsLockOKShow");
+        Assert.Equal(5, notice.GoodsIndex);
+        Assert.True(Host.Click(notice.ExitButton));
+        Assert.Equal(GameReadyControler.GetGoodsIndex(5), Opened<GameGoodsLockControler>("GameGoodsLock").GoodsIndex);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheMapsWindowsOpenTheStarsHelpAndAChestsRewardTip()
+    {
+        GameMapControler map = OpenMap();
+        for (int i = 0; i < 10; i++) GlobalGameDate.array_LevelStarCount[i] = 8;
+        GlobalGameDate.array_LevelLock[0] = 1;
+        Assert.True(Host.Click(map.nextPageButton));
+        Assert.True(Host.Click(map.levelButtons[0]));
+        GameLevelLockControler levelLock = Opened<GameLevelLockControler>("GameLevelLock");
+        Assert.True(Host.Click(levelLock.GetStars));
+        Assert.Equal(2, Opened<GameGetFriendHelpControler>("GameGetStarsLevelLock").gfhind);
+
+        OpenMap();
+        Assert.True(Host.Click(GameObject.Find("GameMap").GetComponent<GameMapControler>().jewelButton));
+        GameJewelControler jewel = Opened<GameJewelControler>("GameJewel");
+        Assert.True(Host.Click(jewel.btns_Box[1]));
+        GameTileControler tip = Opened<GameTileControler>("GameTitle_Sign6");
+        Assert.Equal("宝箱奖励", tip.fotLabel.text);
+        Assert.Equal("X" + GameGoodsJewelOKControler.glodCount[1], tip.moveTL[2].text);
+        Assert.Empty(Host.Errors);
+    }
+
     /// <summary>Presses the play screen's pause button once the play screen takes input.</summary>
     static GamePauseControler Pause(GameRunControler run)
     {

@@ -49,6 +49,33 @@ public class TeachTests
         return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
     }
 
+    /// <summary>A player at that teaching section opens the level from the hub's load screen.</summary>
+    static void Load(int level, int section, int mode = 0)
+    {
+        GameGUIControler hub = Game.Boot();
+        GlobalGameDate.eos = mode;
+        GlobalGameDate.eor = level;
+        GlobalGameDate.eny = section;
+        GameLoadGameRun.LoadGuanKaType = 0;
+        hub.ShowGameLoad();
+    }
+
+    /// <summary>The teaching dialog of that name, once it is open.</summary>
+    static GameTileTeachControler Dialog(string name)
+    {
+        GameTileTeachControler dialog = null;
+        Assert.True(Game.Until(() => (dialog = Object.FindObjectOfType<GameTileTeachControler>()) != null && dialog.name == name, 10f), name);
+        return dialog;
+    }
+
+    /// <summary>The play screen, once its round has started.</summary>
+    static GameRunControler Started()
+    {
+        GameRunControler run = null;
+        Assert.True(Game.Until(() => (run = Object.FindObjectOfType<GameRunControler>()) != null && (bool)Field(run, "mbStartGame"), 10f), "the round starts");
+        return run;
+    }
+
     static void Press(GameRunControler run, string key, int times = 1)
     {
         for (int i = 0; i < times; i++)
@@ -78,6 +105,122 @@ public class TeachTests
     static Cond[] WhileGlobal(int slot)
     {
         return new[] { new Cond { teachTypeID = GameTeachLogic.TEACH_COND_TYPE_GLOBAL, intoperationL = slot, intlockoptype = 2, intStandardL = 0 } };
+    }
+
+    [Fact]
+    public void LevelTwosTeachingRunsToItsEndAndPlayGoesOn()
+    {
+        Load(2, 5);   // the section level 1's teaching leaves
+        Dialog("GameTeachLevel3_1");
+        GameRunControler run = Started();
+        Assert.Null(GameObject.Find("GameTask"));
+
+        // A tap closes the text and points at the suggested place; a tap there drops the piece and
+        // ends the teaching, which saves the next section.
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => GlobalGameDate.eny == 6, 5f));
+        Host.Step();
+        Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
+        Assert.False(GlobalGameDate.ࢇ);
+        Assert.Equal(1u, run.gameManager.hng);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => run.gameManager.hng == 2u, 5f));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void EachTeachingOfThePlayScreenOpensItsDialogAndItsRoundStarts()
+    {
+        // (level, section, dialog): the teachings that open their dialog as the round starts.
+        foreach (var t in new[] { (7, 7, "GameTeachLevel3"), (4, 8, "GameTeachLevel5"), (13, 95, "GameTeachLevel11"), (12, 105, "GameTeachLevel16"),
+            (8, 120, "GameTeachLevel21_1"), (6, 135, "GameTeachLevel26"), (14, 100, "GameTeachLevel14") })
+        {
+            Load(t.Item1, t.Item2);
+            Dialog(t.Item3);
+            Started();
+            Assert.Null(GameObject.Find("GameTask"));
+            Assert.Empty(Host.Errors);
+        }
+
+        // Level 3's and the flash mode's open once the first piece is down; level 3's hint
+        // (GameTeach7) follows a tap.
+        Load(3, 6);
+        Started();
+        Host.Run(1f);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Dialog("GameTeachLevel2");
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 10, 5f));
+        Tap();
+        Dialog("GameTeach7");
+        Load(-1, -1, 1);
+        GlobalGameDate.ࡔ = 35;   // the flash mode's teaching section, which nothing in the scripts sets
+        Started();
+        Host.Run(1f);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Dialog("GameTeachLevelFlash");
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheGoalsPanelsTeachingsTurnTheirPagesThenCloseThePanelAndTheRoundStarts()
+    {
+        // (level, section, dialog, the section saved at the end)
+        foreach (var t in new[] { (9, 75, "GameTeachLevel8", 80), (5, 90, "GameTeachLevel10", 135), (15, 115, "GameTeachLevel17", 1) })
+        {
+            Load(t.Item1, t.Item2);
+            Dialog(t.Item3);
+            Assert.NotNull(GameObject.Find("GameTask"));
+            for (int i = 0; i < 10 && GlobalGameDate.eny == t.Item2; i++)
+            {
+                Tap();
+                Host.Run(1f);
+            }
+            Assert.Equal(t.Item4, GlobalGameDate.eny);
+            Started();
+            Assert.Null(GameObject.Find("GameTask"));
+            Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
+            Assert.Empty(Host.Errors);
+        }
+    }
+
+    [Fact]
+    public void TheReadyScreensTeachingsPointAtTheGoodsAndAtStart()
+    {
+        // After level 9's teaching (section 80), level 11's ready screen teaches taking goods: a tap
+        // on the first goods opens its shop, as none are owned, and ends the teaching.
+        Shop.Menu();
+        GlobalGameDate.eny = 80;
+        GlobalGameDate.mIsTeach1 = 125;   // a level was started before
+        GlobalGameDate.ࢂ[5] = 1;
+        Shop.Map().OpenLevel(11, 0);
+        Dialog("GameTeachEquipGood");
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 10, 5f));
+        GameReadyControler ready = Object.FindObjectOfType<GameReadyControler>();
+        Assert.True(Host.Click(ready.transform.Find("Item1")));
+        Assert.True(Game.Until(() => GameObject.Find("GameReadyBuy") != null, 5f));
+        Assert.Same(ready, GameObject.Find("GameReadyBuy").GetComponent<GameShopBuyControler>().readyControl);
+        Assert.Equal(105, GlobalGameDate.eny);
+        Assert.False(GlobalGameDate.ࢇ);
+        Host.Step();
+        Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
+        Assert.Empty(Host.Errors);
+
+        // The first start's teaching (step 7, which the first teaching never reaches) points at
+        // start; a press starts the level and ends it.
+        Shop.Menu();
+        GameMapControler map = Shop.Map();
+        GlobalGameDate.mIsTeach1 = 0;
+        GlobalGameDate.enx = 7;
+        GlobalGameDate.ࢇ = true;
+        map.OpenLevel(1, 0);
+        Dialog("GameTeach2");
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 9, 5f));
+        Assert.True(Host.Click(Object.FindObjectOfType<GameReadyControler>().btn_Start));
+        Assert.True(Game.Until(() => GameObject.Find("GameRun") != null, 10f));
+        Assert.Equal(125, GlobalGameDate.mIsTeach1);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -281,10 +424,10 @@ public class TeachTests
     }
 
     [Fact]
-    public void AScriptSetsAndAddsToItsVariablesOnceWhenItsConditionHolds()
+    public void AScriptSetsAndAddsToItsVariablesOnceWhenItsConditionHoldsThenShowsItsTip()
     {
         Game.Boot();
-        // Rule: global variable NEWTEACH_ID == 0 (CTools.compare: 2 is ==). Actions: set it to 1, add 4 to local 3.
+        // Rule: global variable NEWTEACH_ID == 0 (CTools.compare: 2 is ==). Actions: set it to 1, add 4 to local 3, show a tip.
         Host.Create("Script", g =>
         {
             ScriptObjectTeaching script = g.GetComponent<ScriptObjectTeaching>();
@@ -293,16 +436,22 @@ public class TeachTests
             script.IndexList = new[] { ScriptGlobleDate.NEWTEACH_ID };
             script.Condition = new[] { 2 };
             script.Value = new[] { 0 };
-            script.ActionType = new[] { 0, 0 };
+            script.ActionType = new[] { 0, 0, 1 };
             script.Action_Value_Col_Index = new[] { 0, 1 };
             script.Action_Value_Index = new[] { ScriptGlobleDate.NEWTEACH_ID, 3 };
             script.Action_Value_Value = new[] { 1, 4 };
             script.Action_Tag_Action_Value = new[] { 0, 1 };
+            script.textName = new[] { "Tap here" };
+            script.npcPositions = new[] { new Vector3(10, 20, 0) };
         }, typeof(ScriptObjectTeaching));
         ScriptGlobleDate.LocalSystemVariates[3] = 2;
         Host.Run(0.5f);
         Assert.Equal(1, ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID]);
         Assert.Equal(6, ScriptGlobleDate.LocalSystemVariates[3]);
+        // Then the tag action shows its tip (GameTeach1) with its text, where it says.
+        GameTileControler tip = GameObject.Find("GameTeach1").GetComponent<GameTileControler>();
+        Assert.Equal("Tap here", tip.fotLabel.text);
+        Assert.Equal(new Vector3(10, 20, 0), tip.transform.localPosition);
         Assert.Empty(Host.Errors);
     }
 
