@@ -179,15 +179,15 @@ public class GameChallengeMatchControler : MonoBehaviour
                 {
                     // The lock level rises with how far the opponent is ahead: with a player score
                     // of 300000, an opponent at 800000 is 500000 ahead and gets showType 4.
-                    if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.PlayerScoreFlash + 1000000)
+                    if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.era[0] + 1000000)
                     {
                         ShowLockButton.showType = 5;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.PlayerScoreFlash + 500000)
+                    else if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.era[0] + 500000)
                     {
                         ShowLockButton.showType = 4;
                     }
-                    else if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.PlayerScoreFlash + 200000)
+                    else if (GameRankControler.ChallengeWinFriend.flash >= (int)GlobalGameDate.era[0] + 200000)
                     {
                         ShowLockButton.showType = 3;
                     }
@@ -336,7 +336,7 @@ public class GameChallengeMatchControler : MonoBehaviour
         if (GlobalGameDate.ChallengeModeType == 1)
         {
             // The server type is zero-based while ChallengeModeType starts at 1.
-            StartCoroutine(GetRandomChallenge(0, (int)GlobalGameDate.PlayerScoreFlash));
+            StartCoroutine(GetRandomChallenge(0, (int)GlobalGameDate.era[0]));
         }
         else if (GlobalGameDate.ChallengeModeType == 2)
         {
@@ -465,7 +465,7 @@ public class GameChallengeMatchControler : MonoBehaviour
         StartCoroutine(GetRank(GlobalGameDate.ChallengeModeType - 1));
         if (GlobalGameDate.ChallengeModeType == 1)
         {
-            MyScore.text = GlobalGameDate.PlayerScoreFlash + "分";
+            MyScore.text = GlobalGameDate.era[0] + "分";
             FriendScore.text = GameRankControler.ChallengeWinFriend.flash + "分";
         }
         else if (GlobalGameDate.ChallengeModeType == 2)

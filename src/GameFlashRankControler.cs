@@ -8,8 +8,8 @@ public class GameFlashRankControler : MonoBehaviour
 {
 	/// <summary>
 	/// Per-tier requirement beside the score threshold, indexed by tier. It is read with level + 1,
-	/// so it must stay longer than bzy. Tiers 1–2 compare it with GlobalGameDate.eom, 3–4 with ࡘ
-	/// and 5–6 with ࡆ (see CheckLevelUseNum). A zero means the tier has no extra requirement.
+	/// so it must stay longer than bzy. Tiers 1–2 compare it with GlobalGameDate._MyRank, 3–4 with ࡘ
+	/// and 5–6 with iSigninCount (see CheckLevelUseNum). A zero means the tier has no extra requirement.
 	/// </summary>
 	public static int[] ࠌ = new int[]
 	{
@@ -1049,7 +1049,7 @@ public class GameFlashRankControler : MonoBehaviour
 		{
 		case 1:
 		case 2:
-			remain = GameFlashRankControler.ࠌ[checkLevel] - GlobalGameDate.eom;
+			remain = GameFlashRankControler.ࠌ[checkLevel] - GlobalGameDate._MyRank;
 			break;
 		case 3:
 		case 4:
@@ -1057,7 +1057,7 @@ public class GameFlashRankControler : MonoBehaviour
 			break;
 		case 5:
 		case 6:
-			remain = GameFlashRankControler.ࠌ[checkLevel] - GlobalGameDate.ࡆ;
+			remain = GameFlashRankControler.ࠌ[checkLevel] - GlobalGameDate.iSigninCount;
 			break;
 		}
 		if (remain < 0)
@@ -1127,6 +1127,8 @@ public class GameFlashRankControler : MonoBehaviour
 			{
 				GlobalGameDate.ࡢ = 40;
 			}
+			GlobalGameDate.eou = 2;
+			GlobalGameDate.SaveFlashRank();
 			this.SelectView(1);
 		}
 	}

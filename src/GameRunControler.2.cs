@@ -48,7 +48,7 @@ public partial class GameRunControler : MonoBehaviour
 		// index 34. Every other level loads "InitLevel" plus the game number under a different
 		// parent.
 		if(GlobalGameDate.eos==1 || GlobalGameDate.eos==2 || GlobalGameDate.eos==3){
-			if(GameTeachData.bSectionTeach==1){
+			if(GameTeachData.eey==1){
 				GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/", "InitLevelFlashTeach")));
 				obj.transform.parent = mGameGUIControler.GUIParent;
 				obj.transform.localPosition = CTools.getVector3(5000, 0, 1100);

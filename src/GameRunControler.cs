@@ -1333,7 +1333,8 @@ public partial class GameRunControler : MonoBehaviour
 
     /// <summary>
     /// Ends the level. type 0 is a pass and opens the win screen; any other type is a loss and
-    /// starts the death animation, which opens the fail screen when its last row is drawn.
+    /// starts the death animation, which opens the fail screen when its last row is drawn. A
+    /// flash or challenge round (eos above 0) ends on its pass screen either way.
     /// </summary>
     private void GameOver(int type)
     {
@@ -1350,6 +1351,25 @@ public partial class GameRunControler : MonoBehaviour
         if (duw != null)
         {
             duw.gameObject.SetActive(false);
+        }
+        if (GlobalGameDate.eos > 0)
+        {
+            dsm = -100;
+            CTools.SetButtonCanOnClick(gameObject, false);
+            if (GlobalGameDate.eos == 1)
+            {
+                // The flash's best score, the rivals it beat, and the end of its teaching round.
+                GlobalGameDate.era[0] = Mathf.Max(GlobalGameDate.era[0], (int)gameManager.showScore);
+                GameFlashWorldRankSelectControler.CheckFlashRankGet((int)gameManager.showScore);
+                if (GameTeachData.eey == 1)
+                {
+                    GameTeachData.eey = 0;
+                    GlobalGameDate.eou = 1;
+                }
+                GlobalGameDate.SaveFlashRank();
+            }
+            guiControler.CreateGUIPrefab(GameGUIControler.GAME_CHALLENGE_PASS).GetComponent<GameChallengePass>().GameRun = this;
+            return;
         }
         if (type == 0)
         {

@@ -24,10 +24,6 @@ public class GameTeachData {
     public static int TeachPlayTalkID = 0;//播放第几号对话
     public static int TeachPlayContextTalkID = 0;//播放身临其境语音答复
     /// <summary>
-    /// 1 makes levels 1 to 3 load the flash-teach level instead of their own.
-    /// </summary>
-    public static int bSectionTeach = 0;
-    /// <summary>
     /// 1 means the teaching starts the round itself, so the play screen does not start it after
     /// InitGameBlock.
     /// </summary>
@@ -58,7 +54,7 @@ public class GameTeachData {
     public static int ࡥ = 0;
     /// <summary>
     /// 1 while the flash game's first round is the teaching round: it starts with no items and
-    /// its time-up does not end the game.
+    /// plays the flash-teach level; the round's end clears it.
     /// </summary>
     public static int eey = 0;
     private static string saveKey = "SaveGlobalTeachData";

@@ -143,7 +143,6 @@ public static class GlobalGameDate
     public static int mailCount;
     public static int mailFlag;
     public static ObscuredInt mVipLevel;
-    public static ObscuredInt PlayerScoreFlash;
     public static ObscuredInt PlayerScoreClassics;
     public static ObscuredInt PlayerScoreQuick;
     /// <summary>Name parts for a random name (GetNameConfig).</summary>
@@ -188,7 +187,8 @@ public static class GlobalGameDate
     public static int[] array_LevelLock = new int[5];
     public static int[] mGoods = new int[3];
     public static int array_LevelGetGold;
-    public static int flashOpenLevel;
+    /// <summary>Negative while the flash (闪电战) is locked: it opens once level 10 is passed.</summary>
+    public static int flashOpenLevel { get { return ࡘ >= 10 ? 10 : -1; } }
     public static int mGuanZhangNum;
     public static int currentLevel;
     public static int selectLevel;
@@ -342,7 +342,7 @@ public static class GlobalGameDate
     public static int GuanggaoCishu;
     public static ObscuredInt IsGift;
     public static ObscuredInt isMatchTimesOpen;
-    /// <summary>Best flash score.</summary>
+    /// <summary>Best flash score, the server's "Flash".</summary>
     public static ObscuredInt[] era = new ObscuredInt[1];
     /// <summary>Above 0 when the flash rank takes a new snapshot of the friends who beat the player.</summary>
     public static ObscuredInt eri = 1;
@@ -350,9 +350,18 @@ public static class GlobalGameDate
     public static ObscuredInt ࢽ;
     public static ObscuredInt erk;
     public static ObscuredInt[] erj = new ObscuredInt[7];
-    public static int eom;
-    public static int ࡘ;
-    public static int ࡆ;
+    /// <summary>The stage reached: the levels passed in a row from level 1.</summary>
+    public static int ࡘ
+    {
+        get
+        {
+            int passed = 0;
+            while (passed < LevelMax && (int)array_LevelStarCount[passed] >= 3) passed++;
+            return passed;
+        }
+    }
+    /// <summary>The flash's teaching round: 0 still to play, 1 just played (the flash rank then
+    /// gives back its energy once), 2 done.</summary>
     public static int eou;
     public static int eqv;
     public static ObscuredInt epj;
@@ -388,7 +397,7 @@ public static class GlobalGameDate
         nameof(goldShopOpen), nameof(GameZhuangshiGift), nameof(IsNoAd), nameof(mFirstPayed), nameof(mFirstPayAmount),
         nameof(MonthCardType), nameof(MonthsCardUsedTimeCount), nameof(mSignDate), nameof(MonthsCardUsed),
         nameof(isGetNewPlayerReward), nameof(niupdateCount), nameof(mVipLevel), nameof(myrewardindex), nameof(MapNewer),
-        nameof(PlayerScoreFlash), nameof(PlayerScoreClassics), nameof(PlayerScoreQuick),
+        nameof(PlayerScoreClassics), nameof(PlayerScoreQuick),
         nameof(_ScoreNum), nameof(_RemovalNum), nameof(Count_Combo), nameof(_GameRunTime), nameof(_DemindNum),
         nameof(_VictoryCount), nameof(_Cup), nameof(_RemovalAddValueNum), nameof(_RemovalComboNum), nameof(_ThreePuzzlesNum),
         nameof(_FreeMineCount), nameof(_HinneyNum), nameof(_BombNum), nameof(_DiamondsToPickNum), nameof(_GameAddRunTime) };
@@ -403,7 +412,7 @@ public static class GlobalGameDate
         nameof(music2MouseTodayCount), nameof(music2PowerTodayCount) };
     static readonly string[] LevelKeys = {
         nameof(array_LevelStarCount), nameof(levelDates), nameof(jxsl), nameof(eoy), nameof(eoz), nameof(eow),
-        nameof(levelStarArray), nameof(array_LevelLock), nameof(mGoods), nameof(array_LevelGetGold), nameof(flashOpenLevel),
+        nameof(levelStarArray), nameof(array_LevelLock), nameof(mGoods), nameof(array_LevelGetGold),
         nameof(mGuanZhangNum), nameof(Store_RunGuanKa), nameof(Store_RunDataIndex), nameof(Store_RunDataIndexMap),
         nameof(PetU), nameof(paymentKind), nameof(GuanggaoCishu), nameof(IsGift), nameof(isMatchTimesOpen) };
     static readonly string[] LevelFriendKeys = { nameof(jExsCommonFriends) };
@@ -421,7 +430,7 @@ public static class GlobalGameDate
     static readonly string[] CountKeys = { nameof(_GameRunTime), nameof(OnlineTime), nameof(WeekRankTime), nameof(MonthRankTime) };
     static readonly string[] UnlimitedEnergyKeys = { nameof(isSuperLight), nameof(timeOfSuperLight) };
     static readonly string[] FlashKeys = {
-        nameof(era), nameof(eri), nameof(erh), nameof(ࢽ), nameof(erk), nameof(erj), nameof(eom), nameof(ࡘ), nameof(ࡆ),
+        nameof(era), nameof(eri), nameof(erh), nameof(ࢽ), nameof(erk), nameof(erj),
         nameof(eou), nameof(eqv), nameof(epj), nameof(epi), nameof(epk), nameof(ࣀ), nameof(SelectMyFriendList),
         nameof(SelectMyFriendNameList), nameof(SelectMyFriendHeadList), nameof(SelectMyFriendScoreList),
         nameof(FlashSelectMyFriendState) };

@@ -216,7 +216,7 @@ public static class Server_Player
         form.AddField("UserHead", GlobalGameDate.PlayerHead.ToString());
         form.AddField("Sex", GlobalGameDate.SexNumberStr.ToString());
         form.AddField("HeroLevel", GlobalGameDate._MyRank.ToString());
-        form.AddField("Flash", ((int)GlobalGameDate.PlayerScoreFlash).ToString());
+        form.AddField("Flash", ((int)GlobalGameDate.era[0]).ToString());
         form.AddField("Classics", ((int)GlobalGameDate.PlayerScoreClassics).ToString());
         form.AddField("Quick", ((int)GlobalGameDate.PlayerScoreQuick).ToString());
         WWW www = new WWW(URL + UpdatePlayerPage, form);

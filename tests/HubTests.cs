@@ -153,6 +153,7 @@ public class HubTests
     {
         GameGUIControler hub = Hub();
         GlobalGameDate.eou = 2; // the flash tutorial was played
+        for (int i = 0; i < 10; i++) GlobalGameDate.array_LevelStarCount[i] = 3;   // after level 10
         Host.Click(Screen<GameMainMeun>("GameMainMeun").FlashButton);
         Game.Until(() => false, 1f);
         Assert.Equal(GameGUIControler.GAME_FLASH_RANK, hub.gameCurGUI);

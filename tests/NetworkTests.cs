@@ -234,7 +234,7 @@ public class NetworkTests
         GameGUIControler hub = Net.Boot();
         Player me = Net.Me(), near = Net.AddPlayer("对手"), far = Net.AddPlayer("大神");
         lock (GameServer.Store) { near.Flash = 333300; near.Head = 3; far.Flash = 900000; }
-        GlobalGameDate.PlayerScoreFlash = 333333;
+        GlobalGameDate.era[0] = 333333;
         GlobalGameDate.ChallengeModeType = 1; // flash, as the caller chooses
         GlobalGameDate.mapPage = 0;
         hub.ShowGameMap(true, false);
