@@ -577,7 +577,7 @@ public class GameGUIControler : MonoBehaviour
             GlobalGameDate.MonthRank = int.Parse(Server_Player.mRefreshDayStrList[2]);
             int newMatchRefresh = int.Parse(Server_Player.mRefreshDayStrList[3]);
             GlobalGameDate.matchDemondUpdate = int.Parse(Server_Player.mRefreshDayStrList[4]);
-            GlobalGameDate.matchType = int.Parse(Server_Player.mRefreshDayStrList[5]);
+            GlobalGameDate.matchType = int.Parse(Server_Player.mRefreshDayStrList[1]);
             GlobalGameDate.matchTimesNum = int.Parse(Server_Player.mRefreshDayStrList[6]);
             int newRefresh = int.Parse(Server_Player.mRefreshDayStrList[7]);
             Server_Player.IsrefreshFlame = 2;

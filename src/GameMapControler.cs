@@ -745,6 +745,11 @@ public class GameMapControler : MonoBehaviour
         PlayClick();
         isClickFight = 0;
         UpdateOtherTips();
+        // The week's match type from the server's day refresh is zero-based; the challenge plays
+        // it as a round of that mode (1 flash, 2 classic, 3 speed).
+        GlobalGameDate.ChallengeModeType = GlobalGameDate.matchType + 1;
+        GlobalGameDate.eos = GlobalGameDate.ChallengeModeType;
+        GlobalGameDate.eor = -1;
         CTools.SetButtonCanOnClick(this.gameObject, false);
         GameObject go = gameGUIControler.CreateGUIPrefab(GameGUIControler.GAME_CHALLENGE_MATCHING);
         GameChallengeMatchControler match = go.GetComponent<GameChallengeMatchControler>();

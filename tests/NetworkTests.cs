@@ -234,8 +234,7 @@ public class NetworkTests
         GameGUIControler hub = Net.Boot();
         Player me = Net.Me(), near = Net.AddPlayer("对手"), far = Net.AddPlayer("大神");
         lock (GameServer.Store) { near.Flash = 333300; near.Head = 3; far.Flash = 900000; }
-        GlobalGameDate.era[0] = 333333;
-        GlobalGameDate.ChallengeModeType = 1; // flash, as the caller chooses
+        GlobalGameDate.era[0] = 333333;   // this week's match type is the flash (0, the server's default)
         GlobalGameDate.mapPage = 0;
         hub.ShowGameMap(true, false);
         Host.Step();
@@ -250,7 +249,6 @@ public class NetworkTests
         Assert.Equal("对方排名" + (GameServer.Store.Ranked(0).IndexOf(near) + 1) + "位", match.FriendRank.text);
 
         Host.Click(match.StartButton);
-        match.SendMessage("Close", match.gameObject); // the closing clip's end
         Assert.True(Net.Until(() => GameObject.Find("GameReadyStart") != null), Errors());
         Assert.Same(map, GameObject.Find("GameReadyStart").GetComponent<GameReadyControler>().gameMapControler);
         Assert.Equal(333300, GameRankControler.ChallengeWinFriend.flash);
@@ -306,7 +304,6 @@ public class NetworkTests
     public void AChallengeThatFindsNoServerSaysSoAndGoesBackToTheMap()
     {
         GameGUIControler hub = Net.Boot();
-        GlobalGameDate.ChallengeModeType = 2;
         GlobalGameDate.mapPage = 0;
         hub.ShowGameMap(true, false);
         Host.Step();
