@@ -67,7 +67,7 @@ public class PlayTests
     }
 
     /// <summary>Clears the bottom row with an O piece steered into its gap.</summary>
-    static void ClearARow(GameRunControler run)
+    internal static void ClearARow(GameRunControler run)
     {
         FillBottomRowButTwo(run);
         TileShow piece = Piece(run);
