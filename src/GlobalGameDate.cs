@@ -221,7 +221,7 @@ public static class GlobalGameDate
     public static int eos;
     /// <summary>Weekly gem race (宝石周赛) type, 0 outside it.</summary>
     public static int eot;
-    /// <summary>0 plays, 1 plays and records, 2 replays a record.</summary>
+    /// <summary>Control mode: 0 touch, 1 keys, 2 cross screen.</summary>
     public static int ࢪ;
     public static int ࡔ;
     public static int ࢴ;
