@@ -164,7 +164,6 @@ public class GameManager : MonoBehaviour {
     public bool IsChestBlockState;
     public int ChestTypeCount;
     public bool IsSlideBlock;
-    public bool IsSlideTeach;
     public bool cxb;
     public bool ࢠ = true;
     public int cxe;

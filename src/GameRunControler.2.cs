@@ -192,12 +192,12 @@ public partial class GameRunControler : MonoBehaviour
 			ClearYushe();
 			mCurTile.setOffset((Court.mMaxX-5)/2+1,8);
 			return;
-		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && gameManager.IsSlideTeach && GlobalGameDate.enx==ࡋ){
+		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && gameManager.ࡵ && GlobalGameDate.enx==ࡋ){
 			GlobalGameDate.enx=16;
 			dwe.showLabel.gameObject.SetActive(false);
 			dwe.bgText0.setPressState1();
 			return;
-		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && gameManager.IsSlideTeach && GlobalGameDate.enx==17){
+		}else if(GlobalGameDate.eor==3 && GlobalGameDate.eny==6 && gameManager.ࡵ && GlobalGameDate.enx==17){
 		}else{
 			if(dwe!=null)
 			if(dwe.mp.mCurState==dwe.mp.mPressState){
