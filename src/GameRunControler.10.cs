@@ -1416,8 +1416,6 @@ public partial class GameRunControler : MonoBehaviour
 
 	private bool dsi;
 
-	private bool ࡆ;
-
 	private int dtw;
 
 	private int dwq;

@@ -211,7 +211,7 @@ public partial class GameRunControler : MonoBehaviour
 		// Setting the pause state to 1 and disabling the buttons keeps further input from reaching
 		// the board while the task window is open.
 		dsk=1;
-		ࡆ = true;
+		ࢆ = true;
 		CTools.SetButtonCanOnClick(this.gameObject,false);
 		GameObject goTask = mGameGUIControler.ShowGameTask();
 		GameTaskControler mGameTaskControler = goTask.GetComponent<GameTaskControler>();

@@ -1109,7 +1109,8 @@ public partial class GameRunControler : MonoBehaviour
     /// A new play screen wires its buttons and builds its level; a screen that the hub shows again
     /// is built by the hub's InitObj instead. The side keys all go through Button_RotatePress,
     /// which tells them apart by name ("Left", "RightRotate"...); the pause button goes through
-    /// Button_Pause.
+    /// Button_Pause, and the menu button, which touch mode shows, opens the goals panel
+    /// (Button_TaskShow).
     /// </summary>
     void Start()
     {
@@ -1124,6 +1125,7 @@ public partial class GameRunControler : MonoBehaviour
             KeyButtons[i].onPress = Button_RotatePress;
         }
         ࣆ.onClick = Button_Pause;
+        Button_Menu.onClick = Button_TaskShow;
         // The mode button shows the sprite of the mode a tap changes to (initModleState); the tap
         // reaches Button_NewChangeMode, which takes the mode from the sprite's name.
         foreach (UISprite mode in new[] { Button_Touch, Button_Key, Button_CrossScreen })
@@ -1329,11 +1331,17 @@ public partial class GameRunControler : MonoBehaviour
 
     /// <summary>
     /// The task window has finished its show: input comes back and the goals are shown on the
-    /// board before play starts.
+    /// board before play starts. A window opened in play (Button_TaskShow, dsk 1) froze the board,
+    /// which runs again.
     /// </summary>
     public void TaskAnimOver()
     {
         CTools.SetButtonCanOnClick(gameObject, true);
+        if (dsk == 1)
+        {
+            ࢆ = false;
+            dsk = 0;
+        }
         ShowGameTask();
     }
 
