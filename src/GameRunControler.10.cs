@@ -620,6 +620,7 @@ public partial class GameRunControler : MonoBehaviour
 					bool flag74 = GlobalGameDate.eor == 3 && GlobalGameDate.eny == 6 && this.gameManager.ࡵ && GlobalGameDate.enx == 40 && component.blh == 1;
 					if (flag74)
 					{
+						GlobalGameDate.enx = 45;
 						this.dwd = false;
 						GlobalGameDate.ࢇ = false;
 						GlobalGameDate.env = true;

@@ -353,6 +353,8 @@ public partial class GameRunControler : MonoBehaviour
                     // placed at z 1100.
                     GlobalGameDate.eny = 8;
                     GlobalGameDate.ࢇ = false;
+                    // Lifts the hold that step 50 put on taps on the suggested places.
+                    dwd = false;
                     mbCanPasue = false;
                     Destroy(dwe.gameObject);
                     dwe = null;
