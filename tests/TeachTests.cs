@@ -144,22 +144,66 @@ public class TeachTests
             Assert.Empty(Host.Errors);
         }
 
-        // Level 3's and the flash mode's open once the first piece is down; level 3's hint
-        // (GameTeach7) follows a tap.
-        Load(3, 6);
-        Started();
-        Host.Run(1f);
-        Tap(GameRunControler.dud[0].fkz[0]);
-        Dialog("GameTeachLevel2");
-        Assert.True(Game.Until(() => GlobalGameDate.enx == 10, 5f));
-        Tap();
-        Dialog("GameTeach7");
+        // The flash mode's opens once the first piece is down (level 3's: see below).
         Load(-1, -1, 1);
         GlobalGameDate.ࡔ = 35;   // the flash mode's teaching section, which nothing in the scripts sets
         Started();
         Host.Run(1f);
         Tap(GameRunControler.dud[0].fkz[0]);
         Dialog("GameTeachLevelFlash");
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void LevelThreesTeachingOpensTheGoalsPanelFromItsButtonAndRunsToItsEndThenTheButtonOpensThePanelInPlay()
+    {
+        // Its text opens once the first piece is down; a tap brings the hint at the goals button.
+        Load(3, 6);
+        GameRunControler run = Started();
+        Host.Run(1f);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Dialog("GameTeachLevel2");
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 10, 5f));
+        Tap();
+        Dialog("GameTeach7");
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 15, 5f));
+
+        // The button opens the goals panel with its teaching; a tap moves it on and closes the panel.
+        Assert.True(Host.Click(run.Button_Menu));
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
+        Assert.NotNull(GameObject.Find("GameTask"));
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 30, 5f));
+        Assert.Null(GameObject.Find("GameTask"));
+
+        // A tap closes the next text, the taught drop on the first suggested place brings the
+        // closing text, and its tap ends the teaching, which saves the next section.
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 40, 5f));
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 60, 5f));
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.eny == 8, 5f));
+        Assert.False(GlobalGameDate.ࢇ);
+        Host.Click(GameObject.Find("GameTitleRun1").GetComponent<GameTileControler>().bgEL);   // the guide tip
+        Host.Step();
+        Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
+        uint placed = run.gameManager.hng;
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => run.gameManager.hng == placed + 1, 5f));
+        Host.Run(1f);
+
+        // In play the button opens the goals panel and holds the board; a tap closes it and play goes on.
+        Assert.True(Host.Click(run.Button_Menu));
+        Host.Step();
+        Assert.NotNull(GameObject.Find("GameTask"));
+        float time = run.gameManager.showSpeed;
+        Host.Run(1f);
+        Assert.Equal(time, (float)run.gameManager.showSpeed);
+        Host.Click(GameObject.Find("GameTask").GetComponent<GameTaskControler>().OutListener);
+        Assert.True(Game.Until(() => GameObject.Find("GameTask") == null, 5f));
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => run.gameManager.hng == placed + 2, 5f));
         Assert.Empty(Host.Errors);
     }
 
