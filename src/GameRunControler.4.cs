@@ -471,6 +471,9 @@ public partial class GameRunControler : MonoBehaviour
                 Destroy(dwe.gameObject);
                 mbCanPasue = false;
                 GlobalGameDate.ࢇ = false;
+                // Lifts the hold that the dialog put on play time and on taps on the suggested
+                // places, as the other teachings do when they hand play back.
+                dwd = false;
                 // Ending this chapter tutorial moves mCur_ZJ to 125 and sets miZhaoJiTzeq to 1.
                 // That arms the next branch, which matches on miZhaoJiTzeq == 1.
                 GlobalGameDate.ࡔ = 125;

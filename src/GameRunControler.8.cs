@@ -2124,7 +2124,6 @@ public partial class GameRunControler : MonoBehaviour {
                                 dwe = pDlgObj.GetComponent<GameTileTeachControler>();
                                 dwe.showLabel.gameObject.SetActive(false);
                                 dwe.SetAnimShowText(3);
-                                dwe.bgText0.gameObject.SetActive(false);
                                 dwe.mp.gameObject.SetActive(false);
                                 dwe.eik.transform.localPosition = CTools.getVector3(-115f, -380f, 0f);
                                 dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f,CTools.getVector3(0f, 315f, 0f), CTools.getVector3(0f, -315f, 0f), 3000f);

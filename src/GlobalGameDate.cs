@@ -223,7 +223,11 @@ public static class GlobalGameDate
     public static int eot;
     /// <summary>Control mode: 0 touch, 1 keys, 2 cross screen.</summary>
     public static int ࢪ;
-    public static int ࡔ;
+    /// <summary>The flash teaching's section: 35 until its dialogs have run (in the first flash
+    /// round), then 125.</summary>
+    public static int ࡔ = 35;
+    /// <summary>The flash's second teaching hint: 1 once the first teaching has run (it shows in a
+    /// flash round in crazy mode), 2 once it has.</summary>
     public static int ࢴ;
     public static int eob;
     public static int eof;
