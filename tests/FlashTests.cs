@@ -64,12 +64,24 @@ public class FlashTests
         Host.Step();
 
         PassLevels(10);
+        GlobalGameDate.eny = 160;        // as the ready screen's first start leaves it
         Host.Click(menu.FlashButton);
-        // The first visit starts the teaching round at once, on the flash-teach level.
+        // The first visit starts the teaching round at once, on the flash-teach level. Its
+        // teaching opens once the first piece is down; a tap once its text is up ends it.
         Assert.True(Game.Until(() => GameObject.Find("InitLevelFlashTeach(Clone)") != null, 5f), Errors());
         Assert.Equal(1, GlobalGameDate.eos);
         int energy = GlobalGameDate.ࡢ = 30;
-        Host.Click(PlayToTheEnd().Listener_Once);
+        Host.Click(PlayToTheEnd(run =>
+        {
+            GameTileTeachControler dialog = null;
+            Assert.True(Game.Until(() => (dialog = Object.FindObjectOfType<GameTileTeachControler>()) != null && dialog.showLabel.gameObject.activeSelf, 30f), Errors());
+            Assert.Equal("GameTeachLevelFlash", dialog.name);
+            TeachTests.Tap();
+            Assert.True(Game.Until(() => GlobalGameDate.ࡔ == 125, 5f));
+            Assert.Equal(1, GlobalGameDate.ࢴ);
+            Host.Step();
+            Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
+        }).Listener_Once);
 
         Assert.True(Game.Until(() => Find<GameFlashRankControler>("GameFlashRank") != null, 5f), Errors());
         Host.Step();
@@ -83,6 +95,7 @@ public class FlashTests
 
         // The next visit, after a restart too, has no teaching round.
         GameGUIControler hub = Net.Restart();
+        Assert.Equal(125, GlobalGameDate.ࡔ);
         Host.Step();
         Host.Click(Find<GameMainMeun>("GameMainMeun").FlashButton);
         Game.Until(() => false, 2f);
@@ -97,7 +110,9 @@ public class FlashTests
     {
         GameMainMeun menu = Menu();
         PassLevels(10);
-        GlobalGameDate.eou = 2;          // the teaching round was played
+        GlobalGameDate.eou = 2;          // the teaching round was played, its teaching run
+        GlobalGameDate.ࡔ = 125;
+        GlobalGameDate.ࢴ = 1;
         GlobalGameDate.ࢪ = 1;            // the keys' control mode
         GlobalGameDate.SelectMyFriendList[0] = "100000000999";   // a rival chosen before, at 1 point
         GlobalGameDate.SelectMyFriendNameList[0] = "对手";

@@ -86,7 +86,7 @@ public class TeachTests
     }
 
     /// <summary>A tap on the board at a block (the touch begins and ends there), or anywhere.</summary>
-    static void Tap(BlockTile block = null)
+    internal static void Tap(BlockTile block = null)
     {
         Camera camera = GameObject.Find("GameGUI").GetComponent<GameGUIControler>().mCamera;
         Vector2 at = block == null ? new Vector2(400, 600) : (Vector2)camera.WorldToScreenPoint(block.GetComponent<Collider>().bounds.center);
@@ -155,7 +155,6 @@ public class TeachTests
         Tap();
         Dialog("GameTeach7");
         Load(-1, -1, 1);
-        GlobalGameDate.ࡔ = 35;   // the flash mode's teaching section, which nothing in the scripts sets
         Started();
         Host.Run(1f);
         Tap(GameRunControler.dud[0].fkz[0]);
