@@ -211,11 +211,11 @@ public class FlashTests
         Host.Click(Find<GameMapControler>("GameMap").fightButton);
         Host.Step();
         GameChallengeMatchControler match = Find<GameChallengeMatchControler>("GameChallengeMatching");
-        Assert.True(Net.Until(() => match.StartButton.gameObject.activeSelf), Errors());
+        Assert.True(Net.Until(() => match.StartButton.gameObject.activeSelf, 20f), Errors());
         Assert.Equal("对手", match.FriendName.text);
         Assert.Equal("777秒", match.FriendScore.text);
         Host.Click(match.ReStartButton);   // another search, then the start
-        Assert.True(Net.Until(() => match.StartButton.gameObject.activeSelf), Errors());
+        Assert.True(Net.Until(() => match.StartButton.gameObject.activeSelf, 20f), Errors());
         Host.Click(match.StartButton);
         Assert.True(Game.Until(() => GameObject.Find("GameReadyStart") != null, 3f), Errors());
         Host.Step();

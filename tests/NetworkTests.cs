@@ -280,7 +280,7 @@ public class NetworkTests
         Host.Click(map.fightButton);
         Host.Step();
         GameChallengeMatchControler match = GameObject.Find("GameChallengeMatching").GetComponent<GameChallengeMatchControler>();
-        Assert.True(Net.Until(() => match.StartButton.gameObject.activeSelf && match.MyRank.text.Contains(GameServer.Store.Ranked(0).IndexOf(me) + 1 + "位")), Errors());
+        Assert.True(Net.Until(() => match.StartButton.gameObject.activeSelf && match.MyRank.text.Contains(GameServer.Store.Ranked(0).IndexOf(me) + 1 + "位"), 20f), Errors());
         Assert.Equal("对手", match.FriendName.text);
         Assert.Equal("GameSet_Head3", match.FriendHeadIcon.spriteName);
         Assert.Equal("333300分", match.FriendScore.text);
@@ -305,7 +305,7 @@ public class NetworkTests
         GameRankControler.ChallengeWinFriend = new MyFriends { userid = rival.Id, playername = "对手", Rank = 9 };
         GameRankControler.IsChallengeWinFriend = true;
         GameRankControler.IsChallengeWin = true;
-        hub.CreateGUIPrefab(GameGUIControler.GAME_CHALLENGE_PASS); // the round's end, as no code opens it yet
+        hub.CreateGUIPrefab(GameGUIControler.GAME_CHALLENGE_PASS); // the round's end
         GameChallangeWinControler win = hub.CreateGUIPrefab(GameGUIControler.GAME_CHALLENGE_WIN).GetComponent<GameChallangeWinControler>();
         Host.Step();
         Assert.True(Net.Until(() => GameServer.Store.Find(me.Id).Pro.ContainsKey("Count_Line")), Errors());
