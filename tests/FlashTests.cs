@@ -124,7 +124,7 @@ public class FlashTests
         Host.Click(rank.bzb);           // no goods taken: the tip first, then the start
         Net.Answer();
         Assert.True(Host.Click(rank.bzb));
-        Assert.Equal(1, Object.FindObjectsOfType(typeof(MoveObject)).Length);
+        Assert.Single(Object.FindObjectsOfType(typeof(MoveObject)));
 
         GameChallengePass pass = PlayToTheEnd(run =>
         {
