@@ -38,17 +38,6 @@ public class TeachTests
         return run;
     }
 
-    /// <summary>The program starts again on the data it saved: the title, then the UI scene with its hub.</summary>
-    static GameGUIControler Restart()
-    {
-        Fresh.Restart();
-        Scenes.Register();
-        Host.LoadScene(Scenes.First);
-        Assert.True(Game.Until(() => Host.SceneName == "uiscene", 30f));
-        Host.Step();
-        return GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
-    }
-
     /// <summary>A player at that teaching section opens the level from the hub's load screen.</summary>
     static void Load(int level, int section, int mode = 0)
     {
@@ -276,7 +265,7 @@ public class TeachTests
         ScriptGlobleDate.SaveGlobalSystemVariates(string.Empty);
 
         // The hub reads the unnamed profile's variables when the program starts again.
-        Restart();
+        Net.Restart();
         Assert.Equal(5, ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID]);
         ScriptGlobleDate.ReadGlobalSystemVariates("Ann");
         Assert.Equal(3, ScriptGlobleDate.GlobalSystemVariates[ScriptGlobleDate.NEWTEACH_ID]);
@@ -328,7 +317,7 @@ public class TeachTests
         Assert.Equal(1, GameTeachData.GlobalValues[7]);
 
         // The hub reads the saved flags when the program starts again; the condition no longer holds.
-        Restart();
+        Net.Restart();
         Assert.Equal(1, GameTeachData.GlobalValues[7]);
         Script(once, steps);
         Host.Run(0.5f);
@@ -423,7 +412,7 @@ public class TeachTests
         Assert.True(Game.Until(() => run.gameManager.hng == 2u, 5f));
 
         // The teaching state was saved: after a restart level 1 plays without it.
-        hub = Restart();
+        hub = Net.Restart();
         Assert.Equal(5, GlobalGameDate.eny);
         GlobalGameDate.eor = 1;
         hub.ShowGameLoad();
