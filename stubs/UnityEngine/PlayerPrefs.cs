@@ -11,6 +11,8 @@ namespace UnityEngine
     {
         static Dictionary<string, string> values;
         static bool dirty;
+        /// <summary>The file the values were read from, and go back to.</summary>
+        static string loadedFrom;
 
         static string File { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 
@@ -20,8 +22,9 @@ namespace UnityEngine
             {
                 if (values != null) return values;
                 values = new Dictionary<string, string>();
-                if (System.IO.File.Exists(File))
-                    foreach (string line in System.IO.File.ReadAllLines(File))
+                loadedFrom = File;
+                if (System.IO.File.Exists(loadedFrom))
+                    foreach (string line in System.IO.File.ReadAllLines(loadedFrom))
                     {
                         int tab = line.IndexOf('\t');
                         if (tab > 0) values[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
@@ -70,9 +73,9 @@ namespace UnityEngine
 
         internal static void Flush()
         {
-            if (!dirty) return;
+            if (!dirty || values == null) return;
             dirty = false;
-            System.IO.File.WriteAllLines(File, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
+            System.IO.File.WriteAllLines(loadedFrom, values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
         }
 
         /// <summary>The host's: writes what is kept and reads the file again, as a restart of the game does.</summary>
