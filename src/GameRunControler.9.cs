@@ -418,6 +418,12 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             onKeyDown(slidePos, 5, false);
                         }
+                        // A touch that moved and ends more than 30 pixels to the right, with less
+                        // than 300 pixels of drift up or down, is the hold swipe: action 6.
+                        else if (m_TimeCountDown == 0 && slidePos.x > 30 && Mathf.Abs(slidePos.y) < 300)
+                        {
+                            onKeyDown(slidePos, 6, false);
+                        }
                         else {
                             TouchCheck(t.position);
                         }

@@ -413,6 +413,40 @@ public class PlayTests
     }
 
     [Fact]
+    public void ASwipeRightOrATapOnTheHoldAreaKeepsThePieceAndTakesItBackForTheDailyTask()
+    {
+        TapOnTheMap(5);
+        int task = -1;
+        while (task < 0)
+        {
+            GlobalGameDate.RandomTaskList(false);            // the day's draw, until it draws "use HOLD"
+            task = System.Array.FindIndex(GlobalGameDate.TasksIndexList, t => t == 5);
+        }
+        GameRunControler run = StartOnTheReadyScreen();
+        Assert.Equal(0, GlobalGameDate.ࢪ);
+        TileShow first = Piece(run);
+        Host.Touch(new Vector2(300, 600), TouchPhase.Began);
+        Host.Step();
+        Host.Touch(new Vector2(450, 610), TouchPhase.Moved);
+        Host.Step();
+        Host.Touch(new Vector2(450, 610), TouchPhase.Ended);
+        Host.Step();
+        TileShow second = Piece(run);
+        Assert.NotSame(first, second);                      // the next piece comes
+        Assert.Same(run.BlockSkillPostion[0].transform, first.fkz[0].transform.parent);   // shown in the HOLD
+        Assert.Equal(1, (int)GlobalGameDate.TaskPerformance[task]);
+
+        Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).fkz[0]);
+        Assert.True(Game.Until(() => Piece(run) != second, 5f));
+        Host.Run(1f);                                        // the lock settles
+        Assert.True(Host.Click(run.BlockSkillPostion[0]));  // the tap on the HOLD area takes it back
+        Host.Step();
+        Assert.Same(first, Piece(run));
+        Assert.Equal(2, (int)GlobalGameDate.TaskPerformance[task]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void InTheFirstFiveLevelsRunningOutOfStepsGives25MoreWithAHintThatATapCloses()
     {
         TapOnTheMap(2);
