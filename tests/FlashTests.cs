@@ -17,8 +17,8 @@ public class FlashTests
         Game.Boot();
         GlobalGameDate.PlayerName = "勇士";        // named and signed in today: no popup takes the menu
         GlobalGameDate.SavePlayer();
-        GlobalGameDate.SaveSignDataHandle();
         GlobalGameDate.bIsSignInToday = false;
+        GlobalGameDate.SaveSignDataHandle();
         Assert.True(Net.Until(() => Server_Player.session == 1 && Server_Player.GetMyFriends((string)GlobalGameDate.PlayerID) != null));
         return GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>();
     }
