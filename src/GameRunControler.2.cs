@@ -207,6 +207,9 @@ public partial class GameRunControler : MonoBehaviour
 		}
 		}
 		
+		// Only a round that built its goals panel (a level or a contest) has one to show; a flash
+		// round has none, and its button leaves the round running.
+		if(dva==null)return;
 		if(!CheckUICanPress(go))return;
 		// Setting the pause state to 1 and disabling the buttons keeps further input from reaching
 		// the board while the task window is open.

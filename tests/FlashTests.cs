@@ -105,15 +105,15 @@ public class FlashTests
         Assert.Empty(Host.Errors);
     }
 
-    [Fact]
-    public void AFlashRoundStartedFromTheGoodsViewCountsItsScoreBackAtTheRank()
+    /// <summary>The flash rank's start, the teaching round behind, in the given control mode.</summary>
+    static void StartAtTheRank(int control)
     {
         GameMainMeun menu = Menu();
         PassLevels(10);
         GlobalGameDate.eou = 2;          // the teaching round was played, its teaching run
         GlobalGameDate.ࡔ = 125;
         GlobalGameDate.ࢴ = 1;
-        GlobalGameDate.ࢪ = 1;            // the keys' control mode
+        GlobalGameDate.ࢪ = control;
         GlobalGameDate.SelectMyFriendList[0] = "100000000999";   // a rival chosen before, at 1 point
         GlobalGameDate.SelectMyFriendNameList[0] = "对手";
         GlobalGameDate.SelectMyFriendScoreList[0] = 1;
@@ -125,7 +125,12 @@ public class FlashTests
         Net.Answer();
         Assert.True(Host.Click(rank.bzb));
         Assert.Single(Object.FindObjectsOfType(typeof(MoveObject)));
+    }
 
+    [Fact]
+    public void AFlashRoundStartedFromTheGoodsViewCountsItsScoreBackAtTheRank()
+    {
+        StartAtTheRank(1);               // the keys' control mode
         GameChallengePass pass = PlayToTheEnd(run =>
         {
             PlayTests.ClearARow(run);
@@ -142,6 +147,24 @@ public class FlashTests
         Assert.Equal(score.ToString(), Find<GameFlashRankControler>("GameFlashRank").bzd.text);
         Assert.Equal(1, (int)GlobalGameDate.FlashSelectMyFriendState[0]);   // the rival's reward is due
         Assert.True(Net.Until(() => { lock (GameServer.Store) return Net.Me().Flash == score; }), Errors());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void InATouchFlashRoundTheMenuButtonLeavesTheRoundRunningToItsEnd()
+    {
+        StartAtTheRank(0);
+        PlayToTheEnd(run =>
+        {
+            float time = run.gameManager.showSpeed;
+            uint pieces = run.gameManager.hng;
+            Assert.True(Host.Click(run.Button_Menu));
+            Host.Run(1f);
+            Assert.Null(Object.FindObjectOfType<GameTaskControler>());
+            Assert.True(run.gameManager.showSpeed > time);   // its time goes on
+            TeachTests.Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).fkz[0]);
+            Assert.True(Game.Until(() => run.gameManager.hng > pieces, 5f));   // and it takes a piece
+        });
         Assert.Empty(Host.Errors);
     }
 
