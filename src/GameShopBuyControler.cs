@@ -251,7 +251,7 @@ public class GameShopBuyControler : MonoBehaviour
 			if( GlobalGameDate.Gold>=mNumber*cost)
 			{
 				// mID is offset by 3 so negative ids reach the bundle cases: mID -3, -2 and -1 are
-				// the three bundles, 0 and 1 add to Copper[mID+1], 2 and 3 give silver, 4 to 7 add
+				// the three bundles, 0 and 1 add to CrudeOilPacks[mID+1], 2 and 3 give silver, 4 to 7 add
 				// skills.
 				switch (mID+3) {
 				case 0:
@@ -301,7 +301,7 @@ public class GameShopBuyControler : MonoBehaviour
 				case 3://精力
 				case 4:
 				{
-						// Cases 3 and 4 mean mID 0 or 1, so this writes Copper[1] or Copper[2].
+						// Cases 3 and 4 mean mID 0 or 1, so this writes CrudeOilPacks[1] or CrudeOilPacks[2].
 						GlobalGameDate.CrudeOilPacks[mID+1] += mNumber;
 						if (mType==0&&npcId>0)
 						{

@@ -102,7 +102,7 @@ public class GameShopControler : MonoBehaviour
 
 	void buyGood(int id,int num)
 	{
-		// Ids 10 to 12 map to Copper[0] to Copper[2].
+		// Ids 10 to 12 map to CrudeOilPacks[0] to CrudeOilPacks[2].
 		if (id>9 && id <= 12)
 		{
 			GlobalGameDate.CrudeOilPacks[id-10] += num;
