@@ -1213,7 +1213,10 @@ public partial class GameRunControler : MonoBehaviour
 
 	/// <summary>
 	/// HOLD tutorial, taking a piece back out (step 45 for the L, 80 for the I): the held piece is
-	/// swapped in, and the lesson waits for it to lock (ࡎ) or goes on to the next page (85).
+	/// swapped in, and the lesson waits for the tap on the L's suggested place (50, which drops it)
+	/// or, with the I out, slides in its last page (105, the lesson's next bubble), which a tap
+	/// closes to end the lesson (110 to 120); the suggested places take taps again (dwd). The code
+	/// gives that page no text of its own.
 	/// </summary>
 	private void HoldTeach2()
 	{
@@ -1222,11 +1225,15 @@ public partial class GameRunControler : MonoBehaviour
 		bool flag = GlobalGameDate.enx == 45;
 		if (flag)
 		{
-			GlobalGameDate.enx = this.ࡎ;
+			GlobalGameDate.enx = 50;
 		}
 		else
 		{
-			GlobalGameDate.enx = 85;
+			GlobalGameDate.enx = 105;
+			this.dwd = false;
+			this.dwe.SetAnimShowText(6);
+			this.dwe.SetMoveUISprite(CTools.getVector3(0f, 700f, 0f), CTools.getVector3(0f, -700f, 0f), 3000f, CTools.getVector3(0f, 450f, 0f), CTools.getVector3(0f, -450f, 0f), 3000f);
+			this.dwe.SetTeachAppear();
 		}
 	}
 

@@ -196,6 +196,39 @@ public class TeachTests
     }
 
     [Fact]
+    public void LevelFoursHoldTeachingRunsThroughTheHoldAreaToItsEndAndPlayGoesOn()
+    {
+        Load(4, 8);   // the section level 3's teaching leaves
+        Dialog("GameTeachLevel5");
+        GameRunControler run = Started();
+        // The hand points at the HOLD: its tap keeps the piece; a tap and the taught drop follow.
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 15, 5f));
+        Host.Click(run.BlockSkillPostion[0]);
+        Assert.Equal(25, GlobalGameDate.enx);
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 30, 5f));
+        Tap(GameRunControler.dud[0].fkz[0]);
+        // The L comes back out of the HOLD and drops on its suggested place.
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 45, 5f));
+        Host.Click(run.BlockSkillPostion[0]);
+        Assert.Equal(50, GlobalGameDate.enx);
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 65, 5f));
+        Tap();
+        // The I comes out of the HOLD; the last page's tap ends the teaching and saves the next section.
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 80, 5f));
+        Host.Click(run.BlockSkillPostion[0]);
+        Assert.True(Game.Until(() => GlobalGameDate.enx == 110, 5f));
+        Tap();
+        Assert.True(Game.Until(() => GlobalGameDate.eny == 90, 5f));
+        Assert.False(GlobalGameDate.ࢇ);
+        uint placed = run.gameManager.hng;
+        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.True(Game.Until(() => run.gameManager.hng == placed + 1, 5f));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheGoalsPanelsTeachingsTurnTheirPagesThenCloseThePanelAndTheRoundStarts()
     {
         // (level, section, dialog, the section saved at the end)
