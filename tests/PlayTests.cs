@@ -76,17 +76,6 @@ public class PlayTests
         Press(run, "FastDown");
     }
 
-    /// <summary>A tap: the touch begins and ends on the block.</summary>
-    static void Tap(BlockTile block)
-    {
-        Camera camera = GameObject.Find("GameGUI").GetComponent<GameGUIControler>().mCamera;
-        Vector2 at = camera.WorldToScreenPoint(block.GetComponent<Collider>().bounds.center);
-        Host.Touch(at, TouchPhase.Began);
-        Host.Step();
-        Host.Touch(at, TouchPhase.Ended);
-        Host.Step();
-    }
-
     static string Errors() { return string.Join("\n", Host.Errors.Select(e => e.ToString())); }
 
     [Fact]
@@ -118,12 +107,12 @@ public class PlayTests
         GameRunControler run = Play(1, control: 0);
         TileShow piece = Piece(run);
         int shape = piece.getShape();
-        Tap(piece.fkz[0]);
+        TeachTests.Tap(piece.fkz[0]);
         Assert.NotEqual(shape, piece.getShape());
 
         TileShow place = GameRunControler.dud.First(p => p != null && p.CheckTileVisible());
         int x = place.getOffsetX(), y = place.getOffsetY();
-        Tap(place.fkz[0]);
+        TeachTests.Tap(place.fkz[0]);
         Assert.True(Game.Until(() => Piece(run) != piece, 5f));
         Assert.Equal(x, piece.getOffsetX());
         Assert.Equal(y, piece.getOffsetY());
@@ -436,7 +425,7 @@ public class PlayTests
         Assert.Same(run.BlockSkillPostion[0].transform, first.fkz[0].transform.parent);   // shown in the HOLD
         Assert.Equal(1, (int)GlobalGameDate.TaskPerformance[task]);
 
-        Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).fkz[0]);
+        TeachTests.Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).fkz[0]);
         Assert.True(Game.Until(() => Piece(run) != second, 5f));
         Host.Run(1f);                                        // the lock settles
         Assert.True(Host.Click(run.BlockSkillPostion[0]));  // the tap on the HOLD area takes it back
@@ -458,7 +447,7 @@ public class PlayTests
         Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") != null, 10f), Errors());
         Assert.Equal(20 + 25, run.gameManager.failBelow);
         Host.Run(2f);                                        // the hint has come up
-        Tap(Piece(run).fkz[0]);
+        TeachTests.Tap(Piece(run).fkz[0]);
         Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") == null, 5f), Errors());
         TileShow piece = Piece(run);
         int x = piece.getOffsetX();
