@@ -1091,9 +1091,9 @@ public class CTools {
 
     /// <summary>
     /// Tests a point against a quad (o[0],o[1])..(o[6],o[7]) by the line through each edge: inside
-    /// only when the first two edge lines lie on or above py at px and the last two on or below. A
-    /// vertical edge divides by zero and yields an infinite or NaN slope, so axis-aligned rects
-    /// give infinities here.
+    /// when the first two edge lines lie on or above py at px and the last two on or below, or when
+    /// the point lies on the same side of all four edges (either winding). A vertical edge divides
+    /// by zero in the first test, so axis-aligned rects are settled by the second.
     /// </summary>
     public static bool PointIsIntersect(float px, float py, float[] o)
     {
@@ -1116,6 +1116,14 @@ public class CTools {
         float v4 = k4 * px + b4;
 
         if (v1 >= py && v2 >= py && v3 <= py && v4 <= py)
+            return true;
+
+        float c1 = (o[2] - o[0]) * (py - o[1]) - (o[3] - o[1]) * (px - o[0]);
+        float c2 = (o[4] - o[2]) * (py - o[3]) - (o[5] - o[3]) * (px - o[2]);
+        float c3 = (o[6] - o[4]) * (py - o[5]) - (o[7] - o[5]) * (px - o[4]);
+        float c4 = (o[0] - o[6]) * (py - o[7]) - (o[1] - o[7]) * (px - o[6]);
+
+        if ((c1 >= 0 && c2 >= 0 && c3 >= 0 && c4 >= 0) || (c1 <= 0 && c2 <= 0 && c3 <= 0 && c4 <= 0))
             return true;
 
         return false;
