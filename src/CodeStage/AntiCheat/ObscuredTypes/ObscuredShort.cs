@@ -188,7 +188,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         {
             // The cast wraps around, so 32767 + 1 gives -32768.
             short decrypted = (short)(operand.InternalDecrypt() + 1);
-            operand.hiddenValue = EncryptDecrypt(decrypted);
+            operand.hiddenValue = EncryptDecrypt(decrypted, operand.currentCryptoKey);
             if (ObscuredCheatingDetector.isTrackerAlive)
                 operand.fakeValue = decrypted;
             // The operand is a copy, and the language assigns this result back to the variable.
@@ -198,7 +198,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static ObscuredShort operator --(ObscuredShort operand)
         {
             short decrypted = (short)(operand.InternalDecrypt() - 1);
-            operand.hiddenValue = EncryptDecrypt(decrypted);
+            operand.hiddenValue = EncryptDecrypt(decrypted, operand.currentCryptoKey);
             if (ObscuredCheatingDetector.isTrackerAlive)
                 operand.fakeValue = decrypted;
             return operand;
