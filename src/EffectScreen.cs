@@ -81,6 +81,8 @@ public class EffectScreen : MonoBehaviour
 
 	public void SetFadeBack(int typeId , float time)
 	{
+		if(ActionID == 4 && typeId != 4)
+			topMaskEffection = false ;
 		ActionID = typeId;
 		TotalTime = time;
 		// Restarts the timer so a new effect never inherits elapsed time from the last one.
