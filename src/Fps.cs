@@ -66,7 +66,7 @@ public class Fps : MonoBehaviour {
 		gameTime -= Time.deltaTime;
 		// Accumulates timeScale/deltaTime per frame, so with timeScale 0 the reading is 0, and a
 		// 0.5 multiplier halves it.
-		floatTimeScale += Time.timeScale/Time.deltaTime;
+		floatTimeScale += Time.deltaTime > 0f ? Time.timeScale/Time.deltaTime : 0f;
 		totalFPS ++;
 		
 		if ((float)gameTime <= 0.0 )
