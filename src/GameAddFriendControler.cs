@@ -474,11 +474,13 @@ public class GameAddFriendControler : MonoBehaviour
 			PassTimer -= Time.deltaTime;
 			if(PassTimer <= 0)
 			{
+				SendAllInt = -1;
 				for(int i = PassNum;i < ItemList.Count;++i)
 				{
 					if(ItemList[i].CanSelect())
 					{
 						PassNum = i+1;
+						SendAllInt = 1;
 						ItemList[i].AddFriendOnClick(null);//发送好友申请
 
 						PassTimer = 0.15f;
