@@ -228,6 +228,8 @@ public class GameDayRewardControler : MonoBehaviour
         if (needrefresh == true)
         {
             GlobalGameDate.SaveOnlineGoodsNum(OnlineGoldNumList);
+            GlobalGameDate.OnlineSaveTimeDayOfYear = System.DateTime.Today.DayOfYear;
+            GlobalGameDate.SaveRewardDayOfYearHandle();
         }
     }
 

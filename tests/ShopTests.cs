@@ -199,6 +199,14 @@ public class ShopTests
         Host.Click(map.dayRewardButton);
         Host.Step();
         GameDayRewardControler reward = GameObject.Find("GameDayReward").GetComponent<GameDayRewardControler>();
+        // The day's amounts stay when the window is closed and opened again.
+        string[] amounts = reward.TaskTitles.Select(t => t.text).ToArray();
+        Host.Click(reward.ExitBT);
+        Assert.True(Game.Until(() => GameObject.Find("GameDayReward") == null, 3f));
+        Host.Click(map.dayRewardButton);
+        Host.Step();
+        reward = GameObject.Find("GameDayReward").GetComponent<GameDayRewardControler>();
+        Assert.Equal(amounts, reward.TaskTitles.Select(t => t.text));
         // Not yet: the first gift (silver) waits for a minute online.
         Host.Click(reward.GetTaskBTs[0]);
         Assert.Equal(0, (int)GlobalGameDate.Silver);
