@@ -389,7 +389,7 @@ public class GameJewelControler : MonoBehaviour
         for (int i = 0; i < GlobalGameDate.GoodsJewelBuyGet.Length; i++)
         {
             // Every chest that is unclaimed and reached is collected in one press.
-            if ((int)GlobalGameDate.GoodsJewelBuyGet[i] == 0 && GlobalGameDate.JewelNumber >= GameMapControler.GoodsJewelBox[i])
+            if ((int)GlobalGameDate.GoodsJewelBuyGet[i] == 0 && GlobalGameDate.JewelNumber >= GameMapControler.GoodsJewelBox[i] && !m_FlyBox.Contains(i))
             {
                 int ny = 0;
                 // Chests 0 to 4 sit on the upper row, 5 and later on the lower row.

@@ -284,7 +284,8 @@ public class ShopTests
         GameJewelControler jewel = GameObject.Find("GameJewel").GetComponent<GameJewelControler>();
         Host.Step();
         // 30 jewels reach the chests of 15 and 30, not the one of 50; the rewards fly, then each
-        // chest's window pays when closed.
+        // chest's window pays when closed. A second press while they fly takes nothing more.
+        Host.Click(jewel.btn_Get);
         Host.Click(jewel.btn_Get);
         for (int chest = 0; chest < 2; chest++)
         {
@@ -293,6 +294,7 @@ public class ShopTests
             Host.Click(GameObject.Find("GameGoodsJewelOK").GetComponent<GameGoodsJewelOKControler>().btnExit);
             Host.Step();
         }
+        Assert.False(Game.Until(() => GameObject.Find("GameGoodsJewelOK") != null, 1f));
         Assert.Equal(new[] { 1, 1, 0 }, GlobalGameDate.GoodsJewelBuyGet.Take(3).Select(g => (int)g));
         Assert.Equal(1 + 2, (int)GlobalGameDate.Gold);
         Assert.Equal(250 + 500, (int)GlobalGameDate.Silver);
