@@ -105,8 +105,9 @@ public class GameMusicAudioContronler : MonoBehaviour {
     {
         // Plays only when cBgaArrayPlay is set in the Inspector. Either way, rotation is off until
         // SetArrayBGMusicPlay is called.
-        if (cBgaArrayPlay)
+        if (cBgaArrayPlay && GlobalGameDate.eoa)
         {
+            bCheckBgPlay = true;
             mBGMusic.Play();
         }
         bBgaArray = false;
@@ -143,12 +144,12 @@ public class GameMusicAudioContronler : MonoBehaviour {
 			if (mBGMusic.audio.clip == null || cBgaCurrent != index) {				
 	            mBGMusic.audio.clip = mBGMusicArray[index];
 				cBgaCurrent = index;
-	            mBGMusic.loop = true;
-				// Any single-track request cancels random rotation. Without this, CheckBgArrayPlay
-				// would never fire anyway, but the flag would stay stale until loop was turned off
-				// again.
-				bBgaArray = false;
 			}
+	        mBGMusic.loop = true;
+			// Any single-track request cancels random rotation. Without this, CheckBgArrayPlay
+			// would never fire anyway, but the flag would stay stale until loop was turned off
+			// again.
+			bBgaArray = false;
             mBGMusic.Play();
         }
     }
@@ -169,10 +170,10 @@ public class GameMusicAudioContronler : MonoBehaviour {
 			{
 	            mBGMusic.audio.clip = mBGMusicArray[index];
 				cBgaCurrent = index;
+			}
 	            // Loop stays off so that isPlaying turns false when the clip ends, which is what
 	            // lets CheckBgArrayPlay switch to the next clip.
 	            mBGMusic.loop = false;
-			}
             bBgaArray = true;
             cBgaStart = start;
             cBgaEnd = end;
@@ -282,6 +283,7 @@ public class GameMusicAudioContronler : MonoBehaviour {
             // end 7 picks clips 4, 5 or 6 and never clip 7.
             int mRandom = Random.Range(cBgaStart, cBgaEnd);
 			mBGMusic.audio.clip = mBGMusicArray[mRandom];
+			cBgaCurrent = mRandom;
             mBGMusic.loop = false;
             mBGMusic.Play();
         }
