@@ -317,8 +317,8 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
             }
         }
 
-        // Starts the cooldown for the next stage using the ࣀ value as it stands here. This code
-        // never advances ࣀ itself.
+        // Advances ࣀ to the next stage, then starts that stage's cooldown using the new value.
+        GlobalGameDate.ࣀ++;
         if (mCutTime.Length > GlobalGameDate.ࣀ)
         {
             mRewardCutTime = mCutTime[GlobalGameDate.ࣀ];
