@@ -598,9 +598,15 @@ public partial class GameRunControler : MonoBehaviour
 		}
 
 		// SetYuSheOK calls itself again with the next index whenever the current index has no
-		// stored spot. If all four rows of mRotateCheckItem are empty, this cycles through the
-		// indices without end, so callers must have filled at least one row.
-		if (!NoFlag) {
+		// stored spot. If all four rows of checkItems are empty, nothing more is shown.
+		bool anyFlag = false;
+		for (int i = 0; i < 16; i++) {
+			if (checkItems [i / 4, i % 4] != null) {
+				anyFlag = true;
+				break;
+			}
+		}
+		if (!NoFlag && anyFlag) {
 			mCurDaojuIndex ++;
 			if (mCurDaojuIndex > 4) {
 				mCurDaojuIndex = 1;
