@@ -509,7 +509,7 @@ public partial class GameRunControler : MonoBehaviour {
             SetYuSheTile(mDaoItemTile1,mCurTile);
             mDaoItemTile1.SetTileVisible(true);
             mIsKeyMovein = true;
-        }else
+        }else if (!bMove)
             {
                 // Lifting off the column strip after a drag hard-drops the piece. A release with
                 // no prior drag does nothing.
