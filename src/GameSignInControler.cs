@@ -123,8 +123,8 @@ public class GameSignInControler : MonoBehaviour
 				}else 
 				{
 					// On a refusal the flag and the button are reset so the player can try again.
-					GlobalGameDate.bIsSignInToday = false ; 
-					SetSignInButtonState( false ); 
+					GlobalGameDate.bIsSignInToday = true ; 
+					SetSignInButtonState( true ); 
 					mGameGuiControler.UI_SureBuy(this.gameObject,28,"签到失败，请稍后再试！", 100, "UI_SureDialog_ResultOK","UI_SureDialog_ResultCancel" );
 				}
 			},delegate(string errString,MonoBehaviour mb) {

@@ -27,13 +27,14 @@ public class ShopTests
         Host.Run(0.5f);
         Assert.Null(GameObject.Find("GameSignInNew"));
 
-        // Should the device take it for a new day, the server still refuses: nothing is paid.
+        // Should the device take it for a new day, the server still refuses: nothing is paid, and
+        // the button stays for another try.
         GlobalGameDate.bIsSignInToday = true;
         Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().ShowButtons[1]);
         Host.Step();
         Host.Click(GameObject.Find("GameSignInNew").GetComponent<GameSignInControler>().SignInButton);
         Assert.True(Wall.Until(() => GameObject.Find("GameShowTitle") != null));
-        Assert.False(GlobalGameDate.bIsSignInToday);
+        Assert.True(GlobalGameDate.bIsSignInToday);
         Assert.Equal(1, (int)GlobalGameDate.iSigninCount);
         Assert.Equal(20, (int)GlobalGameDate.CrudeOilPacks[0]);
         Assert.Empty(Host.Errors);
