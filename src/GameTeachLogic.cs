@@ -161,7 +161,7 @@ public class GameTeachLogic : MonoBehaviour {
                     isOKif = true;
                     break;
                 } else {
-                    if (teachWait4Last > 0) {
+                    if (teachWait4Last > 0 && j == hits.Length - 1) {
                         UIPanel panel = onClickObj.GetComponent<UIPanel>();
                         if (panel != null) {
                             panel.depth = depthV;
@@ -208,7 +208,7 @@ public class GameTeachLogic : MonoBehaviour {
                     isOKif = true;
                     break;
                 } else {
-                    if (teachWait4Last > 0) {
+                    if (teachWait4Last > 0 && j == hits.Length - 1) {
                         runIndex = teachWait4Last;
                         teachWait4Index = 0;
                         teachWait4Last = 0;
@@ -436,6 +436,9 @@ public class GameTeachLogic : MonoBehaviour {
                             if (!string.IsNullOrEmpty(teach_r[runIndex].handleFunctionName)) {
                                 waitReceiveGameObjectName = teach_r[runIndex].handleFunctionName;
                                 waitReceiveMsg = teach_r[runIndex].guimsg;
+                            } else {
+                                waitReceiveGameObjectName = null;
+                                waitReceiveMsg = null;
                             }
                             // A nonzero intParam makes a wrong tap jump to that step instead of
                             // ignoring it; zero keeps waiting for the right target.
