@@ -158,6 +158,8 @@ public class GameUpLevelControler : MonoBehaviour
 					slowAddMeter = true;
 					if((GlobalGameDate.GetMaxExp(level)-inLevelExp)<=0){
 						SetSlowAdd(GlobalGameDate.GetMaxExp(level));
+					}else{
+						SetSlowAdd(GlobalGameDate.GetMaxExp(level)-inLevelExp);
 					}
 				}
 				else

@@ -277,6 +277,23 @@ public class ScreenTests
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void BackOnTheMapALevelUpFromLevelOneFillsTheBarToTheNewLevel()
+    {
+        GameMapControler map = OpenMap();
+        GlobalGameDate.bIsSignInToday = false;   // signed in today
+        // Play since: level 1 to 2, with 10 experience over.
+        GlobalGameDate._MyRank = 2;
+        GlobalGameDate.curExPlayer = 10;
+        Assert.True(Host.Click(map.backButton));
+        Assert.True(Game.Until(() => GameObject.Find("GameMainMeun") != null), Errors());
+        Host.Step();
+        Assert.True(Host.Click(GameObject.Find("GameMainMeun").GetComponent<GameMainMeun>().LevelButton));
+        GameUpLevelControler up = Opened<GameUpLevelControler>("GameUpLevel");
+        Assert.True(Game.Until(() => up.levelLable.text == "2" && up.experienceLb.text == "10/150", 5), Errors());
+        Assert.Empty(Host.Errors);
+    }
+
     /// <summary>Presses the play screen's pause button once the play screen takes input.</summary>
     static GamePauseControler Pause(GameRunControler run)
     {
