@@ -20,7 +20,7 @@ public class MyFileStream
 
     public byte[] GetBytes()
     {
-        return ms.GetBuffer();
+        return ms.ToArray();
     }
 
     public void CloseStream()
