@@ -54,6 +54,8 @@ public class MyFriends
 		userid = _userid;
 		playername = _nickname;
 		level = _level;
+		herolevel = _herolevel;
+		rolelevel = _rolelevel;
 		headurl = _headurl;
 	}
 
