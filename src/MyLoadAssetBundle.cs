@@ -24,6 +24,11 @@ public class MyLoadAssetBundle
 	public IEnumerator LoadMainGameObject(String path){
 		WWW www = new WWW(PathURL+path);
 		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log(www.error);
+			yield break;
+		}
 		yield return UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);
 		www.assetBundle.Unload(false);
         lastAssetBundle = www.assetBundle;
@@ -59,6 +64,12 @@ public class MyLoadAssetBundle
         WWW resWWW = WWW.LoadFromCacheOrDownload(resFullname, ver);
 
         yield return resWWW;
+
+        if (resWWW.error != null)
+        {
+            Debug.Log(resWWW.error);
+            yield break;
+        }
 
         var obj = UnityEngine.Object.Instantiate(resWWW.assetBundle.mainAsset) as GameObject;
 
