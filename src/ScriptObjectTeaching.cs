@@ -57,6 +57,7 @@ public class ScriptObjectTeaching : MonoBehaviour {
             // While StopSwipe is set, flag is forced to 0 every frame, so actions restart from the
             // first one.
             flag = 0;
+            flag_Action = false;
         }
 	}
     void LateUpdate()
