@@ -351,9 +351,9 @@ public class ScriptObject : MonoBehaviour
                         ScriptGlobleDate.init = true;
                         CamearIgnore = true;
                         GameObject sceneObj = Instantiate(order_name_gameObject[condition_cos]) as GameObject;
-                        // Each scene uses two positions: order_pos_x at the cursor for x and the
-                        // next one for y, yet the cursor advances only by one.
-                        sceneObj.transform.position = CTools.getVector3(order_pos_x[condition_cos], order_pos_x[condition_cos + 1], 1);
+                        // Each scene uses two positions: order_pos_x holds an x and a y pair for
+                        // every object cursor step.
+                        sceneObj.transform.position = CTools.getVector3(order_pos_x[2 * condition_cos], order_pos_x[2 * condition_cos + 1], 1);
                         condition_cos++;
                         break;
                     case ORDER_HIDESCENES:
