@@ -123,8 +123,10 @@ public class UIAnimationButton : MonoBehaviour
             }
 
             // Reads track 0 even when keep or btnType 6 skipped setAnimation. In that case it
-            // takes whatever clip is already playing.
-            lastAnimName = skeletonAnimation.state.GetCurrent(0).animation.name;
+            // takes whatever clip is already playing, if any.
+            TrackEntry current = skeletonAnimation.state.GetCurrent(0);
+            if (current != null)
+                lastAnimName = current.animation.name;
 
             skeletonAnimation.enabled = true;
             skeletonAnimation.update = false;
