@@ -145,7 +145,7 @@ public class UIAnimationControler : MonoBehaviour
             {
                 if (lastAnimName == normalAnim || lastAnimName == presAnim2)
                 {
-                    if (testPlayerOver())
+                    if (!isSendOnce && testPlayerOver())
                     {
                         Send();
                     }
@@ -368,6 +368,7 @@ public class UIAnimationControler : MonoBehaviour
         }
         index = i;
         lastAnimName = str;
+        isSendOnce = false;
         skeletonAnimation.skeleton.SetToSetupPose();
         skeletonAnimation.state.SetAnimation(0, str, isF);
     }
