@@ -106,6 +106,7 @@ public class UIAnimationShowButton : MonoBehaviour
 			{
 				Send();
 			}
+			clickObject = null;
 			if(isLock)
 			{
 				setAnimation(STATE_NORMAL, lockNormal, true);
