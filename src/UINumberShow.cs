@@ -40,7 +40,7 @@ public class UINumberShow : MonoBehaviour
 				sprites[i].gameObject.SetActive(false);
 			}
 		}
-		UpdateNumberPosition(text.Length, space);
+		UpdateNumberPosition(Mathf.Min(text.Length, sprites.Length), space);
 	}
 	public void UpdateNumberPosition(int numberLen, float sapce)
 	{
