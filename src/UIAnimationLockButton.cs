@@ -95,6 +95,7 @@ public class UIAnimationLockButton : MonoBehaviour
 				// the normal state.
 				Send();
 			}
+			clickObject = null;
 		}
 	}
 	public void setLockNormalState()
