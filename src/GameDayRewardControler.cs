@@ -183,7 +183,7 @@ public class GameDayRewardControler : MonoBehaviour
         GameGUIControlerJS = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
         if (GameGUIControlerJS != null)
         {
-            GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound((int)GameMusicAudioContronler.mSeCoin);
+            GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
         }
         ResetReward();
         GoldLabel.text = GlobalGameDate.Gold.ToString();
@@ -391,11 +391,11 @@ public class GameDayRewardControler : MonoBehaviour
         GlobalGameDate.SaveGoods();
         GoldLabel.text = GlobalGameDate.Gold.ToString();
         FlowerLabel.text = GlobalGameDate.Silver.ToString();
-        GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound((int)GameMusicAudioContronler.mSeReady2);
+        GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
         // Disables this panel's buttons while the certificate popup is open. The popup gets this
         // object so it can re-enable them.
         CTools.SetButtonCanOnClick(this.gameObject,false);
-        GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIControler.GAME_GOODS_LOCK_OK);
+        GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab(GameGUIControler.GAME_GOODS_LOCK_OK);
         GameGoodsLockOKControler tmc = TempPrefab.GetComponent<GameGoodsLockOKControler>();
         tmc.Init(this.gameObject, 1, true, new int[1] { oldindexlist[0] }, new int[1] { OldNumber });
     }

@@ -39,7 +39,7 @@ public class GameDayTaskControler : MonoBehaviour
     {
         if (MapControler != null)
         {
-            GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound((int)GameMusicAudioContronler.mSePoint);
+            GameGUIControlerJS.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
             if (GlobalGameDate.TaskReflash == 0)
             {
                 DecLabel.text = "免费一键刷新，试试看。";
@@ -191,7 +191,7 @@ public class GameDayTaskControler : MonoBehaviour
             else
             {
                 CTools.SetButtonCanOnClick(this.gameObject, false);
-                GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIControler.GAME_BUY_GOLD);
+                GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab(GameGUIControler.GAME_BUY_GOLD);
                 GameBuyGoldControler tmc = TempPrefab.GetComponent<GameBuyGoldControler>();
                 tmc.m_ButtonExit = this.gameObject;
             }
@@ -215,7 +215,7 @@ public class GameDayTaskControler : MonoBehaviour
         if (GlobalGameDate.TaskComplete[index] == 1)
         {
             CTools.SetButtonCanOnClick(this.gameObject, false);
-            GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab((int)GameGUIControler.GAME_GOODS_LOCK_OK);
+            GameObject TempPrefab = GameGUIControlerJS.CreateGUIPrefab(GameGUIControler.GAME_GOODS_LOCK_OK);
             GameGoodsLockOKControler tmc = TempPrefab.GetComponent<GameGoodsLockOKControler>();
             tmc.Init(this.gameObject, 1, false, new int[1] { (int)GlobalGameDate.TaskGoodsList[index] }, new int[1] { (int)GlobalGameDate.TaskGoodsNum[index] });
             //check
@@ -295,12 +295,12 @@ public class GameDayTaskControler : MonoBehaviour
         if (GlobalGameDate.GetTaskComplete(2) < 3)
         {
             ClickCommandType = 1;
-            GameGUIControlerJS.UI_SureBuy(this.gameObject, (int)GameGUIControler.GAME_SHOW_SURE_TITLE, "刷新将会损失当前的任务进度，是否确认刷新？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+            GameGUIControlerJS.UI_SureBuy(this.gameObject, GameGUIControler.GAME_SHOW_SURE_TITLE, "刷新将会损失当前的任务进度，是否确认刷新？", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
         }
         else
         {
             ClickCommandType = 0;
-            GameGUIControlerJS.UI_SureBuy(this.gameObject, (int)GameGUIControler.GAME_SHOW_TITLE, "当前所有的任务都已经完成了哦，请明天再来吧！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
+            GameGUIControlerJS.UI_SureBuy(this.gameObject, GameGUIControler.GAME_SHOW_TITLE, "当前所有的任务都已经完成了哦，请明天再来吧！", 100, "UI_SureDialog_ResultOK", "UI_SureDialog_ResultCancel");
         }
     }
     //Update

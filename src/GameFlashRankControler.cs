@@ -770,7 +770,7 @@ public class GameFlashRankControler : MonoBehaviour
 				{
 					// The flying start object begins at the top-left of the screen and moves to
 					// just left of bzm.
-					Vector3 vector = this.gameGUI.mCamera.ScreenToWorldPoint(CTools.getVector3(0f, (float)Screen.height, 1100f));
+					Vector3 vector = this.gameGUI.mCamera.ScreenToWorldPoint(CTools.getVector3(0f, Screen.height, 1100f));
 					GameObject gameObject = this.CreatObj(this.bzn, vector.x, vector.y, vector.z, this.gameGUI.GUIParent);
 					MoveObject component = gameObject.GetComponent<MoveObject>();
 					component.SetVector(CTools.getVector3(this.bzm.gameObject.transform.position.x - 30f, this.bzm.gameObject.transform.position.y, this.bzm.gameObject.transform.position.z));

@@ -43,9 +43,9 @@ public class GameFriendControler : MonoBehaviour {
     public void InitStart() {
         // Only panel ids 1, 2, 115 and 116 are remembered as the return target; opening from any
         // other panel keeps the previous value.
-        switch ((int)gameGUI.gameCurGUIUser) {
+        switch (gameGUI.gameCurGUIUser) {
             case 1: case 2: case 115: case 116:
-                lastPanelId = (int)gameGUI.gameCurGUIUser;
+                lastPanelId = gameGUI.gameCurGUIUser;
                 break;
         }
         Init();

@@ -511,7 +511,7 @@ public class GameMapControler : MonoBehaviour
 
     bool IsBigLevelOpen(int mode)
     {
-        return mode < GlobalGameDate.mGoods.Length && (int)GlobalGameDate.mGoods[mode] == 1;
+        return mode < GlobalGameDate.mGoods.Length && GlobalGameDate.mGoods[mode] == 1;
     }
 
     /// <summary> Mode 1 or 2 was opened (GameBigLevelLockControler) </summary>

@@ -715,7 +715,7 @@ public class GameReadyControler : MonoBehaviour
                 if ((int)GlobalGameDate.Gold <= 1000 * ((int)GlobalGameDate.WeeklyType + 1) || (int)GlobalGameDate.Silver <= 250000 * ((int)GlobalGameDate.WeeklyType + 1))
                 {
                     // mGetLoadSilver was zeroed on the line before, so this event logs 0.
-                    GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", (object)GameWinControler.silver_add, "SilverType", (object)"过关获得");
+                    GameTalkingData.getInstance().OnEvent("GetSilver", "SilverNum", GameWinControler.silver_add, "SilverType", "过关获得");
                 }
             }
 

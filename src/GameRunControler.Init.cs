@@ -272,7 +272,7 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			if (mXiaXiaYiKuai == null) {
 				if (GlobalGameDate.mPlayMode == 2 && GlobalGameDate.eos == 1) {
-					mXiaXiaYiKuai = new TileShow (mMainUILayerObj, BuildBlockList, (int) 0,gameManager,6);
+					mXiaXiaYiKuai = new TileShow (mMainUILayerObj, BuildBlockList, 0,gameManager,6);
 				} else if (mHasWildlValue && mHasWildlValueIndex < mHasWildlValueList.Length) {
 					mXiaXiaYiKuai = new TileShow (mNextTileTransforms[1], BuildBlockList, mHasWildlValueList [mHasWildlValueIndex], gameManager);
 					mHasWildlValueIndex++;

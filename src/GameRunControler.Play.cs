@@ -1619,7 +1619,7 @@ public partial class GameRunControler : MonoBehaviour {
                             // eot is 1.
                             if (GlobalGameDate.eot == 1 && (dve - 1) % 3 == 0)
                             {
-                                CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array6[4] * Court.bnn), 1);
+                                CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, Court.ࣉ * 5, -array6[4] * Court.bnn, 1);
                             }
 
                             if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].lastAnimName != dqv[(int)GlobalGameDate.ࡼ - 1].presAnim)
@@ -1855,7 +1855,7 @@ public partial class GameRunControler : MonoBehaviour {
                     // score popup.
                     if (ࡂ && court.CheckAllClear())
                     {
-                        GameObject obj4 = CreatObj(resourcesManager.GetObj(effectNames[40]), 0, -300f, (float)1100, ࢃࣧ.GUIParent);
+                        GameObject obj4 = CreatObj(resourcesManager.GetObj(effectNames[40]), 0, -300f, 1100, ࢃࣧ.GUIParent);
                         if(GlobalGameDate.eos == 2)
                         {
                             gameManager.showScore = (ObscuredInt)((int)gameManager.showScore + 1000 * (int)ࡦ);
@@ -2392,7 +2392,7 @@ public partial class GameRunControler : MonoBehaviour {
                     }
                     if (GlobalGameDate.eot == 2)
                     {
-                        CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, (float)(Court.ࣉ * 5), (float)(-array7[4] * Court.bnn), array7[0]);
+                        CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, Court.ࣉ * 5, -array7[4] * Court.bnn, array7[0]);
                     }
                     // Modes 2 and 3 count combos per lock here and play milestone sounds at exact
                     // combo values (2, 5, 10, 20, 30). Other modes do this in the clear
@@ -2836,7 +2836,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void CreatRomoveAnim(float y)
     {
-        CreatObj(texiaoClear, (float)(Court.ࣉ * 5), y, 0f, mMainUILayerObj);
+        CreatObj(texiaoClear, Court.ࣉ * 5, y, 0f, mMainUILayerObj);
     }
 
     /// <summary>

@@ -313,7 +313,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
 		// Both bonuses multiply together. For example, a 20% bonus with rate 0.5 on 1000 points
 		// gives 1000 × 1.2 × 1.5 = 1800. The cast to int truncates the fraction.
-		scoreForLines=(int)((float)scoreForLines*(float)(1+(float)GlobalGameDate.eon/100)*(float)(1+(float)GlobalGameDate.epm));
+		scoreForLines=(int)(scoreForLines*(float)(1+(float)GlobalGameDate.eon/100)*(float)(1+(float)GlobalGameDate.epm));
 		return scoreForLines;
 	}
     

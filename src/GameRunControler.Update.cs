@@ -22,10 +22,10 @@ public partial class GameRunControler : MonoBehaviour {
 				dvd = 1f;
 			}
 			// dvc counts up from 0 to ࣈࡇ.cxi; with cxi = 90 and dvd = 0.5, dvc is 45.
-			dvc = dvd * (float)gameManager.failBelow / 1f;
+			dvc = dvd * gameManager.failBelow / 1f;
 			// Dividing dvc by cxi again gives back dvd; a cxi of 0 yields NaN here and a zero in
 			// line 22.
-			float 经过的进度 = dvc / (float)gameManager.failBelow;
+			float 经过的进度 = dvc / gameManager.failBelow;
 			processboard.value = 经过的进度;
 			// ࡩ is a blink timer: below 0.05 s the counter is shown, between 0.05 and 0.1 s it is
 			// hidden unless the fill has finished, and at 0.1 s it is reset and shown again.
@@ -591,7 +591,7 @@ public partial class GameRunControler : MonoBehaviour {
 			
 			// When ࢎ is 1 the elapsed time stops at the limit cxi.
 			if (gameManager.failType == 1 && (float)gameManager.showSpeed > gameManager.failBelow) {
-				gameManager.showSpeed = (float)gameManager.failBelow;
+				gameManager.showSpeed = gameManager.failBelow;
 			}
 			
 			
