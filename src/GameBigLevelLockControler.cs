@@ -52,7 +52,7 @@ public class GameBigLevelLockControler : MonoBehaviour {
 			
 			if(itemGUIRoot != null)
 			{
-				itemGUIRoot.mGameMusicAudioContronler.PlayEffectSound(48);
+				itemGUIRoot.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
 			}
 		}
 	}

@@ -240,7 +240,7 @@ public class GameChallengeMatchControler : MonoBehaviour
             }
             else if (UITimer >= 2 && NumState == 1 && GetFriendRankCount == 1)
             {
-                MyGameGUI.mGameMusicAudioContronler.PlayEffectSound(53);
+                MyGameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
                 UITimer = 0;
                 NumState = 2;
                 ShowLockButton.showType = 1;
@@ -357,7 +357,7 @@ public class GameChallengeMatchControler : MonoBehaviour
     }
     public void ShowPlay(GameObject go)
     {
-        MyGameGUI.mGameMusicAudioContronler.PlayEffectSound(54);
+        MyGameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
     }
     public void GetRandomChallengeError()
     {

@@ -64,7 +64,7 @@ public class GameChallengePass : MonoBehaviour
 
 		//播放过关音效
 		if (GameGUI != null) {
-			GameGUI.mGameMusicAudioContronler.PlayEffectSound (48);		
+			GameGUI.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeCoin);		
 		}
 
 	}
@@ -139,7 +139,7 @@ public class GameChallengePass : MonoBehaviour
 		_NumberShow [3].SetSlowAdd (SilverNum);
 		_NumberShow [4].SetSlowAdd (ExpNum);
 		
-		GameGUI.mGameMusicAudioContronler.PlayEffectSound (9);
+		GameGUI.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeClickBarPhone);
 		
 		if(isFirstGameOver){
 			isFirstGameOver=false;

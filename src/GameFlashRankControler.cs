@@ -790,7 +790,7 @@ public class GameFlashRankControler : MonoBehaviour
 
 	private void StartGameInit(GameObject Object)
 	{
-		this.gameGUI.mGameMusicAudioContronler.PlayEffectSound(12);
+		this.gameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickRenPhone);
 		UIAnimationButton component = Object.GetComponent<UIAnimationButton>();
 		component.setPressState();
 		if (this.startEffect != null)

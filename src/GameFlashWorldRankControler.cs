@@ -47,7 +47,7 @@ public class GameFlashWorldRankControler : MonoBehaviour
 
     private void Init()
     {
-        gameGUI.mGameMusicAudioContronler.PlayEffectSound(54);
+        gameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
 
         friendItems.Clear();
         worldItems.Clear();

@@ -89,7 +89,7 @@ public class GameFlashWorldRankSelectControler : MonoBehaviour {
 
     void Init()
     {
-        myGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(54);
+        myGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
         MyFriendList.Clear();
         WorldFriendList.Clear();
         SetViewID(ViewStateFriend);

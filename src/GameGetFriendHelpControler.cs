@@ -52,7 +52,7 @@ public class GameGetFriendHelpControler : MonoBehaviour {
 
         if (m_GGC != null)
         {
-            m_GGC.mGameMusicAudioContronler.PlayEffectSound(46);
+            m_GGC.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeMiniBlook);
         }
         if ((ForceToCreatLocalMail == true && gfhind == 0) || (ForceToCreatLocalMail1 == true && gfhind == 1))
         {

@@ -188,7 +188,7 @@ public class GameGoldSliverShopControler : MonoBehaviour {
          }
 
 
-         gameGUI.mGameMusicAudioContronler.PlayEffectSound(54);
+         gameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
 
          CurViewPage             = curShowPage;
 

@@ -59,7 +59,7 @@ public class GameGoodsJewelOKControler : MonoBehaviour {
 					
 					if(gameGUI != null)
 					{
-						gameGUI.mGameMusicAudioContronler.PlayEffectSound(53);
+						gameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
 					}
 					
 					if(type[haveClick] == 1)

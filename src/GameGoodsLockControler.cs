@@ -41,7 +41,7 @@ public class GameGoodsLockControler : MonoBehaviour {
 		gameGUIControler=GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		isopenGoodsOK=0;
 
-		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(48);
+		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
 		RefreshGood(GoodsIndex);
 	}
 

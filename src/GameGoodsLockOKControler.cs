@@ -36,7 +36,7 @@ public class GameGoodsLockOKControler : MonoBehaviour {
 	private void InitStart(){
 		isopenGoodsOK=0;
 
-		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(53);
+		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
 		for(int i=0;i<CommonGoodsItem.Length;i++){
 			CommonGoodsItem[i].SetActive(false);
 		}

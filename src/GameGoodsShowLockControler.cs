@@ -35,7 +35,7 @@ public class GameGoodsShowLockControler : MonoBehaviour {
 	private void InitStart(){
 		isopenGoodsOK=0;
 
-		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(53);
+		if(gameGUIControler!=null) gameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
 		// With GoodsIndex -1 the sprites and text are left as they are in the prefab.
 		if(GoodsIndex>=0){
 			GoodsPic.spriteName=GameReadyControler.gameShopBuyGoodBg[GoodsIndex];

@@ -60,7 +60,7 @@ public class GameInitNameControler : MonoBehaviour
         sprite_Head.spriteName = "GameSet_Head" + GlobalGameDate.PlayerHead;
         if(mGameGUIControler != null)
 		{
-            mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(46);
+            mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeMiniBlook);
 		}
 		//TD教学步骤
 		GameTalkingData.getInstance().OnEvent("GameTeachStep","TeachStep","1");

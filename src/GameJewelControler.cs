@@ -77,7 +77,7 @@ public class GameJewelControler : MonoBehaviour
 		{
 			if(mGameGUIControler != null)
             {
-                mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(54);
+                mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
             }
 
 			if(mGameMapControler.GetBoxOpen()==true)
@@ -250,7 +250,7 @@ public class GameJewelControler : MonoBehaviour
             {
                 btn_Get.gameObject.SetActive(false);
                 mStartButton.gameObject.SetActive(true);
-                mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(41);
+                mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeLightning);
                 mStartButton.setPressArrayState(1.ToString());
                 mStartButton.transform.localPosition = CTools.getVector3(-207, -244, 0);
                 m_GetGoodFly = false;

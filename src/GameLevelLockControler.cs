@@ -62,7 +62,7 @@ public class GameLevelLockControler : MonoBehaviour
 		// help button always opens the friend dialog.
 		if (mGameLockLevelControler != null) {
 			if (mGameGUIControler != null) {
-				mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (48);
+				mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeCoin);
 			}
 			Star_Have.text = GlobalGameDate.jxsl + "/" + mGameLockLevelControler.needStar;
 			// Can go to zero or negative when the player already has enough stars; the text is not

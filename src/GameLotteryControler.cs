@@ -127,7 +127,7 @@ public class GameLotteryControler : MonoBehaviour
 
 		if(mGameGUIControler != null)
 		{
-			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (54);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSePoint);
 		}
 
 		mGameGUIControler.mGameMusicAudioContronler.BGMusicPlay (3);
@@ -169,7 +169,7 @@ public class GameLotteryControler : MonoBehaviour
 
 		mChouJiang.setNormalState ();
 
-		mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (41);
+		mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeLightning);
 
 		// Reward effect picked by item id ranges: up to 9, 10 to 12, and above 12.
 		if (mItemIDS <= 9)
@@ -237,7 +237,7 @@ public class GameLotteryControler : MonoBehaviour
 						GameTalkingData.getInstance().OnPurchase("抽奖",1,GetGlod(GlobalGameDate.store_OpenLotteryCount));
 					}
 
-					mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (51);
+					mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeLawyuerMusic);
 
 					mStart_Button.gameObject.SetActive(true);
 					mStart_Button.setPressState();
@@ -398,7 +398,7 @@ public class GameLotteryControler : MonoBehaviour
 
 					Anim_State = 0;
 
-					mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (52);
+					mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeLawyuerSpell);
 
 					GetLotterOK = true;
 

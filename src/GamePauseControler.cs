@@ -47,7 +47,7 @@ public class GamePauseControler : MonoBehaviour {
 		{
 			// Runs only when GameGUI was found; a direct call to InitStart before InitAwake skips
 			// the sound.
-			GameGUI.mGameMusicAudioContronler.PlayEffectSound(48);
+			GameGUI.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
 		}
 	}
 	private void MusicControl()

@@ -72,7 +72,7 @@ public class GamePetsLockControler : MonoBehaviour
 		if (control != null || gui != null)
 		{
 			if (gameGUIControler != null)
-				gameGUIControler.mGameMusicAudioContronler.PlayEffectSound (48);
+				gameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeCoin);
 			
 		    ResetPets ();
 		}

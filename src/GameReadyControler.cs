@@ -118,7 +118,7 @@ public class GameReadyControler : MonoBehaviour
             return;
         }
 
-        mGGUIControler.mGameMusicAudioContronler.PlayEffectSound(48);
+        mGGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
         // Works on a copy of the saved selection, so a player can edit it and back out.
         // SaveGoodsSelect copies it back.
         CTools.ArrayCopy(GlobalGameDate.epp, GlobalGameDate.epc);
@@ -660,7 +660,7 @@ public class GameReadyControler : MonoBehaviour
     /// <param name="ttt"></param>
     void StartGameInit(GameObject ttt)
     {
-        mGGUIControler.mGameMusicAudioContronler.PlayEffectSound(12);
+        mGGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickRenPhone);
         UIAnimationButton mScript = ttt.GetComponent<UIAnimationButton>();
         mScript.setPressState();
         if (mChildGo != null)

@@ -57,7 +57,7 @@ public class GameReadyGoodNotEnoughControler : MonoBehaviour {
 			//未解锁的道具播放音效
 			if(gamegui!=null)
 			{
-				gamegui.mGameMusicAudioContronler.PlayEffectSound(48);
+				gamegui.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeCoin);
 			}
 			// Reset before summing so that a repeated InitStart does not add the prices twice.
 			// Example: prices 300 and 500 give a total of 800.

@@ -62,7 +62,7 @@ public class GameRewardControler : MonoBehaviour {
 		gamegui = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		if(gamegui!=null)
 		{
-			gamegui.mGameMusicAudioContronler.PlayEffectSound(53);
+			gamegui.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
 		}  
 		RewardGetClose.gameObject.SetActive(false);
 		RewardButtonBk.spriteName="CommonButton2";
@@ -174,7 +174,7 @@ public class GameRewardControler : MonoBehaviour {
 		RewardGetClose.gameObject.SetActive(true);
 		RewardButtonBk.spriteName="GameReward10";
 		RewardButtonTitle.spriteName="GameReward16";
-		gamegui.mGameMusicAudioContronler.PlayEffectSound(41);
+		gamegui.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeLightning);
 		//检测是不是最后一关
 		if (myrewardindex < NextStageNum.Length - 1) {
 			myrewardindex+=1;

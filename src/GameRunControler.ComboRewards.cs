@@ -162,6 +162,6 @@ public partial class GameRunControler : MonoBehaviour
                 num.Init();
             }
         }
-        mGameGUIControl.mGameMusicAudioContronler.PlayEffectSound(25);
+        mGameGUIControl.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeSureLevel);
     }
 }

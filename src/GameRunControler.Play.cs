@@ -1794,7 +1794,7 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             if (!ࢃࣧ.mGameMusicAudioContronler.GetSpecialSoundPlay(0))
                             {
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(13);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickActorPahone);
                                 court.ClearAllLink();
                                 dsm = 8;
                             }
@@ -1807,23 +1807,23 @@ public partial class GameRunControler : MonoBehaviour {
                                 // 6, 11, 21 or 31.
                                 if (dve >= 31)
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(31);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeWordWarning);
                                 }
                                 else if (dve >= 21)
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(30);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReadyBuyGood);
                                 }
                                 else if (dve >= 11)
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(29);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeOperationClient);
                                 }
                                 else if (dve >= 6)
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(28);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeRank);
                                 }
                                 else if (dve >= 3)
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(27);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeSilver);
                                 }
                                 if ((int)dvf < dve)
                                 {
@@ -2022,23 +2022,23 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             if (dve >= 31)
                             {
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(31);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeWordWarning);
                             }
                             else if (dve >= 21)
                             {
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(30);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReadyBuyGood);
                             }
                             else if (dve >= 11)
                             {
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(29);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeOperationClient);
                             }
                             else if (dve >= 6)
                             {
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(28);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeRank);
                             }
                             else if (dve >= 3)
                             {
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(27);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeSilver);
                             }
                             if ((int)dvf < dve)
                             {
@@ -2412,19 +2412,19 @@ public partial class GameRunControler : MonoBehaviour {
                             switch (dve - 1)
                             {
                                 case 2:
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(27);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeSilver);
                                     break;
                                 case 5:
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(28);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeRank);
                                     break;
                                 case 10:
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(29);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeOperationClient);
                                     break;
                                 case 20:
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(30);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReadyBuyGood);
                                     break;
                                 case 30:
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(31);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeWordWarning);
                                     break;
                             }
                         }
@@ -2549,16 +2549,16 @@ public partial class GameRunControler : MonoBehaviour {
                         switch (ࢨ)
                         {
                             case 1:
-                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(21);
+                                ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeBlackPhoneVoice);
                                 break;
                             case 2:
                                 if (GlobalGameDate.ࢪ == 1)
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(56);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeInterruppt);
                                 }
                                 else
                                 {
-                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(22);
+                                    ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhone);
                                 }
                                 break;
                         }
@@ -2803,7 +2803,7 @@ public partial class GameRunControler : MonoBehaviour {
                 number.Init();
             }
         }
-        ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(24);
+        ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeShowBlackPhone);
     }
 
     /// <summary>
@@ -3245,7 +3245,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
         if (isReduce)
         {
-            ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(22);
+            ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhone);
         }
     }
 }

@@ -932,15 +932,15 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		switch (gameManager.moveType) {
 		case 1:
-			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeCue);
 			court.SetGameViewMoveUp (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, gameManager.ViewMoveTime, this);
 			break;
 		case 2:
-			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeCue);
 			court.SetGameViewMoveLeft (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - court.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
 			break;
 		case 3:
-			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (49);
+			mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound (GameMusicAudioContronler.mSeCue);
 			court.SetGameViewMoveRight (mGameViewRoot, mMainUILayerObj, gameManager.ViewMoveStep, Court.COURT_HEIGHT - court.CheckCourtMaxHeight (), gameManager.ViewMoveTime, this);
 			break;
 		}

@@ -742,7 +742,7 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods();
 							NumberValues[0].lenghtNum = GlobalGameDate.miPlayerGoodNum[0];
 							NumberValues[0].Init();
-							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(23);
+							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 
 							// The tile is hidden and the presets cleared so the item effect plays
 							// on an empty board.
@@ -772,7 +772,7 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods();
 							NumberValues[1].lenghtNum = GlobalGameDate.miPlayerGoodNum[1];
 							NumberValues[1].Init();
-							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(23);
+							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 
 							mCurTile.SetTileVisible(false);
 							ClearYushe();
@@ -800,7 +800,7 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods();
 							NumberValues[2].lenghtNum = GlobalGameDate.miPlayerGoodNum[2];
 							NumberValues[2].Init();
-							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(23);
+							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 
 							mCurTile.SetTileVisible(false);
 							ClearYushe();
@@ -836,7 +836,7 @@ public partial class GameRunControler : MonoBehaviour
 							GlobalGameDate.SaveGoods();
 							NumberValues[3].lenghtNum = GlobalGameDate.miPlayerGoodNum[3];
 							NumberValues[3].Init();
-							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(23);
+							mGameGUIControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 
 							mCurTile.SetTileVisible(false);
 							ClearYushe();

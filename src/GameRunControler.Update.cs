@@ -283,7 +283,7 @@ public partial class GameRunControler : MonoBehaviour {
 				GlobalGameDate.SaveGoods();
 				NumberValues[1].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[1];
 				NumberValues[1].Init();
-				ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
+				ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 				
 				
 				
@@ -337,7 +337,7 @@ public partial class GameRunControler : MonoBehaviour {
 					GlobalGameDate.SaveGoods();
 					NumberValues[0].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[0];
 					NumberValues[0].Init();
-					ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
+					ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 				
 				
 				
@@ -385,7 +385,7 @@ public partial class GameRunControler : MonoBehaviour {
 					GlobalGameDate.SaveGoods();
 					NumberValues[2].lenghtNum = (int)GlobalGameDate.miPlayerGoodNum[2];
 					NumberValues[2].Init();
-					ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
+					ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 				
 				
 				
@@ -664,7 +664,7 @@ public partial class GameRunControler : MonoBehaviour {
 							ClearYushe();
 							
 							ࢄ = true;
-							ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(23);
+							ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 							
 							ࡓ = CTools.CreatObj(resourcesManager.GetObj(effectNames[13]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
 						}
@@ -946,7 +946,7 @@ public partial class GameRunControler : MonoBehaviour {
 			if (duw != null) {
 				duw.gameObject.SetActive(true);
 			}
-			ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(12);
+			ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickRenPhone);
 		}
 	}
 	

@@ -1410,7 +1410,7 @@ public partial class GameRunControler : MonoBehaviour
             {
                 GameTalkingData.getInstance().OnFailed("第" + GlobalGameDate.eor + "关", "GameOver");
             }
-            guiControler.mGameMusicAudioContronler.PlayEffectSound(11);
+            guiControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickWanPhone);
             dsq = 1;
             dsr = 0.05f;
             dss = Court.COURT_HEIGHT;

@@ -57,7 +57,7 @@ public class GameShopBuyControler : MonoBehaviour
 		mAddButton.spriteName = "GameShop_add";
 		mAllNum.text = (mNumber*cost).ToString();
 		if (GUICS!=null)
-			GUICS.mGameMusicAudioContronler.PlayEffectSound(54);
+			GUICS.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSePoint);
 
 		// Silver-shop bundles with negative ids skip quantity setup and keep the quantity of 1 set
 		// above.

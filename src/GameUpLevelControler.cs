@@ -81,7 +81,7 @@ public class GameUpLevelControler : MonoBehaviour
 			if(cOnsoleControler != null)
 			{
 				
-				cOnsoleControler.mGameMusicAudioContronler.PlayEffectSound(53);
+				cOnsoleControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
 			}
 			getexpInLevel = map.getMeter;
 			inLevelmeter = map.currentMeter;
@@ -248,7 +248,7 @@ public class GameUpLevelControler : MonoBehaviour
 						{
 							k++;
 						}
-						cOnsoleControler.mGameMusicAudioContronler.PlayEffectSound(53);
+						cOnsoleControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeReady2);
 					}
 					else
 					{

@@ -419,8 +419,8 @@ public class GameWinControler : MonoBehaviour {
         if (curPattern == 0)
         {
             animCount = 1;//累积开始播放
-            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(9);
-            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(40);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBarPhone);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeMoveCount);
             for (int i = 0; i < btn_Array.Length; i++)
             {
                 btn_Array[i].gameObject.SetActive(true);
@@ -437,11 +437,11 @@ public class GameWinControler : MonoBehaviour {
         }
         else if (curPattern == 2)//宝石周赛休闲模式完成任务
         {
-            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(9);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBarPhone);
         }
         else
         {
-            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(10);
+            GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBegin);
         }
     }
     /// <summary>
@@ -472,7 +472,7 @@ public class GameWinControler : MonoBehaviour {
         switch (str)
         {
             case "PlayEffect":
-                GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(39);
+                GameGUI_Cont.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickFF);
                 if (animCount < StarCount)
                 {
                     animCount++;
