@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 /// <summary>
 /// One square block: a cell of a falling piece, of a preview, or of the court (placed pieces,
@@ -55,13 +56,16 @@ public class BlockTile : MonoBehaviour
 	/// <summary>
 	/// The block may move toward its cell; a block that waits to be released has it cleared.
 	/// </summary>
-	public bool blg = true;
+	[FormerlySerializedAs("blg")]
+	public bool mCanMove = true;
 
 	/// <summary>
 	/// Local position of the block's cell on the court (its top left corner).
 	/// </summary>
-	public float ࡷ;
-	public float bld;
+	[FormerlySerializedAs("ࡷ")]
+	public float targetPosX;
+	[FormerlySerializedAs("bld")]
+	public float mCellPosY;
 
 	private int mOffsetX;
 	private int mOffsetY;
@@ -95,11 +99,11 @@ public class BlockTile : MonoBehaviour
 			}
 			return;
 		}
-		if (!blg)
+		if (!mCanMove)
 		{
 			return;
 		}
-		Vector3 target = CTools.getVector3(ࡷ, bld, transform.localPosition.z);
+		Vector3 target = CTools.getVector3(targetPosX, mCellPosY, transform.localPosition.z);
 		if (transform.localPosition == target)
 		{
 			return;
@@ -127,8 +131,8 @@ public class BlockTile : MonoBehaviour
 	{
 		mOffsetX = x;
 		mOffsetY = y;
-		ࡷ = x * Court.ࣉ;
-		bld = -y * Court.bnn;
+		targetPosX = x * Court.ࣉ;
+		mCellPosY = -y * Court.bnn;
 		StartMove();
 	}
 
@@ -138,7 +142,7 @@ public class BlockTile : MonoBehaviour
 	public void SetDisOffsetY(int y)
 	{
 		mOffsetY = y;
-		bld = -y * Court.bnn;
+		mCellPosY = -y * Court.bnn;
 		StartMove();
 	}
 
@@ -217,11 +221,11 @@ public class BlockTile : MonoBehaviour
 	/// </summary>
 	public bool IsMove()
 	{
-		if (!blg || mRemoveEnd >= 0f || !gameObject.activeInHierarchy)
+		if (!mCanMove || mRemoveEnd >= 0f || !gameObject.activeInHierarchy)
 		{
 			return false;
 		}
-		return transform.localPosition.x != ࡷ || transform.localPosition.y != bld;
+		return transform.localPosition.x != targetPosX || transform.localPosition.y != mCellPosY;
 	}
 
 	/// <summary>
@@ -230,7 +234,7 @@ public class BlockTile : MonoBehaviour
 	public void SetPosNow()
 	{
 		mMoveDelay = 0f;
-		transform.localPosition = CTools.getVector3(ࡷ, bld, transform.localPosition.z);
+		transform.localPosition = CTools.getVector3(targetPosX, mCellPosY, transform.localPosition.z);
 	}
 
 	/// <summary>

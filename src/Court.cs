@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The court: mMaxX columns by COURT_HEIGHT rows of cells, indexed [column, row] with row 0 at
-/// the top. The first bno rows lie above the view, where new pieces come in; the COURT_HIGH rows
+/// the top. The first COURT_HIDDEN_ROWS rows lie above the view, where new pieces come in; the COURT_HIGH rows
 /// below them are the visible playfield. A cell is taken when its mTileState is not 0, and the
 /// block that shows it sits at (column * ࣉ, -row * bnn) under the court's parent. The court
 /// places pieces, clears full rows and lets the rows above fall, pushes rows of rubble or crates
@@ -14,7 +14,7 @@ public class Court
 	public const int mMaxX = 10;
 	public const int COURT_HEIGHT = 24;
 	public const int COURT_HIGH = 20;
-	public const int bno = COURT_HEIGHT - COURT_HIGH;
+	public const int COURT_HIDDEN_ROWS = COURT_HEIGHT - COURT_HIGH;
 	public const int ࣉ = 46;
 	public const int bnn = 46;
 
@@ -134,7 +134,7 @@ public class Court
 	/// </summary>
 	public bool isGameOver()
 	{
-		for (int y = 0; y < bno; y++)
+		for (int y = 0; y < COURT_HIDDEN_ROWS; y++)
 		{
 			for (int x = 0; x < mMaxX; x++)
 			{
@@ -214,11 +214,11 @@ public class Court
 			}
 			block.transform.localScale = CTools.getVector3(1f, 1f, 1f);
 			block.blh = 0;
-			block.blg = true;
+			block.mCanMove = true;
 			block.SetMoveSpeed(0f);
 			block.SetOffset(x, y);
 			block.SetMoveSpeed(FallSpeed);
-			block.gameObject.SetActive(y >= bno);
+			block.gameObject.SetActive(y >= COURT_HIDDEN_ROWS);
 			cell.mBlock = block;
 		}
 		if (tile.Manager != null)
@@ -464,7 +464,7 @@ public class Court
 				if (cell.mBlock != null)
 				{
 					BlockTile b = cell.mBlock;
-					b.blg = true;
+					b.mCanMove = true;
 					b.IsMoveRandom = true;
 					b.SetMoveSpeed(FallSpeed);
 					b.SetOffset(x, COURT_HEIGHT + 4);
@@ -751,7 +751,7 @@ public class Court
 		if (to.mBlock != null)
 		{
 			to.mBlock.SetOffset(toX, toY);
-			to.mBlock.gameObject.SetActive(toY >= bno);
+			to.mBlock.gameObject.SetActive(toY >= COURT_HIDDEN_ROWS);
 		}
 	}
 
@@ -819,7 +819,7 @@ public class Court
 				}
 				b.transform.localScale = CTools.getVector3(1f, 1f, 1f);
 				b.gameObject.SetActive(true);
-				b.blg = true;
+				b.mCanMove = true;
 				b.SetMoveSpeed(0f);
 				b.SetOffset(x, y + rows);
 				b.SetMoveSpeed(speed);

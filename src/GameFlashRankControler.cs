@@ -3,12 +3,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Serialization;
 
 public class GameFlashRankControler : MonoBehaviour
 {
 	/// <summary>
 	/// Per-tier requirement beside the score threshold, indexed by tier. It is read with level + 1,
-	/// so it must stay longer than bzy. Tiers 1–2 compare it with GlobalGameDate._MyRank, 3–4 with ࡘ
+	/// so it must stay longer than bzy. Tiers 1–2 compare it with GlobalGameDate._MyRank, 3–4 with passedLevelCount
 	/// and 5–6 with iSigninCount (see CheckLevelUseNum). A zero means the tier has no extra requirement.
 	/// </summary>
 	public static int[] ࠌ = new int[]
@@ -40,17 +41,20 @@ public class GameFlashRankControler : MonoBehaviour
 
 	private static readonly List<GameFlashRankGoodsItem> goodsItems = new List<GameFlashRankGoodsItem>();
 
-	public UIEventListener byz;
+	[FormerlySerializedAs("byz")]
+	public UIEventListener addFriendButton;
 
 	public UIEventListener bza;
 
 	public UIEventListener bzb;
 
-	public UIEventListener ࢯ;
+	[FormerlySerializedAs("ࢯ")]
+	public UIEventListener exitButton;
 
 	public UIEventListener[] ࡕ;
 
-	public UIEventListener ࢉ;
+	[FormerlySerializedAs("ࢉ")]
+	public UIEventListener rulesButton;
 
 	public UIEventListener ࢴ;
 
@@ -58,21 +62,27 @@ public class GameFlashRankControler : MonoBehaviour
 
 	public UISprite ࡐ;
 
-	public UILabel bzd;
+	[FormerlySerializedAs("bzd")]
+	public UILabel bestScoreLabel;
 
-	public UISprite ࢲ;
+	[FormerlySerializedAs("ࢲ")]
+	public UISprite levelSprite;
 
-	public UISprite ࡆ;
+	[FormerlySerializedAs("ࡆ")]
+	public UISprite powerSprite;
 
-	public UISprite ࠀ;
+	[FormerlySerializedAs("ࠀ")]
+	public UISprite levelNameSprite;
 
 	public GameObject ࡻ;
 
 	public UISprite ࢂ;
 
-	public UISprite bze;
+	[FormerlySerializedAs("bze")]
+	public UISprite maxLevelSprite;
 
-	public UILabel ࢿ;
+	[FormerlySerializedAs("ࢿ")]
+	public UILabel nextLevelScoreLabel;
 
 	public UILabel bzf;
 
@@ -82,7 +92,8 @@ public class GameFlashRankControler : MonoBehaviour
 
 	public UILabel bzg;
 
-	public UILabel bzh;
+	[FormerlySerializedAs("bzh")]
+	public UILabel resetTimeLabel;
 
 	public GameFlashRankItem ࠎ;
 
@@ -102,7 +113,8 @@ public class GameFlashRankControler : MonoBehaviour
 
 	public UISprite[] bzk;
 
-	public UILabel bzl;
+	[FormerlySerializedAs("bzl")]
+	public UILabel goodsCostLabel;
 
 	public UIAnimationButton ࢭ;
 
@@ -112,7 +124,8 @@ public class GameFlashRankControler : MonoBehaviour
 
 	private Animator animator;
 
-	public UISprite bzm;
+	[FormerlySerializedAs("bzm")]
+	public UISprite startEffectTarget;
 
 	public GameObject bzn;
 
@@ -242,7 +255,7 @@ public class GameFlashRankControler : MonoBehaviour
 	/// <summary>
 	/// Local x and y position of each of the six goods slots in the goods view.
 	/// </summary>
-	public static int[,] cad = new int[,]
+	public static int[,] goodsSlotPositions = new int[,]
 	{
 		{
 			-226,
@@ -284,7 +297,7 @@ public class GameFlashRankControler : MonoBehaviour
 		true
 	};
 
-	public static int cae = 33;
+	public static int rewardSilverPer10000 = 33;
 
 	private void Init()
 	{
@@ -301,7 +314,7 @@ public class GameFlashRankControler : MonoBehaviour
 		CTools.ArrayCopy(GlobalGameDate.epp, GlobalGameDate.epc);
 		for (int i = 0; i < GlobalGameDate.epp.Length; i++)
 		{
-			// Clears a selected item when none are owned and none are prepaid (ࡇ counts the
+			// Clears a selected item when none are owned and none are prepaid (array_GoodsCount counts the
 			// prepaid ones).
 			if ((int)GlobalGameDate.epp[i] > 0 && (int)GlobalGameDate.ࢂ[(int)GlobalGameDate.epp[i] - 1] == 0 && (int)GlobalGameDate.array_GoodsCount[(int)GlobalGameDate.epp[i] - 1] == 0)
 			{
@@ -327,30 +340,30 @@ public class GameFlashRankControler : MonoBehaviour
 		this.bzb.gameObject.SetActive(false);
 		int bestScore = GlobalGameDate.era[0];
 		int level = GameFlashRankControler.CheckLevelNum(bestScore);
-		this.bzd.text = bestScore.ToString();
-		this.ࢲ.spriteName = GameFlashRankControler.bzz[level];
-		this.ࡆ.spriteName = GameFlashRankControler.caa[level];
+		this.bestScoreLabel.text = bestScore.ToString();
+		this.levelSprite.spriteName = GameFlashRankControler.bzz[level];
+		this.powerSprite.spriteName = GameFlashRankControler.caa[level];
 		if (level > 0)
 		{
 			// Tier 1 gives "dw-47a", and each higher tier gives one number lower.
-			this.ࠀ.spriteName = "dw-" + (47 - level + 1) + "a";
+			this.levelNameSprite.spriteName = "dw-" + (47 - level + 1) + "a";
 		}
 		else
 		{
-			this.ࠀ.spriteName = string.Empty;
+			this.levelNameSprite.spriteName = string.Empty;
 		}
 		this.ࡻ.SetActive(false);
 		// The top tier has no next threshold, so the progress rows are hidden.
 		if (level >= GameFlashRankControler.bzy.Length - 1)
 		{
 			this.ࢂ.gameObject.SetActive(false);
-			this.bze.gameObject.SetActive(true);
+			this.maxLevelSprite.gameObject.SetActive(true);
 		}
 		else
 		{
 			this.ࢂ.gameObject.SetActive(true);
-			this.bze.gameObject.SetActive(false);
-			this.ࢿ.text = (GameFlashRankControler.bzy[level + 1] / 10000).ToString();
+			this.maxLevelSprite.gameObject.SetActive(false);
+			this.nextLevelScoreLabel.text = (GameFlashRankControler.bzy[level + 1] / 10000).ToString();
 			// Example: next threshold 50000 and best score 32000 give (50000 - 32000) / 10000 =
 			// 1.8, shown in units of 10000.
 			float remain = (float)(GameFlashRankControler.bzy[level + 1] - bestScore) * 1f / 10000f;
@@ -367,7 +380,7 @@ public class GameFlashRankControler : MonoBehaviour
 				// extra condition is also met.
 				this.rewardIndex = 1;
 			}
-			this.rewardTexts[0] = "最高分达到" + this.ࢿ.text + "万分";
+			this.rewardTexts[0] = "最高分达到" + this.nextLevelScoreLabel.text + "万分";
 			this.rewardTexts[1] = this.bzf.text;
 		}
 		for (int i = 0; i < this.ࡾ.Length; i++)
@@ -555,13 +568,13 @@ public class GameFlashRankControler : MonoBehaviour
 		// Counts down to local midnight. At 23:59 it shows 0 hours 0 minutes.
 		int hours = 23 - System.DateTime.Now.Hour;
 		int minutes = 59 - System.DateTime.Now.Minute;
-		this.bzh.text = hours + "时" + minutes + "分后重置";
+		this.resetTimeLabel.text = hours + "时" + minutes + "分后重置";
 		// Runs once, ࢢ seconds after the view opens or switches. CheckFlashTeach sets showTimer to
 		// 3, which skips this.
 		if (this.showTimer < GameFlashRankControler.ࢢ)
 		{
 			this.showTimer += Time.deltaTime;
-			if (this.showTimer >= GameFlashRankControler.ࢢ && CTools.GetCanOnClick(this.ࢯ))
+			if (this.showTimer >= GameFlashRankControler.ࢢ && CTools.GetCanOnClick(this.exitButton))
 			{
 				if (GameFlashRankControler.ࡁ == 1)
 				{
@@ -577,7 +590,7 @@ public class GameFlashRankControler : MonoBehaviour
 		bool keyDown2 = Input.GetKeyDown(KeyCode.Home);
 		if (keyDown || keyDown2)
 		{
-			if (CTools.GetCanOnClick(this.ࢯ))
+			if (CTools.GetCanOnClick(this.exitButton))
 			{
 				this.ExitOnClick(null);
 			}
@@ -588,11 +601,11 @@ public class GameFlashRankControler : MonoBehaviour
 	{
 		this.gameGUI = GameObject.Find("GameGUI").GetComponent<GameGUIControler>();
 		this.animator = base.GetComponent<Animator>();
-		this.byz.onClick = new UIEventListener.VoidDelegate(this.AddFriendOnClick);
+		this.addFriendButton.onClick = new UIEventListener.VoidDelegate(this.AddFriendOnClick);
 		this.bza.onClick = new UIEventListener.VoidDelegate(this.NextButtonOnClick);
 		this.bzb.onClick = new UIEventListener.VoidDelegate(this.StartButtonOnClick);
-		this.ࢯ.onClick = new UIEventListener.VoidDelegate(this.ExitOnClick);
-		this.ࢉ.onClick = new UIEventListener.VoidDelegate(this.RewardRuleClick);
+		this.exitButton.onClick = new UIEventListener.VoidDelegate(this.ExitOnClick);
+		this.rulesButton.onClick = new UIEventListener.VoidDelegate(this.RewardRuleClick);
 		for (int i = 0; i < this.ࡕ.Length; i++)
 		{
 			this.ࡕ[i].onClick = new UIEventListener.VoidDelegate(this.GetRewardOnClick);
@@ -769,11 +782,11 @@ public class GameFlashRankControler : MonoBehaviour
 				if (obj != null)
 				{
 					// The flying start object begins at the top-left of the screen and moves to
-					// just left of bzm.
+					// just left of startEffectTarget.
 					Vector3 vector = this.gameGUI.mCamera.ScreenToWorldPoint(CTools.getVector3(0f, Screen.height, 1100f));
 					GameObject gameObject = this.CreatObj(this.bzn, vector.x, vector.y, vector.z, this.gameGUI.GUIParent);
 					MoveObject component = gameObject.GetComponent<MoveObject>();
-					component.SetVector(CTools.getVector3(this.bzm.gameObject.transform.position.x - 30f, this.bzm.gameObject.transform.position.y, this.bzm.gameObject.transform.position.z));
+					component.SetVector(CTools.getVector3(this.startEffectTarget.gameObject.transform.position.x - 30f, this.startEffectTarget.gameObject.transform.position.y, this.startEffectTarget.gameObject.transform.position.z));
 					component.TimeBool = true;
 					component.SendGameObjLoadName = base.gameObject.name;
 					UIAnimationButton component2 = gameObject.GetComponent<UIAnimationButton>();
@@ -1053,7 +1066,7 @@ public class GameFlashRankControler : MonoBehaviour
 			break;
 		case 3:
 		case 4:
-			remain = GameFlashRankControler.ࠌ[checkLevel] - GlobalGameDate.ࡘ;
+			remain = GameFlashRankControler.ࠌ[checkLevel] - GlobalGameDate.passedLevelCount;
 			break;
 		case 5:
 		case 6:
@@ -1167,7 +1180,7 @@ public class GameFlashRankControler : MonoBehaviour
 				cost += GameReadyControler.btnGoodsWorth[(int)GlobalGameDate.epp[i] - 1];
 			}
 		}
-		this.bzl.text = cost.ToString();
+		this.goodsCostLabel.text = cost.ToString();
 	}
 
 	private void InitGoodsView()
@@ -1181,7 +1194,7 @@ public class GameFlashRankControler : MonoBehaviour
 			{
 				GameFlashRankGoodsItem gameFlashRankGoodsItem = GameFlashRankControler.goodsItems[i];
 				gameFlashRankGoodsItem.Init(GameReadyControler.array_GoodsIndex[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.array_GoodsIndex[i] - 1], this);
-				gameFlashRankGoodsItem.transform.localPosition = CTools.getVector3((float)GameFlashRankControler.cad[i, 0], (float)GameFlashRankControler.cad[i, 1], 0f);
+				gameFlashRankGoodsItem.transform.localPosition = CTools.getVector3((float)GameFlashRankControler.goodsSlotPositions[i, 0], (float)GameFlashRankControler.goodsSlotPositions[i, 1], 0f);
 			}
 		}
 		else
@@ -1202,7 +1215,7 @@ public class GameFlashRankControler : MonoBehaviour
 				}
 				gameFlashRankGoodsItem2.Init(GameReadyControler.array_GoodsIndex[i] - 1, GameFlashRankControler.freeGoods[GameReadyControler.array_GoodsIndex[i] - 1], this);
 				gameFlashRankGoodsItem2.name = "GoodsItem" + i;
-				gameFlashRankGoodsItem2.transform.localPosition = CTools.getVector3((float)GameFlashRankControler.cad[i, 0], (float)GameFlashRankControler.cad[i, 1], 0f);
+				gameFlashRankGoodsItem2.transform.localPosition = CTools.getVector3((float)GameFlashRankControler.goodsSlotPositions[i, 0], (float)GameFlashRankControler.goodsSlotPositions[i, 1], 0f);
 				GameFlashRankControler.goodsItems.Add(gameFlashRankGoodsItem2);
 			}
 		}

@@ -43,8 +43,8 @@ public class GameFlashRankItem : MonoBehaviour
 			//判断之前是否领取
 			GlobalGameDate.FlashSelectMyFriendState [checkfriendindex] = 2;
 			
-			// Integer division: a score of 25000 gives cae * 2; scores below 10000 give no gold.
-			GlobalGameDate.Silver = GlobalGameDate.Silver + GameFlashRankControler.cae * (friend.flash / 10000);
+			// Integer division: a score of 25000 gives rewardSilverPer10000 * 2; scores below 10000 give no gold.
+			GlobalGameDate.Silver = GlobalGameDate.Silver + GameFlashRankControler.rewardSilverPer10000 * (friend.flash / 10000);
 			GlobalGameDate.SaveGold ();
 			GlobalGameDate.SaveFlashRank ();
 			
@@ -55,7 +55,7 @@ public class GameFlashRankItem : MonoBehaviour
 			GameGoodsLockOKControler tmpScript = tmpGO.GetComponent<GameGoodsLockOKControler> ();
 			
 			// The popup shows the same amount that was just added to eod.
-			tmpScript.Init (rankControler.gameObject, 1, true, new int[]{ 14 }, new int[]{ GameFlashRankControler.cae * (friend.flash / 10000) });
+			tmpScript.Init (rankControler.gameObject, 1, true, new int[]{ 14 }, new int[]{ GameFlashRankControler.rewardSilverPer10000 * (friend.flash / 10000) });
 		
 			RefrashButton ();
 		}
@@ -97,7 +97,7 @@ public class GameFlashRankItem : MonoBehaviour
 		nameLabel.text = myfriend.playername;
 		headSprite.spriteName = "GameSet_Head" + myfriend.UserHead;
 		scoreLabel.text = myfriend.flash.ToString ();
-		rewardLabel.text = (GameFlashRankControler.cae * (myfriend.flash / 10000)).ToString ();
+		rewardLabel.text = (GameFlashRankControler.rewardSilverPer10000 * (myfriend.flash / 10000)).ToString ();
 		
 		// The top three rows get medal sprites zb-52a to zb-54a and a tint; the second uses
 		// 256/256, which is full white.

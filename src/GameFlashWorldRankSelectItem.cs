@@ -81,9 +81,9 @@ public class GameFlashWorldRankSelectItem : MonoBehaviour {
         PaiHangBang.spriteName = "GameSet_Head" + nMyFriends.UserHead;
         UserName.text = nMyFriends.playername;
         ScoreNum.SetNumber(nMyFriends.flash);
-        // Reward is cae per full 10000 points by integer division; a score of 25000 pays
-        // 2 × cae, and anything under 10000 pays nothing.
-        CashNum.SetNumber(GameFlashRankControler.cae * (nMyFriends.flash / 10000));
+        // Reward is rewardSilverPer10000 per full 10000 points by integer division; a score of 25000 pays
+        // 2 × rewardSilverPer10000, and anything under 10000 pays nothing.
+        CashNum.SetNumber(GameFlashRankControler.rewardSilverPer10000 * (nMyFriends.flash / 10000));
 
         int MyFriendID = GameFlashWorldRankSelectControler.CheckSelectMyFriend(nMyFriends.userid);
 

@@ -13,7 +13,7 @@ public class GameMailControler : MonoBehaviour
     public static bool bAwakeInit = true;
 
     /// <summary>Set when a round starts: mails may have come meanwhile, so the box reads them again.</summary>
-    public static bool cuf = true;
+    public static bool bReloadMails = true;
 
     /// <summary>A mail of this type asks the player to become the sender's friend.</summary>
     public const int MAIL_FRIEND_REQUEST = 1;
@@ -48,9 +48,9 @@ public class GameMailControler : MonoBehaviour
 
     private IEnumerator LoadMails()
     {
-        if (cuf || bAwakeInit || Server_Player.MailList.Count == 0)
+        if (bReloadMails || bAwakeInit || Server_Player.MailList.Count == 0)
         {
-            cuf = false;
+            bReloadMails = false;
             bAwakeInit = false;
             yield return StartCoroutine(Server_Player.GetMails());
         }

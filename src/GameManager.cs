@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine.Serialization;
 
 public class GameManager : MonoBehaviour {
 
@@ -140,42 +141,47 @@ public class GameManager : MonoBehaviour {
     /// Pieces locked so far, the step counter that failType 2 measures against failBelow. It
     /// shares its value with failStep.
     /// </summary>
-    public uint hng
+    public uint usedSteps
     {
         get { return (uint)(int)_failStep; }
         set { _failStep = (int)value; }
     }
     /// <summary>
-    /// Stage view moves: with cxt 0 ࢴ counts seconds, with cxt 1 ࢳ counts locked pieces; when
+    /// Stage view moves: with ViewMoveCountType 0 ࢴ counts seconds, with ViewMoveCountType 1 viewMoveLockCount counts locked pieces; when
     /// the counter reaches ࢷ the view moves by ViewMoveStep rows (moveType picks up, left or
     /// right) over ViewMoveTime seconds.
     /// </summary>
-    public int cxt;
+    [FormerlySerializedAs("cxt")]
+    public int ViewMoveCountType;
     public float ࢴ;
-    public int ࢳ;
+    [FormerlySerializedAs("ࢳ")]
+    public int viewMoveLockCount;
     public float ࢷ = 10f;
     public int ViewMoveStep = 1;
     public float ViewMoveTime = 0.5f;
     /// <summary>
-    /// Chest levels: ChestTypeCount rows of crates are laid out under this object. With cxb the
-    /// court is refilled from those rows whenever the stack is low, until cxe rows are in (ࢠ
+    /// Chest levels: ChestTypeCount rows of crates are laid out under this object. With IsChestRefill the
+    /// court is refilled from those rows whenever the stack is low, until cxe rows are in (hasChestRowsLeft
     /// stays true while rows are left to bring in).
     /// </summary>
     public bool IsChestBlockState;
     public int ChestTypeCount;
     public bool IsSlideBlock;
-    public bool cxb;
-    public bool ࢠ = true;
+    [FormerlySerializedAs("cxb")]
+    public bool IsChestRefill;
+    [FormerlySerializedAs("ࢠ")]
+    public bool hasChestRowsLeft = true;
     public int cxe;
     /// <summary>
     /// Steel crates come from the separate "InitSteel" view of the same level number.
     /// </summary>
     public bool IsSteelCrate;
     /// <summary>
-    /// Crazy mode: rows of rubble rise from the bottom while ࡸ drains energy on empty locks.
+    /// Crazy mode: rows of rubble rise from the bottom while bDrainEnergyOnNoClear drains energy on empty locks.
     /// </summary>
     public bool isCrazyModel;
-    public bool ࡸ;
+    [FormerlySerializedAs("ࡸ")]
+    public bool bDrainEnergyOnNoClear;
     /// <summary>
     /// Goal value of the line goal (initType 4: lines per reward) or the piece goal (initType 5:
     /// the piece type whose clears count).

@@ -34,8 +34,8 @@ public class GameNewPlayerRewardControler : MonoBehaviour {
     private int[,] mRewardNumer = new int[,] { { 0, 10, 600 }, { 2, 20, 3600 }, { 3, 10, 20 }, { 4, 15, 8000 }, { 5, 20, 40 }, { 6, 30, 12000 }, { 7, 40, 60 } };
 
     /// <summary>
-    /// Type codes map as follows: below 6 goes to ࡇ, 6 to 9 go to ࠉ[type-6], 10 to 12 go to
-    /// ࠂ[type-10], 13 is premium coupons and 14 is silver. They also index GameReadyControler's
+    /// Type codes map as follows: below 6 goes to array_GoodsCount, 6 to 9 go to miPlayerGoodNum[type-6], 10 to 12 go to
+    /// CrudeOilPacks[type-10], 13 is premium coupons and 14 is silver. They also index GameReadyControler's
     /// name and sprite tables.
     /// </summary>
     private int[,] mRewardName = new int[,] { { 0, 10, 14 }, { 5, 10, 14 }, { 4, 11, 13 }, { 2, 11, 14 }, { 0, 11, 13 }, { 3, 11, 14 }, { 1, 11, 13 } };

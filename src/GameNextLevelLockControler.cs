@@ -110,7 +110,7 @@ public class GameNextLevelLockControler : MonoBehaviour {
     }
     void OpenNowOnClick(GameObject g)
     {
-        // When the MiPayControler.ewx flag is set, no currency is spent and only a notice dialog
+        // When the MiPayControler.isFree flag is set, no currency is spent and only a notice dialog
         // is shown.
         if (MiPayControler.isFree)
         {

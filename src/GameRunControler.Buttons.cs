@@ -62,16 +62,16 @@ public partial class GameRunControler : MonoBehaviour
 			}
 		}else{
 			GameObject obj= (GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/", "InitLevel"+GlobalGameDate.eor)));
-			obj.transform.parent = ࠔ.gameObject.transform;
+			obj.transform.parent = mLevelRoot.gameObject.transform;
 			obj.transform.localPosition = CTools.getVector3(5000, 0, 0);
 			gameManager = obj.GetComponent<GameManager>();
 			
 			// The steel layer is a separate prefab. It must exist before InitGameBlock, which
 			// reads its BlockTile children.
 			if(gameManager.IsSteelCrate){
-				dvp=(GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/","InitSteel"+GlobalGameDate.eor)));
-				dvp.transform.parent = ࠔ.gameObject.transform;
-				dvp.transform.localPosition = CTools.getVector3(5000,0,0);
+				mSteelLayerObj=(GameObject)(UnityEngine.Object.Instantiate(resourcesManager.GetObj("Level/","InitSteel"+GlobalGameDate.eor)));
+				mSteelLayerObj.transform.parent = mLevelRoot.gameObject.transform;
+				mSteelLayerObj.transform.localPosition = CTools.getVector3(5000,0,0);
 			}
 		}
 	}
@@ -121,8 +121,8 @@ public partial class GameRunControler : MonoBehaviour
 				gameManager.gameObject.transform.localPosition=CTools.getVector3(-232,462-Court.bnn*20+Court.bnn*gameManager.ChestTypeCount,0);
 				
 				SetInitBlockVisible();
-				dxg=0f;
-				dxh=600f;
+				mCrateSlideDistance=0f;
+				mCrateSlideSpeed=600f;
 			}else{
 				dub=gameManager.ChestTypeCount;
 				InitBlockPos(dub);
@@ -134,9 +134,9 @@ public partial class GameRunControler : MonoBehaviour
 			// Steel crates use a Court.COURT_HEIGHT by mMaxX grid indexed [row, column]. The court
 			// matrix from getMatrix() is indexed [column, row], so the indices are swapped when
 			// copying below.
-			dua = new CourtTile[Court.COURT_HEIGHT,Court.mMaxX];
+			mSteelTiles = new CourtTile[Court.COURT_HEIGHT,Court.mMaxX];
 			
-			BlockTile[] mBlockList =  dvp.GetComponentsInChildren<BlockTile>();
+			BlockTile[] mBlockList =  mSteelLayerObj.GetComponentsInChildren<BlockTile>();
 			foreach(BlockTile obj in mBlockList)
 			{
 				int posX = (int)obj.gameObject.transform.localPosition.x + 50;
@@ -145,28 +145,28 @@ public partial class GameRunControler : MonoBehaviour
 				int tilex = (posX) / 100;
 				int tileY = -posY / 100;
 				
-				dua[tileY, tilex] = new CourtTile(obj);
-				dua[tileY, tilex].mTileState= 1;
+				mSteelTiles[tileY, tilex] = new CourtTile(obj);
+				mSteelTiles[tileY, tilex].mTileState= 1;
 			}
 			
 			for (int i = 0; i < Court.COURT_HEIGHT; i++)
 			{
 				for (int j = 0; j < Court.mMaxX; j++)
 				{
-					if (dua[i, j] != null)
+					if (mSteelTiles[i, j] != null)
 					{
 						// Moves each steel block under the court's parent and resets its scale.
 						// The -1500 position leaves it out of view until SetOffset places it at
 						// its court cell.
-						dua[i, j].mBlock.transform.parent = mMainUILayerObj;
-						dua[i, j].mBlock.transform.localScale=CTools.getVector3(1,1,1);
-						dua[i, j].mBlock.transform.localPosition=CTools.getVector3(0,-1500,0);
+						mSteelTiles[i, j].mBlock.transform.parent = mMainUILayerObj;
+						mSteelTiles[i, j].mBlock.transform.localScale=CTools.getVector3(1,1,1);
+						mSteelTiles[i, j].mBlock.transform.localPosition=CTools.getVector3(0,-1500,0);
 						
 						
 						// Copies state and block into the court cell at column j, row i. This
 						// overwrites whatever that cell held before.
-						court.getMatrix()[j,i].mTileState=dua[i, j].mTileState;
-						court.getMatrix()[j,i].mBlock =dua[i, j].mBlock;
+						court.getMatrix()[j,i].mTileState=mSteelTiles[i, j].mTileState;
+						court.getMatrix()[j,i].mBlock =mSteelTiles[i, j].mBlock;
 						court.getMatrix()[j,i].mBlock.SetOffset(j,i);
 					}
 				}
@@ -723,8 +723,8 @@ public partial class GameRunControler : MonoBehaviour
 	public void GetMoneyGoodsOK()
 	{
 		// Counts down one landed coin. The tutorial step advances only when the last one arrives.
-		ࣉࢄ--;
-		if(ࣉࢄ==0){
+		mFlyingGoodsCount--;
+		if(mFlyingGoodsCount==0){
 			if((GlobalGameDate.eor==13 && GlobalGameDate.eny==95)
 				|| (GlobalGameDate.eor==12 && GlobalGameDate.eny==105)
 				|| (GlobalGameDate.eor==8 && GlobalGameDate.eny==120)
@@ -742,7 +742,7 @@ public partial class GameRunControler : MonoBehaviour
 		NumberValues[index].lenghtNum=(int)GlobalGameDate.miPlayerGoodNum[index];
 		NumberValues[index].Init();
 		// Sets the counter of coins still in flight. GetMoneyGoodsOK lowers it once per arrival.
-		ࣉࢄ= timessteel;
+		mFlyingGoodsCount= timessteel;
 		for(int i=0;i<timessteel;i++){
 			GameObject go = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]),0,0,1100,mGameGUIControler.GUIParent);
 			go.transform.localScale=CTools.getVector3(0.5f,0.5f,1);
@@ -755,7 +755,7 @@ public partial class GameRunControler : MonoBehaviour
 			mo.SetVector(CTools.getVector3(ImageOrder[index].gameObject.transform.position.x,ImageOrder[index].gameObject.transform.position.y+40,1100));
 			mo.Direct=-1;
 			mo.ObjectMovebool=false;
-			dws.Add(mo);			
+			mFlyObjQueue.Add(mo);			
 		}
 	}
 	
@@ -763,11 +763,11 @@ public partial class GameRunControler : MonoBehaviour
 	{
 		// Releases one queued coin every 0.2 s, so a batch of n coins takes about 0.2·(n-1) s to
 		// launch. The timer is reset when the queue is empty.
-		if(dws.Count>0){
+		if(mFlyObjQueue.Count>0){
 			if(ࢅࡍ<=0){
 				ࢅࡍ=0.2f;
-				dws[0].ObjectMovebool=true;
-				dws.Remove(dws[0]);
+				mFlyObjQueue[0].ObjectMovebool=true;
+				mFlyObjQueue.Remove(mFlyObjQueue[0]);
 			}
 			ࢅࡍ-=Time.deltaTime;
 		}else{
@@ -895,23 +895,23 @@ public partial class GameRunControler : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Slides a sliding crate stack up at dxh units a second. dxg keeps the distance moved; once the
+	/// Slides a sliding crate stack up at mCrateSlideSpeed units a second. mCrateSlideDistance keeps the distance moved; once the
 	/// stack has risen by all its rows it stops and its rows are handed to the court.
 	/// </summary>
 	void UpdateInitBlockMove()
 	{
-		if(gameManager==null || !gameManager.IsSlideBlock || dxh<=0 || mTiles==null)return;
-		float step=dxh*Time.deltaTime;
+		if(gameManager==null || !gameManager.IsSlideBlock || mCrateSlideSpeed<=0 || mTiles==null)return;
+		float step=mCrateSlideSpeed*Time.deltaTime;
 		float target=Court.bnn*gameManager.ChestTypeCount;
-		if(dxg+step>=target){
-			step=target-dxg;
-			dxh=0f;
+		if(mCrateSlideDistance+step>=target){
+			step=target-mCrateSlideDistance;
+			mCrateSlideSpeed=0f;
 		}
-		dxg+=step;
+		mCrateSlideDistance+=step;
 		Vector3 pos=gameManager.gameObject.transform.localPosition;
 		gameManager.gameObject.transform.localPosition=CTools.getVector3(pos.x,pos.y+step,pos.z);
 		SetInitBlockVisible();
-		if(dxh<=0f){
+		if(mCrateSlideSpeed<=0f){
 			dub=gameManager.ChestTypeCount;
 			InitBlockPos(dub);
 		}

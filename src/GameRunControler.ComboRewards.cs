@@ -58,10 +58,10 @@ public partial class GameRunControler : MonoBehaviour
                     mCurTile.SetTileVisible(false);
                     ClearYushe();
                     isYusheFuHuo = true;
-                    lastYusheSkill = skillVideos[usedSkill].fry;
+                    lastYusheSkill = skillVideos[usedSkill].skillType;
                     // Skill type 4 shows a reward animation chosen by game mode. In any other mode
                     // it creates nothing and leaves lockButtonGoFireShow as it was.
-                    if (skillVideos[usedSkill].fry == 4)
+                    if (skillVideos[usedSkill].skillType == 4)
                     {
                         if (gameManager.failType == 1)
                         {

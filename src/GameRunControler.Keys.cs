@@ -2,6 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Serialization;
 
 public partial class GameRunControler : MonoBehaviour
 {
@@ -91,7 +92,7 @@ public partial class GameRunControler : MonoBehaviour
 					this.dwe.SetAnimPressClose();
 					this.dqs = 6f;
 					this.ࢴ.gameObject.SetActive(true);
-					this.ࢴ.transform.localPosition = CTools.getVector3(this.mCurTileFlash.fkz[3].transform.localPosition.x + 84f, this.mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
+					this.ࢴ.transform.localPosition = CTools.getVector3(this.mCurTileFlash.mBlocks[3].transform.localPosition.x + 84f, this.mCurTileFlash.mBlocks[3].transform.localPosition.y - 158f, 0f);
 					return;
 				}
 			}
@@ -432,7 +433,7 @@ public partial class GameRunControler : MonoBehaviour
 														this.dwe.SetAnimPressClose();
 														this.dqs = 6f;
 														this.ࢴ.gameObject.SetActive(true);
-														this.ࢴ.transform.localPosition = CTools.getVector3(this.mCurTileFlash.fkz[3].transform.localPosition.x + 84f, this.mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
+														this.ࢴ.transform.localPosition = CTools.getVector3(this.mCurTileFlash.mBlocks[3].transform.localPosition.x + 84f, this.mCurTileFlash.mBlocks[3].transform.localPosition.y - 158f, 0f);
 														GlobalGameDate.enx = 30;
 														GameTalkingData.getInstance().OnEvent("GameTeachStep", "TeachStep", "24");
 														return;
@@ -541,10 +542,10 @@ public partial class GameRunControler : MonoBehaviour
 			int sn = this.court.GetShowTimeBlock();
 			// Bonus for clearing the timed block: 200 per counted block, times the multiplier
 			// field, then scaled by two percentage-style boosts. Example: sn = 3 and multiplier 2
-			// give 1200; with eon = 10 and epm = 0 the result is 1200 * 1.1 * 1 = 1320. The float
+			// give 1200; with scoreBonusPercent = 10 and epm = 0 the result is 1200 * 1.1 * 1 = 1320. The float
 			// product is truncated back to int.
 			int num = 200 * sn * (int)this.scoreRate;
-			num = (int)((float)num * (1f + (float)GlobalGameDate.eon / 100f) * (1f + (float)GlobalGameDate.epm));
+			num = (int)((float)num * (1f + (float)GlobalGameDate.scoreBonusPercent / 100f) * (1f + (float)GlobalGameDate.epm));
 			this.CreatNormalScore(this.dqz.gameObject.transform, 230f, -1100f, num);
 			// The raw count is halved (integer division, so 3 becomes 1) before it feeds the
 			// stored best and the win-screen total, while the score above uses the full count.
@@ -855,7 +856,7 @@ public partial class GameRunControler : MonoBehaviour
 							switch (component.blh)
 							{
 								case 1:
-									this.fastDrop(GameRunControler.dud[component.blh - 1], this.duq);
+									this.fastDrop(GameRunControler.dud[component.blh - 1], this.mPreviewPath1);
 									break;
 								case 2:
 									this.fastDrop(GameRunControler.dud[component.blh - 1], this.dur);
@@ -864,7 +865,7 @@ public partial class GameRunControler : MonoBehaviour
 									this.fastDrop(GameRunControler.dud[component.blh - 1], this.dus);
 									break;
 								case 4:
-									this.fastDrop(GameRunControler.dud[component.blh - 1], this.dut);
+									this.fastDrop(GameRunControler.dud[component.blh - 1], this.mPreviewPath4);
 									break;
 							}
 						}
@@ -1304,13 +1305,17 @@ public partial class GameRunControler : MonoBehaviour
 
 	public GameObject drp;
 
-	public UIAnimationButton ࡹ;
+	[FormerlySerializedAs("ࡹ")]
+	public UIAnimationButton mLineClearAnim;
 
-	public GameObject drd;
+	[FormerlySerializedAs("drd")]
+	public GameObject mFuwenScoreTarget;
 
-	public UILabel drc;
+	[FormerlySerializedAs("drc")]
+	public UILabel mScoreLabel;
 
-	public NumberShow dvj;
+	[FormerlySerializedAs("dvj")]
+	public NumberShow mGoalNumber;
 
 	public NumberShow dqt;
 
@@ -1326,11 +1331,14 @@ public partial class GameRunControler : MonoBehaviour
 
 	public GameObject ࢴ;
 
-	public GameObject ࢎ;
+	[FormerlySerializedAs("ࢎ")]
+	public GameObject mPetSkillAnchor;
 
-	public UIEventListener ࣆ;
+	[FormerlySerializedAs("ࣆ")]
+	public UIEventListener PauseButton;
 
-	public Transform ࠔ;
+	[FormerlySerializedAs("ࠔ")]
+	public Transform mLevelRoot;
 
 	public GameObject[] dvk;
 
@@ -1350,29 +1358,29 @@ public partial class GameRunControler : MonoBehaviour
 
 	private GameObject ࠒ;
 
-	private GameObject dux;
+	private GameObject mBoardItemEffect;
 
 	private GameObject duw;
 
-	private GameObject ࡀ;
+	private GameObject mAssistEffect;
 
-	private GameObject ࡓ;
+	private GameObject mTimeoutEffect;
 
-	private GameObject dvp;
+	private GameObject mSteelLayerObj;
 
-	private GameObject drf;
+	private GameObject mLeftoverFlyerPrefab;
 
-	private GameObject ࡌ;
+	private GameObject mRubblePrefab;
 
 	private List<GameObject> ࠨ = new List<GameObject>();
 
-	private List<MoveObject> dws = new List<MoveObject>();
+	private List<MoveObject> mFlyObjQueue = new List<MoveObject>();
 
 	private List<BlockTile> dwz = new List<BlockTile>();
 
 	private List<BlockTile> ࠎ = new List<BlockTile>();
 
-	private CourtTile[,] dua;
+	private CourtTile[,] mSteelTiles;
 
 	private TileShow dtc;
 
@@ -1382,13 +1390,13 @@ public partial class GameRunControler : MonoBehaviour
 
 	private TileShow ࢣ;
 
-	private int[,] duq;
+	private int[,] mPreviewPath1;
 
 	private int[,] dur;
 
 	private int[,] dus;
 
-	private int[,] dut;
+	private int[,] mPreviewPath4;
 
 	private bool dtv;
 
@@ -1400,13 +1408,13 @@ public partial class GameRunControler : MonoBehaviour
 
 	private bool dqh;
 
-	private bool dwp;
+	private bool mScaleEasing;
 
 	private bool ࢹ;
 
-	private bool ࢄ;
+	private bool mWaitTimeoutEffect;
 
-	private bool dsp;
+	private bool mIsLevelPassed;
 
 	private bool ࠤ;
 
@@ -1414,9 +1422,9 @@ public partial class GameRunControler : MonoBehaviour
 
 	private bool dxc;
 
-	private bool dtt;
+	private bool mForceDropPass;
 
-	private bool ࢁ;
+	private bool mBlocksFalling;
 
 	private bool ࡂ;
 
@@ -1446,7 +1454,7 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int ࢡࢾ;
 
-	private int ࣉࢄ;
+	private int mFlyingGoodsCount;
 
 	private int duk;
 
@@ -1454,7 +1462,7 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int dsq;
 
-	private int dss;
+	private int mDieAnimRow;
 
 	private int dtz;
 
@@ -1474,7 +1482,7 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int dsv;
 
-	private int dsx;
+	private int mExtraDropBatches;
 
 	private int dsw;
 
@@ -1482,13 +1490,13 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int dwh;
 
-	private int dtp;
+	private int mLastClearColumn;
 
-	private int dtq;
+	private int mLastClearRow;
 
 	private int ࢬ;
 
-	private int ࡖ;
+	private int mChainLineCount;
 
 	private int drs;
 
@@ -1498,9 +1506,9 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int ࢇ;
 
-	private int drx;
+	private int mAvalancheWavesLeft;
 
-	private int due;
+	private int mVideoRecordCount;
 
 	private int ࢻ;
 
@@ -1516,7 +1524,7 @@ public partial class GameRunControler : MonoBehaviour
 
 	private int dvb;
 
-	private int ࡲ = -1;
+	private int mRubbleGapColumn = -1;
 
 	private int ࡋ = 15;
 
@@ -1546,9 +1554,9 @@ public partial class GameRunControler : MonoBehaviour
 
 	private float dtx;
 
-	private float dst;
+	private float mItemAnimTimer;
 
-	private float dsu = 5f;
+	private float mItemAnimInterval = 5f;
 
 	private float dsn;
 
@@ -1562,13 +1570,13 @@ public partial class GameRunControler : MonoBehaviour
 
 	private float ࡊ;
 
-	private float ࡧ = 1f;
+	private float mFallInterval = 1f;
 
 	private float ࢅࡍ;
 
-	private float dxg;
+	private float mCrateSlideDistance;
 
-	private float dxh;
+	private float mCrateSlideSpeed;
 
 	private ObscuredInt ࡦ = 1;
 
@@ -1576,13 +1584,13 @@ public partial class GameRunControler : MonoBehaviour
 
 	private string dwt;
 
-	private int[] dwj = new int[] { 1, 3, 4, 5 };
+	private int[] mComboSoundsAfter0 = new int[] { 1, 3, 4, 5 };
 
-	private int[] dwk = new int[] { 1, 3, 4 };
+	private int[] mComboSoundsAfter5 = new int[] { 1, 3, 4 };
 
-	private int[] dwl = new int[] { 1, 3, 5 };
+	private int[] mComboSoundsAfter4 = new int[] { 1, 3, 5 };
 
-	private int[] dwm = new int[] { 3, 4, 5 };
+	private int[] mComboSoundsAfter1 = new int[] { 3, 4, 5 };
 
-	private int[] ࢱࠧ = new int[] { 1, 4, 5 };
+	private int[] mComboSoundsAfter3 = new int[] { 1, 4, 5 };
 }

@@ -516,7 +516,7 @@ public partial class GameRunControler : MonoBehaviour {
                 // Moves the marker ࢴ to a spot offset from grid cell 3 (+84, -158 in local units),
                 // so it tracks that cell wherever the grid sits.
                 ࢴ.gameObject.SetActive(true);
-                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84f,mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
+                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[3].transform.localPosition.x + 84f,mCurTileFlash.mBlocks[3].transform.localPosition.y - 158f, 0f);
                 return;
             }
              else if(GlobalGameDate.enx == ࠊ)
@@ -524,7 +524,7 @@ public partial class GameRunControler : MonoBehaviour {
                 dwd = true;
                 GlobalGameDate.enx = ࡎ;
                 ࢴ.gameObject.SetActive(true);
-                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84f,mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
+                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[3].transform.localPosition.x + 84f,mCurTileFlash.mBlocks[3].transform.localPosition.y - 158f, 0f);
                 return;
             }
             else if(GlobalGameDate.enx == 61)
@@ -1082,7 +1082,7 @@ public partial class GameRunControler : MonoBehaviour {
                 }
                 else if (dvb == 1)
                 {
-                    dvc = (2f - dvd) * (gameManager.failBelow - (int)gameManager.hng) / 2;
+                    dvc = (2f - dvd) * (gameManager.failBelow - (int)gameManager.usedSteps) / 2;
                     ࢼ.lenghtNum = (int)dvc;
                     ࢼ.hasDot = 3;
                     ࢼ.Init();
@@ -1123,7 +1123,7 @@ public partial class GameRunControler : MonoBehaviour {
                 }
                 else if (dvb == 1)
                 {
-                    dvc = (2f - dvd) * (gameManager.failBelow - (int)gameManager.hng) / 2;
+                    dvc = (2f - dvd) * (gameManager.failBelow - (int)gameManager.usedSteps) / 2;
                     ࢼ.lenghtNum = (int)dvc;
                     ࢼ.hasDot = 3;
                     ࢼ.Init();
@@ -1145,23 +1145,23 @@ public partial class GameRunControler : MonoBehaviour {
         mCurTile.UpDatePath();
         // While the piece is following a path, the rest of the frame is skipped, so clears and
         // placements never run in the middle of the path.
-        if (mCurTile.flj)
+        if (mCurTile.mFollowingPath)
         {
             
             return;
         }
         UpdateVidioSkill();
 
-        // A survived time goal (ࢄ) holds the finishing until its timeout effect ࡓ has played
+        // A survived time goal (mWaitTimeoutEffect) holds the finishing until its timeout effect mTimeoutEffect has played
         // and gone.
-        if (ࢄ && (ࡓ == null || !ࡓ.activeSelf))
+        if (mWaitTimeoutEffect && (mTimeoutEffect == null || !mTimeoutEffect.activeSelf))
         {
-            ࢄ = false;
+            mWaitTimeoutEffect = false;
         }
 
         // dsm 1 starts the finishing sequence. It disables the item buttons, hides the piece,
-        // hint, effects and overlays, then waits until dialog ࡀ is gone before starting the show.
-        if(dsm == 1 && !ࢄ)
+        // hint, effects and overlays, then waits until dialog mAssistEffect is gone before starting the show.
+        if(dsm == 1 && !mWaitTimeoutEffect)
         {
             // Modes 2 and 3 have no item buttons, so they skip the reset.
             if(GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3)
@@ -1200,7 +1200,7 @@ public partial class GameRunControler : MonoBehaviour {
             }
             // Go straight to -2 if there is no dialog or it is inactive; otherwise wait in -5
             // until it closes.
-            if (ࡀ == null || (ࡀ!= null && !ࡀ.gameObject.activeSelf))
+            if (mAssistEffect == null || (mAssistEffect!= null && !mAssistEffect.gameObject.activeSelf))
             {
                 dsm = -2;
                 CreatShowTime();
@@ -1213,7 +1213,7 @@ public partial class GameRunControler : MonoBehaviour {
         else if(dsm == -5)
         {
             // The -5 wait returns every frame, so nothing else runs until the dialog closes.
-            if (ࡀ != null && !ࡀ.gameObject.activeSelf)
+            if (mAssistEffect != null && !mAssistEffect.gameObject.activeSelf)
             {
                 dsm = -2;
                 CreatShowTime();
@@ -1251,8 +1251,8 @@ public partial class GameRunControler : MonoBehaviour {
                         }
                         else if(gameManager.failType == 2)
                         {
-                            gameManager.hng = gameManager.hng + 1U;
-                            dvc = gameManager.failBelow - (int)gameManager.hng;
+                            gameManager.usedSteps = gameManager.usedSteps + 1U;
+                            dvc = gameManager.failBelow - (int)gameManager.usedSteps;
                             if (dvc <= 0)
                             {
                                 dvc = 0;
@@ -1268,7 +1268,7 @@ public partial class GameRunControler : MonoBehaviour {
                         // at empty.
                         float num2 = processboard.value * 450;
 
-                        GameObject obj2 = CTools.CreatObj(drf, num2, -1300f, 0f, mMainUILayerObj);
+                        GameObject obj2 = CTools.CreatObj(mLeftoverFlyerPrefab, num2, -1300f, 0f, mMainUILayerObj);
                         MoveObject component2 = obj2.GetComponent<MoveObject>();
                         component2.TimeBool = true;
                         component2.CurveHeight = UnityEngine.Random.Range(100f, 500f);
@@ -1276,7 +1276,7 @@ public partial class GameRunControler : MonoBehaviour {
                         component2.exf = dwz[random].GetOffsetY();
                         // The target is the picked cell plus (+23, -23), which offsets it into
                         // that cell.
-                        component2.SetVector(CTools.getVector3(dwz[random].ࡷ + 23, dwz[random].bld - 23, 0f));
+                        component2.SetVector(CTools.getVector3(dwz[random].targetPosX + 23, dwz[random].mCellPosY - 23, 0f));
                         dwz.Remove(dwz[random]);
                         dxb++;
                     }
@@ -1344,19 +1344,19 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             case 0:
                             case 7:
-                                dwn = dwj[UnityEngine.Random.Range(0,dwj.Length)];
+                                dwn = mComboSoundsAfter0[UnityEngine.Random.Range(0,mComboSoundsAfter0.Length)];
                                 break;
                             case 5:
-                                dwn = dwk[UnityEngine.Random.Range(0, dwk.Length)];
+                                dwn = mComboSoundsAfter5[UnityEngine.Random.Range(0, mComboSoundsAfter5.Length)];
                                 break;
                             case 4:
-                                dwn = dwl[UnityEngine.Random.Range(0, dwl.Length)];
+                                dwn = mComboSoundsAfter4[UnityEngine.Random.Range(0, mComboSoundsAfter4.Length)];
                                 break;
                             case 1:
-                                dwn = dwm[UnityEngine.Random.Range(0, dwm.Length)];
+                                dwn = mComboSoundsAfter1[UnityEngine.Random.Range(0, mComboSoundsAfter1.Length)];
                                 break;
                             case 3:
-                                dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
+                                dwn = mComboSoundsAfter3[UnityEngine.Random.Range(0, mComboSoundsAfter3.Length)];
                                 break;
                         }
                         // Sound indices start at 3, so combos 0 to 6 play sounds 3 to 9.
@@ -1430,15 +1430,15 @@ public partial class GameRunControler : MonoBehaviour {
         }
          else if(dsm == 3 || dsm == 4)
         {
-            // Each frame releases dsx + 1 batches of 9 tiles at speed 1000. The index l + dsw * 9
+            // Each frame releases mExtraDropBatches + 1 batches of 9 tiles at speed 1000. The index l + dsw * 9
             // means ࠎ has to hold at least 9 × the number of batches.
-            int num10 = dsx + 1;
+            int num10 = mExtraDropBatches + 1;
 
             for(int k = 0; k < num10; k++)
             {
                 for (int l = 0; l < dsv; l++)
                 {
-                    ࠎ[l + dsw * 9].blg = true;
+                    ࠎ[l + dsw * 9].mCanMove = true;
                     ࠎ[l + dsw * 9].SetMoveSpeed(1000f);
                 }
                 dsw++;
@@ -1500,7 +1500,7 @@ public partial class GameRunControler : MonoBehaviour {
             // The board is only judged settled when no tile or piece is moving, no path is
             // playing, and the check flag is set. Only then are the pending lists dropped and
             // clear resolution entered.
-            if (dxe == 0 && !court.CheckBlockIsMove() && !mCurTile.flj && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
+            if (dxe == 0 && !court.CheckBlockIsMove() && !mCurTile.mFollowingPath && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
             {
                 court.DestroyList();
                 ࢸ = 1;
@@ -1514,11 +1514,11 @@ public partial class GameRunControler : MonoBehaviour {
                         // stack is 18 or higher, so the court cannot overflow.
                         if(num13 < 6 && num14 < 18)
                         {
-                            court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num13, 800f, ࡲ, this);
+                            court.SetCrazyMode(mRubblePrefab, mMainUILayerObj, 6 - num13, 800f, mRubbleGapColumn, this);
                         }
                     }
                 }
-                else if(gameManager.cxb && gameManager.ࢠ)
+                else if(gameManager.IsChestRefill && gameManager.hasChestRowsLeft)
                 {
                     int num15 = court.CheckCourtMaxHeight();
                     if(num15 < 6)
@@ -1530,7 +1530,7 @@ public partial class GameRunControler : MonoBehaviour {
                         if (dub >= gameManager.cxe)
                         {
                             dub = gameManager.cxe;
-                            gameManager.ࢠ = false;
+                            gameManager.hasChestRowsLeft = false;
                         }
                         court.SetInitCanMove(mMainUILayerObj, dub - num16, mTiles, dub, 800f, this);
                     }
@@ -1541,7 +1541,7 @@ public partial class GameRunControler : MonoBehaviour {
                     int num18 = court.CheckCourtMaxHeight();
                     if(num17 < 6 && num18 < 12)
                     {
-                        court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num17, 800f, -1, this);
+                        court.SetCrazyMode(mRubblePrefab, mMainUILayerObj, 6 - num17, 800f, -1, this);
                     }
                 }
             }
@@ -1563,16 +1563,16 @@ public partial class GameRunControler : MonoBehaviour {
                 return;
             }
             ࡊ = 0;
-            // A gravity pass runs after clears in crazy modes or when dtt forces it; ࢁ stays true
+            // A gravity pass runs after clears in crazy modes or when mForceDropPass forces it; mBlocksFalling stays true
             // while tiles are still falling.
-            if (dts >= 1 || dtt)
+            if (dts >= 1 || mForceDropPass)
             {
-                    ࢁ = moveDownAllTile();
+                    mBlocksFalling = moveDownAllTile();
             }
             
-            if (!ࢁ && !court.CheckBlockIsMove() && !mCurTile.flj && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
+            if (!mBlocksFalling && !court.CheckBlockIsMove() && !mCurTile.mFollowingPath && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
             {
-                dtt = false;
+                mForceDropPass = false;
                 // removeLines returns an array. [0] is the lines cleared; [4] indexes dup for the
                 // effect position; [2], [3] and [5] are extra counts added to separate totals.
                 int[] array6 = court.removeLines(gameManager, this);
@@ -1583,7 +1583,7 @@ public partial class GameRunControler : MonoBehaviour {
                         // Optional listener, called for each clear that removes lines.
                         ࠀࣻ(base.gameObject);
                     }
-                    ࡹ.setPressState();
+                    mLineClearAnim.setPressState();
                     if (GlobalGameDate.ࢪ == 1)
                     {
                         GlobalGameDate.TaskCount(6, array6[0]);
@@ -1595,11 +1595,11 @@ public partial class GameRunControler : MonoBehaviour {
                     if(dsm >= 2)
                         SetShake();
                     // Keeps the cell of the clear so a later effect can start there.
-                    dtp = dup[array6[4]].bnk;
-                    dtq = dup[array6[4]].ࡡ;
+                    mLastClearColumn = dup[array6[4]].bnk;
+                    mLastClearRow = dup[array6[4]].ࡡ;
                     ࡂ = true;
                     ࢬ = 0;
-                    ࡖ = ࡖ + array6[0];
+                    mChainLineCount = mChainLineCount + array6[0];
                     if(GlobalGameDate.eos == 0)
                     {
                         // ObscuredInt is read out as int, added to, and stored again as
@@ -1619,7 +1619,7 @@ public partial class GameRunControler : MonoBehaviour {
                             // eot is 1.
                             if (GlobalGameDate.eot == 1 && (dve - 1) % 3 == 0)
                             {
-                                CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, Court.ࣉ * 5, -array6[4] * Court.bnn, 1);
+                                CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), mFuwenScoreTarget.gameObject.transform, Court.ࣉ * 5, -array6[4] * Court.bnn, 1);
                             }
 
                             if (dve % 4 == 0 && (int)GlobalGameDate.ࡼ > 0 && dqv[(int)GlobalGameDate.ࡼ - 1].lastAnimName != dqv[(int)GlobalGameDate.ࡼ - 1].presAnim)
@@ -1636,19 +1636,19 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             case 0:
                             case 7:
-                                dwn = dwj[UnityEngine.Random.Range(0, dwj.Length)];
+                                dwn = mComboSoundsAfter0[UnityEngine.Random.Range(0, mComboSoundsAfter0.Length)];
                                 break;
                             case 5:
-                                dwn = dwk[UnityEngine.Random.Range(0, dwk.Length)];
+                                dwn = mComboSoundsAfter5[UnityEngine.Random.Range(0, mComboSoundsAfter5.Length)];
                                 break;
                             case 4:
-                                dwn = dwl[UnityEngine.Random.Range(0, dwl.Length)];
+                                dwn = mComboSoundsAfter4[UnityEngine.Random.Range(0, mComboSoundsAfter4.Length)];
                                 break;
                             case 1:
-                                dwn = dwm[UnityEngine.Random.Range(0, dwm.Length)];
+                                dwn = mComboSoundsAfter1[UnityEngine.Random.Range(0, mComboSoundsAfter1.Length)];
                                 break;
                             case 3:
-                                dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
+                                dwn = mComboSoundsAfter3[UnityEngine.Random.Range(0, mComboSoundsAfter3.Length)];
                                 break;
                         }
                         ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dwn);
@@ -1675,7 +1675,7 @@ public partial class GameRunControler : MonoBehaviour {
                             }
                         }
                     }
-                    else if (gameManager.cxb && gameManager.ࢠ)
+                    else if (gameManager.IsChestRefill && gameManager.hasChestRowsLeft)
                     {
                         int num22 = court.CheckCourtMaxHeight();
                         if (num22 < 6)
@@ -1775,7 +1775,7 @@ public partial class GameRunControler : MonoBehaviour {
                             if (num30 < 6 && num31 < 12)
                             {
                                 ࢸ = 2;
-                                court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num30, 800f, ࡲ, this);
+                                court.SetCrazyMode(mRubblePrefab, mMainUILayerObj, 6 - num30, 800f, mRubbleGapColumn, this);
                                 return;
                             }
                         }
@@ -1883,21 +1883,21 @@ public partial class GameRunControler : MonoBehaviour {
                     {
                         ࢸ = 2;
                     }
-                    else if (gameManager.moveType > 0 && gameManager.cxt == 0 && gameManager.ࢴ >= gameManager.ࢷ)
+                    else if (gameManager.moveType > 0 && gameManager.ViewMoveCountType == 0 && gameManager.ࢴ >= gameManager.ࢷ)
                     {
-                        // Stage progress: the stage view updates once ࢴ (or ࢳ) reaches ࢷ, and that
+                        // Stage progress: the stage view updates once ࢴ (or viewMoveLockCount) reaches ࢷ, and that
                         // counter is reset.
                         UpdateGameView();
                         gameManager.ࢴ = 0;
                         ࢸ = 2;
                     }
-                    else if (gameManager.moveType > 0 && gameManager.cxt == 1 && gameManager.ࢳ >= gameManager.ࢷ)
+                    else if (gameManager.moveType > 0 && gameManager.ViewMoveCountType == 1 && gameManager.viewMoveLockCount >= gameManager.ࢷ)
                     {
                         UpdateGameView();
-                        gameManager.ࢳ = 0;
+                        gameManager.viewMoveLockCount = 0;
                         ࢸ = 2;
                     }
-                    else if (gameManager.cxb && gameManager.ࢠ)
+                    else if (gameManager.IsChestRefill && gameManager.hasChestRowsLeft)
                     {
                         int num32 = court.CheckCourtMaxHeight();
                         if (num32 < 6)
@@ -1907,7 +1907,7 @@ public partial class GameRunControler : MonoBehaviour {
                             if (dub >= gameManager.cxe)
                             {
                                 dub = gameManager.cxe;
-                                gameManager.ࢠ = false;
+                                gameManager.hasChestRowsLeft = false;
                             }
                             ࢸ = 2;
                             court.SetInitCanMove(mMainUILayerObj, dub - num33, mTiles, dub, 800f, this);
@@ -1920,23 +1920,23 @@ public partial class GameRunControler : MonoBehaviour {
                         if (num34 < 6 && num35 < 12)
                         {
                             ࢸ = 2;
-                            court.SetCrazyMode(ࡌ, mMainUILayerObj, 6 - num34, 800f, -1, this);
+                            court.SetCrazyMode(mRubblePrefab, mMainUILayerObj, 6 - num34, 800f, -1, this);
                         }
                     }
 
                     if (ࢸ == 0)
                     {
 
-                        // Target reward for ࡷ 4: once enough lines are cleared, a hidden flyer
+                        // Target reward for initType 4: once enough lines are cleared, a hidden flyer
                         // spawns at the cell of the last clear and is counted in dtz, so the
                         // finishing step waits for it.
-                        if (dsm == 0 && gameManager.initType == 4 && ࡖ >= gameManager.ࢹ)
+                        if (dsm == 0 && gameManager.initType == 4 && mChainLineCount >= gameManager.ࢹ)
                         {
-                            GameObject gameObject = CreatObj(resourcesManager.GetObj(effectNames[22]), (float)dtp * Court.ࣉ, (float)(-(float)dtq * Court.bnn), 0f, mMainUILayerObj);
+                            GameObject gameObject = CreatObj(resourcesManager.GetObj(effectNames[22]), (float)mLastClearColumn * Court.ࣉ, (float)(-(float)mLastClearRow * Court.bnn), 0f, mMainUILayerObj);
                             UIAnimationButton component = gameObject.GetComponentInChildren<UIAnimationButton>();
                             component.SetSkin(gameManager.ࢹ.ToString());
                             MoveObject component2 = gameObject.GetComponent<MoveObject>();
-                            component2.MoveDestinationGo = dvj.transform;
+                            component2.MoveDestinationGo = mGoalNumber.transform;
                             gameObject.SetActive(false);
                             ࠨ.Add(gameObject);
                             dtz++;
@@ -2050,21 +2050,21 @@ public partial class GameRunControler : MonoBehaviour {
                             GlobalGameDate.TaskCount(1, dve);
                             dve = 0;
                         }
-                        ࡖ = 0;
+                        mChainLineCount = 0;
                         ࡢ = 0;
                         ࣄ = 0;
                         ࢇ = 0;
 
                         court.InitStarPower();
-                        // An avalanche effect is still active: it either plays again with drx or
+                        // An avalanche effect is still active: it either plays again with mAvalancheWavesLeft or
                         // ends, then goes to ࢸ -3 so the piece is pushed up to a row where it
                         // fits.
                         if(ࢇࡑ != 0)
                         {
-                            if(drx > 0)
+                            if(mAvalancheWavesLeft > 0)
                             {
                                 XuebengShowOK(null);
-                                drx--;
+                                mAvalancheWavesLeft--;
                             }
                             else
                             {
@@ -2158,7 +2158,7 @@ public partial class GameRunControler : MonoBehaviour {
                         }
                         else if (gameManager.failType == 2)
                         {
-                            if (gameManager.failBelow - (int)gameManager.hng <= 5)
+                            if (gameManager.failBelow - (int)gameManager.usedSteps <= 5)
                             {
                                 GameTeachData.ࡺ = 5;
                             }
@@ -2301,7 +2301,7 @@ public partial class GameRunControler : MonoBehaviour {
         else
         {
             // Locking: runs once the piece has settled (dsh), with no pending motion and ࢸ at 0.
-            if (dxe == 0 && dsh && ࢸ == 0 && !court.CheckBlockIsMove() && !mCurTile.flj && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
+            if (dxe == 0 && dsh && ࢸ == 0 && !court.CheckBlockIsMove() && !mCurTile.mFollowingPath && !mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck())
             {
                 // This tutorial step stops the lock and puts the piece back at spawn row 8,
                 // centred for a width of 5.
@@ -2319,7 +2319,7 @@ public partial class GameRunControler : MonoBehaviour {
                 if (ࢪ == 1)
                 {
                     AddVideo_mTile(mCurTile);
-                    AddVideo_mDownTime(due - 1, mCurTile.getShape(), mCurTile.getOffsetX(), mCurTile.getOffsetY(), (float)gameManager.showSpeed);
+                    AddVideo_mDownTime(mVideoRecordCount - 1, mCurTile.getShape(), mCurTile.getOffsetX(), mCurTile.getOffsetY(), (float)gameManager.showSpeed);
                 }
                 dsj = false;
                 dsi = false;
@@ -2331,13 +2331,13 @@ public partial class GameRunControler : MonoBehaviour {
                 else
                 {
                     // Each lock counts as one step, except during tutorial step 156.
-                    gameManager.hng = gameManager.hng + 1U;
+                    gameManager.usedSteps = gameManager.usedSteps + 1U;
                 }
 
 
-                if (gameManager.moveType > 0 && gameManager.cxt == 1)
+                if (gameManager.moveType > 0 && gameManager.ViewMoveCountType == 1)
                 {
-                    gameManager.ࢳ = gameManager.ࢳ + 1;
+                    gameManager.viewMoveLockCount = gameManager.viewMoveLockCount + 1;
                 }
                 // ࢻ > 1 counts as a spin lock. Each spin in a row raises the effect level, and it
                 // stops at Spin4. Outside mode 3 it is worth 200 points.
@@ -2371,7 +2371,7 @@ public partial class GameRunControler : MonoBehaviour {
                     {
                         ࠀࣻ(base.gameObject);
                     }
-                    ࡹ.setPressState();
+                    mLineClearAnim.setPressState();
                     if (GlobalGameDate.ࢪ == 1)
                     {
                         GlobalGameDate.TaskCount(6, array7[0]);
@@ -2383,8 +2383,8 @@ public partial class GameRunControler : MonoBehaviour {
                     }
                     ࡂ = true;
                     ࢬ = 0;
-                    dtp = dup[array7[4]].bnk;
-                    dtq = dup[array7[4]].ࡡ;
+                    mLastClearColumn = dup[array7[4]].bnk;
+                    mLastClearRow = dup[array7[4]].ࡡ;
                     dve++;
                     if(GlobalGameDate.eos == 0)
                     {
@@ -2392,7 +2392,7 @@ public partial class GameRunControler : MonoBehaviour {
                     }
                     if (GlobalGameDate.eot == 2)
                     {
-                        CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), drd.gameObject.transform, Court.ࣉ * 5, -array7[4] * Court.bnn, array7[0]);
+                        CreatFuwenScore(resourcesManager.GetObj(effectNames[10]), mFuwenScoreTarget.gameObject.transform, Court.ࣉ * 5, -array7[4] * Court.bnn, array7[0]);
                     }
                     // Modes 2 and 3 count combos per lock here and play milestone sounds at exact
                     // combo values (2, 5, 10, 20, 30). Other modes do this in the clear
@@ -2429,7 +2429,7 @@ public partial class GameRunControler : MonoBehaviour {
                             }
                         }
                     }
-                    ࡖ = ࡖ + array7[0];
+                    mChainLineCount = mChainLineCount + array7[0];
 
                     if (dtr >= 7)
                     {
@@ -2437,19 +2437,19 @@ public partial class GameRunControler : MonoBehaviour {
                         {
                             case 0:
                             case 7:
-                                dwn = dwj[UnityEngine.Random.Range(0, dwj.Length)];
+                                dwn = mComboSoundsAfter0[UnityEngine.Random.Range(0, mComboSoundsAfter0.Length)];
                                 break;
                             case 5:
-                                dwn = dwk[UnityEngine.Random.Range(0, dwk.Length)];
+                                dwn = mComboSoundsAfter5[UnityEngine.Random.Range(0, mComboSoundsAfter5.Length)];
                                 break;
                             case 4:
-                                dwn = dwl[UnityEngine.Random.Range(0, dwl.Length)];
+                                dwn = mComboSoundsAfter4[UnityEngine.Random.Range(0, mComboSoundsAfter4.Length)];
                                 break;
                             case 1:
-                                dwn = dwm[UnityEngine.Random.Range(0, dwm.Length)];
+                                dwn = mComboSoundsAfter1[UnityEngine.Random.Range(0, mComboSoundsAfter1.Length)];
                                 break;
                             case 3:
-                                dwn = ࢱࠧ[UnityEngine.Random.Range(0, ࢱࠧ.Length)];
+                                dwn = mComboSoundsAfter3[UnityEngine.Random.Range(0, mComboSoundsAfter3.Length)];
                                 break;
                         }
                         ࢃࣧ.mGameMusicAudioContronler.PlaySpecialSoundNow(2, 3 + dwn);
@@ -2469,7 +2469,7 @@ public partial class GameRunControler : MonoBehaviour {
                         UIAnimationButton component = gameObject2.GetComponentInChildren<UIAnimationButton>();
                         component.SetSkin(gameManager.ࢹ.ToString());
                         MoveObject component2 = gameObject2.GetComponent<MoveObject>();
-                        component2.MoveDestinationGo = dvj.transform;
+                        component2.MoveDestinationGo = mGoalNumber.transform;
                         gameObject2.SetActive(false);
                         ࠨ.Add(gameObject2);
                         dtz++;
@@ -2577,7 +2577,7 @@ public partial class GameRunControler : MonoBehaviour {
 
                     // Energy is drained when nothing is cleared: 1 for each empty lock with dts 2,
                     // or 1 for every second empty lock with dts 1.
-                    if (dts == 2 && gameManager.ࡸ)
+                    if (dts == 2 && gameManager.bDrainEnergyOnNoClear)
                     {
                         if (dto > 0)
                         {
@@ -2585,7 +2585,7 @@ public partial class GameRunControler : MonoBehaviour {
                             ShowEnergyAnim(true, dto);
                         }
                     }
-                    else if (dts == 1 && gameManager.ࡸ)
+                    else if (dts == 1 && gameManager.bDrainEnergyOnNoClear)
                     {
                         ࢬ++;
                         if (ࢬ >= 2)
@@ -2672,11 +2672,11 @@ public partial class GameRunControler : MonoBehaviour {
                         return;
                     }
                 }
-                else if(ࢪ == 2 && videoControlers.Count > due && videoControlers[mCurTile.m_Tileindex].fru > 0f && videoControlers[mCurTile.m_Tileindex].fru <= (float)gameManager.showSpeed)
+                else if(ࢪ == 2 && videoControlers.Count > mVideoRecordCount && videoControlers[mCurTile.m_Tileindex].downTime > 0f && videoControlers[mCurTile.m_Tileindex].downTime <= (float)gameManager.showSpeed)
                 {
            
-                    mCurTile.SetMTile(videoControlers[mCurTile.m_Tileindex].frs, true);
-                    mCurTile.setOffset(videoControlers[mCurTile.m_Tileindex].ࢍ, videoControlers[mCurTile.m_Tileindex].frt);
+                    mCurTile.SetMTile(videoControlers[mCurTile.m_Tileindex].shape, true);
+                    mCurTile.setOffset(videoControlers[mCurTile.m_Tileindex].offsetX, videoControlers[mCurTile.m_Tileindex].offsetY);
                     mCurTile.CheckLinkBlock();
                     ࠤ = false;
                     dsh = true;
@@ -2684,7 +2684,7 @@ public partial class GameRunControler : MonoBehaviour {
 
                     ClearYushe();
                 }
-                else if (ࡊ > ࡧ)
+                else if (ࡊ > mFallInterval)
                 {
                     ࡊ = 0f;
                     if(GlobalGameDate.eos != 0)
@@ -2845,14 +2845,14 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void CreatAssistEffect(GameObject prefab)
     {
-        ࡀ = CreatObj(prefab, 0f, 0f, 1100f, ࢃࣧ.GUIParent);
-        dsp = true;
+        mAssistEffect = CreatObj(prefab, 0f, 0f, 1100f, ࢃࣧ.GUIParent);
+        mIsLevelPassed = true;
         StartCoroutine(ShowOver());
 
         IEnumerator<object> ShowOver()
         {
             float wait = 2f;
-            while (wait > 0f && ࡀ != null && ࡀ.activeSelf)
+            while (wait > 0f && mAssistEffect != null && mAssistEffect.activeSelf)
             {
                 wait -= Time.deltaTime;
                 yield return null;
@@ -2869,7 +2869,7 @@ public partial class GameRunControler : MonoBehaviour {
     private void CreatShowTime()
     {
         CreatObj(resourcesManager.GetObj(effectNames[15]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
-        drf = resourcesManager.GetObj(effectNames[28]);
+        mLeftoverFlyerPrefab = resourcesManager.GetObj(effectNames[28]);
         int left = 0;
         if (gameManager.failType == 1)
         {
@@ -2877,7 +2877,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
         else if (gameManager.failType == 2)
         {
-            left = gameManager.failBelow - (int)gameManager.hng;
+            left = gameManager.failBelow - (int)gameManager.usedSteps;
         }
         dwz.Clear();
         CourtTile[,] matrix = court.getMatrix();
@@ -2893,7 +2893,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
         dxa = 0f;
         dxb = 0;
-        if (dwz.Count > 0 && drf != null && drf.GetComponent<MoveObject>() != null)
+        if (dwz.Count > 0 && mLeftoverFlyerPrefab != null && mLeftoverFlyerPrefab.GetComponent<MoveObject>() != null)
         {
             ࠇࢾ = 1;
             StartCoroutine(SpendOver());
@@ -2921,7 +2921,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool CanSteer()
     {
-        return !(mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.flj || dsh || ࢸ != 0);
+        return !(mCurTile == null || !mCurTile.CheckTileVisible() || mCurTile.mFollowingPath || dsh || ࢸ != 0);
     }
 
     private bool moveLeft()
@@ -3078,7 +3078,7 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private bool UpdateDaoju()
     {
-        return dux != null;
+        return mBoardItemEffect != null;
     }
 
     /// <summary>
@@ -3118,10 +3118,10 @@ public partial class GameRunControler : MonoBehaviour {
                     // The same board items as the pets' skills: 7 split, 8 wish, 9 avalanche.
                     ࢇࡑ = goods - 6;
                     ࢆ = true;
-                    dux = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
-                    if (dux != null)
+                    mBoardItemEffect = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
+                    if (mBoardItemEffect != null)
                     {
-                        UIAnimationLockButton anim = dux.GetComponent<UIAnimationLockButton>();
+                        UIAnimationLockButton anim = mBoardItemEffect.GetComponent<UIAnimationLockButton>();
                         if (anim != null)
                         {
                             anim.showType = goods - 5;
@@ -3157,7 +3157,7 @@ public partial class GameRunControler : MonoBehaviour {
             int[] removed = court.eliminateRows(Court.COURT_HEIGHT - 1, 1, this, true);
             CreatRomoveAnim(removed[2] - 46);
         }
-        dtt = true;
+        mForceDropPass = true;
         SetShake();
         return true;
     }
@@ -3173,21 +3173,21 @@ public partial class GameRunControler : MonoBehaviour {
             CreatRomoveAnim(removed[2] - 46);
         }
         CreatObj(resourcesManager.GetObj(effectNames[29]), 0f, 0f, 0f, mMainUILayerObj);
-        dtt = true;
+        mForceDropPass = true;
         SetShake();
     }
 
     /// <summary>
-    /// A short jolt of the board: it grows a little and eases back (dwp in UpdateGameRun).
+    /// A short jolt of the board: it grows a little and eases back (mScaleEasing in UpdateGameRun).
     /// </summary>
     private void SetShake()
     {
-        if (dwp)
+        if (mScaleEasing)
         {
             return;
         }
         transform.localScale = CTools.getVector3(1.02f, 1.02f, 1f);
-        dwp = true;
+        mScaleEasing = true;
     }
 
     /// <summary>
@@ -3197,11 +3197,11 @@ public partial class GameRunControler : MonoBehaviour {
     {
         VideoControler video = new VideoControler();
         video.record = tile.m_Tileindex;
-        video.frs = tile.getShape();
-        video.ࢍ = tile.getOffsetX();
-        video.frt = tile.getOffsetY();
+        video.shape = tile.getShape();
+        video.offsetX = tile.getOffsetX();
+        video.offsetY = tile.getOffsetY();
         videoControlers.Add(video);
-        due++;
+        mVideoRecordCount++;
     }
 
     /// <summary>
@@ -3213,10 +3213,10 @@ public partial class GameRunControler : MonoBehaviour {
         {
             return;
         }
-        videoControlers[index].frs = shape;
-        videoControlers[index].ࢍ = x;
-        videoControlers[index].frt = y;
-        videoControlers[index].fru = time;
+        videoControlers[index].shape = shape;
+        videoControlers[index].offsetX = x;
+        videoControlers[index].offsetY = y;
+        videoControlers[index].downTime = time;
     }
 
     /// <summary>

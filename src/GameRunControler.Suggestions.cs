@@ -287,7 +287,7 @@ public partial class GameRunControler : MonoBehaviour
 			mOverCheckItem.Add (currentCanMove);
 			currentCanMove.mRotateIndex = mCurDaojuIndex;
 			checkItems [mCurDaojuIndex - 1, 0] = currentCanMove;
-			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
+			mPreviewPath1 = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 	}
 
@@ -313,7 +313,7 @@ public partial class GameRunControler : MonoBehaviour
 			mOverCheckItem.Add (flag);
 			flag.mRotateIndex = mCurDaojuIndex;
 			checkItems [mCurDaojuIndex - 1, 0] = flag;
-			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
+			mPreviewPath1 = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 
 		// The checked flags are cleared before each slot, so candidates rejected for one slot are
@@ -390,7 +390,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag3);
 						flag3.mRotateIndex = mCurDaojuIndex;
 						checkItems [mCurDaojuIndex - 1, 3] = flag3;
-						dut = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
+						mPreviewPath4 = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
 						break;
 					}
 				} else {
@@ -428,7 +428,7 @@ public partial class GameRunControler : MonoBehaviour
 			mOverCheckItem.Add (flag);
             flag.mRotateIndex = mCurDaojuIndex;
 			checkItems [mCurDaojuIndex - 1, 0] = flag;
-			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
+			mPreviewPath1 = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 		ClearCheckItemCheckOK ();
 		CheckItem flag2 =SetMYuSheTile (mCheckItem1, flag,null,null);
@@ -499,7 +499,7 @@ public partial class GameRunControler : MonoBehaviour
 						mOverCheckItem.Add (flag3);
 						flag3.mRotateIndex = mCurDaojuIndex;
 						checkItems [mCurDaojuIndex - 1, 3] = flag3;
-						dut = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
+						mPreviewPath4 = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
 						break;
 					}
 				} else {
@@ -551,7 +551,7 @@ public partial class GameRunControler : MonoBehaviour
 			mCurTileFlash.CheckLinkBlock ();
 			mCurTileFlash.setOffset (checkItem0.offsetX, checkItem0.offsetY);
 			mOverCheckItem.Add (checkItem0);
-			duq = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
+			mPreviewPath1 = SetPath (blockCells [mCurDaojuIndex - 1, 0]);
 		}
 		CheckItem checkItem1 = checkItems [mCurDaojuIndex - 1, 1];
         if (checkItem1 != null) {
@@ -584,7 +584,7 @@ public partial class GameRunControler : MonoBehaviour
 			mCheckItem3.CheckLinkBlock ();
 			mCheckItem3.setOffset (checkItem3.offsetX, checkItem3.offsetY);
 			mOverCheckItem.Add (checkItem3);
-			dut = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
+			mPreviewPath4 = SetPath (blockCells [mCurDaojuIndex - 1, 3]);
 		}
 		if (GlobalGameDate.ࢪ == 0 && GlobalGameDate.eos != 2 && GlobalGameDate.eos != 3) {
 			cc += Time.deltaTime;

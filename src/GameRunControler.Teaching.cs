@@ -226,7 +226,7 @@ public partial class GameRunControler : MonoBehaviour
                 // The hand points at goods slot 3, offset by +84 on x and -158 on y. With the slot
                 // at (100, 0) the hand sits at (184, -158). mGoodItems must have at least four
                 // entries.
-                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84, mCurTileFlash.fkz[3].transform.localPosition.y - 158, 0);
+                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[3].transform.localPosition.x + 84, mCurTileFlash.mBlocks[3].transform.localPosition.y - 158, 0);
             }
             else if (GlobalGameDate.enx == 40 && dwe.GetTeachType() == 0)
             {
@@ -447,7 +447,7 @@ public partial class GameRunControler : MonoBehaviour
                 {
                     GlobalGameDate.enx = 35;
                     ࢴ.gameObject.SetActive(true);
-                    ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84, mCurTileFlash.fkz[3].transform.localPosition.y - 158, 0);
+                    ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[3].transform.localPosition.x + 84, mCurTileFlash.mBlocks[3].transform.localPosition.y - 158, 0);
                 }
             }
             else if (GlobalGameDate.enx == 65 && !dwe.GetMove())
@@ -534,7 +534,7 @@ public partial class GameRunControler : MonoBehaviour
 				GlobalGameDate.enx = 25;
 				dqs = 6.0f;
                 ࢴ.gameObject.SetActive(true);
-                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84, mCurTileFlash.fkz[3].transform.localPosition.y - 158, 0);
+                ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[3].transform.localPosition.x + 84, mCurTileFlash.mBlocks[3].transform.localPosition.y - 158, 0);
                 // Marks the preset pieces for the first tutorial phase.
                 SetYuSheTeach(1);
             }
@@ -1104,9 +1104,9 @@ public partial class GameRunControler : MonoBehaviour
 	/// </summary>
 	private void paintGame()
 	{
-		if (gameManager != null && drc != null)
+		if (gameManager != null && mScoreLabel != null)
 		{
-			drc.text = gameManager.showScore.ToString();
+			mScoreLabel.text = gameManager.showScore.ToString();
 		}
 	}
 }

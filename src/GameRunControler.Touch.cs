@@ -107,7 +107,7 @@ public partial class GameRunControler : MonoBehaviour {
             GameRunControler.videoIndex++;
             if (GameRunControler.videoIndex < GameRunControler.videoControlers.Count)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, gameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0],BuildBlockList, gameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetX, GameRunControler.videoControlers[GameRunControler.videoIndex].shape, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetY, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
                 mNext1ForNextTile.m_Tileindex = videoIndex;
 
             }else{
@@ -182,7 +182,7 @@ public partial class GameRunControler : MonoBehaviour {
             GameRunControler.videoIndex++;
             if (GameRunControler.videoIndex < GameRunControler.videoControlers.Count)
             {
-                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, gameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].ࢍ, GameRunControler.videoControlers[GameRunControler.videoIndex].frs, GameRunControler.videoControlers[GameRunControler.videoIndex].frt, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
+                mNext1ForNextTile = new TileShow(mNextTileTransforms[0], BuildBlockList, gameManager, GameRunControler.videoControlers[GameRunControler.videoIndex].record, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetX, GameRunControler.videoControlers[GameRunControler.videoIndex].shape, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetY, GameRunControler.videoControlers[GameRunControler.videoIndex].offsetColorIndex);
             }
             else
             {
@@ -313,7 +313,7 @@ public partial class GameRunControler : MonoBehaviour {
         }
 		// Both bonuses multiply together. For example, a 20% bonus with rate 0.5 on 1000 points
 		// gives 1000 × 1.2 × 1.5 = 1800. The cast to int truncates the fraction.
-		scoreForLines=(int)(scoreForLines*(float)(1+(float)GlobalGameDate.eon/100)*(float)(1+(float)GlobalGameDate.epm));
+		scoreForLines=(int)(scoreForLines*(float)(1+(float)GlobalGameDate.scoreBonusPercent/100)*(float)(1+(float)GlobalGameDate.epm));
 		return scoreForLines;
 	}
     
@@ -728,11 +728,11 @@ public partial class GameRunControler : MonoBehaviour {
     /// </summary>
     private void SetEliminateBlockRow(int rows)
     {
-        if (ࡌ == null && BuildBlockList != null && BuildBlockList.Length > 0 && BuildBlockList[0] != null)
+        if (mRubblePrefab == null && BuildBlockList != null && BuildBlockList.Length > 0 && BuildBlockList[0] != null)
         {
-            ࡌ = BuildBlockList[0].gameObject;
+            mRubblePrefab = BuildBlockList[0].gameObject;
         }
-        court.SetCrazyMode(ࡌ, mMainUILayerObj, rows, 800f, -1, this);
+        court.SetCrazyMode(mRubblePrefab, mMainUILayerObj, rows, 800f, -1, this);
         mCountForNextNoHaveEliminate = 0;
     }
 

@@ -226,7 +226,7 @@ public partial class GameRunControler : MonoBehaviour {
 			// Second 0 is excluded so nothing fires at the start of a level.
 			if (physicsFrameNumRemainder == 0 && physicsFrameNum != 0 && !GlobalGameDate.epo) {
 				GlobalGameDate.epo = true;
-				dqv[GlobalGameDate.ࡼ-1].transform.position = ࢎ.transform.position;
+				dqv[GlobalGameDate.ࡼ-1].transform.position = mPetSkillAnchor.transform.position;
 			
 				if (GlobalGameDate.ࡼ == 2 || GlobalGameDate.ࡼ == 4 || GlobalGameDate.ࡼ == 6) {
 					GlobalGameDate.epo = true;
@@ -276,7 +276,7 @@ public partial class GameRunControler : MonoBehaviour {
 				ࢆ = true;
 				ࢇࡑ = 2;
 				GameObject obj_clear = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
-				dux = obj_clear;
+				mBoardItemEffect = obj_clear;
 				UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
 				cmp_clear.showType = 3;
 				cmp_clear.setPressState();
@@ -296,7 +296,7 @@ public partial class GameRunControler : MonoBehaviour {
 				// While ࢪ is 1, the skill and its play time are recorded into dul for replay.
 				if (ࢪ == 1) {
 					VideoSkillControler video = new VideoSkillControler();
-					video.fry = 2;
+					video.skillType = 2;
 					video.ࠒ = (float)gameManager.showSpeed; 
 					skillVideos.Add(video);
 					duk++;
@@ -330,7 +330,7 @@ public partial class GameRunControler : MonoBehaviour {
 					ࢆ = true;
 					ࢇࡑ = 1;
 					GameObject obj_clear = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
-					dux = obj_clear;
+					mBoardItemEffect = obj_clear;
 					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
 					cmp_clear.showType = 2;
 					cmp_clear.setPressState();
@@ -347,7 +347,7 @@ public partial class GameRunControler : MonoBehaviour {
 				
 					if (ࢪ == 1) {
 						VideoSkillControler video = new VideoSkillControler();
-						video.fry = 1;
+						video.skillType = 1;
 					    video.ࠒ = (float)gameManager.showSpeed; 
 						skillVideos.Add(video);
 						duk++;
@@ -378,7 +378,7 @@ public partial class GameRunControler : MonoBehaviour {
 					ࢆ = true;
 					ࢇࡑ = 3;
 					GameObject obj_clear = CreatObj(resourcesManager.GetObj(effectNames[ࡾ]), 250f, -750f, 0f, mMainUILayerObj);
-					dux = obj_clear;
+					mBoardItemEffect = obj_clear;
 					UIAnimationLockButton cmp_clear = obj_clear.GetComponent<UIAnimationLockButton>();
 					cmp_clear.showType = 4;
 					cmp_clear.setPressState();
@@ -395,7 +395,7 @@ public partial class GameRunControler : MonoBehaviour {
 				
 					if (ࢪ == 1) {
 						VideoSkillControler video = new VideoSkillControler();
-						video.fry = 3;
+						video.skillType = 3;
 					    video.ࠒ = (float)gameManager.showSpeed;
 						skillVideos.Add(video);
 						duk++;
@@ -420,29 +420,29 @@ public partial class GameRunControler : MonoBehaviour {
 	private void UpdateGameRun() {
 		
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home)) {
-			if (GameTeachData.ࡥ == 0 && CTools.GetCanOnClick(ࣆ)) {
+			if (GameTeachData.ࡥ == 0 && CTools.GetCanOnClick(PauseButton)) {
 				Button_Pause(null);
 			}
 		}
 		
-		// dxe cycles 0..eob-1; work gated on dxe == 0 (labels, countdown, warnings) runs once
-		// every eob frames.
+		// dxe cycles 0..refreshFrameCycle-1; work gated on dxe == 0 (labels, countdown, warnings) runs once
+		// every refreshFrameCycle frames.
 		dxe++;
-		if (dxe >= GlobalGameDate.eob) {
+		if (dxe >= GlobalGameDate.refreshFrameCycle) {
 			dxe = 0;
 		}
 		// Eases the screen scale back to 1 by 10% of the gap per frame and snaps once within 0.01.
-		if (dwp) {
+		if (mScaleEasing) {
 			transform.localScale = Vector3.Lerp(transform.localScale, CTools.getVector3(1f, 1f, 1f), 0.1f);
 			if (Mathf.Abs(transform.localScale.x-1f) <= 0.01f) {
-				dwp = false;
+				mScaleEasing = false;
 				transform.localScale = CTools.getVector3(1f, 1f, 1f);
 			}
 		}
 		
 		// Input, scale easing and the frame counter above still run while paused; everything below
 		// does not.
-		if (GlobalGameDate.enw || ! showOver) {
+		if (GlobalGameDate.pauseGameRun || ! showOver) {
 			return;
 		}
 		
@@ -451,7 +451,7 @@ public partial class GameRunControler : MonoBehaviour {
 		SetFenliDizhan();
 		
 		if (dxe == 0) {
-			drc.text = gameManager.showScore.ToString();
+			mScoreLabel.text = gameManager.showScore.ToString();
 		}
 		
 		// Any nonzero dsk freezes the rest of the game logic for this frame.
@@ -459,18 +459,18 @@ public partial class GameRunControler : MonoBehaviour {
 			return;
 		}
 		
-		// dsq > 0 means the death animation is running: one row per 0.05 s from dss down to
-		// Court.bno, then the fail screen.
+		// dsq > 0 means the death animation is running: one row per 0.05 s from mDieAnimRow down to
+		// Court.COURT_HIDDEN_ROWS, then the fail screen.
 		if (dsq > 0) {
 			
 			dsr -= Time.deltaTime;
 			if (dsr <= 0) {
 				
 				dsr = 0.05f;
-				dss -= 1;
+				mDieAnimRow -= 1;
 				
-				if (dss >= Court.bno) {
-					court.SetAnimDieOver(dss);
+				if (mDieAnimRow >= Court.COURT_HIDDEN_ROWS) {
+					court.SetAnimDieOver(mDieAnimRow);
 				}
 				
 				else {
@@ -577,9 +577,9 @@ public partial class GameRunControler : MonoBehaviour {
 				int minute = second / 60;
 				int sec = second % 60;
 		       
-				if (dvj != null) {
-					dvj.lenghtNum = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
-					dvj.Init();
+				if (mGoalNumber != null) {
+					mGoalNumber.lenghtNum = Int32.Parse(CTools.getNumString(minute.ToString(), 1) + CTools.getNumString(sec.ToString(), 2));
+					mGoalNumber.Init();
 				}
 			}
 			
@@ -589,7 +589,7 @@ public partial class GameRunControler : MonoBehaviour {
 				gameManager.showSpeed += Time.deltaTime;
 			}
 			
-			// When ࢎ is 1 the elapsed time stops at the limit cxi.
+			// When failType is 1 the elapsed time stops at the limit failBelow.
 			if (gameManager.failType == 1 && (float)gameManager.showSpeed > gameManager.failBelow) {
 				gameManager.showSpeed = gameManager.failBelow;
 			}
@@ -625,11 +625,11 @@ public partial class GameRunControler : MonoBehaviour {
 				chuckPetReleaseSkillAnimation();
 				chuckPetSkillRelease();
 				
-				dst += Time.deltaTime;
+				mItemAnimTimer += Time.deltaTime;
 				// Idle pets play a random flourish every 5 to 10 seconds.
-				if (dst >= dsu) {
-					dst = 0f;
-					dsu = UnityEngine.Random.Range(5f, 10f);
+				if (mItemAnimTimer >= mItemAnimInterval) {
+					mItemAnimTimer = 0f;
+					mItemAnimInterval = UnityEngine.Random.Range(5f, 10f);
 					for (int j = 0; j < ImageOrder.Length; j++) {
 						if (ImageOrder[j].lastAnimName == ImageOrder[j].presAnim) {
 							ImageOrder[j].setPressState2();
@@ -646,10 +646,10 @@ public partial class GameRunControler : MonoBehaviour {
 						if (dqs >= 5f) {
 							ࢴ.gameObject.SetActive(true);
 							if (mCurTileFlash.getShape() >= TileShow.T1 &&  mCurTileFlash.getShape() < TileShow.T1+4) {
-								ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[0].transform.localPosition.x + 84f, mCurTileFlash.fkz[0].transform.localPosition.y - 158f, 0f);
+								ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[0].transform.localPosition.x + 84f, mCurTileFlash.mBlocks[0].transform.localPosition.y - 158f, 0f);
 							}
 							else {
-								ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.fkz[3].transform.localPosition.x + 84f, mCurTileFlash.fkz[3].transform.localPosition.y - 158f, 0f);
+								ࢴ.transform.localPosition = CTools.getVector3(mCurTileFlash.mBlocks[3].transform.localPosition.x + 84f, mCurTileFlash.mBlocks[3].transform.localPosition.y - 158f, 0f);
 							}
 						}
 					}
@@ -663,10 +663,10 @@ public partial class GameRunControler : MonoBehaviour {
 							mCurTile.SetTileVisible(false);
 							ClearYushe();
 							
-							ࢄ = true;
+							mWaitTimeoutEffect = true;
 							ࢃࣧ.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickBlackPhoneGirl);
 							
-							ࡓ = CTools.CreatObj(resourcesManager.GetObj(effectNames[13]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
+							mTimeoutEffect = CTools.CreatObj(resourcesManager.GetObj(effectNames[13]), 0f, 100f, 1100f, ࢃࣧ.GUIParent);
 						}
 						return;
 					}
@@ -772,7 +772,7 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		if (dsm == -1 && dtz == 0) {
 			dsm = -4;
-			if ( dsp) {
+			if ( mIsLevelPassed) {
 				GameOver(0);
 			}
 			
@@ -783,12 +783,12 @@ public partial class GameRunControler : MonoBehaviour {
 		
 		
 		
-		if (gameManager.moveType > 0 && gameManager.cxt == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
+		if (gameManager.moveType > 0 && gameManager.ViewMoveCountType == 0 && ! GlobalGameDate.ࢇ && dsm == 0) {
 			
 			gameManager.ࢴ += Time.deltaTime;
 			// Gravity moves the piece only when nothing else is moving, no effect is active and
 			// the court has settled.
-			if (gameManager.ࢴ >= gameManager.ࢷ && ࢸ == 0 && ࢇࡑ == 0 && ! ࠤ && ! dsh && ! court.CheckBlockIsMove() && ! mCurTile.flj && ! mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck()) {
+			if (gameManager.ࢴ >= gameManager.ࢷ && ࢸ == 0 && ࢇࡑ == 0 && ! ࠤ && ! dsh && ! court.CheckBlockIsMove() && ! mCurTile.mFollowingPath && ! mCurTile.CheckBlockIsMove() && court.CheckBlockIsCheck()) {
 				int downStep = mCurTile.CheckMoveDownOnCourt(court, gameManager.ViewMoveStep);
 				if (downStep > 0) {
 					mCurTile.setOffsetY(mCurTile.getOffsetY()-downStep);
@@ -862,19 +862,19 @@ public partial class GameRunControler : MonoBehaviour {
 	
 	/// <summary>
 	/// Drives the board item that a pet or a bought good released (ࢇࡑ 1 split, 2 wish, 3
-	/// avalanche). Once its effect dux has played, the board changes and dsc hands play back after
+	/// avalanche). Once its effect mBoardItemEffect has played, the board changes and dsc hands play back after
 	/// a short pause; the clear loop then lets the loose blocks fall and counts the lines.
 	/// </summary>
 	private void SetFenliDizhan() {
-		if (ࢇࡑ == 0 || dux == null) {
+		if (ࢇࡑ == 0 || mBoardItemEffect == null) {
 			return;
 		}
-		UIAnimationLockButton anim = dux.GetComponent<UIAnimationLockButton>();
+		UIAnimationLockButton anim = mBoardItemEffect.GetComponent<UIAnimationLockButton>();
 		if (anim != null && !anim.IsNormal()) {
 			return;
 		}
-		Destroy(dux);
-		dux = null;
+		Destroy(mBoardItemEffect);
+		mBoardItemEffect = null;
 		
 		if (ࢇࡑ == 1) {
 			// Split: every block loses its links and falls on its own.
@@ -893,11 +893,11 @@ public partial class GameRunControler : MonoBehaviour {
 		}
 		else if (ࢇࡑ == 3) {
 			// Avalanche: three waves, each taking the bottom row; two more follow at the end of
-			// the chain through drx.
-			drx = 2;
+			// the chain through mAvalancheWavesLeft.
+			mAvalancheWavesLeft = 2;
 			XuebengShowOK(null);
 		}
-		dtt = true;
+		mForceDropPass = true;
 		dsc = 0.3f;
 		if (onRemoveAnimOver != null) {
 			onRemoveAnimOver(base.gameObject);
@@ -906,7 +906,7 @@ public partial class GameRunControler : MonoBehaviour {
 	
 	/// <summary>
 	/// In the weekly gem contest (eot) the counter dqt shows the runes won, rising toward the total
-	/// once every eob frames.
+	/// once every refreshFrameCycle frames.
 	/// </summary>
 	private void UpdateFuwenList() {
 		if (GlobalGameDate.eot <= 0 || dqt == null || dxe != 0) {
@@ -927,7 +927,7 @@ public partial class GameRunControler : MonoBehaviour {
 			low = gameManager.failBelow - (float)gameManager.showSpeed <= 10;
 		}
 		else if (gameManager.failType == 2) {
-			low = gameManager.failBelow - (int)gameManager.hng <= 5;
+			low = gameManager.failBelow - (int)gameManager.usedSteps <= 5;
 		}
 		if (hide || !low) {
 			if (duw != null) {
@@ -1012,14 +1012,14 @@ public partial class GameRunControler : MonoBehaviour {
 			mGameStartGo.SetActive(false);
 		}
 		// The gravity step shortens by 0.05 s for each speed level above 1, down to 0.05 s.
-		ࡧ = Mathf.Max(0.05f, 1f - 0.05f * ((int)ࡦ - 1));
+		mFallInterval = Mathf.Max(0.05f, 1f - 0.05f * ((int)ࡦ - 1));
 		// The board zooms in from the 0.8 that GameRunShowOK gave it.
-		dwp = true;
+		mScaleEasing = true;
 		if (gameManager.isCrazyModel) {
 			dts = 2;
 			dto = 7;
 			if (BuildBlockList != null && BuildBlockList.Length > 0 && BuildBlockList[0] != null) {
-				ࡌ = BuildBlockList[0].gameObject;
+				mRubblePrefab = BuildBlockList[0].gameObject;
 			}
 			SetCrazyAnimVisible(true);
 			ShowEnergyAnim(false, dto);

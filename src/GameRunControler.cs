@@ -623,11 +623,11 @@ public partial class GameRunControler : MonoBehaviour
     public void setTouchKetLocationHandle()
     {
 
-        foreach (var key in GlobalGameDate.erb.Keys)
+        foreach (var key in GlobalGameDate.touchKeyLayout.Keys)
         {
-            var index = GlobalGameDate.erb[key];
+            var index = GlobalGameDate.touchKeyLayout[key];
 
-            // Each entry of GlobalGameDate.erb moves the button stored under that key to the
+            // Each entry of GlobalGameDate.touchKeyLayout moves the button stored under that key to the
             // default position of keyNames[value]. For example, a value of 2 places the button
             // where "RightRotate" sits by default. Every key must already be in keyButtonMap, or
             // the lookup throws KeyNotFoundException. The position set is the world position, not
@@ -721,7 +721,7 @@ public partial class GameRunControler : MonoBehaviour
     /// </summary>
     public void InitStart()
     {
-        GameMailControler.cuf = true;
+        GameMailControler.bReloadMails = true;
         GameTeachData.ࡺ = 0;
         // This forces a full collection at round start so the pause lands before play rather than
         // during it.
@@ -1124,7 +1124,7 @@ public partial class GameRunControler : MonoBehaviour
         {
             KeyButtons[i].onPress = Button_RotatePress;
         }
-        ࣆ.onClick = Button_Pause;
+        PauseButton.onClick = Button_Pause;
         Button_Menu.onClick = Button_TaskShow;
         // The mode button shows the sprite of the mode a tap changes to (initModleState); the tap
         // reaches Button_NewChangeMode, which takes the mode from the sprite's name.
@@ -1258,10 +1258,10 @@ public partial class GameRunControler : MonoBehaviour
             Destroy(gameManager.gameObject);
             gameManager = null;
         }
-        if (dvp != null)
+        if (mSteelLayerObj != null)
         {
-            Destroy(dvp);
-            dvp = null;
+            Destroy(mSteelLayerObj);
+            mSteelLayerObj = null;
         }
         TileShow[] pieces = { mCurTile, mXiaYiKuai, mXiaXiaYiKuai, mNext1ForNextTile, mTileFlyTo, mCurTileFlash, mCheckItem1, mCheckItem2, mCheckItem3, mDaoItemTile1, dtc, dtd, dte, ࢣ };
         for (int i = 0; i < pieces.Length; i++)
@@ -1293,7 +1293,7 @@ public partial class GameRunControler : MonoBehaviour
             }
         }
         ࠨ.Clear();
-        dws.Clear();
+        mFlyObjQueue.Clear();
         dwz.Clear();
         mbStartGame = false;
         dsm = 0;
@@ -1413,7 +1413,7 @@ public partial class GameRunControler : MonoBehaviour
             guiControler.mGameMusicAudioContronler.PlayEffectSound(GameMusicAudioContronler.mSeClickWanPhone);
             dsq = 1;
             dsr = 0.05f;
-            dss = Court.COURT_HEIGHT;
+            mDieAnimRow = Court.COURT_HEIGHT;
         }
     }
 

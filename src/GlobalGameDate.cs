@@ -123,7 +123,7 @@ public static class GlobalGameDate
     public static ObscuredFloat ࡃ;
     public static ObscuredFloat ࢱ;
     public static ObscuredFloat epm;
-    public static ObscuredFloat eon;
+    public static ObscuredFloat scoreBonusPercent;
     #endregion
 
     #region 玩家 player
@@ -185,7 +185,7 @@ public static class GlobalGameDate
     public static int[] mGoods = new int[3];
     public static int array_LevelGetGold;
     /// <summary>Negative while the flash (闪电战) is locked: it opens once level 10 is passed.</summary>
-    public static int flashOpenLevel { get { return ࡘ >= 10 ? 10 : -1; } }
+    public static int flashOpenLevel { get { return passedLevelCount >= 10 ? 10 : -1; } }
     public static int mGuanZhangNum;
     public static int currentLevel;
     public static int selectLevel;
@@ -216,7 +216,7 @@ public static class GlobalGameDate
     /// <summary>True while a teaching runs.</summary>
     public static bool ࢇ;
     public static bool env;
-    public static bool enw;
+    public static bool pauseGameRun;
     /// <summary>Game mode: 0 levels, 1 flash (闪电战), 2 classic, 3 speed.</summary>
     public static int eos;
     /// <summary>Weekly gem race (宝石周赛) type, 0 outside it.</summary>
@@ -229,7 +229,7 @@ public static class GlobalGameDate
     /// <summary>The flash's second teaching hint: 1 once the first teaching has run (it shows in a
     /// flash round in crazy mode), 2 once it has.</summary>
     public static int ࢴ;
-    public static int eob;
+    public static int refreshFrameCycle;
     public static int eof;
     public static bool epn;
     public static bool epo;
@@ -294,7 +294,7 @@ public static class GlobalGameDate
     public static bool isEffectMusic = true;
     public static int isMuteMusic;
     /// <summary>Where each touch key was moved to: key name to a default key position.</summary>
-    public static Dictionary<string, int> erb = new Dictionary<string, int>();
+    public static Dictionary<string, int> touchKeyLayout = new Dictionary<string, int>();
     #endregion
 
     #region 任务 daily tasks
@@ -352,7 +352,7 @@ public static class GlobalGameDate
     public static ObscuredInt erk;
     public static ObscuredInt[] erj = new ObscuredInt[7];
     /// <summary>The stage reached: the levels passed in a row from level 1.</summary>
-    public static int ࡘ
+    public static int passedLevelCount
     {
         get
         {
@@ -564,7 +564,7 @@ public static class GlobalGameDate
 
     static void ReadKeyLayout()
     {
-        erb.Clear();
+        touchKeyLayout.Clear();
         string saved = PlayerPrefs.GetString(KeyPrefix + KeyLayoutKey, "");
         foreach (string entry in saved.Split('\n'))
         {
@@ -572,7 +572,7 @@ public static class GlobalGameDate
             int index;
             if (tab > 0 && int.TryParse(entry.Substring(tab + 1), out index))
             {
-                erb[entry.Substring(0, tab)] = index;
+                touchKeyLayout[entry.Substring(0, tab)] = index;
             }
         }
     }
@@ -632,7 +632,7 @@ public static class GlobalGameDate
     {
         Store(SettingKeys);
         List<string> entries = new List<string>();
-        foreach (KeyValuePair<string, int> pair in erb)
+        foreach (KeyValuePair<string, int> pair in touchKeyLayout)
         {
             entries.Add(pair.Key + "\t" + pair.Value);
         }

@@ -51,12 +51,12 @@ public class TileShow
 
 	private static int[][,] sShapeCells;
 
-	public BlockTile[] fkz;
+	public BlockTile[] mBlocks;
 	public int m_Tileindex;
 	/// <summary>
 	/// True while the piece follows a path set by SetMovePath.
 	/// </summary>
-	public bool flj;
+	public bool mFollowingPath;
 
 	private Transform mParent;
 	private BlockTile[] mPrefabs;
@@ -373,7 +373,7 @@ public class TileShow
 		{
 			top = Mathf.Min(top, cells[i, 1]);
 		}
-		if (mOffsetY + top >= Court.bno)
+		if (mOffsetY + top >= Court.COURT_HIDDEN_ROWS)
 		{
 			return false;
 		}
@@ -491,14 +491,14 @@ public class TileShow
 
 	/// <summary>
 	/// Follows a path from SetPath: rows of column, row and shape, row 0 being where the piece
-	/// starts. UpDatePath then moves it one step each 0.02 seconds; flj stays true until the end.
+	/// starts. UpDatePath then moves it one step each 0.02 seconds; mFollowingPath stays true until the end.
 	/// </summary>
 	public void SetMovePath(int[,] path)
 	{
 		mPath = path;
 		mPathIndex = 1;
 		mPathTimer = 0f;
-		flj = path != null && path.GetLength(0) > 1;
+		mFollowingPath = path != null && path.GetLength(0) > 1;
 		if (path != null && path.GetLength(0) == 1)
 		{
 			SetMTile(path[0, 2], false);
@@ -508,13 +508,13 @@ public class TileShow
 
 	public void UpDatePath()
 	{
-		if (!flj || mPath == null)
+		if (!mFollowingPath || mPath == null)
 		{
-			flj = false;
+			mFollowingPath = false;
 			return;
 		}
 		mPathTimer += Time.deltaTime;
-		while (mPathTimer >= PathStepTime && flj)
+		while (mPathTimer >= PathStepTime && mFollowingPath)
 		{
 			mPathTimer -= PathStepTime;
 			SetMTile(mPath[mPathIndex, 2], false);
@@ -522,7 +522,7 @@ public class TileShow
 			mPathIndex++;
 			if (mPathIndex >= mPath.GetLength(0))
 			{
-				flj = false;
+				mFollowingPath = false;
 				mPath = null;
 			}
 		}
@@ -544,13 +544,13 @@ public class TileShow
 	/// </summary>
 	public bool CheckBlockIsMove()
 	{
-		if (fkz == null)
+		if (mBlocks == null)
 		{
 			return false;
 		}
-		for (int i = 0; i < fkz.Length; i++)
+		for (int i = 0; i < mBlocks.Length; i++)
 		{
-			if (fkz[i] != null && fkz[i].IsMove())
+			if (mBlocks[i] != null && mBlocks[i].IsMove())
 			{
 				return true;
 			}
@@ -564,14 +564,14 @@ public class TileShow
 	public void SetTileParent(Transform parent)
 	{
 		mParent = parent;
-		if (fkz != null)
+		if (mBlocks != null)
 		{
-			for (int i = 0; i < fkz.Length; i++)
+			for (int i = 0; i < mBlocks.Length; i++)
 			{
-				if (fkz[i] != null)
+				if (mBlocks[i] != null)
 				{
-					fkz[i].transform.parent = parent;
-					fkz[i].transform.localScale = CTools.getVector3(1f, 1f, 1f);
+					mBlocks[i].transform.parent = parent;
+					mBlocks[i].transform.localScale = CTools.getVector3(1f, 1f, 1f);
 				}
 			}
 		}
@@ -604,22 +604,22 @@ public class TileShow
 	public void SetYuSheIndex(int index)
 	{
 		mYuSheIndex = index;
-		if (fkz != null)
+		if (mBlocks != null)
 		{
-			for (int i = 0; i < fkz.Length; i++)
+			for (int i = 0; i < mBlocks.Length; i++)
 			{
-				if (fkz[i] != null)
+				if (mBlocks[i] != null)
 				{
-					fkz[i].blh = index;
+					mBlocks[i].blh = index;
 					// A tap finds a suggestion by a ray on the "YuShe" layer.
 					int layer = LayerMask.NameToLayer("YuShe");
 					if (index > 0)
 					{
-						fkz[i].gameObject.layer = layer;
+						mBlocks[i].gameObject.layer = layer;
 					}
-					else if (fkz[i].gameObject.layer == layer)
+					else if (mBlocks[i].gameObject.layer == layer)
 					{
-						fkz[i].gameObject.layer = 0;
+						mBlocks[i].gameObject.layer = 0;
 					}
 				}
 			}
@@ -654,14 +654,14 @@ public class TileShow
 	/// </summary>
 	public void CheckLinkBlock()
 	{
-		if (fkz == null)
+		if (mBlocks == null)
 		{
 			return;
 		}
 		int[,] cells = GetShapeCells(mShape);
-		for (int i = 0; i < fkz.Length; i++)
+		for (int i = 0; i < mBlocks.Length; i++)
 		{
-			BlockTile b = fkz[i];
+			BlockTile b = mBlocks[i];
 			if (b == null)
 			{
 				continue;
@@ -672,7 +672,7 @@ public class TileShow
 			}
 			for (int j = 0; j < cells.GetLength(0); j++)
 			{
-				if (j == i || fkz[j] == null)
+				if (j == i || mBlocks[j] == null)
 				{
 					continue;
 				}
@@ -680,19 +680,19 @@ public class TileShow
 				int dy = cells[j, 1] - cells[i, 1];
 				if (dx == 0 && dy == -1)
 				{
-					b.blLink[0] = fkz[j];
+					b.blLink[0] = mBlocks[j];
 				}
 				else if (dx == 0 && dy == 1)
 				{
-					b.blLink[1] = fkz[j];
+					b.blLink[1] = mBlocks[j];
 				}
 				else if (dx == -1 && dy == 0)
 				{
-					b.blLink[2] = fkz[j];
+					b.blLink[2] = mBlocks[j];
 				}
 				else if (dx == 1 && dy == 0)
 				{
-					b.blLink[3] = fkz[j];
+					b.blLink[3] = mBlocks[j];
 				}
 			}
 			b.SetLinkBlockActive();
@@ -705,17 +705,17 @@ public class TileShow
 	/// </summary>
 	public void InitRomoveParticle(GameRunControler runControler)
 	{
-		if (fkz == null)
+		if (mBlocks == null)
 		{
 			return;
 		}
-		for (int i = 0; i < fkz.Length; i++)
+		for (int i = 0; i < mBlocks.Length; i++)
 		{
-			if (fkz[i] == null)
+			if (mBlocks[i] == null)
 			{
 				continue;
 			}
-			ParticleSystem[] particles = fkz[i].GetComponentsInChildren<ParticleSystem>();
+			ParticleSystem[] particles = mBlocks[i].GetComponentsInChildren<ParticleSystem>();
 			for (int j = 0; j < particles.Length; j++)
 			{
 				particles[j].Stop();
@@ -855,21 +855,21 @@ public class TileShow
 
 	private void CreateBlocks()
 	{
-		if (fkz != null)
+		if (mBlocks != null)
 		{
-			for (int i = 0; i < fkz.Length; i++)
+			for (int i = 0; i < mBlocks.Length; i++)
 			{
-				if (fkz[i] != null)
+				if (mBlocks[i] != null)
 				{
-					Object.Destroy(fkz[i].gameObject);
+					Object.Destroy(mBlocks[i].gameObject);
 				}
 			}
 		}
 		int count = GetShapeCells(mShape).GetLength(0);
-		fkz = new BlockTile[count];
+		mBlocks = new BlockTile[count];
 		for (int i = 0; i < count; i++)
 		{
-			fkz[i] = NewBlock();
+			mBlocks[i] = NewBlock();
 		}
 		if (mAnimName != null)
 		{
@@ -884,8 +884,8 @@ public class TileShow
 	/// </summary>
 	internal BlockTile[] TakeBlocks()
 	{
-		BlockTile[] blocks = fkz;
-		fkz = new BlockTile[0];
+		BlockTile[] blocks = mBlocks;
+		mBlocks = new BlockTile[0];
 		return blocks;
 	}
 
@@ -915,7 +915,7 @@ public class TileShow
 		}
 		block.transform.localScale = CTools.getVector3(1f, 1f, 1f);
 		block.SetMoveSpeed(0f);
-		block.blg = true;
+		block.mCanMove = true;
 		block.blh = mYuSheIndex;
 		if (mYuSheIndex > 0)
 		{
@@ -930,15 +930,15 @@ public class TileShow
 
 	private void PlayAnim(string name, bool loop)
 	{
-		if (fkz == null)
+		if (mBlocks == null)
 		{
 			return;
 		}
-		for (int i = 0; i < fkz.Length; i++)
+		for (int i = 0; i < mBlocks.Length; i++)
 		{
-			if (fkz[i] != null)
+			if (mBlocks[i] != null)
 			{
-				fkz[i].PlayAnim(name, loop);
+				mBlocks[i].PlayAnim(name, loop);
 			}
 		}
 	}
@@ -950,7 +950,7 @@ public class TileShow
 	private void Paint()
 	{
 		int[,] cells = GetShapeCells(mShape);
-		if (fkz == null || fkz.Length != cells.GetLength(0))
+		if (mBlocks == null || mBlocks.Length != cells.GetLength(0))
 		{
 			// A locked piece gave its blocks to the court; it only needs new ones to be seen.
 			if (mVisible)
@@ -974,9 +974,9 @@ public class TileShow
 			cx = (minX + maxX + 1) * 0.5f;
 			cy = (minY + maxY + 1) * 0.5f;
 		}
-		for (int i = 0; i < fkz.Length && i < cells.GetLength(0); i++)
+		for (int i = 0; i < mBlocks.Length && i < cells.GetLength(0); i++)
 		{
-			BlockTile b = fkz[i];
+			BlockTile b = mBlocks[i];
 			if (b == null)
 			{
 				continue;
@@ -985,15 +985,15 @@ public class TileShow
 			int y = cells[i, 1];
 			if (mPreview)
 			{
-				b.ࡷ = (x - cx) * Court.ࣉ;
-				b.bld = -(y - cy) * Court.bnn;
+				b.targetPosX = (x - cx) * Court.ࣉ;
+				b.mCellPosY = -(y - cy) * Court.bnn;
 				b.SetPosNow();
 			}
 			else
 			{
 				b.SetOffset(mOffsetX + x, mOffsetY + y);
 			}
-			bool show = mVisible && (mPreview || mOffsetY + y >= Court.bno);
+			bool show = mVisible && (mPreview || mOffsetY + y >= Court.COURT_HIDDEN_ROWS);
 			if (b.gameObject.activeSelf != show)
 			{
 				b.gameObject.SetActive(show);

@@ -161,7 +161,7 @@ public class CourtTests
 
         TileShow next = Drop(O, 3);
 
-        Assert.Equal(Court.bno - 2, next.getOffsetY());
+        Assert.Equal(Court.COURT_HIDDEN_ROWS - 2, next.getOffsetY());
         Assert.True(court.isGameOver());
         Assert.False(new TileShow(board, null, O, null).moveDownOnCourt(court));
         Assert.Empty(Host.Errors);
@@ -174,11 +174,11 @@ public class CourtTests
         GameManager steps = Level("InitLevel7");
         Assert.Equal(0, time.CheckGameOver());
         time.showSpeed = 119.5f;
-        steps.hng = 29;
+        steps.usedSteps = 29;
         Assert.Equal(0, time.CheckGameOver());
         Assert.Equal(0, steps.CheckGameOver());
         time.showSpeed = 120f;
-        steps.hng = 30;
+        steps.usedSteps = 30;
         Assert.Equal(-1, time.CheckGameOver());
         Assert.Equal(-1, steps.CheckGameOver());
 
@@ -381,7 +381,7 @@ public class CourtTests
     {
         GameRunControler run = Play(12);
         Court court = CourtOf(run);
-        GameObject rubble = (GameObject)Field(run, "ࡌ");
+        GameObject rubble = (GameObject)Field(run, "mRubblePrefab");
         court.SetCrazyMode(rubble, run.mMainUILayerObj, 3, 0f, 2, run);
         court.SetCrazyMode(rubble, run.mMainUILayerObj, 3, 0f, 7, run);   // the first three rise over it
         MethodInfo gravity = typeof(GameRunControler).GetMethod("moveDownAllTile", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -410,7 +410,7 @@ public class CourtTests
         }
         Piece(run).setShape(O);
         Press(run, "FastDown");
-        Assert.True(Game.Until(() => run.gameManager.hng == 1, 10f));
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == 1, 10f));
 
         Assert.Equal("4004004004", Row(CourtOf(run), 23));       // full, yet it stays
         Assert.Empty(Host.Errors);

@@ -144,7 +144,7 @@ public class FlashTests
         Assert.True(Game.Until(() => Find<GameFlashRankControler>("GameFlashRank") != null, 5f), Errors());
         Host.Step(); Host.Step();
         Assert.Equal(score, (int)GlobalGameDate.era[0]);
-        Assert.Equal(score.ToString(), Find<GameFlashRankControler>("GameFlashRank").bzd.text);
+        Assert.Equal(score.ToString(), Find<GameFlashRankControler>("GameFlashRank").bestScoreLabel.text);
         Assert.Equal(1, (int)GlobalGameDate.FlashSelectMyFriendState[0]);   // the rival's reward is due
         Assert.True(Net.Until(() => { lock (GameServer.Store) return Net.Me().Flash == score; }), Errors());
         Assert.Empty(Host.Errors);
@@ -157,13 +157,13 @@ public class FlashTests
         PlayToTheEnd(run =>
         {
             float time = run.gameManager.showSpeed;
-            uint pieces = run.gameManager.hng;
+            uint pieces = run.gameManager.usedSteps;
             Assert.True(Host.Click(run.Button_Menu));
             Host.Run(1f);
             Assert.Null(Object.FindObjectOfType<GameTaskControler>());
             Assert.True(run.gameManager.showSpeed > time);   // its time goes on
-            TeachTests.Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).fkz[0]);
-            Assert.True(Game.Until(() => run.gameManager.hng > pieces, 5f));   // and it takes a piece
+            TeachTests.Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).mBlocks[0]);
+            Assert.True(Game.Until(() => run.gameManager.usedSteps > pieces, 5f));   // and it takes a piece
         });
         Assert.Empty(Host.Errors);
     }
@@ -180,12 +180,12 @@ public class FlashTests
         // The rules of the rank view, then of the goods view; the screen takes taps again after each.
         foreach (string rules in new[] { "GameFlashRankTitle", "GameFlashRankTitleScore" })
         {
-            Host.Click(rank.ࢉ);
+            Host.Click(rank.rulesButton);
             Host.Step();
             Host.Click(Find<DialogText>(rules).btnYes);
             Host.Step();
             Assert.Null(GameObject.Find(rules));
-            Assert.True(Host.Click(rules == "GameFlashRankTitle" ? rank.bza : rank.ࢯ));
+            Assert.True(Host.Click(rules == "GameFlashRankTitle" ? rank.bza : rank.exitButton));
         }
         foreach (int i in new[] { 0, 1 })
         {

@@ -247,7 +247,7 @@ public class NetworkTests
         Host.Step();
 
         // A friend chosen as a rival and beaten in a round gives its reward once.
-        Host.Click(rank.byz);
+        Host.Click(rank.addFriendButton);
         Host.Step(); Host.Step();
         GameFlashWorldRankSelectControler select = GameObject.Find("GameFlashRankShowWorld").GetComponent<GameFlashWorldRankSelectControler>();
         GameFlashWorldRankSelectItem rival = Net.Rows<GameFlashWorldRankSelectItem>(select.UIParents[0].transform).First(r => r.UserName.text == "高手");

@@ -96,7 +96,7 @@ public class PlayTests
 
         Press(run, "FastDown");
         Assert.True(Game.Until(() => Piece(run) != piece, 10f));
-        Assert.Equal(1u, run.gameManager.hng);
+        Assert.Equal(1u, run.gameManager.usedSteps);
         Assert.True(CourtOf(run).CheckCourtMaxHeight() > 0);
         Assert.Empty(Host.Errors);
     }
@@ -107,16 +107,16 @@ public class PlayTests
         GameRunControler run = Play(1, control: 0);
         TileShow piece = Piece(run);
         int shape = piece.getShape();
-        TeachTests.Tap(piece.fkz[0]);
+        TeachTests.Tap(piece.mBlocks[0]);
         Assert.NotEqual(shape, piece.getShape());
 
         TileShow place = GameRunControler.dud.First(p => p != null && p.CheckTileVisible());
         int x = place.getOffsetX(), y = place.getOffsetY();
-        TeachTests.Tap(place.fkz[0]);
+        TeachTests.Tap(place.mBlocks[0]);
         Assert.True(Game.Until(() => Piece(run) != piece, 5f));
         Assert.Equal(x, piece.getOffsetX());
         Assert.Equal(y, piece.getOffsetY());
-        Assert.Equal(1u, run.gameManager.hng);
+        Assert.Equal(1u, run.gameManager.usedSteps);
         Assert.Empty(Host.Errors);
     }
 
@@ -183,7 +183,7 @@ public class PlayTests
     public void UsingUpTheStepsFailsTheLevelAndOpensTheFailScreen()
     {
         GameRunControler run = Play(7);
-        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;   // one piece is left
+        run.gameManager.usedSteps = (uint)run.gameManager.failBelow - 1;   // one piece is left
         Press(run, "FastDown");
 
         Assert.True(Game.Until(() => GameObject.Find("GameFail") != null, 20f), Errors());
@@ -232,12 +232,12 @@ public class PlayTests
         Assert.NotSame(first, run.gameManager);
         Assert.True(first == null);   // destroyed
         Assert.Equal(0, (int)run.gameManager.showScore);
-        Assert.Equal(0u, run.gameManager.hng);
+        Assert.Equal(0u, run.gameManager.usedSteps);
         Assert.Equal(0, CourtOf(run).CheckCourtMaxHeight());
         TileShow piece = Piece(run);
         Assert.True(piece.CheckTileVisible());
         Press(run, "FastDown");
-        Assert.True(Game.Until(() => run.gameManager.hng == 1, 10f));
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == 1, 10f));
         Assert.Empty(Host.Errors);
     }
 
@@ -265,7 +265,7 @@ public class PlayTests
     public void QuittingFromThePauseScreenCountsAFailAndGoesBackToTheMap()
     {
         GameRunControler run = Play(2);
-        Host.Click(run.ࣆ);
+        Host.Click(run.PauseButton);
         Host.Step();
         Host.Click(GameObject.Find("GamePause").GetComponent<GamePauseControler>().ExitButton);
 
@@ -279,7 +279,7 @@ public class PlayTests
     {
         GameRunControler run = Play(12);
         Press(run, "FastDown");
-        Assert.True(Game.Until(() => run.gameManager.hng == 1, 10f));
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == 1, 10f));
         run.gameManager.showSpeed = run.gameManager.showType - 0.5f;   // half a second to survive
 
         Assert.True(Game.Until(() => GameObject.Find("timeout(Clone)") != null, 2f));
@@ -422,10 +422,10 @@ public class PlayTests
         Host.Step();
         TileShow second = Piece(run);
         Assert.NotSame(first, second);                      // the next piece comes
-        Assert.Same(run.BlockSkillPostion[0].transform, first.fkz[0].transform.parent);   // shown in the HOLD
+        Assert.Same(run.BlockSkillPostion[0].transform, first.mBlocks[0].transform.parent);   // shown in the HOLD
         Assert.Equal(1, (int)GlobalGameDate.TaskPerformance[task]);
 
-        TeachTests.Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).fkz[0]);
+        TeachTests.Tap(GameRunControler.dud.First(p => p != null && p.CheckTileVisible()).mBlocks[0]);
         Assert.True(Game.Until(() => Piece(run) != second, 5f));
         Host.Run(1f);                                        // the lock settles
         Assert.True(Host.Click(run.BlockSkillPostion[0]));  // the tap on the HOLD area takes it back
@@ -441,19 +441,19 @@ public class PlayTests
         TapOnTheMap(2);
         GameRunControler run = StartOnTheReadyScreen();
         KeyMode(run);
-        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;   // one piece is left
+        run.gameManager.usedSteps = (uint)run.gameManager.failBelow - 1;   // one piece is left
         Press(run, "FastDown");
 
         Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") != null, 10f), Errors());
         Assert.Equal(20 + 25, run.gameManager.failBelow);
         Host.Run(2f);                                        // the hint has come up
-        TeachTests.Tap(Piece(run).fkz[0]);
+        TeachTests.Tap(Piece(run).mBlocks[0]);
         Assert.True(Game.Until(() => GameObject.Find("GameTeachLevelDie") == null, 5f), Errors());
         TileShow piece = Piece(run);
         int x = piece.getOffsetX();
         Press(run, "Left");                                  // play goes on
         Assert.Equal(x - 1, piece.getOffsetX());
-        Host.Click(run.ࣆ);
+        Host.Click(run.PauseButton);
         Host.Step();
         Assert.NotNull(GameObject.Find("GamePause"));
         Assert.Null(GameObject.Find("GameFail"));
@@ -467,7 +467,7 @@ public class PlayTests
         GameRunControler run = StartOnTheReadyScreen();
         KeyMode(run);
         GameManager first = run.gameManager;
-        run.gameManager.hng = (uint)run.gameManager.failBelow - 1;
+        run.gameManager.usedSteps = (uint)run.gameManager.failBelow - 1;
         Press(run, "FastDown");
         Assert.True(Game.Until(() => GameObject.Find("GameFail") != null, 20f), Errors());
         GameWinControler fail = GameObject.Find("GameFail").GetComponent<GameWinControler>();
@@ -479,7 +479,7 @@ public class PlayTests
         Host.Click(fail.btn_Continue);
         Assert.True(Game.Until(() => GameObject.Find("GameFail") == null && (bool)Get(run, "mbStartGame"), 10f), Errors());
         Assert.NotSame(first, run.gameManager);
-        Assert.Equal(0u, run.gameManager.hng);
+        Assert.Equal(0u, run.gameManager.usedSteps);
         Assert.Empty(Host.Errors);
     }
 

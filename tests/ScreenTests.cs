@@ -71,7 +71,7 @@ public class ScreenTests
     public void TheWinScreenCountsTheStarsAndRewardsAndGoesOnToTheNextLevel()
     {
         GameRunControler run = PlayLevel(6);
-        Assert.True(Game.Until(() => run.ࣆ.GetComponent<Collider>().enabled && run.ࣆ.transform.lossyScale.x != 0), Errors());
+        Assert.True(Game.Until(() => run.PauseButton.GetComponent<Collider>().enabled && run.PauseButton.transform.lossyScale.x != 0), Errors());
         GameManager level6 = run.gameManager;
         run.gameManager.showScore = run.gameManager.showType;
         GameWinControler win = Opened<GameWinControler>("GameWin");
@@ -297,8 +297,8 @@ public class ScreenTests
     /// <summary>Presses the play screen's pause button once the play screen takes input.</summary>
     static GamePauseControler Pause(GameRunControler run)
     {
-        Assert.True(Game.Until(() => run.ࣆ.GetComponent<Collider>().enabled && run.ࣆ.transform.lossyScale.x != 0), Errors());
-        Assert.True(Host.Click(run.ࣆ));
+        Assert.True(Game.Until(() => run.PauseButton.GetComponent<Collider>().enabled && run.PauseButton.transform.lossyScale.x != 0), Errors());
+        Assert.True(Host.Click(run.PauseButton));
         return Opened<GamePauseControler>("GamePause");
     }
 

@@ -108,14 +108,14 @@ public class TeachTests
         // ends the teaching, which saves the next section.
         Tap();
         Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Assert.True(Game.Until(() => GlobalGameDate.eny == 6, 5f));
         Host.Step();
         Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
         Assert.False(GlobalGameDate.ࢇ);
-        Assert.Equal(1u, run.gameManager.hng);
-        Tap(GameRunControler.dud[0].fkz[0]);
-        Assert.True(Game.Until(() => run.gameManager.hng == 2u, 5f));
+        Assert.Equal(1u, run.gameManager.usedSteps);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == 2u, 5f));
         Assert.Empty(Host.Errors);
     }
 
@@ -137,7 +137,7 @@ public class TeachTests
         Load(-1, -1, 1);
         Started();
         Host.Run(1f);
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Dialog("GameTeachLevelFlash");
         Assert.Empty(Host.Errors);
     }
@@ -149,7 +149,7 @@ public class TeachTests
         Load(3, 6);
         GameRunControler run = Started();
         Host.Run(1f);
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Dialog("GameTeachLevel2");
         Assert.True(Game.Until(() => GlobalGameDate.enx == 10, 5f));
         Tap();
@@ -168,7 +168,7 @@ public class TeachTests
         // closing text, and its tap ends the teaching, which saves the next section.
         Tap();
         Assert.True(Game.Until(() => GlobalGameDate.enx == 40, 5f));
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Assert.True(Game.Until(() => GlobalGameDate.enx == 60, 5f));
         Tap();
         Assert.True(Game.Until(() => GlobalGameDate.eny == 8, 5f));
@@ -176,9 +176,9 @@ public class TeachTests
         Host.Click(GameObject.Find("GameTitleRun1").GetComponent<GameTileControler>().bgEL);   // the guide tip
         Host.Step();
         Assert.Null(Object.FindObjectOfType<GameTileTeachControler>());
-        uint placed = run.gameManager.hng;
-        Tap(GameRunControler.dud[0].fkz[0]);
-        Assert.True(Game.Until(() => run.gameManager.hng == placed + 1, 5f));
+        uint placed = run.gameManager.usedSteps;
+        Tap(GameRunControler.dud[0].mBlocks[0]);
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == placed + 1, 5f));
         Host.Run(1f);
 
         // In play the button opens the goals panel and holds the board; a tap closes it and play goes on.
@@ -190,8 +190,8 @@ public class TeachTests
         Assert.Equal(time, (float)run.gameManager.showSpeed);
         Host.Click(GameObject.Find("GameTask").GetComponent<GameTaskControler>().OutListener);
         Assert.True(Game.Until(() => GameObject.Find("GameTask") == null, 5f));
-        Tap(GameRunControler.dud[0].fkz[0]);
-        Assert.True(Game.Until(() => run.gameManager.hng == placed + 2, 5f));
+        Tap(GameRunControler.dud[0].mBlocks[0]);
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == placed + 2, 5f));
         Assert.Empty(Host.Errors);
     }
 
@@ -207,12 +207,12 @@ public class TeachTests
         Assert.Equal(25, GlobalGameDate.enx);
         Tap();
         Assert.True(Game.Until(() => GlobalGameDate.enx == 30, 5f));
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         // The L comes back out of the HOLD and drops on its suggested place.
         Assert.True(Game.Until(() => GlobalGameDate.enx == 45, 5f));
         Host.Click(run.BlockSkillPostion[0]);
         Assert.Equal(50, GlobalGameDate.enx);
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Assert.True(Game.Until(() => GlobalGameDate.enx == 65, 5f));
         Tap();
         // The I comes out of the HOLD; the last page's tap ends the teaching and saves the next section.
@@ -222,9 +222,9 @@ public class TeachTests
         Tap();
         Assert.True(Game.Until(() => GlobalGameDate.eny == 90, 5f));
         Assert.False(GlobalGameDate.ࢇ);
-        uint placed = run.gameManager.hng;
-        Tap(GameRunControler.dud[0].fkz[0]);
-        Assert.True(Game.Until(() => run.gameManager.hng == placed + 1, 5f));
+        uint placed = run.gameManager.usedSteps;
+        Tap(GameRunControler.dud[0].mBlocks[0]);
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == placed + 1, 5f));
         Assert.Empty(Host.Errors);
     }
 
@@ -423,9 +423,9 @@ public class TeachTests
         Tap();
         Host.Run(0.5f);
         Assert.Equal(20, GlobalGameDate.enx);
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Assert.True(Game.Until(() => GlobalGameDate.enx == 41, 5f));
-        Assert.Equal(1u, run.gameManager.hng);
+        Assert.Equal(1u, run.gameManager.usedSteps);
 
         // The next page teaches the rotate key; then a tap closes the teaching.
         Host.Click(GameObject.Find("TouchRightRotate"));
@@ -439,10 +439,10 @@ public class TeachTests
         // Play goes on: a tap on the piece turns it, a tap on a suggested place drops it there.
         TileShow piece = (TileShow)Field(run, "mCurTile");
         int shape = piece.getShape();
-        Tap(piece.fkz[0]);
+        Tap(piece.mBlocks[0]);
         Assert.NotEqual(shape, piece.getShape());
-        Tap(GameRunControler.dud[0].fkz[0]);
-        Assert.True(Game.Until(() => run.gameManager.hng == 2u, 5f));
+        Tap(GameRunControler.dud[0].mBlocks[0]);
+        Assert.True(Game.Until(() => run.gameManager.usedSteps == 2u, 5f));
 
         // The teaching state was saved: after a restart level 1 plays without it.
         hub = Net.Restart();
@@ -480,10 +480,10 @@ public class TeachTests
         Tap();
         Host.Run(0.5f);
         Assert.Equal(5, GlobalGameDate.enx);
-        Assert.Equal(0u, run.gameManager.hng);
-        Tap(GameRunControler.dud[0].fkz[0]);
+        Assert.Equal(0u, run.gameManager.usedSteps);
+        Tap(GameRunControler.dud[0].mBlocks[0]);
         Assert.True(Game.Until(() => GlobalGameDate.enx == 20, 5f));
-        Assert.Equal(1u, run.gameManager.hng);
+        Assert.Equal(1u, run.gameManager.usedSteps);
         Assert.True(dialog.mp.gameObject.activeSelf);
         Assert.Empty(Host.Errors);
     }
