@@ -527,6 +527,7 @@ static class Shop
         GlobalGameDate.currentLevel = 1;
         if (signedInToday) GlobalGameDate.bIsSignInToday = false;
         Assert.True(Game.Until(() => GameObject.Find("GameMainMeun") != null));
+        Assert.True(Wall.Until(() => Server_Player.session == 1));   // logged in: no reply comes later
         Host.Run(1.5f);
         return hub;
     }
