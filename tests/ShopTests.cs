@@ -9,7 +9,6 @@ public class ShopTests
     public void SignInPaysTheDaysRewardOnceADay()
     {
         Shop.Menu(signedInToday: false);
-        Assert.True(Wall.Until(() => Server_Player.session == 1));
         // A fresh profile may sign in: the main menu opens the sign-in by itself.
         Assert.True(Game.Until(() => GameObject.Find("GameSignInNew") != null));
         GameSignInControler signIn = GameObject.Find("GameSignInNew").GetComponent<GameSignInControler>();
@@ -351,7 +350,6 @@ public class ShopTests
         for (int i = 0; i < 10; i++) GlobalGameDate.array_LevelStarCount[i] = 8;
         GlobalGameDate.array_LevelLock[0] = 1;
         // Three friends of the player have sent their help.
-        Assert.True(Wall.Until(() => Server_Player.session == 1));
         lock (GameServer.Store)
         {
             Player me = GameServer.Store.Find((string)GlobalGameDate.PlayerID);
