@@ -156,7 +156,7 @@ public class GameInitNameControler : MonoBehaviour
 		// Profile values must be written before SavePlayer and the server update, which read from
 		// GlobalGameDate.
 		GlobalGameDate.SexNumberStr = GenderType;
-        GlobalGameDate.PlayerName = input_Name.value;
+        GlobalGameDate.PlayerName = GlobalGameDate.CheckFilterSpecialConfig(input_Name.value) ? m_InputNameStr : input_Name.value;
         GlobalGameDate.SavePlayer();
         StartCoroutine(Server_Player.UpdatePlayerDate());
 		//TD教学步骤
@@ -253,9 +253,9 @@ public class GameInitNameControler : MonoBehaviour
                 mAnimator.SetBool("Close", true);
             }
         }
-        // This second check runs on the same key press whether or not the exit button is
-        // clickable, so Close runs on every Escape or Home press.
-        if (Input.GetKeyDown(KeyCode.Escape)||Input.GetKeyDown(KeyCode.Home))
+        // Close runs on the same key press, and like the animation only while the exit button
+        // is clickable (not while the avatar picker or a dialog is open).
+        if ((Input.GetKeyDown(KeyCode.Escape)||Input.GetKeyDown(KeyCode.Home)) && CTools.GetCanOnClick(btn_Exit))
         {
             Close(null);
         }

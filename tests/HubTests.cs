@@ -249,6 +249,12 @@ public class HubTests
         Host.Click(naming.btn_Hand);
         picker = Screen<GameSettingHead>("GameSettingHead");
         Host.Step();
+        Host.PressKey(KeyCode.Escape);                      // closes the picker only
+        Host.Step();
+        Assert.Null(GameObject.Find("GameGoodsLockOK"));
+        Host.Click(naming.btn_Hand);
+        picker = Screen<GameSettingHead>("GameSettingHead");
+        Host.Step();
         Host.Click(picker.headButtons[7]);
         Host.Click(picker.buttonOK);
         Assert.Equal("GameSet_Head7", naming.sprite_Head.spriteName);

@@ -159,6 +159,7 @@ public class ScreenTests
 
         naming.input_Name.value = "小明";
         naming.InputOK();
+        naming.input_Name.value = "小客服";                  // typed again, not submitted
         Assert.True(Host.Click(naming.btn_Exit));
         Assert.True(Game.Until(() => GameObject.Find("GameShowName") == null && GameObject.Find("GameGoodsLockOK") != null), Errors());
         PlayerPrefs.Reload();
