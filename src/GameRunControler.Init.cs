@@ -130,9 +130,9 @@ public partial class GameRunControler : MonoBehaviour {
 		mLastRemoveTopLevel = 0;
 
 
-		// The multipliers below change the wild value array owned by _mCutterControlInstance in
-		// place. Calling Init again on the same level data multiplies it again: a stored 2 becomes
-		// 8, then 32.
+		// The multipliers below change the wild value array in place. It belongs to this start's
+		// GameManager, the fresh copy of the level that InitGameManager made, so a restart
+		// multiplies the level's own values once again, not the last run's.
 		mHasWildlValue = gameManager.cutHasWildlValue;
 		if (mHasWildlValue) {
 			mHasWildlValueList = gameManager.mWildlValueList;
@@ -474,15 +474,17 @@ public partial class GameRunControler : MonoBehaviour {
 				// extra reward.
 				if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] >= 5) {
 					mLineTopNum = (ObscuredInt)2;
-					// Setting up the panel here happens before the panel cleanup further down,
-					// which destroys mGuanZhangPanel.
-					mGuanZhangPanel.lenghtNum = mLineTopNum;
-					mGuanZhangPanel.Init ();
+					// No code here creates the panel (the cleanup further down destroys the last
+					// one), so it is set up only when one exists.
+					if (mGuanZhangPanel != null) {
+						mGuanZhangPanel.lenghtNum = mLineTopNum;
+						mGuanZhangPanel.Init ();
+					}
 				}
 			} else if (gameManager.initType == 6) {
 				if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] >= 5) {
-					// The time limit is raised on the shared level data, so each call to Init on
-					// an already-loaded level adds another 50.
+					// The time limit is raised on this start's copy of the level, so a restart
+					// adds 50 once, not again.
 					gameManager.failBelow+=50;
 				}
 			}

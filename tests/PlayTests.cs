@@ -225,6 +225,7 @@ public class PlayTests
         ClearARow(run);
         Assert.True(Game.Until(() => run.gameManager.showScore > 0, 10f));
 
+        GlobalGameDate.array_LevelStarCount[0] = 5;   // passed with two stars before
         run.GameOverReStart(null);   // the result screens' retry
         Assert.True(Game.Until(() => (bool)Get(run, "mbStartGame"), 10f), Errors());
         Host.Run(1f);
