@@ -131,8 +131,8 @@ public partial class GameRunControler : MonoBehaviour {
 
 
 		// The multipliers below change the wild value array in place. It belongs to this start's
-		// GameManager, the fresh copy of the level that InitGameManager made, so a restart
-		// multiplies the level's own values once again, not the last run's.
+		// GameManager, the fresh copy of the level that InitGameManager made, so each start
+		// multiplies the level's own values once, never the last run's.
 		mHasWildlValue = gameManager.cutHasWildlValue;
 		if (mHasWildlValue) {
 			mHasWildlValueList = gameManager.mWildlValueList;
@@ -483,8 +483,8 @@ public partial class GameRunControler : MonoBehaviour {
 				}
 			} else if (gameManager.initType == 6) {
 				if ((int)GlobalGameDate.array_LevelStarCount[GlobalGameDate.eor - 1] >= 5) {
-					// The time limit is raised on this start's copy of the level, so a restart
-					// adds 50 once, not again.
+					// The time limit is raised on this start's copy of the level, so each start
+					// adds 50 to the level's own limit once.
 					gameManager.failBelow+=50;
 				}
 			}
